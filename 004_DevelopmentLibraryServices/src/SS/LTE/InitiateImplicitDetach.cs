@@ -1,0 +1,56 @@
+namespace DevelopmentLibraryServices.SS.LTE
+{
+    using DevelopmentLibraryServices;
+    using DevelopmentLibraryServices.Instruments;
+    using DevelopmentLibraryServices.MS.LTE;
+    using DevelopmentLibraryServices.Platforms;
+    using eAirAccess;
+    using eAirAccess.API;
+    using System;
+    using System.Runtime.InteropServices;
+    using System.Runtime.Remoting;
+
+    /// <summary>
+    /// Action step that triggers an implicit detach from the emulated core network's MME.
+    /// </summary>
+    [Serializable, ClassInterface(ClassInterfaceType.AutoDual)]
+    public class InitiateImplicitDetach : BaseActionStep
+    {
+        [NonSerialized]
+        private DevelopmentLibraryServices.SS.LTE.LTE LTERef;
+
+        /// <summary>
+        /// No state to reset; the step carries no parameters.
+        /// </summary>
+        protected override void InitializeVars()
+        {
+        }
+
+        public InitiateImplicitDetach(DevelopmentLibraryServices.SS.LTE.LTE instance)
+        {
+            this.LTERef = instance;
+            this.InitializeVars();
+        }
+
+        public override DLSResultEnum Invoke()
+        {
+            DLSResultEnum dLS_ERROR = DLSResultEnum.DLS_ERROR;
+            try
+            {
+                CeAirAccess access = (CeAirAccess)this.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+                eAirAccessAPI m_eAAObj = access.m_eAAObj;
+                DLSMain.InstrumentAPITrace("eAA.CoreNetwork.MME[0].InitiateImplicitDetach", new object[0]);
+                // Always targets the first MME; a setup without an MME at index 0 fails here.
+                m_eAAObj.CoreNetwork.MME[0].InitiateImplicitDetach();
+                dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
+            }
+            catch (Exception exception)
+            {
+                // Rethrows as a plain Exception with only the message, so the original type and
+                // stack are lost to callers.
+                throw new Exception("Error occurred during InitiateDetach : " + exception.Message);
+            }
+            return dLS_ERROR;
+        }
+    }
+}

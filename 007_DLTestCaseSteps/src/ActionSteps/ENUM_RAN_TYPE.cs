@@ -1,0 +1,23 @@
+using DLTestCase;
+using DevelopmentLibraryServices;
+using System.Drawing.Design;
+using DLTestCaseSteps.DTO;
+using DLTestCaseSteps.Interfaces;
+using System.Windows.Forms;
+using DLTestCaseSteps.Util;
+using DLTestCaseSteps.ConfigurationSteps;
+using DLTestCaseSteps.Wimax;
+using System.ServiceModel;
+using DLTestCaseSteps.LoggingWebServiceReference;
+using DLTestCaseSteps.MiroriaService;
+using DLTestCaseSteps.DataServices;
+using DLTestCaseSteps.SIPCommService;
+
+namespace DLTestCaseSteps.ActionSteps
+{
+    /// <summary>
+    /// Same member names as QuerySteps.ENUM_RAN_TYPE, but a separate type, so values do not convert
+    /// between them implicitly.
+    /// </summary>
+    public enum ENUM_RAN_TYPE { LTE, eHRPD, C2K1xRTT };
+}

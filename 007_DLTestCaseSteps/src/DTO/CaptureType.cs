@@ -1,0 +1,16 @@
+using DLTestCase;
+using PacketDotNet;
+using PacketDotNet.Utils;
+using SharpPcap;
+using System.Net.Sockets;
+using System.Xml.Serialization;
+using DeeUtilities;
+using DLTestCaseSteps.DTO.SwitchGearLog;
+
+namespace DLTestCaseSteps.DTO
+{
+    /// <summary>
+    /// Whether packets are captured locally or remotely.
+    /// </summary>
+    public enum CaptureType { Local, Remote }
+}

@@ -1,0 +1,9 @@
+using DLTestCaseSteps.Interfaces;
+
+namespace DLTestCaseSteps.DTO
+{
+    /// <summary>
+    /// Whether a timing range is relative or absolute.
+    /// </summary>
+    public enum TimingType { Relative, Absolute};
+}
