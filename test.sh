@@ -1,0 +1,20 @@
+#!/usr/bin/env bash
+# Builds the solution and runs every part's tests under mono (README, ../shared/BUILD.md).
+set -euo pipefail
+cd "$(dirname "$0")"
+if ! command -v mono >/dev/null; then
+  apt-get update
+  DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb xauth libgdiplus
+fi
+dotnet build DevelopmentLibrary.sln -nologo -v q
+runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+export MONO_IOMAP=all
+log=$(mktemp)
+status=0
+xvfb-run -a mono "$runner" tests/DevelopmentLibrary.Tests/bin/Debug/net48/DevelopmentLibrary.Tests.dll -noappdomain -parallel none 2>&1 | tee "$log" || status=$?
+total=$(sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$log" | tail -1)
+rm -f "$log"
+[ -n "$total" ] || { echo "the test runner printed no summary"; exit 1; }
+set -- $total
+echo "tests: $(($1 - $2 - $3 - $4)) passed, $(($2 + $3)) failed, $4 skipped"
+exit $status
