@@ -1,0 +1,11 @@
+#!/usr/bin/env bash
+# Starts the host example (README): builds, then runs host/ under mono with the given arguments.
+set -euo pipefail
+cd "$(dirname "$0")"
+if ! command -v mono >/dev/null; then
+  apt-get update
+  DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb xauth libgdiplus
+fi
+dotnet build DevelopmentLibrary.sln -nologo -v q >/dev/null
+export MONO_IOMAP=all
+exec mono bin/Host.exe "$@"
