@@ -847,7 +847,7 @@ namespace Miroria.Reports
 			name = EscapeSpecialChars(name);
 
 			// Create the new element
-			XmlElement xmlElement = m_doc.CreateElement(name, m_root.NamespaceURI);
+			XmlElement xmlElement = m_doc.CreateElement(name, m_root != null ? m_root.NamespaceURI : string.Empty);
 
 			// Set the element value
 			if (value != null) { xmlElement.InnerText = value; }
@@ -1537,8 +1537,8 @@ namespace Miroria.Reports
 					// whole type name, which is then treated as a prefix.
 					string[] types = nsAttr.Value.Split(':');
 					string nsName = types[0];
-					// This needs m_nsMgr, which only exists when the root element had a namespace
-					// at load time.
+					// m_nsMgr only exists when the root element had a namespace at load time.
+					if (m_nsMgr == null) { m_nsMgr = new XmlNamespaceManager(m_doc.NameTable); }
 					if (!m_nsMgr.HasNamespace(nsName))
 					{
 						// Updated XML has namespace definition
@@ -1547,7 +1547,7 @@ namespace Miroria.Reports
 						if (uri != null)
 						{
 							// Register the namespace with the namespace manager
-							m_nsMgr.AddNamespace(nsName, m_root.NamespaceURI);
+							m_nsMgr.AddNamespace(nsName, uri);
 						}
 
 						// Sets the parameter list name

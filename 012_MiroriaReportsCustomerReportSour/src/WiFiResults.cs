@@ -557,7 +557,7 @@ namespace Miroria.Reports.CustomerReportSourceData
                     AddBlankLine(htBaseFormat, dataForReport);
                     NextRow();
                 }
-                else if (displaySNRs)
+                else if (displaySNRs && RowIndex < unfilteredBegining + _pathLossIterationList.Count + 2)
                 {
                     if (RowIndex == unfilteredBegining)
                         AddPathLossIterationHeader(htBaseFormat, 1, dataForReport);
@@ -573,7 +573,7 @@ namespace Miroria.Reports.CustomerReportSourceData
                         AddPathLossIterationData(htBaseFormat, dataForReport);
                     }
                 }
-                else if (displayStreams)
+                else if (displayStreams && RowIndex < unfilteredBegining + _qosStreamList.Count + 2)
                 {
                     if (RowIndex == unfilteredBegining)
                         AddQOSStreamHeader(htBaseFormat, 1, dataForReport);

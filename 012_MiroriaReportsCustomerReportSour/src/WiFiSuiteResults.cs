@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using Miroria.Reports.ReportBase;
 using Miroria.Reports.CustomerReportSourceData;
 
 namespace Miroria.Reports.CustomerReportSourceData
@@ -120,13 +119,13 @@ namespace Miroria.Reports.CustomerReportSourceData
                         {
                             ts.VzWID = ts.Description.Substring(0, ts.Description.IndexOf('-') - 1);
                             ts.Description = ts.Description.Remove(0, ts.Description.IndexOf('-') + 2);
-
-                            // Default layout for these tests: a two-line header and one row per
-                            // test. Some branches below raise HeaderRowCount for test types whose
-                            // header has more lines.
-                            ts.HeaderRowCount = 2;
-                            ts.DataRowCount = 1;
                         }
+
+                        // Default layout for every test, with or without an ID: a two-line header
+                        // and one row per test. Some branches below raise HeaderRowCount for test
+                        // types whose header has more lines.
+                        ts.HeaderRowCount = 2;
+                        ts.DataRowCount = 1;
 
                         // The first matching tag wins, so the order of these checks matters.
                         // "Thr_BiD" is checked before "GartaTra Thr-" so that a bidirectional test
@@ -419,8 +418,6 @@ namespace Miroria.Reports.CustomerReportSourceData
                     index += _testSummaryList[i].HeaderRowCount;
                     _displayProfiles.Add(new WiFiUtils.DisplayProfile(WiFiUtils.DisplayTypes.Header, index, tt));
 
-                    // A DataRowCount of 0 would stop i from advancing, and this loop would never
-                    // end.
                     while (i < _testSummaryList.Count && _testSummaryList[i].WhichTest == tt)
                     {
                         i += _testSummaryList[i].DataRowCount;
