@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.Remoting;
 using System.Runtime.InteropServices;
-using Miroria.Gen2.WirelessChEmulator;
-using MiroriaScriptCommandControl;
 
 namespace DevelopmentLibraryServices
 {

@@ -1,0 +1,172 @@
+using System;
+using System.IO;
+
+namespace DevelopmentLibraryServices
+{
+    /// <summary>
+    /// The root of DLS: the selected platform with its instruments, the SS tree of steps, and
+    /// the session state the steps share. DLSUtilities (the test manager's instrument) and the
+    /// test cases each hold one.
+    /// </summary>
+    public partial class DLSMain : MarshalByRefObject
+    {
+        #region enums
+        /// <summary>
+        /// The instruments a platform can hold. The later names are other spellings of the same
+        /// instruments, used by some callers.
+        /// </summary>
+        public enum SupportedInstruments
+        {
+            INSTRUMENT_E2010_NETWORK_EMULATOR,
+            INSTRUMENT_SR3420_NETWORK_EMULATOR,
+            INSTRUMENT_SR3452_NETWORK_EMULATOR,
+            INSTRUMENT_LTE_PROTOCOL_TESTER,
+            INSTRUMENT_SR5500_CHANNEL_EMULATOR,
+            INSTRUMENT_E2010_CHANNEL_EMULATOR,
+            INSTRUMENT_VR5_HD_SPATIAL_CHANNEL_EMULATOR,
+            INSTRUMENT_SR8078_TCU,
+            INSTRUMENT_SR8068_TCU,
+            INSTRUMENT_RF_Interconnect_Panel,
+            INSTRUMENT_GNSS6700_SIMGEN,
+            INSTRUMENT_GSSRPS,
+            INSTRUMENT_POSITION_SERVER,
+            INSTRUMENT_WIFI_SIMULATOR,
+            INSTRUMENT_WTS122,
+            INSTRUMENT_DATA_CLIENT,
+            INSTRUMENT_AT_INTERFACE,
+            INSTRUMENT_UE_SCRIPT_INTERFACE,
+            INSTRUMENT_ADB_INTERFACE,
+
+            CeAirAccess = INSTRUMENT_E2010_NETWORK_EMULATOR,
+            CEAIRACCESS = INSTRUMENT_E2010_NETWORK_EMULATOR,
+            cseiCeAirAccess = INSTRUMENT_E2010_NETWORK_EMULATOR,
+            cEOAL3 = INSTRUMENT_E2010_NETWORK_EMULATOR,
+            DLSAS = INSTRUMENT_E2010_NETWORK_EMULATOR,
+            SI_AIR = INSTRUMENT_E2010_NETWORK_EMULATOR,
+            AIRACCESS = INSTRUMENT_SR3420_NETWORK_EMULATOR,
+            PROTOCOL_TESTER = INSTRUMENT_LTE_PROTOCOL_TESTER,
+            SR5500 = INSTRUMENT_SR5500_CHANNEL_EMULATOR,
+            VR5 = INSTRUMENT_VR5_HD_SPATIAL_CHANNEL_EMULATOR,
+            DataClient = INSTRUMENT_DATA_CLIENT,
+            SI_DATA = INSTRUMENT_DATA_CLIENT,
+        }
+
+        /// <summary>
+        /// The platforms. DLSUtilities and the platforms name them differently; the names of one
+        /// platform share one value.
+        /// </summary>
+        public enum SupportedPlatforms
+        {
+            NONE_SELECTED = 0,
+            PLATFORM_8100_BSERIES,
+            PLATFORM_8100_QSERIES,
+            PLATFORM_8100_COMBINED,
+            PLATFORM_8100_ASERIES,
+            PLATFORM_C2K_Only,
+            C8100_UMTSProxy,
+
+            C8100_B_SERIES = PLATFORM_8100_BSERIES,
+            C8100_Q_SERIES = PLATFORM_8100_QSERIES,
+            C8100_COMBINED = PLATFORM_8100_COMBINED,
+            C8100_B_And_Q_Series = PLATFORM_8100_COMBINED,
+            BandQSeries = PLATFORM_8100_COMBINED,
+            QSeries_BandSeries = PLATFORM_8100_COMBINED,
+            CDMA = PLATFORM_C2K_Only,
+        }
+
+        public enum DLSControlModeEnum
+        {
+            NORMAL_MODE = 0,
+            VALIDATION_MODE = 1,
+        }
+        #endregion
+
+        #region static
+        /// <summary>
+        /// Held while the event result queue is read or cleared.
+        /// </summary>
+        public static object EventResultQ_Lock = new object();
+
+        /// <summary>
+        /// Traces one instrument API call with its arguments.
+        /// </summary>
+        public static void InstrumentAPITrace(string name, params object[] args)
+        {
+            DLSLogging.InstrumentTrace(name, args);
+        }
+
+        /// <summary>
+        /// The DLS data folder (logs, TCU path files), with a trailing separator: the folder the
+        /// assembly runs from.
+        /// </summary>
+        public static string GetDefaultDLSDataPath()
+        {
+            string dir = Path.GetDirectoryName(typeof(DLSMain).Assembly.Location);
+            return dir.EndsWith(Path.DirectorySeparatorChar.ToString()) ? dir : dir + Path.DirectorySeparatorChar;
+        }
+        #endregion
+
+        #region fields
+        internal SupportedPlatforms m_PlatformType = SupportedPlatforms.NONE_SELECTED;
+        internal SupportedPlatforms m_InitialPlatformType = SupportedPlatforms.NONE_SELECTED;
+        internal DLSControlModeEnum m_ControlMode = DLSControlModeEnum.NORMAL_MODE;
+
+        internal bool m_PlatformConnectedFlag = false;
+        internal bool m_WTSPlatformConnectedFlag = false;
+        internal bool m_bAddeNodeBPending = false;
+        internal bool m_bAddNodeBHSPending = false;
+        internal bool m_bReset3420 = false;
+        internal bool m_bReset3452 = false;
+
+        private NationalInstruments.TestStand.Interop.API.SequenceContext m_TSContext = null;
+        private SS.SS m_SS = null;
+        #endregion
+
+        public DLSMain()
+        {
+            m_SS = new SS.SS(this);
+        }
+
+        public DLSMain(NationalInstruments.TestStand.Interop.API.SequenceContext context)
+            : this()
+        {
+            m_TSContext = context;
+        }
+
+        #region properties
+        public SS.SS SS
+        {
+            get { return m_SS; }
+        }
+
+        public DLSControlModeEnum ControlMode
+        {
+            get { return m_ControlMode; }
+            set { m_ControlMode = value; }
+        }
+
+        public string ResultsFolder { get; set; }
+
+        public string TestCaseFolder { get; set; }
+
+        public string InstanceName { get; set; }
+
+        public bool IsEventResultQStart { get; set; }
+
+        public bool IsEventResultQueueUsed { get; set; }
+
+        public bool IsGSS5700Available { get; set; }
+
+        public bool IsGSSRPSAvailiable { get; set; }
+
+        public bool IsSimGenAvailable { get; set; }
+
+        /// <summary>
+        /// The platform type the loaded test case names ("B-Series" ...).
+        /// </summary>
+        public string PlatformTypeInTC { get; set; }
+
+        public string TestExecutionStatus { get; set; }
+        #endregion
+    }
+}
