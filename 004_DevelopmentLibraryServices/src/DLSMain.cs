@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using DevelopmentLibraryServices.Platforms;
 
 namespace DevelopmentLibraryServices
 {
@@ -120,6 +121,8 @@ namespace DevelopmentLibraryServices
 
         private NationalInstruments.TestStand.Interop.API.SequenceContext m_TSContext = null;
         private SS.SS m_SS = null;
+        private BasePlatform m_SelectedPlatform = null;
+        private BasePlatform m_InitialSelectedPlatform = null;
         #endregion
 
         public DLSMain()
@@ -137,6 +140,28 @@ namespace DevelopmentLibraryServices
         public SS.SS SS
         {
             get { return m_SS; }
+        }
+
+        /// <summary>
+        /// The platform in use; the combined platform points it at each of its parts in turn.
+        /// </summary>
+        public BasePlatform SelectedPlatform
+        {
+            get { return m_SelectedPlatform; }
+            set { m_SelectedPlatform = value; }
+        }
+
+        public BasePlatform SelectedPlaform
+        {
+            get { return m_SelectedPlatform; }
+        }
+
+        /// <summary>
+        /// The platform built when the platform type was chosen; a failed connect goes back to it.
+        /// </summary>
+        public BasePlatform InitialSelectedPlatform
+        {
+            get { return m_InitialSelectedPlatform; }
         }
 
         public DLSControlModeEnum ControlMode
@@ -168,5 +193,17 @@ namespace DevelopmentLibraryServices
 
         public string TestExecutionStatus { get; set; }
         #endregion
+
+        /// <summary>
+        /// The vendor API object of an instrument of the selected platform; null when the
+        /// platform does not hold it.
+        /// </summary>
+        public object GetInstrumentHandleFromPlatform(SupportedInstruments instrument)
+        {
+            if (m_SelectedPlatform == null)
+                return null;
+            Instruments.IInstrument inst = m_SelectedPlatform.Instruments[instrument];
+            return inst == null ? null : inst.InstrumentInstance;
+        }
     }
 }

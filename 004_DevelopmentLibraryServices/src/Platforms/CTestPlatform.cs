@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServices.DLSException;
 using DevelopmentLibraryServices.Instruments;
 
 using System.Runtime.InteropServices;

@@ -10,10 +10,7 @@ namespace DevelopmentLibraryServices.Platforms
     {
         [System.Runtime.InteropServices.DispId(0)]
         T this[K index] { get; }
-        /// <summary>
-        /// Count exposes a setter, so implementers decide what assigning it means.
-        /// </summary>
-        int Count { set; get; }
+        int Count { get; }
         System.Collections.IEnumerator GetEnumerator();
     }
 }

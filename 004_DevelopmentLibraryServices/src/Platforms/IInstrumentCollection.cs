@@ -11,7 +11,7 @@ namespace DevelopmentLibraryServices.Platforms
     {
         [System.Runtime.InteropServices.DispId(0)]
         IInstrument this[DLSMain.SupportedInstruments index] { get; }
-        int Count { set; get; }
+        int Count { get; }
 
         System.Collections.IEnumerator GetEnumerator();
 
