@@ -13,12 +13,8 @@ namespace DevelopmentLibraryServices
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, System.Attribute[] filter)
 		{
 			PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(value, filter, true);
-			Type t = properties.GetType();
-			// The collection returned by TypeDescriptor is read-only; this private field is
-			// cleared through reflection so it can be changed, and f is null if the field is
-			// absent, which throws here.
-			FieldInfo f = t.GetField("readOnly", BindingFlags.Instance | BindingFlags.NonPublic);
-			f.SetValue(properties, false);
+			PropertyDescriptor[] result = new PropertyDescriptor[properties.Count];
+			int i = 0;
 
 			foreach (PropertyDescriptor property in properties)
 			{
@@ -28,22 +24,16 @@ namespace DevelopmentLibraryServices
 					(property.PropertyType.GetElementType() != null &&
 					 property.PropertyType.GetElementType().GetInterface("IStep") != null))
 				{
-					BrowsableAttribute browsable = 
-						(BrowsableAttribute) property.Attributes[typeof(BrowsableAttribute)];
-
-					// Only properties that already carry a BrowsableAttribute are hidden; a
-					// property with no such attribute stays visible.
-					if (browsable != null)
-					{
-						Type attr = browsable.GetType();
-						// This writes into the attribute instance the descriptor holds, which may
-						// be shared with other members, so the change can reach beyond this one
-						// property.
-						FieldInfo vfield = attr.GetField("browsable", BindingFlags.Instance | BindingFlags.NonPublic);
-						vfield.SetValue(browsable, false);
-					}
+					// The nested step gets its own descriptor marked not browsable; the attribute
+					// instances other properties share are left as they are.
+					result[i++] = TypeDescriptor.CreateProperty(property.ComponentType, property, BrowsableAttribute.No);
+				}
+				else
+				{
+					result[i++] = property;
 				}
 			}
+			properties = new PropertyDescriptorCollection(result);
 			return properties;
 		}
             
