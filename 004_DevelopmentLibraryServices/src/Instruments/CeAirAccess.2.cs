@@ -3,12 +3,8 @@ using eAirAccess.API;
 using System.Diagnostics;
 using System.Windows.Forms;
 using AirAccessHSLib;
-using DataClient;
-using PacketDotNet;
 using System.Runtime.CompilerServices;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServices.Configurations;
-using DevelopmentLibraryServices.Configurations.Results;
 using DevelopmentLibraryServices.Platforms;
 using eAirAccessInterfaces;
 

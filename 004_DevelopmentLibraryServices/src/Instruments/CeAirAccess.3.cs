@@ -2,6 +2,7 @@
 using System;
 using eAirAccess.API;
 using eAirAccess.API.eAirAccess_APIData;
+using eAirAccessInterfaces;
 using DevelopmentLibraryServices.Platforms;
 #endregion Using Directives
 

@@ -7,8 +7,6 @@ using AirAccess4GAPI_;
 using System.Windows.Forms;
 using System.Threading;
 using Miroria.AirAccessLib30;
-using DevelopmentLibraryServices.Protocols;
-using DevelopmentLibraryServices.Helpers;
 namespace DevelopmentLibraryServices.Instruments
 {
     public partial class CeAirAccess : BaseInstrument

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Runtime;
 using Miroria.AirAccessLib30;
 using Miroria.AirAccessLib30.AirAccessErrorCodes;
-using NationalInstruments.TestStand.Interop.API;
 using DevelopmentLibraryServices.Instruments;
 using eAirAccess.API;
 using eAirAccessInterfaces;

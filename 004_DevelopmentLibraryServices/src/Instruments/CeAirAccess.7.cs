@@ -4,8 +4,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using AirAccessHSLib;
 using Miroria.AirAccessLib30;
-using ATSerialControl;
-using LoggingFactory;
 
 namespace DevelopmentLibraryServices.Instruments
 {
@@ -877,6 +875,11 @@ namespace DevelopmentLibraryServices.Instruments
 			FAST_RESET =	1,
 			FULL_RESET =	2
 		};
+		// The eAirAccess result and message types, reached through this class by the steps (same
+		// names as eAirAccessInterfaces; the queue calls match them by name).
+		public enum eAAResultEnum { AAResult_Origination, CreateBearerReqResult, CreateBearerRspSentResult, PDNConnectRspResult, RCVD_EPS_EXTENDED_SERVICE_RESULT, Shh2, SignalingInformation_CellReselectionDetails, eAAResultEPSAuthentication, eAAResultEnum_EPSAttach, eAAResultUEContextModificationWithCSFBEnded, eAAResult_AAHSTestEvent, eAAResult_CDMARegistration, eAAResult_CDMAUEAttachedToPDN, eAAResult_CallSetupCompleted, eAAResult_CallTerminated, eAAResult_CellRedirectionResult, eAAResult_CellReselectionResult, eAAResult_EPSAttachRequested, eAAResult_EPSConnectedPDNList, eAAResult_EPSPDNConnect, eAAResult_EPSPDNDisConnect, eAAResult_EPSPDNDisonnect, eAAResult_EPSServiceRequested, eAAResult_FCHFrameStatistics, eAAResult_HandoverResult, eAAResult_IMSMsgFlowUserEvent, eAAResult_LTECellRedirectionResult, eAAResult_LTEMOSmsOverSGReceivedResult, eAAResult_LTEReleaseUEContextCompleted, eAAResult_LTE_SolicitedUEContextEstablishedDetails, eAAResult_MOIPRegistration, eAAResult_MeasurementReport, eAAResult_RachPreamble, eAAResult_SIPMessageAvailable, eAAResult_SMSDANResult, eAAResult_SessionConfigured, eAAResult_TC_ActivateTestMode, eAAResult_TC_CloseUETestLoop, eAAResult_TC_DeactivateTestMode, eAAResult_TC_OpenUETestLoop, eAAResult_TrackingAreaUpdateResult, eAAResult_UEAttachedToPDN, eAAResult_UlNasGenericTransportMsg, eAAResult_VSNCPNegotiation, eAAResult_ePDGApnRequest, eAAResult_ePDGPDNConnect, eAA_LTE_EPDGPDNConnectionResultDetails, eAA_LTE_EPSPDNConnectionResultDetails, eAA_LTE_LTERedirectionResultDetails, eAA_LTE_UEAttachedToPDNDetails, eAA_ReleaseUEContext, eAA_WiMAX_ServiceRequestDetails }
+		public enum eAAMessageTypeEnum { eAAMessageType_ALL_MESSAGE, eAAMessageType_Any, eAAMessageType_LTERRC_MeasurementReport }
+		public enum eAAConstStringEnum { }
 		#endregion Nested Types ---------------------------------------------------------
 	}
 }

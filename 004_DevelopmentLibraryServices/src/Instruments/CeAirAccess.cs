@@ -9,6 +9,8 @@ using DevelopmentLibraryServices.SS;
 using DevelopmentLibraryServices.SS.CoreNetwork;
 using Miroria.AirAccessLib30;
 using eAirAccessInterfaces;
+using Miroria.LTE.OTA;
+using AirAccessHSLib;
 namespace DevelopmentLibraryServices.Instruments {
   [Serializable]
   [ClassInterface(ClassInterfaceType.AutoDual)]
