@@ -25,11 +25,11 @@ namespace AthenaController
 
         /// <summary>
         /// The defaults are UDP, bidirectional, 30 seconds, and for each direction 1024-byte
-        /// packets, continuous traffic, the btOneEighthMs burst period, a tp1to1 ratio and an
+        /// packets, maximum traffic, the _100ms burst period, a OneToOne ratio and an
         /// interval of 4.
         /// </summary>
         private ProtocolEnum         mProtocol             = ProtocolEnum.UDP;
-        private DirectionEnum        mDirection            = DirectionEnum.Bidirectional;
+        private DirectionEnum        mDirection            = DirectionEnum.BiDirectional;
 
         /// <summary>
         /// This is a short, so the duration ranges from -32768 to 32767. Values are passed to the
@@ -42,15 +42,15 @@ namespace AthenaController
         /// negative values reach the server as given.
         /// </summary>
         private short                mTestPacketSize_DL    = 1024;
-        private TrafficEnum          mTrafficMode_DL       = TrafficEnum.Continous;
-        private BurstEnum            mBurstPeriod_DL       = BurstEnum.btOneEighthMs;
-        private TrafficRationEnum    mBurstTrafficToPauseRatio_DL = TrafficRationEnum.tp1to1;
+        private TrafficEnum          mTrafficMode_DL       = TrafficEnum.Maximum;
+        private BurstEnum            mBurstPeriod_DL       = BurstEnum._100ms;
+        private TrafficRationEnum    mBurstTrafficToPauseRatio_DL = TrafficRationEnum.OneToOne;
         private short                mFixedModeInterval_DL = 4;
 
         private short                mTestPacketSize_UL    = 1024;
-        private TrafficEnum          mTrafficMode_UL       = TrafficEnum.Continous;
-        private BurstEnum            mBurstPeriod_UL       = BurstEnum.btOneEighthMs;
-        private TrafficRationEnum    mBurstTrafficToPauseRatio_UL = TrafficRationEnum.tp1to1;
+        private TrafficEnum          mTrafficMode_UL       = TrafficEnum.Maximum;
+        private BurstEnum            mBurstPeriod_UL       = BurstEnum._100ms;
+        private TrafficRationEnum    mBurstTrafficToPauseRatio_UL = TrafficRationEnum.OneToOne;
         private short                mFixedModeInterval_UL = 4;
 
         private bool                 mError                = false;
@@ -433,7 +433,7 @@ namespace AthenaController
                 {
 
                     // The status is requested for the action ID held in the shared test settings.
-                    // Results are fetched only when this status is Completed.
+                    // Results are fetched only when this status is Complete.
                     AthenaStatusResponseV1 athStatus = pController.GetActionStatus( AthenaTestSettings.ActionId );
 
                     // This stays "UNKNOWN" unless the completed branch ran. An "Expired" or
@@ -442,11 +442,11 @@ namespace AthenaController
                     String strAthErrMsg = strUnknown;
                     bool bShowError     = false;
 
-                    // A Completed action status only means the server has finished the action. It
+                    // A Complete action status only means the server has finished the action. It
                     // is replaced with the status carried in the throughput result, so the switch
-                    // below reaches "Complete" only if the result itself also says Completed. The
+                    // below reaches "Complete" only if the result itself also says Complete. The
                     // result's error message is kept for the log.
-                    if( athStatus.Status == StatusEnum.Completed )
+                    if( athStatus.Status == StatusEnum.Complete )
                     {
                         AthenaThroughputTestResultV1 result = pController.GetThroughputResults( AthenaTestSettings.ActionId );                    
                         // Overwriting the status here is deliberate: from this point on, the
@@ -460,25 +460,19 @@ namespace AthenaController
                     bShowError = false;
                     // The server status is mapped to one of the strings the test manager reads:
                     // "Expired", "InProgress", "Complete", "Canceled", or the enum name itself for
-                    // Failed and Unknown. Every case listed above the default label falls through
-                    // to it, so Error, Fail, Invalid, Pass, Traffic, Generating, Pending and any
+                    // Unknown. Every case listed above the default label falls through
+                    // to it, so Error, Pending and any
                     // status not named here all report "Expired" and log the server message.
                     switch (athStatus.Status)
                     {
                         case StatusEnum.Error:
-                        case StatusEnum.Fail:
-                        case StatusEnum.Invalid:
-                        case StatusEnum.Pass:
-                        case StatusEnum.Traffic:
-                        case StatusEnum.Generating:
                         case StatusEnum.Pending:
                         default: mTestStatus = "Expired"; bShowError = true;   break;
     
-                        case StatusEnum.Queued:
-                        case StatusEnum.Validating: mTestStatus = "InProgress";         break;
-                        case StatusEnum.Completed:  mTestStatus = "Complete";           break;
-                        case StatusEnum.Cancel:     mTestStatus = "Canceled";   bShowError = true;  break;
-                        case StatusEnum.Failed:
+                        case StatusEnum.InProgress:
+                        case StatusEnum.Running:    mTestStatus = "InProgress";         break;
+                        case StatusEnum.Complete:   mTestStatus = "Complete";           break;
+                        case StatusEnum.Aborted:    mTestStatus = "Canceled";   bShowError = true;  break;
                         case StatusEnum.Unknown:    mTestStatus = athStatus.Status.ToString();      break;
                     }
 
