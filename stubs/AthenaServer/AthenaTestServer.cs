@@ -74,11 +74,18 @@ namespace AthenaServer
         {
             using( client )
             {
-                NetworkStream stream = client.GetStream();
-                object request;
-                while( ( request = AthenaMessage.Read( stream ) ) != null )
+                try
                 {
-                    AthenaMessage.Write( stream, Answer( request ) );
+                    NetworkStream stream = client.GetStream();
+                    object request;
+                    while( ( request = AthenaMessage.Read( stream ) ) != null )
+                    {
+                        AthenaMessage.Write( stream, Answer( request ) );
+                    }
+                }
+                catch( Exception ex )
+                {
+                    Console.WriteLine( "Connection dropped: " + ex.Message );
                 }
             }
         }
@@ -176,7 +183,7 @@ namespace AthenaServer
             {
                 directions.Add( new Thread( () => { try { Transfer( test.Uplink, test.Duration, result.Uplink ); } catch( Exception ex ) { failure = ex; } } ) );
             }
-            directions.ForEach( t => t.Start() );
+            directions.ForEach( t => { t.IsBackground = true; t.Start(); } );
             directions.ForEach( t => t.Join() );
             if( failure != null )
             {
@@ -208,28 +215,34 @@ namespace AthenaServer
                         try { receiver.Receive( ref from ); received++; }
                         catch( SocketException ) { if( !sending ) { break; } }
                     }
-                } );
+                } ) { IsBackground = true };
                 counter.Start();
 
-                Stopwatch clock = Stopwatch.StartNew();
-                long burstStart = 0;
-                while( clock.ElapsedMilliseconds < duration * 1000L )
+                try
                 {
-                    if( settings.TrafficMode == TrafficEnum.Burst && clock.ElapsedMilliseconds - burstStart >= (int)settings.BurstDuration )
+                    Stopwatch clock = Stopwatch.StartNew();
+                    long burstStart = 0;
+                    while( clock.ElapsedMilliseconds < duration * 1000L )
                     {
-                        Thread.Sleep( (int)settings.BurstDuration * (int)settings.TrafficToPauseRatio );
-                        burstStart = clock.ElapsedMilliseconds;
-                        continue;
-                    }
-                    sender.Send( packet, packet.Length, to );
-                    channel.PacketsSent++;
-                    if( settings.TrafficMode == TrafficEnum.Fixed && settings.Interval > 0 )
-                    {
-                        Thread.Sleep( settings.Interval );
+                        if( settings.TrafficMode == TrafficEnum.Burst && clock.ElapsedMilliseconds - burstStart >= (int)settings.BurstDuration )
+                        {
+                            Thread.Sleep( (int)settings.BurstDuration * (int)settings.TrafficToPauseRatio );
+                            burstStart = clock.ElapsedMilliseconds;
+                            continue;
+                        }
+                        sender.Send( packet, packet.Length, to );
+                        channel.PacketsSent++;
+                        if( settings.TrafficMode == TrafficEnum.Fixed && settings.Interval > 0 )
+                        {
+                            Thread.Sleep( settings.Interval );
+                        }
                     }
                 }
-                sending = false;
-                counter.Join();
+                finally
+                {
+                    sending = false;
+                    counter.Join();
+                }
                 channel.PacketsRecieved = received;
                 channel.AvgThroughput = duration > 0 ? received * packet.Length * 8F / duration / 1000000F : 0F;
             }
