@@ -922,7 +922,7 @@ namespace AccessPointController {
             try {
                 Debug.WriteTrace("APController - SetAggregationMode()");
 
-                if (AggregationMode == AP_AggregationMode.Aggregated) {
+                if (AggregationMode == AP_AggregationMode.A_MPDU) {
                     Send("config " + strTech + " 11nSupport a-mpdu tx priority all enable");
                 } else {
                     Send("config " + strTech + " 11nSupport a-mpdu tx priority all disable");

@@ -171,7 +171,7 @@ namespace AccessPointController {
                 if (File.Exists(path)) {
                     // The cast assumes the file deserializes to an APSettings. Its values replace
                     // the defaults as a whole object.
-                    _settings = (APSettings)DorteRa.Common.XmlFile.Load(path, typeof(APSettings));                   
+                    _settings = (APSettings)DorteRa.XmlUtilities.XmlFileHandler.ReadFromFile(path, typeof(APSettings));                   
                 } else {
                     SaveSettings();
                 }
@@ -197,7 +197,7 @@ namespace AccessPointController {
             //
             // Save settings
             //
-            DorteRa.Common.XmlFile.Save(path, _settings );
+            DorteRa.XmlUtilities.XmlFileHandler.SaveToFile(path, _settings );
 
             //
             // next time will load and store changes

@@ -1,5 +1,4 @@
 using System;
-using Common;
 
 namespace AccessPointController
 {
@@ -15,7 +14,7 @@ namespace AccessPointController
             ResponseClientSummary client = null;
             switch (AccessPointSettings.Model)
             {
-                case AccessPointType.Cisco3702e:
+                case AccessPointType.AIR_CAP3702E_A_K9:
                     client = ProcessCisco3702e();
                     break;
             }

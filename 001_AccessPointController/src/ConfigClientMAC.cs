@@ -84,7 +84,7 @@ namespace AccessPointController
 
             switch (AccessPointSettings.Model)
             {
-                case AccessPointType.CISCO_3702e:
+                case AccessPointType.AIR_CAP3702E_A_K9:
                     retCode = ProcessCisco3702e();
                     break;
                 default:

@@ -2,7 +2,7 @@ using System;
 
 namespace AccessPointController
 {
-    internal class Debug
+    public class Debug
     {
         #region Constants
         private const string MANUFACTURE_NAME = "DorteRa Solutions";

@@ -121,7 +121,7 @@ namespace AccessPointController
             //IF CISCO LWAPP
             switch (AccessPointSettings.Model)
             {
-                case AccessPointType.CISCO_LWAPP:
+                case AccessPointType.AIR_CAP3702E_A_K9:
                     result = ProcessCisco3702e();
                     break;
             }      

@@ -143,12 +143,12 @@ namespace AccessPointController
 
 			switch( AccessPointSettings.Model )
 			{
-				case AccessPointType.Cisco3702e:
+				case AccessPointType.AIR_CAP3702E_A_K9:
 				{
 					result = ProcessCisco3702e();
 
 					break;
-				} //case AccessPointType.Cisco3702e
+				} //case AccessPointType.AIR_CAP3702E_A_K9
 			} // switch( AccessPointSettings.Model )
 
 			return result;

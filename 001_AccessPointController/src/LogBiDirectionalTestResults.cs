@@ -1,5 +1,4 @@
 using System;
-using Common;
 using DevelopmentLibraryServices;
 using System.ComponentModel;
 using DLTestCase;

@@ -9,16 +9,8 @@ namespace AccessPointController
     //######################################################################################################################
     //###   DATA RATES
     //######################################################################################################################
-    public enum DataRateType
-    {
-        /// <summary>
-        /// NotSupported is the first member, so a DataRateType left at its default value means
-        /// NotSupported. The rate classes below set their own defaults explicitly.
-        /// </summary>
-        NotSupported,
-        Supported,
-        Basic
-    }
+    // DataRateType is declared once, in AccessPoint.cs {Mandatory, Supported, Disabled}, the members
+    // APController and ConfigAP use; this file's second copy {NotSupported, Supported, Basic} is left out.
 
 
     #endregion
@@ -76,7 +68,7 @@ namespace AccessPointController
     public class AP_802_11_DATA_RATES
     {
         /// <summary>
-        /// Every rate starts as Supported and none as Basic. Any basic rate has to be set
+        /// Every rate starts as Supported and none as Mandatory. Any mandatory rate has to be set
         /// explicitly by the caller. Fields run in ascending rate order from 1.0 to 54.0.
         /// </summary>
         public DataRateType DATA_RATE_1_0 = DataRateType.Supported;

@@ -3,7 +3,7 @@ namespace AccessPointController
     /// <summary> Common User Interface strings used among modules.  Some of the strings may be unique to this
     /// module, but they are all centralized here for ease of maintenance and minimization of spelling errors.
     /// </summary>
-    internal class UIString
+    public class UIString
 	{
 		/// <summary> File for saving AP settings. </summary>
 		public const string APSettingsFilename = "APSettings.xml";
