@@ -675,6 +675,7 @@ namespace AccessPointController
                         if (_mcs15 == McsType.Disabled) mcs.MCS_15 = false;
 
                         controller.Set802_11nMCS(mcs, _rfTech);
+                        controller.SetAggregationMode(_rfTech, _packetAggregation == PacketAggregationType.A_MPDU ? AP_AggregationMode.A_MPDU : AP_AggregationMode.A_MSDU);
                         // 11n is switched on after its MCS set is applied. The 11n state is never
                         // switched off here when Use11n is false.
                         controller.SetNetworkState_11n(true, _rfTech);

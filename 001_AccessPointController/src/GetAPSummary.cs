@@ -196,9 +196,7 @@ namespace AccessPointController
 					if ( rsp.NumberOfAPs == 1 )
 					{
                         List<ApSummaryInfo> apInfo = rsp.SummaryInfo;
-                        // Index 0 is taken on the assumption that the summary list holds this
-                        // call's entries first. That list is static and is only ever appended to,
-                        // so after a repeat run index 0 can hold an earlier row.
+                        // The summary list holds this call's rows only, so index 0 is this AP.
                         _apSummaryInfo = apInfo[0];
 
 						// The comparison is exact and case-sensitive, so any other region or

@@ -77,8 +77,7 @@ namespace AccessPointController
 		/// </summary>
 		public static int _numAPs = 0;
         /// <summary>
-        /// This list is static and never cleared, so each Extract appends to the rows from earlier
-        /// calls.
+        /// This list is static; each Extract starts it afresh.
         /// </summary>
         public static List<ApSummaryInfo> _apSummaryInfo = new List<ApSummaryInfo>();
 		#endregion
@@ -110,6 +109,7 @@ namespace AccessPointController
 		public static ResponseApSummary Extract( List<String> Data )
 		{
 			ResponseApSummary points = new ResponseApSummary();
+			_apSummaryInfo = new List<ApSummaryInfo>();
 			
 			try
 			{
@@ -143,19 +143,20 @@ namespace AccessPointController
                         List<string> dataEntries = Data[index].Split(' ').ToList();
 
                         // Splitting on single spaces leaves empty entries between runs of spaces,
-                        // and those are dropped here. A field with an inner space, such as
-                        // "default location", therefore splits into two entries and shifts every
-                        // later column.
-                        dataEntries.RemoveAll(dataEntry => dataEntry == "" || dataEntry == "\n");
+                        // and those are dropped here. A location with an inner space, such as
+                        // "default location", spans several entries, so the last three columns
+                        // are counted from the end.
+                        dataEntries.RemoveAll(dataEntry => dataEntry.Trim() == "");
+                        int last = dataEntries.Count - 1;
 
                         info.Name = dataEntries[0];
                         info.Slot = dataEntries[1];
                         info.Model = dataEntries[2];
                         info.MAC = dataEntries[3];
-                        info.Location = dataEntries[4];
-                        info.Country = dataEntries[5];
-                        info.IP = dataEntries[6];
-                        info.Clients = Convert.ToInt32(dataEntries[7]);
+                        info.Location = string.Join(" ", dataEntries.GetRange(4, last - 6));
+                        info.Country = dataEntries[last - 2];
+                        info.IP = dataEntries[last - 1];
+                        info.Clients = Convert.ToInt32(dataEntries[last]);
                         _apSummaryInfo.Add(info);
                     }
                 }
