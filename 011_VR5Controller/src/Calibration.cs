@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using AccessPointController;
-using DorteRa.Common;
+using DorteRa.XmlUtilities;
 
 namespace VR5Controller
 {
@@ -136,7 +136,7 @@ namespace VR5Controller
                 // A missing file is the only thing that produces defaults. An existing but
                 // unreadable file goes to the catch block and leaves the previous set in place.
                 if (File.Exists(filename))
-                    _calibrationDataSystem = (CalibrationDataSet)XmlFile.Load(filename, typeof(CalibrationDataSet));
+                    _calibrationDataSystem = (CalibrationDataSet)XmlFileHandler.ReadFromFile(filename, typeof(CalibrationDataSet));
 
 
                 else
@@ -202,7 +202,7 @@ namespace VR5Controller
                 if (!Directory.Exists(path))
                     Directory.CreateDirectory(path);
 
-                XmlFile.Save(filename, Calibration);
+                XmlFileHandler.SaveToFile(filename, Calibration);
 
             }
             catch (Exception ex)
@@ -260,7 +260,7 @@ namespace VR5Controller
 
 
                 if (File.Exists(filename))
-                    _calibrationDataUE = (CalibrationDataUE)XmlFile.Load(filename, typeof(CalibrationDataUE));
+                    _calibrationDataUE = (CalibrationDataUE)XmlFileHandler.ReadFromFile(filename, typeof(CalibrationDataUE));
              
 
                 else
@@ -318,7 +318,7 @@ namespace VR5Controller
                 if (!Directory.Exists(path))
                     Directory.CreateDirectory(path);
 
-                XmlFile.Save(filename, Calibration);
+                XmlFileHandler.SaveToFile(filename, Calibration);
 
             }
             catch(Exception ex)

@@ -56,7 +56,7 @@ namespace VR5Controller
     /// <summary>
     /// Default source signal bandwidth
     /// </summary>
-    public enum SourceSignalBW { _20MHz, _40MHz, _80MHz }
+    public enum SourceSignalBW { _20MHz, _40MHz, _80MHz, _NONE }
 
 
 }

@@ -1,7 +1,5 @@
 using DevelopmentLibraryServices;
 using System.Windows.Forms;
-using RALMEDEX.Common.Interface.Services;
-using VR7.AccessPointControl;
 using System.Xml.Serialization;
 using System.Collections.Generic;
 

@@ -1,8 +1,6 @@
 using System;
 using DevelopmentLibraryServices;
 using System.Windows.Forms;
-using RALMEDEX.Common.Interface.Services;
-using VR7.AccessPointControl;
 
 namespace VR5Controller
 {

@@ -244,8 +244,8 @@ namespace VR5Controller
       {
         Debug.WriteTrace("VR5Controller - SetConnectionSetup()");
 
-        // Drops the first three characters of the enum name, so CS_2x2_BI_TDDf is sent as
-        // "2x2_BI_TDDf". A name shorter than three characters throws, and the method returns
+        // Drops the first three characters of the enum name, so CS_2X2_BI_TDDe is sent as
+        // "2X2_BI_TDDe". A name shorter than three characters throws, and the method returns
         // false.
         Send("CON:LIB " + ConnSetup.ToString().Remove(0, 3));
 
@@ -303,7 +303,7 @@ namespace VR5Controller
         Send(ChanModDef + "BYPTYPe " + CurrChannel.BypassType.ToString());
 
         // Make sure that all relevant channels are in the channel model
-        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2x2_BI_TDDf)
+        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2X2_BI_TDDe)
         {
           // NumberOfAntennas reads the settings file on each access. The RLINK paths are switched
           // only in the 2x2 setup: off for one antenna, on for any other count.
@@ -340,7 +340,7 @@ namespace VR5Controller
           Send(ChanModDef + "BYPass ON");
         }
 
-        if (CurrChannel.BypassMode == ChannelModel.PropBypassMode.No_Bypass)
+        if (CurrChannel.BypassMode == ChannelModel.PropBypassMode.Fade_Both_Directions)
         {
           Send(ChanModDef + "BYPAB OFF");
           Send(ChanModDef + "BYPBA OFF");
@@ -387,7 +387,7 @@ namespace VR5Controller
         Send("PORT:" + CurrPort.A1.Name + ":ICBL " + CurrPort.A1.CableLoss.ToString());
         Send("PORT:" + CurrPort.A1.Name + ":CFAC " + CurrPort.A1.CrestFactor.ToString());
         Send("PORT:" + CurrPort.A1.Name + ":INP " + CurrPort.A1.ExpectedPower.ToString());
-        if (CurrPort.A1.MeasType == MeasurementType.Triggered)
+        if (CurrPort.A1.MeasType == InputMeasType.Triggered)
         {
           Send("PORT:" + CurrPort.A1.Name + ":MEAS:ITYPE TRIG");
         }
@@ -409,7 +409,7 @@ namespace VR5Controller
         Send("PORT:" + CurrPort.A2.Name + ":ICBL " + CurrPort.A2.CableLoss.ToString());
         Send("PORT:" + CurrPort.A2.Name + ":CFAC " + CurrPort.A2.CrestFactor.ToString());
         Send("PORT:" + CurrPort.A2.Name + ":INP " + CurrPort.A2.ExpectedPower.ToString());
-        if (CurrPort.A1.MeasType == MeasurementType.Triggered)
+        if (CurrPort.A1.MeasType == InputMeasType.Triggered)
         {
           Send("PORT:" + CurrPort.A2.Name + ":MEAS:ITYPE TRIG");
         }
@@ -432,7 +432,7 @@ namespace VR5Controller
         Send("PORT:" + CurrPort.B1.Name + ":ICBL " + CurrPort.B1.CableLoss.ToString());
         Send("PORT:" + CurrPort.B1.Name + ":CFAC " + CurrPort.B1.CrestFactor.ToString());
         Send("PORT:" + CurrPort.B1.Name + ":INP " + CurrPort.B1.ExpectedPower.ToString());
-        if (CurrPort.B1.MeasType == MeasurementType.Triggered)
+        if (CurrPort.B1.MeasType == InputMeasType.Triggered)
         {
           Send("PORT:" + CurrPort.B1.Name + ":MEAS:ITYPE TRIG");
         }
@@ -443,7 +443,7 @@ namespace VR5Controller
         Send("PORT:" + CurrPort.B1.Name + ":MEAS:TTHR " + CurrPort.B1.TrigThreshold.ToString());
 
         //PORT B2
-        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2x2_BI_TDDf)
+        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2X2_BI_TDDe)
         {
           // B2 is sent only in the 2x2 setup; every other setup configures A1, A2 and B1 alone.
           // The output, C/N, noise and power methods follow the same rule.
@@ -458,7 +458,7 @@ namespace VR5Controller
           Send("PORT:" + CurrPort.B2.Name + ":ICBL " + CurrPort.B2.CableLoss.ToString());
           Send("PORT:" + CurrPort.B2.Name + ":CFAC " + CurrPort.B2.CrestFactor.ToString());
           Send("PORT:" + CurrPort.B2.Name + ":INP " + CurrPort.B2.ExpectedPower.ToString());
-          if (CurrPort.B2.MeasType == MeasurementType.Triggered)
+          if (CurrPort.B2.MeasType == InputMeasType.Triggered)
           {
             Send("PORT:" + CurrPort.B2.Name + ":MEAS:ITYPE TRIG");
           }
@@ -552,7 +552,7 @@ namespace VR5Controller
         }
 
         //PORT B2
-        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2x2_BI_TDDf)
+        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2X2_BI_TDDe)
         {
           Send("PORT:" + Ports.B2.Name + ":OCBL " + Ports.B2.CableLoss.ToString());
           Send("PORT:" + Ports.B2.Name + ":OUTP " + Ports.B2.OutputPower.ToString());
@@ -594,7 +594,7 @@ namespace VR5Controller
         Send("PORT:" + Ports.A2.Name + ":INT:CTON " + Ports.A2.CtoNRatio.ToString());
         Send("PORT:" + Ports.B1.Name + ":INT:CTON " + Ports.B1.CtoNRatio.ToString());
         
-        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2x2_BI_TDDf)
+        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2X2_BI_TDDe)
         {
           Send("PORT:" + Ports.B2.Name + ":INT:CTON " + Ports.B2.CtoNRatio.ToString());
         }
@@ -648,7 +648,7 @@ namespace VR5Controller
         }
 
         //PORT B2
-        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2x2_BI_TDDf)
+        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2X2_BI_TDDe)
         {
           if (Ports.B2.NoiseEnabled)
           {
@@ -684,7 +684,7 @@ namespace VR5Controller
         Send("PORT:" + Ports.B1.Name + ":OUTP " + Ports.B1.OutputPower.ToString());
 
         //PORT B2
-        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2x2_BI_TDDf)
+        if (VR5Settings.ConnectionSetup == ConnectionSetupModel.CS_2X2_BI_TDDe)
         {
           Send("PORT:" + Ports.B2.Name + ":OUTP " + Ports.B2.OutputPower.ToString());
         }

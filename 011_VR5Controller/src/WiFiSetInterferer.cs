@@ -2,9 +2,7 @@ using System;
 using DevelopmentLibraryServices;
 using System.ComponentModel;
 using System.Windows.Forms;
-using RALMEDEX.Common.Interface.Services;
 using System.Runtime.InteropServices;
-using VR7.AccessPointControl;
 
 namespace VR5Controller
 {

@@ -1,0 +1,212 @@
+// Stands in for the VR5 channel emulator (011 VR5Controller): a raw TCP text server on 127.0.0.1.
+// It sends a short banner on accept, reads CRLF-ended commands and answers each in one write:
+// "\r\n", the reply line if the command is a query, then the prompt "VR5>". It keeps the
+// topology (CON:LIB), channel models (CHMn:), links (RLINK:), per-port settings (PORT:p:),
+// the play state (EMUL:) and a SCPI error queue (ERR?, *CLS). Any stored setting is read back by
+// the same header followed by '?'; PORT:p:MEAS:ILEV? reports the port's input level (INP).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+
+namespace VR5Emulator
+{
+    public class VR5Emulator
+    {
+        private const string PROMPT = "VR5>";
+        private TcpListener _listener;
+        private readonly object _lock = new object();
+
+        /// <summary>Ports of each connection setup; a PORT: command for any other port is refused.</summary>
+        public static readonly Dictionary<string, string[]> Topologies = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "2x1_BI_TDDe", new[] { "A1", "A2", "B1" } },
+            { "2X2_BI_TDDe", new[] { "A1", "A2", "B1", "B2" } },
+        };
+
+        // header pattern (PORT: headers match after the port) and the values it takes
+        private static readonly string[][] Headers =
+        {
+            new[] { @"RPI:TCPECHO", "TRUE|FALSE" },
+            new[] { @"CON:DBIC", "TRUE|FALSE" },
+            new[] { @"CHM[1-8]:LIB", "*" },
+            new[] { @"CHM[1-8]:BYPTYPE", "SISO|BUTLER" },
+            new[] { @"CHM[1-8]:(BYPAB|BYPBA|BYPASS)", "ON|OFF" },
+            new[] { @"RLINK:(AB|BA)[12][12]", "ON|OFF" },
+            new[] { @"PORT:(INFREQ|ICBL|CFAC|INP|MEAS:TTHR|OCBL|OUTP|INT:NBW|INT:RBW|INT:CTON)", "#" },
+            new[] { @"PORT:INBWM", "40MHZ|100MHZ" },
+            new[] { @"PORT:MEAS:ITYPE", "TRIG|CONT" },
+            new[] { @"PORT:INT:UNITS", "CTON" },
+            new[] { @"PORT:INT:MODE", "ON|OFF" },
+            new[] { @"EMUL:(PLAY|PAUSE|STOP)", "" },
+        };
+
+        public string Topology = "2X2_BI_TDDe";
+        public string PlayState = "STOP";
+        public string Identity = "VR5 stand-in,VR5,0,0";
+        /// <summary>Every stored setting by its upper-case header, e.g. "PORT:A1:OUTP" or "CHM1:LIB".</summary>
+        public Dictionary<string, string> Settings = new Dictionary<string, string>();
+        public Queue<string> Errors = new Queue<string>();
+        /// <summary>Every command received, in order.</summary>
+        public List<string> Log = new List<string>();
+
+        public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
+
+        /// <summary>Port 0 takes a free port; Port tells which.</summary>
+        public VR5Emulator(int port)
+        {
+            _listener = new TcpListener(IPAddress.Loopback, port);
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            new Thread(AcceptLoop) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            _listener.Stop();
+        }
+
+        private void AcceptLoop()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = _listener.AcceptTcpClient();
+                    client.NoDelay = true;
+                    // the client drains this banner right after connecting
+                    byte[] banner = Encoding.ASCII.GetBytes("VR5 Channel Emulator\r\n");
+                    client.GetStream().Write(banner, 0, banner.Length);
+                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
+                }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        }
+
+        private void Serve(TcpClient client)
+        {
+            using (client)
+            {
+                NetworkStream stream = client.GetStream();
+                StringBuilder line = new StringBuilder();
+                try
+                {
+                    int b;
+                    while ((b = stream.ReadByte()) >= 0)
+                    {
+                        if (b == '\r') continue;
+                        if (b != '\n') { line.Append((char)b); continue; }
+
+                        string reply = Execute(line.ToString().Trim());
+                        byte[] data = Encoding.ASCII.GetBytes("\r\n" + (reply == null ? "" : reply + "\r\n") + PROMPT);
+                        stream.Write(data, 0, data.Length);
+                        line.Length = 0;
+                    }
+                }
+                catch (Exception) { }
+            }
+        }
+
+        /// <summary>Runs one command and returns the reply line of a query, or null.</summary>
+        public string Execute(string command)
+        {
+            lock (_lock)
+            {
+                Log.Add(command);
+                if (command.Length == 0)
+                    return null;
+
+                int space = command.IndexOf(' ');
+                string header = (space < 0 ? command : command.Substring(0, space)).ToUpperInvariant();
+                string value = space < 0 ? "" : command.Substring(space + 1).Trim();
+
+                switch (header)
+                {
+                    case "ERR?":
+                        return Errors.Count > 0 ? Errors.Dequeue() : "0,\"No error\"";
+                    case "*CLS":
+                        Errors.Clear();
+                        return null;
+                    case "*IDN?":
+                        return Identity;
+                    case "CON:LIB?":
+                        return Topology;
+                    case "EMUL?":
+                        return PlayState;
+                    case "CON:LIB":
+                        if (!Topologies.ContainsKey(value))
+                            return Error(-224, "Illegal parameter value");
+                        Topology = value;
+                        return null;
+                }
+
+                // PORT:p:... headers are checked without the port, which must be in the topology
+                string pattern = header.TrimEnd('?');
+                Match port = Regex.Match(pattern, @"^PORT:([AB][12]):");
+                if (port.Success)
+                {
+                    if (Array.IndexOf(Topologies[Topology], port.Groups[1].Value) < 0)
+                        return Error(-221, "Settings conflict");
+                    pattern = "PORT:" + pattern.Substring(port.Length);
+                }
+
+                if (header.EndsWith("?"))
+                {
+                    string key = header.TrimEnd('?');
+                    if (port.Success && pattern == "PORT:MEAS:ILEV")
+                        key = "PORT:" + port.Groups[1].Value + ":INP";
+                    string stored;
+                    if (Settings.TryGetValue(key, out stored))
+                        return stored;
+                    return Error(-230, "Data corrupt or stale");
+                }
+
+                foreach (string[] h in Headers)
+                {
+                    if (!Regex.IsMatch(pattern, "^" + h[0] + "$"))
+                        continue;
+                    if (h[1] == "")
+                    {
+                        if (value.Length > 0)
+                            return Error(-108, "Parameter not allowed");
+                        PlayState = header.Substring(5);
+                        return null;
+                    }
+                    double number;
+                    bool ok = h[1] == "*" ? value.Length > 0
+                        : h[1] == "#" ? double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number)
+                        : Array.IndexOf(h[1].Split('|'), value.ToUpperInvariant()) >= 0;
+                    if (!ok)
+                        return Error(-224, "Illegal parameter value");
+                    Settings[header] = value;
+                    return null;
+                }
+                return Error(-113, "Undefined header");
+            }
+        }
+
+        private string Error(int code, string message)
+        {
+            Errors.Enqueue(code.ToString(CultureInfo.InvariantCulture) + ",\"" + message + "\"");
+            return null;
+        }
+
+        /// <summary>VR5Emulator.exe [port]; stops on Enter or end of input.</summary>
+        public static void Main(string[] args)
+        {
+            VR5Emulator server = new VR5Emulator(args.Length > 0 ? int.Parse(args[0]) : 3000);
+            server.Start();
+            Console.WriteLine("VR5 stand-in listening on 127.0.0.1:" + server.Port);
+            Console.ReadLine();
+            server.Stop();
+        }
+    }
+}
