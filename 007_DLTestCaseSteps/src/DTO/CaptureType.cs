@@ -1,11 +1,8 @@
-using DLTestCase;
 using PacketDotNet;
 using PacketDotNet.Utils;
 using SharpPcap;
 using System.Net.Sockets;
 using System.Xml.Serialization;
-using DeeUtilities;
-using DLTestCaseSteps.DTO.SwitchGearLog;
 
 namespace DLTestCaseSteps.DTO
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.ComponentModel;
+using DLTestCaseSteps.QuerySteps;
 namespace DLTestCaseSteps.DTO
 {
 

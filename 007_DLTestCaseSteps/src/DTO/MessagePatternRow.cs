@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using DLTestCase;
+using DLTestCaseSteps.QuerySteps;
 
 namespace DLTestCaseSteps.DTO
 {

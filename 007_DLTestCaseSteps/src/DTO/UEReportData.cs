@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DLTestCase;
-using DevelopmentLibraryServices;
-using DeeUtilities;
 using DLTestCaseSteps.Util;
 using Microsoft.Win32;
 using System.Xml.Serialization;

@@ -1,8 +1,6 @@
 using DLTestCaseSteps.Util;
 using DLTestCaseSteps.DTO;
-using DLTestCase.LoggingQuery;
 using System.Windows.Forms;
-using DLTestCaseSteps.QuerySteps.QueryWebServiceReference;
 using System.Drawing.Design;
 
 namespace DLTestCaseSteps.QuerySteps
