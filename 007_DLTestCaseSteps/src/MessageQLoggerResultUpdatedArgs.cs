@@ -1,7 +1,5 @@
 namespace DLTestCaseSteps
 {
-    using DevelopmentLibraryServices.Instruments.CeAirAccess;
-    using DevelopmentLibraryServices.Instruments.DDMU2A;
     using SharpPcap.LibPcap;
     using System;
     using System.Runtime.CompilerServices;

@@ -1,17 +1,10 @@
-using DLTestCase;
-using DevelopmentLibraryServices;
 using System.Drawing.Design;
 using DLTestCaseSteps.DTO;
 using DLTestCaseSteps.Interfaces;
 using System.Windows.Forms;
 using DLTestCaseSteps.Util;
 using DLTestCaseSteps.ConfigurationSteps;
-using DLTestCaseSteps.Wimax;
 using System.ServiceModel;
-using DLTestCaseSteps.LoggingWebServiceReference;
-using DLTestCaseSteps.MiroriaService;
-using DLTestCaseSteps.DataServices;
-using DLTestCaseSteps.SIPCommService;
 
 namespace DLTestCaseSteps.ActionSteps
 {

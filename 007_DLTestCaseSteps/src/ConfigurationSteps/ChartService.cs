@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DLTestCaseSteps.DTO;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using Message = DLTestCaseSteps.DTO.Message;
 using System.ServiceModel.Description;
 using DLTestCaseSteps.Util;
 using System.Diagnostics;

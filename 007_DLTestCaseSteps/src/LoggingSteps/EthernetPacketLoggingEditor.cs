@@ -15,7 +15,7 @@ namespace DLTestCaseSteps.LoggingSteps
         /// Holds only capture devices that have been enumerated; it is cleared and refilled on
         /// every local or remote refresh, so an IP resolves only against the last list loaded.
         /// </summary>
-        List<SharpPcap.WinPcap.WinPcapDevice> deviceList = new List<SharpPcap.WinPcap.WinPcapDevice>();
+        List<SharpPcap.LibPcap.LibPcapLiveDevice> deviceList = new List<SharpPcap.LibPcap.LibPcapLiveDevice>();
 
         // Whether the test has been started.
         private bool testStarted = false;
@@ -82,7 +82,7 @@ namespace DLTestCaseSteps.LoggingSteps
             devices.Refresh();
             if (devices != null)
             {
-                foreach (SharpPcap.WinPcap.WinPcapDevice dev in devices)
+                foreach (SharpPcap.LibPcap.LibPcapLiveDevice dev in devices)
                 {
                     deviceList.Add(dev);
                 }
@@ -132,11 +132,11 @@ namespace DLTestCaseSteps.LoggingSteps
         /// Returns the first device with a non link-local address whose text equals ip exactly;
         /// returns null if none match or the list is empty.
         /// </summary>
-        private SharpPcap.WinPcap.WinPcapDevice GetDeviceByIP(string ip)
+        private SharpPcap.LibPcap.LibPcapLiveDevice GetDeviceByIP(string ip)
         {
             if (deviceList.Count != 0)
             {
-                foreach (SharpPcap.WinPcap.WinPcapDevice dev in deviceList)
+                foreach (SharpPcap.LibPcap.LibPcapLiveDevice dev in deviceList)
                 {
                     if (dev.Addresses.Count > 0)
                     {
@@ -169,7 +169,7 @@ namespace DLTestCaseSteps.LoggingSteps
             {
                 cbIP.Items.Clear();
 
-                foreach (SharpPcap.WinPcap.WinPcapDevice dev in deviceList)
+                foreach (SharpPcap.LibPcap.LibPcapLiveDevice dev in deviceList)
                 {
                     if (dev.Addresses.Count > 0)
                     {
@@ -216,7 +216,7 @@ namespace DLTestCaseSteps.LoggingSteps
         {
             // The device is looked up again by the IP text, so the capture stops only if the IP
             // still resolves in the current list.
-            SharpPcap.WinPcap.WinPcapDevice dev = GetDeviceByIP(cbIP.Text);
+            SharpPcap.LibPcap.LibPcapLiveDevice dev = GetDeviceByIP(cbIP.Text);
             if (dev != null)
             {
                 Util.PcapService.Service.StopCaptureToFile(dev);
@@ -325,7 +325,7 @@ namespace DLTestCaseSteps.LoggingSteps
             // Empty text leaves the previous description shown.
             if (!cbIP.Text.Equals(""))
             {
-                SharpPcap.WinPcap.WinPcapDevice dev = GetDeviceByIP(cbIP.Text);
+                SharpPcap.LibPcap.LibPcapLiveDevice dev = GetDeviceByIP(cbIP.Text);
                 if (dev != null)
                 {
                     lbInterfaceDes.Text = dev.Description;
@@ -359,15 +359,15 @@ namespace DLTestCaseSteps.LoggingSteps
                 }
                 else
                 {
-                    SharpPcap.WinPcap.WinPcapDevice dev = GetDeviceByIP(cbIP.Text);
+                    SharpPcap.LibPcap.LibPcapLiveDevice dev = GetDeviceByIP(cbIP.Text);
                     if (dev != null)
                     {
                         // Flags exclude both remote and local capture traffic, and promiscuous
                         // mode is added when it is checked.
-                        SharpPcap.WinPcap.OpenFlags flag = SharpPcap.WinPcap.OpenFlags.NoCaptureRemote | SharpPcap.WinPcap.OpenFlags.NoCaptureLocal;
+                        SharpPcap.DeviceModes flag = SharpPcap.DeviceModes.NoCaptureRemote | SharpPcap.DeviceModes.NoCaptureLocal;
                         if (chbPromiscuous.Checked)
                         {
-                            flag = flag | SharpPcap.WinPcap.OpenFlags.Promiscuous;
+                            flag = flag | SharpPcap.DeviceModes.Promiscuous;
                         }
                         try
                         {

@@ -253,17 +253,17 @@ namespace DLTestCaseSteps.QuerySteps
             info.TimeStamp = rawPacket.Timeval.Date;
 
             if (rawPacket.LinkLayerType == PacketDotNet.LinkLayers.Ethernet
-                || rawPacket.LinkLayerType == PacketDotNet.LinkLayers.LinuxSLL)
+                || rawPacket.LinkLayerType == PacketDotNet.LinkLayers.LinuxSll)
             {
                 Packet fullPkt = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
                 // Linux cooked-capture frames sent by the capturing host itself are skipped.
-                if ((rawPacket.LinkLayerType == PacketDotNet.LinkLayers.LinuxSLL
-                     && ((LinuxSLLPacket)fullPkt).Type == LinuxSLLType.PacketSentByUs))
+                if ((rawPacket.LinkLayerType == PacketDotNet.LinkLayers.LinuxSll
+                     && ((LinuxSllPacket)fullPkt).Type == LinuxSllType.PacketSentByUs))
                 {
                     return default(T);
                 }
 
-                IpPacket ip = IpPacket.GetEncapsulated(fullPkt);
+                IPPacket ip = fullPkt.Extract<IPPacket>();
 
                 if (null != ip
                     && (parent != null || referenceIP == System.Net.IPAddress.None || ip.DestinationAddress.Equals(referenceIP) || ip.SourceAddress.Equals(referenceIP)))
@@ -498,11 +498,11 @@ namespace DLTestCaseSteps.QuerySteps
         /// followed by the new payload. The link-layer protocol type is then rewritten to match
         /// that payload.
         /// </summary>
-        internal RawCapture ModifyPayload(RawCapture rawCapture, IpPacket ip, int payloadType, byte[] payload)
+        internal RawCapture ModifyPayload(RawCapture rawCapture, IPPacket ip, int payloadType, byte[] payload)
         {
             int headerSize = 0;
             if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.Ethernet) headerSize = EthernetFields.HeaderLength;
-            else if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.LinuxSLL) headerSize = LinuxSLLFields.SLLHeaderLength;
+            else if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.LinuxSll) headerSize = LinuxSllFields.SLLHeaderLength;
             else throw new Exception("ReplacePayload: Unexpected LinkLayerType=" + rawCapture.LinkLayerType);
 
             if (ip != null)
@@ -516,7 +516,7 @@ namespace DLTestCaseSteps.QuerySteps
             Array.Copy(payload, 0, newBytes, headerSize, payload.Length);
 
             if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.Ethernet) BigEndianBitsConverter.BigEndianCopyUInt16(newBytes, EthernetFields.TypePosition, LinkLayerPacketType(payloadType, payload));
-            else if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.LinuxSLL) BigEndianBitsConverter.BigEndianCopyUInt16(newBytes, LinuxSLLFields.EthernetProtocolTypePosition, LinkLayerPacketType(payloadType, payload));
+            else if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.LinuxSll) BigEndianBitsConverter.BigEndianCopyUInt16(newBytes, LinuxSllFields.EthernetProtocolTypePosition, LinkLayerPacketType(payloadType, payload));
 
             return new RawCapture(rawCapture.LinkLayerType, rawCapture.Timeval, newBytes);
         }
@@ -529,20 +529,20 @@ namespace DLTestCaseSteps.QuerySteps
         /// </summary>
         private ushort LinkLayerPacketType(int protocol, byte[] payload)
         {
-            switch ((IPProtocolType)(byte)protocol)
+            switch ((ProtocolType)(byte)protocol)
             {
-                case IPProtocolType.ICMP:
-                case IPProtocolType.IPIP:
+                case ProtocolType.Icmp:
+                case ProtocolType.IPv4:
                     return 0x0800; // Internet Protocol
-                case IPProtocolType.HOPOPTS:
-                case IPProtocolType.IPV6:
-                case IPProtocolType.ROUTING:
-                case IPProtocolType.FRAGMENT:
-                case IPProtocolType.ICMPV6:
-                case IPProtocolType.NONE:
-                case IPProtocolType.DSTOPTS:
+                case ProtocolType.IPv6HopByHopOptions:
+                case ProtocolType.IPv6:
+                case ProtocolType.IPv6RoutingHeader:
+                case ProtocolType.IPv6FragmentHeader:
+                case ProtocolType.IcmpV6:
+                case ProtocolType.IPv6NoNextHeader:
+                case ProtocolType.IPv6DestinationOptions:
                     return 0x86DD; // Internet Protocol Version 6
-                case IPProtocolType.RAW:
+                case ProtocolType.Raw:
                     // The high four bits of the first byte hold the IP version, so 0x60 gives 6.
                     int version = BigEndianBitsConverter.BigEndianBitsToUInt4(payload, 0);
                     if (version == 6)
@@ -623,7 +623,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 Packet fullPkt = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
 
-                UdpPacket udp = UdpPacket.GetEncapsulated(fullPkt);
+                UdpPacket udp = fullPkt.Extract<UdpPacket>();
                 if (udp != null && udp.PayloadData != null)
                 {
                     // Check for encapsulation
@@ -645,7 +645,7 @@ namespace DLTestCaseSteps.QuerySteps
                             ethernetInfo = innerPacket;
 
                             fullPkt = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-                            udp = UdpPacket.GetEncapsulated(fullPkt);
+                            udp = fullPkt.Extract<UdpPacket>();
                             if (udp != null && udp.PayloadData != null)
                             {
                                 // Size limits apply to the inner UDP payload; -1 disables each

@@ -75,10 +75,10 @@ namespace DLTestCaseSteps.QuerySteps
                     rawPacket = sipInfo.espPacket;
 
                 Packet packet = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-                PacketDotNet.TransportPacket transportPacket = PacketDotNet.UdpPacket.GetEncapsulated(packet);
+                PacketDotNet.TransportPacket transportPacket = packet.Extract<PacketDotNet.UdpPacket>();
 
                 if (transportPacket == null)
-                    transportPacket = PacketDotNet.TcpPacket.GetEncapsulated(packet);
+                    transportPacket = packet.Extract<PacketDotNet.TcpPacket>();
 
                 if (transportPacket != null && transportPacket.PayloadData != null && transportPacket.PayloadData.Length > 0)
                 {

@@ -96,10 +96,10 @@ namespace DLTestCaseSteps.QuerySteps
                 // protocol field can be read. The DTO returned by the base is not used for this
                 // test.
                 var linkLayerPacket = PacketDotNet.Packet.ParsePacket( rawPacket.LinkLayerType, rawPacket.Data );
-                var ipPacket = PacketDotNet.IpPacket.GetEncapsulated( linkLayerPacket );
+                var ipPacket = linkLayerPacket.Extract<PacketDotNet.IPPacket>();
                 // Packets whose IP protocol is anything other than ESP are dropped by returning
                 // null. Only ESP packets reach VerifyPackets.
-                if ( ipPacket.Protocol != PacketDotNet.IPProtocolType.ESP )
+                if ( ipPacket.Protocol != PacketDotNet.ProtocolType.IPSecEncapsulatingSecurityPayload )
                 {
                     packet = null;
                 }

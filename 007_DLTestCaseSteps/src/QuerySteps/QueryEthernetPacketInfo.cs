@@ -71,7 +71,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // The raw capture is parsed here to look for UDP carrying a GTP payload, since the
                 // base analysis only sees the outer headers.
                 Packet packet = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-                var udp = UdpPacket.GetEncapsulated(packet);
+                var udp = packet.Extract<UdpPacket>();
 
                 if (udp != null && udp.PayloadData != null)
                 {

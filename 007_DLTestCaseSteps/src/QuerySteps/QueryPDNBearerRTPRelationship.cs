@@ -371,7 +371,7 @@ namespace DLTestCaseSteps.QuerySteps
 				if( nextPacket.LinkLayerType == LinkLayers.Ethernet )
 				{
 					Packet packet = PacketDotNet.Packet.ParsePacket( nextPacket.LinkLayerType, nextPacket.Data );
-					UdpPacket udpPacket = UdpPacket.GetEncapsulated( packet );
+					UdpPacket udpPacket = packet.Extract<UdpPacket>();
 					if( udpPacket != null )
 					{
 						if( udpPacket.PayloadData != null )

@@ -175,8 +175,8 @@ namespace DLTestCaseSteps.QuerySteps
       if (result != null)
       {
         Packet p = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-        IpPacket ip = IpPacket.GetEncapsulated(p);
-        if ((ip != null) && (ip.PayloadData != null) && (ip.Protocol == IPProtocolType.ESP))
+        IPPacket ip = p.Extract<IPPacket>();
+        if ((ip != null) && (ip.PayloadData != null) && (ip.Protocol == ProtocolType.IPSecEncapsulatingSecurityPayload))
         {
           // Zero means no SPI filter; SPI is parsed as a signed int, so values with the top bit
           // set become negative, yet they still compare equal to GetSPI's result.

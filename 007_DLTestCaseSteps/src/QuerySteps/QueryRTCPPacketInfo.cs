@@ -268,7 +268,7 @@ namespace DLTestCaseSteps.QuerySteps
                     Packet pkt = PacketDotNet.Packet.ParsePacket(packet.LinkLayerType, packet.Data);
                     // Only UDP is kept on the outer layer, because the GTP tunnel rides inside the
                     // UDP payload.
-                    UdpPacket udpPkt = UdpPacket.GetEncapsulated(pkt);
+                    UdpPacket udpPkt = pkt.Extract<UdpPacket>();
 
                     if (udpPkt != null)
                     {

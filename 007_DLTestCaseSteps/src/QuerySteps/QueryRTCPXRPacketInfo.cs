@@ -438,7 +438,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     packet = Packet.ParsePacket(oldpacket.LinkLayerType, oldpacket.Data);
 
-                    udp_packet = UdpPacket.GetEncapsulated(packet);
+                    udp_packet = packet.Extract<UdpPacket>();
 
                     if (udp_packet != null)
                     {

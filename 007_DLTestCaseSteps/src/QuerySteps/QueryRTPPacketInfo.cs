@@ -333,7 +333,7 @@ namespace DLTestCaseSteps.QuerySteps
                     if (packet.LinkLayerType == PacketDotNet.LinkLayers.Ethernet)
                     {
                         PacketDotNet.Packet gtpPacket = PacketDotNet.Packet.ParsePacket(packet.LinkLayerType, packet.Data);
-                        PacketDotNet.UdpPacket udpPacket = PacketDotNet.UdpPacket.GetEncapsulated(gtpPacket);
+                        PacketDotNet.UdpPacket udpPacket = gtpPacket.Extract<PacketDotNet.UdpPacket>();
                         if (udpPacket != null)
                         {
                             if (udpPacket.PayloadData != null)

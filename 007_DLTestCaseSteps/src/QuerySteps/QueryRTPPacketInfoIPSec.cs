@@ -68,7 +68,7 @@ namespace DLTestCaseSteps.QuerySteps
 
                 // Get the Udp packet that contains it
                 Packet packet = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-                UdpPacket udpPacket = UdpPacket.GetEncapsulated(packet);
+                UdpPacket udpPacket = packet.Extract<UdpPacket>();
 
                 // Udp packet with embedded payload?
                 if (udpPacket != null && udpPacket.PayloadData != null)

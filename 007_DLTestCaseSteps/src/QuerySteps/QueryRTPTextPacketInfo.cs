@@ -281,7 +281,7 @@ namespace DLTestCaseSteps.QuerySteps
                     Packet ethernetPacket = Packet.ParsePacket(capturedPacket.LinkLayerType, capturedPacket.Data);
                     // Only the outer UDP datagram is used here. Its payload is treated as a GTP
                     // frame that wraps the user-plane IP packet.
-                    UdpPacket udpPacket = PacketDotNet.UdpPacket.GetEncapsulated(ethernetPacket);
+                    UdpPacket udpPacket = ethernetPacket.Extract<PacketDotNet.UdpPacket>();
                     if (null != udpPacket)
                     {
                         if (null != udpPacket.PayloadData)

@@ -254,7 +254,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     // Analyze IP Header
                     PacketDotNet.Packet packet = PacketDotNet.Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-                    PacketDotNet.UdpPacket udpPacket = PacketDotNet.UdpPacket.GetEncapsulated(packet);
+                    PacketDotNet.UdpPacket udpPacket = packet.Extract<PacketDotNet.UdpPacket>();
                     if (udpPacket != null)
                     {
                         if (udpPacket.PayloadData != null)

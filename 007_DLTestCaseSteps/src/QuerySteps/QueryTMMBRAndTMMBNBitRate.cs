@@ -265,7 +265,7 @@ namespace DLTestCaseSteps.QuerySteps
                 if (rawPacket.LinkLayerType == PacketDotNet.LinkLayers.Ethernet)
                 {
                     var p = PacketDotNet.Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-                    UdpPacket udpPacket = UdpPacket.GetEncapsulated(p);
+                    UdpPacket udpPacket = p.Extract<UdpPacket>();
                     if (udpPacket != null)
                     {
                         if (udpPacket.PayloadData != null)

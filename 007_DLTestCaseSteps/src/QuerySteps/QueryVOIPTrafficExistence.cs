@@ -216,7 +216,7 @@ namespace DLTestCaseSteps.QuerySteps
                 if (capture.LinkLayerType == LinkLayers.Ethernet)
                 {
                     Packet packet = PacketDotNet.Packet.ParsePacket(capture.LinkLayerType, capture.Data);
-                    UdpPacket udpPacket = UdpPacket.GetEncapsulated(packet);
+                    UdpPacket udpPacket = packet.Extract<UdpPacket>();
                     // The outer UDP datagram carries the tunnel; its payload is parsed as GTP.
                     if (udpPacket != null && udpPacket.PayloadData != null)
                     {

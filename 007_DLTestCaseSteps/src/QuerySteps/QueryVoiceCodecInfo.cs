@@ -301,7 +301,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     // Parse the packet in PackDotNet.
                     Packet pack = Packet.ParsePacket(packet.LinkLayerType, packet.Data);
-                    UdpPacket udpPacket = UdpPacket.GetEncapsulated(pack);
+                    UdpPacket udpPacket = pack.Extract<UdpPacket>();
                     if (udpPacket != null)
                     {
                         if (udpPacket.PayloadData != null)
