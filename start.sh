@@ -2,9 +2,9 @@
 # Starts the host example (README): builds, then runs host/ under mono with the given arguments.
 set -euo pipefail
 cd "$(dirname "$0")"
-if ! command -v mono >/dev/null; then
+if ! command -v mono >/dev/null || ! ldconfig -p | grep libpcap.so.0.8 >/dev/null; then
   apt-get update
-  DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb xauth libgdiplus
+  DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb xauth libgdiplus libpcap0.8
 fi
 dotnet build DevelopmentLibrary.sln -nologo -v q >/dev/null
 export MONO_IOMAP=all

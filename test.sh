@@ -2,9 +2,9 @@
 # Builds the solution and runs every part's tests under mono (README, ../shared/BUILD.md).
 set -euo pipefail
 cd "$(dirname "$0")"
-if ! command -v mono >/dev/null; then
+if ! command -v mono >/dev/null || ! ldconfig -p | grep libpcap.so.0.8 >/dev/null; then
   apt-get update
-  DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb xauth libgdiplus
+  DEBIAN_FRONTEND=noninteractive apt-get install -y mono-complete xvfb xauth libgdiplus libpcap0.8
 fi
 dotnet build DevelopmentLibrary.sln -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"

@@ -106,13 +106,13 @@ namespace DLTestCaseSteps
 
             if (activeSet != 0)
             {
-                if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Info, "UMTS Active Set Query: Pass (Active Set has at least one active cell.)");
+                if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "UMTS Active Set Query: Pass (Active Set has at least one active cell.)");
                 if (TCRef != null) TCRef.AddXAxisAnnotation("UE camped on UMTS", "enumLabelPosition_Middle",
                    "enumColor_Green", "Events");
             }
             else
             {
-                if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Info, "UMTS Active Set Query: Fail (Active Set does not have any active cell.)");
+                if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "UMTS Active Set Query: Fail (Active Set does not have any active cell.)");
                 if (TCRef != null) TCRef.AddXAxisAnnotation("UE not camped on UMTS", "enumLabelPosition_Middle",
                    "enumColor_Red", "Events");
             }

@@ -159,7 +159,7 @@ namespace DLTestCaseSteps
                 if (!(0 <= index && index <= 4))
                 {
                     if (TCRef != null)
-                        TCRef.PostMessage(BaseTestCase.eEvents.eEventgeneric, "The LTE cell Id is incorrect" + index);
+                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The LTE cell Id is incorrect" + index);
                 }
 
                 if (powerRampInfo.Enabled)
@@ -172,7 +172,7 @@ namespace DLTestCaseSteps
                     else
                     {
                         if (TCRef != null)
-                            TCRef.PostMessage(BaseTestCase.eEvents.eEventgeneric, "Cannot start power ramp thread because already in progress.");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Cannot start power ramp thread because already in progress.");
                     }
                 }
                 else
@@ -215,7 +215,7 @@ namespace DLTestCaseSteps
                 if (!(0 <= index && index <= 6))
                 {
                     if (TCRef != null)
-                        TCRef.PostMessage(BaseTestCase.eEvents.eEventgeneric, "The UMTS cell Id is incorrect" + index);
+                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The UMTS cell Id is incorrect" + index);
                 }
 
                 if (powerRampInfo.Enabled)
@@ -228,7 +228,7 @@ namespace DLTestCaseSteps
                     else
                     {
                         if (TCRef != null)
-                            TCRef.PostMessage(BaseTestCase.eEvents.eEventgeneric, "Cannot start power ramp thread because already in progress.");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Cannot start power ramp thread because already in progress.");
                     }
                 }
                 else
@@ -250,7 +250,7 @@ namespace DLTestCaseSteps
                     else
                     {
                         if (TCRef != null)
-                            TCRef.PostMessage(BaseTestCase.eEvents.eEventgeneric, "Cannot start power ramp thread because already in progress.");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Cannot start power ramp thread because already in progress.");
                     }
                 }
                 else
@@ -271,7 +271,7 @@ namespace DLTestCaseSteps
                         m_powerRampThreadEVDO.Start();
                     }
                     else if (TCRef != null)
-                        TCRef.PostMessage(BaseTestCase.eEvents.eEventgeneric, "Cannot start power ramp thread because already in progress.");
+                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Cannot start power ramp thread because already in progress.");
                 }
                 else
                 {
@@ -405,7 +405,7 @@ namespace DLTestCaseSteps
             double endPower = startingPower + powerRampInfo.Power_Ramping_Options.Step_Size * powerRampInfo.Power_Ramping_Options.Total_Steps;
             // The cell number here is 1-based, and the setters are given cell_ind - 1.
             int cell_ind = int.Parse(RAN_Name.Substring(RAN_Name.Length - 1));
-            if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.eEventTestStatus, "Start Power Ramp of " + RAT.ToString() + " Cell " + cell_ind + " from " + startingPower.ToString("F2") + " to " + endPower.ToString("F2") + " dBm");
+            if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Start Power Ramp of " + RAT.ToString() + " Cell " + cell_ind + " from " + startingPower.ToString("F2") + " to " + endPower.ToString("F2") + " dBm");
 
 
             //override with start power
@@ -427,7 +427,7 @@ namespace DLTestCaseSteps
                 //if set cell power error happens, abort power ramping
                 if (m_Error_Handling == ErrorHandlingType.Stop)
                 {
-                    if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.eEventError, "Invalid Power Level: " + power);
+                    if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Invalid Power Level: " + power);
                 }
                 else
                 {
@@ -469,7 +469,7 @@ namespace DLTestCaseSteps
                     //if set cell power error happens, abort power ramping
                     if (m_Error_Handling == ErrorHandlingType.Stop)
                     {
-                        if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.eEventError, "Invalid Power Level: " + power);
+                        if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Invalid Power Level: " + power);
                     }
                     else
                     {
@@ -482,7 +482,7 @@ namespace DLTestCaseSteps
                 if (powerRampInfo.Tag != null && (string)powerRampInfo.Tag == "Abort") break;
             }
 
-            if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.eEventTestStatus, "Complete Power Ramp of " + RAT.ToString() + " Cell " + cell_ind + " from " + startingPower.ToString("F2") + " to " + endPower.ToString("F2") + " dBm");
+            if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Complete Power Ramp of " + RAT.ToString() + " Cell " + cell_ind + " from " + startingPower.ToString("F2") + " to " + endPower.ToString("F2") + " dBm");
             m_IsDone = true;
         }
 
@@ -508,7 +508,7 @@ namespace DLTestCaseSteps
             }
 
             if (TCRef != null)
-                TCRef.PostMessage(BaseTestCase.eEvents.eEventSendGpibCMD, "Set UMTS Cell " + (index+1) + " Power to " + cellPower.ToString("F2") + " dBm");
+                TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Set UMTS Cell " + (index+1) + " Power to " + cellPower.ToString("F2") + " dBm");
 
             // All ramp threads write through the same DLSRef. The lock keeps one cell's property
             // writes and its Commit from interleaving with another thread's writes.
@@ -554,7 +554,7 @@ namespace DLTestCaseSteps
             }
 
             if (TCRef != null)
-                TCRef.PostMessage(BaseTestCase.eEvents.eEventSendGpibCMD, "Set LTE Cell " + (index+1) + " Power to " + cellPower.ToString("F2") + " dBm");
+                TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Set LTE Cell " + (index+1) + " Power to " + cellPower.ToString("F2") + " dBm");
 
             lock (DLSRef)
             {
@@ -578,7 +578,7 @@ namespace DLTestCaseSteps
             }
 
             if (TCRef != null)
-                TCRef.PostMessage(BaseTestCase.eEvents.eEventSendGpibCMD, "Set CDMA 1X Cell " + (index+1) + " Power to " + cellPower.ToString("F2") + " dBm");
+                TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Set CDMA 1X Cell " + (index+1) + " Power to " + cellPower.ToString("F2") + " dBm");
 
             lock (DLSRef)
             {
@@ -604,7 +604,7 @@ namespace DLTestCaseSteps
             }
 
             if (TCRef != null)
-                TCRef.PostMessage(BaseTestCase.eEvents.eEventSendGpibCMD, "Set EVDO Cell " + (index+1) + " Power to " + cellPower.ToString("F2") + " dBm");
+                TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Set EVDO Cell " + (index+1) + " Power to " + cellPower.ToString("F2") + " dBm");
 
             lock(DLSRef)
             {

@@ -152,13 +152,13 @@ namespace DLTestCaseSteps
 
 			if (returnedRRCState == m_eRRCState)
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Pass, "LTE RRC State Query: Pass (RRC State = "+rrcstate+")");
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "LTE RRC State Query: Pass (RRC State = "+rrcstate+")");
 			}
 			else
 			{
 				// Failure is posted as a Pass event, so the outcome shows only in the text and in
 				// Error.
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Pass, "LTE RRC State Query: Fail (RRC State = "+rrcstate+")");
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "LTE RRC State Query: Fail (RRC State = "+rrcstate+")");
 			}
 			m_IsDone = true;
 			return returnedRRCState;

@@ -168,7 +168,7 @@ namespace DLTestCaseSteps
 				// still started.
 				if (0 > cellID || 4 < cellID)
 				{
-					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "The LTE cell Id is incorrect" + cellID);
+					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The LTE cell Id is incorrect" + cellID);
 				}
 
 				// An LTE name with any type other than Register starts nothing and does not throw,
@@ -184,7 +184,7 @@ namespace DLTestCaseSteps
 					}
 					else
 					{
-						if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "Cannot start Registration thread because already in progress.");
+						if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Cannot start Registration thread because already in progress.");
 					}
 				}
 			}
@@ -197,7 +197,7 @@ namespace DLTestCaseSteps
 				}
 				else
 				{
-					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "Cannot start Registration thread because already in progress.");
+					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Cannot start Registration thread because already in progress.");
 				}
 			}
 			else if (p.RAN_Name == "cdmaCell 1" && p.RegistrationType == ERegistrationRequirement.Register)
@@ -209,7 +209,7 @@ namespace DLTestCaseSteps
 				}
 				else
 				{
-					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "Cannot start Registration thread because already in progress.");
+					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Cannot start Registration thread because already in progress.");
 				}
 
 			}
@@ -222,7 +222,7 @@ namespace DLTestCaseSteps
 				}
 				else
 				{
-					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "Cannot start Registration thread because already in progress.");
+					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Cannot start Registration thread because already in progress.");
 				}
 			}
 			else
@@ -240,7 +240,7 @@ namespace DLTestCaseSteps
 
 			UMTS_CELL_MAP_ENUM registeredCell;
 
-			if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Information, "Ensure Registration");
+			if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Ensure Registration");
 
 			// DLSRef is locked around each query and read pair so that other threads do not
 			// interleave commands to the same simulator object.
@@ -274,12 +274,12 @@ namespace DLTestCaseSteps
 
 			if (isRegistered)
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Information, "UE is registered on Cell " + (int)registeredCell);
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "UE is registered on Cell " + (int)registeredCell);
 				if (TCRef != null) TCRef.AddXAxisAnnotation("UE registered on UMTS", "enumLabelPosition_Middle", "enumColor_Green", "Events", null);
 			}
 			else
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "Timeout waiting for UE to register");
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Timeout waiting for UE to register");
 			}
             // Cleared before m_IsDone so that a caller seeing Done can start a new thread at once.
             m_RegistrationThread = null;
@@ -298,7 +298,7 @@ namespace DLTestCaseSteps
 
 			if (0 > cellID || 4 < cellID)
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "The LTE cell Id is incorrect" + cellID);
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The LTE cell Id is incorrect" + cellID);
 			}
 
             isRegistered = false;
@@ -337,12 +337,12 @@ namespace DLTestCaseSteps
 
 			if (isRegistered)
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Information, "UE is registered on LTE Cell " + (cellID+1));
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "UE is registered on LTE Cell " + (cellID+1));
 				if (TCRef != null) TCRef.AddXAxisAnnotation("UE registered on LTE", "enumLabelPosition_Middle", "enumColor_Green", "Events", null);
 			}
 			else
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "Timeout waiting for UE to register");
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Timeout waiting for UE to register");
 			}
             m_RegistrationThread = null;
             m_IsDone = true;
@@ -384,12 +384,12 @@ namespace DLTestCaseSteps
 
 			if (isRegistered)
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Information, "UE is registered on CDMA 1X Cell 1");
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "UE is registered on CDMA 1X Cell 1");
 				if (TCRef != null) TCRef.AddXAxisAnnotation("UE registered on CDMA 1X", "enumLabelPosition_Middle", "enumColor_Green", "Events", null);
 			}
 			else
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "Timeout waiting for UE to register");
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Timeout waiting for UE to register");
 			}
 			m_RegistrationThread = null;
 			m_IsDone = true;
@@ -431,12 +431,12 @@ namespace DLTestCaseSteps
 			
 			if (isRegistered)
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Information, "UE negotiated session on EVDO Cell 1");
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "UE negotiated session on EVDO Cell 1");
 				if (TCRef != null) TCRef.AddXAxisAnnotation("UE negotiated session on EVDO", "enumLabelPosition_Middle", "enumColor_Green", "Events", null);
 			}
 			else
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Error, "Timeout waiting for UE to register");
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Timeout waiting for UE to register");
 			}
 			m_RegistrationThread = null;
 			m_IsDone = true;

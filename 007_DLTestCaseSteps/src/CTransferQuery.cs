@@ -162,7 +162,7 @@ namespace DLTestCaseSteps
 				{
 					double downloadThroughput;
 					downloadThroughput = ((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).GetDownloadInstantaneousThroughput();
-					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Information, "Instantaneous Download Throughput = " + downloadThroughput.ToString("F2") + " Kbps");
+					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Instantaneous Download Throughput = " + downloadThroughput.ToString("F2") + " Kbps");
 				}
 
 				if (lastTransferDirection == CDataClient.LastTransferDirection.Upload ||
@@ -170,7 +170,7 @@ namespace DLTestCaseSteps
 				{
 					double uploadThroughput;
 					uploadThroughput = ((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).GetUploadInstantaneousThroughput();
-					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Information, "Instantaneous Upload Throughput = " + uploadThroughput.ToString("F2") + " Kbps");
+					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Instantaneous Upload Throughput = " + uploadThroughput.ToString("F2") + " Kbps");
 				}
 			}
 
@@ -178,12 +178,12 @@ namespace DLTestCaseSteps
 			// and the annotation colour.
 			if (finishedQuery)
 			{
-				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Pass, "Transfer Active Query: Pass");
+				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "Transfer Active Query: Pass");
 				if (TCRef != null) TCRef.AddXAxisAnnotation("Transfer Continuity Successful", "enumLabelPosition_Middle", "enumColor_Green", "Events", null);
 			}
 			else
 			{
-			    if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.Pass, "Transfer Active Query: Fail, TransferActive=" + transferActive.ToString() + ", TransferActiveNum=" + transferActiveNum);
+			    if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "Transfer Active Query: Fail, TransferActive=" + transferActive.ToString() + ", TransferActiveNum=" + transferActiveNum);
 			    if (TCRef != null) TCRef.AddXAxisAnnotation("Transfer Continuity Failed", "enumLabelPosition_Middle", "enumColor_Red", "Events", null);
 			}
 			// Set after logging so that Done does not turn true before the messages are posted.

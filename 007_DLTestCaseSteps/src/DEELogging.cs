@@ -103,7 +103,7 @@ namespace DLTestCaseSteps
             }
             else if (TCRef != null)
             {
-                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.Error, "Cannot start query data thread because already in progress.");
+                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, "Cannot start query data thread because already in progress.");
             }
         }
         internal void QueryDataFromVR5( object o )

@@ -68,7 +68,7 @@ namespace DLTestCaseSteps.ConfigurationSteps
         public override DLSResultEnum Commit()
         {
             base.Commit();
-            TCRef.PostMessage(BaseTestCase.eEvents.Message_Info,
+            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION,
                     "Configuring Layer 3 Timeline Chart...");
 
             // Blank step content keeps the current MM. Content that deserializes to null resets MM
@@ -102,7 +102,7 @@ namespace DLTestCaseSteps.ConfigurationSteps
 
             done = true;
 
-            TCRef.PostMessage(BaseTestCase.eEvents.Message_Debug,
+            TCRef.PostMessage(BaseTestCase.eEvents.DEBUG,
                     "Layer 3 Timeline Chart Configured Successfully");
             return DLSResultEnum.DLSPass;
         }

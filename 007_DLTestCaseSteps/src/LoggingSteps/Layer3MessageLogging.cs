@@ -92,7 +92,7 @@ namespace DLTestCaseSteps.LoggingSteps
             {
                 if (!MessageQLogger.Service.IsLoggingStopped)
                 {
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InformationMessage, "Stopping Layer 3 Message Logging...");
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Stopping Layer 3 Message Logging...");
                     base.Done = true;
                     MessageQLogger.Service.StopLogging();
                 }
@@ -145,7 +145,7 @@ namespace DLTestCaseSteps.LoggingSteps
                         File.Delete(resultFileName);
                     }
 
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InformationMessage, "Starting Layer3 Message Logging...");
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Starting Layer3 Message Logging...");
                     base.StartLogging();
                     InitializeDataSeries();
 
@@ -158,7 +158,7 @@ namespace DLTestCaseSteps.LoggingSteps
                     }
                     if (mm == null)
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ErrorMessage, "MonitoredMessages Object is NULL");
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, "MonitoredMessages Object is NULL");
                         base.Done = true;
                         return DLSResultEnum.Error;
                     }
@@ -213,7 +213,7 @@ namespace DLTestCaseSteps.LoggingSteps
                 {
                     if (!MessageQLogger.Service.IsLoggingStopped)
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InformationMessage, "Stopping Layer 3 Message Logging...");
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Stopping Layer 3 Message Logging...");
                         // Brief wait before stopping, then the step is marked done.
                         DLTestCase.BaseTestCase.CustomSleep(5, 50);
                         MessageQLogger.Service.StopLogging();
@@ -224,7 +224,7 @@ namespace DLTestCaseSteps.LoggingSteps
             }
             catch (Exception ex)
             {
-                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ErrorMessage, ex.ToString());
+                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, ex.ToString());
                 base.Done = true;
                 return DLSResultEnum.Error;
             }

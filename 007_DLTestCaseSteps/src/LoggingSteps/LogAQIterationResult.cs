@@ -88,7 +88,7 @@ namespace DLTestCaseSteps.LoggingSteps
         /// <returns>the result of this actoin</returns>
         public DLSResultEnum StartLogging()
         {
-            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.LOGGING_INFORMATION, "Saving AQ Iteration Result Info");
+            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Saving AQ Iteration Result Info");
             // Every instance of this step in a test case reads and rewrites this same file, so
             // results build up across steps.
             String fileName = ((BaseTestCase)TCRef).ResultFolder + "\\AQReportData.xml";

@@ -104,7 +104,7 @@ namespace DLTestCaseSteps.LoggingSteps
         #region ILoggingStep
         public DLSResultEnum StartLogging()
         {
-            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InformationMessage, "Saving AQ Iteration Result Info");
+            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Saving AQ Iteration Result Info");
             // Every run in the same result folder reads and rewrites this one file.
             string aqFile = TCRef.ResultFolder + "\\AQReportData.xml";
             List<AQReportData> aqReportDataList = null;

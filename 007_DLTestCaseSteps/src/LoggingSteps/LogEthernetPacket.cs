@@ -76,7 +76,7 @@ namespace DLTestCaseSteps.LoggingSteps
             // nothing is capturing.
             if (!PcapService.Service.IsLoggingStopped)
             {
-                TCRef.PostMessage(BaseTestCase.eEvents.COMMENT, "Stopping Ethernet Packet Logging...");
+                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Stopping Ethernet Packet Logging...");
                 PcapService.Service.StopCaptureToFile();
             }
         }
@@ -118,7 +118,7 @@ namespace DLTestCaseSteps.LoggingSteps
                         return DLSResultEnum.Pass;
                     }
 
-                    TCRef.PostMessage(BaseTestCase.eEvents.COMMENT, "Starting Ethernet Packet Logging...");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Starting Ethernet Packet Logging...");
 
                     //Load the ethernet configuration
                     if (!StepContent.Equals(""))
@@ -156,7 +156,7 @@ namespace DLTestCaseSteps.LoggingSteps
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.COMMENT, "Stopping Ethernet Packet Logging...");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Stopping Ethernet Packet Logging...");
                     // Stop errors are ignored, so disabling logging passes even when no capture is
                     // running.
                     try

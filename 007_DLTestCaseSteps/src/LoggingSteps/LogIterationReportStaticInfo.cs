@@ -88,7 +88,7 @@ namespace DLTestCaseSteps.LoggingSteps
 
         public DLSResultEnum StartLogging()
         {
-            TCRef.PostMessage(BaseTestCase.eEvents.Message_Info, "Saving Iteration Report Static Info");
+            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Saving Iteration Report Static Info");
             string path = TCRef.ResultFolder + "\\IterationReportData.xml";
             IterationReportData ir = null;
             if (File.Exists(path))

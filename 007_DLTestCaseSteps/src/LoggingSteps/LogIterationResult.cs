@@ -95,7 +95,7 @@ namespace DLTestCaseSteps.LoggingSteps
 
         public DLSResultEnum StartLogging()
         {
-            TCRef.PostMessage(BaseTestCase.eEvents.Message_Info, "Saving Iteration Result Info");
+            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Saving Iteration Result Info");
             string path = TCRef.ResultFolder + "\\IterationReportData.xml";
             IterationReportData ir = null;
             // A missing file, or one that deserializes to null, starts a fresh report instead of

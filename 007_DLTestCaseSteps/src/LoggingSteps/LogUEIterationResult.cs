@@ -131,7 +131,7 @@ namespace DLTestCaseSteps.LoggingSteps
         public DLSResultEnum StartLogging()
         {           
             
-            TCRef.PostMessage(BaseTestCase.eEvents.TC_Diagnostic_Infor, "Saving UE Result Info");
+            TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Saving UE Result Info");
             string file = TCRef.ResultFolder + "\\" + "UEReportData.xml";
 
             UEReportData UERepData = null;

@@ -65,7 +65,7 @@ namespace DLTestCaseSteps.LoggingSteps
 
         public DLSResultEnum StartLogging()
         {
-            this.TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "Saving UE Report Static Info");
+            this.TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Saving UE Report Static Info");
             // One file per result folder, so several LogUEStaticInfo steps in one test case share
             // and update the same file.
             string path = this.TCRef.ResultFolder + "\\" + "UEReportData.xml";

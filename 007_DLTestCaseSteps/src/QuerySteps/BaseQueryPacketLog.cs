@@ -167,13 +167,13 @@ namespace DLTestCaseSteps.QuerySteps
             if (referencePort.Length != 0 && !VoLTEUtility.Service.VerifyPort(ReferencePort))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseError, "Destination Port Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
             if (ReferenceIP.Length != 0 && !VoLTEUtility.Service.IsValideIP(ReferenceIP))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseError, "Destination IP Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
 
@@ -181,7 +181,7 @@ namespace DLTestCaseSteps.QuerySteps
             string filename = VoLTEUtility.Service.FindLatestEthernetPacketLog(resultDir, this.resultFileName);
             if (string.IsNullOrEmpty(filename))
             {
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseError, "Ethernet Packet Log does not Exist, Verification Failed");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Fail;
             }
             // Load errors are only posted inside AnalyzePacketLog; verification still runs on
@@ -223,7 +223,7 @@ namespace DLTestCaseSteps.QuerySteps
             }
             catch (Exception ex)
             {
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseError, "Error Loading Ethernet Packet Log, Verification Failed. " + ex.Message);
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Error Loading Ethernet Packet Log, Verification Failed. " + ex.Message);
             }
             finally
             {
@@ -381,12 +381,12 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (VerifyPackets(packetLog.UplinkPacketList, Direction))
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "Successfully Verified, the " + packetType.PacketInfoName + " Info (Uplink) is as Expected");
                     }
                     else
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "The " + packetType.PacketInfoName + " Info (Uplink) is not as Expected, Verification Failed");
                         return false;
                     }
@@ -395,12 +395,12 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (VerifyPackets(packetLog.DownlinkPacketList, Direction))
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "Successfully Verified, the " + packetType.PacketInfoName + " Info (Downlink) is as Expected");
                     }
                     else
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "The " + packetType.PacketInfoName + " Info (Downlink) is not as Expected, Verification Failed");
                         return false;
                     }
@@ -413,26 +413,26 @@ namespace DLTestCaseSteps.QuerySteps
                     bool downOK = VerifyPackets(packetLog.DownlinkPacketList, TransferDirectionType.DownLink);
                     if (upOK && downOK)
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "Successfully Verified, the " + packetType.PacketInfoName + " Info (Bidirectional) is as Expected");
                     }
                     else
                     {
                         if (!upOK && !downOK)
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                         "The " + packetType.PacketInfoName + " Info (Bidirectional) is not as Expected, Verification Failed");
                         }
                         else
                         {
                             if (upOK)
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                                TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                             "The " + packetType.PacketInfoName + " Info (Downlink) is not as Expected, Verification Failed");
                             }
                             else if (downOK)
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                                TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                             "The " + packetType.PacketInfoName + " Info (Uplink) is not as Expected, Verification Failed");
                             }
                         }
@@ -473,7 +473,7 @@ namespace DLTestCaseSteps.QuerySteps
             else
             {
                 T packetType = new T();
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                     "No matching " + direction + " " + packetType.PacketInfoName + " packets found");
                 return false;
             }
@@ -690,17 +690,17 @@ namespace DLTestCaseSteps.QuerySteps
                 switch (packetList.Count)
                 {
                     case 0:
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                             "No matching " + direction + " SIP ping packets found (not expected)");
                         return false;
                     // A single packet always fails under Exists, even when no interval is
                     // required, despite the "expected" message.
                     case 1:
                         if (Interval > 0)
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                 "Only 1 matching " + direction + " SIP ping packet found (not expected)");
                         else
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                 direction + " SIP ping packets found (expected)");
                         return false;
                     default:
@@ -722,18 +722,18 @@ namespace DLTestCaseSteps.QuerySteps
                                 // compared.
                                 if (Math.Abs((int)msecs.TotalMilliseconds - Interval) > IntervalTolerance)
                                 {
-                                    TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                         "SIP ping packet interval " + (int)msecs.TotalMilliseconds + " msecs exceeds " + IntervalTolerance + " msecs (not expected)");
                                     return false;
                                 }
                                 previousTime = packet.TimeStamp;
                             }
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                 "All SIP ping packet intervals are within " + IntervalTolerance + " msecs (expected)");
                         }
                         else
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                 direction + " SIP ping packets found (expected)");
                         }
                         break;
@@ -743,13 +743,13 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (packetList.Count == 0)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                         "No matching " + direction + " SIP ping packets found (expected)");
                     return true;
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                         direction + " SIP ping packets found (not expected)");
                     return false;
                 }

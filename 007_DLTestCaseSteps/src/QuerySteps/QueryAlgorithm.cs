@@ -586,7 +586,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 // On any failure the error is posted to the test case and null is returned. TCRef
                 // must be set before DoQuery runs.
-                TCRef.PostMessage(BaseDLTestCase.eEvents.USER_DEFINED_ERROR, "Test Case System Error: " + e.Message + " StackTrace: " + e.StackTrace);
+                TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Test Case System Error: " + e.Message + " StackTrace: " + e.StackTrace);
                 return null;
             }
         }
@@ -648,7 +648,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // Both limits are inclusive. Example: min 1 and max 3 accept 1, 2 or 3 messages.
                 if (!(pair.PatternRow.InstancesMin <= pair.RealRowList.Count && pair.PatternRow.InstancesMax >= pair.RealRowList.Count))
                 {
-                    TCRef.PostMessage(BaseDLTestCase.eEvents.RESULTS_VERIFICATION_ERROR, "Counter Pattern Verification Failed: The Number of the Message (" + pair.PatternRow.Message + ") is not between " + pair.PatternRow.InstancesMin.ToString() + " and " + pair.PatternRow.InstancesMax.ToString());
+                    TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Counter Pattern Verification Failed: The Number of the Message (" + pair.PatternRow.Message + ") is not between " + pair.PatternRow.InstancesMin.ToString() + " and " + pair.PatternRow.InstancesMax.ToString());
                     result = false;
                     // Once set to "Error", the result text is still appended to by later passing
                     // rows. mQueryResults is static and is only reset in the constructor, so it
@@ -671,7 +671,7 @@ namespace DLTestCaseSteps.QuerySteps
                         // recorded without a timing check.
                         if (!pair.TimerVerified && pair.RealTimeInterval != 0)
                         {
-                            TCRef.PostMessage(BaseDLTestCase.eEvents.RESULTS_VERIFICATION_ERROR, "QueryCriterion.FindAllResultsInOrder: Message Pattern Verification Failed, Time Interval is not Correct: " + pair.ExpectedTimeInterval.ToString() + " Seconds is Expected, but Got " + pair.RealTimeInterval.ToString() + " Seconds");
+                            TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "QueryCriterion.FindAllResultsInOrder: Message Pattern Verification Failed, Time Interval is not Correct: " + pair.ExpectedTimeInterval.ToString() + " Seconds is Expected, but Got " + pair.RealTimeInterval.ToString() + " Seconds");
                             result = false;
                             mQueryResults = "Error";
                         }
@@ -685,7 +685,7 @@ namespace DLTestCaseSteps.QuerySteps
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseDLTestCase.eEvents.RESULTS_VERIFICATION_ERROR, "QueryCriterion.FindAllResultsInOrder: Message Pattern Verification Failed");
+                    TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "QueryCriterion.FindAllResultsInOrder: Message Pattern Verification Failed");
                     result = false;
                     mQueryResults = "Error";
                 }
@@ -698,7 +698,7 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (!pair.TimerVerified && pair.RealTimeInterval != 0)
                         {
-                            TCRef.PostMessage(BaseDLTestCase.eEvents.RESULTS_VERIFICATION_ERROR, "QueryCriterion.FindAllResultsWithoutOrder: Message Pattern Verification Failed, Time Interval is not Correct: " + pair.ExpectedTimeInterval.ToString() + " Seconds is Expected, but Got " + pair.RealTimeInterval.ToString() + " Seconds");
+                            TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "QueryCriterion.FindAllResultsWithoutOrder: Message Pattern Verification Failed, Time Interval is not Correct: " + pair.ExpectedTimeInterval.ToString() + " Seconds is Expected, but Got " + pair.RealTimeInterval.ToString() + " Seconds");
                             result = false;
                             mQueryResults = "Error";
                         }
@@ -710,7 +710,7 @@ namespace DLTestCaseSteps.QuerySteps
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseDLTestCase.eEvents.RESULTS_VERIFICATION_ERROR, "QueryCriterion.FindAllResultsWithoutOrder: Message Pattern Verification Failed");
+                    TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "QueryCriterion.FindAllResultsWithoutOrder: Message Pattern Verification Failed");
                     result = false;
                     mQueryResults = "Error";
                 }
@@ -721,7 +721,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // checked here.
                 if (resultList.MatchListMap.Count <= 0)
                 {
-                    TCRef.PostMessage(BaseDLTestCase.eEvents.RESULTS_VERIFICATION_ERROR, "QueryCriterion.FindPartiallyResults: No results have been founded!");
+                    TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "QueryCriterion.FindPartiallyResults: No results have been founded!");
                     result = false;
                     mQueryResults = "Error";
                 }
@@ -739,7 +739,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (!(pair.MessagePatternRow.InstancesMin <= pair.MessageList.Count && pair.MessagePatternRow.InstancesMax >= pair.MessageList.Count))
                 {
-                    TCRef.PostMessage(BaseDLTestCase.eEvents.RESULTS_VERIFICATION_ERROR, "Message Pattern Verification Failed: The Number of the Message (" + pair.MessagePatternRow.Message + ") is not between " + pair.MessagePatternRow.InstancesMin.ToString() + " and " + pair.MessagePatternRow.InstancesMax.ToString());
+                    TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Message Pattern Verification Failed: The Number of the Message (" + pair.MessagePatternRow.Message + ") is not between " + pair.MessagePatternRow.InstancesMin.ToString() + " and " + pair.MessagePatternRow.InstancesMax.ToString());
                     result = false;
                     mQueryResults = "Error";
                 }

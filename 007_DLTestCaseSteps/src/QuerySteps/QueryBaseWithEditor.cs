@@ -313,7 +313,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 error = true;
                 done = true;
-                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.DLTC_ERROR, "No Logged Messages Found, Query Failed");
+                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, "No Logged Messages Found, Query Failed");
                 return DevelopmentLibraryServices.DLSResultEnum.DLS_ERROR;
             }
             else
@@ -342,7 +342,7 @@ namespace DLTestCaseSteps.QuerySteps
                 base.Done = true;
                 if (resultVerifiedPassed)
                 {
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.DLTC_OK, "Query Pattern Verification Passed");
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.RESULT, "Query Pattern Verification Passed");
                     error = false;
                     return DevelopmentLibraryServices.DLSResultEnum.DLS_OK;
                 }

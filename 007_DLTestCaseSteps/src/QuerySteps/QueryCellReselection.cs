@@ -139,7 +139,7 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             // Success is posted on the ErrorMessage channel like the failures, so
                             // the log shows every outcome on one stream.
-                            TCRef.PostMessage(BaseTestCase.eEvents.ErrorMessage, "Reselection From " + SourceCellType + " Cell " + SourceCellID + " To " + DestCellType + " Cell " + DestCellID);
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Reselection From " + SourceCellType + " Cell " + SourceCellID + " To " + DestCellType + " Cell " + DestCellID);
                             // Marks the reselection on the chart's time axis in green.
                             TCRef.AddXAxisAnnotation("Reselection From " + SourceCellType + " Cell " + SourceCellID + " To " + DestCellType + " Cell " + DestCellID, "enumLabelPosition_Middle", "enumColor_Green", "Events", null);
 
@@ -152,23 +152,23 @@ namespace DLTestCaseSteps.QuerySteps
                             // as the match condition; later mismatches stay unreported.
                             if (!SourceCellType.ToString().ToUpper().Equals(GCRD.SourceCellType.ToUpper()))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.ErrorMessage, "SourceCellType Does Not Match! " + SourceCellType.ToString() + " != " + GCRD.SourceCellType);
+                                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "SourceCellType Does Not Match! " + SourceCellType.ToString() + " != " + GCRD.SourceCellType);
                             }
                             else if (Convert.ToInt32(SourceCellID) != Convert.ToInt32(GCRD.SourceCellID))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.ErrorMessage, "SourceCellID Does Not Match! " + SourceCellID.ToString() + " != " + GCRD.SourceCellID);
+                                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "SourceCellID Does Not Match! " + SourceCellID.ToString() + " != " + GCRD.SourceCellID);
                             }
                             else if (!DestCellType.ToString().ToUpper().Equals(GCRD.DestCellType.ToUpper()))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.ErrorMessage, "DestCellType Does Not Match! " + DestCellType.ToString() + " != " + GCRD.DestCellType);
+                                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "DestCellType Does Not Match! " + DestCellType.ToString() + " != " + GCRD.DestCellType);
                             }
                             else if (Convert.ToInt32(DestCellID) != Convert.ToInt32(GCRD.DestCellID))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.ErrorMessage, "DestCellID Does Not Match! " + DestCellID.ToString() + " != " + GCRD.DestCellID);
+                                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "DestCellID Does Not Match! " + DestCellID.ToString() + " != " + GCRD.DestCellID);
                             }
                             else if (!GCRD.IsPassed)
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.ErrorMessage, "Reselection Failed ");
+                                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Reselection Failed ");
                             }
                         }
 
@@ -190,17 +190,17 @@ namespace DLTestCaseSteps.QuerySteps
                             if (GCRD.Query() == DLSResultEnum.Done)
                             {
                                 //Reselection Happends
-                                 TCRef.PostMessage(BaseTestCase.eEvents.ErrorMessage, "Unexpected Reselection Happened. From " + GCRD.SourceCellType + " Cell " + GCRD.SourceCellID + " To " + GCRD.DestCellType + " Cell " + GCRD.DestCellID);
+                                 TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Unexpected Reselection Happened. From " + GCRD.SourceCellType + " Cell " + GCRD.SourceCellID + " To " + GCRD.DestCellType + " Cell " + GCRD.DestCellID);
                             }
                             else
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.ErrorMessage, "Unexpected Reselection Happened. CellReseletionDetails.Query() failed");
+                                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Unexpected Reselection Happened. CellReseletionDetails.Query() failed");
                             }
                         }
                         else
                         {
                             //No Reselection Happend
-                            TCRef.PostMessage(BaseTestCase.eEvents.ErrorMessage, "No Reselection Until Now ");
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "No Reselection Until Now ");
                             // Only here does the unexpected-reselection mode pass: the queue held
                             // no reselection result.
                             res = DLSResultEnum.Done;
@@ -213,7 +213,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // Error is latched and never cleared, so a later successful Query on the same
                 // instance still reports Error as true.
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.ExceptionCatched, "Query Cell Reselection Exception Catched" + e.ToString());
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Query Cell Reselection Exception Catched" + e.ToString());
                 res = DLSResultEnum.Error;
             }
 

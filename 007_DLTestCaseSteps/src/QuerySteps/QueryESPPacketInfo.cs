@@ -133,7 +133,7 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             if ( !p.OuterSourceIPAddress.Equals( OuterSourceIPAddress ) )
                             {
-                                TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult,
+                                TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT,
                                     "ESP Outer Source IP Address " + p.OuterSourceIPAddress + " does not match " + OuterSourceIPAddress );
                                 return false;
                             }
@@ -141,7 +141,7 @@ namespace DLTestCaseSteps.QuerySteps
                         // A pass message is posted for each enabled check. The log therefore lists
                         // the checks in this order: outer source, outer destination, inner source,
                         // inner source port, inner destination, inner destination port.
-                        TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                        TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                             "All ESP Outer Source IP Addresses match " + OuterSourceIPAddress );
                     }
                     else
@@ -153,13 +153,13 @@ namespace DLTestCaseSteps.QuerySteps
                             // fail the step. The check passes only when every packet differs.
                             if ( p.OuterSourceIPAddress.Equals( OuterSourceIPAddress ) )
                             {
-                                TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                                TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                     "ESP Outer Source IP Address " + p.OuterSourceIPAddress + " matches " 
                                     + OuterSourceIPAddress + " (not expected)" );                            
                                 return false;
                             }
                         }
-                        TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                        TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                             "ESP Outer Source IP Address " + OuterSourceIPAddress + " not found (expected)" );
                     }
                 }
@@ -174,12 +174,12 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             if ( !p.OuterDestinationIPAddress.Equals( OuterDestinationIPAddress ) )
                             {
-                                TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult,
+                                TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT,
                                     "ESP Outer Destination IP Address " + p.OuterDestinationIPAddress + " does not match " + OuterDestinationIPAddress );
                                 return false;
                             }
                         }
-                        TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                        TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                             "All ESP Outer Destination IP Addresses match " + OuterDestinationIPAddress );
                     }
                     else
@@ -189,13 +189,13 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             if ( p.OuterDestinationIPAddress.Equals( OuterDestinationIPAddress ) )
                             {
-                                TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                                TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                     "ESP Outer Destination IP Address " + p.OuterDestinationIPAddress + " matches " 
                                     + OuterDestinationIPAddress + " (not expected)" );
                                 return false;
                             }
                         }
-                        TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                        TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                             "ESP Outer Destination IP Address " + OuterDestinationIPAddress 
                             + " not found (expected)" );
                     }
@@ -218,12 +218,12 @@ namespace DLTestCaseSteps.QuerySteps
                                 // fields named Outer.
                                 if ( !p.SourceIPAddress.Equals( InnerSourceIPAddress ) )
                                 {
-                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                         "ESP Inner Source IP Address " + p.SourceIPAddress + " does not match " + InnerSourceIPAddress );
                                     return false;
                                 }
                             }
-                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                 "All ESP Inner Source IP Addresses match " + InnerSourceIPAddress );
                         }
                         else
@@ -233,13 +233,13 @@ namespace DLTestCaseSteps.QuerySteps
                             {
                                 if ( p.SourceIPAddress.Equals( InnerSourceIPAddress ) )
                                 {
-                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                         "ESP Inner Source IP Address " + p.SourceIPAddress + " matches " 
                                         + InnerSourceIPAddress + " (not expected)" );
                                     return false;
                                 }
                             }
-                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                 "ESP Inner Source IP Address " + InnerSourceIPAddress + " not found (expected)" );
                         }
                     }
@@ -258,12 +258,12 @@ namespace DLTestCaseSteps.QuerySteps
                                 // here, unlike the string address comparisons.
                                 if ( p.SourcePort != InnerSourcePort )
                                 {
-                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                         "ESP Inner Source Port " + p.SourcePort + " does not match " + InnerSourcePort );
                                     return false;
                                 }
                             }
-                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                 "All ESP Inner Source Portes match " + InnerSourcePort );
                         }
                         else
@@ -273,12 +273,12 @@ namespace DLTestCaseSteps.QuerySteps
                             {
                                 if ( p.SourcePort == InnerSourcePort )
                                 {
-                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                         "ESP Inner Source Port " + p.SourcePort + " matches " + InnerSourcePort + " (not expected)" );
                                     return false;
                                 }
                             }
-                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                 "ESP Inner Source Port " + InnerSourcePort + " not found (expected)" );
                         }
                     }
@@ -293,12 +293,12 @@ namespace DLTestCaseSteps.QuerySteps
                             {
                                 if ( !p.DestinationIPAddress.Equals( InnerDestinationIPAddress ) )
                                 {
-                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult,
+                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT,
                                         "ESP Inner Destination IP Address " + p.DestinationIPAddress + " does not match " + InnerDestinationIPAddress );
                                     return false;
                                 }
                             }
-                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                 "All ESP Inner Destination IP Addresses match " + InnerDestinationIPAddress );
                         }
                         else
@@ -308,13 +308,13 @@ namespace DLTestCaseSteps.QuerySteps
                             {
                                 if ( p.DestinationIPAddress.Equals( InnerDestinationIPAddress ) )
                                 {
-                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                         "ESP Inner Destination IP Address " + p.DestinationIPAddress + " matches " 
                                         + InnerDestinationIPAddress + " (not expected)" );
                                     return false;
                                 }
                             }
-                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                 "ESP Inner Destination IP Address " + InnerDestinationIPAddress 
                                 + " not found (expected)" );
                         }
@@ -332,12 +332,12 @@ namespace DLTestCaseSteps.QuerySteps
                             {
                                 if ( p.DestinationPort != InnerDestinationPort )
                                 {
-                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                         "ESP Inner Destination Port " + p.DestinationPort + " does not match " + InnerDestinationPort );
                                     return false;
                                 }
                             }
-                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                 "All ESP Inner Destination Portes match " + InnerDestinationPort );
                         }
                         else
@@ -347,13 +347,13 @@ namespace DLTestCaseSteps.QuerySteps
                             {
                                 if ( p.DestinationPort == InnerDestinationPort )
                                 {
-                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                         "ESP Inner Destination Port " + p.DestinationPort + " matches "
                                         + InnerDestinationPort + " (not expected)" );
                                     return false;
                                 }
                             }
-                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                            TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                                 "ESP Inner Destination Port " + InnerDestinationPort + " not found (expected)" );
                         }
                     }
@@ -368,13 +368,13 @@ namespace DLTestCaseSteps.QuerySteps
                 // Exists mode.
                 if ( VerifyExists == VerifyExistsType.Exists )
                 {
-                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                         "No matching " + direction.ToString() + " ESP packets found" );
                     return false;
                 }
                 else
                 {
-                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.ExpectedResult, 
+                    TCRef.PostMessage( DLTestCase.BaseTestCase.eEvents.RESULT, 
                         "No matching " + direction.ToString() + " ESP packets found (expected)" );
                     return true;
                 }

@@ -111,12 +111,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (!df.SourceIPAddress.Equals(address.ToString()))
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source IP Address " + df.SourceIPAddress + " does not match " + address);
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source IP Address " + df.SourceIPAddress + " does not match " + address);
 								return false;
 							}
 						}
 
-						TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "All Source IP Addresses match " + address);
+						TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Source IP Addresses match " + address);
 					}
 					else
 					{
@@ -126,12 +126,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.SourceIPAddress.Equals(address.ToString()))
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source IP Address " + df.SourceIPAddress + " matches " + address + " (not expected)");
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source IP Address " + df.SourceIPAddress + " matches " + address + " (not expected)");
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source IP Address " + address + " not found (expected)");
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source IP Address " + address + " not found (expected)");
 					}
 				}
 
@@ -144,12 +144,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.SourcePort != SourcePort)
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source Port " + df.SourcePort + " does not match " + SourcePort);
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source Port " + df.SourcePort + " does not match " + SourcePort);
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "All Source Portes match " + SourcePort);
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Source Portes match " + SourcePort);
 					}
 					else
 					{
@@ -157,12 +157,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.SourcePort == SourcePort)
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source Port " + df.SourcePort + " matches " + SourcePort + " (not expected)");
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source Port " + df.SourcePort + " matches " + SourcePort + " (not expected)");
 								return false;
 							}
 						}
 
-						TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source Port " + SourcePort + " not found (expected)");
+						TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source Port " + SourcePort + " not found (expected)");
 					}
 				}
 
@@ -176,12 +176,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (!df.DestinationIPAddress.Equals(address.ToString()))
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination IP Address " + df.DestinationIPAddress + " does not match " + address);
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination IP Address " + df.DestinationIPAddress + " does not match " + address);
 								return false;
 							}
 						}
 
-						TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "All Destination IP Addresses match " + address);
+						TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Destination IP Addresses match " + address);
 					}
 					else
 					{
@@ -189,12 +189,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.DestinationIPAddress.Equals(address.ToString()))
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination IP Address " + df.DestinationIPAddress + " matches " + address + " (not expected)");
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination IP Address " + df.DestinationIPAddress + " matches " + address + " (not expected)");
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination IP Address " + address + " not found (expected)");
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination IP Address " + address + " not found (expected)");
 					}
 				}
 
@@ -206,12 +206,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.DestinationPort != DestinationPort)
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination Port " + df.DestinationPort + " does not match " + DestinationPort);
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination Port " + df.DestinationPort + " does not match " + DestinationPort);
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "All Destination Portes match " + DestinationPort);
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Destination Portes match " + DestinationPort);
 					}
 					else
 					{
@@ -219,12 +219,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.DestinationPort == DestinationPort)
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination Port " + df.DestinationPort + " matches " + DestinationPort + " (not expected)");
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination Port " + df.DestinationPort + " matches " + DestinationPort + " (not expected)");
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination Port " + DestinationPort + " not found (expected)");
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination Port " + DestinationPort + " not found (expected)");
 					}
 				}
 
@@ -235,11 +235,11 @@ namespace DLTestCaseSteps.QuerySteps
 			// be absent. The field checks never run in this case.
 			if (VerifyExists == VerifyExistsType.Exists)
 			{
-				TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "No matching " + direction.ToString() + " Ethernet packets found");
+				TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "No matching " + direction.ToString() + " Ethernet packets found");
 				return false;
 			}
 
-			TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "No matching " + direction.ToString() + " Ethernet packets found (expected)");
+			TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "No matching " + direction.ToString() + " Ethernet packets found (expected)");
 			return true;
 		}
 	} // class QueryEthernetPacketInfo

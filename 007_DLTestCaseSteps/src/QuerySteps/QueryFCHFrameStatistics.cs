@@ -129,7 +129,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // without waiting for another.
                 if (eAirAccess.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_FCHFrameStatistics))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.INFO, "Result " + CeAirAccess.eAAResultEnum.eAAResult_FCHFrameStatistics + " Found");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Result " + CeAirAccess.eAAResultEnum.eAAResult_FCHFrameStatistics + " Found");
                     TCRef.DLSRef.SS.C2K.GetFCHFrameStatisticsDetail.Query();
                     // rxCounts needs at least four entries, since the checks below read indexes 0
                     // to 3.
@@ -138,7 +138,7 @@ namespace DLTestCaseSteps.QuerySteps
                     bool pass = false;
                     foreach (int value in rxCounts)
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.INFO, "RX Count[" + pos + "]:" + value);
+                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "RX Count[" + pos + "]:" + value);
                         pos++;
                     }
 
@@ -171,7 +171,7 @@ namespace DLTestCaseSteps.QuerySteps
                     if (pass)
                     {
                         error = false;
-                        TCRef.PostMessage(BaseTestCase.eEvents.PASS, "1X CALL State is " + CallState.ToString());
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "1X CALL State is " + CallState.ToString());
                         return DLSResultEnum.Found;
                     }
                     else

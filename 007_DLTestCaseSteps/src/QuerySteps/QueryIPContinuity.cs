@@ -63,21 +63,21 @@ namespace DLTestCaseSteps.QuerySteps
             if (VSNCPDetailRef == null)
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.eDLSFailure, "VSNCPDetailRef Object is NULL");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "VSNCPDetailRef Object is NULL");
                 return DLSResultEnum.eFailed;
             }
             AttachToPDNDetails AttachToPDNDetailsRef = TCRef.DLSRef.SS.C2K.AttachToPDNDetails;
             if (AttachToPDNDetailsRef == null)
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.eDLSFailure, "AttachToPDNDetailsRef Object is NULL");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "AttachToPDNDetailsRef Object is NULL");
                 return DLSResultEnum.eFailed;
             }
             CeAirAccess eAirAccessRef = (CeAirAccess)TCRef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.cEOAL3];
             if (eAirAccessRef == null)
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.eDLSFailure, "eAirAccessRef Object is NULL");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "eAirAccessRef Object is NULL");
                 return DLSResultEnum.eFailed;
             }
 
@@ -91,18 +91,18 @@ namespace DLTestCaseSteps.QuerySteps
                 // at once. The count check after the loop turns any skip into a failure.
                 if (!this.getAPNInfo(ref VSNCPDetailRef, ref eAirAccessRef, out tPDNInfo, this.RANType, PDNCountIndex))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "Can Not Get APN[" + PDNCountIndex + "] Information");
+                    TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "Can Not Get APN[" + PDNCountIndex + "] Information");
                     continue;
                 }
 
                 if (!this.findUEAttachToPDNResult(VSNCPDetailRef, eAirAccessRef, tPDNInfo, PDNCountIndex))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "Can Not Get APN[" + PDNCountIndex + "] UE Attach to PDN Information");
+                    TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "Can Not Get APN[" + PDNCountIndex + "] UE Attach to PDN Information");
                     continue;
                 }
                 if (!this.getPDNInfo(eAirAccessRef, AttachToPDNDetailsRef, tPDNInfo))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "Can Not Get APN[" + PDNCountIndex + "] PDN Information");
+                    TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "Can Not Get APN[" + PDNCountIndex + "] PDN Information");
                     continue;
                 }
                 // APN names are compared case-insensitively, so "ims" and "IMS" count as the same
@@ -122,7 +122,7 @@ namespace DLTestCaseSteps.QuerySteps
             if (PDNPhaseIns.PDNList.Count == 0)
             {
                 this.error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "No PDN Connections, No IP Address Assigned By PDN");
+                TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "No PDN Connections, No IP Address Assigned By PDN");
                 return DLSResultEnum.eFailed;
             }
             // Skipped PDNs and dropped duplicate APNs both lower the count. For example, with
@@ -130,7 +130,7 @@ namespace DLTestCaseSteps.QuerySteps
             if (PDNPhaseIns.PDNList.Count < TCRef.DLSRef.SS.CoreNetwork.PDNCount)
             {
                 this.error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "UE Dose Not Attach All Of Configured PDNs");
+                TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "UE Dose Not Attach All Of Configured PDNs");
                 return DLSResultEnum.eFailed;
             }
 
@@ -157,7 +157,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (PDNPhaseLst == null)
                         {
                             error = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.eDLSFailure, "Can Not Get PDN Phase Information Stored in " + fileName);
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Can Not Get PDN Phase Information Stored in " + fileName);
                             return DLSResultEnum.eFailed;
                         }
                         // The new phase takes the highest stored iteration plus one. For example,
@@ -171,7 +171,7 @@ namespace DLTestCaseSteps.QuerySteps
                         PDNPhaseLst.Add(PDNPhaseIns);
                     }
                     XmlSerializerService.Service.SerializeToFile(PDNPhaseLst, fileName);
-                    this.TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "IP Address Assigned By PDN in " + this.RANType.ToString() + " Stored");
+                    this.TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "IP Address Assigned By PDN in " + this.RANType.ToString() + " Stored");
                     this.TCRef.AddXAxisAnnotation("IP Address Assigned By PDN in " + this.RANType.ToString() + " Stored", "enumLabelPosition_Middle", "enumColor_Green");
                     return DLSResultEnum.ePassed;
                 }
@@ -182,7 +182,7 @@ namespace DLTestCaseSteps.QuerySteps
                     if (!File.Exists(fileName))
                     {
                         PDNPhaseLst.Add(PDNPhaseIns);
-                        this.TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "No IP Stored, Can not Verify ");
+                        this.TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "No IP Stored, Can not Verify ");
                         this.TCRef.AddXAxisAnnotation("No IP Stored, Can not Verify ", "enumLabelPosition_Middle", "enumColor_Red");
                         return DLSResultEnum.ePassed;
                     }
@@ -192,7 +192,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (PDNPhaseLst == null)
                         {
                             error = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.eDLSFailure, "Can Not Get PDN Phase Information Stored in " + fileName);
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Can Not Get PDN Phase Information Stored in " + fileName);
                             return DLSResultEnum.eFailed;
                         }
                         bool isContinuity = true;
@@ -223,12 +223,12 @@ namespace DLTestCaseSteps.QuerySteps
                                             // as a change.
                                             if (tempPhaseInfo.IPv4Address != phaseInfo.IPv4Address)
                                             {
-                                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "APN with Name = " + phaseInfo.APNName + "IPv4 do not ContinuityBetween Phase " + phaseIndex + "IPv4=" + tempPhaseInfo.IPv4Address + " and Current Phase IPv4= " + phaseInfo.IPv4Address);
+                                                TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "APN with Name = " + phaseInfo.APNName + "IPv4 do not ContinuityBetween Phase " + phaseIndex + "IPv4=" + tempPhaseInfo.IPv4Address + " and Current Phase IPv4= " + phaseInfo.IPv4Address);
                                                 isContinuity = false;
                                             }
                                             if (tempPhaseInfo.IPv6Address != phaseInfo.IPv6Address)
                                             {
-                                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "APN with Name = " + phaseInfo.APNName + "IPv6 do not ContinuityBetween Phase " + phaseIndex + "IPv6=" + tempPhaseInfo.IPv6Address + " and Current Phase IPv6= " + phaseInfo.IPv6Address);
+                                                TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "APN with Name = " + phaseInfo.APNName + "IPv6 do not ContinuityBetween Phase " + phaseIndex + "IPv6=" + tempPhaseInfo.IPv6Address + " and Current Phase IPv6= " + phaseInfo.IPv6Address);
                                                 isContinuity = false;
                                             }
                                         }
@@ -240,7 +240,7 @@ namespace DLTestCaseSteps.QuerySteps
                             // the comparison.
                             if (phaseIndex == 0)
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "No Stored IP");
+                                TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "No Stored IP");
                                 isContinuity = false; 
                                 break;
                             }
@@ -254,13 +254,13 @@ namespace DLTestCaseSteps.QuerySteps
                         if (!isContinuity)
                         {
                             this.error = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "IP Address Assigned By PDN in " + this.RANType + " Different With Previous Phase");
+                            TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "IP Address Assigned By PDN in " + this.RANType + " Different With Previous Phase");
                             this.TCRef.AddXAxisAnnotation("IP Address Assigned By PDN in " + this.RANType + " Different With Previous Phase", "enumLabelPosition_Middle", "enumColor_Red");
                             return DLSResultEnum.eFailed;
                         }
                         else
                         {
-                            this.TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "IP Address Assigned By PDN in " + this.RANType + " Same With Previous Phase");
+                            this.TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "IP Address Assigned By PDN in " + this.RANType + " Same With Previous Phase");
                             this.TCRef.AddXAxisAnnotation("IP Address Assigned By PDN in " + this.RANType + " Same With Previous Phase", "enumLabelPosition_Middle", "enumColor_Green");
                             return DLSResultEnum.ePassed;
                         }
@@ -298,7 +298,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     // A mismatch only posts a warning. ret is still set true, so the caller
                     // carries on with the connect-record addresses.
-                    TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "PDN Type or IPv4 Do not Match");
+                    TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "PDN Type or IPv4 Do not Match");
                     ret = true;
                 }
             }
@@ -336,7 +336,7 @@ namespace DLTestCaseSteps.QuerySteps
                         }
                         else
                         { 
-                            TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "No Such PDN Yype");
+                            TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "No Such PDN Yype");
                             ret = true;
                         }
                     }
@@ -376,7 +376,7 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             if (!eAirAccessRef.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_UEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find The First eAAResult_UEAttachedToPDN Message When PDNType == IPv4 Or IPv6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find The First eAAResult_UEAttachedToPDN Message When PDNType == IPv4 Or IPv6");
                             }
                             else 
                             {
@@ -387,7 +387,7 @@ namespace DLTestCaseSteps.QuerySteps
                         { 
                             if (!eAirAccessRef.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_UEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find The Second eAAResult_UEAttachedToPDN Message When PDNType == IPv4 Or IPv6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find The Second eAAResult_UEAttachedToPDN Message When PDNType == IPv4 Or IPv6");
                             }
                             else 
                             {
@@ -401,7 +401,7 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             if (!eAirAccessRef.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_CDMAUEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find The First CDMAUEAttachedToPDN Message When PDNType == IPv4 Or IPv6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find The First CDMAUEAttachedToPDN Message When PDNType == IPv4 Or IPv6");
                             }
                             else 
                             {
@@ -412,7 +412,7 @@ namespace DLTestCaseSteps.QuerySteps
                         { 
                             if (!eAirAccessRef.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_CDMAUEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find The Second CDMAUEAttachedToPDN Message When PDNType == IPv4 Or IPv6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find The Second CDMAUEAttachedToPDN Message When PDNType == IPv4 Or IPv6");
                             }
                             else 
                             {
@@ -430,7 +430,7 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             if (!eAirAccessRef.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_UEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find the First eAAResult_UEAttachedToPDN Message When PDNType == IPv4v6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find the First eAAResult_UEAttachedToPDN Message When PDNType == IPv4v6");
                             }
                             else 
                             {
@@ -441,7 +441,7 @@ namespace DLTestCaseSteps.QuerySteps
                         { 
                             if (!eAirAccessRef.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_UEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find the Second eAAResult_UEAttachedToPDN Message When PDNType == IPv4v6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find the Second eAAResult_UEAttachedToPDN Message When PDNType == IPv4v6");
                             }
                             else 
                             {
@@ -457,11 +457,11 @@ namespace DLTestCaseSteps.QuerySteps
                         { 
                             if (!eAirAccessRef.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_CDMAUEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find the First UE Attached to PDN Message When PDNType == IPv4v6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find the First UE Attached to PDN Message When PDNType == IPv4v6");
                             }
                             if (!eAirAccessRef.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_CDMAUEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find the Second UE Attached to PDN Message When PDNType == IPv4v6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find the Second UE Attached to PDN Message When PDNType == IPv4v6");
                             }
                             else 
                             {
@@ -474,11 +474,11 @@ namespace DLTestCaseSteps.QuerySteps
                             // continuing after the pair taken for earlier PDNs.
                             if (!eAirAccessRef.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_CDMAUEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find the First UE Attached to PDN Message When PDNType == IPv4v6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find the First UE Attached to PDN Message When PDNType == IPv4v6");
                             }
                             if (!eAirAccessRef.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_CDMAUEAttachedToPDN))
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "Can Not Find the Second UE Attached to PDN Message When PDNType == IPv4v6");
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Can Not Find the Second UE Attached to PDN Message When PDNType == IPv4v6");
                             }
                             else 
                             {
@@ -489,7 +489,7 @@ namespace DLTestCaseSteps.QuerySteps
                     }
                     break;
                 default:
-                    TCRef.PostMessage(BaseTestCase.eEvents.eDLSInfo, "No Such PDNType");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "No Such PDNType");
                     break;
             }
 
@@ -522,7 +522,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (!eAirAccessRef.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_EPSPDNConnect))
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "Can Not Get First eAAResult_EPSPDNConnect in Result Q");
+                        TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "Can Not Get First eAAResult_EPSPDNConnect in Result Q");
                         tPDNInfo = null;
                         return ret;
                     }
@@ -531,7 +531,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (!eAirAccessRef.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_EPSPDNConnect))
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "Can Not Get Next eAAResult_EPSPDNConnect in Result Q");
+                        TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "Can Not Get Next eAAResult_EPSPDNConnect in Result Q");
                         tPDNInfo = null;
                         return ret;
                     }
@@ -561,7 +561,7 @@ namespace DLTestCaseSteps.QuerySteps
                         ret = true;
                         break;
                     default:
-                        TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "No Such PDN Type");
+                        TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "No Such PDN Type");
                         break;
                 }
             }
@@ -571,7 +571,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (!eAirAccessRef.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_VSNCPNegotiation))
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "Can Not Get First eAAResult_VSNCPNegotiation in Result Q");
+                        TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "Can Not Get First eAAResult_VSNCPNegotiation in Result Q");
                         tPDNInfo = null;
                         return ret;
                     }
@@ -580,7 +580,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (!eAirAccessRef.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_VSNCPNegotiation))
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "Can Not Get Next eAAResult_VSNCPNegotiation in Result Q");
+                        TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "Can Not Get Next eAAResult_VSNCPNegotiation in Result Q");
                         tPDNInfo = null;
                         return ret;
                     }
@@ -590,7 +590,7 @@ namespace DLTestCaseSteps.QuerySteps
                 if (VSNCPDetailRef.Query() == DLSResultEnum.eFailed)
                 {
                     tPDNInfo = null;
-                    TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "Can Not Get VSNCPDetails in Result Q");
+                    TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "Can Not Get VSNCPDetails in Result Q");
                     return ret;
                 }
                 tPDNInfo.APNName = VSNCPDetailRef.APNProposedByNetwork;
@@ -603,7 +603,7 @@ namespace DLTestCaseSteps.QuerySteps
             }
             else
             {
-                TCRef.PostMessage(BaseTestCase.eEvents.eDLSWarning, "No Such RANType");
+                TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "No Such RANType");
             }
             return ret;
 

@@ -139,7 +139,7 @@ namespace DLTestCaseSteps.QuerySteps
             if (TCRef.DLSRef == null)
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.Error, "DLSMain Object is NULL");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "DLSMain Object is NULL");
                 done = true;
                 return DLSResultEnum.Dls_Error;
 
@@ -151,7 +151,7 @@ namespace DLTestCaseSteps.QuerySteps
             if (eAirAccess == null)
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.Error, "Getting eAirAccess Object Failed");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Getting eAirAccess Object Failed");
                 done = true;
                 return DLSResultEnum.Dls_Error;
             }
@@ -176,7 +176,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindFirstResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -193,7 +193,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindLastResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -217,7 +217,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindNextResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -239,7 +239,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindPreviousResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -257,7 +257,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindNextResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -295,7 +295,7 @@ namespace DLTestCaseSteps.QuerySteps
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.Error, "LTE Result " + ResultType.ToString() + " is Found");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "LTE Result " + ResultType.ToString() + " is Found");
                     error = true;
                     resultdescription = "";
                     result = DLSResultEnum.Dls_Error;
@@ -306,7 +306,7 @@ namespace DLTestCaseSteps.QuerySteps
                 done = true;
                 if (QueryExistsType == QueryExistsTypeEnum.Exists)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.Error, "LTE Result " + ResultType.ToString() + " is not Found");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "LTE Result " + ResultType.ToString() + " is not Found");
                     error = true;
                     result = DLSResultEnum.Dls_Error;
                 }

@@ -89,7 +89,7 @@ namespace DLTestCaseSteps.QuerySteps
                 error = false;
                 // Items must hold an entry at the chosen index. An empty Items array or an
                 // out-of-range index throws here.
-                TCRef.PostMessage(BaseDLTestCase.eEvents.Info, "User Selected: " + Items[SelectedItem]);
+                TCRef.PostMessage(BaseDLTestCase.eEvents.INFORMATION, "User Selected: " + Items[SelectedItem]);
             }
             else
             {

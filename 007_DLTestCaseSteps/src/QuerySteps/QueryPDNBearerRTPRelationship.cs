@@ -148,13 +148,13 @@ namespace DLTestCaseSteps.QuerySteps
         	if( !VoLTEUtility.Service.VerifyPort( this.DestinationPort ) )
         	{
         		error = true;
-        		TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "Destination Port Setting is Invalid" );
+        		TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid" );
 				return DLSResultEnum.Error;
         	}
         	else if( !VoLTEUtility.Service.IsValideIP( this.DestinationIP ) )
         	{
         		error = true;
-        		TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "Destination IP Setting is Invalid" );
+        		TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid" );
 				return DLSResultEnum.Error;
         	}
         	
@@ -165,7 +165,7 @@ namespace DLTestCaseSteps.QuerySteps
         	// here with nothing saved.
         	if( latestPacketLogFullPath.Equals("") )
         	{
-        		TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "Ethernet Packet Log does not Exist, Verification Failed" );
+        		TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed" );
         		return DLSResultEnum.Error;
         	}
         	
@@ -270,8 +270,8 @@ namespace DLTestCaseSteps.QuerySteps
 			        				// example, "0x1A2B" gives 6699.
 			        				currentUplinkTEID = uint.Parse( uplinkTEID.Replace("0x",""), System.Globalization.NumberStyles.HexNumber );
 			        				currentDownlinkTEID = uint.Parse( downlinkTEID.Replace("0x",""), System.Globalization.NumberStyles.HexNumber );
-			        				TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "Uplink TEID is " + this.currentUplinkTEID.ToString() );
-			        				TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "Downlink TEID is " + this.currentDownlinkTEID.ToString() );
+			        				TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Uplink TEID is " + this.currentUplinkTEID.ToString() );
+			        				TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Downlink TEID is " + this.currentDownlinkTEID.ToString() );
 			        				break;
 			        			}
 		        			}
@@ -281,7 +281,7 @@ namespace DLTestCaseSteps.QuerySteps
 	        			// runs against TEID 0, so any captured packet with a real TEID fails.
 	        			if( this.currentUplinkTEID == 0 && this.currentDownlinkTEID == 0 )
 	        			{
-	        				TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "Cannot Find the TEID for " + bearerType.ToString() + " Bearer" );
+	        				TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "Cannot Find the TEID for " + bearerType.ToString() + " Bearer" );
 	        			}
 					}
 					else
@@ -307,8 +307,8 @@ namespace DLTestCaseSteps.QuerySteps
 			        			{
 			        				currentUplinkTEID = uint.Parse( uplinkTEID.Replace("0x",""), System.Globalization.NumberStyles.HexNumber );
 			        				currentDownlinkTEID = uint.Parse( downlinkTEID.Replace("0x",""), System.Globalization.NumberStyles.HexNumber );
-			        				TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "Uplink TEID is " + this.currentUplinkTEID.ToString() );
-			        				TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "Downlink TEID is " + this.currentDownlinkTEID.ToString() );
+			        				TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Uplink TEID is " + this.currentUplinkTEID.ToString() );
+			        				TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Downlink TEID is " + this.currentDownlinkTEID.ToString() );
 			        				break;
 			        			}
 		        			}
@@ -316,13 +316,13 @@ namespace DLTestCaseSteps.QuerySteps
 	        			
 	        			if( this.currentUplinkTEID == 0 && this.currentDownlinkTEID == 0 )
 	        			{
-	        				TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "Cannot Find the TEID for " + bearerType.ToString() + " Bearer" );
+	        				TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "Cannot Find the TEID for " + bearerType.ToString() + " Bearer" );
 	        			}
 					}
 				}
 				else
 				{
-					TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "Cannot Find IMS PDN Information" );
+					TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "Cannot Find IMS PDN Information" );
 				}
 				
 				// The position is restored whichever branch ran, including when the PDN connect
@@ -594,7 +594,7 @@ namespace DLTestCaseSteps.QuerySteps
 	        		// index is zero-based and counts only the packets logged for this direction.
 	        		if( !packetList[i].TEID.Equals( TEID ) )
 	        		{
-	        			TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "Packet " 
+	        			TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Packet " 
 	        			                  + i.ToString() + " went over bearer with TEID " 
 	        			                  + packetList[i].TEID.ToString() + " instead of " + TEID.ToString() );
 	        			return false;
@@ -605,7 +605,7 @@ namespace DLTestCaseSteps.QuerySteps
         	}
         	else
         	{
-        		TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "RTP packets not found for specified direction." );
+        		TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "RTP packets not found for specified direction." );
         		return false;
         	}
         }
@@ -617,56 +617,56 @@ namespace DLTestCaseSteps.QuerySteps
         {
         	if( this.Direction.Equals( TransferDirection.Uplink ) )
 			{
-				TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "Verifying uplink TEID" );
+				TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Verifying uplink TEID" );
 				if( this.VerifySingleDirectionBearerRTPRelationship( this.gtpLog.UplinkPacketList, this.currentUplinkTEID ) )
 				{
-					TCRef.PostMessage( BaseTestCase.eEvents.InformationEvent, "Successfully Verified, the Specified Uplink RTP Packets Go Over the " + this.Bearer.ToString() + " Bearer" );
+					TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Successfully Verified, the Specified Uplink RTP Packets Go Over the " + this.Bearer.ToString() + " Bearer" );
 				}
 				else
 				{
-					TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "The Specified Uplink RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
+					TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "The Specified Uplink RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
 					return false;
 				}
 			}
 			else if( this.Direction.Equals( TransferDirection.DownLink ) )
 			{
-				TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "Verifying downlink TEID" );
+				TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Verifying downlink TEID" );
 				if( this.VerifySingleDirectionBearerRTPRelationship( this.gtpLog.DownlinkPacketList, this.currentDownlinkTEID ) )
 				{
-					TCRef.PostMessage( BaseTestCase.eEvents.InformationEvent, "Successfully Verified, the Specified Downlink RTP Packets Go Over the " + this.Bearer.ToString() + " Bearer" );
+					TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Successfully Verified, the Specified Downlink RTP Packets Go Over the " + this.Bearer.ToString() + " Bearer" );
 				}
 				else
 				{
-					TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "The Specified Downlink RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
+					TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "The Specified Downlink RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
 					return false;
 				}
 			}
 			else if( this.Direction.Equals( TransferDirection.Bidirection ) )
 			{
-				TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "Verifying uplink TEID" );
+				TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Verifying uplink TEID" );
 				// Both directions are always checked, so each one posts its own progress message
 				// before the combined result is reported.
 				bool setUplinkTEIDVerificationResult = this.VerifySingleDirectionBearerRTPRelationship( this.gtpLog.UplinkPacketList, this.currentUplinkTEID );
-				TCRef.PostMessage( BaseTestCase.eEvents.ActivityProgress, "Verifying downlink TEID" );
+				TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Verifying downlink TEID" );
 				bool setDownlinkTEIDVerificationResult = this.VerifySingleDirectionBearerRTPRelationship( this.gtpLog.DownlinkPacketList, this.currentDownlinkTEID );
 								
 				if( setUplinkTEIDVerificationResult && setDownlinkTEIDVerificationResult )
 				{
-					TCRef.PostMessage( BaseTestCase.eEvents.InformationEvent, "Successfully Verified, the Specified Bidirection RTP Packets Go Over the " + this.Bearer.ToString() + " Bearer" );
+					TCRef.PostMessage( BaseTestCase.eEvents.INFORMATION, "Successfully Verified, the Specified Bidirection RTP Packets Go Over the " + this.Bearer.ToString() + " Bearer" );
 				}
 				else if( !setUplinkTEIDVerificationResult && !setDownlinkTEIDVerificationResult )
 				{
-					TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "The Specified Bidirection RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
+					TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "The Specified Bidirection RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
 					return false;
 				}
 				else if( !setDownlinkTEIDVerificationResult )
 				{
-					TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "The Specified Downlink RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
+					TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "The Specified Downlink RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
 					return false;
 				}
 				else if( !setUplinkTEIDVerificationResult )
 				{
-					TCRef.PostMessage( BaseTestCase.eEvents.ErrorEvent, "The Specified Uplink RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
+					TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "The Specified Uplink RTP Packets did not Go Over the " + this.Bearer.ToString() + " Bearer, Verification Failed" );
 					return false;
 				}
 			}

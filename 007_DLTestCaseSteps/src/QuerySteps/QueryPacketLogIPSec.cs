@@ -277,7 +277,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                   if (!lastError.Contains(err))
                   {
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.eLogError, err);
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, err);
                     LastError = err;
                   }
                 }

@@ -158,14 +158,14 @@ namespace DLTestCaseSteps.QuerySteps
             if (!Util.VoLTEUtility.Service.VerifyPort(ReferencePort))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.InfoEvent, "Destination Port Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination Port Setting is Invalid");
                 return DLSResultEnum.DLS_ERROR;
             }
 
             if (!Util.VoLTEUtility.Service.IsValideIP(ReferenceIP))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.InfoEvent, "Destination IP Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination IP Setting is Invalid");
                 return DLSResultEnum.DLS_ERROR;
             }
 
@@ -181,7 +181,7 @@ namespace DLTestCaseSteps.QuerySteps
                 capFile = Util.VoLTEUtility.Service.FindLatestEthernetPacketLog(resultFolder, resultFileName);
                 if (capFile.Equals(""))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.InfoEvent, "Ethernet Packet Log does not Exist, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Ethernet Packet Log does not Exist, Verification Failed");
                     return DLSResultEnum.DLS_ERROR;
                 }
             }
@@ -504,13 +504,13 @@ namespace DLTestCaseSteps.QuerySteps
             if (packetList.Count == 0)
             {
                 //No data found
-                TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "No matching " + direction.ToString() + " RTCP packets found (not expected)");
+                TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "No matching " + direction.ToString() + " RTCP packets found (not expected)");
                 return false;
             }
             else if (packetList.Count == 1)
             {
                 //Only one data packet
-                TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "Only 1 matching " + direction.ToString() + " RTCP packet found (not expected)");
+                TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "Only 1 matching " + direction.ToString() + " RTCP packet found (not expected)");
                 return false;
             }
             else
@@ -539,7 +539,7 @@ namespace DLTestCaseSteps.QuerySteps
                         // ends the check.
                         if (Math.Abs((int)interval.TotalMilliseconds - Interval) > IntervalTolerance)
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "RTCP packet interval " + (int)interval.TotalMilliseconds + " msecs exceeds " + IntervalTolerance + " msecs (not expected)");
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "RTCP packet interval " + (int)interval.TotalMilliseconds + " msecs exceeds " + IntervalTolerance + " msecs (not expected)");
                             return false;
                         }
 
@@ -547,7 +547,7 @@ namespace DLTestCaseSteps.QuerySteps
                     }
                 }
 
-                TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "All RTCP packet intervals are within " + IntervalTolerance + " msecs (expected)");
+                TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "All RTCP packet intervals are within " + IntervalTolerance + " msecs (expected)");
                 return true;
             }
         }
@@ -560,11 +560,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionPacketInfo(rtcpLog.UplinkPacketList, TransferDirection.Uplink))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "Successfully Verified, the RTCP Info (Uplink) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "Successfully Verified, the RTCP Info (Uplink) is Expected");
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "The RTCP Info (Uplink) is not Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "The RTCP Info (Uplink) is not Expected, Verification Failed");
                     return false;
                 }
             }
@@ -572,11 +572,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionPacketInfo(rtcpLog.DownlinkPacketList, TransferDirection.DownLink))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "Successfully Verified, the RTCP Info (Downlink) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "Successfully Verified, the RTCP Info (Downlink) is Expected");
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "The RTCP Info (Downlink) is not Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "The RTCP Info (Downlink) is not Expected, Verification Failed");
                     return false;
                 }
             }
@@ -589,24 +589,24 @@ namespace DLTestCaseSteps.QuerySteps
 
                 if (resultUplink && resultDownlink)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "Successfully Verified, the RTCP Info (Bidirectional) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "Successfully Verified, the RTCP Info (Bidirectional) is Expected");
                 }
                 else
                 {
                     if (!resultUplink && !resultDownlink)
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "The RTCP Info (Bidirectional) is not Expected, Verification Failed");
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "The RTCP Info (Bidirectional) is not Expected, Verification Failed");
                     }
                     else
                     {
                         // Exactly one direction failed here, so only that direction is named.
                         if (resultUplink)
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "The RTCP Info (Downlink) is not Expected, Verification Failed");
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "The RTCP Info (Downlink) is not Expected, Verification Failed");
                         }
                         else if (resultDownlink)
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.VerdictEvent, "The RTCP Info (Uplink) is not Expected, Verification Failed");
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "The RTCP Info (Uplink) is not Expected, Verification Failed");
                         }
                     }
                     return false;

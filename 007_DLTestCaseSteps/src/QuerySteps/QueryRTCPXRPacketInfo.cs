@@ -313,7 +313,7 @@ namespace DLTestCaseSteps.QuerySteps
             if (!ret)
             {
                 error = true;
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.MIN_ERROR, "Destination Port Setting is Invalid");
+                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
 
@@ -322,7 +322,7 @@ namespace DLTestCaseSteps.QuerySteps
             if (!ret)
             {
                 error = true;
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.MIN_ERROR, "Destination IP Setting is Invalid");
+                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
 
@@ -335,7 +335,7 @@ namespace DLTestCaseSteps.QuerySteps
 
             if (!ret)
             {
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.MIN_ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
+                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Fail;
             }
 
@@ -711,12 +711,12 @@ namespace DLTestCaseSteps.QuerySteps
                 // step.
                 if ((rtp.voipmetricblock) && (rtp.summarrystatblock) && (207 == rtp.payloadType))
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.TERSE_LEVEL, "RTCP-XR Packet found with Payload type: " + rtp.payloadType + " Includes 'Statistics Summary Report Block' and 'VoIP Metrics Report Block' ");
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.TERSE_LEVEL, "RTCP-XRs Statistics Summary Report Block has fields: lost_packets=" + rtp.lostpkts + ", dup_packets=" + rtp.duppkts + ", min_jitter=" + rtp.minjitter + ", max_jitter=" + rtp.maxjitter + ", mean_jitter=" + rtp.meanjitter + ", min_ttl_or_hl=" + rtp.minttlorhl + ", max_ttl_or_hl=" + rtp.maxttlorhl + ", mean_ttl_or_hl=" + rtp.meanttlorhl + " and dev_ttl_or_hl " + rtp.devttlorhl);
+                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "RTCP-XR Packet found with Payload type: " + rtp.payloadType + " Includes 'Statistics Summary Report Block' and 'VoIP Metrics Report Block' ");
+                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "RTCP-XRs Statistics Summary Report Block has fields: lost_packets=" + rtp.lostpkts + ", dup_packets=" + rtp.duppkts + ", min_jitter=" + rtp.minjitter + ", max_jitter=" + rtp.maxjitter + ", mean_jitter=" + rtp.meanjitter + ", min_ttl_or_hl=" + rtp.minttlorhl + ", max_ttl_or_hl=" + rtp.maxttlorhl + ", mean_ttl_or_hl=" + rtp.meanttlorhl + " and dev_ttl_or_hl " + rtp.devttlorhl);
                 }
                 else if (207 != rtp.payloadType)
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.MIN_ERROR, "RTCP-XR Packet found with incorrect Payload type: " + rtp.payloadType);
+                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "RTCP-XR Packet found with incorrect Payload type: " + rtp.payloadType);
                 }
             }
 
@@ -761,12 +761,12 @@ namespace DLTestCaseSteps.QuerySteps
         {
             if (packetList.Count == 0)
             {
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "No matching " + direction.ToString() + " RTCPXR packets found (not expected)");
+                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "No matching " + direction.ToString() + " RTCPXR packets found (not expected)");
                 return false;
             }
             else if (packetList.Count == 1)
             {
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "Only 1 matching " + direction.ToString() + " RTCPXR packet found (not expected)");
+                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "Only 1 matching " + direction.ToString() + " RTCPXR packet found (not expected)");
                 return false;
             }
 
@@ -789,7 +789,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // counts as 2200.
                 if (Math.Abs((int)ts.TotalMilliseconds - Interval) > IntervalTolerance)
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "RTCPXR packet interval " + (int)ts.TotalMilliseconds + " msecs exceeds " + IntervalTolerance + " msecs (not expected)");
+                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "RTCPXR packet interval " + (int)ts.TotalMilliseconds + " msecs exceeds " + IntervalTolerance + " msecs (not expected)");
                     return false;
                 }
 
@@ -798,7 +798,7 @@ namespace DLTestCaseSteps.QuerySteps
                 previousTimeStamp = info.TimeStamp;
             }
 
-            ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "All RTCPXR packet intervals are within " + IntervalTolerance + " msecs (expected)");
+            ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "All RTCPXR packet intervals are within " + IntervalTolerance + " msecs (expected)");
             return true;
         }
 
@@ -816,11 +816,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionXRPacketInfo(rtcpxrLog.UplinkPacketList, PDirection))
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "Successfully Verified, the RTCPXR Info (Uplink) is Expected");
+                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "Successfully Verified, the RTCPXR Info (Uplink) is Expected");
                 }
                 else
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "The RTCPXR Info (Uplink) is not Expected, Verification Failed");
+                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Uplink) is not Expected, Verification Failed");
                     return false;
                 }
             }
@@ -828,11 +828,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionXRPacketInfo(rtcpxrLog.DownlinkPacketList, PDirection))
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "Successfully Verified, the RTCPXR Info (Downlink) is Expected");
+                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "Successfully Verified, the RTCPXR Info (Downlink) is Expected");
                 }
                 else
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "The RTCPXR Info (Downlink) is not Expected, Verification Failed");
+                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Downlink) is not Expected, Verification Failed");
                     return false;
                 }
             }
@@ -845,22 +845,22 @@ namespace DLTestCaseSteps.QuerySteps
 
                 if (UplinkVerified && DownlinkVerified)
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "Successfully Verified, the RTCPXR Info (Bidirectional) is Expected");
+                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "Successfully Verified, the RTCPXR Info (Bidirectional) is Expected");
                 }
                 else
                 {
                     if (!UplinkVerified && !DownlinkVerified)
                     {
-                        ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "The RTCPXR Info (Bidirectional) is not Expected, Verification Failed");
+                        ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Bidirectional) is not Expected, Verification Failed");
                     }
                     else
                         if (!UplinkVerified)
                         {
-                            ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "The RTCPXR Info (Uplink) is not Expected, Verification Failed");
+                            ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Uplink) is not Expected, Verification Failed");
                         }
                         else if (!DownlinkVerified)
                         {
-                            ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DETAILED_LEVEL, "The RTCPXR Info (Downlink) is not Expected, Verification Failed");
+                            ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Downlink) is not Expected, Verification Failed");
                         }
 
                     return false;

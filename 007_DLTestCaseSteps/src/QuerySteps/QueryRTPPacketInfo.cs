@@ -213,14 +213,14 @@ namespace DLTestCaseSteps.QuerySteps
             if (!VoLTEUtility.Service.VerifyPort(ReferencePort))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.ExpMessage, "Destination Port Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid");
                 return DLSResultEnum.UserError;
             }
             //Verify IP Address
             if (!VoLTEUtility.Service.IsValideIP(ReferenceIP))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.ExpMessage, "Destination IP Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid");
                 return DLSResultEnum.UserError;
             }
 
@@ -237,7 +237,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // flag.
                 if (String.IsNullOrEmpty(resultEthernetPacketLogFile))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.ExpMessage, "Ethernet Packet Log does not Exist, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                     return DLSResultEnum.UserError;
                 }
             }
@@ -290,7 +290,7 @@ namespace DLTestCaseSteps.QuerySteps
         private void SaveRTPLog()
         {
             string filename = GetRTPLogFileFullPath();
-            TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "File Path @ SaveRTPLog: " + filename);
+            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "File Path @ SaveRTPLog: " + filename);
             XmlSerializerService.Service.SerializeToFile(rtpLog, filename);
         }
 
@@ -609,11 +609,11 @@ namespace DLTestCaseSteps.QuerySteps
 					{
 						if (info.SourceIPAddress != first.SourceIPAddress)
 						{
-                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Source IP Address " + info.SourceIPAddress + " does not match " + first.SourceIPAddress);
+                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Source IP Address " + info.SourceIPAddress + " does not match " + first.SourceIPAddress);
 							return false;
 						}
 					}
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Source IP addresses all match " + first.SourceIPAddress);
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Source IP addresses all match " + first.SourceIPAddress);
 				}
 
 				if (VerifySourcePort)
@@ -622,11 +622,11 @@ namespace DLTestCaseSteps.QuerySteps
 					{
 						if (info.SourcePort != first.SourcePort)
 						{
-                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Source Port " + info.SourcePort + " does not match " + first.SourcePort);
+                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Source Port " + info.SourcePort + " does not match " + first.SourcePort);
 							return false;
 						}
 					}
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Source ports all match " + first.SourcePort);
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Source ports all match " + first.SourcePort);
 				}
 
 				if (VerifyDestinationIPAddress)
@@ -635,11 +635,11 @@ namespace DLTestCaseSteps.QuerySteps
 					{
 						if (info.DestinationIPAddress != first.DestinationIPAddress)
 						{
-                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Destination IP Address " + info.DestinationIPAddress + " does not match " + first.DestinationIPAddress);
+                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Destination IP Address " + info.DestinationIPAddress + " does not match " + first.DestinationIPAddress);
 							return false;
 						}
 					}
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Destination IP addresses all match " + first.DestinationIPAddress);
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Destination IP addresses all match " + first.DestinationIPAddress);
 				}
 
 				if (VerifyDestinationPort)
@@ -648,11 +648,11 @@ namespace DLTestCaseSteps.QuerySteps
 					{
 						if (info.DestinationPort != first.DestinationPort)
 						{
-                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Destination Port " + info.DestinationPort + " does not match " + first.DestinationPort);
+                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Destination Port " + info.DestinationPort + " does not match " + first.DestinationPort);
 							return false;
 						}
 					}
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Destination ports all match " + first.DestinationPort);
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Destination ports all match " + first.DestinationPort);
 				}
 
 				if (VerifySSRC)
@@ -661,11 +661,11 @@ namespace DLTestCaseSteps.QuerySteps
 					{
 						if (info.SSRC != first.SSRC)
 						{
-                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Synchronization Source " + info.SSRC + " does not match " + first.SSRC);
+                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Synchronization Source " + info.SSRC + " does not match " + first.SSRC);
 							return false;
 						}
 					}
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Synchronization Sources all match " + first.SSRC);
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Synchronization Sources all match " + first.SSRC);
 				}
 
 				if (VerifySequenceNumber)
@@ -680,21 +680,21 @@ namespace DLTestCaseSteps.QuerySteps
                             // 102 fails at 102.
                             if (info.SequenceNumber != prev.SequenceNumber + 1)
                             {
-                                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Sequence number " + info.SequenceNumber + " is not incremented by 1 from the previous packet (" + prev.SequenceNumber + ")");
+                                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Sequence number " + info.SequenceNumber + " is not incremented by 1 from the previous packet (" + prev.SequenceNumber + ")");
                                 return false;
                             }
                         }
 
                         prev = info;
 					}
-					TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "Sequence numbers are all sequentially numbered");
+					TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Sequence numbers are all sequentially numbered");
 				}
 
 				return true;
 			}
 			else
 			{
-                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InfoMessage, "No matching " + direction.ToString() + " RTP packets found");
+                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "No matching " + direction.ToString() + " RTP packets found");
 				return false;
 			}
 		}
@@ -709,11 +709,11 @@ namespace DLTestCaseSteps.QuerySteps
 			{
 				if (VerifySingleDirectionPacketInfo(rtpLog.UplinkPacketList, Direction))
 				{
-					TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "Successfully Verified, the Voice Codec Info (Uplink) is Expected");
+					TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, the Voice Codec Info (Uplink) is Expected");
 				}
 				else
 				{
-					TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "The Voice Codec Info (Uplink) is not Expected, Verification Failed");
+					TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The Voice Codec Info (Uplink) is not Expected, Verification Failed");
 					return false;
 				}
 			}
@@ -721,11 +721,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionPacketInfo(rtpLog.DownlinkPacketList, Direction))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "Successfully Verified, the Voice Codec Info (Downlink) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, the Voice Codec Info (Downlink) is Expected");
                 }
                 else
                 {
-					TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "The Voice Codec Info (Downlink) is not Expected, Verification Failed");
+					TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The Voice Codec Info (Downlink) is not Expected, Verification Failed");
 					return false;
                 }
             }
@@ -738,21 +738,21 @@ namespace DLTestCaseSteps.QuerySteps
 
 				if (first && second)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "Successfully Verified, the Voice Codec Info (Bidirectional) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, the Voice Codec Info (Bidirectional) is Expected");
                 }
                 else if (!first && !second)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "The Voice Codec Info (Bidirectional) is not Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The Voice Codec Info (Bidirectional) is not Expected, Verification Failed");
 					return false;
                 }
                 else if (first)
                 {
-					TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "The Voice Codec Info (Downlink) is not Expected, Verification Failed");
+					TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The Voice Codec Info (Downlink) is not Expected, Verification Failed");
 					return false;
                 }
                 else
                 {
-					TCRef.PostMessage(BaseTestCase.eEvents.InfoMessage, "The Voice Codec Info (Uplink) is not Expected, Verification Failed");
+					TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The Voice Codec Info (Uplink) is not Expected, Verification Failed");
 					return false;
                 }
 			}

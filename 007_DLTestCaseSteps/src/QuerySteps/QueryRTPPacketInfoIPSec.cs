@@ -139,11 +139,11 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if(rtp.SourceIPAddress != rtpFirst.SourceIPAddress)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Source IP Address " + rtp.SourceIPAddress + " does not match " + rtpFirst.SourceIPAddress);
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Source IP Address " + rtp.SourceIPAddress + " does not match " + rtpFirst.SourceIPAddress);
                             return false;
                         }
                     }
-                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Source IP addresses all match " + rtpFirst.SourceIPAddress);
+                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Source IP addresses all match " + rtpFirst.SourceIPAddress);
                 }
 
                 if(VerifySourcePort)
@@ -152,11 +152,11 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (rtp.SourcePort != rtpFirst.SourcePort)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Source port " + rtp.SourcePort + " does not match " + rtpFirst.SourcePort);
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Source port " + rtp.SourcePort + " does not match " + rtpFirst.SourcePort);
                             return false;
                         }
                     }
-                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Source ports all match " + rtpFirst.SourcePort);
+                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Source ports all match " + rtpFirst.SourcePort);
                 }
 
                 if(VerifyDestinationIPAddress)
@@ -165,11 +165,11 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if(rtp.DestinationIPAddress != rtpFirst.DestinationIPAddress)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Destination IP Address " + rtp.DestinationIPAddress + " does not match " + rtpFirst.DestinationIPAddress);
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination IP Address " + rtp.DestinationIPAddress + " does not match " + rtpFirst.DestinationIPAddress);
                             return false;
                         }
                     }
-                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Destination IP addresses all match " + rtpFirst.DestinationIPAddress);
+                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination IP addresses all match " + rtpFirst.DestinationIPAddress);
                 }
 
                 if(VerifyDestinationPort)
@@ -178,11 +178,11 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (rtp.DestinationPort != rtpFirst.DestinationPort)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Destination Port " + rtp.DestinationPort + " does not match " + rtpFirst.DestinationPort);
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination Port " + rtp.DestinationPort + " does not match " + rtpFirst.DestinationPort);
                             return false;
                         }
                     }
-                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Destination ports all match " + rtpFirst.DestinationPort);
+                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination ports all match " + rtpFirst.DestinationPort);
                 }
 
                 if(VerifySSRC)
@@ -191,11 +191,11 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (rtp.SSRC != rtpFirst.SSRC)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Synchronization Source " + rtp.SSRC + " does not match " + rtpFirst.SSRC);
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Synchronization Source " + rtp.SSRC + " does not match " + rtpFirst.SSRC);
                             return false;
                         }
                     }
-                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Synchronization Sources all match " + rtpFirst.SSRC);
+                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Synchronization Sources all match " + rtpFirst.SSRC);
                 }
 
                 if(VerifySequenceNumber)
@@ -213,13 +213,13 @@ namespace DLTestCaseSteps.QuerySteps
                             // packet also fails, e.g. 10 then 12.
                             if (rtp.RTPSequenceNumber != rtpPrev.RTPSequenceNumber + 1)
                             {
-                                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Sequence number " + rtp.RTPSequenceNumber + " is not incremented by 1 from the previous packet (" + rtpPrev.RTPSequenceNumber + ")");
+                                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Sequence number " + rtp.RTPSequenceNumber + " is not incremented by 1 from the previous packet (" + rtpPrev.RTPSequenceNumber + ")");
                                 return false;
                             }
                         }
                         rtpPrev = rtp;
                     }
-                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "Sequence numbers are all sequentially numbered");
+                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Sequence numbers are all sequentially numbered");
                 }
 
                 if(VerifyEncapsulated)
@@ -232,11 +232,11 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             if (rtp.espPacket == null)
                             {
-                                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "RTP Packet was not encapsulated in ESP Packet");
+                                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "RTP Packet was not encapsulated in ESP Packet");
                                 return false;
                             }
                         }
-                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "All RTP Packets are encapsulated in ESP Packets");
+                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "All RTP Packets are encapsulated in ESP Packets");
                     }
                     else
                     {
@@ -244,11 +244,11 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             if (rtp.espPacket != null)
                             {
-                                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "RTP Packet was encapsulated in ESP Packet (not expected)");
+                                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "RTP Packet was encapsulated in ESP Packet (not expected)");
                                 return false;
                             }
                         }
-                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "No RTP Packets are encapsulated in ESP Packets (expected)");
+                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "No RTP Packets are encapsulated in ESP Packets (expected)");
                     }
                 }
 
@@ -260,12 +260,12 @@ namespace DLTestCaseSteps.QuerySteps
                 // the direction that was searched.
                 if(VerifyExists == VerifyExistsType.Exists)
                 {
-                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "No matching " + direction.ToString() + " RTP packets found");
+                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "No matching " + direction.ToString() + " RTP packets found");
                     return false;
                 }
                 else
                 {
-                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.PerformingTest, "No matching " + direction.ToString() + " RTP packets found (expected)");
+                    ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "No matching " + direction.ToString() + " RTP packets found (expected)");
                     return true;
                 }
             }

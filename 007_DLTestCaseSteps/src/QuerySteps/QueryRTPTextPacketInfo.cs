@@ -176,14 +176,14 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 // Not Default Condition : Destination Port Setting is Invalid.
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.CATASTROPHIC_FAILURE, "Destination Port Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid");
                 return DLSResultEnum.Error;
             }
             else if (false == VoLTEUtility.Service.IsValideIP(ReferenceIP))
             {
                 // Not Default Condition : Destination IP Setting is Invalid.
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.CATASTROPHIC_FAILURE, "Destination IP Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid");
                 return DLSResultEnum.Error;
             }
             else
@@ -219,14 +219,14 @@ namespace DLTestCaseSteps.QuerySteps
                     else
                     {
                         error = true;
-                        TCRef.PostMessage(BaseTestCase.eEvents.CATASTROPHIC_FAILURE, "Ethernet Packet Log does not Exist, Verification Failed");
+                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                         return DLSResultEnum.Error;
                     }
 
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.CATASTROPHIC_FAILURE, "Ethernet Packet Log does not Exist, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                     return DLSResultEnum.Error;
                 }
 
@@ -562,7 +562,7 @@ namespace DLTestCaseSteps.QuerySteps
                         // The first packet of the list must carry the Marker Bit.
                         if (0 == i && false == packetInfo.MarkerBit)
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, direction.ToString() + " RTP Text packet found with invalid Marker Bit");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, direction.ToString() + " RTP Text packet found with invalid Marker Bit");
                             errorString = "Marker Bit not set for first packet";
                             return false;
                         }
@@ -576,7 +576,7 @@ namespace DLTestCaseSteps.QuerySteps
                             {
                                 if (rtpBlkInfo.BlockPayloadType != (int)ePayloadType.RTP_PAYLOAD_TYPE_111)
                                 {
-                                    TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, direction.ToString() + " RTP Text packet found with invalid Block Payload Type");
+                                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, direction.ToString() + " RTP Text packet found with invalid Block Payload Type");
                                     errorString = "Invalid Payload Type in Block PT Header";
                                     return false;
                                 }
@@ -584,7 +584,7 @@ namespace DLTestCaseSteps.QuerySteps
                         }
                         else
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, direction.ToString() + " RTP Text packet found with invalid Payload Type in RTP Header");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, direction.ToString() + " RTP Text packet found with invalid Payload Type in RTP Header");
                             errorString = "Invalid Payload Type in RTP Header";
                             return false;
                         }
@@ -637,7 +637,7 @@ namespace DLTestCaseSteps.QuerySteps
                             // never runs.
                             if (curBlockNumber != packetInfo.SequenceNo)
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, direction.ToString() + "RTP Text Pack Missing for Sequence No : " + curBlockNumber);
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, direction.ToString() + "RTP Text Pack Missing for Sequence No : " + curBlockNumber);
                                 curBlockNumber = packetInfo.SequenceNo;
 
                                 while (curBlockNumber != packetInfo.SequenceNo)
@@ -648,7 +648,7 @@ namespace DLTestCaseSteps.QuerySteps
 
                                     if (3 > curRTPBlkInfo[blockSearchCnt].RTPTextTxnCnt)
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "RTP Text Packet " + curRTPBlkInfo[blockSearchCnt].RTPTextBlock +
+                                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "RTP Text Packet " + curRTPBlkInfo[blockSearchCnt].RTPTextBlock +
                                             " doesnt meet 200% redundancy");
 
                                         curRTPBlkInfo[blockSearchCnt].RTPTextTxnCnt = 0;
@@ -708,7 +708,7 @@ namespace DLTestCaseSteps.QuerySteps
 
                                             if (dataMatch)
                                             {
-                                                TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "Redundant RTP Text Packet doesnt match with Original Packet");
+                                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Redundant RTP Text Packet doesnt match with Original Packet");
                                                 return false;
                                             }
 
@@ -747,14 +747,14 @@ namespace DLTestCaseSteps.QuerySteps
                             {
                                 if (3 == curRTPBlkInfo[blockNo].RTPTextTxnCnt)
                                 {
-                                    TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "RTP Text Packet received with 200% redundancy");
+                                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "RTP Text Packet received with 200% redundancy");
 
                                     curRTPBlkInfo[blockNo].RTPTextTxnCnt = 0;
                                     curRTPBlkInfo[blockNo].BlockLength = 0;
                                 }
                                 else
                                 {
-                                    TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "RTP Text Packet doesnt meet 200% redundancy");
+                                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "RTP Text Packet doesnt meet 200% redundancy");
 
                                     curRTPBlkInfo[blockNo].RTPTextTxnCnt = 0;
                                     curRTPBlkInfo[blockNo].BlockLength = 0;
@@ -776,7 +776,7 @@ namespace DLTestCaseSteps.QuerySteps
 
             // An empty list fails. The same message is also produced when no packets matched the
             // filters at all.
-            TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "No matching " + direction.ToString() + " RTP packets found");
+            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "No matching " + direction.ToString() + " RTP packets found");
             errorString = "No matching RTP Packets found";
             return false;
         }
@@ -794,7 +794,7 @@ namespace DLTestCaseSteps.QuerySteps
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.CATASTROPHIC_FAILURE, "The Marker Bit and Payload Types[Uplink] are not as Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Marker Bit and Payload Types[Uplink] are not as Expected, Verification Failed");
                     return false;
                 }
             }
@@ -802,11 +802,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionPacketInfo(rtpTextLog.DownlinkPacketList, Direction, VerifyType))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "Successfully Verified, Marker Bit and Payload Type[Downlink] Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, Marker Bit and Payload Type[Downlink] Expected");
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "The Marker Bit and Payload Types[Downlink] are not as Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The Marker Bit and Payload Types[Downlink] are not as Expected, Verification Failed");
                     return false;
                 }
 
@@ -820,22 +820,22 @@ namespace DLTestCaseSteps.QuerySteps
 
                 if (bIsUplinkSuccess && bIsDownlinkSuccess)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "Successfully Verified, Marker Bit and Payload Type[Bi-Directional] Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, Marker Bit and Payload Type[Bi-Directional] Expected");
                 }
                 else if (!bIsUplinkSuccess && !bIsDownlinkSuccess)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "The Marker Bit and Payload Types[Bi-Directional] are not as Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The Marker Bit and Payload Types[Bi-Directional] are not as Expected, Verification Failed");
                     return false;
                 }
                 else
                 {
                     if (bIsUplinkSuccess)
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "The Marker Bit and Payload Types[Downlink] are not as Expected, Verification Failed");
+                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The Marker Bit and Payload Types[Downlink] are not as Expected, Verification Failed");
                     }
                     else if (bIsDownlinkSuccess)
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.INFOMATIONAL, "The Marker Bit and Payload Types[Uplink] are not as Expected, Verification Failed");
+                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "The Marker Bit and Payload Types[Uplink] are not as Expected, Verification Failed");
                     }
                     return false;
                 }

@@ -501,11 +501,11 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (isUplink)
                         {
-                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.FAIL, String.Format("The Time Interval between Two RTP Packets (Uplink) is {0} Milliseconds", interval));    
+                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, String.Format("The Time Interval between Two RTP Packets (Uplink) is {0} Milliseconds", interval));    
                         }
                         else
                         {
-                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.FAIL, String.Format("The Time Interval between Two RTP Packets (Downlink) is {0} Milliseconds", interval));    
+                            TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, String.Format("The Time Interval between Two RTP Packets (Downlink) is {0} Milliseconds", interval));    
                         }
                         return false;
                     }
@@ -538,11 +538,11 @@ namespace DLTestCaseSteps.QuerySteps
 
                 if (isUplink)
                 {
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFO, String.Format("The Average Time Interval between RTP Packets (Uplink) is {0} Milliseconds", averageInterval));
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, String.Format("The Average Time Interval between RTP Packets (Uplink) is {0} Milliseconds", averageInterval));
                 }
                 else
                 {
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFO, String.Format("The Average Time Interval between RTP Packets (Downlink) is {0} Milliseconds", averageInterval));
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, String.Format("The Average Time Interval between RTP Packets (Downlink) is {0} Milliseconds", averageInterval));
                 }
 
                 if (Interval - ToleranceLower <= averageInterval && averageInterval <= Interval + ToleranceUpper)
@@ -569,7 +569,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (VerifyEachTwoInterval(rtpLog.UplinkPacketList, true))
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.PASS, String.Format("Successfully Verified, the Time Interval between Two Uplink RTP Packets is Expected ({0})", Interval));
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.RESULT, String.Format("Successfully Verified, the Time Interval between Two Uplink RTP Packets is Expected ({0})", Interval));
                     }
                     else
                     {
@@ -581,7 +581,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (VerifyEachTwoInterval(rtpLog.DownlinkPacketList, false))
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.PASS, String.Format("Successfully Verified, the Time Interval between Two Downlink RTP Packets is Expected ({0})", Interval));
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.RESULT, String.Format("Successfully Verified, the Time Interval between Two Downlink RTP Packets is Expected ({0})", Interval));
                     }
                     else
                     {
@@ -597,7 +597,7 @@ namespace DLTestCaseSteps.QuerySteps
                     bool downlinkResult = VerifyEachTwoInterval(rtpLog.DownlinkPacketList, false);
                     if (uplinkResult && downlinkResult)
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.PASS, String.Format("Successfully Verified, the Time Interval between Two RTP Packets is Expected ({0}) for Bidirection", Interval));
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.RESULT, String.Format("Successfully Verified, the Time Interval between Two RTP Packets is Expected ({0}) for Bidirection", Interval));
                     }
                     else
                     {
@@ -623,7 +623,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (VerifyAverageInterval(rtpLog.UplinkPacketList, true))
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.PASS, String.Format("Successfully Verified, the Average Time Interval between Two Uplink RTP Packets is Expected ({0})", Interval));
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.RESULT, String.Format("Successfully Verified, the Average Time Interval between Two Uplink RTP Packets is Expected ({0})", Interval));
                     }
                     else
                     {
@@ -635,7 +635,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (VerifyAverageInterval(rtpLog.DownlinkPacketList, false))
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.PASS, String.Format("Successfully Verified, the Average Time Interval between Two Downlink RTP Packets is Expected ({0})", Interval));
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.RESULT, String.Format("Successfully Verified, the Average Time Interval between Two Downlink RTP Packets is Expected ({0})", Interval));
                     }
                     else
                     {
@@ -649,7 +649,7 @@ namespace DLTestCaseSteps.QuerySteps
                     bool downlinkResult = VerifyAverageInterval(rtpLog.DownlinkPacketList, false);
                     if (uplinkResult && downlinkResult)
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.PASS, String.Format("Successfully Verified, the Average Time Interval between Two RTP Packets is Expected ({0}) for Bidirection", Interval));
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.RESULT, String.Format("Successfully Verified, the Average Time Interval between Two RTP Packets is Expected ({0}) for Bidirection", Interval));
                     }
                     else
                     {

@@ -163,14 +163,14 @@ namespace DLTestCaseSteps.QuerySteps
             if (!referencePortOK)
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.eErrorMessage, "Destination Port Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
             bool validReferenceIP = VoLTEUtility.Service.IsValideIP(ReferenceIP);
             if (!validReferenceIP)
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.eErrorMessage, "Destination IP Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
             ethernetPacketLogFilePath = EthernetPacketLogFile;
@@ -183,7 +183,7 @@ namespace DLTestCaseSteps.QuerySteps
                 ethernetPacketLogFilePath = VoLTEUtility.Service.FindLatestEthernetPacketLog(packetLogFolderPath, resultFileName);
                 if (ethernetPacketLogFilePath.Equals(""))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.eErrorMessage, "Ethernet Packet Log does not Exist, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                     return DLSResultEnum.Fail;
                 }
             }
@@ -508,12 +508,12 @@ namespace DLTestCaseSteps.QuerySteps
                             tmmbnMaxBitRate = 0;
                         }
 
-                        TCRef.PostMessage(BaseTestCase.eEvents.eInformation, "TMMBR MaxBitRate :" + tmmbrMaxBitRate + "TMMBN MaxBitRate" + tmmbnMaxBitRate);
+                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "TMMBR MaxBitRate :" + tmmbrMaxBitRate + "TMMBN MaxBitRate" + tmmbnMaxBitRate);
                     }
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.eErrorMessage, "TMMBR/TMMBN message not found, TMMBR Count : " + rtcpFBLog.UplinkTMMBRList.Count + "TMMBN Count : " + rtcpFBLog.UplinkTMMBNList.Count);
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "TMMBR/TMMBN message not found, TMMBR Count : " + rtcpFBLog.UplinkTMMBRList.Count + "TMMBN Count : " + rtcpFBLog.UplinkTMMBNList.Count);
                     return false;
                 }
             }
@@ -539,12 +539,12 @@ namespace DLTestCaseSteps.QuerySteps
                             tmmbnMaxBitRate = 0;
                         }
 
-                        TCRef.PostMessage(BaseTestCase.eEvents.eInformation, "TMMBR MaxBitRate :" + TMMBRMaxBitRate + "TMMBN MaxBitRate" + TMMBNMaxBitRate);
+                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "TMMBR MaxBitRate :" + TMMBRMaxBitRate + "TMMBN MaxBitRate" + TMMBNMaxBitRate);
                     }
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.eErrorMessage, "TMMBR/TMMBN message not found, TMMBR Count : " + rtcpFBLog.DownlinkTMMBRList.Count + "TMMBN Count : " + rtcpFBLog.DownlinkTMMBNList.Count);
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "TMMBR/TMMBN message not found, TMMBR Count : " + rtcpFBLog.DownlinkTMMBRList.Count + "TMMBN Count : " + rtcpFBLog.DownlinkTMMBNList.Count);
                     return false;
                 }
             }

@@ -141,13 +141,13 @@ namespace DLTestCaseSteps.QuerySteps
             if (!VoLTEUtility.Service.VerifyPort(DestinationPort))
             {
                 error = true;
-                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Destination Port Setting is Invalid");
+                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
             if (!VoLTEUtility.Service.IsValideIP(DestinationIP))
             {
                 error = true;
-                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Destination IP Setting is Invalid");
+                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
             string logDirectory = ((BaseTestCase)TCRef).ResultFolder + "\\" + resultDirectoryName;
@@ -156,7 +156,7 @@ namespace DLTestCaseSteps.QuerySteps
             string logFile = VoLTEUtility.Service.FindLatestEthernetPacketLog(logDirectory, resultFileName);
             if (logFile.Equals(String.Empty))
             {
-                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, 
+                ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, 
                     "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Fail;
             }
@@ -423,42 +423,42 @@ namespace DLTestCaseSteps.QuerySteps
                 if (Direction == TransferDirection.Uplink)
                 {
                     if (uplinkTrafficeExists)
-                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.NORMAL_INFORMATION, "Successfully Verified, Specified VOIP Traffic Exist"); }
+                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, Specified VOIP Traffic Exist"); }
                     else
                     {
-                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified VOIP Traffic does not Exist, Verification Failed");
+                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified VOIP Traffic does not Exist, Verification Failed");
                         return false;
                     }
                 }
                 else if (Direction == TransferDirection.DownLink)
                 {
                     if (downlinkTrafficeExists)
-                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.NORMAL_INFORMATION, "Successfully Verified, Specified VOIP Traffic Exist"); }
+                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, Specified VOIP Traffic Exist"); }
                     else
                     {
-                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified VOIP Traffic does not Exist, Verification Failed");
+                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified VOIP Traffic does not Exist, Verification Failed");
                         return false;
                     }
                 }
                 else if (Direction == TransferDirection.Bidirection)
                 {
                     if (uplinkTrafficeExists && downlinkTrafficeExists)
-                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.NORMAL_INFORMATION, "Successfully Verified, Specified VOIP Traffic Exist"); }
+                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, Specified VOIP Traffic Exist"); }
                     else
                     {
                         // When Bidirection fails, the message says which side was missing, or that
                         // both were.
                         if (!uplinkTrafficeExists && !downlinkTrafficeExists)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified Bidirection VOIP Traffic does not Exist, Verification Failed");
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified Bidirection VOIP Traffic does not Exist, Verification Failed");
                         }
                         else if (!uplinkTrafficeExists)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified Uplink VOIP Traffic does not Exist, Verification Failed");
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified Uplink VOIP Traffic does not Exist, Verification Failed");
                         }
                         else if (!downlinkTrafficeExists)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified Downlink VOIP Traffic does not Exist, Verification Failed");
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified Downlink VOIP Traffic does not Exist, Verification Failed");
                         }
                         return false;
                     }
@@ -471,40 +471,40 @@ namespace DLTestCaseSteps.QuerySteps
                 if (Direction == TransferDirection.Uplink)
                 {
                     if (!uplinkTrafficeExists)
-                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.NORMAL_INFORMATION, "Successfully Verified, Specified VOIP Traffic does not Exist"); }
+                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, Specified VOIP Traffic does not Exist"); }
                     else
                     {
-                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified VOIP Traffic Exist, Verification Failed");
+                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified VOIP Traffic Exist, Verification Failed");
                         return false;
                     }
                 }
                 else if (Direction == TransferDirection.DownLink)
                 {
                     if (!downlinkTrafficeExists)
-                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.NORMAL_INFORMATION, "Successfully Verified, Specified VOIP Traffic does not Exist"); }
+                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, Specified VOIP Traffic does not Exist"); }
                     else
                     {
-                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified VOIP Traffic Exist, Verification Failed");
+                        ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified VOIP Traffic Exist, Verification Failed");
                         return false;
                     }
                 }
                 else if (Direction == TransferDirection.Bidirection)
                 {
                     if (!uplinkTrafficeExists && !downlinkTrafficeExists)
-                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.NORMAL_INFORMATION, "Successfully Verified, Specified VOIP Traffic does not Exist"); }
+                    { ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, Specified VOIP Traffic does not Exist"); }
                     else
                     {
                         if (uplinkTrafficeExists && downlinkTrafficeExists)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified Bidirection VOIP Traffic Exist, Verification Failed");
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified Bidirection VOIP Traffic Exist, Verification Failed");
                         }
                         else if (uplinkTrafficeExists)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified Uplink VOIP Traffic Exist, Verification Failed");
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified Uplink VOIP Traffic Exist, Verification Failed");
                         }
                         else if (downlinkTrafficeExists)
                         {
-                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR_OCCURED, "Specified Downlink VOIP Traffic Exist, Verification Failed");
+                            ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Specified Downlink VOIP Traffic Exist, Verification Failed");
                         }
                         return false;
                     }

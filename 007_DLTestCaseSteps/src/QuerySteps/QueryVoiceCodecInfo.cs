@@ -223,13 +223,13 @@ namespace DLTestCaseSteps.QuerySteps
             if (!Service.VerifyPort(DestinationPort))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.StatusMsg, "Destination Port Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination Port Setting is Invalid");
                 return DLSResultEnum.Failed;
             }
             if (!Service.IsValideIP(DestinationIP))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.StatusMsg, "Destination IP Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination IP Setting is Invalid");
                 return DLSResultEnum.Failed;
             }
             // FindLatestEthernetPacketLog returns an empty string when no capture is found, and
@@ -253,7 +253,7 @@ namespace DLTestCaseSteps.QuerySteps
             }
             else
             {
-                TCRef.PostMessage(BaseTestCase.eEvents.StatusMsg, "Ethernet Packet Log does not Exist, Verification Failed");
+                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Failed;
             }
             // Reached only when verification has failed.
@@ -626,7 +626,7 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (!packetList[i].PacketSize.Equals(PacketSize))
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The Size of the " + Codec.ToString() + " Packet is not " + PacketSize.ToString());
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Size of the " + Codec.ToString() + " Packet is not " + PacketSize.ToString());
                             return false;
                         }
                     }
@@ -637,7 +637,7 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (!packetList[i].RTPPayloadType.Equals(RTPPayloadType))
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The RTP Payload Type is " + packetList[i].RTPPayloadType.ToString() + ", is not " + RTPPayloadType.ToString());
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The RTP Payload Type is " + packetList[i].RTPPayloadType.ToString() + ", is not " + RTPPayloadType.ToString());
                             return false;
                         }
                     }
@@ -648,7 +648,7 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (!packetList[i].CodecModeRequest.Equals(CodecModeRequest))
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The Codec Mode Request (CMR) Field of the " + Codec.ToString() + " Packet is " + packetList[i].CodecModeRequest.ToString() + ", is not " + CodecModeRequest.ToString());
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Codec Mode Request (CMR) Field of the " + Codec.ToString() + " Packet is " + packetList[i].CodecModeRequest.ToString() + ", is not " + CodecModeRequest.ToString());
                             return false;
                         }
                     }
@@ -656,7 +656,7 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (!packetList[i].FrameField.Equals(FrameField))
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The Frame (F) Field of the " + Codec.ToString() + " Packet is " + packetList[i].FrameField.ToString() + ", is not " + FrameField.ToString());
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Frame (F) Field of the " + Codec.ToString() + " Packet is " + packetList[i].FrameField.ToString() + ", is not " + FrameField.ToString());
                             return false;
                         }
                     }
@@ -664,7 +664,7 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (!packetList[i].FrameType.Equals(FrameType))
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The Frame Type (FT) Field of the " + Codec.ToString() + " Packet is " + packetList[i].FrameType.ToString() + ", is not " + FrameType.ToString());
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Frame Type (FT) Field of the " + Codec.ToString() + " Packet is " + packetList[i].FrameType.ToString() + ", is not " + FrameType.ToString());
                             return false;
                         }
                     }
@@ -682,33 +682,33 @@ namespace DLTestCaseSteps.QuerySteps
                                 case AudioPacketType.NonSilent:
                                     if (existNonSilentVoice)
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "NonSilent Audio Packets Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "NonSilent Audio Packets Exist");
                                     }
                                     else
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "NonSilent Audio Packets do not Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "NonSilent Audio Packets do not Exist");
                                         return false;
                                     }
                                     break;
                                 case AudioPacketType.Silent:
                                     if (existSilentVoice)
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "Silent Audio Packets Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Silent Audio Packets Exist");
                                     }
                                     else
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "Silent Audio Packets do not Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Silent Audio Packets do not Exist");
                                         return false;
                                     }
                                     break;
                                 case AudioPacketType.AllPackets:
                                     if (existSilentVoice || existNonSilentVoice)
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "Audio Packets Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Audio Packets Exist");
                                     }
                                     else
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "Audio Packets do not Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Audio Packets do not Exist");
                                         return false;
                                     }
                                     break;
@@ -720,34 +720,34 @@ namespace DLTestCaseSteps.QuerySteps
                                 case AudioPacketType.NonSilent:
                                     if (existNonSilentVoice)
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "NonSilent Audio Packets Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "NonSilent Audio Packets Exist");
                                         return false;
                                     }
                                     else
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "NonSilent Audio Packets do not Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "NonSilent Audio Packets do not Exist");
                                     }
                                     break;
                                 case AudioPacketType.Silent:
                                     if (existSilentVoice)
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "Silent Audio Packets Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Silent Audio Packets Exist");
                                         return false;
                                     }
                                     else
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "Silent Audio Packets do not Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Silent Audio Packets do not Exist");
                                     }
                                     break;
                                 case AudioPacketType.AllPackets:
                                     if (existSilentVoice || existNonSilentVoice)
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "Audio Packets Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Audio Packets Exist");
                                         return false;
                                     }
                                     else
                                     {
-                                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "Audio Packets do not Exist");
+                                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Audio Packets do not Exist");
                                     }
                                     break;
                             }
@@ -796,7 +796,7 @@ namespace DLTestCaseSteps.QuerySteps
                         double timespanMSecs = (accumuNonSilentInterval.TotalMilliseconds / countNonSilentInterval);
                         if (!timespanMSecs.AboutEqual(Interval, IntervalTolerance))
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The average frame interval of " + Codec.ToString() + " packets is " + timespanMSecs.ToString("0.00") + " ms, is not " + Interval.ToString() + " +/- " + IntervalTolerance.ToString() + " ms");
+                            TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The average frame interval of " + Codec.ToString() + " packets is " + timespanMSecs.ToString("0.00") + " ms, is not " + Interval.ToString() + " +/- " + IntervalTolerance.ToString() + " ms");
                             return false;
                         }
                     }
@@ -804,12 +804,12 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         // Reached with 1 to 99 gaps. The seconds reported are the summed gaps, not
                         // the capture length.
-                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "Insufficient non-silent " + Codec.ToString() + " intervals found (at least 2 secs required), only found " + accumuNonSilentInterval.TotalSeconds.ToString("0.00") + " secs");
+                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Insufficient non-silent " + Codec.ToString() + " intervals found (at least 2 secs required), only found " + accumuNonSilentInterval.TotalSeconds.ToString("0.00") + " secs");
                         return false;
                     }
                     else
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "No non-silent " + Codec.ToString() + " intervals found (at least 2 secs required)");
+                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "No non-silent " + Codec.ToString() + " intervals found (at least 2 secs required)");
                         return false;
                     }
                 }
@@ -820,7 +820,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (Existence.Equals(ExistenceType.Exist))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "No " + Codec.ToString() + " Packet Found");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "No " + Codec.ToString() + " Packet Found");
                     return false;
                 }
             }
@@ -838,11 +838,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionVoiceCodec(voiceLog.UplinkPacketList))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.InfoMsg, "Successfully Verified, the Voice Codec Info (Uplink) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, the Voice Codec Info (Uplink) is Expected");
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The Voice Codec Info (Uplink) is not Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Voice Codec Info (Uplink) is not Expected, Verification Failed");
                     return false;
                 }
             }
@@ -850,11 +850,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionVoiceCodec(voiceLog.DownlinkPacketList))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.InfoMsg, "Successfully Verified, the Voice Codec Info (Downlink) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, the Voice Codec Info (Downlink) is Expected");
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The Voice Codec Info (Downlink) is not Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Voice Codec Info (Downlink) is not Expected, Verification Failed");
                     return false;
                 }
             }
@@ -867,21 +867,21 @@ namespace DLTestCaseSteps.QuerySteps
 
                 if (rt1 && rt2)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.InfoMsg, "Successfully Verified, the Voice Codec Info (Bidirection) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Successfully Verified, the Voice Codec Info (Bidirection) is Expected");
                 }
                 else
                 {
                     if (!(rt1 || rt2))
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The Voice Codec Info (Bidirection) is not Expected, Verification Failed");
+                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Voice Codec Info (Bidirection) is not Expected, Verification Failed");
                     }
                     else if (!rt1)
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The Voice Codec Info (Uplink) is not Expected, Verification Failed");
+                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Voice Codec Info (Uplink) is not Expected, Verification Failed");
                     }
                     else if (!rt2)
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.ErrorOccurred, "The Voice Codec Info (Downlink) is not Expected, Verification Failed");
+                        TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "The Voice Codec Info (Downlink) is not Expected, Verification Failed");
                     }
                     return false;
                 }
