@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using DevelopmentLibraryServices;
 using DLTestCase;
-using DLTestCase.TC_Properties;
 using DevelopmentLibraryServices.Instruments;
 using System.Windows.Forms;
 

@@ -4,9 +4,7 @@ using System.ComponentModel;
 using DevelopmentLibraryServices;
 
 using DLTestCase;
-using DLTestCase.TWrapper;
 
-using DevelopmentLibraryServices.SS.UMTS.Registration;
 
 namespace DLTestCaseSteps
 {

@@ -6,12 +6,9 @@ using System.Threading;
 
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.Instruments.CallController;
 
 using DLTestCase;
-using DLTestCase.TWrapper;
 
-using DevelopmentLibraryServices.SS.UMTS.Registration;
 
 namespace DLTestCaseSteps
 {

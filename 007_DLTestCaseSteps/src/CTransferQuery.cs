@@ -4,9 +4,8 @@ using System.Diagnostics;
 using DevelopmentLibraryServices;
 
 using DLTestCase;
-using DLTestCase.TWrapper;
 
-using DevelopmentLibraryServices.Instruments.CDataClient;
+using static DevelopmentLibraryServices.Instruments.CDataClient;
 
 
 namespace DLTestCaseSteps

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Miroria.WirelessChEmulator;
 using Miroria.WirelessChEmulator.RealTime;
 using DLTestCase;
-using DeeUtilities;
 
 namespace DLTestCaseSteps
 {

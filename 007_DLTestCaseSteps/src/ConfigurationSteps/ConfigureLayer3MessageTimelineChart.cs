@@ -1,7 +1,7 @@
 namespace DLTestCaseSteps.ConfigurationSteps
 {
-    using DevelopmentLibraryServices.Instruments.CeAirAccess;
-    using DevelopmentLibraryServices.SS.UMTS.NAS.NASQueue;
+    using static DevelopmentLibraryServices.Instruments.CeAirAccess;
+    using static DevelopmentLibraryServices.SS.UMTS.NAS.NASQueue;
     using DLTestCase;
     using DLTestCaseSteps.DTO;
     using DLTestCaseSteps.Interfaces;

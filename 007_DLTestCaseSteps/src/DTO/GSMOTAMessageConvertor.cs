@@ -1,6 +1,6 @@
 using System;
 
-using DevelopmentLibraryServices.SS.UMTS.WCDMA.RRCSignalingQueue;
+using static DevelopmentLibraryServices.SS.UMTS.WCDMA.RRCSignalingQueue;
 
 namespace DLTestCaseSteps.DTO
 {

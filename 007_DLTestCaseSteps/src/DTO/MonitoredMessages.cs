@@ -1,10 +1,9 @@
-using DeeUtilities;
 using System;
 using System.Collections.Generic;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA.RRCSignalingQueue;
+using static DevelopmentLibraryServices.SS.UMTS.WCDMA.RRCSignalingQueue;
 using DevelopmentLibraryServices.SS.UMTS.WCDMA;
-using DevelopmentLibraryServices.SS.UMTS.NAS.NASQueue;
-using DevelopmentLibraryServices.Instruments.CeAirAccess;
+using static DevelopmentLibraryServices.SS.UMTS.NAS.NASQueue;
+using static DevelopmentLibraryServices.Instruments.CeAirAccess;
 
 namespace DLTestCaseSteps.DTO
 {

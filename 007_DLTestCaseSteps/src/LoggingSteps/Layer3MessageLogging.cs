@@ -2,17 +2,15 @@ using System;
 using System.Collections.Generic;
 using DLTestCaseSteps.DTO;
 using DevelopmentLibraryServices;
-using DLTestCaseSteps.LoggingWebServiceReference;
 using System.ComponentModel;
 using System.IO;
 using DLTestCaseSteps.Util;
 using DLTestCaseSteps.QuerySteps;
-using DLTestCase.LoggingQuery;
+using static DLTestCase.LoggingQuery;
 using DLTestCaseSteps.Interfaces;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using System.Drawing.Design;
-using DLTestCaseSteps.SharePointService;
 
 namespace DLTestCaseSteps.LoggingSteps
 {

@@ -1,4 +1,4 @@
-using DevelopmentLibraryServices.SS.UMTS.NAS.NASQueue;
+using static DevelopmentLibraryServices.SS.UMTS.NAS.NASQueue;
 
 namespace DLTestCaseSteps.LoggingSteps
 {
@@ -6,7 +6,7 @@ namespace DLTestCaseSteps.LoggingSteps
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
-    using DevelopmentLibraryServices.Instruments.CeAirAccess;
+    using static DevelopmentLibraryServices.Instruments.CeAirAccess;
     using DLTestCaseSteps.DTO;
     using DLTestCaseSteps.Util;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Xml.Serialization;
-using DeeUtilities;
 using DLTestCase;
 using DLTestCaseSteps.Interfaces;
 using DLTestCaseSteps.Util;

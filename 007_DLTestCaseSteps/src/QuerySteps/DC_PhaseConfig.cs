@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DevelopmentLibraryServices.Search;
-using TMCryptoLib;
 using System.Security.Cryptography;
 using DevelopmentLibraryServices;
 

@@ -9,7 +9,6 @@ using DLTestCaseSteps.Util;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.SS.Network;
 using DLTestCaseSteps.QuerySteps;
-using DLTestCaseSteps.VerifySteps;
 using DLTestCaseSteps.ActionSteps;
 using DLTestCaseSteps.DTO;
 

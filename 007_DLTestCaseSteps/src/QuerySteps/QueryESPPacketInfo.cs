@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DLTestCase;
-using DeeUtilities;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.ComponentModel;

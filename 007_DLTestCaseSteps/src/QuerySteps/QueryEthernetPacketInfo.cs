@@ -6,14 +6,10 @@ using System.Net;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using DLTestCase;
-using DLTestCase.UtilityGUI;
-using PublicTypeConverter;
-using DLTestCaseSteps.Data;
 using DLTestCaseSteps.DTO;
 using DLTestCaseSteps.TansportLayer;
 using DevelopmentLibraryServices;
 using PacketDotNet;
-using SharedTestCaseServices;
 using SharpPcap;
 
 namespace DLTestCaseSteps.QuerySteps

@@ -3,14 +3,10 @@ using System.ComponentModel;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments; //This is required for Instruments objects
 using DLTestCase;
-using DevelopmentLibraryServices.Analyzers;
-using DevelopmentLibraryServices.CallProcessing;
 using System.Threading;
 using System.Xml.Serialization;
 using System.Drawing.Imaging;
 using DevelopmentLibraryServices.SS.C2K;
-using DevelopmentLibraryServices.Enums;
-using DLTestCaseSteps.VerifySteps;
 
 namespace DLTestCaseSteps.QuerySteps
 {

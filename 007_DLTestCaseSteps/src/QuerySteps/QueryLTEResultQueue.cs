@@ -1,7 +1,6 @@
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
 using DLTestCase;
-using DLTestCase.TC_Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

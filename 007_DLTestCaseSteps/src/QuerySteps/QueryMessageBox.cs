@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Drawing.Design;
 using System.ComponentModel.Design;
-using DLTestCase.UtilityGUI;
-using PublicTypeConverter;
 namespace DLTestCaseSteps.QuerySteps
 {
     public class QueryMessageBox : CQuery

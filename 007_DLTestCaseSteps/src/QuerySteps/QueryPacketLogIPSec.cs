@@ -5,10 +5,9 @@ using System.Globalization;
 using SharpPcap;
 using PacketDotNet;
 
-using DLTestCase.Utils;
 using DLTestCaseSteps.DTO;
 using DLTestCaseSteps.TansportLayer;
-using DLTestCaseSteps.TansportLayer.IPSec;
+using static DLTestCaseSteps.TansportLayer.IPSec;
 
 namespace DLTestCaseSteps.QuerySteps
 {

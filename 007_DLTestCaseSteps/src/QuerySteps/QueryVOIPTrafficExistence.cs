@@ -8,7 +8,6 @@ using DLTestCaseSteps.Util;
 using PacketDotNet;
 using System.Net;
 using DLTestCaseSteps.TansportLayer;
-using MSFormatter = DLTestCaseSteps.Util.MSFormatter;
 
 namespace DLTestCaseSteps.QuerySteps
 {

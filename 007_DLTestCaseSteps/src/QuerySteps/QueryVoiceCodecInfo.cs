@@ -12,7 +12,7 @@ using DLTestCaseSteps.TansportLayer;
 using DLTestCaseSteps.Util;
 using PacketDotNet;
 using SharpPcap;
-using DLTestCaseSteps.Util.VoLTEUtility;
+using static DLTestCaseSteps.Util.VoLTEUtility;
 
 namespace DLTestCaseSteps.QuerySteps
 {
