@@ -196,7 +196,7 @@ namespace DLTestCaseSteps.LoggingSteps
             }
             // The whole report is rewritten on every call, so all earlier iterations must survive
             // the load step above.
-            XmlSerializerService.Service.SerializeToFile<UEReportData>(UERepData, file);
+            XmlSerializerService.Service.SerializeToFile(UERepData, file);
             return DLSResultEnum.DLS_OK;
         }
 
