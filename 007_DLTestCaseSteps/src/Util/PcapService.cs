@@ -5,6 +5,7 @@ using SharpPcap;
 using SharpPcap.LibPcap;
 using System.Threading;
 using System.Net;
+using System.IO;
 
 namespace DLTestCaseSteps.Util
 {
@@ -12,6 +13,7 @@ namespace DLTestCaseSteps.Util
     /// Service class encapsulate all the SharpPcap library's internal class.
     /// Ported from DevelopmentLibraryServices.SS.Network.RTPUtil to SharpPcap 6: live devices are
     /// LibPcapLiveDevice, open flags are DeviceModes, remote devices come from an rpcap source.
+    /// libpcap opens files by the path as given, so a Windows separator becomes this system's.
     /// </summary>
     internal sealed class PcapService
     {
@@ -108,7 +110,7 @@ namespace DLTestCaseSteps.Util
             if (!filePath.Equals(""))
             {
                 // The writer is created after Open because it is built from the opened device.
-                captureFileWriter = new CaptureFileWriterDevice(filePath);
+                captureFileWriter = new CaptureFileWriterDevice(filePath.Replace('\\', Path.DirectorySeparatorChar));
                 captureFileWriter.Open(device);
             }
             else
@@ -205,7 +207,7 @@ namespace DLTestCaseSteps.Util
         {
             // The file is opened for reading whether or not a handler is given; the caller must
             // close the returned device.
-            ICaptureDevice device = new CaptureFileReaderDevice(filePath);
+            ICaptureDevice device = new CaptureFileReaderDevice(filePath.Replace('\\', Path.DirectorySeparatorChar));
 
             device.Open();
 
