@@ -155,7 +155,7 @@ namespace DLTestCaseSteps.TansportLayer
 
         public bool Decrypt(EncryptionType encAlg, string encKey)
         {
-            // Returns true for PlainText without touching the region. For a cipher, it also needs
+            // For PlainText the region itself is the decrypted data. For a cipher, it also needs
             // a non-empty key and returns true only if some plaintext came out.
             bool result = false;
             int hashLength = 0;
@@ -165,6 +165,8 @@ namespace DLTestCaseSteps.TansportLayer
             {
                 case EncryptionType.PlainText:
                     initVector = new byte[0];
+                    decryptedData = new byte[payloadLength];
+                    Array.Copy(payloadData, payloadOffset, decryptedData, 0, payloadLength);
                     result = true;
                     break;
                 case EncryptionType.AES_CBC:
