@@ -167,13 +167,13 @@ namespace DLTestCaseSteps.QuerySteps
             if (referencePort.Length != 0 && !VoLTEUtility.Service.VerifyPort(ReferencePort))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseError, "Destination Port Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
             if (ReferenceIP.Length != 0 && !VoLTEUtility.Service.IsValideIP(ReferenceIP))
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseError, "Destination IP Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
 
@@ -181,7 +181,7 @@ namespace DLTestCaseSteps.QuerySteps
             string filename = VoLTEUtility.Service.FindLatestEthernetPacketLog(resultDir, this.resultFileName);
             if (string.IsNullOrEmpty(filename))
             {
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseError, "Ethernet Packet Log does not Exist, Verification Failed");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Fail;
             }
             // Load errors are only posted inside AnalyzePacketLog; verification still runs on
@@ -223,7 +223,7 @@ namespace DLTestCaseSteps.QuerySteps
             }
             catch (Exception ex)
             {
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseError, "Error Loading Ethernet Packet Log, Verification Failed. " + ex.Message);
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Error Loading Ethernet Packet Log, Verification Failed. " + ex.Message);
             }
             finally
             {
@@ -253,17 +253,17 @@ namespace DLTestCaseSteps.QuerySteps
             info.TimeStamp = rawPacket.Timeval.Date;
 
             if (rawPacket.LinkLayerType == PacketDotNet.LinkLayers.Ethernet
-                || rawPacket.LinkLayerType == PacketDotNet.LinkLayers.LinuxSLL)
+                || rawPacket.LinkLayerType == PacketDotNet.LinkLayers.LinuxSll)
             {
                 Packet fullPkt = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
                 // Linux cooked-capture frames sent by the capturing host itself are skipped.
-                if ((rawPacket.LinkLayerType == PacketDotNet.LinkLayers.LinuxSLL
-                     && ((LinuxSLLPacket)fullPkt).Type == LinuxSLLType.PacketSentByUs))
+                if ((rawPacket.LinkLayerType == PacketDotNet.LinkLayers.LinuxSll
+                     && ((LinuxSllPacket)fullPkt).Type == LinuxSllType.PacketSentByUs))
                 {
                     return default(T);
                 }
 
-                IpPacket ip = IpPacket.GetEncapsulated(fullPkt);
+                IPPacket ip = fullPkt.Extract<IPPacket>();
 
                 if (null != ip
                     && (parent != null || referenceIP == System.Net.IPAddress.None || ip.DestinationAddress.Equals(referenceIP) || ip.SourceAddress.Equals(referenceIP)))
@@ -381,12 +381,12 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (VerifyPackets(packetLog.UplinkPacketList, Direction))
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "Successfully Verified, the " + packetType.PacketInfoName + " Info (Uplink) is as Expected");
                     }
                     else
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "The " + packetType.PacketInfoName + " Info (Uplink) is not as Expected, Verification Failed");
                         return false;
                     }
@@ -395,12 +395,12 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                     if (VerifyPackets(packetLog.DownlinkPacketList, Direction))
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "Successfully Verified, the " + packetType.PacketInfoName + " Info (Downlink) is as Expected");
                     }
                     else
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "The " + packetType.PacketInfoName + " Info (Downlink) is not as Expected, Verification Failed");
                         return false;
                     }
@@ -413,26 +413,26 @@ namespace DLTestCaseSteps.QuerySteps
                     bool downOK = VerifyPackets(packetLog.DownlinkPacketList, TransferDirectionType.DownLink);
                     if (upOK && downOK)
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                     "Successfully Verified, the " + packetType.PacketInfoName + " Info (Bidirectional) is as Expected");
                     }
                     else
                     {
                         if (!upOK && !downOK)
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                         "The " + packetType.PacketInfoName + " Info (Bidirectional) is not as Expected, Verification Failed");
                         }
                         else
                         {
                             if (upOK)
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                                TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                             "The " + packetType.PacketInfoName + " Info (Downlink) is not as Expected, Verification Failed");
                             }
                             else if (downOK)
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                                TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                                             "The " + packetType.PacketInfoName + " Info (Uplink) is not as Expected, Verification Failed");
                             }
                         }
@@ -473,7 +473,7 @@ namespace DLTestCaseSteps.QuerySteps
             else
             {
                 T packetType = new T();
-                TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                     "No matching " + direction + " " + packetType.PacketInfoName + " packets found");
                 return false;
             }
@@ -498,11 +498,11 @@ namespace DLTestCaseSteps.QuerySteps
         /// followed by the new payload. The link-layer protocol type is then rewritten to match
         /// that payload.
         /// </summary>
-        internal RawCapture ModifyPayload(RawCapture rawCapture, IpPacket ip, int payloadType, byte[] payload)
+        internal RawCapture ModifyPayload(RawCapture rawCapture, IPPacket ip, int payloadType, byte[] payload)
         {
             int headerSize = 0;
             if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.Ethernet) headerSize = EthernetFields.HeaderLength;
-            else if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.LinuxSLL) headerSize = LinuxSLLFields.SLLHeaderLength;
+            else if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.LinuxSll) headerSize = LinuxSllFields.SLLHeaderLength;
             else throw new Exception("ReplacePayload: Unexpected LinkLayerType=" + rawCapture.LinkLayerType);
 
             if (ip != null)
@@ -516,7 +516,7 @@ namespace DLTestCaseSteps.QuerySteps
             Array.Copy(payload, 0, newBytes, headerSize, payload.Length);
 
             if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.Ethernet) BigEndianBitsConverter.BigEndianCopyUInt16(newBytes, EthernetFields.TypePosition, LinkLayerPacketType(payloadType, payload));
-            else if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.LinuxSLL) BigEndianBitsConverter.BigEndianCopyUInt16(newBytes, LinuxSLLFields.EthernetProtocolTypePosition, LinkLayerPacketType(payloadType, payload));
+            else if (rawCapture.LinkLayerType == PacketDotNet.LinkLayers.LinuxSll) BigEndianBitsConverter.BigEndianCopyUInt16(newBytes, LinuxSllFields.EthernetProtocolTypePosition, LinkLayerPacketType(payloadType, payload));
 
             return new RawCapture(rawCapture.LinkLayerType, rawCapture.Timeval, newBytes);
         }
@@ -529,20 +529,20 @@ namespace DLTestCaseSteps.QuerySteps
         /// </summary>
         private ushort LinkLayerPacketType(int protocol, byte[] payload)
         {
-            switch ((IPProtocolType)(byte)protocol)
+            switch ((ProtocolType)(byte)protocol)
             {
-                case IPProtocolType.ICMP:
-                case IPProtocolType.IPIP:
+                case ProtocolType.Icmp:
+                case ProtocolType.IPv4:
                     return 0x0800; // Internet Protocol
-                case IPProtocolType.HOPOPTS:
-                case IPProtocolType.IPV6:
-                case IPProtocolType.ROUTING:
-                case IPProtocolType.FRAGMENT:
-                case IPProtocolType.ICMPV6:
-                case IPProtocolType.NONE:
-                case IPProtocolType.DSTOPTS:
+                case ProtocolType.IPv6HopByHopOptions:
+                case ProtocolType.IPv6:
+                case ProtocolType.IPv6RoutingHeader:
+                case ProtocolType.IPv6FragmentHeader:
+                case ProtocolType.IcmpV6:
+                case ProtocolType.IPv6NoNextHeader:
+                case ProtocolType.IPv6DestinationOptions:
                     return 0x86DD; // Internet Protocol Version 6
-                case IPProtocolType.RAW:
+                case ProtocolType.Raw:
                     // The high four bits of the first byte hold the IP version, so 0x60 gives 6.
                     int version = BigEndianBitsConverter.BigEndianBitsToUInt4(payload, 0);
                     if (version == 6)
@@ -623,7 +623,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 Packet fullPkt = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
 
-                UdpPacket udp = UdpPacket.GetEncapsulated(fullPkt);
+                UdpPacket udp = fullPkt.Extract<UdpPacket>();
                 if (udp != null && udp.PayloadData != null)
                 {
                     // Check for encapsulation
@@ -645,7 +645,7 @@ namespace DLTestCaseSteps.QuerySteps
                             ethernetInfo = innerPacket;
 
                             fullPkt = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-                            udp = UdpPacket.GetEncapsulated(fullPkt);
+                            udp = fullPkt.Extract<UdpPacket>();
                             if (udp != null && udp.PayloadData != null)
                             {
                                 // Size limits apply to the inner UDP payload; -1 disables each
@@ -690,17 +690,17 @@ namespace DLTestCaseSteps.QuerySteps
                 switch (packetList.Count)
                 {
                     case 0:
-                        TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                             "No matching " + direction + " SIP ping packets found (not expected)");
                         return false;
                     // A single packet always fails under Exists, even when no interval is
                     // required, despite the "expected" message.
                     case 1:
                         if (Interval > 0)
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                 "Only 1 matching " + direction + " SIP ping packet found (not expected)");
                         else
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                 direction + " SIP ping packets found (expected)");
                         return false;
                     default:
@@ -722,18 +722,18 @@ namespace DLTestCaseSteps.QuerySteps
                                 // compared.
                                 if (Math.Abs((int)msecs.TotalMilliseconds - Interval) > IntervalTolerance)
                                 {
-                                    TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                         "SIP ping packet interval " + (int)msecs.TotalMilliseconds + " msecs exceeds " + IntervalTolerance + " msecs (not expected)");
                                     return false;
                                 }
                                 previousTime = packet.TimeStamp;
                             }
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                 "All SIP ping packet intervals are within " + IntervalTolerance + " msecs (expected)");
                         }
                         else
                         {
-                            TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                            TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                 direction + " SIP ping packets found (expected)");
                         }
                         break;
@@ -743,13 +743,13 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (packetList.Count == 0)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                         "No matching " + direction + " SIP ping packets found (expected)");
                     return true;
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.TestCaseVerification,
+                    TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                         direction + " SIP ping packets found (not expected)");
                     return false;
                 }

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Drawing.Design;
 using System.ComponentModel.Design;
-using DLTestCase.UtilityGUI;
-using PublicTypeConverter;
 namespace DLTestCaseSteps.QuerySteps
 {
     public class QueryMessageBox : CQuery
@@ -89,7 +87,7 @@ namespace DLTestCaseSteps.QuerySteps
                 error = false;
                 // Items must hold an entry at the chosen index. An empty Items array or an
                 // out-of-range index throws here.
-                TCRef.PostMessage(BaseDLTestCase.eEvents.Info, "User Selected: " + Items[SelectedItem]);
+                TCRef.PostMessage(BaseDLTestCase.eEvents.INFORMATION, "User Selected: " + Items[SelectedItem]);
             }
             else
             {
