@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.Miscellaneous;
 using DevelopmentLibraryServices.Platforms;
 using System.ComponentModel;
 using System.Runtime.InteropServices;

@@ -3,14 +3,10 @@ using System.Collections;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Xml.Serialization;
-using DevelopmentLibraryServices.PlatformUtilities;
 using SS = DevelopmentLibraryServices.SS.LTE;
-using SSS = DevelopmentLibraryServices.SS.Network;
-using PlatformOptions = DevelopmentLibraryServices.PlatformOptions;
 using DevelopmentLibraryServices.Instruments;
 using System.Runtime.InteropServices;
 using eAirAccess.API;
-using eAirAccess.Types;
 using System.Collections.Generic;
 
 namespace DevelopmentLibraryServices.SS.LTE

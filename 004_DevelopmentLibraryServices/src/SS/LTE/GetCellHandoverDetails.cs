@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using eAirAccessInterfaces;
 using eAirAccess.API;
-using LoggingFactory;
 using DevelopmentLibraryServices.Instruments;
 
 

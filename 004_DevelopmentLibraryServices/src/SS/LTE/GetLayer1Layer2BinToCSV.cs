@@ -5,13 +5,7 @@ using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.SS;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.Cio;
-using DevelopmentLibraryServices.Instruments.Miroria;
-using DevelopmentLibraryServices.Instruments.Miroria.eAA;
 using System.ComponentModel.Design;
-using Miroria.eAirAccess;
-using Miroria.eAirAccess.Rohde_Schwarz;
-using Miroria.eAirAccess.API;
 using System.Windows;
 
 namespace DevelopmentLibraryServices.SS.LTE

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Miroria.LTE.OTA.LTEMessages;
 
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;

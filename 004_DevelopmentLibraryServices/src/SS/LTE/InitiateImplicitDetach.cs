@@ -2,7 +2,6 @@ namespace DevelopmentLibraryServices.SS.LTE
 {
     using DevelopmentLibraryServices;
     using DevelopmentLibraryServices.Instruments;
-    using DevelopmentLibraryServices.MS.LTE;
     using DevelopmentLibraryServices.Platforms;
     using eAirAccess;
     using eAirAccess.API;

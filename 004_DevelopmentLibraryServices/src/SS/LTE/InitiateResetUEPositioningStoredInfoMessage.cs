@@ -1,6 +1,5 @@
 using System;
 using DevelopmentLibraryServices.SS;
-using DevelopmentLibraryServices.SS.eAA;
 
 namespace DevelopmentLibraryServices.SS.LTE
 {

@@ -1,7 +1,6 @@
 namespace DevelopmentLibraryServices.SS.LTE
 {
     using DevelopmentLibraryServices.Instruments;
-    using DevelopmentLibraryServices.MS.LTE;
     using DevelopmentLibraryServices.Platforms;
     using eAirAccess;
     using eAirAccess.API;

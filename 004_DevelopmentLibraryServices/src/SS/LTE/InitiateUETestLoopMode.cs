@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServices.SS.E2010;
 using DevelopmentLibraryServices.Instruments;
 
 namespace DevelopmentLibraryServices.SS.LTE

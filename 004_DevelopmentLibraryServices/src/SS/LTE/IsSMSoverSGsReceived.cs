@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using DevelopmentLibraryServices.Instruments;
 
 using eAirAccess;
-using eAirAccess.CE;
 using eAirAccess.API;
 using eAirAccessInterfaces;
 

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 
 using eAirAccess;
-using eAirAccess.CE;
 using eAirAccess.API;
 using eAirAccessInterfaces;
 using DevelopmentLibraryServices.Instruments;

@@ -4,12 +4,8 @@ using System.Collections.Generic;
 using System.ComponentModel; 
 using eAirAccess;
 using eAirAccessInterfaces;
-using MiroriaLogging;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.SCC;
-using MiroriaScriptCommandControl;
 using Miroria.LTE.OTA;
-using DevelopmentLibraryServices.SS.E2010Manager.E2010ManagerAPI;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 

@@ -14,10 +14,7 @@ using System.Collections;
 using System.Net.Sockets;
 using Miroria.LTE.OTA;
 
-using PacketDotNet;
 
-using DevelopmentLibraryServices.Components.Users;
-using DevelopmentLibraryServices.Instruments.CeAirAccess;
 
 #endregion
 

@@ -5,7 +5,6 @@ namespace DevelopmentLibraryServices.SS.LTE
     using System.Runtime.InteropServices;
     using System.Xml.Serialization;
 
-    using AT4wireless.E2010Driver;
     using eAirAccess;
     using eAirAccess.API;
 

@@ -4,9 +4,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServices.SS.Cell;
-using AirAccessHSLib;
-using DevelopmentLibraryServices.Instrument;
 
 
 namespace DevelopmentLibraryServices.SS.LTE.NAS

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using eAirAccess.VersionOne;
 using eAirAccess.API;
 
 namespace DevelopmentLibraryServices.SS.LTE.NAS

@@ -4,7 +4,6 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
     using System.ComponentModel;
     using System.Xml.Serialization;
     using System.Runtime.InteropServices;
-    using AT4wireless.E2010Driver;
     using eAirAccess;
     using eAirAccess.API;
     using Instruments;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using DevelopmentLibraryServices.PlatformUtilities;
 using DevelopmentLibraryServices.Instruments;
 using System.Runtime.InteropServices;
 using System.Xml.Serialization;
@@ -9,7 +8,6 @@ using SS = DevelopmentLibraryServices.SS.LTE.NAS;
 using C8100 = DevelopmentLibraryServices.Platforms.C8100_BSeries;
 using eAirAccessInterfaces;
 using eAirAccess.API;
-using eAirAccess.Types;
 
 namespace DevelopmentLibraryServices.SS.LTE.NAS
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using DevelopmentLibraryServices.Controls;
-using eAirAccess.VersionOne;
 using eAirAccess.API;
 using DevelopmentLibraryServices.Instruments;
 

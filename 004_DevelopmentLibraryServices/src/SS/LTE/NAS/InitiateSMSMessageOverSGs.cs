@@ -3,7 +3,6 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
     using System;
     using System.ComponentModel;
     using System.Xml.Serialization;
-    using AT4wireless.E2010Driver;
     using eAirAccess;
     using eAirAccess.API;
     using Instruments;

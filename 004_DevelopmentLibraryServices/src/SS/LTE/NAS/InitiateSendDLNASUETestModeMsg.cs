@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.SS.Network;
-using DevelopmentLibraryServices.SS.GSM.Result_Queues;
 using DevelopmentLibraryServices.Platforms;
 
 namespace DevelopmentLibraryServices.SS.LTE.NAS

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DevelopmentLibraryServices.Instruments;
-using UtilityServices;
 
 namespace DevelopmentLibraryServices.SS.LTE.NAS
 {

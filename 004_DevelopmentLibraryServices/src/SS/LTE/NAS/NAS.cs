@@ -9,15 +9,8 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
     using System.Xml.Serialization;
 
     using DevelopmentLibraryServices;
-    using LTESharedEnvVariables;
 
-    using Miroria.AirAccess;
-    using Miroria.AirAccess.eAirAccess;
-    using Miroria.AirAccess.Common;
 
-    using Miroria.AirAccess.NAS;
-    using Miroria.AirAccess.eAirAccess.NAS;
-    using Miroria.AirAccess.Syscom2.NAS;
 
     using DevelopmentLibraryServices.SS.LTE.NAS;
     /// <summary>

@@ -6,12 +6,8 @@ using eAirAccessInterfaces;
 using System.ComponentModel;
 using System.Diagnostics;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.SS.ChannelEmulator.Channel;
-using DevelopmentLibraryServices.SS.LTE.Baseband;
 
-using MiroriaDataClient;
 using System.Runtime.InteropServices;
-using Miroria.Interop.UTSInterface;
 using DevelopmentLibraryServices.Platforms;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB

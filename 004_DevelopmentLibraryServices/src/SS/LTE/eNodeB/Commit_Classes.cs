@@ -125,7 +125,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     [Browsable(false)]
     [EditorBrowsable(EditorBrowsableState.Never)]
     [Serializable()]
-    public class CellIdentity : DevelopmentLibraryServices.SS.LTE.eNodeB.BaseConfigurationStep
+    public class CellIdentity : DevelopmentLibraryServices.BaseConfigurationStep
     {
         /// <summary>New ConfigureCellIdentity,push model:Dirty bits</summary>
         private short m_PhyCellId;

@@ -1,7 +1,6 @@
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 {
     using DevelopmentLibraryServices.Instruments;
-    using DevelopmentLibraryServices.MS.LTE.eNodeB;
     using eAirAccess;
     using eAirAccess.API;
     using System;

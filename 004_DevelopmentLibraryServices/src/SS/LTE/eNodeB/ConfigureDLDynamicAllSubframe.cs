@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.MapControlPath;
 using eAirAccess.API;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB

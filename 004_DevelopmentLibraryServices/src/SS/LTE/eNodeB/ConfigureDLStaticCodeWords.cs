@@ -2,10 +2,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 {
     using DevelopmentLibraryServices;
     using DevelopmentLibraryServices.Instruments;
-    using DevelopmentLibraryServices.MS.LTE;
-    using DevelopmentLibraryServices.MS.LTE.eNodeB;
     using DevelopmentLibraryServices.Platforms;
-    using DevelopmentLibraryServices.SS.LTE.eNodeB.StaticScheduler;
     using eAirAccess;
     using eAirAccess.API;
     using System;

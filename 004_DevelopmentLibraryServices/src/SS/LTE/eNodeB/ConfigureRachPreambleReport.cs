@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.MapControlPath;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 {

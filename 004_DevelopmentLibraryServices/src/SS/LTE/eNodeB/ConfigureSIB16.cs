@@ -2,18 +2,9 @@ using System;
 using eAirAccess.API;
 using System.Runtime.InteropServices;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.Execution;
 using DevelopmentLibraryServices.SS;
 using DevelopmentLibraryServices.SS.LTE;
-using DevelopmentLibraryServices.SS.Platform;
-using DevelopmentLibraryServices.SS.Platform.ApplicationFramework;
-using DevelopmentLibraryServices.SS.Platform.ControlInterface;
-using DevelopmentLibraryServices.SS.Platform.IPStack;
-using DevelopmentLibraryServices.Utilities;
 using System.Windows.Forms;
-using DevelopmentLibraryServices.TestSequence;
-using DevelopmentLibraryServices.SS.Platform.ControlInterface.ENodeB;
-using DevelopmentLibraryServices.Instruments.Peripheral;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 {

@@ -9,7 +9,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     using eAirAccess.API;
     using System.Threading;
     using DevelopmentLibraryServices.Platforms;
-    using e2010ManagerClass.Api;
 
     /// <summary>
     /// This class configures parameters to eNodeB component

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.MapControlPath;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 {

@@ -5,8 +5,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 	using System.ComponentModel;
 	using eAirAccessInterfaces;
 	using System.Windows.Forms;
-	using eAirAccess.Enumerations;
-	using eAirAccessAPIConstants;
 	using DevelopmentLibraryServices;
 	using DevelopmentLibraryServices.Instruments;
 

@@ -4,9 +4,6 @@ using System.ComponentModel;
 using System.IO.Ports;
 using System.IO;
 using System.Net.Sockets;
-using DevelopmentLibraryServices.Utilities;
-using Miroria.Drivers.GPSSimulator;
-using MIRORIA.LOGGING;
 using System.Runtime.InteropServices;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB

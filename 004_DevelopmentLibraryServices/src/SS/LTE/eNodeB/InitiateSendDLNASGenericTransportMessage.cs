@@ -5,8 +5,6 @@ using eAirAccess.API;
 using System.ComponentModel;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.SS.ChannelEmulator.Channel;
-using MiroriaDataClient;
 using System.Runtime.InteropServices;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB

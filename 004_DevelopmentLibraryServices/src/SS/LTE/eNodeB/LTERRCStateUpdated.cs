@@ -61,7 +61,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
         [Description("Get/set the search order to Result Queue")]
         [Category("Options")]
-        public DevelopmentLibraryServices.LTEDefinition.SearchCriterionEnum SearchCriterion
+        public LTEDefinition.SearchCriterionEnum SearchCriterion
         {
             get
             {

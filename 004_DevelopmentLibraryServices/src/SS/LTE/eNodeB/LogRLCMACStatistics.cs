@@ -9,11 +9,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
     using System.Threading;
     using DevelopmentLibraryServices.Instruments;
-    using DevelopmentLibraryServices.Instruments.InstrumentAPI.eAirAccess;
     using DevelopmentLibraryServices.Platforms;
    
-    using Miroria.Logger;
-    using Miroria.Interop.UTSInterface;
     /// <summary>
     /// Class for handling RLC MAC Statistics , derived from the base class BaseLoggingStep. If your class needs 
     /// to be serialized, it should be declared Serializable. 

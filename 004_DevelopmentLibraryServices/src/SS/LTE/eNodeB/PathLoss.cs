@@ -5,7 +5,6 @@ using DevelopmentLibraryServices.Platforms;
 using System.Runtime.Remoting;
 using System.Resources;
 
-using AT4wireless.E2010.TCU2wrpr;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 {

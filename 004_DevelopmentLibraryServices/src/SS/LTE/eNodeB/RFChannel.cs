@@ -10,7 +10,6 @@ using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
 
-using DLSxPLibrary;
 
   /// <summary>
   /// Configuration step for one cell's RF channel. It holds the band and the DL/UL eARFCN pair and

@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using DevelopmentLibraryServices.SS.GSM;
 using DevelopmentLibraryServices.Platforms;
 using DevelopmentLibraryServices.Instruments;
 using eAirAccess.API;
