@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
+using Miroria.AirAccessLib30;
 using Xunit;
 using QData = DevelopmentLibraryServices.Instruments.CommonResultQueue.ResultQueueData;
 
@@ -56,6 +58,52 @@ namespace DevelopmentLibrary.Tests
             q.StopLogging("a");
             q.Enqueue(Result(ResultEnum.Result_EPSAttach, "<r/>"));
             Assert.Equal(1, q.Count("a"));
+        }
+            [Fact]
+        public void SR3452_ConnectsIn1xAndConfiguresTheBSCAndBTS()
+        {
+            var dls = new DLSMain();
+            var c2k = new CAirAccessC2K(dls) { TechnologyMode = CAirAccessC2K.TechnologyModeEnum.TECHNOLOGY_CDMA_1X };
+            var aa = (AirAccessAPI)c2k.InstrumentInstance;
+            c2k.Connect();
+            Assert.True(aa.Initialized);
+            Assert.Equal(AANetworkConfigEnum.AANetworkConfig_1xRTT, aa.NetworkConfig);
+            Assert.True(dls.m_PlatformConnectedFlag);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, c2k.SetBSCParameter(CAirAccessC2K.BSCParameterIndexEnum.SERVICE_OPTION, "33"));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, c2k.SetBTSParameter(CAirAccessC2K.BTSParameterIndexEnum.SID_1XRTT, 2, "4145"));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, c2k.SetBTSParameter(CAirAccessC2K.BTSParameterIndexEnum.PILOT_CHANNEL_GAIN, 1, "-7"));
+            bool fwd = false; var option = AAServiceOptionEnum.AAServiceOption_Any; int rate = 0, tx = 0, rx = 0;
+            aa.BSC[1].GetServiceConfiguration(AAServiceConfigEnum.AAServiceConfig_Traffic, ref fwd, ref option, ref rate, ref tx, ref rx);
+            Assert.Equal(AAServiceOptionEnum.AAServiceOption_33, option);
+            Assert.Equal(3, tx);
+            Assert.Equal(4145, aa.BSC[1].BTS[2].SID);
+            Assert.Equal(-7.0, aa.BSC[1].BTS[1].PilotChannelGain);
+
+            aa.PDSN[1].State = AAPDSNStateEnum.AAPDSNState_Dormant;
+            Assert.Equal(CAirAccessC2K.PacketCallStatusType.PACKET_CALL_STATUS_DORMANT, c2k.GetPacketCallState());
+            c2k.Disconnect();
+            Assert.False(aa.Initialized);
+        }
+
+        [Fact]
+        public void SR3452_RefusesOutOfRangeValuesAndUnknownBTS()
+        {
+            var c2k = new CAirAccessC2K(new DLSMain());
+            var aa = (AirAccessAPI)c2k.InstrumentInstance;
+            Assert.Equal(DLSResultEnum.DLS_ERROR, c2k.SetBSCParameter(CAirAccessC2K.BSCParameterIndexEnum.SELECT_PROTOCOL, "9"));
+            Assert.Equal(DLSResultEnum.DLS_ERROR, c2k.SetBTSParameter(CAirAccessC2K.BTSParameterIndexEnum.SID_1XRTT, 3, "1"));
+            Assert.Equal(DLSResultEnum.DLS_ERROR, c2k.SetBSCParameter(CAirAccessC2K.BSCParameterIndexEnum.SERVICE_OPTION, "55"));
+            Assert.Equal(AAServiceOptionEnum.AAServiceOption_Any, GetOption(aa));
+            c2k.InstrumentInstance = null;
+            Assert.Throws<DLSException>(() => c2k.ClearTestDatabase());
+        }
+
+        static AAServiceOptionEnum GetOption(AirAccessAPI aa)
+        {
+            bool fwd = false; var option = AAServiceOptionEnum.AAServiceOption_3; int rate = 0, tx = 0, rx = 0;
+            aa.BSC[1].GetServiceConfiguration(AAServiceConfigEnum.AAServiceConfig_Traffic, ref fwd, ref option, ref rate, ref tx, ref rx);
+            return option;
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Miroria.AirAccessLib30;
 using DevelopmentLibraryServices;
-using LogSystem;
 
 namespace DevelopmentLibraryServices.Instruments
 {
@@ -14,6 +13,12 @@ namespace DevelopmentLibraryServices.Instruments
         #region Methods ##################################################
 
         #region Public Methods ###########################################
+
+        public CAirAccessC2K(DLSMain DLSRef)
+        {
+            this.DLSRef = DLSRef;
+            m_AAObj = new Miroria.AirAccessLib30.AirAccessAPI();
+        }
 
         //- COMMON -----------------------
 
