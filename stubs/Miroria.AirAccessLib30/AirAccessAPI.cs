@@ -205,8 +205,14 @@ namespace Miroria.AirAccessLib30
     public enum AAIPAddressTypeEnum { AAAll }
     public enum AANetworkConfigEnum { AANetworkConfig_1xEVDO, AANetworkConfig_1xRTT }
     public enum AAPDSNStateEnum { AAPDSNState_Active, AAPDSNState_Dormant, AAPDSNState_Idle }
+public enum AACodeChannelEnum { AACodeChannel_F_FCH }
     public enum AABandClassEnum { AABandClass_0, AABandClass_1 }
     public enum AAServiceOptionEnum { AAServiceOption_Any = 0, AAServiceOption_3 = 3, AAServiceOption_33 = 33 }
     public enum AA_FTCMACAttributeEnum { AAAttribute_FTCMAC_activeChannelMACID, AAAttribute_FTCMAC_multiSlotPacketSize, AAAttribute_FTCMAC_numSoftHandoff0_MACID, AAAttribute_FTCMAC_queueSize }
     public enum AA_RTCMACAttributeEnum { AAAttribute_RTCMAC_QPSKPocketsOnly_MACID, AAAttribute_RTCMAC_UseRPCFields_MACID, AAAttribute_RTCMAC_activeChannelMACID, AAAttribute_RTCMAC_initialT2PInflow, AAAttribute_RTCMAC_maxPayloadSize, AAAttribute_RTCMAC_maximumT2POutflow, AAAttribute_RTCMAC_receivedQueueSize, AAAttribute_RTCMAC_t2pTransition, AAAttribute_RTCMAC_transmitQueueSize, AAAttribute_RTCMAC_tsStepDown }
+    public enum AAPDNTypeEnum {  }
+    public enum AASessionTransferResultEnum {  }
+    public enum AASessionTransferReasonEnum {  }
+    public enum AADataCallTypeEnum { eAADataCallType_Promote }
+    public enum AACDMAMessageEnum { AACDMAMessage_Any, AA_CDMA_MESSAGE_SMS_SUBMIT_REQUEST }
 }

@@ -279,7 +279,7 @@ namespace DevelopmentLibraryServices.Instruments
                     // Idle is preset before the query. If the status read throws, the catch still
                     // forces a full reset.
                     this.m_E2010Status = CeAirAccess.E2010StatusEnum.E2010StatusEnum_Idle;
-                    m_E2010Status = m_eAAObj.LTE.eNodeB[0].GetE2010PhysicalLayerStatus();
+                    m_E2010Status = (E2010StatusEnum)m_eAAObj.LTE.eNodeB[0].GetE2010PhysicalLayerStatus();
                     DLSMain.InstrumentAPITrace("Get::eAA.GetE2010PhysicalLayerStatus : ", new object[]
 			        {
 				        m_E2010Status
@@ -305,7 +305,7 @@ namespace DevelopmentLibraryServices.Instruments
                             for (uint i = 0u; i < 3u; i++)
                             {
                                 System.Threading.Thread.Sleep(10000);
-                                m_E2010Status = m_eAAObj.LTE.eNodeB[0].GetE2010PhysicalLayerStatus();
+                                m_E2010Status = (E2010StatusEnum)m_eAAObj.LTE.eNodeB[0].GetE2010PhysicalLayerStatus();
                                 DLSMain.InstrumentAPITrace("Retry to get::eAA.GetE2010PhysicalLayerStatus : ", new object[]
 					        {
 						        m_E2010Status
@@ -547,7 +547,7 @@ namespace DevelopmentLibraryServices.Instruments
                 // The DBB flag is set only after SetRFMode succeeds, so it reflects the applied
                 // mode.
                 m_DBBEnabled = true;
-                DLSLogging.WriteLine(DLSLogging.DLSFilter.DETAILED, new object[]
+                DLSLogging.WriteLine(DLSLogging.DLSFilter.DLS_DBG, new object[]
 				{
 					"Enabled DBB Mode in 3420"
 				});
@@ -564,7 +564,7 @@ namespace DevelopmentLibraryServices.Instruments
             {
                 m_eAAObj.Instruments.SR3420.SetRFMode(AAHS_RF_MODE_ENUM.AAHS_RF_MODE_Undefined, -20f);
                 m_DBBEnabled = false;
-                DLSLogging.WriteLine(DLSLogging.DLSFilter.DETAILED, new object[]
+                DLSLogging.WriteLine(DLSLogging.DLSFilter.DLS_DBG, new object[]
 				{
 					"Disabled DBB Mode in 3420"
 				});

@@ -1,7 +1,6 @@
 #region ************ Using Directives **************
 using System;
 using eAirAccess.API;
-using eAirAccess.API.eAirAccess_APIData;
 using eAirAccessInterfaces;
 using DevelopmentLibraryServices.Platforms;
 #endregion Using Directives
@@ -376,6 +375,25 @@ namespace DevelopmentLibraryServices.Instruments
         {
             // Passes null to the overload that takes one argument.
             eAATechnologySwitch(null);
+        }
+
+        /// <summary>
+        /// Disconnects eAA, gives it the network configuration chosen from the platform and
+        /// connects it again, with the TCF when one is given. The pending eNodeB flags are
+        /// consumed here.
+        /// </summary>
+        private void eAATechnologySwitch(string TCFPath)
+        {
+            if (DLSRef.ControlMode != DLSMain.DLSControlModeEnum.VALIDATION_MODE)
+            {
+                eAADisconnect();
+                DLSMain.InstrumentAPITrace("Set::eAA.NetworkConfiguration", m_NetworkConfigMode);
+                m_eAAObj.NetworkConfiguration = (eAANetworkConfigEnum)m_NetworkConfigMode;
+            }
+            eAAConnect(TCFPath);
+            m_PrevNetworkConfigMode = m_NetworkConfigMode;
+            DLSRef.m_bAddeNodeBPending = false;
+            DLSRef.m_bAddNodeBHSPending = false;
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using eAirAccess.API;
-using AirAccess4GAPI_;
+using eAirAccessInterfaces;
 using System.Windows.Forms;
 using System.Threading;
 using Miroria.AirAccessLib30;
@@ -253,7 +253,7 @@ namespace DevelopmentLibraryServices.Instruments
             {
                 if ((m_eAAObj != null) && m_eAAObj.Initialized)
                 {
-                    DevelopmentLibraryServices.SS.LTE LTE = DLSRef.SS.LTE;
+                    DevelopmentLibraryServices.SS.LTE.LTE LTE = DLSRef.SS.LTE;
                     for (int eNBIndex = 0; eNBIndex < DLSRef.SS.LTE.eNodeBCount; eNBIndex++)
                     {
 
@@ -293,7 +293,7 @@ namespace DevelopmentLibraryServices.Instruments
             E2010StatusEnum status = E2010StatusEnum.E2010StatusEnum_Idle;
             for (int i = 0; (i < DLSRef.SS.LTE.eNodeBCount) && (m_eAAObj.LTE.eNodeB[i] != null); i++)
             {
-                status = m_eAAObj.LTE.eNodeB[i].GetE2010PhysicalLayerStatus();
+                status = (E2010StatusEnum)m_eAAObj.LTE.eNodeB[i].GetE2010PhysicalLayerStatus();
                 if (status == E2010StatusEnum.E2010StatusEnum_Critical)
                 {
                     break;
@@ -672,7 +672,7 @@ namespace DevelopmentLibraryServices.Instruments
         /// <summary>
         /// Clears the queue and reads the count under m_ResultQ_Lock, so the lock-taking Find
         /// helpers below cannot interleave with it. It throws if entries remain afterwards. On
-        /// success it raises bh, and it throws when no eAA object exists.
+        /// success it raises On_eAAResultQCleared, and it throws when no eAA object exists.
         /// </summary>
         public DLSResultEnum ClearResultsQ()
         {
@@ -698,9 +698,9 @@ namespace DevelopmentLibraryServices.Instruments
                 DLSMain.InstrumentAPITrace("SHP : After clearing eAA.ResultsQ.Clear", d2);
                 DLSMain.InstrumentAPITrace("SHP :Time taken for clearning is ", (d2 - d1).TotalSeconds);
                 Result = DLSResultEnum.DLS_SUCCESS;
-                if (this.bh != null)
+                if (this.On_eAAResultQCleared != null)
                 {
-                    this.bh(this, EventArgs.Empty);
+                    this.On_eAAResultQCleared(this, EventArgs.Empty);
                 }
             }
             else

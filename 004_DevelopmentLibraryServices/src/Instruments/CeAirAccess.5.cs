@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Runtime;
 using Miroria.AirAccessLib30;
-using Miroria.AirAccessLib30.AirAccessErrorCodes;
 using DevelopmentLibraryServices.Instruments;
 using eAirAccess.API;
 using eAirAccessInterfaces;

@@ -372,7 +372,7 @@ namespace DevelopmentLibraryServices.Instruments
                 // The logical channel is cast by its numeric value, so both enums must keep the
                 // same numbering.
                 LogicalChannel = (eAALogicalChannelEnum)TmpLogicalChannel;
-                MessageType = TmpMsgType;
+                MessageType = (eAAMessageTypeEnum)TmpMsgType;
 
             }
             catch (Exception exception)
@@ -418,7 +418,7 @@ namespace DevelopmentLibraryServices.Instruments
                                                         out NASPDU,
                                                         out SF,
                                                         out SFN);
-                MessageType = TmpMsgType;
+                MessageType = (eAAMessageTypeEnum)TmpMsgType;
                 LogicalChannel = (eAALogicalChannelEnum)TmpLogicalChannel;
                 // This second trace records the decoded fields, while the trace before the call
                 // records only that GetMessage was called. RRCPDU and NASPDU are not traced.
@@ -567,8 +567,8 @@ namespace DevelopmentLibraryServices.Instruments
                                                                     out eAACodeChannel,
                                                                     out timeStamp,
                                                                     out description);
-                MessageType = eAAMessageType;
-                Protocol = eAAProtocl;
+                MessageType = (CDMAMessageEnum)eAAMessageType;
+                Protocol = (CDMAProtocolEnum)eAAProtocl;
                 // The code channel comes back as a library enum and is cast by its numeric value.
                 // A library value outside 0 to 4 gives a CDMACodeChannelEnum value that has no
                 // named member.
@@ -641,8 +641,8 @@ namespace DevelopmentLibraryServices.Instruments
                                                                     out eAACodeChannel,
                                                                     out timeStamp,
                                                                     out description);
-                    MessageType = eAAMessageType;
-                    Protocol = eAAProtocl;
+                    MessageType = (CDMAMessageEnum)eAAMessageType;
+                    Protocol = (CDMAProtocolEnum)eAAProtocl;
                     CodeChannel = (CDMACodeChannelEnum)eAACodeChannel;
                     return true;
                 }
@@ -862,16 +862,16 @@ namespace DevelopmentLibraryServices.Instruments
 
         /// <summary>
         /// The handler is called only when one is attached, so a SIP message with no subscriber is
-        /// only traced. bg is read twice, so a handler detached between the check and the call can
+        /// only traced. OnSIPMessageAvailable is read twice, so a handler detached between the check and the call can
         /// leave it null at the call.
         /// </summary>
         private void HandleSIPMessageAvailable(int ServerNum, int InstanceID)
         {
             DLSMain.InstrumentAPITrace("Event Occurred: SIP Message available");
 
-            if (bg != null)
+            if (OnSIPMessageAvailable != null)
             {
-                bg(ServerNum, InstanceID);
+                OnSIPMessageAvailable(ServerNum, InstanceID);
             }
         }
 
@@ -921,7 +921,7 @@ namespace DevelopmentLibraryServices.Instruments
                     // have been stopped between the first check and taking the lock. Without this
                     // second check, an event could be inserted after the stop.
                     if (DLSRef.IsEventResultQStart)
-                        DLSRef.LTEEventResultQueue.InsertLTEResultQEvent(ResultType, sXmlString);
+                        DLSRef.LTEEventResultQueue.InsertLTEResultQEvent((ResultEnum)ResultType, sXmlString);
                 }
             }
             else

@@ -1,5 +1,4 @@
 using System;
-using RLCMACStatsLogger;
 using DevelopmentLibraryServices;
 using System.Windows.Forms;
 
