@@ -4,7 +4,7 @@ using System;
 
 namespace Miroria.LTE.OTA
 {
-    public class LTEMessages
+    public partial class LTEMessages
     {
         public bool NasEnable { get; set; }
     }

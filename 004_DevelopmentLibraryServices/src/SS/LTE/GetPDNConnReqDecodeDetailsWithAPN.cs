@@ -1,4 +1,5 @@
 using System;
+using static Miroria.LTE.OTA.LTEMessages;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -13,6 +13,7 @@ using System.ComponentModel;
 using System.Collections;
 using System.Net.Sockets;
 using Miroria.LTE.OTA;
+using static DevelopmentLibraryServices.Instruments.CeAirAccess;
 
 
 

@@ -3,6 +3,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     using DevelopmentLibraryServices;
     using DevelopmentLibraryServices.Instruments;
     using DevelopmentLibraryServices.Platforms;
+    using static DevelopmentLibraryServices.SS.LTE.eNodeB.StaticScheduler;
     using eAirAccess;
     using eAirAccess.API;
     using System;
