@@ -4,6 +4,7 @@ using System;
 
 namespace eAirAccessInterfaces
 {
+    public enum eAAAttachRequestResponseEnum { eAAAttachDefaultSignaling, eAAAttachRejectEvent }
     public enum eAAAuthenticationResponseResponseEnum { eAAEPSAuthentication_DefaultSignaling, eAAEPSAuthentication_AuthenticationReject }
 
     /// <summary>One APN whose PDN connectivity request the MME rejects, with the cause it gives.</summary>
@@ -16,7 +17,7 @@ namespace eAirAccessInterfaces
     /// <summary>An MO SMS the MME received over SGs, as the result queue reports it.</summary>
     public class CMOSmsOverSGsReceivedDetail
     {
-        public int iRpOrigAddrType, iRpDestAddrType, iSmMsgCnt, iSmRefNum, iSmSeqNum;
+        public string iRpOrigAddrType, iRpDestAddrType, iSmMsgCnt, iSmRefNum, iSmSeqNum;
         public string strFailCause, strRpOrigAddr, strRpDestAddr, strSm, strSmType;
     }
 }

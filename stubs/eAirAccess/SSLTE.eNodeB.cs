@@ -33,15 +33,16 @@ namespace eAirAccess.API
         public void CustomizeRRCConnectionReestablishmentEvent(eRRCConnectionReestablishmentRequestResponse response, int delay, short repetition) { Calls.Record("CustomizeRRCConnectionReestablishmentEvent", response, delay, repetition); }
         public void InsertSMSMessage(int length, string payload) { Calls.Record("InsertSMSMessage", length, payload); }
         public void InsertSMSMessage(int length, string payload, int messageType) { Calls.Record("InsertSMSMessage", length, payload, messageType); }
+        public void SetLoggingFilterLevel(eAALoggingNetworkElementEnum element, Enum level, int mask) { Calls.Record("SetLoggingFilterLevel", element, level, mask); }
         public void StartLogging(Enum level, string filePath) { LoggingFiles[level] = filePath; Calls.Record("StartLogging", level, filePath); }
         public void StopLogging(Enum level) { LoggingFiles.Remove(level); Calls.Record("StopLogging", level); }
         public bool IsLoggingStarted(Enum level) { return LoggingFiles.ContainsKey(level); }
         public void LTEIntraFreqRedirection(LTEApi.RedirectCauseEnum cause, int targetPhyCellId) { Calls.Record("LTEIntraFreqRedirection", cause, targetPhyCellId); }
-        public void LTEIntraFreqRedirection(LTEApi.RedirectCauseEnum cause, int targetPhyCellId, List<string> freqPriorityList, LTEApi.T320Enum t320) { Calls.Record("LTEIntraFreqRedirection", cause, targetPhyCellId, string.Join("/", freqPriorityList), t320); }
+        public void LTEIntraFreqRedirection(LTEApi.RedirectCauseEnum cause, int targetPhyCellId, Dictionary<string, string> freqPriorityList, LTEApi.T320Enum t320) { Calls.Record("LTEIntraFreqRedirection", cause, targetPhyCellId, string.Join("/", freqPriorityList.Keys), t320); }
         public void LTEInterFreqRedirection(LTEApi.RedirectCauseEnum cause, int targetChannel) { Calls.Record("LTEInterFreqRedirection", cause, targetChannel); }
-        public void LTEInterFreqRedirection(LTEApi.RedirectCauseEnum cause, int targetChannel, List<string> freqPriorityList, LTEApi.T320Enum t320) { Calls.Record("LTEInterFreqRedirection", cause, targetChannel, string.Join("/", freqPriorityList), t320); }
+        public void LTEInterFreqRedirection(LTEApi.RedirectCauseEnum cause, int targetChannel, Dictionary<string, string> freqPriorityList, LTEApi.T320Enum t320) { Calls.Record("LTEInterFreqRedirection", cause, targetChannel, string.Join("/", freqPriorityList.Keys), t320); }
         public void ReleaseRRCConnection() { Calls.Record("ReleaseRRCConnection"); }
-        public void ReleaseRRCConnection(List<string> freqPriorityList, LTEApi.T320Enum t320) { Calls.Record("ReleaseRRCConnection", string.Join("/", freqPriorityList), t320); }
+        public void ReleaseRRCConnection(Dictionary<string, string> freqPriorityList, LTEApi.T320Enum t320) { Calls.Record("ReleaseRRCConnection", string.Join("/", freqPriorityList.Keys), t320); }
         public void ReleaseRRCConnection(eAARadioTechnologyEnum technology, LTEApi.RedirectCauseEnum cause, int targetChannel, string extra) { Calls.Record("ReleaseRRCConnection", technology, cause, targetChannel, extra); }
         public void ReleaseRRCConnection(LTEApi.TargetIDEnum target, LTEApi.RedirectCauseEnum cause) { Calls.Record("ReleaseRRCConnection", target, cause); }
         public void SendDlNasGenericTransportMsgOnSFN(int systemFrameNo, int subFrameNo, int containerType, string msgContainer, string additionalInfo) { Calls.Record("SendDlNasGenericTransportMsgOnSFN", systemFrameNo, subFrameNo, containerType, msgContainer, additionalInfo); }
@@ -54,6 +55,7 @@ namespace eAirAccess.API
 
         // settings
         public bool AGCEnabled { get; set; }
+        public bool TTIBundlingEnabled { get; set; }
         public Enum DLTransmissionMode { get; set; }
         public Enum AgcTargetChannelType { get; set; }
         public int CFI { get; set; }
@@ -62,7 +64,7 @@ namespace eAirAccess.API
         public Enum CQIPeriodicReportType { get; set; }
         public Enum CQIReportingType { get; set; }
         public int C_RNTI { get; set; }
-        public double CellTimingDelay { get; set; }
+        public int CellTimingDelay { get; set; }
         public bool DLStaticCodeWord1Enabled { get; set; }
         public bool DLStaticCodeWord2Enabled { get; set; }
         public bool DRXEnabled { get; set; }

@@ -108,7 +108,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             try
             {
                 eAirAccess.API.eAirAccessAPI eAAObj = (eAirAccess.API.eAirAccessAPI)((DevelopmentLibraryServices.Instruments.CeAirAccess)LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
-                DLSInstrumentAPITrace("eAA.LTE.ConfigureRRCConnReestablishReqResponseAllENodeB",
+                DLSMain.InstrumentAPITrace("eAA.LTE.ConfigureRRCConnReestablishReqResponseAllENodeB",
                                 m_Response, m_PRDelay, m_Repetition);
                 
                 eAAObj.LTE.CustomizeRRCConnectionReestablishmentEvent(

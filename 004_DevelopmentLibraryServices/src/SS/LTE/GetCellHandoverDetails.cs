@@ -413,8 +413,8 @@ namespace DevelopmentLibraryServices.SS.LTE
 						// matching member is kept as a plain number and is not an error.
 						m_SRVCCTypeReturned = (SRVCCTypeEnum)tmpSRVCCType;
 
-                        m_EsrcCID = tempSID;
-                        m_EdestCID = tempDID;
+                        m_EsrcCID = (LTEDefinition.HandoverTargetIdEnum)tempSID;
+                        m_EdestCID = (LTEDefinition.HandoverTargetIdEnum)tempDID;
 
                         // A handover type not listed here leaves both cell types as the empty
                         // strings set by ResetVars.

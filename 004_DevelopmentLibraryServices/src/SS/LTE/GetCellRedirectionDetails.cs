@@ -28,7 +28,8 @@ namespace DevelopmentLibraryServices.SS.LTE
     [Serializable]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
     public class GetCellRedirectionDetails : BaseQueryStep 
-    {        
+    {
+        private bool m_CompletedWithResult;        
         /// <summary>
         /// The numbering starts at 1, so a zero value is not a named handover type.
         /// </summary>

@@ -14,6 +14,7 @@ namespace DevelopmentLibraryServices.SS.LTE
     [Serializable]
     public class GetCellReselectionDetails : BaseQueryStep
     {
+        private bool m_bResult;
         #region Constructors
         [NonSerialized] 
         private LTE LTERef;

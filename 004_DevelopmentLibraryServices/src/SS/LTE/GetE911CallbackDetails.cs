@@ -16,6 +16,7 @@ namespace DevelopmentLibraryServices.SS.LTE
     [ClassInterface(ClassInterfaceType.AutoDual)]
     public class GetE911CallbackDetails : BaseQueryStep
     {
+        private bool gValid;
         #region Instance Variables
         [NonSerialized]
         internal LTE LTERef;

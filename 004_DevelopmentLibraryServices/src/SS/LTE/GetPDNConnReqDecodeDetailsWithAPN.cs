@@ -16,6 +16,7 @@ namespace DevelopmentLibraryServices.SS.LTE
 #pragma warning restore 0618     // Restore "CS0618 - obsolete API" warning
     public class GetPDNConnReqDecodeDetailsWithAPN : BaseQueryStep
     {
+        private bool m_AllowedTypeFound;
         public enum SearchCriterionEnum
         {
             FindFirst,
@@ -238,8 +239,8 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                                     // Get the DECODE for PCO parameters
                                     if (LTERef.LogRRCSignalingQueue.GetPDNConnectivityRequest_PCO_AdditionalParameter
-                                                    (out m_decodedValue,
-                                                     m_ContainerID, m_LastFoundRRCMsg.messageData, m_TargetMessage))
+                                                    (ref m_decodedValue,
+                                                     (PCO_ADDITIONAL_PARAMETERS_CONTAINER_ID)m_ContainerID, m_LastFoundRRCMsg.messageData, (Miroria.LTE.OTA.LTEMessages.HostRRCMessageType)m_TargetMessage))
                                     {
 
                                         // Marks success, which ends the loop and clears Error.

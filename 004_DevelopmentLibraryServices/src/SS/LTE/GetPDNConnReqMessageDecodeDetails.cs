@@ -201,7 +201,7 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                         //Now attempt to decode the data buffer for the message length and contents;  
                         if (m_LastFoundRRCMsg.messageData.Length > 0)
-                            if (LTERef.LogRRCSignalingQueue.GetPDNConnectivityRequest_PCO_AdditionalParameter(ref lstruct, m_ContainerID, m_LastFoundRRCMsg.messageData, m_TargetMessage))
+                            if (LTERef.LogRRCSignalingQueue.GetPDNConnectivityRequest_PCO_AdditionalParameter(ref lstruct, (Miroria.LTE.OTA.LTEMessages.PCO_ADDITIONAL_PARAMETERS_CONTAINER_ID)m_ContainerID, m_LastFoundRRCMsg.messageData, (Miroria.LTE.OTA.LTEMessages.HostRRCMessageType)m_TargetMessage))
                             {
                                 aw = true; //upon finding the target PCO AdditionalParameter this will exit the loop; default behaviour
                                 dbg_msg = "Decode successfully found the target Container ID in this RRC message";

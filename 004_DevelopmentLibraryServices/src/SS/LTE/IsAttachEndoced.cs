@@ -13,6 +13,7 @@ namespace DevelopmentLibraryServices.SS.LTE
      EditorBrowsable(EditorBrowsableState.Never)] // HIDES this class.
     public class AttachRequested : BaseQueryStep
     {
+        private bool m_AllowedTypeFound;
         #region Member Variables
         [NonSerialized]
         internal LTE LTERef;

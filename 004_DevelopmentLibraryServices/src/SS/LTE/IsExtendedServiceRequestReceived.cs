@@ -15,6 +15,7 @@ namespace DevelopmentLibraryServices.SS.LTE
     [ClassInterface(ClassInterfaceType.AutoDual)]
     public class IsExtendedServiceRequestReceived : BaseQueryStep
     {
+        private bool Result;
         [NonSerialized()]
         internal LTE LTERef;
         private string m_TimeStamp;

@@ -22,6 +22,7 @@ namespace DevelopmentLibraryServices.SS.LTE
     [Serializable()]
     public class IsSMSoverSGsReceived : BaseQueryStep
     {
+        private bool m_Passed;
         [NonSerialized]
         internal LTE LTERef = null;
 

@@ -21,6 +21,7 @@ namespace DevelopmentLibraryServices.SS.LTE
     [EditorBrowsable(EditorBrowsableState.Always)]
     public class IsTrackingAreaUpdateCompleted : BaseQueryStep
     {
+        private bool m_bResult;
         /// <summary>
         /// The Tracking Area Update class constructor.
         /// </summary>

@@ -8,22 +8,6 @@ namespace DevelopmentLibraryServices.SS.LTE
     /// </summary>
     public partial class LTE
     {
-        private IsAttachCompleted m_IsAttachCompleted;
-        public IsAttachCompleted IsAttachCompleted
-        {
-            get
-            {
-                if (m_IsAttachCompleted == null)
-                    m_IsAttachCompleted = new IsAttachCompleted(this);
-                return m_IsAttachCompleted;
-            }
-        }
-
-        public Registration Registration
-        {
-            get { return IsAttachCompleted; }
-        }
-
         private IsAttachRequestReceived m_IsAttachRequestReceived;
         public IsAttachRequestReceived IsAttachRequestReceived
         {
@@ -460,22 +444,6 @@ namespace DevelopmentLibraryServices.SS.LTE
                     m_LogLTEResultQueue = new LogLTEResultQueue(DLSRef);
                 return m_LogLTEResultQueue;
             }
-        }
-
-        private LogLayer1Layer2 m_LogLayer1Layer2;
-        public LogLayer1Layer2 LogLayer1Layer2
-        {
-            get
-            {
-                if (m_LogLayer1Layer2 == null)
-                    m_LogLayer1Layer2 = new LogLayer1Layer2(this);
-                return m_LogLayer1Layer2;
-            }
-        }
-
-        public LogStatistics LogStatistics
-        {
-            get { return LogLayer1Layer2; }
         }
 
         private LogLayer2Statistics m_LogLayer2Statistics;

@@ -16,6 +16,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
     [Browsable(true), EditorBrowsable(EditorBrowsableState.Always)]
     public class GetTrackingAreaUpdateRequestDetails : BaseQueryStep
     {
+        private bool IsPassed;
         #region member variables
         /// <summary>
         /// Not serialized; the owning NAS instance has to be supplied again through the

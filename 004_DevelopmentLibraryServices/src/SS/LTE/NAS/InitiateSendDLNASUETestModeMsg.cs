@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
+using eAirAccess.API;
 
 namespace DevelopmentLibraryServices.SS.LTE.NAS
 {
@@ -273,7 +274,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
                     // The search is positioned at the first matching result before GetResults
                     // reads it, using m_SyncTimeOut as its timeout.
                     eAAInstObj.FindFirstResultFromQ(eResultEnum);
-                    eAAInstObj.GetResults(eResultEnum, m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref m_Passed);
+                    eAAInstObj.GetResults((eAirAccessInterfaces.eAAResultEnum)Enum.Parse(typeof(eAirAccessInterfaces.eAAResultEnum), eResultEnum.ToString()), m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref m_Passed);
                     // Only a passed result gives success. A failed one still updates TimeStamp and
                     // Description.
                     if(m_Passed == true)

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.Instruments;
 using System.ComponentModel;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB

@@ -105,7 +105,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     string m_SCPIStringResp = selectedPlaform.PTObject.SendSCPICmdToPT(m_SCPIString);
                     string resVal = null;
                     string resDespription = null;
-                    LTEDefinition.GetResultAndDescriptionFromPTSCPICmdResp(m_SCPIStringResp, ref resVal, ref resDespription);
+                    LTEDefinition.GetResultAndDescriptionFromPTSCPICmdResp(m_SCPIStringResp, out resVal, out resDespription);
                     DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, "PTObj.ConfigureStaticScheduler Cmd Resp resVal:" + resVal + "resDespription: " + resDespription);
                     // A result value of "0" means the tester accepted the command; anything else
                     // aborts the remaining sets.

@@ -83,7 +83,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // available for PT, but could be available over other available interface (if applicable/feasible)).
                     if (cs8100.IsProtocolTesterAvailable == false)
                     {
-                        DLSInstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].RachRspEnabled", m_RachRspEnabled);
+                        DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].RachRspEnabled", m_RachRspEnabled);
                         eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].RachRspEnabled = m_RachRspEnabled;
                     }
                     else
@@ -95,7 +95,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
             catch (Exception e)
             {
-                DLSInstrumentAPITrace("Exception in LTE.eNodeB.RRC.ConfigureRspEnabled.Commit, " + e.Message);
+                DLSMain.InstrumentAPITrace("Exception in LTE.eNodeB.RRC.ConfigureRspEnabled.Commit, " + e.Message);
                 throw new Exception(e.Message);
             }
             return eRes;

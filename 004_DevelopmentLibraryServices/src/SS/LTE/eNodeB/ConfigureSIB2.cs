@@ -249,7 +249,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     //Assert that eAP's is the HW of Choice 
                     if (null != eAAObj)
                     {
-                        DLSInstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].GetSIBFieldAsString", m_SIBField);
+                        DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].GetSIBFieldAsString", m_SIBField);
                         fieldValue = eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].GetSIBFieldAsString((int)m_SIBField, 1);
                     }
                     else
@@ -388,17 +388,17 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // If 0 then assert it to 1.
                     if (m_Occurrence == 0)
                     {
-                        DLSTrace("Asserting Occurrence field to 1 (0 is invalid)");
+                        DLSLogging.Trace("Asserting Occurrence field to 1 (0 is invalid)");
                         m_Occurrence = 1;
                     }
 
                     // Send over GPIB only if PT is not available.
                     if (cs8100.IsProtocolTesterAvailable == false)
                     {
-                        DLSInstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].SetSIBFieldAsString", m_SIBField, m_Occurrence, m_FieldValue);
+                        DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].SetSIBFieldAsString", m_SIBField, m_Occurrence, m_FieldValue);
                         if (m_SIBField != SIB2FieldEnum.SIB2Field_PRACH_RootSequenceIndex)
                         {
-                            DLSInstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].SetSIBFieldAsString", m_SIBField, m_Occurrence, m_FieldValue);
+                            DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].SetSIBFieldAsString", m_SIBField, m_Occurrence, m_FieldValue);
                             eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].SetSIBFieldAsString((int)m_SIBField, m_Occurrence, m_FieldValue);
                         }
                         else
@@ -411,7 +411,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     {
                         //Support for write SIB2 param use PT interface
                         strCmdResp = null;
-                        DLSInstrumentAPITrace("Over PT Interface: eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].SetSIBFieldAsString", m_SIBField, m_Occurrence, m_FieldValue);
+                        DLSMain.InstrumentAPITrace("Over PT Interface: eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].SetSIBFieldAsString", m_SIBField, m_Occurrence, m_FieldValue);
                         if (null == cs8100.PTObject)
                         {
                             throw new Exception("PT object is null.");
@@ -429,13 +429,13 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                             case SIB2FieldEnum.SIB2Field_PRACH_RootSequenceIndex:
                                 //command: cell1:SetRootSequenceIndexInSIB2: Index [700]
                                 cmdArr[0] = "cell" + (eNodeBRef.eNodeBIndex + 1).ToString() + ": SetRootSequenceIndexInSIB2" + ": Index " + m_FieldValue;
-                                DLSInstrumentAPITrace("PTObj.SetRootSequenceIndexInSIB2 Cmd:" + cmdArr[0]);
+                                DLSMain.InstrumentAPITrace("PTObj.SetRootSequenceIndexInSIB2 Cmd:" + cmdArr[0]);
                                 strCmdResp = cs8100.PTObject.SendSCPICmdToPT(cmdArr[0]);
                                 break;
                             case SIB2FieldEnum.SIB2Field_ReferenceSignalPower:
                                 //command: cell1:SetRefenceSignalPowerInSIB2: Power [20]
                                 cmdArr[0] = "cell" + (eNodeBRef.eNodeBIndex + 1).ToString() + ":SetRefenceSignalPowerInSIB2" + ": Power " + m_FieldValue;
-                                DLSInstrumentAPITrace("PTObj.SIB2Field_ReferenceSignalPower Cmd:" + cmdArr[0]);
+                                DLSMain.InstrumentAPITrace("PTObj.SIB2Field_ReferenceSignalPower Cmd:" + cmdArr[0]);
                                 strCmdResp = cs8100.PTObject.SendSCPICmdToPT(cmdArr[0]);
                                 break;
                             default: break;
@@ -445,7 +445,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         string SIB2_strRespDescription = null;
 
                         // Parse the Response for Description.
-                        LTEDefinition.GetResultAndDescriptionFromPTSCPICmdResp(strCmdResp, ref SIB2_strRespValue, ref SIB2_strRespDescription);
+                        LTEDefinition.GetResultAndDescriptionFromPTSCPICmdResp(strCmdResp, out SIB2_strRespValue, out SIB2_strRespDescription);
 
                         DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, "PTObject.SetTTIBundling Cmd Resp resVal:" + SIB2_strRespValue +
                                                                       "resDespription: " + SIB2_strRespDescription);
@@ -454,7 +454,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         // Here, resVal means Result Value.
                         if (SIB2_strRespValue == "0")
                         {
-                            DLSTrace("SetTTIBundling Command sent successfully!");
+                            DLSLogging.Trace("SetTTIBundling Command sent successfully!");
                         }
                         else
                         {
@@ -478,7 +478,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     {
                         cmdArr[0] = "cell" + (eNodeBRef.eNodeBIndex + 1).ToString() + ":SetPagingCycle:" + "PagingCycle " + m_SIB2PagingCycle.sPagingCycle + "; PagingnB"+ m_SIB2PagingCycle.sPagingnB;
                         strCmdResp = cs8100.PTObject.SendSCPICmdToPT(cmdArr[0]);
-                        DLSInstrumentAPITrace("PTObj.PagingCycle Cmd:" + cmdArr[0]);
+                        DLSMain.InstrumentAPITrace("PTObj.PagingCycle Cmd:" + cmdArr[0]);
                         m_SIB2PagingCycle.bDirtyFlag = false;
                         m_SIB2PagingCycle.sPagingCycle = "rf32";
                         m_SIB2PagingCycle.sPagingnB = "oneT"; 
@@ -490,7 +490,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
             catch (Exception e)
             {
-                DLSInstrumentAPITrace("Exception in LTE.eNodeB.RRC.SIB2.Commit, " + e.Message);
+                DLSMain.InstrumentAPITrace("Exception in LTE.eNodeB.RRC.SIB2.Commit, " + e.Message);
                 throw new Exception(e.Message);
             }
 

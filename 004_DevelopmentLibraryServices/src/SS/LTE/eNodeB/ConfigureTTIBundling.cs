@@ -70,7 +70,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         // on the next commit unless Enable is assigned again.
                         m_Enable_IsDirty = false;
 
-                        eAirAccess.API.eAA_LTE_eNodeB eNodeBObj = m_eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex];
+                        var eNodeBObj = m_eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex];
                         eNodeBObj.TTIBundlingEnabled = m_Enable;
                     }
                 }
@@ -92,7 +92,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     string pt_response = selectedPlatform.PTObject.SendSCPICmdToPT(sSCPICmd);
                     sErrorNum = null;
                     sResultDescpt = null;
-                    LTEDefinition.GetResultAndDescriptionFromPTSCPICmdResp(pt_response, ref sErrorNum, ref sResultDescpt);
+                    LTEDefinition.GetResultAndDescriptionFromPTSCPICmdResp(pt_response, out sErrorNum, out sResultDescpt);
                     DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, "PTObject.SetTTIBundling Cmd Resp resVal:" + sErrorNum + "resDespription: " + sResultDescpt);
                     // Only a result code of exactly "0" counts as success; anything else,
                     // including null, throws.

@@ -81,7 +81,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 DLSLogging.Trace("Get::eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].RRCState");
                 // The state is read for this step's own eNodeB index, unlike the TA logging code,
                 // which always uses cell 0.
-                m_RRCState = eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].RRCState;
+                m_RRCState = (RRCStateUpdated.RRCStateEnum)eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].RRCState;
                 DLSLogging.Trace("RRC State  =  " , m_RRCState);
                 gValid = true;
                 lResult = DLSResultEnum.DLS_SUCCESS;

@@ -45,7 +45,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             {
                 // ToString carries the inner exception's type and stack trace into the message,
                 // unlike the other steps, which use Message.
-                throw new SS.DLSException("Error occurred during InitiatePeriodicCQIReporting.Invoke: " + e1.ToString());
+                throw new DLSException("Error occurred during InitiatePeriodicCQIReporting.Invoke: " + e1.ToString());
             }
 
             return lResult; 

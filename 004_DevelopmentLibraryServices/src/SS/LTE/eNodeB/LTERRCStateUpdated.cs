@@ -19,6 +19,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     [EditorBrowsable(EditorBrowsableState.Never)]
     public class RRCStateUpdated : BaseQueryStep
     {
+        private bool m_Passed;
         /// <summary>
         /// Query results are cast into this enum, so its values have to stay numerically the same
         /// as the states the queues report.
@@ -183,7 +184,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         if (m_Passed == true)
                         {
                             DLSMain.InstrumentAPITrace("Get::eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex + "].RRCState");
-                            m_RRCState = pAPI.LTE.eNodeB[eNodeBRef.eNodeBIndex].RRCState;
+                            m_RRCState = (RRCStateEnum)pAPI.LTE.eNodeB[eNodeBRef.eNodeBIndex].RRCState;
                             DLSLogging.Trace("RRC State reported back to be ", m_RRCState);
                             result = DLSResultEnum.DLS_SUCCESS;
                         }

@@ -177,98 +177,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     /// </summary>
     public partial class MAC
     {
-        private ConfigureStaticScheduler m_ConfigureStaticScheduler;
-        public ConfigureStaticScheduler ConfigureStaticScheduler
-        {
-            get
-            {
-                if (m_ConfigureStaticScheduler == null)
-                    m_ConfigureStaticScheduler = new ConfigureStaticScheduler(eNodeBRef);
-                return m_ConfigureStaticScheduler;
-            }
-        }
-
-        public StaticScheduler StaticScheduler
-        {
-            get { return ConfigureStaticScheduler; }
-        }
-
-        private ConfigureSchedulerMode m_ConfigureSchedulerMode;
-        public ConfigureSchedulerMode ConfigureSchedulerMode
-        {
-            get
-            {
-                if (m_ConfigureSchedulerMode == null)
-                    m_ConfigureSchedulerMode = new ConfigureSchedulerMode(eNodeBRef);
-                return m_ConfigureSchedulerMode;
-            }
-        }
-
-        public SchedulerMode SchedulerMode
-        {
-            get { return ConfigureSchedulerMode; }
-        }
-
-        private ConfigureAutonomousScheduler m_ConfigureAutonomousScheduler;
-        public ConfigureAutonomousScheduler ConfigureAutonomousScheduler
-        {
-            get
-            {
-                if (m_ConfigureAutonomousScheduler == null)
-                    m_ConfigureAutonomousScheduler = new ConfigureAutonomousScheduler(eNodeBRef);
-                return m_ConfigureAutonomousScheduler;
-            }
-        }
-
-        public AutonomousScheduler AutonomousScheduler
-        {
-            get { return ConfigureAutonomousScheduler; }
-        }
-
-        private ConfigureDynamicScheduler m_ConfigureDynamicScheduler;
-        public ConfigureDynamicScheduler ConfigureDynamicScheduler
-        {
-            get
-            {
-                if (m_ConfigureDynamicScheduler == null)
-                    m_ConfigureDynamicScheduler = new ConfigureDynamicScheduler(eNodeBRef);
-                return m_ConfigureDynamicScheduler;
-            }
-        }
-
-        private ConfigureExplicitScheduler m_ConfigureExplicitScheduler;
-        public ConfigureExplicitScheduler ConfigureExplicitScheduler
-        {
-            get
-            {
-                if (m_ConfigureExplicitScheduler == null)
-                    m_ConfigureExplicitScheduler = new ConfigureExplicitScheduler(eNodeBRef);
-                return m_ConfigureExplicitScheduler;
-            }
-        }
-
-        private ConfigureULExplicitScheduler m_ConfigureULExplicitScheduler;
-        public ConfigureULExplicitScheduler ConfigureULExplicitScheduler
-        {
-            get
-            {
-                if (m_ConfigureULExplicitScheduler == null)
-                    m_ConfigureULExplicitScheduler = new ConfigureULExplicitScheduler(eNodeBRef);
-                return m_ConfigureULExplicitScheduler;
-            }
-        }
-
-        private ConfigureDLStaticCodeWords m_ConfigureDLStaticCodeWords;
-        public ConfigureDLStaticCodeWords ConfigureDLStaticCodeWords
-        {
-            get
-            {
-                if (m_ConfigureDLStaticCodeWords == null)
-                    m_ConfigureDLStaticCodeWords = new ConfigureDLStaticCodeWords(eNodeBRef);
-                return m_ConfigureDLStaticCodeWords;
-            }
-        }
-
         private ConfigureULStaticGrant m_ConfigureULStaticGrant;
         public ConfigureULStaticGrant ConfigureULStaticGrant
         {
@@ -499,22 +407,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             get { return ConfigureIdentifiers; }
         }
 
-        private IsRRCStateUpdateCompleted m_IsRRCStateUpdateCompleted;
-        public IsRRCStateUpdateCompleted IsRRCStateUpdateCompleted
-        {
-            get
-            {
-                if (m_IsRRCStateUpdateCompleted == null)
-                    m_IsRRCStateUpdateCompleted = new IsRRCStateUpdateCompleted(eNodeBRef);
-                return m_IsRRCStateUpdateCompleted;
-            }
-        }
-
-        public RRCStateUpdated RRCStateUpdated
-        {
-            get { return IsRRCStateUpdateCompleted; }
-        }
-
         private ASSecurity m_ASSecurity;
         public ASSecurity ASSecurity
         {
@@ -577,17 +469,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 if (m_GetRachPreambleDetails == null)
                     m_GetRachPreambleDetails = new GetRachPreambleDetails(eNodeBRef);
                 return m_GetRachPreambleDetails;
-            }
-        }
-
-        private GetRRCState m_GetRRCState;
-        public GetRRCState GetRRCState
-        {
-            get
-            {
-                if (m_GetRRCState == null)
-                    m_GetRRCState = new GetRRCState(eNodeBRef);
-                return m_GetRRCState;
             }
         }
 
@@ -691,6 +572,19 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     /// </summary>
     public partial class RLC
     {
+        /// <summary>
+        /// Sets up the given dedicated radio bearer on this eNodeB.
+        /// </summary>
+        internal DLSResultEnum ConfigureDRB(DedicatedRB.DRBEnum DRBNumber)
+        {
+            DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex + "].ConfigureDRB", DRBNumber);
+            if (eNodeBRef.LTERef.DLSRef.ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
+                return DLSResultEnum.DLS_SUCCESS;
+            eAirAccess.API.eAirAccessAPI eAADev = ((DevelopmentLibraryServices.Instruments.CeAirAccess)eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
+            eAADev.LTE.eNodeB[eNodeBRef.eNodeBIndex].ConfigureDRB((int)DRBNumber);
+            return DLSResultEnum.DLS_SUCCESS;
+        }
+
         private ConfigureDedicatedRadioBearers m_ConfigureDedicatedRadioBearers;
         public ConfigureDedicatedRadioBearers ConfigureDedicatedRadioBearers
         {

@@ -1,0 +1,167 @@
+using System.Collections;
+using System.Reflection;
+using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.Instruments;
+using DevelopmentLibraryServices.Platforms;
+using DevelopmentLibraryServices.SS.LTE.eNodeB;
+using eAirAccess.API;
+using eAirAccessInterfaces;
+using Xunit;
+
+namespace DevelopmentLibrary.Tests
+{
+    /// <summary>
+    /// The SS LTE steps as a test case drives them (DLSMain.SS.LTE...), against the E2010 stand-in.
+    /// </summary>
+    public class SSLteTests
+    {
+        /// <summary>A DLSMain whose platform holds an E2010 network emulator; returns its API object.</summary>
+        static eAirAccessAPI E2010(out DLSMain dls)
+        {
+            dls = new DLSMain();
+            var platform = new CTestPlatform(dls);
+            var e2010 = new CeAirAccess(CeAirAccess.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
+            e2010.m_eAAObj = new eAirAccessAPI();
+            var instruments = (Hashtable)typeof(BasePlatform).GetField("m_Instruments", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(platform);
+            instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR] = e2010;
+            dls.SelectedPlatform = platform;
+            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+            return e2010.m_eAAObj;
+        }
+
+        // 1. eNodeB RF and power
+        [Fact]
+        public void TDDFDDMode_CommitsTheDuplexModeToTheENodeB()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].ConfigureTDDFDDMode;
+            step.RATConfig = ConfigureTDDFDDMode.eAARatConfigEnum.eAARat_TDD;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit());
+            Assert.Equal(ConfigureTDDFDDMode.eAARatConfigEnum.eAARat_TDD, eaa.LTE.eNodeB[0].RatConfig);
+        }
+
+        // 2. eNodeB identity and broadcast
+        [Fact]
+        public void SIInfo_CommitsTheSchedulingOfTheSystemInformation()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.LTE.eNodeB[0].RRC.ConfigureSIInfo.Commit(2, new short[] { 3, 16, 0, 4, 32, 1 }));
+            Assert.StartsWith("SetSIInfo(2,3/16/0/4/32/1/", eaa.LTE.eNodeB[0].Calls[0]);
+        }
+
+        // 3. eNodeB layer 1
+        [Fact]
+        public void CFI_CommitsTheControlFormatIndicator()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.LTE.eNodeB[0].PHY.ConfigureCFI.Commit(3));
+            Assert.Equal(3, eaa.LTE.eNodeB[0].CFI);
+        }
+
+        // 4. eNodeB MAC
+        [Fact]
+        public void UECategory_CommitsTheCategoryTheSchedulerUses()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].MAC.ConfigureUECategory;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit(ConfigureUECategory.UECategoryForIMCSEnum.Category3));
+            Assert.Equal(ConfigureUECategory.UECategoryForIMCSEnum.Category3, eaa.LTE.eNodeB[0].UECategoryForIMCS);
+        }
+
+        // 5. eNodeB RRC
+        [Fact]
+        public void DLNASGenericTransport_SendsTheMessageOnTheGivenFrame()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].RRC.InitiateSendDLNASGenericTransportMessage;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Invoke(100, 5, InitiateSendDLNASGenericTransportMessage.ContainerTypeEnum.LPP, "0A0B", "01"));
+            Assert.Contains("SendDlNasGenericTransportMsgOnSFN(100,5,1,0A0B,01)", eaa.LTE.Calls);
+        }
+
+        // 6. LTE NAS responses
+        [Fact]
+        public void NASPaging_CommitsTheNumberAndIntervalOfPages()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.LTE.NAS.ConfigurePaging.Commit(4, 2));
+            Assert.Contains("ConfigurePaging(4,2)", eaa.CoreNetwork.MME[0].Calls);
+        }
+
+        // 7. LTE procedures
+        [Fact]
+        public void Paging_IsInitiatedByTheMME()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.LTE.InitiatePaging.Invoke());
+            Assert.Contains("InitiatePaging()", eaa.CoreNetwork.MME[0].Calls);
+        }
+
+        // 8. Decoding and logging
+        [Fact]
+        public void MACThroughput_StartsTheLogAndReportsTheMeasuredThroughputInMbps()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].LogMACThroughput;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.StartLogging());
+            Assert.Contains("StartMACThroughputLogging()", eaa.LTE.eNodeB[0].MAC_Log.Calls);
+            eaa.LTE.eNodeB[0].MAC_Log.DLMACThroughputinBytesPerSecond = 1048576;
+            eaa.LTE.eNodeB[0].MAC_Log.ULMACThroughputinBytesPerSecond = 131072;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Query());
+            Assert.Equal(8.0, step.DLAverageThroughput);
+            Assert.Equal(1.0, step.ULAverageThroughput);
+        }
+
+        // Rules: a commit sends only what changed since the last one.
+        [Fact]
+        public void Commit_SendsOnlyFieldsChangedSinceTheLastCommit()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].PHY.ConfigureCFI;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit());
+            Assert.Equal(2, eaa.LTE.eNodeB[0].CFI);
+            eaa.LTE.eNodeB[0].CFI = 0;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit());
+            Assert.Equal(0, eaa.LTE.eNodeB[0].CFI);
+            step.CFI = 1;
+            step.Commit();
+            Assert.Equal(1, eaa.LTE.eNodeB[0].CFI);
+        }
+
+        // Rules: in validation mode the step answers from what it holds, without an instrument.
+        [Fact]
+        public void ValidationMode_CellTimingDelayAnswersWithoutTheInstrument()
+        {
+            var dls = new DLSMain();
+            dls.ControlMode = DLSMain.DLSControlModeEnum.VALIDATION_MODE;
+            var step = dls.SS.LTE.eNodeB[0].PHY.ConfigureCellTimingDelay;
+            step.Delay = 12;
+            Assert.Equal(12, step.Delay);
+        }
+
+        // Rules: a query finds only what the emulator reported.
+        [Fact]
+        public void ULNASGenericTransportQuery_FindsNothingInAnEmptyQueue_ThenReadsTheReportedMessage()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].RRC.GetULNASGenericTransportMessageDetails;
+            Assert.Equal(DLSResultEnum.DLS_ERROR, step.Query());
+            Assert.True(step.Error);
+
+            eaa.ResultsQ.Add(eAAResultEnum.eAAResult_UlNasGenericTransportMsg, "12:00:00", "UL NAS", true, 300, 4, 1, "0C0D", "02");
+            step.SearchCriterion = GetULNASGenericTransportMessageDetails.SearchCriterionEnum.FindFirst;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Query());
+            Assert.False(step.Error);
+            Assert.Equal("0C0D", step.MsgContainer);
+        }
+    }
+}
