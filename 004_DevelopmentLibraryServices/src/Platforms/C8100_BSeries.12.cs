@@ -163,7 +163,30 @@ namespace DevelopmentLibraryServices.Platforms
             CS8_RFIP2_P6_RFIP2_P10,
             CS8_RFIP2_P7_RFIP2_P10,
             CS8_RFIP2_P8_RFIP2_P10,
-            CS8_RFIP_P7_P10_15DB
+            CS8_RFIP_P7_P10_15DB,
+
+            // Other names the loss lookups use for the E2010 TCU paths above.
+            CS8_DD = E2010_DEDICATED_TCU_PATH_P6_P12,
+            CS8_DD_DIVERSITY = E2010_DEDICATED_TCU_PATH_P5_P13,
+            CS8_DD_CELL_B = E2010_DEDICATED_TCU_PATH_P7_P12_CELLB,
+            CS8_DD_DIVERSITY_CELL_B = E2010_DEDICATED_TCU_PATH_P8_P13_CELLB,
+            CS8_IRAT = E2010_IRAT_P6_P10,
+            CS8_IRAT_DIVERSITY = E2010_IRAT_P5_P11,
+            CS8_IRAT_CELL_B = E2010_IRAT_P7_P10_CELLB,
+            CS8_IRAT_DIVERSITY_CELL_B = E2010_IRAT_P8_P11_CELLB,
+
+            // Steps the loss lookups use that have no step of their own above; a calibration
+            // file carries them under these numbers.
+            CS8_LTE_IRAT_ANT_P42 = CS8_RFIP_P7_P10_15DB + 1,
+            CS8_LTE_IRAT_ANT_P43,
+            CS8_LTE_IRAT_ANT_P48,
+            CS8_LTE_IRAT_ANT_P49,
+            CS8_LTE_DUAL_FADE_UL,
+            CS8_SVDO_CAPE_2_2_8821_DITEK,
+            CS8_SVDO_CAPE_2_2_DITEK_DIVERSITY,
+            CS8_SVDO_CAPE_2_2_8821_FADER_CAPE_RX,
+            CS8_SVDO_CAPE_2_2_8821_FADER_TCU_FADER_NONE_CDMA,
+            CS8_SVDO_CAPE_2_2_8821_FADER_TCU_FADER_CAPE_RX_CDMA
         }
 
         public enum TCUModeEnum

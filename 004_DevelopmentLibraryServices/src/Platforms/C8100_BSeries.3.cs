@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.UE;
 using ChannelEmulatorChannel = DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel;
 
 

@@ -1,9 +1,7 @@
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.SS.ChannelEmulator;
-using DevelopmentLibraryServices.SS.ChannelEmulator.Cell;
 using DevelopmentLibraryServices.SS.ChannelEmulator.Channel;
-using DevelopmentLibraryServices.SS.ChannelEmulator.Unit;
 using System;
 using System.Collections.Generic;
 

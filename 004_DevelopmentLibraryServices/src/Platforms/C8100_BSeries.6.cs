@@ -4,8 +4,6 @@ namespace DevelopmentLibraryServices.Platforms
     using System.Diagnostics;
     using System.IO;
     using System.Xml.Serialization;
-    using Miroria.ATL;
-    using Miroria.TCUInterface;
 
     public partial class C8100_BSeries : BasePlatform
     {
@@ -45,7 +43,7 @@ namespace DevelopmentLibraryServices.Platforms
                         DLSMain.InstrumentAPITrace("Setting RF Interconnect Panel to PRESENT_MODE");
                         m_RF_Interconnect_Panel_Path_1st = RF_Interconnect_Panel_ModeEnum.InterConnect_PRESENT;
                         DevelopmentLibraryServices.Instruments.RFInterconnectPanel RFIP = new Instruments.RFInterconnectPanel(m_DLSRef);
-                        RFIP.RF_Interconnect_Panel = Instruments.RFInterconnectPanel.RF_Interconnect_Panel_Enum.FirstRFIP;
+                        RFIP.RF_Interconnect_Panel = DevelopmentLibraryServices.Instruments.RFInterconnectPanel.RF_Interconnect_Panel_Enum.FirstRFIP;
                         // Both panels share one instrument key, so whichever panel is enabled
                         // first owns the entry. Enabling the other one later records its state but
                         // does not register its own instance.
@@ -87,7 +85,7 @@ namespace DevelopmentLibraryServices.Platforms
                         DLSMain.InstrumentAPITrace("Setting RF Interconnect Panel to PRESENT_MODE");
                         m_RF_Interconnect_Panel_Path_2nd = RF_Interconnect_Panel_ModeEnum.InterConnect_PRESENT;
                         DevelopmentLibraryServices.Instruments.RFInterconnectPanel RFIP = new Instruments.RFInterconnectPanel(m_DLSRef);
-                        RFIP.RF_Interconnect_Panel = Instruments.RFInterconnectPanel.RF_Interconnect_Panel_Enum.SecondRFIP;
+                        RFIP.RF_Interconnect_Panel = DevelopmentLibraryServices.Instruments.RFInterconnectPanel.RF_Interconnect_Panel_Enum.SecondRFIP;
                         if (m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_RF_Interconnect_Panel] == null)
                             m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_RF_Interconnect_Panel, RFIP);
                         retValue = true;

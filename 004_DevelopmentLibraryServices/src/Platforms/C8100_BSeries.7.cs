@@ -1,23 +1,7 @@
-using DevelopmentLibraryServices.Instruments.CeAirAccess;
-using DevelopmentLibraryServices.Instruments.LTE;
-using DevelopmentLibraryServices.Instruments.Simulations;
-using DevelopmentLibraryServices.Instruments.SR8030;
-using Miroria.Drivers.Instruments.ME7873;
-using Miroria.Drivers.Instruments.ME7873Emu;
-using Miroria.E2010.AirAccess;
+using static DevelopmentLibraryServices.Instruments.CeAirAccess;
 using System.IO;
-using Miroria.Drivers.Instruments.AtSerial;
 using System.Windows.Forms;
-using Miroria.E2010.E2010Manager;
-using Miroria.Drivers.Instruments.SR8100;
 using DevelopmentLibraryServices.Instruments;
-using Miroria.Gen2.WirelessChEmulator;
-using Miroria.LTE.OTA;
-using AT4wireless.E2010Driver.RF;
-using DevelopmentLibraryServices.Instruments.C8;
-using ME7873_Enums = Miroria.E2010.Drivers.Instruments.ME7873.Enums;
-using E2010ManConstants = Miroria.E2010.E2010Manager.Constants;
-using E2010_BeltCommands = Miroria.E2010.Drivers.Instruments.E2010Belt.Commands;
 
 namespace DevelopmentLibraryServices.Platforms
 {

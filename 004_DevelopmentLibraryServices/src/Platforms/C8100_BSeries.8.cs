@@ -1,19 +1,5 @@
 using System;
-using AT4wireless.E2010Driver;
-using DevelopmentLibraryServices.Instruments.CeAirAccess;
-using DevelopmentLibraryServices.Instruments.Agilent8960;
-using DevelopmentLibraryServices.Instruments.Agilent8935_E6515A;
-using DevelopmentLibraryServices.Instruments.Agilent8935_E6515B;
-using DevelopmentLibraryServices.Instruments.Aeroflex;
-using DevelopmentLibraryServices.Instruments.Anritsu;
-using DevelopmentLibraryServices.Instruments.AirAccess;
-using DevelopmentLibraryServices.Instruments.MiroriaSR5500;
-using DevelopmentLibraryServices.Instruments.MiroriaVR5;
-using DevelopmentLibraryServices.Instruments.MiroriaVR5.SwitchingUnits;
-using DevelopmentLibraryServices.Instruments.WTS;
-using DevelopmentLibraryServices.Instruments.Others;
-using DevelopmentLibraryServices.AttenuationCalibration;
-using DevelopmentLibraryServices.Instruments.TTI;
+using static DevelopmentLibraryServices.Instruments.CeAirAccess;
 using System.IO;
 
 namespace DevelopmentLibraryServices.Platforms

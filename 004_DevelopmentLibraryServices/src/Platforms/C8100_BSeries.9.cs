@@ -1,27 +1,16 @@
 using System;
-using CSV_Utilities;
 using DevelopmentLibraryServices.SS.ChannelEmulator.Channel;
-using DevelopmentLibraryServices.Instruments.CeAirAccess;
-using SR8000PowerControlDriver;
+using static DevelopmentLibraryServices.Instruments.CeAirAccess;
 using DevelopmentLibraryServices.SS.ChannelEmulator;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.SS;
-using DevelopmentLibraryServices.SS.ChannelEmulator.PLM;
-using DevelopmentLibraryServices.SS.AMS.AMS03;
-using DevelopmentLibraryServices.SS.AMS;
 using System.Xml.XPath;
 using System.Xml.Xsl;
-using SpirreModel;
 using System.Diagnostics;
 using System.Reflection;
 using System.IO;
 using System.Windows.Forms;
-using Miroria_Central;
-using WirelessChEmulator;
-using Ts.Gen2.Controls;
-using SR5500_Commands_Driver;
 using System.Linq;
-using MiroriaMPE;
 
 namespace DevelopmentLibraryServices.Platforms
 {

@@ -4,18 +4,10 @@ using System.IO;
 using System.IO.Ports;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using LoggingFactory;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.Instruments.SmartCells;
-using Miroria.Gen2.Wireless.ChEmulator;
-using DevelopmentLibraryServices.DeviceControl;
-using AT4wireless.E2010Driver.Wrapper;
 
 
-using AT4wireless.E2010Driver.Wrapper.MessagePayloadClasses;
-using AT4wireless.E2010Driver.Wrapper.MessagePayloadClasses.Events;
-using AT4wireless.E2010Driver.Wrapper.MessagePayloadClasses.ResponseMessages;
 
 namespace DevelopmentLibraryServices.Platforms
 {
@@ -151,53 +143,13 @@ namespace DevelopmentLibraryServices.Platforms
 		/// platform.  This array is initialized at class load time.  This array is used to check 
 		/// the validity of new platform object.   
 		/// </summary>
-		internal static CAvailableInstruments m_AvailableInstrumentsPresent = new CAvailableInstruments();
+		internal static CAvailableInstruments m_AvailableInstrumentsPresent;
 
 		/// <summary>
 		/// Array of instrmentConfiguration objects representing various prior defined valid 
 		/// instrument sets build into BSeries platform.  This array is created at the startup.
 		/// </summary>
-		private static InstrumentConfiguration[] ValidInstrumentConfigurations = 
-			new InstrumentConfiguration[12]{
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, ONLY_ONE_OF, 0, 
-												ONLY_ONE_OF, 0, NONE_ALLOWED, 0, NONE_ALLOWED),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, ONLY_ONE_OF, 0, 
-												ONLY_ONE_OF, 0, ONLY_ONE_OF, 0, NONE_ALLOWED),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, AT_MOST_FOUR, 
-												4, NONE_ALLOWED, 0, NONE_ALLOWED, 0, NONE_ALLOWED),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, NONE_ALLOWED, 
-												0, AT_MOST_SIX, 6, NONE_ALLOWED, 0, NONE_ALLOWED),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, AT_MOST_FOUR, 
-												4, NONE_ALLOWED, 0, ONLY_ONE_OF, 0, NONE_ALLOWED),
-
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, NONE_ALLOWED, 
-												0, AT_MOST_SIX, 6, ONLY_ONE_OF, 0, ONLY_ONE_OF),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, AT_MOST_FOUR, 
-												4, NONE_ALLOWED, 0, NONE_ALLOWED, 0, ONLY_ONE_OF),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, NONE_ALLOWED, 
-												0, NONE_ALLOWED, 0, AT_MOST_FOUR, 4, NONE_ALLOWED),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, AT_MOST_FOUR, 
-												4, NONE_ALLOWED, 0, NONE_ALLOWED, 0, ONLY_ONE_OF),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, NONE_ALLOWED, 
-												0, AT_MOST_SIX, 6, NONE_ALLOWED, 0, ONLY_ONE_OF),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, AT_MOST_FOUR, 
-												4, NONE_ALLOWED, 0, ONLY_ONE_OF, 0, ONLY_ONE_OF),
-											   /*########################################################*/
-											   new InstrumentConfiguration(ONLY_ONE_OF, 0, NONE_ALLOWED, 
-												0, AT_MOST_SIX, 6, NONE_ALLOWED, 0, NONE_ALLOWED)
-											   /*########################################################*/
-		};
+		private static InstrumentConfiguration[] ValidInstrumentConfigurations;
 
 		#endregion
 
@@ -910,14 +862,14 @@ namespace DevelopmentLibraryServices.Platforms
 					throw new DLSException("Selected Network Configuration Mode not supported with available instruments. Please verify your selection.");
 
                 // Re-selecting the current configuration switches no hardware. It only refreshes
-                // m_iTechnologyMode from the instrument, preferring the protocol tester over the
+                // m_TechnologyMode from the instrument, preferring the protocol tester over the
                 // E2010. The instrument check above has still run at this point.
                 if (m_NetworkConfig == value)
 				{
 					if (m_AvailableInstrumentsPresent[AvailableInstrumentEnum.Protocol_Tester])
-						m_iTechnologyMode = (int)((CProtocolTester)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER]).GetTechnologyModeMaskFromSelectedMode();
+						m_TechnologyMode = (int)((CProtocolTester)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER]).GetTechnologyModeMaskFromSelectedMode();
 					else if (m_AvailableInstrumentsPresent[AvailableInstrumentEnum.E2010S_NE])
-						m_iTechnologyMode = (int)((CeAirAccess)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).GetTechnologyModeMaskFromSelectedMode();
+						m_TechnologyMode = (int)((CeAirAccess)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).GetTechnologyModeMaskFromSelectedMode();
 					DLSMain.InstrumentAPITrace("Warning: Network Configuration already set to ", value);
 				}
                 else
@@ -936,18 +888,18 @@ namespace DevelopmentLibraryServices.Platforms
 						case NetworkConfigurationEnum.NetworkConfig_2UTRAN :
 							ConfigureSR5500(m_NetworkConfig);
 							((CAirAccessHS)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR]).SetNetworkConfiguration(m_NetworkConfig);
-							m_iTechnologyMode = (int)PlatformTechnologyModeEnum.UTRAN_MODE;
+							m_TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA;
 							break;
 
 						// Unlike the other UTRAN cases, this configuration does not call
 						// ConfigureSR5500.
 						case NetworkConfigurationEnum.NetworkConfig_6UTRAN_4GSM :
 							((CAirAccessHS)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR]).SetNetworkConfiguration(m_NetworkConfig);
-							m_iTechnologyMode = (int)(PlatformTechnologyModeEnum.UTRAN_MODE | PlatformTechnologyModeEnum.GSM_MODE);
+							m_TechnologyMode = (int)(PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA | PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_GSM);
 							break;
 
 						// The protocol tester wins over the E2010 when both objects exist. If
-						// neither exists, m_iTechnologyMode keeps its previous value while
+						// neither exists, m_TechnologyMode keeps its previous value while
 						// m_NetworkConfig has already changed.
 						default:
 							ConfigureSR5500(m_NetworkConfig);
@@ -957,12 +909,12 @@ namespace DevelopmentLibraryServices.Platforms
 							if (m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER] != null)
 							{
 								((CProtocolTester)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER]).SetNetworkConfiguration(m_NetworkConfig);
-								m_iTechnologyMode = (int)((CProtocolTester)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER]).GetTechnologyModeMaskFromSelectedMode();
+								m_TechnologyMode = (int)((CProtocolTester)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER]).GetTechnologyModeMaskFromSelectedMode();
 							}
 							else if (m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR] != null)
 							{
 								((CeAirAccess)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).SetNetworkConfiguration(m_NetworkConfig);
-								m_iTechnologyMode = (int)((CeAirAccess)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).GetTechnologyModeMaskFromSelectedMode();
+								m_TechnologyMode = (int)((CeAirAccess)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).GetTechnologyModeMaskFromSelectedMode();
 							}
 						
 							break;
@@ -1024,7 +976,7 @@ namespace DevelopmentLibraryServices.Platforms
 		{
 			get
 			{
-				return m_iTechnologyMode;
+				return m_TechnologyMode;
 			}
 			set
 			{
@@ -1039,11 +991,11 @@ namespace DevelopmentLibraryServices.Platforms
 				if ((value >= 1) && 
 					(value < (1 << (iBitCount))))
 				{
-					m_iTechnologyMode = value;
+					m_TechnologyMode = value;
 
 					if (m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER] != null)
 					{
-						((CProtocolTester)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER]).TechnologyMode = m_iTechnologyMode;
+						((CProtocolTester)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER]).TechnologyMode = m_TechnologyMode;
 						// NetworkConfiguration is read back from the instrument after the mode is
 						// pushed, so the two stay consistent without going through the
 						// NetworkConfiguration setter. No switching or validation is done on this
@@ -1052,7 +1004,7 @@ namespace DevelopmentLibraryServices.Platforms
 					}
 					else if (m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR] != null)
 					{
-						((CeAirAccess)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).TechnologyMode = (CeAirAccess.TechnologyModeEnum)m_iTechnologyMode;
+						((CeAirAccess)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).TechnologyMode = (CeAirAccess.TechnologyModeEnum)m_TechnologyMode;
 						m_NetworkConfig = (NetworkConfigurationEnum)((CeAirAccess)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_NetworkConfigMode;
 					}
 				}

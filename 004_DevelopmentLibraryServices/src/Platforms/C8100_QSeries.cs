@@ -440,19 +440,19 @@ namespace DevelopmentLibraryServices.Platforms
                 // to 31.
                 if (value >= 1 && value < (1 << Size))
                 {
-                    m_eTechMode = value;
+                    m_TechnologyMode = value;
                     if (IsInstrumentPresent[AvailableInstrumentEnum.SR3452_1] == true) // Check if cdma is present
                     {
-                        if ((m_eTechMode & (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA1X)) > 0 || (m_eTechMode & (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_EVDO)) > 0)
+                        if ((m_TechnologyMode & (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA_1X) > 0 || (m_TechnologyMode & (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA_EVDO) > 0)
                         {
                             CAirAccessC2K AA = (CAirAccessC2K)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR];
                             if (AA != null)
                             {
-                                if ((m_eTechMode & (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_EVDO)) > 0)
+                                if ((m_TechnologyMode & (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA_EVDO) > 0)
                                 {
                                     AA.TechnologyMode = CAirAccessC2K.TechnologyModeEnum.TECHNOLOGY_CDMA_EVDO;
                                 }
-                                else if ((m_eTechMode & (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA1X)) > 0)
+                                else if ((m_TechnologyMode & (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA_1X) > 0)
                                 {
                                     AA.TechnologyMode = CAirAccessC2K.TechnologyModeEnum.TECHNOLOGY_CDMA_1X;
                                 }
@@ -462,7 +462,7 @@ namespace DevelopmentLibraryServices.Platforms
                     }
                     if (IsInstrumentPresent[AvailableInstrumentEnum.SR3420] == true) // Check if SR3420 is present
                     {
-                        if ((m_eTechMode & (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_WCDMA)) > 0 || (m_eTechMode & (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_GSM)) > 0)
+                        if ((m_TechnologyMode & (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA) > 0 || (m_TechnologyMode & (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_GSM) > 0)
                         {
                             CAirAccessHS AA = (CAirAccessHS)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR];
                             if (AA != null)
@@ -472,7 +472,7 @@ namespace DevelopmentLibraryServices.Platforms
                                 // shifts the rest down by three, so 0x08 gives 1, 0x10 gives 2 and
                                 // 0x18 gives 3; the LTE, CDMA or EVDO bits below 0x08 do not reach
                                 // the 3420 mode.
-                                AA.TechnologyMode = (CAirAccessHS.TechnologyModeEnum)(m_eTechMode / 8); //WCDMA only is 0x08, GSM only is 0x10, combo is 0x18.
+                                AA.TechnologyMode = (CAirAccessHS.TechnologyModeEnum)(m_TechnologyMode / 8); //WCDMA only is 0x08, GSM only is 0x10, combo is 0x18.
 
                                 DLSLogging.Trace("AA.TechnologyMode" + AA.TechnologyMode);
                             }
@@ -484,7 +484,7 @@ namespace DevelopmentLibraryServices.Platforms
                     throw new DLSException("Invalid Technology Mode");
                 }
             }
-            get { return m_eTechMode; }
+            get { return m_TechnologyMode; }
         }
 
         /// <summary>
@@ -643,40 +643,40 @@ namespace DevelopmentLibraryServices.Platforms
                 switch (m_NetworkConfig)
                 {
                     case NetworkConfigurationEnum.NetworkConfig_1eNB:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE;
                         break;
                     case NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1eAN:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA1X) + (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_EVDO);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA_1X + (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA_EVDO;
                         break;
                     case NetworkConfigurationEnum.NetworkConfig_1eNB_1UTRAN:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE) + (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_WCDMA);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE + (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA;
                         ((CAirAccessHS)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR]).SetNetworkConfiguration(NetworkConfigurationEnum.NetworkConfig_1UTRAN);
                         break;
                     case NetworkConfigurationEnum.NetworkConfig_1eNB_1UTRAN_1GERAN:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE) + (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_WCDMA) + (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_GSM);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE + (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA + (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_GSM;
                         ((CAirAccessHS)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR]).SetNetworkConfiguration(NetworkConfigurationEnum.NetworkConfig_1UTRAN_1GSM);
                         break;
                     case NetworkConfigurationEnum.NetworkConfig_1eNB_1GERAN:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE) + (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_GSM);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE + (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_GSM;
                         ((CAirAccessHS)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR]).SetNetworkConfiguration(NetworkConfigurationEnum.NetworkConfig_1GSM);
                         break;
                     case NetworkConfigurationEnum.NetworkConfig_1BSC:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA1X);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA_1X;
                         break;
                     case NetworkConfigurationEnum.NetworkConfig_1BSC_1eAN:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA1X) + (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_EVDO);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA_1X + (int)PlatformTechnologyModeEnum.TECHNOLOGY_CDMA_EVDO;
                         break;
                     case NetworkConfigurationEnum.NetworkConfig_1UTRAN:
                     case NetworkConfigurationEnum.NetworkConfig_2UTRAN:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_WCDMA);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA;
                         ((CAirAccessHS)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR]).SetNetworkConfiguration(m_NetworkConfig);
                         break;
                     case NetworkConfigurationEnum.NetworkConfig_6UTRAN_4GSM:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_WCDMA) + (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_GSM);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA + (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_GSM;
                         ((CAirAccessHS)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR]).SetNetworkConfiguration(m_NetworkConfig);
                         break;
                     case NetworkConfigurationEnum.NetworkConfig_1eNB_2UTRAN:
-                        TechnologyMode = (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_WCDMA) + (1 << (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE);
+                        TechnologyMode = (int)PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA + (int)PlatformTechnologyModeEnum.TECHNOLOGY_LTE;
                         ((CAirAccessHS)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR]).SetNetworkConfiguration(NetworkConfigurationEnum.NetworkConfig_2UTRAN);
                         break;
                     // Configurations not listed leave TechnologyMode and the 3420 setup unchanged.
@@ -818,7 +818,7 @@ namespace DevelopmentLibraryServices.Platforms
             if (m_Instruments.Contains(DLSMain.SupportedInstruments.INSTRUMENT_WTS122))
             {
                 DLSMain.InstrumentAPITrace("NAS Parsing enabled");
-                ((CWTS)(CBaseInstrument)m_DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_WTS122]).m_LTEOTAUtilities.LTEMessages.NasEnable = true;
+                ((CWTS)(BaseInstrument)m_DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_WTS122]).m_LTEOTAUtilities.LTEMessages.NasEnable = true;
             }
         }
 
