@@ -271,19 +271,19 @@ namespace DevelopmentLibraryServices
         {
             switch (msgtype)
             {
-                case DLSLogging.DLSFilter.DLS_FUNCTION:
-                case DLSLogging.DLSFilter.USER_DEBUG:
+                case DLSLogging.DLSFilter.DLS_FUNC:
+                case DLSLogging.DLSFilter.USR_DBG:
                     // Messages are dropped until Context has been set. Filter types not listed in
                     // this switch are never forwarded.
                     if (m_TMRef != null) m_TMRef.PostMessage(Miroria.TestManager.TestManagerEventType.Debug, message);
                     break;
-                case DLSLogging.DLSFilter.USER_INFO :
+                case DLSLogging.DLSFilter.USR_INFO :
                     if (m_TMRef != null) m_TMRef.PostMessage(Miroria.TestManager.TestManagerEventType.Status, message);
                     break;
-                case DLSLogging.DLSFilter.USER_RESULTS :
+                case DLSLogging.DLSFilter.USR_RSLT :
                     if (m_TMRef != null) m_TMRef.PostMessage(Miroria.TestManager.TestManagerEventType.Result, message);
                     break;
-                case DLSLogging.DLSFilter.USER_WARN :
+                case DLSLogging.DLSFilter.USR_WARN :
                     if (m_TMRef != null) m_TMRef.PostMessage(Miroria.TestManager.TestManagerEventType.Warning, message);
                     break;
             }
@@ -562,7 +562,7 @@ namespace DevelopmentLibraryServices
                                 // The filter is reset to ALL before the optional filter entry is
                                 // read. If that entry is missing, unrecognised, or logging is
                                 // disabled, the filter stays ALL.
-                                DLSLogging.Filter = DLSLogging.DLSFilter.ALL;
+                                DLSLogging.Filter = DLSLogging.DLSFilter.DLS_ALL | DLSLogging.DLSFilter.USR_ALL;
 
                                 try
                                 {
@@ -573,34 +573,34 @@ namespace DevelopmentLibraryServices
                                         switch (commLogTrace)
                                         {
                                             case "DLS_DBG":
-                                                DLSLogging.Filter = DLSLogging.DLSFilter.DLS_DEBUG;
+                                                DLSLogging.Filter = DLSLogging.DLSFilter.DLS_DBG;
                                                 break;
                                             case "DLS_FUNC":
-                                                DLSLogging.Filter = DLSLogging.DLSFilter.DLS_FUNCTION;
+                                                DLSLogging.Filter = DLSLogging.DLSFilter.DLS_FUNC;
                                                 break;
                                             case "DLS_EXC":
-                                                DLSLogging.Filter = DLSLogging.DLSFilter.DLS_EXCEPTION;
+                                                DLSLogging.Filter = DLSLogging.DLSFilter.DLS_EXC;
                                                 break;
                                             case "DLS_ALL":
                                                 DLSLogging.Filter = DLSLogging.DLSFilter.DLS_ALL;
                                                 break;
                                             case "USR_DBG":
-                                                DLSLogging.Filter = DLSLogging.DLSFilter.USER_DEBUG;
+                                                DLSLogging.Filter = DLSLogging.DLSFilter.USR_DBG;
                                                 break;
                                             case "USR_INFO":
-                                                DLSLogging.Filter = DLSLogging.DLSFilter.USER_INFO;
+                                                DLSLogging.Filter = DLSLogging.DLSFilter.USR_INFO;
                                                 break;
                                             case "USR_RSLT":
-                                                DLSLogging.Filter = DLSLogging.DLSFilter.USER_RESULTS;
+                                                DLSLogging.Filter = DLSLogging.DLSFilter.USR_RSLT;
                                                 break;
                                             case "USR_WARN":
-                                                DLSLogging.Filter = DLSLogging.DLSFilter.USER_WARN;
+                                                DLSLogging.Filter = DLSLogging.DLSFilter.USR_WARN;
                                                 break;
                                             case "USR_EVENT":
-                                                DLSLogging.Filter = DLSLogging.DLSFilter.USER_EVENT;
+                                                DLSLogging.Filter = DLSLogging.DLSFilter.USR_EVENT;
                                                 break;
                                             case "USR_ALL":
-                                                DLSLogging.Filter = DLSLogging.DLSFilter.USER_ALL;
+                                                DLSLogging.Filter = DLSLogging.DLSFilter.USR_ALL;
                                                 break;
                                         }
                                     }
