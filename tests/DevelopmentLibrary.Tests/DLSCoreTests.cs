@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Xml;
 using DevelopmentLibraryServices;
 using Xunit;
@@ -124,6 +125,34 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(0, q.Count("a"));
             q.ClearQueueForAllSubscribers();
             Assert.Equal(0, q.Count("b"));
+        }
+
+        [Fact]
+        public void DLSLogging_WritesTracesTheFilterLetThroughToTheLogFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "dls" + Guid.NewGuid().ToString("N"));
+            DLSLogging.Filter = DLSLogging.DLSFilter.DLS_ALL;
+            DLSLogging.Enabled = true;
+            DLSLogging.LogPath = dir;
+            try
+            {
+                DLSMain.InstrumentAPITrace("eAA.Connect", "127.0.0.1");
+                DLSLogging.Filter = DLSLogging.DLSFilter.USR_ALL;
+                DLSMain.InstrumentAPITrace("eAA.Reset");
+            }
+            finally
+            {
+                DLSLogging.Filter = DLSLogging.DLSFilter.DLS_ALL;
+                DLSLogging.LogPath = "";
+                DLSLogging.Enabled = false;
+            }
+            string[] logs = Directory.GetFiles(dir, "DLS_*.log");
+            Assert.Single(logs);
+            string text = File.ReadAllText(logs[0]);
+            Directory.Delete(dir, true);
+            Assert.Contains("DLS Instrument API: eAA.Connect(", text);
+            Assert.Contains("127.0.0.1", text);
+            Assert.DoesNotContain("eAA.Reset", text);
         }
     }
 }
