@@ -132,8 +132,8 @@ namespace DevelopmentLibrary.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "dls" + Guid.NewGuid().ToString("N"));
             DLSLogging.Filter = DLSLogging.DLSFilter.DLS_ALL;
-            DLSLogging.Enabled = true;
             DLSLogging.LogPath = dir;
+            DLSLogging.Enabled = true;
             try
             {
                 DLSMain.InstrumentAPITrace("eAA.Connect", "127.0.0.1");
