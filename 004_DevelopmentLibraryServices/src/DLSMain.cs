@@ -195,6 +195,31 @@ namespace DevelopmentLibraryServices
         #endregion
 
         /// <summary>
+        /// A test-drive bench is the B series platform (its GNSS simulator drives the location
+        /// steps).
+        /// </summary>
+        public bool IsTestDriveSystem()
+        {
+            return m_PlatformType == SupportedPlatforms.PLATFORM_8100_BSERIES;
+        }
+
+        /// <summary>
+        /// Puts the SS tree back to its defaults: a new tree replaces the configured one.
+        /// </summary>
+        public void ResetNetworkParameters()
+        {
+            m_SS = new SS.SS(this);
+        }
+
+        /// <summary>
+        /// Called when the platform disconnects. DLSMain registers no assembly resolve handlers
+        /// of its own (DLSUtilities adds and keeps its own), so there is none to drop here.
+        /// </summary>
+        public void ClearAssemblyResolveHandlers()
+        {
+        }
+
+        /// <summary>
         /// The vendor API object of an instrument of the selected platform; null when the
         /// platform does not hold it.
         /// </summary>
