@@ -42,10 +42,10 @@ namespace DevelopmentLibraryServices
             // settings are read from the Q-series section of the file.
             bool enableUMTS_GSM = returnStatusOfXPath(configDoc, "Available Instruments.QSeries SR3420 Enabled", "Platforms.8100-Q Series.Platform", nsmgr);
             DLSLogging.Trace("enableUMTS_GSM"+enableUMTS_GSM);
-            qseriesPlatformObj.IsInstrumentPresentEx[DevelopmentLibraryServices.Platforms.BasePlatform.AvailableInstrumentEnum.SR3420_UTRAN_GSM] = enableUMTS_GSM;
+            qseriesPlatformObj.IsInstrumentPresentEx[DevelopmentLibraryServices.Platforms.BasePlatform.AvailableInstrumentEnum.SR3420] = enableUMTS_GSM;
             bool enableWTS_1 = returnStatusOfXPath(configDoc, "Available Instruments.QSeries WTS_122 #1 Enabled", "Platforms.8100-Q Series.Platform", nsmgr);
             DLSLogging.Trace("enableWTS_1" + enableWTS_1);
-            qseriesPlatformObj.IsInstrumentPresentEx[DevelopmentLibraryServices.Platforms.BasePlatform.AvailableInstrumentEnum.WTS122] = enableWTS_1;
+            qseriesPlatformObj.IsInstrumentPresentEx[DevelopmentLibraryServices.Platforms.BasePlatform.AvailableInstrumentEnum.WTS122_1] = enableWTS_1;
 
 
             bool SR8078Enabled = returnStatusOfXPath(configDoc, "Available Instruments.QSeries SR8078 Enabled", "Platforms.8100-Q Series.Platform", nsmgr);
@@ -86,58 +86,58 @@ namespace DevelopmentLibraryServices
             switch (nwConfigString)
             {
                 case "0 - None":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NULLBS;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_None;
                     break;
                 case "1 - eNodeB":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.EUTRANONLY;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB;
                     break;
 
                 case "1 - eNodeB, 1 - BSC, 1 - eAN":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.EUTRANBSCeAN;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1eAN;
                     break;
 
                 case "1 - eNodeB, 1 - BSC, 1 - eAN, 1 - UTRAN":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.EUTRANBSCeANUTRAN;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1eAN_1UTRAN;
                     break;
 
                 case "1 - eNodeB, 1 - UTRAN":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.EUTRANUTRAN;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1UTRAN;
                     break;
 
                 case "1 - eNodeB, 2 - UTRAN":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.EUTRANUTRAN2;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_2UTRAN;
                     break;
 
                 case "1 - eNodeB, 1 - UTRAN, 1 - GERAN":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.EUTRANUTRANGERAN;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1UTRAN_1GERAN;
                     break;
 
                 case "1 - eNodeB, 1 - GERAN":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.EUTRANGERAN;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1GERAN;
                     break;
 
                 case "1 - eNodeB, 1 - BSC":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.EUTRANBSC;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC;
                     break;
 
                 case "1 - eNodeB, 1 - BSC, 1 - UTRAN":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.EUTRANBSCUTRAN;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1UTRAN;
                     break;
 
                 case "1 - UTRAN":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.UTRANONLY;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1UTRAN;
                     break;
 
                 case "2 - UTRAN":
-                   nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.UTRAN2;
+                   nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_2UTRAN;
                     break;
 
                 case "1 - BSC":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.BSCONLY;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1BSC;
                     break;
 
                 case "1 - BSC, 1-eAN":
-                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.BSCeAN;
+                    nwConfig = DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1BSC_1eAN;
                     break;
 		default:
                     throw new System.NotSupportedException("Unsupported network configuration: " + nwConfigString);
@@ -166,10 +166,10 @@ namespace DevelopmentLibraryServices
 				switch (Mode)
 				{
 					case "Combined Mode":
-						qseriesPlatformObj.TCUPath = DevelopmentLibraryServices.Platforms.C8100_QSeries.TCUPathConfigEnum.COMBINED;
+						qseriesPlatformObj.TCUPath = DevelopmentLibraryServices.Platforms.C8100_QSeries.TCUPathConfigEnum.SR8078_LTE_COMBINED_MODE;
 						break;
 					case"Dedicated Mode":
-						qseriesPlatformObj.TCUPath = DevelopmentLibraryServices.Platforms.C8100_QSeries.TCUPathConfigEnum.DEDICATED;
+						qseriesPlatformObj.TCUPath = DevelopmentLibraryServices.Platforms.C8100_QSeries.TCUPathConfigEnum.SR8078_LTE_DEDICATED_MODE;
 						break;
 					default :
 						qseriesPlatformObj.TCUPath = DevelopmentLibraryServices.Platforms.C8100_QSeries.TCUPathConfigEnum.INVALID;

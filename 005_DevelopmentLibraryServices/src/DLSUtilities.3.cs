@@ -139,11 +139,11 @@ namespace DevelopmentLibraryServices {
                     // NONCA. Every other value, including the combined modes, selects CA.
                     if (PPC_NONPPC_Mode == "No-Carrier Aggregation Mode")
                     {
-                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.NONCA;
+                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.NoCarrierAggregationMode;
                     }
                     else
                     {
-                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.CA;
+                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.CarrierAggregationMode;
                     }
                 }
                 catch (Exception e)
@@ -152,11 +152,11 @@ namespace DevelopmentLibraryServices {
                     DLSLogging.Trace(loggingParameters4);
                 }
                 //Protocol Tester has the same dll with Comparser NE , and No different of interface. so seperate it here.
-                BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.PROTOCOL_TESTER] = true;
+                BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.Protocol_Tester] = true;
                 // The protocol tester and the NE share one driver, so only one of them may be
                 // marked present. Selecting the tester hides the NE regardless of the E2010S NE
                 // flag.
-                BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.COMPARSER_NE] = false;
+                BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.E2010S_NE] = false;
             }
             else
             {
@@ -164,10 +164,10 @@ namespace DevelopmentLibraryServices {
                 DLSLogging.Trace(loggingParameters4);
                 BSeriesObject.ProtocolTesterDuplexScheme = Platforms.C8100_BSeries.ProtocolTesterDuplexSchemeEnum.FDD;
                 //Both Protocol Tester and Comparser NE have the same dll file.
-                BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.PROTOCOL_TESTER] = false;
+                BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.Protocol_Tester] = false;
                 // Outside protocol-tester mode the NE presence follows its own enabled flag, and
                 // the protocol tester is always marked absent.
-                BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.COMPARSER_NE] = E2010S_NE_Enabled;
+                BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.E2010S_NE] = E2010S_NE_Enabled;
                 ConfigurePSCSF();
                 // Set the CA/non-CA and PPC/non-PPC mode
                 try
@@ -179,19 +179,19 @@ namespace DevelopmentLibraryServices {
                     // through to COMBO_REV, not to NONCA.
                     if (PPC_NONPPC_Mode == "No-Carrier Aggregation Mode")
                     {
-                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.NONCA;
+                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.NoCarrierAggregationMode;
                     }
                     else if (PPC_NONPPC_Mode == "Carrier Aggregation Mode")
                     {
-                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.CA;
+                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.CarrierAggregationMode;
                     }
                     else if (PPC_NONPPC_Mode == "Combined Mode_CA(E2010A)_non-CA(E2010B)")
                     {
-                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.COMBO;
+                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.CombinedMode_CA_nonCA;
                     }
                     else
                     {
-                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.COMBO_REV;
+                        BSeriesObject.CAMode = Platforms.C8100_BSeries.CarrierAggregationModeEnum.CombinedMode_nonCA_CA;
                     }
                 }
                 catch (Exception e)
@@ -202,17 +202,17 @@ namespace DevelopmentLibraryServices {
 
             }
             useLastWord = "E2010S_CE_Enabled";
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.COMPARSER_CE] = E2010S_CE_Enabled;
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.TCU] = SR8078_Enabled;
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.CE_1] = SR3452_1_Enabled;
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.CE_2] = SR3452_2_Enabled;
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.CE_3] = SR3462_Enabled;
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.WCDMA_NETWORK_EMULATOR] = SR3420_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.E2010S_CE] = E2010S_CE_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.SR8078] = SR8078_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.SR3452_1] = SR3452_1_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.SR3452_2] = SR3452_2_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.SR3462] = SR3462_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.SR3420] = SR3420_Enabled;
             useLastWord = "SR5500_1_Enabled";
             BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.SR5500_1] = SR5500_1_Enabled;
             BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.SR5500_2] = SR5500_2_Enabled;
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.RF_INTERCONNECT_PANEL] = RF_Interconnect_Panel_Enabled;
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.RF_INTERCONNECT_PANEL_2] = RF_Interconnect_Panel_2_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.RF_Interconnect_Panel] = RF_Interconnect_Panel_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.RF_Interconnect_Panel_2] = RF_Interconnect_Panel_2_Enabled;
             try
             {
                 string bGNSS_ModeType = returnDataOfXPath(doc, "GNSS.GNSS Box Model", RequiredDir, manager);
@@ -224,17 +224,17 @@ namespace DevelopmentLibraryServices {
                     case "0 - GSS6560/GSS6700/GSS8000":
                         object[] loggingParameters5 = { "0 - GSS6560/GSS6700/GSS8000 is selected, " + bGNSS_ModeType };
                         DLSLogging.Trace(loggingParameters5);
-                        BSeriesObject.GNSSModeType = Platforms.C8100_BSeries.GNSSModeTypeEnum.GNSSBoxModel_GSS6560;
+                        BSeriesObject.GNSSModeType = Platforms.C8100_BSeries.GNSSModeTypeEnum.GNSSMode_6700;
                         break;
                     case "1 - GSS6300":
                         object[] loggingParameters6 = { "1 - GSS6300 is selected, " + bGNSS_ModeType };
                         DLSLogging.Trace(loggingParameters6);
-                        BSeriesObject.GNSSModeType = Platforms.C8100_BSeries.GNSSModeTypeEnum.GNSSBoxModel_GSS6300;
+                        BSeriesObject.GNSSModeType = Platforms.C8100_BSeries.GNSSModeTypeEnum.GNSSMode_6300;
                         break;
                     default:
                         object[] loggingParameters7 = { "default value for GNSS Mode Type, " + bGNSS_ModeType };
                         DLSLogging.Trace(loggingParameters7);
-                        BSeriesObject.GNSSModeType = Platforms.C8100_BSeries.GNSSModeTypeEnum.GNSSBoxModel_GSS6560;
+                        BSeriesObject.GNSSModeType = Platforms.C8100_BSeries.GNSSModeTypeEnum.GNSSMode_6700;
                         break;
                 }
             }
@@ -246,13 +246,13 @@ namespace DevelopmentLibraryServices {
 
             //monitor the new instruments added for HLTS
             useLastWord = "new instruments added for HLTS";
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.WIFI_SIMULATOR] = Wifi_Enabled;
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.GNSS_SIMULATOR] = GNSS_Simulator_Enabled;
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.POS_SERVER] = PosServer_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.WiFi] = Wifi_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.SimGen] = GNSS_Simulator_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.PosServer] = PosServer_Enabled;
             BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.GSSRPS] = GSSRPS_Enabled;
             BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.VR5_1] = VR5_1_Enabled;
             useLastWord = "Agilent8960";
-            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.AGILENT_E8960_GSM] = Agilent8960_Enabled;
+            BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.Agilent8960] = Agilent8960_Enabled;
 
             // Addresses are only pushed for instruments marked enabled. A disabled instrument
             // keeps whatever address the object already had, and its field in the file may be
@@ -264,7 +264,7 @@ namespace DevelopmentLibraryServices {
             if (SR5500_2_Enabled)
                 BSeriesObject.SetIPAddress(Platforms.BasePlatform.AvailableInstrumentEnum.SR5500_2, strSR5500Chan2IPAddress);
             if (Wifi_Enabled)
-                BSeriesObject.SetIPAddress(Platforms.BasePlatform.AvailableInstrumentEnum.WIFI_SIMULATOR, strWifiSimulatorIPAddress);
+                BSeriesObject.SetIPAddress(Platforms.BasePlatform.AvailableInstrumentEnum.WiFi, strWifiSimulatorIPAddress);
             if (GSSRPS_Enabled)
                 BSeriesObject.SetIPAddress(Platforms.BasePlatform.AvailableInstrumentEnum.GSSRPS, strGSSRPSIPAddress);
             useLastWord = "VR5_1_Enabled";
@@ -279,7 +279,7 @@ namespace DevelopmentLibraryServices {
             {
                 // The Wi-Fi model number is only read when the Wi-Fi simulator is enabled.
                 string strWifiSimulatorModelnumber = returnDataOfXPath(doc, "Wi-Fi Simulator.Wi-Fi Model Number", RequiredDir, manager);
-                BSeriesObject.SetModelNumber(Platforms.BasePlatform.AvailableInstrumentEnum.WIFI_SIMULATOR, strWifiSimulatorModelnumber);
+                BSeriesObject.SetModelNumber(Platforms.BasePlatform.AvailableInstrumentEnum.WiFi, strWifiSimulatorModelnumber);
             }
             if (Agilent8960_Enabled)
             {
@@ -296,88 +296,88 @@ namespace DevelopmentLibraryServices {
             switch (strNetworkConfiguration)
             {
                 case "0 - None":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NoNetwork;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_None;
                     break;
                 case "1 - eNodeB":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB;
                     break;
                 case "1 - eNodeB, 1 - BSC, 1 - eAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneBSC_OneeAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1eAN;
                     break;
                 case "1 - eNodeB, 2 - BSCs":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_TwoBSC;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_2BSC;
                     break;
                 case "1 - eNodeB, 2 - BSCs, 1 - UTRAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_TwoBSCs_OneUTRAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_2BSC_1UTRAN;
                     break;
                 case "1 - eNodeB, 2 - BSCs, 1 - UTRAN, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_TwoBSCs_OneUTRAN_OneGERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_2BSC_1UTRAN_1GERAN;
                     break;
                 case "1 - eNodeB, 2 - BSCs, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneBSC_OneGERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1GERAN;
                     break;
                 case "1 - eNodeB, 1 - BSC, 1 - eAN, 1 - UTRAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneBSC_OneeAN_OneUTRAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1eAN_1UTRAN;
                     break;
                 case "1 - eNodeB, 1 - BSC, 1 - eAN, 1 - UTRAN, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneBSC_OneeAN_OneUTRAN_OneGERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1eAN_1UTRAN_1GERAN;
                     break;
                 case "1 - eNodeB, 1 - BSC, 1 - eAN, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneBSC_OneeAN_OneGERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1eAN_1GERAN;
                     break;
                 case "1 - eNodeB, 1 - UTRAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneUTRAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1UTRAN;
                     break;
                 case "1 - eNodeB, 2 - UTRAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_TwoUTRAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_2UTRAN;
                     break;
                 case "1 - eNodeB, 1 - UTRAN, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneUTRAN_OneGERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1UTRAN_1GERAN;
                     break;
                 case "1 - eNodeB, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneGERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1GERAN;
                     break;
                 case "1 - eNodeB, 1 - BSC":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneBSC;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC;
                     break;
                 case "1 - eNodeB, 1 - BSC, 1 - UTRAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneBSC_OneUTRAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1UTRAN;
                     break;
                 case "1 - eNodeB, 1 - BSC, 1 - UTRAN, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneBSC_OneUTRAN_OneGERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1UTRAN_1GERAN;
                     break;
                 case "1 - eNodeB, 1 - BSC, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneeNodeB_OneBSC_OneGERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1GERAN;
                     break;
                 case "2 - eNodeB":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.TwoeNodeB;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_2eNB;
                     break;
                 case "2 - eNodeB, 1 - UTRAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.TwoeNodeB_OneUTRAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_2eNB_1UTRAN;
                     break;
                 case "2 - eNodeB, 1 - UTRAN, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.TwoeNodeb_OneUTRAN_OneGERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_2eNB_1UTRAN_1GERAN;
                     break;
                 case "2 - eNodeB, 2 - UTRAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.TwoeNodeB_TwoUTRAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_2eNB_2UTRAN;
                     break;
                 case "2 - eNodeB, 1 - BSC, 1 - eAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.TwoeNodeB_OneBSC_OneeAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_2eNB_1BSC_1eAN;
                     break;
                 case "3 - eNodeB":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.ThreeeNodeB;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_3eNB;
                     break;
                 case "4 - eNodeB":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.FoureNodeB;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_4eNB;
                     break;
                 case "1 - UTRAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.OneUTRAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1UTRAN;
                     break;
                 case "2 - UTRAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.TwoUTRAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_2UTRAN;
                     break;
                 case "6 - UTRAN + 4 - GSM":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.SixUTRAN_FourGSM;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_6UTRAN_4GSM;
                     break;
                 default:
                     throw new NotImplementedException();
@@ -410,46 +410,46 @@ namespace DevelopmentLibraryServices {
                     switch (LTEMode)
                     {
                         case "Standalone Mode":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.STAND_ALONE;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.STANDALONE_MODE;
                             break;
                         case "Dedicated Mode":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.DEDICATED_MODE;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_LTE_DEDICATED_MODE;
                             break;
                         case "Combined Mode":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.COMBINED_MODE;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_LTE_COMBINED_MODE;
                             // CDMA diversity is only applied in Combined Mode. In every other mode
                             // the flag read from the file has no effect on the object.
                             BSeriesObject.CDMADiversityEnabled = CDMADiversity;
                             break;
                         case "SVDO Configuration 1":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SVDO_CONFIG_1;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_SVDO_CONFIG_1;
                             break;
                         case "SVDO Configuration 1 UMTS":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SVDO_CONFIG_1;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_SVDO_CONFIG_1;
                             break;
                         case "SVDO Configuration 2":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SVDO_CONFIG_2;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_SVDO_CONFIG_2;
                             break;
                         case "SVDO Configuration 3":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SVDO_CONFIG_3;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_SVDO_CONFIG_3;
                             break;
                         case "SVDO Configuration 4":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SVDO_CONFIG_4;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_SVDO_CONFIG_4;
                             break;
                         case "SVDO Configuration 5":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SVDO_CONFIG_5;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_SVDO_CONFIG_5;
                             break;
                         case "SVDO Configuration 6":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SVDO_CONFIG_6;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_SVDO_CONFIG_6;
                             break;
                         case "SVDO Configuration 7":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SVDO_CONFIG_7;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_SVDO_CONFIG_7;
                             break;
                         case "SVDO Configuration 8":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SVDO_CONFIG_8;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_SVDO_CONFIG_8;
                             break;
                         case "CA DT Configuration":
-                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.CA_DT_CONFIG;
+                            BSeriesObject.TCUPath = Platforms.C8100_BSeries.TCUPathConfigEnum.SR8078_CA_DT_CONFIG;
                             break;
 
                     }//switch
@@ -513,12 +513,12 @@ namespace DevelopmentLibraryServices {
                 if (platformConfiguration == "CA DT with External/Internal Fader Platform")
                 {
                     
-                    BSeriesObject.PlatformConfiguration = Platforms.C8100_BSeries.PlatformConfigurationTypeEnum.CA_DT_EXTERNAL_INTERNAL_FADER;
+                    BSeriesObject.PlatformConfiguration = Platforms.C8100_BSeries.PlatformConfigurationTypeEnum.GartaTra_CA_DT_External_Internal_Setup;
                 }
                 else
                 {
                     
-                    BSeriesObject.PlatformConfiguration = Platforms.C8100_BSeries.PlatformConfigurationTypeEnum.DEFAULT;
+                    BSeriesObject.PlatformConfiguration = Platforms.C8100_BSeries.PlatformConfigurationTypeEnum.NULL;
                 }
             }
             catch (Exception e)
