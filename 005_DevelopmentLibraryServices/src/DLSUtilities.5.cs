@@ -394,7 +394,7 @@ namespace DevelopmentLibraryServices
         /// Builds a namespace manager from the uuid/file pairs in the document text, giving each
         /// schema a prefix derived from its file path so XPath queries can address the nodes.
         /// </summary>
-        private XmlNamespaceManager ExtractSchemas(XmlDocument doc)
+        private static XmlNamespaceManager ExtractSchemas(XmlDocument doc)
         {
             XmlNamespaceManager nsm = new XmlNamespaceManager(doc.NameTable);
             string xml = doc.InnerXml;
@@ -436,7 +436,7 @@ namespace DevelopmentLibraryServices
         /// the serialized element names use. For example "UE Capabilities.LTE" with schema "Caps"
         /// becomes "Caps:UE_x0020_Capabilities/Caps:LTE".
         /// </summary>
-        private string AdjustXPath(string xmlFullNodeName, string xmlPartSchemaName)
+        private static string AdjustXPath(string xmlFullNodeName, string xmlPartSchemaName)
         {
             string schemaName = xmlPartSchemaName.Replace(" ", "_x0020_");
             string fullName = xmlFullNodeName.Replace(" ", "_x0020_").Replace("#", "_x0023_").Replace("/", "_x002F_");

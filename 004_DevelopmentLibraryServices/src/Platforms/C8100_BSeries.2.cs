@@ -74,10 +74,10 @@ namespace DevelopmentLibraryServices.Platforms
 			this.UEInsertionLoss = 0.0;
 			m_UEUplinkInsertionLoss = 0;
 			m_CalibrationFilePath = 
-				@"C:\Users\Public\Documents\Northwind Labs\Development Library Services\B-Series Platform Files\8100-BSeries-Calibration.xml";				// Calibration File
+				DLSMain.GetDefaultDLSDataPath() + @"B-Series Platform Files\8100-BSeries-Calibration.xml";				// Calibration File
 			DLSMain.InstrumentAPITrace("Default Calibration Path set to " , m_CalibrationFilePath);
 			string sCalibrationFileNominalPath = 
-				@"C:\Users\Public\Documents\Northwind Labs\Development Library Services\B-Series Platform Files\8100-BSeries-Calibration-Nominal.xml";				// Calibration Nominal File
+				DLSMain.GetDefaultDLSDataPath() + @"B-Series Platform Files\8100-BSeries-Calibration-Nominal.xml";				// Calibration Nominal File
 			DLSMain.InstrumentAPITrace("Nominal Calibration Path set to ", sCalibrationFileNominalPath);
 			// Both the calibration file and the nominal calibration file are loaded at
 			// construction. Connect reloads only the first, and only when its path is dirty.

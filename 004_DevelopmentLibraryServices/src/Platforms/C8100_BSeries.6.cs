@@ -150,7 +150,7 @@ namespace DevelopmentLibraryServices.Platforms
                             if (m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR8068_TCU] == null)
                                 m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_SR8068_TCU, new DevelopmentLibraryServices.Instruments.C80x8TCU(m_DLSRef));
                             //Setting default Calibration File for 8068
-                            m_CalibrationFilePath = "C:\\Users\\Public\\Documents\\Example Vendor\\Development Library Services\\Cross Platform TCU Calibration Files\\DefaultCalibration_8068.xml";
+                            m_CalibrationFilePath = DLSMain.GetDefaultDLSDataPath() + "Cross Platform TCU Calibration Files\\DefaultCalibration_8068.xml";
                             DLSMain.InstrumentAPITrace("Setting Default Calibration file path to ", m_CalibrationFilePath);
                             // Marking the path dirty tells later code that the calibration file
                             // has to be reloaded. Only the 8068 sets a default file; the 8078

@@ -164,8 +164,8 @@ namespace DevelopmentLibraryServices.Platforms
             m_TCUPath = TCUPathConfigEnum.STANDALONE_MODE;
             DLSMain.InstrumentAPITrace("8078 TCU CDMA Diversity Mode set to default : ", m_CDMADiversityEnabled);
             m_CDMADiversityEnabled = false; // Make the deafault as not enabled
-            m_WTSCalibrationFilePath = "C:\\Users\\Public\\Documents\\Miroria Communications\\Development Library Services\\Q-Series Platform Files\\QSeries-Calibration.xml";
-            String CalibrationNominalFilePath = "C:\\Users\\Public\\Documents\\Miroria Communications\\Development Library Services\\Q-Series Platform Files\\QSeries-Calibration-Nominal.xml";
+            m_WTSCalibrationFilePath = DLSMain.GetDefaultDLSDataPath() + "Q-Series Platform Files\\QSeries-Calibration.xml";
+            String CalibrationNominalFilePath = DLSMain.GetDefaultDLSDataPath() + "Q-Series Platform Files\\QSeries-Calibration-Nominal.xml";
             DLSMain.InstrumentAPITrace("Nominal Calibration Path set to ", CalibrationNominalFilePath);
 
             // Both files are loaded at construction, so a missing default file surfaces here
