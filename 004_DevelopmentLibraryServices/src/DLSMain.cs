@@ -50,6 +50,9 @@ namespace DevelopmentLibraryServices
             VR5 = INSTRUMENT_VR5_HD_SPATIAL_CHANNEL_EMULATOR,
             DataClient = INSTRUMENT_DATA_CLIENT,
             SI_DATA = INSTRUMENT_DATA_CLIENT,
+            INSTRUMENT_WiFi = INSTRUMENT_WIFI_SIMULATOR,
+            INSTRUMENT_SimGen = INSTRUMENT_GNSS6700_SIMGEN,
+            INSTRUMENT_PosServer = INSTRUMENT_POSITION_SERVER,
         }
 
         /// <summary>

@@ -31,39 +31,39 @@ namespace DevelopmentLibraryServices
                     if (strPathLoss == "1st eNodeB Main")
                     {
                         DLSLogging.Trace((object)("Found 1st eNodeB at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_EUTRA_INPUTLOSS1_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_eNodeB_Main, loss);
                     }
 
                     if (strPathLoss == "1st eNodeB Div")
                     {
                         DLSLogging.Trace((object)("Found 1st eNodeB  Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_EUTRA_INPUTLOSS2_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_eNodeB_Div, loss);
 
                     }
 
                     if (strPathLoss == "1st eNodeB Uplink")
                     {
                         DLSLogging.Trace((object)("Found 1st eNodeB Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.UL_EUTRA_INPUTLOSS1_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_eNodeB_Uplink, loss);
                     }
 
 
                     if (strPathLoss == "2nd eNodeB Main")
                     {
                         DLSLogging.Trace((object)("Found 2nd eNodeB at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_EUTRA2_INPUTLOSS_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_eNodeB_Main, loss);
                     }
 
                     if (strPathLoss == "2nd eNodeB Uplink")
                     {
                         DLSLogging.Trace((object)("Found 2nd eNodeB Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.UL_EUTRA2_INPUTLOSS_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_eNodeB_Uplink, loss);
                     }
 
                     if (strPathLoss == "2nd eNodeB Div")
                     {
                         DLSLogging.Trace((object)("Found 2nd eNodeB  Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_EUTRA2_INPUTLOSS_Div_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_eNodeB_Div, loss);
 
                     }
 
@@ -71,70 +71,70 @@ namespace DevelopmentLibraryServices
                     if (strPathLoss == "eNodeB Uplink")
                     {
                         DLSLogging.Trace((object)("Found eNodeB Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.UL_EUTRA_Extra_Loss_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.eNodeB_Uplink, loss);
                     }
 
                     if (strPathLoss == "1st 1x BTS")
                     {
                         DLSLogging.Trace((object)("Found 1st BTS at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.FWD_TX_POWER, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_BTS, loss);
                     }
 
                     if (strPathLoss == "1st EVDO Sector")
                     {
                         DLSLogging.Trace((object)("Found 1st DO Sector at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.FORWARD_TX_POWER, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_DOSector, loss);
                     }
 
                     if (strPathLoss == "1st EVDO Uplink")
                     {
                         DLSLogging.Trace((object)("Found 1st DO Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.REVERSE_TX_ATTEN, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_DOUplink, loss);
                     }
 
                     if (strPathLoss == "1st CDMA Uplink")
                     {
                         DLSLogging.Trace((object)("Found 1st CDMA Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.REVC_TX_ATTEN, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_CDMAUplink, loss);
                     }
 
 
                     if (strPathLoss == "1st UTRAN")
                     {
                         DLSLogging.Trace((object)("Found 1st UTRAN at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_HSPA_INPUTLOSS1_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_UMTS, loss);
 
                     }
 
                     if (strPathLoss == "1st UTRAN Div")
                     {
                         DLSLogging.Trace((object)("Found 1st UTRAN Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_HSPA_INPUTLOSS2_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_UMTS_Div, loss);
                     }
 
                     if (strPathLoss == "2nd UTRAN")
                     {
                         DLSLogging.Trace((object)("Found 2nd UTRAN at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_HSPA2_INPUTLOSS_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_UMTS, loss);
 
                     }
 
                     if (strPathLoss == "2nd UTRAN Div")
                     {
                         DLSLogging.Trace((object)("Found 2nd UTRAN Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_HSPA2_INPUTLOSS_Div_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_UMTS_Div, loss);
                     }
 
                     if (strPathLoss == "UTRAN Uplink")
                     {
                         DLSLogging.Trace((object)("Found UTRAN Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.UL_HSPA_Extra_Loss_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.UMTS_Uplink, loss);
                     }
 
                     if (strPathLoss == "2nd GERAN")
                     {
                         DLSLogging.Trace((object)("Found 2nd GERAN at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_GERAN_Extra_Loss_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_GERAN, loss);
                     }
                 }
                 catch (Exception ex)

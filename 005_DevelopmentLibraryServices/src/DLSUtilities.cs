@@ -106,9 +106,9 @@ namespace DevelopmentLibraryServices
         {
             if (m_DLSRef == null) throw new Exception("Invalid DLS object Reference");
             DevelopmentLibraryServices.DLSMain.InstrumentAPITrace("DLSUtilities:getInstrument"); 
-            // Uses the selected platform's instrument table. The only check made here is for a
-            // missing DLS reference.
-            object Instrumentobj = m_DLSRef.SelectedPlaform.Instruments[Instrument];
+            // Uses the selected platform's instrument table, keyed by the DLSMain instrument of
+            // the same name. The only check made here is for a missing DLS reference.
+            object Instrumentobj = m_DLSRef.SelectedPlaform.Instruments[(DLSMain.SupportedInstruments)Enum.Parse(typeof(DLSMain.SupportedInstruments), Instrument.ToString())];
             return Instrumentobj;
         }
 
