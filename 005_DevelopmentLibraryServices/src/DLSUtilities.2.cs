@@ -69,7 +69,7 @@ namespace DevelopmentLibraryServices
             // The TCU address is set only when SR8078 is present; otherwise TCUIPAddress keeps
             // whatever value it held before.
             if (SR8078Enabled)
-            	qseriesPlatformObj.TCUIPAddress = "192.168.0.207";
+            	qseriesPlatformObj.TCUIPAddress = returnDataOfXPath(configDoc, "SR8078 Test Configuration Unit.SR8078 IP Address", "Platforms.8100-Q Series.Platform", nsmgr);
             String IPWTS = returnDataOfXPath(configDoc,"WTS Configuration.WTS IPAddress", "Platforms.8100-Q Series.Platform", nsmgr);
             DLSLogging.Trace("WTSIPAddress"+IPWTS);
             qseriesPlatformObj.WTSIPAddress = IPWTS;

@@ -37,7 +37,8 @@ namespace DevelopmentLibraryServices.Platforms
             SR8078_SVDO_CONFIG_6 = 9,
             SR8078_SVDO_CONFIG_7 = 10,
             SR8078_SVDO_CONFIG_8 = 11,
-            SR8078_CA_DT_CONFIG  = 12
+            SR8078_CA_DT_CONFIG  = 12,
+            INVALID = -1
         };
         private TCUModeEnum m_TCUMode;
         private double m_UEMainInsertionLoss;
