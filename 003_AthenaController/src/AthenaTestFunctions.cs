@@ -7,7 +7,7 @@ namespace AthenaController
     using DorteRa.Athena;
     using DorteRa.Athena.Classes;
     using DorteRa.Common;
-    using DorteRa.Common.PropertyGrid;
+    using AccessPointController;
 
     #region Athena Throughput Test
     //==========================================================================
