@@ -1,7 +1,6 @@
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
 using DLTestCase;
-using DLTestCase.TC_Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -139,7 +138,7 @@ namespace DLTestCaseSteps.QuerySteps
             if (TCRef.DLSRef == null)
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.Error, "DLSMain Object is NULL");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "DLSMain Object is NULL");
                 done = true;
                 return DLSResultEnum.Dls_Error;
 
@@ -151,7 +150,7 @@ namespace DLTestCaseSteps.QuerySteps
             if (eAirAccess == null)
             {
                 error = true;
-                TCRef.PostMessage(BaseTestCase.eEvents.Error, "Getting eAirAccess Object Failed");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Getting eAirAccess Object Failed");
                 done = true;
                 return DLSResultEnum.Dls_Error;
             }
@@ -176,7 +175,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindFirstResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -193,7 +192,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindLastResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -217,7 +216,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindNextResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -239,7 +238,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindPreviousResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -257,7 +256,7 @@ namespace DLTestCaseSteps.QuerySteps
                         if (eAirAccess.FindNextResultFromQ(ResultType, ref queryPosition) == true)
                         {
                             resultExists = true;
-                            TCRef.PostMessage(BaseTestCase.eEvents.Info, "LTE Result " + ResultType.ToString() + " Found");
+                            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
                             break;
                         }
                         if ((System.DateTime.Now - refTime).TotalSeconds >= TimeOut)
@@ -295,7 +294,7 @@ namespace DLTestCaseSteps.QuerySteps
                 }
                 else
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.Error, "LTE Result " + ResultType.ToString() + " is Found");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "LTE Result " + ResultType.ToString() + " is Found");
                     error = true;
                     resultdescription = "";
                     result = DLSResultEnum.Dls_Error;
@@ -306,7 +305,7 @@ namespace DLTestCaseSteps.QuerySteps
                 done = true;
                 if (QueryExistsType == QueryExistsTypeEnum.Exists)
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.Error, "LTE Result " + ResultType.ToString() + " is not Found");
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "LTE Result " + ResultType.ToString() + " is not Found");
                     error = true;
                     result = DLSResultEnum.Dls_Error;
                 }
