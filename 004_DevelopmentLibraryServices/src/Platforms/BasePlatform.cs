@@ -62,7 +62,7 @@ namespace DevelopmentLibraryServices.Platforms
 			}
 		}
 
-		public static string FilterFilePath = @"C:\Program Files\Miroria Communications\Development Library Services\bin\SkipAPIList.xml";
+		public static string FilterFilePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(BasePlatform).Assembly.Location), "SkipAPIList.xml");
 		public static String UEIMSI = "";
 
 
