@@ -3,8 +3,6 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Text;
 using NationalInstruments.TestStand.Interop.API;
-using Interop.TMCRYPTOLIBLib;
-using InstrumentInterface;
 
 using Miroria.TestManager;
 

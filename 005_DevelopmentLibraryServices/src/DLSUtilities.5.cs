@@ -10,66 +10,12 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Net.NetworkInformation;
-using TMCryptoLib;
-using DevelopmentLibraryServices.SS.UMTS.UMTS;
-using DevelopmentLibraryServices.SS.UMTS.LOCATION;
+using static DevelopmentLibraryServices.SS.UMTS.UMTS;
 using DevelopmentLibraryServices.SS.LTE.eNodeB.SIB1;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.SS.LTE.eNodeB.RF;
 using DevelopmentLibraryServices.SS.LTE.eNodeB;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.AccessHandOff.TDHandOffNeighborInfoSet;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.AccessHandOff.NGHBRCountOffSetNum_T.ARHandOffNBRConfigSet;
-using DevelopmentLibraryServices.SS.C2K.ConfigureAN1x.BaseStationParameters;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.AccessChannelMACDefinition;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.ControlChannelMACDefinition;
-using DevelopmentLibraryServices.SS.C2K.HRPD.InstanceConfig;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.AccessHandOff;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.AccessHandOff.NGHBRCountOffSetNum_T;
-using DevelopmentLibraryServices.SS.C2K.HRPD.PriorSessionTransferList;
-using DevelopmentLibraryServices.SS.C2K.HRPD.ConfigRingerParameters;
-using DevelopmentLibraryServices.SS.C2K.HRPD.AlmpConfig;
-using DevelopmentLibraryServices.SS.C2K.Dc3gppSectorParamConfig;
-using DevelopmentLibraryServices.SS.C2K.HRPD.ANNID.ANNIDParamConfig;
-using DevelopmentLibraryServices.SS.C2K.PDSNConfig;
-using DevelopmentLibraryServices.SS.C2K.HRPD.ANMessageParamConfig;
-using DevelopmentLibraryServices.SS.C2K.HRPD.ANMessageParamConfig.SecondaryFrequency;
-using DevelopmentLibraryServices.SS.C2K.HRPD.MessageSettings.RouteUpdateListParam;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.AccessHandOff.AccessNGHBRListDef;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.ForwardTrafficChannelMacTrafChanMacIndex;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.PilotNeighborListDefTDOverHead;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.PilotNeighborListDefTDOverHead.PilotNghbrTDRecord_T_Rec;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.ReverseTrafficChannelMACDefinition;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.ReverseTrafficChannelMACDefinition.TERM_TARGET_Record;
 using DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
-using DevelopmentLibraryServices.SS.C2K.HRPD.MeasurementSchedulingConfigInfo.PilotRecord;
-using DevelopmentLibraryServices.SS.C2K.HRPD.MeasurementSchedulingConfigInfo;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.SectorPilot;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.ForwardTrafficChannelMacTrafChanMacIndex.TrafficChannelMacIndex;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.PilotNeighborListDefTDOverHead.PilotNghbrTDRecord_T_Rec.SupplementalChannelListTR;
-using DevelopmentLibraryServices.SS.C2K.HRPD.SectorParams.PilotNeighborListDefTDOverHead.PilotNghbrTDRecord_T_Rec.SupplementalChannelListTR.NeighborAccessProbeHandOff;
-using DevelopmentLibraryServices.SS.C2K.RFGeneral;
 using DevelopmentLibraryServices.SS.C2K;
-using DevelopmentLibraryServices.SS.C2K.eHRPD.InstanceConfig;
-using DevelopmentLibraryServices.SS.C2K.eHRPD.SectorParams;
-using DevelopmentLibraryServices.SS.C2K.eHRPD.SectorParams.eHRPDNeighborList;
-using DevelopmentLibraryServices.SS.C2K.eHRPD.SectorParams.PilotNeighborListDefOverHead;
-using DevelopmentLibraryServices.SS.C2K.eHRPD.SectorParams.SectorPilot;
-using DevelopmentLibraryServices.SS.C2K.eHRPD.SectorParams.initialUATIConnectionState;
-using DevelopmentLibraryServices.SS.C2K.eHRPD.tunnelConfig;
-using DevelopmentLibraryServices.SS.C2K.ConfigureAN1x;
-using DevelopmentLibraryServices.SS.C2K.ConfigureAN1x.FrequencyAssignment;
-using DevelopmentLibraryServices.SS.C2K.C2KAutoContinue;
-using DevelopmentLibraryServices.SS.C2K.ConfigureAN1x.NeighborSystemList;
-using DevelopmentLibraryServices.SS.LTE.measurementControl;
-using DevelopmentLibraryServices.SS.LTE.measurementControl.measIDList;
-using Miroria.R4.Core.PluginModule;
-using Miroria.R4.Core.PluginModule.Babel;
-using DevelopmentLibraryServices.SS.LTE.measurementControl.quantityConfig;
-using Miroria.TestManager.Services;
-using DevelopmentLibraryServices.ManagerRef;
-using DevelopmentLibraryServices.DLSContext;
-using DevelopmentLibraryServices.SS.CDMACall;
 namespace DevelopmentLibraryServices
 {
     public partial class DLSUtilities : IInstrument
@@ -259,9 +205,8 @@ namespace DevelopmentLibraryServices
                 m_DLSRef.SS.C2K.Configure3gppParameters.InitialSequenceNumber = ueCap.CDMA.eHRPD.Security_Information.EAP_AKA_Parameters.Initial_Sequence_Number;
 
                 DLSLogging.Trace("ueCap.CDMA.eHRPD.Security_Information.EAP_AKA_Parameters.Authentication_Algorithm:" + ueCap.CDMA.eHRPD.Security_Information.EAP_AKA_Parameters.Authentication_Algorithm);
-                // Any algorithm other than Test, including values added to the file enum later,
-                // maps to Milenage.
-                if (ueCap.CDMA.eHRPD.Security_Information.EAP_AKA_Parameters.Authentication_Algorithm == EAP_Type.Security_Information_Type.EAP_AKA_Parameters_Type.Authentication_Algorithm_Enum.Test)
+                // Any algorithm text other than Test maps to Milenage.
+                if (ueCap.CDMA.eHRPD.Security_Information.EAP_AKA_Parameters.Authentication_Algorithm == "Test")
                 {
                     m_DLSRef.SS.C2K.Configure3gppParameters.EAPAKAAuthenticationAlgorithm = DevelopmentLibraryServices.SS.C2K.Configure3gppParameters.EAPAKAAuthenticationAlgorithmEnum.Test;
                 }

@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using System.Net.Sockets;
 using NationalInstruments.TestStand.Interop.API;
-using Miroria.TestCenter.Impairment;
 
 namespace DevelopmentLibraryServices
 {
