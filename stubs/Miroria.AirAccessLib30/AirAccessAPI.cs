@@ -24,7 +24,8 @@ namespace Miroria.AirAccessLib30
         public void Record(string name, params object[] args) { Add(name + "(" + string.Join(",", args) + ")"); }
     }
 
-    public partial class AirAccessAPI
+    /// <summary>The API object; AirAccessAPI is the class callers create.</summary>
+    public partial class IAirAccessAPI
     {
         public AACallLog Calls = new AACallLog();
         public bool Initialized { get; set; }
@@ -60,6 +61,8 @@ namespace Miroria.AirAccessLib30
         public void ForceRegistration() { Calls.Record("ForceRegistration"); }
         public bool WaitUntilRegistrationDone(int timeout) { return MSC.MS_Registered; }
     }
+
+    public partial class AirAccessAPI : IAirAccessAPI { }
 
     public class SR3620Control { public int ControlMode { get; set; } }
 

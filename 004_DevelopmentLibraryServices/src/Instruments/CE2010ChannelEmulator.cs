@@ -622,6 +622,26 @@ namespace DevelopmentLibraryServices.Instruments
         }
 
         /// <summary>
+        /// Sets the noise bandwidth on the connector; AWGNBandwidthEnum maps to the driver's
+        /// AWGNBandwidth by value, as in GetAWGNBandwidth.
+        /// </summary>
+        internal void SetAWGNBandwidth(Connector connector, AWGNBandwidthEnum BW, int UnitNo = 0)
+        {
+            DLSMain.InstrumentAPITrace("CE2010ChannelEmulator::SetAWGNBandwidth", new object[] { connector, BW, UnitNo });
+
+            DoAWGNAction action = delegate(IAWGN CE)
+            {
+                DLSMain.InstrumentAPITrace("CE.setAWGNBandwidth", new object[] { connector, BW });
+                CE.SetBandwidth(connector, (AWGNBandwidth)BW);
+                return null;
+            };
+            if (0 == UnitNo)
+                InvokeE2010AWGN(action);
+            else
+                InvokeE2010AWGN2(action);
+        }
+
+        /// <summary>
         /// The driver's AWGNBandwidth is returned boxed and unboxed as AWGNBandwidthEnum. This
         /// works only because both enums share an underlying type, and the meaning depends on both
         /// enums keeping the same member order.

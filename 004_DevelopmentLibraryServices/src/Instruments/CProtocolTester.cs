@@ -788,6 +788,16 @@ namespace DevelopmentLibraryServices.Instruments
             CS8PTTechnologySwitch(null);
         }
 
+        /// <summary>
+        /// Takes the tester down and brings it up again with the current configuration, loading
+        /// the TCF when one is given.
+        /// </summary>
+        private void CS8PTTechnologySwitch(string TCFPath)
+        {
+            CS8PTDisconnect();
+            CS8PTConnect(TCFPath);
+        }
+
         private void CS8PTConnect(string TCFPath)
         {
             // In validation mode nothing is launched or sent, and Connect returns without touching
