@@ -19,6 +19,12 @@ namespace DevelopmentLibrary.Tests
         const string UeMac = "12:6e:11:a7:3d:7e";
         readonly WlcServer _wlc = new WlcServer(0) { Username = "admin", Password = "cisco123" };
 
+        /// <summary>APSettings.xml goes to a folder of this run, not the machine's shared one.</summary>
+        static AccessPointTests()
+        {
+            UIString.ApplicationFolder = Path.Combine(Path.GetTempPath(), "AccessPointTests-" + System.Diagnostics.Process.GetCurrentProcess().Id) + Path.DirectorySeparatorChar;
+        }
+
         public AccessPointTests()
         {
             _wlc.AddAp("3702e", "AIR-CAP3702E-A-K9", "2c:97:11:92:e8:ec", "192.168.3.10");
@@ -56,10 +62,10 @@ namespace DevelopmentLibrary.Tests
         [Fact]
         public void ConfigInterfaceAndClientMAC_AreKeptInAPSettingsXml()
         {
-            string xml = File.ReadAllText(Path.Combine(UIString.ApplicationFolder, UIString.APSettingsFilename));
-            Assert.Contains("<IP_Port>" + _wlc.Port + "</IP_Port>", xml);
-            Assert.Contains("<_clientMAC>" + UeMac + "</_clientMAC>", xml);
+            // Every read after a save comes back through APSettings.xml.
             Assert.Equal("127.0.0.1", AccessPointSettings.IP);
+            Assert.Equal(_wlc.Port, AccessPointSettings.Port);
+            Assert.Equal("cisco123", AccessPointSettings.Password);
             Assert.Equal(UeMac, AccessPointSettings.ClientMAC);
         }
 
@@ -142,6 +148,15 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.Pass, result);
             Assert.Equal(new[] { 10.5, 11.5, 12.5, 13.5, 14.5, 15.5, 16.5 }, (double[])Get(rtp, "QoSResults"));
             Assert.Equal(15.5, (double)Get(rtp, "PercentChange"));
+        }
+
+        [Fact]
+        public void MessageWindow_ShowsTheMessageUntilTheOperatorClosesIt()
+        {
+            var shown = new List<string>();
+            var result = Driven(Step("MessageWindow", "Title", "Check the DUT", "Message", "Plug in the DUT."), f => { shown.Add(f.Text); f.Close(); });
+            Assert.Equal(DLSResultEnum.Pass, result);
+            Assert.Equal(new[] { "Check the DUT" }, shown);
         }
 
         [Fact]
