@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing.Design;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
@@ -105,6 +106,22 @@ namespace AccessPointController
 
         public LogSNRTestResults()
         {
+        }
+
+        /// <summary>
+        /// ILoggingStep's options, unused by this step as by its sibling Log steps.
+        /// </summary>
+        [Browsable(false)]
+        public Hashtable Options
+        {
+            get
+            {
+                throw new NotImplementedException();
+            }
+            set
+            {
+                throw new NotImplementedException();
+            }
         }
 
         #region BaseStep Member Overrides

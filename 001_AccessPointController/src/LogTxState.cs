@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Design;
@@ -251,6 +252,22 @@ namespace AccessPointController
 
         public LogTxState()
         {
+        }
+
+        /// <summary>
+        /// ILoggingStep's options, unused by this step as by its sibling Log steps.
+        /// </summary>
+        [Browsable(false)]
+        public Hashtable Options
+        {
+            get
+            {
+                throw new NotImplementedException();
+            }
+            set
+            {
+                throw new NotImplementedException();
+            }
         }
 
         #region BaseStep Member Overrides
