@@ -1012,13 +1012,13 @@ namespace VR5Controller
 
     private static void SaveNumberOfAntennas()
     {
-      string sFilePath = "c:\\\\temp\\\\NumberOfAntennas.txt";
+      string sFilePath = Path.Combine(Path.GetTempPath(), "NumberOfAntennas.txt");
       Debug.WriteTrace("VR5Settings - SaveNumberOfAntennas()");
       try
       {
-        if (!Directory.Exists("c:\\\\temp"))
+        if (!Directory.Exists(Path.GetTempPath()))
         {
-          Directory.CreateDirectory("c:\\\\temp");
+          Directory.CreateDirectory(Path.GetTempPath());
         }
 
         // A StreamWriter opened with only a path overwrites the file, so it always holds just the
@@ -1037,15 +1037,15 @@ namespace VR5Controller
 
     private static void LoadNumberOfAntennas()
     {
-      string sFilePath = "c:\\\\temp\\\\NumberOfAntennas.txt";
+      string sFilePath = Path.Combine(Path.GetTempPath(), "NumberOfAntennas.txt");
       Debug.WriteTrace("VR5Settings - LoadNumberOfAntennas()");
       try
       {
         if (!File.Exists(sFilePath))
         {
-          if (!Directory.Exists("c:\\\\temp"))
+          if (!Directory.Exists(Path.GetTempPath()))
           {
-            Directory.CreateDirectory("c:\\\\temp");
+            Directory.CreateDirectory(Path.GetTempPath());
           }
 
           StreamWriter SRLen1 = new StreamWriter(sFilePath);
