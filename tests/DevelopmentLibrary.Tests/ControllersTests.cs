@@ -15,6 +15,12 @@ namespace DevelopmentLibrary.Tests
     /// </summary>
     public class ControllersTests
     {
+        /// <summary>Calibration and AP settings files go to a folder of this run, not the machine's shared one.</summary>
+        static ControllersTests()
+        {
+            UIString.ApplicationFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ControllersTests-" + System.Diagnostics.Process.GetCurrentProcess().Id) + System.IO.Path.DirectorySeparatorChar;
+        }
+
         // ---- 010 UE mux ----
 
         [Fact]
@@ -106,9 +112,6 @@ namespace DevelopmentLibrary.Tests
         public void ConfigPathloss_UsesTheCalibrationOfTheBandAndTheClient()
         {
             var emu = StartVR5();
-            CalibrationDataSet systemCal = Calibration.LoadSystemCal();
-            CalibrationDataUE ueCal = Calibration.LoadUECal();
-            string mac = AccessPointSettings.ClientMAC;
             try
             {
                 var cal = new CalibrationDataSet { AP_Tx_Level_Band_A = 10, AP_Ref_Tx_Level_Band_A = 20, UE_Tx_Level_Band_A = 12, UE_Ref_Tx_Level_Band_A = 18 };
@@ -137,13 +140,7 @@ namespace DevelopmentLibrary.Tests
                 Assert.Equal("-62", Setting(emu, "PORT:A1:OUTP"));
                 Assert.Equal("-10", Setting(emu, "PORT:B2:OUTP"));
             }
-            finally
-            {
-                AccessPointSettings.ClientMAC = mac;
-                Calibration.SaveSystemCal(systemCal);
-                Calibration.SaveUECal(ueCal);
-                emu.Stop();
-            }
+            finally { emu.Stop(); }
         }
 
         [Fact]
