@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Miroria.WirelessChEmulator;
 using Miroria.WirelessChEmulator.RealTime;
 using DLTestCase;
-using DeeUtilities;
 
 namespace DLTestCaseSteps
 {
@@ -103,7 +102,7 @@ namespace DLTestCaseSteps
             }
             else if (TCRef != null)
             {
-                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.Error, "Cannot start query data thread because already in progress.");
+                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, "Cannot start query data thread because already in progress.");
             }
         }
         internal void QueryDataFromVR5( object o )

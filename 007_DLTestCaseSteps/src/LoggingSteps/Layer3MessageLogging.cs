@@ -2,17 +2,15 @@ using System;
 using System.Collections.Generic;
 using DLTestCaseSteps.DTO;
 using DevelopmentLibraryServices;
-using DLTestCaseSteps.LoggingWebServiceReference;
 using System.ComponentModel;
 using System.IO;
 using DLTestCaseSteps.Util;
 using DLTestCaseSteps.QuerySteps;
-using DLTestCase.LoggingQuery;
+using static DLTestCase.LoggingQuery;
 using DLTestCaseSteps.Interfaces;
 using System.Xml.Serialization;
 using System.Diagnostics;
 using System.Drawing.Design;
-using DLTestCaseSteps.SharePointService;
 
 namespace DLTestCaseSteps.LoggingSteps
 {
@@ -92,7 +90,7 @@ namespace DLTestCaseSteps.LoggingSteps
             {
                 if (!MessageQLogger.Service.IsLoggingStopped)
                 {
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InformationMessage, "Stopping Layer 3 Message Logging...");
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Stopping Layer 3 Message Logging...");
                     base.Done = true;
                     MessageQLogger.Service.StopLogging();
                 }
@@ -145,7 +143,7 @@ namespace DLTestCaseSteps.LoggingSteps
                         File.Delete(resultFileName);
                     }
 
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InformationMessage, "Starting Layer3 Message Logging...");
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Starting Layer3 Message Logging...");
                     base.StartLogging();
                     InitializeDataSeries();
 
@@ -158,7 +156,7 @@ namespace DLTestCaseSteps.LoggingSteps
                     }
                     if (mm == null)
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ErrorMessage, "MonitoredMessages Object is NULL");
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, "MonitoredMessages Object is NULL");
                         base.Done = true;
                         return DLSResultEnum.Error;
                     }
@@ -213,7 +211,7 @@ namespace DLTestCaseSteps.LoggingSteps
                 {
                     if (!MessageQLogger.Service.IsLoggingStopped)
                     {
-                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.InformationMessage, "Stopping Layer 3 Message Logging...");
+                        TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Stopping Layer 3 Message Logging...");
                         // Brief wait before stopping, then the step is marked done.
                         DLTestCase.BaseTestCase.CustomSleep(5, 50);
                         MessageQLogger.Service.StopLogging();
@@ -224,7 +222,7 @@ namespace DLTestCaseSteps.LoggingSteps
             }
             catch (Exception ex)
             {
-                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ErrorMessage, ex.ToString());
+                TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, ex.ToString());
                 base.Done = true;
                 return DLSResultEnum.Error;
             }

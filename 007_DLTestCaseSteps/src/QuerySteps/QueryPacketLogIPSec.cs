@@ -5,10 +5,9 @@ using System.Globalization;
 using SharpPcap;
 using PacketDotNet;
 
-using DLTestCase.Utils;
 using DLTestCaseSteps.DTO;
 using DLTestCaseSteps.TansportLayer;
-using DLTestCaseSteps.TansportLayer.IPSec;
+using static DLTestCaseSteps.TansportLayer.IPSec;
 
 namespace DLTestCaseSteps.QuerySteps
 {
@@ -175,8 +174,8 @@ namespace DLTestCaseSteps.QuerySteps
       if (result != null)
       {
         Packet p = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-        IpPacket ip = IpPacket.GetEncapsulated(p);
-        if ((ip != null) && (ip.PayloadData != null) && (ip.Protocol == IPProtocolType.ESP))
+        IPPacket ip = p.Extract<IPPacket>();
+        if ((ip != null) && (ip.PayloadData != null) && (ip.Protocol == ProtocolType.IPSecEncapsulatingSecurityPayload))
         {
           // Zero means no SPI filter; SPI is parsed as a signed int, so values with the top bit
           // set become negative, yet they still compare equal to GetSPI's result.
@@ -277,7 +276,7 @@ namespace DLTestCaseSteps.QuerySteps
                 {
                   if (!lastError.Contains(err))
                   {
-                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.eLogError, err);
+                    TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, err);
                     LastError = err;
                   }
                 }
