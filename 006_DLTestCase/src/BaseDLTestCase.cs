@@ -14,9 +14,7 @@ using System.Runtime.Serialization;
 using System.Diagnostics;
 
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServices.DLSMain;
-using DevelopmentLibraryServices.GlobalSeting.QCATAirParameters;
-using DevelopmentLibraryServices.GlobalSeting.QLTEAirMessages;
+using static DevelopmentLibraryServices.DLSMain;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
 
@@ -47,7 +45,7 @@ namespace DLTestCase
             // when Context is set.
             if (m_strResultFolder != "")
             {
-                LoadParameters(m_strResultFolder + @"\CS8 Developer Template.par");
+                LoadParameters(Path.Combine(m_strResultFolder, "CS8 Developer Template.par"));
                 SetResultPath(m_strResultFolder);
             }
 
@@ -77,7 +75,7 @@ namespace DLTestCase
                 base.Context = value;                
                 if (m_strResultFolder != "")
                 {
-                    LoadParameters(m_strResultFolder + @"\CS8 Developer Template.par");
+                    LoadParameters(Path.Combine(m_strResultFolder, "CS8 Developer Template.par"));
                     SetResultPath(m_strResultFolder);
                 }
             }
@@ -173,12 +171,12 @@ namespace DLTestCase
             internal set
             {
                 string st = Environment.StackTrace;
-                string[] stEntries = st.Split(new string[] { "   at " }, StringSplitOptions.RemoveEmptyEntries);
-                // Keeps the value only when the fifth frame of the current stack trace comes from
-                // a DLTestCase type and the engine index is below 2. Any other caller's assignment
-                // is silently dropped. Fewer than five frames would throw
-                // IndexOutOfRangeException.
-                if (stEntries[4].StartsWith("DLTestCase") && Engine != null && Engine.currIndx < 2)
+                string[] stEntries = st.Split(new string[] { "   at ", "  at " }, StringSplitOptions.RemoveEmptyEntries);
+                // Keeps the value only when the fifth frame of the current stack trace (frames
+                // are indented by three spaces on .NET, two on Mono) comes from a DLTestCase type
+                // and the engine index is below 2. Any other caller's assignment is silently
+                // dropped.
+                if (stEntries.Length > 4 && stEntries[4].StartsWith("DLTestCase") && Engine != null && Engine.currIndx < 2)
                     m_ErrorDescription = value;
             }
         }
@@ -638,7 +636,7 @@ namespace DLTestCase
 
 
             // On QCAT platforms the data client stays connected after cleanup.
-            if (m_DevLibSvcsRef.m_PlatformType != SupportedPlatforms.PT_QCAT)
+            if (m_DevLibSvcsRef.m_PlatformType != DLSMain.SupportedPlatforms.PT_QCAT)
                 DisconnectDataClient();
 
         }
@@ -739,7 +737,7 @@ namespace DLTestCase
             string xpath = ResultsFolder + "\\Session Context\\UE Parameter Sections\\UE Capabilities.xml";
 
 
-            ImportForm dlg = new ImportForm(xpath);
+            DLSUtilities.ImportForm dlg = new DLSUtilities.ImportForm(xpath);
 
             UE_UECapabilities UEU = new UE_UECapabilities();
 
@@ -802,7 +800,7 @@ namespace DLTestCase
                     }
                     catch (Exception ex)
                     {
-                        ((BaseDLTestCase)((BaseStepEx)o).m_TC).PostMessage(DevelopmentLibraryServices.BaseTestCase.eEvents.ERROR, "Failed to start thread \"" + m_thread.Name + "\". Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
+                        ((BaseDLTestCase)((BaseStepEx)o).m_TC).PostMessage(BaseTestCase.eEvents.ERROR, "Failed to start thread \"" + m_thread.Name + "\". Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
                     }
                 }
             }
@@ -820,7 +818,7 @@ namespace DLTestCase
                     }
                     catch (Exception ex)
                     {
-                        ((BaseDLTestCase)((BaseStepEx)o).m_TC).PostMessage(DevelopmentLibraryServices.BaseTestCase.eEvents.ERROR, "Failed to abort thread \"" + m_thread.Name + "\". Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
+                        ((BaseDLTestCase)((BaseStepEx)o).m_TC).PostMessage(BaseTestCase.eEvents.ERROR, "Failed to abort thread \"" + m_thread.Name + "\". Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
                         m_thread = null;
                     }
                 }
@@ -838,7 +836,7 @@ namespace DLTestCase
                     }
                     catch (Exception ex)
                     {
-                        ((BaseDLTestCase)((BaseStepEx)o).m_TC).PostMessage(DevelopmentLibraryServices.BaseTestCase.eEvents.ERROR, "Failed to wait until thread \"" + m_thread.Name + "\" done. Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
+                        ((BaseDLTestCase)((BaseStepEx)o).m_TC).PostMessage(BaseTestCase.eEvents.ERROR, "Failed to wait until thread \"" + m_thread.Name + "\" done. Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
                     }
                 }
             }

@@ -17,7 +17,6 @@ using System.Security.Cryptography;
 using System.Linq;
 
 using Miroria.TestManager;
-using InstrumentInterface;
 using DevelopmentLibraryServices;
 
 namespace DLTestCase

@@ -15,15 +15,12 @@ using NationalInstruments.TestStand.Interop.API;
 using IProcess = Miroria.TestManager.ITestCase;
 
 using DevelopmentLibraryServices;
-using DevLibDataInterface;
 using System.Timers;
 using System.Threading;
 using System.Data;
 using System.Linq;
 using System.Reflection.Emit;
-using DLSUtilities;
 using System.Runtime.Serialization.Json;
-using TestCaseInterface;
 
 namespace DLTestCase
 {
@@ -589,13 +586,17 @@ namespace DLTestCase
         {
             if (this.Parent != null)
             {
-                // Initialisation is keyed on the empty Controls collection so that reparenting
-                // does not call InitializeComponent twice.
+                // The constructor has built the controls; the trace box and the save checkboxes
+                // are set up once, on the first parent.
                 if (this.Parent is ContainerControl && this.Controls.Count == 0)
-                {
                     InitializeComponent();
+                if (checkSaveProps == null)
+                {
                     InitializeTracing();
-                    InitializeCheckBoxes();
+                    // The checkboxes are placed through PropertyGrid internals of the .NET
+                    // Framework; where those differ (Mono) they are made but not placed.
+                    try { InitializeCheckBoxes(); }
+                    catch (Exception ex) { Trace.WriteLine(ex); }
                 }
                 InitializeTreeViewPropertyGrid();
                 UpdateGUI();

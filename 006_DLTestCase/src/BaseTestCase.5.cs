@@ -10,10 +10,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.ComponentModel;
 using System.Diagnostics;
 
-using Miroria.TestManager.DataInterface;
-using Miroria.TestManager.InstrumentInterface;
-using Miroria.TestManager.Controls;
-using InstrumentManagerInterface;
 
 using DevelopmentLibraryServices;
 

@@ -18,7 +18,6 @@ using Microsoft.VisualBasic.CompilerServices;
 
 using Miroria.TestManager;
 using DevelopmentLibraryServices;
-using DevLibData;
 using SECURITY2Lib;
 
 #pragma warning disable 1591
@@ -783,12 +782,12 @@ namespace DLTestCase
 			{
 				// The COM objects are released on every path, including exceptions, so the engine
 				// and security objects are not kept alive after validation.
-				if (te != null)
+				if (te != null && Marshal.IsComObject(te))
 				{
 					Marshal.ReleaseComObject(te);
 				}
 				te = null;
-				if (_TSIMSecurity2 != null)
+				if (_TSIMSecurity2 != null && Marshal.IsComObject(_TSIMSecurity2))
 				{
 					Marshal.ReleaseComObject(_TSIMSecurity2);
 				}

@@ -16,7 +16,6 @@ using System.Xml;
 using System.Runtime.Serialization.Json;
 using Miroria.TestManager;
 using DevelopmentLibraryServices;
-using DevLibDataInterface;
 using System.Security.Cryptography;
 using DLTestCase;
 using NationalInstruments.TestStand.Interop.API;
@@ -66,7 +65,7 @@ namespace DLTestCase
         internal static bool m_bIsAborted = false;
         internal static bool m_bToBreak = false;
         internal string ProcessName = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
-        internal static List<string> m_assemblyNames;
+        internal static List<string> m_assemblyNames = new List<string>();
         protected static System.Threading.Thread m_Thread;
         private System.Collections.Hashtable hashTable = new System.Collections.Hashtable();
 
@@ -238,8 +237,8 @@ namespace DLTestCase
 				"SharpPcap.dll" 
             };
 
-            string drivers = @"C:\Program Files\Miroria Communications\Test Manager\Modules\CS8 Development Library UI";
-            string drivers2 = @"C:\Program Files\Miroria Communications\Development Library Services\bin";
+            string drivers = InstallFolder;
+            string drivers2 = InstallFolder;
             DirectoryInfo drivesInfo = new DirectoryInfo( drivers );
             DirectoryInfo drivesInfo2 = new DirectoryInfo( drivers2 );
             DirectoryInfo[] info = new DirectoryInfo[]
@@ -375,7 +374,7 @@ namespace DLTestCase
 
         public static void SetResultPath(string ResultsPath)
         {
-            Assembly assessmentDLL = Assembly.LoadFrom(@"C:\Program Files\Miroria Communications\Test Manager\Modules\CS8 Development Library UI\CoolGraphDLS.dll");
+            Assembly assessmentDLL = Assembly.LoadFrom(Path.Combine(InstallFolder, "CoolGraphDLS.dll"));
             Type t = assessmentDLL.GetType("CoolGraphDLS.CoolGraphDLDataInterfaceV1_0");
             if (null != t)
             {
@@ -403,7 +402,7 @@ namespace DLTestCase
                                   , int iterationNum, DateTime timestamp, object datapoint, object filterName, object addToCheck
                                   , string lineColor, string lineStyle, int iteration = 0)
         {
-            Assembly assessmentDLL = Assembly.LoadFrom(@"C:\Program Files\Miroria Communications\Test Manager\Modules\CS8 Development Library UI\CoolGraphDLS.dll");
+            Assembly assessmentDLL = Assembly.LoadFrom(Path.Combine(InstallFolder, "CoolGraphDLS.dll"));
             Type t = assessmentDLL.GetType("CoolGraphDLS.CoolGraphDLDataInterfaceV1_0");
             if (null != t)
             {
@@ -450,7 +449,7 @@ namespace DLTestCase
 		}
 		public virtual void AddXAxisAnnotation(string Label, string label_position, string color, string FilterName, DateTime? timestamp = null)
 		{
-            Assembly assessmentDLL = Assembly.LoadFrom(@"C:\Program Files\Miroria Communications\Test Manager\Modules\CS8 Development Library UI\CoolGraphDLS.dll");
+            Assembly assessmentDLL = Assembly.LoadFrom(Path.Combine(InstallFolder, "CoolGraphDLS.dll"));
             Type t = assessmentDLL.GetType("CoolGraphDLS.CoolGraphDLDataInterfaceV1_0");
 			if( null != t)
             {
@@ -469,7 +468,7 @@ namespace DLTestCase
 
         public void SetSeriesLineStyle(string DataSeriesName, string lineStyle)
         {
-            Assembly assessmentDLL = Assembly.LoadFrom(@"C:\Program Files\Miroria Communications\Test Manager\Modules\CS8 Development Library UI\CoolGraphDLS.dll");
+            Assembly assessmentDLL = Assembly.LoadFrom(Path.Combine(InstallFolder, "CoolGraphDLS.dll"));
             Type t = assessmentDLL.GetType("CoolGraphDLS.CoolGraphDLDataInterfaceV1_0");
             if (null != t)
             {
@@ -488,7 +487,7 @@ namespace DLTestCase
 
         public void StartOfNewIteration()
         {
-            Assembly assessmentDLL = Assembly.LoadFrom(@"C:\Program Files\Miroria Communications\Test Manager\Modules\CS8 Development Library UI\CoolGraphDLS.dll");
+            Assembly assessmentDLL = Assembly.LoadFrom(Path.Combine(InstallFolder, "CoolGraphDLS.dll"));
             Type t = assessmentDLL.GetType("CoolGraphDLS.CoolGraphDLDataInterfaceV1_0");
             if (null != t)
             {
@@ -643,7 +642,7 @@ namespace DLTestCase
                     // Only libraries under the install root are searched here, and the two
                     // libraries already scanned directly above are skipped so their steps are not
                     // listed twice.
-                    if (!assemblyName.StartsWith(@"C:\Program Files\Miroria Communications") || assemblyName.Contains("DevelopmentLibraryServices.dll") || assemblyName.Contains("DLTestCase.dll"))
+                    if (!assemblyName.StartsWith(InstallFolder) || assemblyName.Contains("DevelopmentLibraryServices.dll") || assemblyName.Contains("DLTestCase.dll"))
                         continue;
                     Assembly testlib = Assembly.LoadFrom(assemblyName);
                     GetAllSteps(testlib, typeof(ICommitStep), ref tNode1);
@@ -692,12 +691,12 @@ namespace DLTestCase
                     case StepType.Action:
                         this.treeView1.Nodes.Add(tNode2);
                         break;
-                    case StepType.Config:
+                    case StepType.Configuration:
                         this.treeView1.Nodes.Add(tNode1);
                         // The OK button is disabled when a configuration step is being edited.
                         this.btnOK.Enabled = false;
                         break;
-                    case StepType.Control:
+                    case StepType.FlowControl:
                         this.treeView1.Nodes.Add(tNode6);
                         break;
                     case StepType.Composite:
@@ -720,8 +719,9 @@ namespace DLTestCase
 
         public class FlexLMFeatureMap
         {
-            public string FeatureName { get; set;}
-            public string Version { get; set; }
+            public ushort featureID { get; set; }
+            public string featureDesc { get; set;}
+            public string release { get; set; }
             public IEnumerable<string> FeatureWithoutVersion { get; set; }
         }
 	}

@@ -825,7 +825,7 @@ namespace DLTestCase
                                     }
 
                                 }
-                                else if (Steps[i] is Trace)
+                                else if (Steps[i] is TRACE)
                                 {
                                     PropertyInfo pi = Steps[i].GetType().GetProperty(v.m_Name);
                                     if (pi != null)
@@ -967,7 +967,7 @@ namespace DLTestCase
                         // This pauses at the step if its mode is Break (Trace and Return never
                         // pause), if it is Interactive, or if a break is already in progress. The
                         // break then continues step by step.
-                        if ((runMode == "Break" && !(Steps[i] is Trace) && !(Steps[i] is Return) || type == "Interactive") || breakIndx >= 0)
+                        if ((runMode == "Break" && !(Steps[i] is TRACE) && !(Steps[i] is Return) || type == "Interactive") || breakIndx >= 0)
                         {
                             BaseTestCase.m_bToBreak = true;
                             breakIndx = i;

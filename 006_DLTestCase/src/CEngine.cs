@@ -8,7 +8,6 @@ using System.Threading;
 using System.Diagnostics;
 using System.Reflection.Emit;
 using System.Xml.XPath;
-using PropertyGridEx;
 
 namespace DLTestCase
 {

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Data.SqlClient;
 using System.IO.Ports;
 using DevelopmentLibraryServices;
-using DLSUtilities;
 		
 namespace DLTestCase {
 	/// <summary>

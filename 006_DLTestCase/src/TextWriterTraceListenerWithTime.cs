@@ -1,0 +1,44 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+
+namespace DLTestCase
+{
+    /// <summary>
+    /// Writes each trace line, stamped with the time, to a text box (the editor's trace tab).
+    /// </summary>
+    public class TextWriterTraceListenerWithTime : TraceListener
+    {
+        private TextBox m_TextBox;
+        private bool m_NewLine = true;
+
+        public TextWriterTraceListenerWithTime(TextBox textBox)
+        {
+            m_TextBox = textBox;
+        }
+
+        public override void Write(string message)
+        {
+            if (m_NewLine)
+                message = DateTime.Now.ToString("HH:mm:ss.fff") + " " + message;
+            m_NewLine = false;
+            Append(message);
+        }
+
+        public override void WriteLine(string message)
+        {
+            Write(message + Environment.NewLine);
+            m_NewLine = true;
+        }
+
+        private void Append(string text)
+        {
+            if (m_TextBox.IsDisposed)
+                return;
+            if (m_TextBox.InvokeRequired)
+                m_TextBox.BeginInvoke(new Action<string>(m_TextBox.AppendText), text);
+            else
+                m_TextBox.AppendText(text);
+        }
+    }
+}

@@ -1,0 +1,252 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.Platforms;
+using DLTestCase;
+using Miroria.TestManager;
+using Xunit;
+
+namespace DevelopmentLibrary.Tests
+{
+    // The test case as the test manager drives it: given a context (the platform instrument and
+    // the .par file), it loads; Validate and Main end in the licence check's refusal, and behind
+    // that check the tests run the engine (Engine.Execute), as BUILD.md says.
+    public class TestCaseTests : IDisposable
+    {
+        const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
+
+        class Context : ITestCaseContext
+        {
+            public List<string> Messages = new List<string>();
+            public List<string> Summaries = new List<string>();
+            public List<int> FinalStatus = new List<int>();
+            public IInstrument[] Instruments { get; set; }
+            public FileInfo ParameterFile { get; set; }
+            public void PostMessage(TestManagerEventType type, string message) { lock (Messages) Messages.Add(type + ": " + message); }
+            public void PostSummaryResultMessage(string name, string description, string value) { lock (Summaries) Summaries.Add(name + "|" + description + "|" + value); }
+            public void PostFinalStatus(int status) { FinalStatus.Add(status); }
+        }
+
+        readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 " + Path.GetRandomFileName());
+        readonly Context ctx = new Context();
+
+        public void Dispose()
+        {
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+
+        static string Step(string type, string cls, string content = "", string errorHandling = "Fail", string prms = "", int retries = 0, string runMode = "Normal")
+        {
+            return "<Step><Description>" + cls + "</Description><Type>" + type + "</Type><Subtype>" + cls + "</Subtype><RunMode>" + runMode + "</RunMode>" +
+                "<ErrorHandling>" + errorHandling + "</ErrorHandling><NumberOfRetries>" + retries + "</NumberOfRetries><Delay>0</Delay><ErrorDescription />" +
+                "<Params>" + prms + "</Params><Content><" + cls + " z:Type=\"DLTestCase." + cls + "\" z:Assembly=\"DLTestCase\" " + Z + ">" + content + "</" + cls + "></Content></Step>";
+        }
+
+        static string Flow(string cls, string content = "", string errorHandling = "Fail", string prms = "", int retries = 0)
+        {
+            return Step("FlowControl", cls, content, errorHandling, prms, retries);
+        }
+
+        static string Trace(string text, string prms = "")
+        {
+            return Flow("TRACE", "<MessageText>" + text + "</MessageText>", "Fail", prms);
+        }
+
+        static string Fails(string errorHandling = "Fail", int retries = 0)
+        {
+            return Flow("Return", "<ReturnValue>false</ReturnValue>", errorHandling, "", retries);
+        }
+
+        static string Param(string name, string value, string type = null)
+        {
+            return "<Param><Name>" + name + "</Name><Value>" + value + "</Value>" + (type == null ? "" : "<Type>" + type + "</Type>") + "</Param>";
+        }
+
+        static string Par(string test, string functions = "", string generalParams = "", string testParams = "")
+        {
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><TestCase><General><PlatformType>B-Series</PlatformType><Params>" + generalParams + "</Params></General>" +
+                "<Setup><NetworkConfiguration>Default</NetworkConfiguration></Setup>" +
+                "<Initial_x0020_Conditions><Steps /></Initial_x0020_Conditions>" +
+                "<Test_x0020_Conditions><Params>" + testParams + "</Params><Steps>" + test + "</Steps></Test_x0020_Conditions>" +
+                "<Cleanup_x0020_Conditions><Steps /></Cleanup_x0020_Conditions>" +
+                "<Test_x0020_Functions><Functions>" + functions + "</Functions></Test_x0020_Functions>" +
+                "<Test_x0020_Criteria><ErrorHandling>Default</ErrorHandling><ExecutionLimit>Iterations</ExecutionLimit><Iterations>1</Iterations>" +
+                "<MaxFailurePercentage>10</MaxFailurePercentage><EarlyTerminationEnabled>true</EarlyTerminationEnabled></Test_x0020_Criteria></TestCase>";
+        }
+
+        // Gives a new test case its context as the test manager does; the .par is read from the
+        // parameter file's folder.
+        BaseDLTestCase Load(string par)
+        {
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "CS8 Developer Template.par"), par);
+            ctx.ParameterFile = new FileInfo(Path.Combine(folder, "CS8 Developer Template.par"));
+            DLSUtilities dls = new DLSUtilities();
+            dls.DLSMain.SelectedPlatform = new CTestPlatform(dls.DLSMain);
+            ctx.Instruments = new IInstrument[] { dls };
+            BaseDLTestCase tc = new BaseDLTestCase();
+            tc.Context = ctx;
+            return tc;
+        }
+
+        List<string> Info()
+        {
+            return ctx.Messages.Where(m => m.StartsWith("INFORMATION: ") && !m.Contains(" - ") && !m.Contains("Conditions") && !m.Contains("Call Processing")).Select(m => m.Substring(13)).ToList();
+        }
+
+        [Fact]
+        public void ValidateAndMain_AreRefusedByTheLicenceCheck()
+        {
+            BaseDLTestCase tc = Load(File.ReadAllText("CS8 Developer Template.par"));
+            Exception e = Assert.Throws<Exception>(() => tc.Validate());
+            Assert.Equal("License does not support feature ID - 59 (Feature ID not found). Required feature IDs are: 59.", e.Message);
+            Assert.Equal(e.Message, Assert.Throws<Exception>(() => tc.Main()).Message);
+            Assert.Empty(ctx.FinalStatus);
+        }
+
+        [Fact]
+        public void Template_LoadsAndRunsItsStepsWithTheGeneralParams()
+        {
+            BaseDLTestCase tc = Load(File.ReadAllText("CS8 Developer Template.par"));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+            Assert.Equal(new[] { "CS8 Developer Template" }, Info());
+            Assert.Contains("Step Status|DLTestCase.TRACE|Pass", ctx.Summaries);
+            Assert.Equal("B-Series", tc.DLSRef.PlatformTypeInTC);
+        }
+
+        [Fact]
+        public void Validation_FindsAnIfWithoutEnd()
+        {
+            BaseDLTestCase tc = Load(Par(Flow("IfThen", "<Condition>true</Condition>") + Trace("\"x\"")));
+            Exception e = Assert.Throws<Exception>(() => ((CCompositeStep)tc.Steps[1]).Valid);
+            Assert.Equal("IfThen (Else) End step mismatch.", e.Message);
+        }
+
+        [Fact]
+        public void FlowControl_IfElseForBreakCallFunctionReturn()
+        {
+            string function = "<Function><Name>F</Name><Steps>" + Trace("\"in F\"") + Flow("Return") + Trace("\"never\"") + "</Steps></Function>";
+            BaseDLTestCase tc = Load(Par(
+                Flow("IfThen", "<Condition>1 &gt; 2</Condition>") + Trace("\"then\"") + Flow("Else") + Trace("\"else\"") + Flow("End") +
+                Flow("For", "<Iterations>5</Iterations>") + Trace("\"loop\"") + Flow("Break") + Flow("End") +
+                Flow("CallFunction", "<FunctionName>F</FunctionName>") + Trace("\"end\""), function));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+            Assert.Equal(new[] { "else", "For (Step 6) iteration index 0", "loop", "in F", "end" }, Info());
+        }
+
+        [Theory]
+        [InlineData("Fail", false, DLSResultEnum.dlsFAILED)]
+        [InlineData("Continue", true, DLSResultEnum.dlsSUCCESS)]
+        [InlineData("ContinueButFail", true, DLSResultEnum.dlsFAILED)]
+        public void ErrorHandling_DecidesWhetherTheSequenceGoesOnAndTheResult(string errorHandling, bool goesOn, DLSResultEnum result)
+        {
+            BaseDLTestCase tc = Load(Par(Fails(errorHandling) + Trace("\"after\"")));
+            Assert.Equal(result, tc.Engine.Execute());
+            Assert.Equal(goesOn, Info().Contains("after"));
+        }
+
+        [Fact]
+        public void ErrorHandling_RetryRunsTheStepAgainThenFails()
+        {
+            BaseDLTestCase tc = Load(Par(Fails("Retry", 2) + Trace("\"after\"")));
+            Assert.Equal(DLSResultEnum.dlsFAILED, tc.Engine.Execute());
+            Assert.Equal(3, ctx.Summaries.Count(s => s == "Current Step|DLTestCase.Return|Test 1"));
+            Assert.DoesNotContain("after", Info());
+        }
+
+        [Fact]
+        public void TryCatch_RetriesTheBodyThenRunsTheCatch()
+        {
+            BaseDLTestCase tc = Load(Par(Flow("Try", "", "Fail", "", 2) + Fails() + Trace("\"not reached\"") + Flow("Catch") + Trace("\"caught\"") + Flow("End") + Trace("\"after\"")));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+            Assert.Equal(2, ctx.Summaries.Count(s => s == "Current Step|DLTestCase.Return|Test 2"));
+            Assert.Equal(new[] { "caught", "after" }, Info());
+        }
+
+        [Fact]
+        public void Variables_PassInAndOutOfSteps()
+        {
+            BaseDLTestCase tc = Load(Par(
+                Flow("For", "<Iterations>3</Iterations>", "Fail", Param("Iteration", "N", "Out")) + Flow("End") +
+                Trace("\"\"", Param("MessageText", "N * 10 + X", "In")), "", Param("X", "5"), Param("N", "0")));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+            Assert.Equal("35", Info().Last());
+        }
+
+        [Fact]
+        public void PauseHoldsTheRunUntilResume()
+        {
+            BaseDLTestCase tc = Load(Par(Trace("\"ran\"")));
+            tc.Pause();
+            try
+            {
+                Thread run = new Thread(() => tc.Engine.Execute());
+                run.Start();
+                Thread.Sleep(1500);
+                Assert.Empty(Info());
+                tc.Resume();
+                Assert.True(run.Join(30000));
+                Assert.Equal(new[] { "ran" }, Info());
+            }
+            finally { tc.Resume(); }
+        }
+
+        [Fact]
+        public void SingleStepFile_LoadsIntoTheFirstPhase_AndValidationRefuses()
+        {
+            BaseDLTestCase tc = Load("<TestCase><Initial_x0020_Conditions><Steps>" + Trace("\"single\"") + "</Steps></Initial_x0020_Conditions></TestCase>");
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+            Assert.Equal(new[] { "single" }, Info());
+            Assert.Equal("Security Validation Failed.", Assert.Throws<Exception>(() => tc.Validate()).Message);
+        }
+
+        [Fact]
+        public void LoggingQuery_ChartsAStepPropertyUnderTheResultFolder()
+        {
+            string series = "<StepPropertyNames><DataSeries><Name>DL2.Test_Criteria.Iterations</Name><Label>Iterations</Label></DataSeries></StepPropertyNames>";
+            BaseDLTestCase tc = Load(Par(Step("Logging", "LoggingQuery", "<SamplingPeriod>1</SamplingPeriod>" + series)));
+            LoggingQuery lq = (LoggingQuery)((CCompositeStep)tc.Steps[1]).Steps[0];
+            try
+            {
+                Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+                Thread.Sleep(1500);
+            }
+            finally { lq.Tag = "Abort"; }
+            string chart = File.ReadAllText(Path.Combine(folder, "CoolGraphData.xml"));
+            Assert.Contains("<Series_ID>Iterations</Series_ID>", chart);
+            Assert.Contains("<Y_Axis_Value>1</Y_Axis_Value>", chart);
+        }
+
+        [Fact]
+        public void Editor_ListsTheStepsAndSavesTheSelectedOne()
+        {
+            BaseDLTestCase editor = new BaseDLTestCase(new DLSMain(), "");
+            editor.StepType = StepType.FlowControl;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(editor);
+                form.Show();
+                TreeNode flow = editor.treeView1.Nodes.Cast<TreeNode>().Single();
+                Assert.Equal("FlowControl", flow.Text);
+                TreeNode trace = TreeNodes(flow).First(n => n.Tag is TRACE);
+                editor.treeView1.SelectedNode = trace;
+                Assert.Same(trace.Tag, editor.propertyGrid1.SelectedObject);
+                ((TRACE)trace.Tag).MessageText = "saved text";
+                editor.Save();
+                Assert.Contains("<MessageText>saved text</MessageText>", editor.XmlContent);
+            }
+        }
+
+        static IEnumerable<TreeNode> TreeNodes(TreeNode node)
+        {
+            yield return node;
+            foreach (TreeNode child in node.Nodes)
+                foreach (TreeNode n in TreeNodes(child))
+                    yield return n;
+        }
+    }
+}
