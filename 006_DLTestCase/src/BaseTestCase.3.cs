@@ -475,18 +475,21 @@ namespace DLTestCase
 
             CodeDomProvider provider = CodeDomProvider.CreateProvider("C#");
 
+            // The step assemblies found, System, this library and DevelopmentLibraryServices.
             string[] AssemblyNames = m_assemblyNames.ToArray();
-            Array.Resize(ref AssemblyNames, AssemblyNames.Length + 1);
-            AssemblyNames[AssemblyNames.Length - 1] = "System.Reflection";
+            Array.Resize(ref AssemblyNames, AssemblyNames.Length + 3);
+            AssemblyNames[AssemblyNames.Length - 3] = "System.dll";
+            AssemblyNames[AssemblyNames.Length - 2] = typeof(BaseTestCase).Assembly.Location;
+            AssemblyNames[AssemblyNames.Length - 1] = typeof(BaseStep).Assembly.Location;
 
-            CompilerParameters parameters = new CompilerParameters(m_assemblyNames.ToArray());
+            CompilerParameters parameters = new CompilerParameters(AssemblyNames);
             parameters.MainClass = extStepName;
             parameters.GenerateExecutable = false;
             if (checkSave.Checked)
             {
                 // When saving, the DLL is written under the step's class name in the modules
                 // folder; otherwise it compiles in memory.
-                parameters.OutputAssembly = "c:\\Program Files\\Miroria Communications\\Test Manager\\Modules\\CS8 Development Library UI\\" + extStepName + ".dll";
+                parameters.OutputAssembly = Path.Combine(InstallFolder, extStepName + ".dll");
                 parameters.GenerateInMemory = false;
             }
             else
@@ -510,7 +513,7 @@ namespace DLTestCase
                 {
                     // The source is written next to the DLL after every successful compile,
                     // whether or not Save is checked.
-                    File.WriteAllText("c:\\Program Files\\Miroria Communications\\Test Manager\\Modules\\CS8 Development Library UI\\" + extStepName + ".cs", code);
+                    File.WriteAllText(Path.Combine(InstallFolder, extStepName + ".cs"), code);
                     Assembly assembly;
                     if (checkSave.Checked)
                         // use the saved dll to debug steps written from the textbox

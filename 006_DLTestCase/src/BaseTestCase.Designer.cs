@@ -74,6 +74,7 @@ namespace DLTestCase
             this.richTextBox1.Dock = DockStyle.Fill;
             this.richTextBox1.AcceptsTab = true;
             this.richTextBox1.Font = new Font(FontFamily.GenericMonospace, 9F);
+            this.btnExecute2.Name = "btnExecute2";
             this.btnExecute2.Text = "Compile && Run";
             this.btnExecute2.SetBounds(4, 4, 110, 24);
             this.btnExecute2.Click += new EventHandler(this.btnExecute2_Click);
@@ -88,10 +89,12 @@ namespace DLTestCase
             this.tabPage2.Text = "Code";
             this.tabPage2.Controls.Add(this.splitContainer2);
 
+            this.tabControl1.Name = "tabControl1";
             this.tabControl1.Dock = DockStyle.Fill;
             this.tabControl1.TabPages.Add(this.tabPage1);
             this.tabControl1.TabPages.Add(this.tabPage2);
 
+            this.textBox1.Name = "textBox1";
             this.textBox1.Dock = DockStyle.Fill;
             this.textBox1.Multiline = true;
             this.textBox1.ReadOnly = true;

@@ -7,6 +7,7 @@ namespace DLTestCase
     internal static class Resources
     {
         internal const string CodeString =
+            "#define TRACE\n" +
             "using System;\n" +
             "using DevelopmentLibraryServices;\n" +
             "using DLTestCase;\n" +
@@ -20,7 +21,7 @@ namespace DLTestCase
             "        public override DLSResultEnum Invoke()\n" +
             "        {\n" +
             "            base.Invoke();\n" +
-            "            TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, \"ExternalStep executed\");\n" +
+            "            System.Diagnostics.Trace.WriteLine(\"ExternalStep executed\");\n" +
             "            return DLSResultEnum.dlsSUCCESS;\n" +
             "        }\n" +
             "    }\n" +

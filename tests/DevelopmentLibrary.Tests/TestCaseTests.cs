@@ -241,6 +241,21 @@ namespace DevelopmentLibrary.Tests
             }
         }
 
+        [Fact]
+        public void Editor_CodeTabCompilesAndRunsTheSnippet()
+        {
+            BaseDLTestCase editor = new BaseDLTestCase(new DLSMain(), "");
+            editor.StepType = StepType.Composite;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(editor);
+                form.Show();
+                ((TabControl)editor.Controls.Find("tabControl1", true)[0]).SelectedIndex = 1;
+                ((Button)editor.Controls.Find("btnExecute2", true)[0]).PerformClick();
+                Assert.Contains("ExternalStep executed", editor.Controls.Find("textBox1", true)[0].Text);
+            }
+        }
+
         static IEnumerable<TreeNode> TreeNodes(TreeNode node)
         {
             yield return node;
