@@ -4,8 +4,6 @@ namespace DevelopmentLibraryServices.Platforms
     using System.Diagnostics;
     using System.IO;
     using System.Xml.Serialization;
-    using Miroria.ATL;
-    using Miroria.TCUInterface;
 
     public partial class C8100_BSeries : BasePlatform
     {
@@ -45,7 +43,7 @@ namespace DevelopmentLibraryServices.Platforms
                         DLSMain.InstrumentAPITrace("Setting RF Interconnect Panel to PRESENT_MODE");
                         m_RF_Interconnect_Panel_Path_1st = RF_Interconnect_Panel_ModeEnum.InterConnect_PRESENT;
                         DevelopmentLibraryServices.Instruments.RFInterconnectPanel RFIP = new Instruments.RFInterconnectPanel(m_DLSRef);
-                        RFIP.RF_Interconnect_Panel = Instruments.RFInterconnectPanel.RF_Interconnect_Panel_Enum.FirstRFIP;
+                        RFIP.RF_Interconnect_Panel = DevelopmentLibraryServices.Instruments.RFInterconnectPanel.RF_Interconnect_Panel_Enum.FirstRFIP;
                         // Both panels share one instrument key, so whichever panel is enabled
                         // first owns the entry. Enabling the other one later records its state but
                         // does not register its own instance.
@@ -87,7 +85,7 @@ namespace DevelopmentLibraryServices.Platforms
                         DLSMain.InstrumentAPITrace("Setting RF Interconnect Panel to PRESENT_MODE");
                         m_RF_Interconnect_Panel_Path_2nd = RF_Interconnect_Panel_ModeEnum.InterConnect_PRESENT;
                         DevelopmentLibraryServices.Instruments.RFInterconnectPanel RFIP = new Instruments.RFInterconnectPanel(m_DLSRef);
-                        RFIP.RF_Interconnect_Panel = Instruments.RFInterconnectPanel.RF_Interconnect_Panel_Enum.SecondRFIP;
+                        RFIP.RF_Interconnect_Panel = DevelopmentLibraryServices.Instruments.RFInterconnectPanel.RF_Interconnect_Panel_Enum.SecondRFIP;
                         if (m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_RF_Interconnect_Panel] == null)
                             m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_RF_Interconnect_Panel, RFIP);
                         retValue = true;
@@ -152,7 +150,7 @@ namespace DevelopmentLibraryServices.Platforms
                             if (m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR8068_TCU] == null)
                                 m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_SR8068_TCU, new DevelopmentLibraryServices.Instruments.C80x8TCU(m_DLSRef));
                             //Setting default Calibration File for 8068
-                            m_CalibrationFilePath = "C:\\Users\\Public\\Documents\\Example Vendor\\Development Library Services\\Cross Platform TCU Calibration Files\\DefaultCalibration_8068.xml";
+                            m_CalibrationFilePath = DLSMain.GetDefaultDLSDataPath() + "Cross Platform TCU Calibration Files\\DefaultCalibration_8068.xml";
                             DLSMain.InstrumentAPITrace("Setting Default Calibration file path to ", m_CalibrationFilePath);
                             // Marking the path dirty tells later code that the calibration file
                             // has to be reloaded. Only the 8068 sets a default file; the 8078
