@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Security.Cryptography;
+using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.Platforms;
+using DLTestCase;
+using Miroria.TestManager;
+using PacketDotNet;
+using SharpPcap;
+using SharpPcap.LibPcap;
+using Xunit;
+
+namespace DevelopmentLibrary.Tests
+{
+    // The test-case steps as a test case runs them: a .par holding the step, loaded through the
+    // test manager's context and run by the engine behind the licence check (BUILD.md). Each test
+    // writes the capture the step reads (result folder\EthernetPacketLog\EthernetPacket0.pcap)
+    // with SharpPcap and PacketDotNet, as the Ethernet packet logging step would have.
+    public class StepsTests : IDisposable
+    {
+        const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
+        const string Ue = "fd00::10", Peer = "fd00:0:20:1:0:4543:484f:1";
+
+        class Context : ITestCaseContext
+        {
+            public List<string> Messages = new List<string>();
+            public IInstrument[] Instruments { get; set; }
+            public FileInfo ParameterFile { get; set; }
+            public void PostMessage(TestManagerEventType type, string message) { lock (Messages) Messages.Add(type + ": " + message); }
+            public void PostSummaryResultMessage(string name, string description, string value) { }
+            public void PostFinalStatus(int status) { }
+        }
+
+        readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 steps " + Path.GetRandomFileName());
+        readonly Context ctx = new Context();
+
+        public void Dispose()
+        {
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+
+        // Runs one query step of DLTestCaseSteps, its properties given as XML elements.
+        DLSResultEnum Query(string cls, string properties)
+        {
+            string step = "<Step><Description>" + cls + "</Description><Type>Query</Type><Subtype>" + cls + "</Subtype><RunMode>Normal</RunMode>" +
+                "<ErrorHandling>Fail</ErrorHandling><NumberOfRetries>0</NumberOfRetries><Delay>0</Delay><ErrorDescription /><Params />" +
+                "<Content><" + cls + " z:Type=\"DLTestCaseSteps.QuerySteps." + cls + "\" z:Assembly=\"DLTestCaseSteps\" " + Z + ">" + properties + "</" + cls + "></Content></Step>";
+            string par = "<?xml version=\"1.0\" encoding=\"utf-8\"?><TestCase><General><PlatformType>B-Series</PlatformType><Params /></General>" +
+                "<Setup><NetworkConfiguration>Default</NetworkConfiguration></Setup><Initial_x0020_Conditions><Steps /></Initial_x0020_Conditions>" +
+                "<Test_x0020_Conditions><Steps>" + step + "</Steps></Test_x0020_Conditions><Cleanup_x0020_Conditions><Steps /></Cleanup_x0020_Conditions>" +
+                "<Test_x0020_Functions><Functions /></Test_x0020_Functions><Test_x0020_Criteria><ErrorHandling>Default</ErrorHandling>" +
+                "<ExecutionLimit>Iterations</ExecutionLimit><Iterations>1</Iterations><MaxFailurePercentage>10</MaxFailurePercentage>" +
+                "<EarlyTerminationEnabled>true</EarlyTerminationEnabled></Test_x0020_Criteria></TestCase>";
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "CS8 Developer Template.par"), par);
+            ctx.ParameterFile = new FileInfo(Path.Combine(folder, "CS8 Developer Template.par"));
+            DLSUtilities dls = new DLSUtilities();
+            dls.DLSMain.SelectedPlatform = new CTestPlatform(dls.DLSMain);
+            ctx.Instruments = new IInstrument[] { dls };
+            BaseDLTestCase tc = new BaseDLTestCase();
+            tc.Context = ctx;
+            return tc.Engine.Execute();
+        }
+
+        // Frames are written 'ms' milliseconds apart.
+        void Capture(int ms, params byte[][] frames)
+        {
+            string path = Path.Combine(folder, "EthernetPacketLog", "EthernetPacket0.pcap");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            CaptureFileWriterDevice writer = new CaptureFileWriterDevice(path);
+            writer.Open(new DeviceConfiguration { LinkLayerType = LinkLayers.Ethernet });
+            DateTime time = new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            foreach (byte[] frame in frames)
+            {
+                writer.Write(new RawCapture(LinkLayers.Ethernet, new PosixTimeval(time), frame));
+                time = time.AddMilliseconds(ms);
+            }
+            writer.Close();
+        }
+
+        static byte[] Rtp(ushort seq, int ssrc = 0x1234, int payloadType = 8, bool marker = false, byte[] payload = null)
+        {
+            payload = payload ?? new byte[] { 1, 2, 3, 4 };
+            byte[] b = new byte[12 + payload.Length];
+            b[0] = 0x80;
+            b[1] = (byte)((marker ? 0x80 : 0) | payloadType);
+            b[2] = (byte)(seq >> 8);
+            b[3] = (byte)seq;
+            b[8] = (byte)(ssrc >> 24);
+            b[9] = (byte)(ssrc >> 16);
+            b[10] = (byte)(ssrc >> 8);
+            b[11] = (byte)ssrc;
+            Array.Copy(payload, 0, b, 12, payload.Length);
+            return b;
+        }
+
+        static IPPacket Ip(string source, string destination, Packet payload)
+        {
+            IPAddress s = IPAddress.Parse(source), d = IPAddress.Parse(destination);
+            IPPacket ip = s.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6 ? (IPPacket)new IPv6Packet(s, d) : new IPv4Packet(s, d);
+            ip.PayloadPacket = payload;
+            payload.UpdateCalculatedValues();
+            ip.UpdateCalculatedValues();
+            return ip;
+        }
+
+        static IPPacket Udp(string source, string destination, ushort sourcePort, ushort destinationPort, byte[] data)
+        {
+            return Ip(source, destination, new UdpPacket(sourcePort, destinationPort) { PayloadData = data });
+        }
+
+        static byte[] Frame(IPPacket ip)
+        {
+            EthernetPacket eth = new EthernetPacket(PhysicalAddress.Parse("020000000001"), PhysicalAddress.Parse("020000000002"),
+                ip is IPv6Packet ? EthernetType.IPv6 : EthernetType.IPv4);
+            eth.PayloadPacket = ip;
+            return eth.Bytes;
+        }
+
+        // The inner packet in a GTP-U G-PDU between eNodeB 10.0.0.1 and the gateway 10.0.0.2.
+        static byte[] Gtp(IPPacket inner)
+        {
+            byte[] i = inner.Bytes;
+            byte[] b = new byte[8 + i.Length];
+            b[0] = 0x30;
+            b[1] = 0xFF;
+            b[2] = (byte)(i.Length >> 8);
+            b[3] = (byte)i.Length;
+            b[7] = 1;
+            Array.Copy(i, 0, b, 8, i.Length);
+            return Frame(Udp("10.0.0.1", "10.0.0.2", 2152, 2152, b));
+        }
+
+        // An ESP packet (RFC 4303, tunnel mode) with a 96-bit ICV; alg null is NULL encryption.
+        static byte[] Esp(IPPacket inner, SymmetricAlgorithm alg, byte[] key)
+        {
+            byte[] i = inner.Bytes;
+            int block = alg == null ? 4 : alg.BlockSize / 8;
+            int pad = (block - (i.Length + 2) % block) % block;
+            byte[] plain = new byte[i.Length + pad + 2];
+            Array.Copy(i, plain, i.Length);
+            for (int k = 0; k < pad; k++)
+                plain[i.Length + k] = (byte)(k + 1);
+            plain[plain.Length - 2] = (byte)pad;
+            plain[plain.Length - 1] = 4;
+            byte[] body = plain;
+            if (alg != null)
+            {
+                alg.Key = key;
+                alg.Mode = CipherMode.CBC;
+                alg.Padding = PaddingMode.None;
+                byte[] cipher = alg.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
+                body = alg.IV.Concat(cipher).ToArray();
+            }
+            byte[] esp = new byte[] { 0, 0, 0x10, 0x01, 0, 0, 0, 1 }.Concat(body).Concat(new byte[12]).ToArray();
+            IPv4Packet outer = new IPv4Packet(IPAddress.Parse("10.0.0.1"), IPAddress.Parse("10.0.0.2"))
+            {
+                Protocol = ProtocolType.IPSecEncapsulatingSecurityPayload,
+                PayloadData = esp
+            };
+            outer.UpdateCalculatedValues();
+            return Frame(outer);
+        }
+
+        static byte[] Hex(string hex)
+        {
+            return Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(2 * i, 2), 16)).ToArray();
+        }
+
+        bool Posted(string message)
+        {
+            return ctx.Messages.Any(m => m.EndsWith(message));
+        }
+
+        // 1. Capture queries: an RTP stream in a GTP capture, uplink to the peer.
+        [Fact]
+        public void RtpPacketInfo_ChecksTheStreamInAGtpCapture()
+        {
+            Capture(20, Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(1))), Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(2))), Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(3))));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, Query("QueryRTPPacketInfo",
+                "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort><VerifySSRC>true</VerifySSRC><VerifySequenceNumber>true</VerifySequenceNumber>"));
+            Assert.True(Posted("Sequence numbers are all sequentially numbered"));
+            Assert.True(File.Exists(Path.Combine(folder, "RTPLog", "RTPPacket0.rtp")));
+        }
+
+        [Fact]
+        public void RtpPacketInfo_ASequenceGapFails()
+        {
+            Capture(20, Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(1))), Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(2))), Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(4))));
+            Assert.Equal(DLSResultEnum.dlsFAILED, Query("QueryRTPPacketInfo",
+                "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort><VerifySequenceNumber>true</VerifySequenceNumber>"));
+        }
+
+        [Theory]
+        [InlineData(20, true)]
+        [InlineData(30, false)]
+        public void RtpTransferInterval_EachGapWithinTolerance(int ms, bool passes)
+        {
+            Capture(ms, Gtp(Udp(Ue, Peer, 7000, 7000, Rtp(1))), Gtp(Udp(Ue, Peer, 7000, 7000, Rtp(2))), Gtp(Udp(Ue, Peer, 7000, 7000, Rtp(3))));
+            Assert.Equal(passes ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Query("QueryRTPTransferInterval",
+                "<Interval>20</Interval><ToleranceUpper>2</ToleranceUpper><ToleranceLower>2</ToleranceLower><Verification>EachTwo</Verification>"));
+            Assert.Equal(!passes, Posted("The Time Interval between Two RTP Packets (Uplink) is 30 Milliseconds"));
+        }
+
+        [Fact]
+        public void EthernetPacketInfo_ACaptureWithNoMatchingPacketFails()
+        {
+            Capture(20, Frame(Udp("10.0.0.1", "10.0.0.2", 5060, 5060, new byte[] { 13, 10, 13, 10 })));
+            Assert.Equal(DLSResultEnum.dlsFAILED, Query("QueryEthernetPacketInfo", "<ReferenceIP>10.0.0.9</ReferenceIP>"));
+            Assert.True(Posted("No matching Uplink Ethernet packets found"));
+        }
+
+        [Theory]
+        [InlineData("PlainText", "00")]
+        [InlineData("AES_CBC", "000102030405060708090a0b0c0d0e0f")]
+        [InlineData("DES_CBC", "0001020304050607")]
+        [InlineData("TripleDES_CBC", "000102030405060708090a0b0c0d0e0f1011121314151617")]
+        public void EspPacketInfo_DecodesEachEncryption(string encryption, string key)
+        {
+            SymmetricAlgorithm alg = encryption == "AES_CBC" ? Aes.Create() : encryption == "DES_CBC" ? DES.Create()
+                : encryption == "TripleDES_CBC" ? (SymmetricAlgorithm)TripleDES.Create() : null;
+            Capture(20, Esp(Udp("192.168.1.10", "192.168.1.20", 5060, 5060, new byte[] { 13, 10, 13, 10 }), alg, Hex(key)));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, Query("QueryESPPacketInfo",
+                "<ReferenceIP>10.0.0.1</ReferenceIP><SPI>1001</SPI><EncryptionAlgorithm>" + encryption + "</EncryptionAlgorithm><EncryptionKey>" + key +
+                "</EncryptionKey><AuthenticationAlgorithm>Any96bits</AuthenticationAlgorithm><InnerDestinationIPAddress>192.168.1.20</InnerDestinationIPAddress>" +
+                "<InnerDestinationPort>5060</InnerDestinationPort>"));
+            Assert.True(Posted("All ESP Inner Destination IP Addresses match 192.168.1.20"));
+        }
+    }
+}
