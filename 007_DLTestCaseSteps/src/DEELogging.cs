@@ -172,6 +172,12 @@ namespace DLTestCaseSteps
 
         #endregion
         #region Public Methods
+        public virtual System.Collections.Hashtable Options
+        {
+            get { return null; }
+            set { }
+        }
+
         public virtual DevelopmentLibraryServices.DLSResultEnum StartLogging()
         {
             try

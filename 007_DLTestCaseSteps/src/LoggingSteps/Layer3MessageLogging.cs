@@ -60,7 +60,7 @@ namespace DLTestCaseSteps.LoggingSteps
             UMTSMessages.Color=System.Drawing.Color.Blue;
             UMTSMessages.Label ="UMTS";
             UMTSMessages.Name="UMTS";
-            UMTSMessages.Position=DLTestCase.LoggingQuery.Position.Left;
+            UMTSMessages.Position=DLTestCase.LoggingQuery.Position.Middle;
 
             DataSeries GSMMessages = new DataSeries();
             GSMMessages.Color = System.Drawing.Color.Red;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using DevelopmentLibraryServices;
 using DLTestCase;
@@ -141,6 +142,17 @@ namespace DLTestCaseSteps.LoggingSteps
             // The whole list is written back, replacing the old file content.
             XmlSerializerService.Service.SerializeToFile(aqReportDatas, fileName);
             return DLSResultEnum.Pass ;
+        }
+
+        public Hashtable Options
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
+        }
+
+        public DLSResultEnum StopLogging()
+        {
+            throw new NotImplementedException();
         }
         #endregion
         /// <summary>
