@@ -35,12 +35,14 @@ namespace DevelopmentLibrary.Tests
             public void PostFinalStatus(int status) { }
         }
 
-        readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 steps " + Path.GetRandomFileName());
+        // The result folder (where the .par is) sits in a run folder, which holds the session
+        // context files.
+        readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 steps " + Path.GetRandomFileName(), "Result");
         readonly Context ctx = new Context();
 
         public void Dispose()
         {
-            try { Directory.Delete(folder, true); } catch (IOException) { }
+            try { Directory.Delete(Path.GetDirectoryName(folder), true); } catch (IOException) { }
         }
 
         // Runs one query step of DLTestCaseSteps, its properties given as XML elements.
@@ -174,6 +176,21 @@ namespace DevelopmentLibrary.Tests
         bool Posted(string message)
         {
             return ctx.Messages.Any(m => m.EndsWith(message));
+        }
+
+        // 3. File queries: a parameter of the session's UE file, found by its dotted path.
+        [Theory]
+        [InlineData("UE.Tab.Radio.Band", true)]
+        [InlineData("UE.Tab.Radio.Channel", false)]
+        public void SessionContextParameter_ReadsTheUEFileByPath(string parameter, bool found)
+        {
+            string session = Path.Combine(Path.GetDirectoryName(folder), "Session Context");
+            Directory.CreateDirectory(session);
+            File.WriteAllText(Path.Combine(session, "UE.ue"), "<UE_x0020_Parameter_x0020_Sections xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" " +
+                "xsi:schemaLocation=\"uuid:5d3c file:///C:/Program%20Files/Test%20Manager/Modules/UE/Tab.xsd\" Version=\"1\">" +
+                "<Tab xmlns=\"uuid:5d3c\"><Radio><Band>4</Band></Radio></Tab></UE_x0020_Parameter_x0020_Sections>");
+            Assert.Equal(found ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED,
+                Query("QuerySessionContextParameter", "<QueryParameter>" + parameter + "</QueryParameter>"));
         }
 
         // 1. Capture queries: an RTP stream in a GTP capture, uplink to the peer.

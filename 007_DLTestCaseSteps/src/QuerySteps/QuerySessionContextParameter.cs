@@ -69,17 +69,9 @@ namespace DLTestCaseSteps.QuerySteps
             string strResultFolder = ((BaseTestCase)TCRef).ResultFolder;
             System.IO.DirectoryInfo objResultFolder = new System.IO.DirectoryInfo(strResultFolder);
 
-            dot[0] = '\\'; // path name seperator
-            string[] strResultFolderList = strResultFolder.Split(dot, StringSplitOptions.RemoveEmptyEntries);
-
-            // Rebuild the path from every segment but the last, so the session files are looked up
-            // in the parent of the test case's result folder. For example, "C:\Runs\Run1\Step3"
-            // becomes "C:\Runs\Run1".
-            strResultFolder = strResultFolderList[0];
-            for (int nFolder = 1; nFolder < strResultFolderList.Length - 1; nFolder++)
-            {
-                strResultFolder += "\\" + strResultFolderList[nFolder];
-            }
+            // The session files are looked up in the parent of the test case's result folder. For
+            // example, "C:\Runs\Run1\Step3" gives "C:\Runs\Run1".
+            strResultFolder = objResultFolder.Parent.FullName;
             string pathToLogFolder = strResultFolder;
 
             /* Search Function
