@@ -45,12 +45,24 @@ namespace DevelopmentLibrary.Tests
             try { Directory.Delete(Path.GetDirectoryName(folder), true); } catch (IOException) { }
         }
 
-        // Runs one query step of DLTestCaseSteps, its properties given as XML elements.
+        // A step of DLTestCaseSteps (type Query, Logging, ...; class in its namespace), its
+        // properties given as XML elements.
+        static string Step(string type, string ns, string cls, string properties)
+        {
+            return "<Step><Description>" + cls + "</Description><Type>" + type + "</Type><Subtype>" + cls + "</Subtype><RunMode>Normal</RunMode>" +
+                "<ErrorHandling>Fail</ErrorHandling><NumberOfRetries>0</NumberOfRetries><Delay>0</Delay><ErrorDescription /><Params />" +
+                "<Content><" + cls + " z:Type=\"DLTestCaseSteps." + ns + cls + "\" z:Assembly=\"DLTestCaseSteps\" " + Z + ">" + properties + "</" + cls + "></Content></Step>";
+        }
+
         DLSResultEnum Query(string cls, string properties)
         {
-            string step = "<Step><Description>" + cls + "</Description><Type>Query</Type><Subtype>" + cls + "</Subtype><RunMode>Normal</RunMode>" +
-                "<ErrorHandling>Fail</ErrorHandling><NumberOfRetries>0</NumberOfRetries><Delay>0</Delay><ErrorDescription /><Params />" +
-                "<Content><" + cls + " z:Type=\"DLTestCaseSteps.QuerySteps." + cls + "\" z:Assembly=\"DLTestCaseSteps\" " + Z + ">" + properties + "</" + cls + "></Content></Step>";
+            return Run(Step("Query", "QuerySteps.", cls, properties));
+        }
+
+        // Runs the steps as a test case's test conditions.
+        DLSResultEnum Run(string steps)
+        {
+            string step = steps;
             string par = "<?xml version=\"1.0\" encoding=\"utf-8\"?><TestCase><General><PlatformType>B-Series</PlatformType><Params /></General>" +
                 "<Setup><NetworkConfiguration>Default</NetworkConfiguration></Setup><Initial_x0020_Conditions><Steps /></Initial_x0020_Conditions>" +
                 "<Test_x0020_Conditions><Steps>" + step + "</Steps></Test_x0020_Conditions><Cleanup_x0020_Conditions><Steps /></Cleanup_x0020_Conditions>" +
@@ -176,6 +188,20 @@ namespace DevelopmentLibrary.Tests
         bool Posted(string message)
         {
             return ctx.Messages.Any(m => m.EndsWith(message));
+        }
+
+        // 4. Logging: the iteration report gathers each iteration's KPIs; a failed KPI result
+        // turns a passed iteration to Fail.
+        [Fact]
+        public void LogIterationResult_WritesTheIterationReport()
+        {
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, Run(
+                Step("Logging", "LoggingSteps.", "LogIterationResult", "<IterationNumber>1</IterationNumber><Result>Pass</Result><KPIName>Throughput</KPIName><KPIValue>10</KPIValue>") +
+                Step("Logging", "LoggingSteps.", "LogIterationResult", "<IterationNumber>1</IterationNumber><Result>Fail</Result><KPIName>Latency</KPIName><KPIValue>90</KPIValue><IsPass>false</IsPass>")));
+            DLTestCaseSteps.DTO.IterationReportData report = DLTestCaseSteps.Util.XmlSerializerService.Service
+                .DeserializeFromFile<DLTestCaseSteps.DTO.IterationReportData>(Path.Combine(folder, "IterationReportData.xml"));
+            Assert.Equal("Fail", report.IterationResultList.Single().Result);
+            Assert.Equal(new[] { "Throughput", "Latency" }, report.IterationResultList[0].KPIResultInfoList.Select(k => k.KPIName));
         }
 
         // 3. File queries: a parameter of the session's UE file, found by its dotted path.
