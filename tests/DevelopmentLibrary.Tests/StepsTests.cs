@@ -204,6 +204,27 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "Throughput", "Latency" }, report.IterationResultList[0].KPIResultInfoList.Select(k => k.KPIName));
         }
 
+        // 4. Logging: the Ethernet packet log is captured on the device with the configured
+        // address (here the loopback one) until logging is switched off, and the queries read it.
+        [Fact]
+        public void LogEthernetPacket_CapturesForTheQueries()
+        {
+            string config = System.Security.SecurityElement.Escape("<EthernetPacketLoggingConfiguration><IPAddress>127.0.0.1</IPAddress>" +
+                "<IsPromiscuousMode>false</IsPromiscuousMode><Filter>udp port 9999</Filter></EthernetPacketLoggingConfiguration>");
+            using (System.Net.Sockets.UdpClient udp = new System.Net.Sockets.UdpClient())
+            using (System.Threading.Timer sender = new System.Threading.Timer(_ => udp.Send(new byte[] { 1, 2, 3, 4 }, 4, "127.0.0.1", 9999), null, 0, 100))
+            {
+                Assert.Equal(DLSResultEnum.dlsSUCCESS, Run(
+                    Step("Logging", "LoggingSteps.", "LogEthernetPacket", "<LoggingEnabled>true</LoggingEnabled><Timeout>0</Timeout><StepContent>" + config + "</StepContent>") +
+                    "<Step><Description>Wait</Description><Type>FlowControl</Type><Subtype>Wait</Subtype><RunMode>Normal</RunMode><ErrorHandling>Fail</ErrorHandling>" +
+                    "<NumberOfRetries>0</NumberOfRetries><Delay>0</Delay><ErrorDescription /><Params /><Content><Wait z:Type=\"DLTestCase.Wait\" z:Assembly=\"DLTestCase\" " + Z +
+                    "><SyncTimeOut>1</SyncTimeOut></Wait></Content></Step>" +
+                    Step("Logging", "LoggingSteps.", "LogEthernetPacket", "<LoggingEnabled>false</LoggingEnabled>") +
+                    Step("Query", "QuerySteps.", "QueryEthernetPacketInfo", "<ReferenceIP>127.0.0.1</ReferenceIP><DestinationPort>9999</DestinationPort>")));
+            }
+            Assert.True(ctx.Messages.Contains("RESULT: All Destination Portes match 9999"));
+        }
+
         // 3. File queries: a parameter of the session's UE file, found by its dotted path.
         [Theory]
         [InlineData("UE.Tab.Radio.Band", true)]

@@ -112,7 +112,7 @@ namespace DLTestCaseSteps.QuerySteps
 							}
 						}
 
-						TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Source IP Addresses match " + address);
+						TCRef.PostMessage(BaseDLTestCase.eEvents.RESULT, "All Source IP Addresses match " + address);
 					}
 					else
 					{
@@ -127,7 +127,7 @@ namespace DLTestCaseSteps.QuerySteps
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source IP Address " + address + " not found (expected)");
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.RESULT, "Source IP Address " + address + " not found (expected)");
 					}
 				}
 
@@ -145,7 +145,7 @@ namespace DLTestCaseSteps.QuerySteps
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Source Portes match " + SourcePort);
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.RESULT, "All Source Portes match " + SourcePort);
 					}
 					else
 					{
@@ -158,7 +158,7 @@ namespace DLTestCaseSteps.QuerySteps
 							}
 						}
 
-						TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source Port " + SourcePort + " not found (expected)");
+						TCRef.PostMessage(BaseDLTestCase.eEvents.RESULT, "Source Port " + SourcePort + " not found (expected)");
 					}
 				}
 
@@ -177,7 +177,7 @@ namespace DLTestCaseSteps.QuerySteps
 							}
 						}
 
-						TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Destination IP Addresses match " + address);
+						TCRef.PostMessage(BaseDLTestCase.eEvents.RESULT, "All Destination IP Addresses match " + address);
 					}
 					else
 					{
@@ -190,7 +190,7 @@ namespace DLTestCaseSteps.QuerySteps
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination IP Address " + address + " not found (expected)");
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.RESULT, "Destination IP Address " + address + " not found (expected)");
 					}
 				}
 
@@ -207,7 +207,7 @@ namespace DLTestCaseSteps.QuerySteps
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Destination Portes match " + DestinationPort);
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.RESULT, "All Destination Portes match " + DestinationPort);
 					}
 					else
 					{
@@ -220,7 +220,7 @@ namespace DLTestCaseSteps.QuerySteps
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination Port " + DestinationPort + " not found (expected)");
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.RESULT, "Destination Port " + DestinationPort + " not found (expected)");
 					}
 				}
 
@@ -235,7 +235,7 @@ namespace DLTestCaseSteps.QuerySteps
 				return false;
 			}
 
-			TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "No matching " + direction.ToString() + " Ethernet packets found (expected)");
+			TCRef.PostMessage(BaseDLTestCase.eEvents.RESULT, "No matching " + direction.ToString() + " Ethernet packets found (expected)");
 			return true;
 		}
 	} // class QueryEthernetPacketInfo
