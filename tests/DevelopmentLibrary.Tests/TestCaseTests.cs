@@ -217,7 +217,7 @@ namespace DevelopmentLibrary.Tests
             }
             finally { lq.Tag = "Abort"; }
             string chart = File.ReadAllText(Path.Combine(folder, "CoolGraphData.xml"));
-            Assert.Contains("<Series_ID>Iterations</Series_ID>", chart);
+            Assert.Contains("<Series_Label>Iterations</Series_Label>", chart);
             Assert.Contains("<Y_Axis_Value>1</Y_Axis_Value>", chart);
         }
 
