@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
+using DevelopmentLibraryServices;
 
 namespace DLTestCase
 {
@@ -67,21 +68,22 @@ namespace DLTestCase
         internal delegate void del_voidString(string text);
 
         /// <summary>
-        /// True when every peripheral the steps require is among the instruments the test
-        /// manager handed over (Instruments after the first) or the selected platform's.
+        /// True when the selected platform holds the network emulator each name stands for
+        /// (E2010S_NE, SR3420 and SR3452_1, the names CCompositeStep gives the SS steps' needs).
         /// </summary>
         protected bool ValidateHelper(HashSet<string> peripherals)
         {
-            List<string> present = new List<string>();
-            if (PeripheralsRef != null)
-                foreach (Miroria.TestManager.IInstrument inst in PeripheralsRef)
-                    if (inst != null && inst.InstrumentInstance != null)
-                        present.Add(inst.InstrumentInstance.GetType().Name);
+            Dictionary<string, DLSMain.SupportedInstruments> emulators = new Dictionary<string, DLSMain.SupportedInstruments>
+            {
+                { "E2010S_NE", DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR },
+                { "SR3420", DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR },
+                { "SR3452_1", DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR }
+            };
             foreach (string name in peripherals)
             {
-                if (!present.Contains(name))
+                if (!emulators.ContainsKey(name) || m_DevLibSvcsRef.SelectedPlaform == null || m_DevLibSvcsRef.SelectedPlaform.Instruments[emulators[name]] == null)
                 {
-                    PostMessage(eEvents.ERROR, "Required peripheral " + name + " is not present.");
+                    PostMessage(eEvents.ERROR, "The platform has no " + name + ".");
                     return false;
                 }
             }
