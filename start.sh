@@ -8,4 +8,6 @@ if ! command -v mono >/dev/null; then
 fi
 dotnet build DevelopmentLibrary.sln -nologo -v q >/dev/null
 export MONO_IOMAP=all
+# The test case is a WinForms control: without a display it runs on a virtual one.
+if [ -z "${DISPLAY:-}" ]; then exec xvfb-run -a mono bin/Host.exe "$@"; fi
 exec mono bin/Host.exe "$@"
