@@ -8,9 +8,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml;
 
-using DevelopmentLibraryServices.SS.Logging;
-using DevelopmentLibraryServices.TM;
-using DevelopmentLibraryServices.FX;
 using System.Linq;
 using System.Collections;
 

@@ -1,6 +1,5 @@
 using System;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.GeneratedClasses;
 
 namespace DevelopmentLibraryServices.SS.Network
 {

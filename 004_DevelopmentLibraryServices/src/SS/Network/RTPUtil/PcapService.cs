@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SharpPcap;
 using SharpPcap.LibPcap;
-using SharpPcap.WinPcap;
 using System.Threading;
 using System.Net;
+using System.IO;
 
 namespace DevelopmentLibraryServices.SS.Network.RTPUtil
 {
     /// <summary>
     /// Service class encapsulate all the SharpPcap library's internal class.
+    /// Ported to SharpPcap 6: live devices are
+    /// LibPcapLiveDevice, open flags are DeviceModes, remote devices come from an rpcap source.
+    /// libpcap opens files by the path as given, so a Windows separator becomes this system's.
     /// </summary>
     internal sealed class PcapService
     {
@@ -50,8 +54,8 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
             }
         }
 
-        private WinPcapDevice currentDevice = null;
-        internal WinPcapDevice CurrentDevice
+        private LibPcapLiveDevice currentDevice = null;
+        internal LibPcapLiveDevice CurrentDevice
         {
             get
             {
@@ -72,18 +76,18 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
         /// IPAddress.Parse throws FormatException on a malformed address and ArgumentNullException
         /// on null, before any remote lookup is made.
         /// </summary>
-        internal List<WinPcapDevice> GetRemoteInterfaceDevices(string remoteIP, short remotePort = 2002)
+        internal List<LibPcapLiveDevice> GetRemoteInterfaceDevices(string remoteIP, short remotePort = 2002)
         {
             IPAddress ip = IPAddress.Parse(remoteIP);
 
-            return WinPcapDeviceList.Devices(ip, remotePort, null);
+            return PcapInterface.GetAllPcapInterfaces(new IPEndPoint(ip, remotePort), null).Select(i => new LibPcapLiveDevice(i)).ToList();
         }
 
         /// <summary>
         /// Start to capture the packets and write files
         /// </summary>
-        internal void StartCaptureToFile(WinPcapDevice device, string filePath = "", int durationInSeconds = -1,
-            OpenFlags flags = OpenFlags.Promiscuous | OpenFlags.NoCaptureRemote | OpenFlags.NoCaptureLocal,
+        internal void StartCaptureToFile(LibPcapLiveDevice device, string filePath = "", int durationInSeconds = -1,
+            DeviceModes flags = DeviceModes.Promiscuous | DeviceModes.NoCaptureRemote | DeviceModes.NoCaptureLocal,
             string filter = "", int readTimeout = 1000)
         {
             if (null == device)
@@ -106,7 +110,8 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
             if (!filePath.Equals(""))
             {
                 // The writer is created after Open because it is built from the opened device.
-                captureFileWriter = new CaptureFileWriterDevice(device, filePath);
+                captureFileWriter = new CaptureFileWriterDevice(filePath.Replace('\\', Path.DirectorySeparatorChar));
+                captureFileWriter.Open(device);
             }
             else
             {
@@ -140,19 +145,19 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
             StopCaptureToFile(CurrentDevice);
         }
 
-        private void device_OnPacketArrival(object sender, CaptureEventArgs e)
+        private void device_OnPacketArrival(object sender, PacketCapture e)
         {
             if (null != captureFileWriter)
             {
                 // Write the packet to the file
-                captureFileWriter.Write(e.Packet);
+                captureFileWriter.Write(e.GetPacket());
             }
         }
 
         /// <summary>
         /// Stop current caturing and close the file.
         /// </summary>
-        internal void StopCaptureToFile(WinPcapDevice device = null)
+        internal void StopCaptureToFile(LibPcapLiveDevice device = null)
         {
             // Serialises the timer-thread stop against an explicit stop, so the device and file
             // are closed only once.
@@ -202,7 +207,7 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
         {
             // The file is opened for reading whether or not a handler is given; the caller must
             // close the returned device.
-            ICaptureDevice device = new CaptureFileReaderDevice(filePath);
+            ICaptureDevice device = new CaptureFileReaderDevice(filePath.Replace('\\', Path.DirectorySeparatorChar));
 
             device.Open();
 
@@ -230,6 +235,19 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
             }
 
             device.Close();
+        }
+    }
+
+    /// <summary>
+    /// The SharpPcap 4 form of GetNextPacket that the capture queries read files with: the next
+    /// packet, or null at the end of the file.
+    /// </summary>
+    internal static class CaptureDeviceExtensions
+    {
+        internal static RawCapture GetNextPacket(this ICaptureDevice device)
+        {
+            PacketCapture e;
+            return device.GetNextPacket(out e) == GetPacketStatus.PacketRead ? e.GetPacket() : null;
         }
     }
 }
