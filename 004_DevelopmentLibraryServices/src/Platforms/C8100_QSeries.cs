@@ -37,7 +37,8 @@ namespace DevelopmentLibraryServices.Platforms
             SR8078_SVDO_CONFIG_6 = 9,
             SR8078_SVDO_CONFIG_7 = 10,
             SR8078_SVDO_CONFIG_8 = 11,
-            SR8078_CA_DT_CONFIG  = 12
+            SR8078_CA_DT_CONFIG  = 12,
+            INVALID = -1
         };
         private TCUModeEnum m_TCUMode;
         private double m_UEMainInsertionLoss;
@@ -164,8 +165,8 @@ namespace DevelopmentLibraryServices.Platforms
             m_TCUPath = TCUPathConfigEnum.STANDALONE_MODE;
             DLSMain.InstrumentAPITrace("8078 TCU CDMA Diversity Mode set to default : ", m_CDMADiversityEnabled);
             m_CDMADiversityEnabled = false; // Make the deafault as not enabled
-            m_WTSCalibrationFilePath = "C:\\Users\\Public\\Documents\\Miroria Communications\\Development Library Services\\Q-Series Platform Files\\QSeries-Calibration.xml";
-            String CalibrationNominalFilePath = "C:\\Users\\Public\\Documents\\Miroria Communications\\Development Library Services\\Q-Series Platform Files\\QSeries-Calibration-Nominal.xml";
+            m_WTSCalibrationFilePath = DLSMain.GetDefaultDLSDataPath() + "Q-Series Platform Files\\QSeries-Calibration.xml";
+            String CalibrationNominalFilePath = DLSMain.GetDefaultDLSDataPath() + "Q-Series Platform Files\\QSeries-Calibration-Nominal.xml";
             DLSMain.InstrumentAPITrace("Nominal Calibration Path set to ", CalibrationNominalFilePath);
 
             // Both files are loaded at construction, so a missing default file surfaces here
