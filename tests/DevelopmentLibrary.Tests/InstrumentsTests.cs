@@ -1,4 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
 using Miroria.AirAccessLib30;
@@ -104,6 +108,73 @@ namespace DevelopmentLibrary.Tests
             bool fwd = false; var option = AAServiceOptionEnum.AAServiceOption_3; int rate = 0, tx = 0, rx = 0;
             aa.BSC[1].GetServiceConfiguration(AAServiceConfigEnum.AAServiceConfig_Traffic, ref fwd, ref option, ref rate, ref tx, ref rx);
             return option;
+        }
+            [Fact]
+        public void WiFiSimulator_ConnectsAndAcquiresControl_AndRefusesAnUnreachableOne()
+        {
+            var dls = new DLSMain();
+            var wifi = new WiFiInstument(dls) { IPAddress = "127.0.0.1" };
+            wifi.Connect();
+            var sim = (WiFiSimulatorLib.WiFiSimAPI)wifi.InstrumentInstance;
+            Assert.True(sim.HasControl);
+            Assert.True(dls.m_PlatformConnectedFlag);
+            Assert.Throws<DLSException>(() => new WiFiInstument(new DLSMain()) { IPAddress = "" }.Connect());
+        }
+
+        [Fact]
+        public void GSSRPS_EnsureIdleStopsARunningUnit()
+        {
+            var rps = new GSSRPSInstrument(new DLSMain());
+            var driver = new GSSRPSDriver.GSSRPSDriverAPI("127.0.0.1", "5000") { Status = GSSRPSDriver.RPSStatusEnum.RPS_STATUS_RUNNING };
+            rps.InstrumentInstance = driver;
+            rps.EnsureIdle();
+            Assert.Equal(GSSRPSDriver.RPSStatusEnum.RPS_STATUS_IDLE, driver.Status);
+        }
+
+        [Fact]
+        public void SSEPositionServer_ConnectsAndSetsTheProtocolOfTheAirInterface()
+        {
+            var sse = new SSEPositionServer(new DLSMain());
+            sse.Connect();
+            Assert.Equal(PositionServerInstrument.ConnectionStatesEnum.Connected, sse.ConnectionState);
+            sse.SetSMLCProtocol(PositionServerInstrument.AirInterfaceEnum.SMLCLTE);
+            var smlc = (Miroria.Drivers.SMLCMgrClient.SMLCMgrClient)sse.MiroriaSMLCEmulator;
+            Assert.Equal(Miroria.Drivers.SMLCMgrClient.SMLCMgrClient.SMLCProtocols.SMLC_ProtocolEUTRAN, smlc.Settings["SMLCProtocol"][0]);
+        }
+
+        [Fact]
+        public void ATInterface_SendsACommandAndReadsTheUEsReply_AndAnErrorReplyThrows()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var service = new Thread(() =>
+            {
+                using (var c = listener.AcceptTcpClient())
+                using (var r = new StreamReader(c.GetStream()))
+                using (var w = new StreamWriter(c.GetStream()) { AutoFlush = true, NewLine = "\n" })
+                {
+                    string line;
+                    while ((line = r.ReadLine()) != null)
+                    {
+                        if (line == "SEND AT+CGMI") { w.WriteLine("Acme"); w.WriteLine("OK"); }
+                        else if (line.StartsWith("SEND")) w.WriteLine("ERROR");
+                        else w.WriteLine("OK");
+                    }
+                }
+            }) { IsBackground = true };
+            service.Start();
+            try
+            {
+                var at = new CATInterface(new DLSMain()) { IPAddress = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port };
+                at.Connect();
+                bool ok = false, error = false;
+                at.ExecuteCommand("AT+CGMI", true, 5, ref ok, ref error);
+                Assert.True(ok);
+                Assert.Contains("Acme", at.Response);
+                Assert.Throws<DLSException>(() => at.ExecuteCommand("AT+BAD", true, 5, ref ok, ref error));
+                at.Disconnect();
+            }
+            finally { listener.Stop(); }
         }
     }
 }

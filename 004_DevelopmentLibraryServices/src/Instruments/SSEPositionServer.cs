@@ -96,7 +96,7 @@ namespace DevelopmentLibraryServices.Instruments
                 
                 // The state is read from the client on each access and cached in the base field,
                 // so the cached value is only as recent as the last read.
-                m_ConnectionState = ((SMLCMgrClient)m_MiroriaSMLCEmulator).ConnectionState;
+                m_ConnectionState = (ConnectionStatesEnum)((SMLCMgrClient)m_MiroriaSMLCEmulator).ConnectionState;
                 return m_ConnectionState;
             }
         }

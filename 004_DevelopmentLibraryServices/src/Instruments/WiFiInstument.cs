@@ -47,7 +47,7 @@ namespace DevelopmentLibraryServices.Instruments
                     //Set Connection..
                     //##################################
                     DLSMain.InstrumentAPITrace("WIFI.SetConnection", this.m_IPAddress, portNum);
-                    DLSResultEnum RetVal = this.m_WifiObj.SetConnection(this.m_IPAddress, portNum);
+                    DLSResultEnum RetVal = (DLSResultEnum)this.m_WifiObj.SetConnection(this.m_IPAddress, portNum);
                     if (RetVal != DLSResultEnum.DLS_SUCCESS)
                     {
                         throw new Exception("WIFI Simulator did not get connect");
@@ -59,7 +59,7 @@ namespace DevelopmentLibraryServices.Instruments
                     DLSMain.InstrumentAPITrace("WIFI.SetAcquireControl");
                     // Control is acquired only after a successful connection, and each stage
                     // throws with its own message so the failing stage shows in the error.
-                    RetVal = this.m_WifiObj.SetAcquireControl();// connect & acquire control..
+                    RetVal = (DLSResultEnum)this.m_WifiObj.SetAcquireControl();// connect & acquire control..
                     if (RetVal != DLSResultEnum.DLS_SUCCESS)
                     {
                         throw new Exception("WIFI Simulator connected, but control is not acquired");
@@ -92,7 +92,7 @@ namespace DevelopmentLibraryServices.Instruments
                 if (this.m_WifiObj != null && this.DLSRef.IsGSS5700Available == true)
                 {
                     DLSMain.InstrumentAPITrace("WIFI.DisConnect");
-                    RetVal = this.m_WifiObj.DisConnect();
+                    RetVal = (DLSResultEnum)this.m_WifiObj.DisConnect();
                     if (RetVal != DLSResultEnum.DLS_SUCCESS)
                         throw new Exception("WIFI Simulator did not get connect");
                 }
