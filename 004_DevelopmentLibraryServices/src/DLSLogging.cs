@@ -50,7 +50,16 @@ namespace DevelopmentLibraryServices
             USR_WARN = 0x0800,   //(2 pow 11) 2048
             USR_EVENT = 0x1000,   //(2 pow 12) 4096
 
-            USR_ALL = (USR_DBG | USR_INFO | USR_RSLT | USR_WARN | USR_EVENT)
+            USR_ALL = (USR_DBG | USR_INFO | USR_RSLT | USR_WARN | USR_EVENT),
+
+            // Other names some steps and instruments use for the same filters.
+            DEBUG = DLS_DBG,
+            DETAILED = DLS_DBG,
+            DLS = DLS_DBG,
+            INSTRUMENT = DLS_FUNC,
+            INFO_2 = USR_INFO,
+            INFO_3 = USR_INFO,
+            DLS_ALERT = USR_WARN
         };
 
         public enum DLSTraceMode

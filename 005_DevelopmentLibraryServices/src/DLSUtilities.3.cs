@@ -483,9 +483,9 @@ namespace DevelopmentLibraryServices {
                 (SR3462_Enabled))
             {
                 if (CE_TDD_Mode_Selected)
-                    BSeriesObject.CDMADuplexMode = Instruments.CeAirAccess.CDMADuplexOptionsEnum.TDD;
+                    BSeriesObject.CDMADuplexMode = Instruments.CeAirAccess.CDMADuplexOptionsEnum.DUPLEX;
                 else
-                    BSeriesObject.CDMADuplexMode = Instruments.CeAirAccess.CDMADuplexOptionsEnum.FDD;
+                    BSeriesObject.CDMADuplexMode = Instruments.CeAirAccess.CDMADuplexOptionsEnum.NON_DUPLEX;
             }
             useLastWord = "Duplex_Mode2";
             bool E2010S_TDD_Mode_Selected = returnStatusOfXPath(doc, "E2010S Broadband Wireless Test Set.Duplex Mode", RequiredDir, manager);
@@ -493,9 +493,9 @@ namespace DevelopmentLibraryServices {
             // NE flag can still be true, so this may still be set.
             if (E2010S_NE_Enabled)
                 if (E2010S_TDD_Mode_Selected)
-                    BSeriesObject.LTEDuplexMode = Instruments.CeAirAccess.LTEDuplexOptionsEnum.TDD;
+                    BSeriesObject.LTEDuplexMode = Instruments.CeAirAccess.LTEDuplexOptionsEnum.DUPLEX;
                 else
-                    BSeriesObject.LTEDuplexMode = Instruments.CeAirAccess.LTEDuplexOptionsEnum.FDD;
+                    BSeriesObject.LTEDuplexMode = Instruments.CeAirAccess.LTEDuplexOptionsEnum.NON_DUPLEX;
             
             try
             {

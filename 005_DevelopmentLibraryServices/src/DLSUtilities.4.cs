@@ -275,29 +275,29 @@ namespace DevelopmentLibraryServices
                 form.ImportValues("UE.Miroria Data Client", "Locals", UE_MiroriaDataClient);
 
                 // Process information regarding shell commands
-                CDataClient.NetworkInterfaceIdentificationMethod tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.NetworkIP; /*defaults to the connection ip address*/
+                CDataClient.NetworkInterfaceIdentificationMethod tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.NETWORK_ASSIGNED_IP_ADDRESS; /*defaults to the connection ip address*/
                 // A Connection_Mode string that matches no case leaves the mode Unknown. In that
                 // case neither the interface method nor the interface name is written below.
-                CDataClient.ConnectionModes tempConnectionMode = CDataClient.ConnectionModes.Unknown; /*defaults to non of the modes below*/
+                CDataClient.ConnectionModes tempConnectionMode = (CDataClient.ConnectionModes)(-1); /*defaults to non of the modes below*/
 
                 switch (UE_MiroriaDataClient.General.Connection_Mode)
                 {
                     case "Dial-up Networking":
-                        tempConnectionMode = CDataClient.ConnectionModes.MLP;
+                        tempConnectionMode = CDataClient.ConnectionModes.DIALUP_NETWORKING;
                         break;
 
                     case "Network Interface Card":
-                        tempConnectionMode = CDataClient.ConnectionModes.NIC;
+                        tempConnectionMode = CDataClient.ConnectionModes.NETWORK_INTERFACE_CARD;
 
                         // An unrecognised identification method keeps the NetworkIP default.
                         switch (UE_MiroriaDataClient.Network_Interface_Card.Interface_Identification_Method)
                         {
                             case "Network Assigned IP Address":
-                                tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.NetworkIP;
+                                tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.NETWORK_ASSIGNED_IP_ADDRESS;
                                 break;
 
                             case "Device Interface Name":
-                                tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.DeviceName;
+                                tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.DEVICE_INTERFACE_NAME;
                                 break;
 
                             default: break;
@@ -305,10 +305,10 @@ namespace DevelopmentLibraryServices
                         break;
 
                     case "Internet Connection Sharing":
-                        tempConnectionMode = CDataClient.ConnectionModes.ICS;
+                        tempConnectionMode = CDataClient.ConnectionModes.INTERNET_CONNECTION_SHARING;
                         break;
                     case "Non-Tethered":
-                        tempConnectionMode = CDataClient.ConnectionModes.AmbiguousNetwork;
+                        tempConnectionMode = CDataClient.ConnectionModes.NON_TETHERED;
                         break;
                     default: break;
                 } // End of switch (UE_MiroriaDataClient.General.Connection_Mode)
@@ -335,17 +335,17 @@ namespace DevelopmentLibraryServices
                 this.m_DLSRef.UEUtils.CustomizeDataClient.ConnectionMode = (CDataClient.ConnectionModes)tempConnectionMode;
 
                 // Now set the body of data to the selected connection type
-                if (tempConnectionMode == CDataClient.ConnectionModes.NIC)
+                if (tempConnectionMode == CDataClient.ConnectionModes.NETWORK_INTERFACE_CARD)
                 {
                     // The identification method is written only in NIC mode. The interface name is
                     // written only when the method is DeviceName; with NetworkIP the earlier name
                     // is left as it was.
                     this.m_DLSRef.UEUtils.CustomizeDataClient.InterfaceIdentificationMethod = tempConnectionIdenMethod;
-                    if (tempConnectionIdenMethod == CDataClient.NetworkInterfaceIdentificationMethod.DeviceName)
+                    if (tempConnectionIdenMethod == CDataClient.NetworkInterfaceIdentificationMethod.DEVICE_INTERFACE_NAME)
                         this.m_DLSRef.UEUtils.CustomizeDataClient.DeviceInterfaceName = UE_MiroriaDataClient.Network_Interface_Card.Device_Interface_Name;
                 }
                 // This is an else if, because an if eithger matches the connID or not.
-                else if (tempConnectionMode == CDataClient.ConnectionModes.ICS)
+                else if (tempConnectionMode == CDataClient.ConnectionModes.INTERNET_CONNECTION_SHARING)
                 {
                     //Likewise, we'll only search for an interface by name. 
                     this.m_DLSRef.UEUtils.CustomizeDataClient.DeviceInterfaceName = UE_MiroriaDataClient.Internet_Connection_Sharing.Device_Interface_Name;

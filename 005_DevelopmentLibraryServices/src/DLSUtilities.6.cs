@@ -260,8 +260,8 @@ namespace DevelopmentLibraryServices
                 // subscriber. One call reads one event.
                 qMessage = m_DLSRef.SS.UMTS.WCDMA.RRCSignalingQueue.Dequeue(Subscriber);
 
-                msgDirection = qMessage.messageDirection;
-                logicalChannel = qMessage.logicalChannel;
+                msgDirection = (MessageDirection)qMessage.messageDirection;
+                logicalChannel = (LogicalChannel)qMessage.logicalChannel;
                 MessageType = qMessage.messageType;
                 frameNumber = qMessage.frameNumber;
             }

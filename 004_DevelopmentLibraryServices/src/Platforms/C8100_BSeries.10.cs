@@ -426,7 +426,7 @@ namespace DevelopmentLibraryServices.Platforms
         {
             bool bResult = false;
             CeAirAccess objE2010NE = (CeAirAccess)this.m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            bResult = objE2010NE.ConfigureCN_PCSCFAddresses(PCSCFAddressType, PCSCF_IPv6Addr_1, PCSCF_IPv6Addr_2, PCSCF_IPv6Addr_3);
+            bResult = objE2010NE.ConfigureCN_PCSCFAddresses((eAirAccessInterfaces.eAAPCSCFAddressTypeEnum)PCSCFAddressType, PCSCF_IPv6Addr_1, PCSCF_IPv6Addr_2, PCSCF_IPv6Addr_3);
             return bResult;
         }
     }

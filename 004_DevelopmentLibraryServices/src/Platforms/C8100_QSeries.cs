@@ -710,7 +710,7 @@ namespace DevelopmentLibraryServices.Platforms
                 foreach (DLSMain.SupportedInstruments key in m_InstrumentListCopy)
                 {
                     T = (IInstrument)m_Instruments[key];
-                    DLSLogging.WriteLine(DLSLogging.DLSFilter.VERBOSE1, "Connecting to instruments - Instrument Type:" + key + "Instrument:" + T);
+                    DLSLogging.WriteLine(DLSLogging.DLSFilter.DLS_DBG, "Connecting to instruments - Instrument Type:" + key + "Instrument:" + T);
                     if (T == null)
                     {
                         Trace.WriteLine("the value of the key in connect method is " + key);
