@@ -50,6 +50,9 @@ namespace DevelopmentLibraryServices
             VR5 = INSTRUMENT_VR5_HD_SPATIAL_CHANNEL_EMULATOR,
             DataClient = INSTRUMENT_DATA_CLIENT,
             SI_DATA = INSTRUMENT_DATA_CLIENT,
+            INSTRUMENT_WiFi = INSTRUMENT_WIFI_SIMULATOR,
+            INSTRUMENT_SimGen = INSTRUMENT_GNSS6700_SIMGEN,
+            INSTRUMENT_PosServer = INSTRUMENT_POSITION_SERVER,
         }
 
         /// <summary>
@@ -193,6 +196,31 @@ namespace DevelopmentLibraryServices
 
         public string TestExecutionStatus { get; set; }
         #endregion
+
+        /// <summary>
+        /// A test-drive bench is the B series platform (its GNSS simulator drives the location
+        /// steps).
+        /// </summary>
+        public bool IsTestDriveSystem()
+        {
+            return m_PlatformType == SupportedPlatforms.PLATFORM_8100_BSERIES;
+        }
+
+        /// <summary>
+        /// Puts the SS tree back to its defaults: a new tree replaces the configured one.
+        /// </summary>
+        public void ResetNetworkParameters()
+        {
+            m_SS = new SS.SS(this);
+        }
+
+        /// <summary>
+        /// Called when the platform disconnects. DLSMain registers no assembly resolve handlers
+        /// of its own (DLSUtilities adds and keeps its own), so there is none to drop here.
+        /// </summary>
+        public void ClearAssemblyResolveHandlers()
+        {
+        }
 
         /// <summary>
         /// The vendor API object of an instrument of the selected platform; null when the

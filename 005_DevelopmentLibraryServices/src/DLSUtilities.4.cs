@@ -31,39 +31,39 @@ namespace DevelopmentLibraryServices
                     if (strPathLoss == "1st eNodeB Main")
                     {
                         DLSLogging.Trace((object)("Found 1st eNodeB at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_EUTRA_INPUTLOSS1_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_eNodeB_Main, loss);
                     }
 
                     if (strPathLoss == "1st eNodeB Div")
                     {
                         DLSLogging.Trace((object)("Found 1st eNodeB  Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_EUTRA_INPUTLOSS2_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_eNodeB_Div, loss);
 
                     }
 
                     if (strPathLoss == "1st eNodeB Uplink")
                     {
                         DLSLogging.Trace((object)("Found 1st eNodeB Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.UL_EUTRA_INPUTLOSS1_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_eNodeB_Uplink, loss);
                     }
 
 
                     if (strPathLoss == "2nd eNodeB Main")
                     {
                         DLSLogging.Trace((object)("Found 2nd eNodeB at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_EUTRA2_INPUTLOSS_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_eNodeB_Main, loss);
                     }
 
                     if (strPathLoss == "2nd eNodeB Uplink")
                     {
                         DLSLogging.Trace((object)("Found 2nd eNodeB Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.UL_EUTRA2_INPUTLOSS_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_eNodeB_Uplink, loss);
                     }
 
                     if (strPathLoss == "2nd eNodeB Div")
                     {
                         DLSLogging.Trace((object)("Found 2nd eNodeB  Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_EUTRA2_INPUTLOSS_Div_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_eNodeB_Div, loss);
 
                     }
 
@@ -71,70 +71,70 @@ namespace DevelopmentLibraryServices
                     if (strPathLoss == "eNodeB Uplink")
                     {
                         DLSLogging.Trace((object)("Found eNodeB Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.UL_EUTRA_Extra_Loss_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.eNodeB_Uplink, loss);
                     }
 
                     if (strPathLoss == "1st 1x BTS")
                     {
                         DLSLogging.Trace((object)("Found 1st BTS at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.FWD_TX_POWER, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_BTS, loss);
                     }
 
                     if (strPathLoss == "1st EVDO Sector")
                     {
                         DLSLogging.Trace((object)("Found 1st DO Sector at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.FORWARD_TX_POWER, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_DOSector, loss);
                     }
 
                     if (strPathLoss == "1st EVDO Uplink")
                     {
                         DLSLogging.Trace((object)("Found 1st DO Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.REVERSE_TX_ATTEN, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_DOUplink, loss);
                     }
 
                     if (strPathLoss == "1st CDMA Uplink")
                     {
                         DLSLogging.Trace((object)("Found 1st CDMA Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.REVC_TX_ATTEN, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_CDMAUplink, loss);
                     }
 
 
                     if (strPathLoss == "1st UTRAN")
                     {
                         DLSLogging.Trace((object)("Found 1st UTRAN at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_HSPA_INPUTLOSS1_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_UMTS, loss);
 
                     }
 
                     if (strPathLoss == "1st UTRAN Div")
                     {
                         DLSLogging.Trace((object)("Found 1st UTRAN Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_HSPA_INPUTLOSS2_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_UMTS_Div, loss);
                     }
 
                     if (strPathLoss == "2nd UTRAN")
                     {
                         DLSLogging.Trace((object)("Found 2nd UTRAN at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_HSPA2_INPUTLOSS_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_UMTS, loss);
 
                     }
 
                     if (strPathLoss == "2nd UTRAN Div")
                     {
                         DLSLogging.Trace((object)("Found 2nd UTRAN Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_HSPA2_INPUTLOSS_Div_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_UMTS_Div, loss);
                     }
 
                     if (strPathLoss == "UTRAN Uplink")
                     {
                         DLSLogging.Trace((object)("Found UTRAN Uplink at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.UL_HSPA_Extra_Loss_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.UMTS_Uplink, loss);
                     }
 
                     if (strPathLoss == "2nd GERAN")
                     {
                         DLSLogging.Trace((object)("Found 2nd GERAN at Loss:" + loss.ToString()));
-                        Bseries.IgnoreCalFileValues.Add((int)AdvNetParami80.DL_GERAN_Extra_Loss_dB, loss);
+                        Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_GERAN, loss);
                     }
                 }
                 catch (Exception ex)
@@ -275,29 +275,29 @@ namespace DevelopmentLibraryServices
                 form.ImportValues("UE.Miroria Data Client", "Locals", UE_MiroriaDataClient);
 
                 // Process information regarding shell commands
-                CDataClient.NetworkInterfaceIdentificationMethod tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.NetworkIP; /*defaults to the connection ip address*/
+                CDataClient.NetworkInterfaceIdentificationMethod tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.NETWORK_ASSIGNED_IP_ADDRESS; /*defaults to the connection ip address*/
                 // A Connection_Mode string that matches no case leaves the mode Unknown. In that
                 // case neither the interface method nor the interface name is written below.
-                CDataClient.ConnectionModes tempConnectionMode = CDataClient.ConnectionModes.Unknown; /*defaults to non of the modes below*/
+                CDataClient.ConnectionModes tempConnectionMode = (CDataClient.ConnectionModes)(-1); /*defaults to non of the modes below*/
 
                 switch (UE_MiroriaDataClient.General.Connection_Mode)
                 {
                     case "Dial-up Networking":
-                        tempConnectionMode = CDataClient.ConnectionModes.MLP;
+                        tempConnectionMode = CDataClient.ConnectionModes.DIALUP_NETWORKING;
                         break;
 
                     case "Network Interface Card":
-                        tempConnectionMode = CDataClient.ConnectionModes.NIC;
+                        tempConnectionMode = CDataClient.ConnectionModes.NETWORK_INTERFACE_CARD;
 
                         // An unrecognised identification method keeps the NetworkIP default.
                         switch (UE_MiroriaDataClient.Network_Interface_Card.Interface_Identification_Method)
                         {
                             case "Network Assigned IP Address":
-                                tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.NetworkIP;
+                                tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.NETWORK_ASSIGNED_IP_ADDRESS;
                                 break;
 
                             case "Device Interface Name":
-                                tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.DeviceName;
+                                tempConnectionIdenMethod = CDataClient.NetworkInterfaceIdentificationMethod.DEVICE_INTERFACE_NAME;
                                 break;
 
                             default: break;
@@ -305,10 +305,10 @@ namespace DevelopmentLibraryServices
                         break;
 
                     case "Internet Connection Sharing":
-                        tempConnectionMode = CDataClient.ConnectionModes.ICS;
+                        tempConnectionMode = CDataClient.ConnectionModes.INTERNET_CONNECTION_SHARING;
                         break;
                     case "Non-Tethered":
-                        tempConnectionMode = CDataClient.ConnectionModes.AmbiguousNetwork;
+                        tempConnectionMode = CDataClient.ConnectionModes.NON_TETHERED;
                         break;
                     default: break;
                 } // End of switch (UE_MiroriaDataClient.General.Connection_Mode)
@@ -335,17 +335,17 @@ namespace DevelopmentLibraryServices
                 this.m_DLSRef.UEUtils.CustomizeDataClient.ConnectionMode = (CDataClient.ConnectionModes)tempConnectionMode;
 
                 // Now set the body of data to the selected connection type
-                if (tempConnectionMode == CDataClient.ConnectionModes.NIC)
+                if (tempConnectionMode == CDataClient.ConnectionModes.NETWORK_INTERFACE_CARD)
                 {
                     // The identification method is written only in NIC mode. The interface name is
                     // written only when the method is DeviceName; with NetworkIP the earlier name
                     // is left as it was.
                     this.m_DLSRef.UEUtils.CustomizeDataClient.InterfaceIdentificationMethod = tempConnectionIdenMethod;
-                    if (tempConnectionIdenMethod == CDataClient.NetworkInterfaceIdentificationMethod.DeviceName)
+                    if (tempConnectionIdenMethod == CDataClient.NetworkInterfaceIdentificationMethod.DEVICE_INTERFACE_NAME)
                         this.m_DLSRef.UEUtils.CustomizeDataClient.DeviceInterfaceName = UE_MiroriaDataClient.Network_Interface_Card.Device_Interface_Name;
                 }
                 // This is an else if, because an if eithger matches the connID or not.
-                else if (tempConnectionMode == CDataClient.ConnectionModes.ICS)
+                else if (tempConnectionMode == CDataClient.ConnectionModes.INTERNET_CONNECTION_SHARING)
                 {
                     //Likewise, we'll only search for an interface by name. 
                     this.m_DLSRef.UEUtils.CustomizeDataClient.DeviceInterfaceName = UE_MiroriaDataClient.Internet_Connection_Sharing.Device_Interface_Name;

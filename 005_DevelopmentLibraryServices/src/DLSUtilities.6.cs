@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using System.Net.Sockets;
 using NationalInstruments.TestStand.Interop.API;
-using Miroria.TestCenter.Impairment;
 
 namespace DevelopmentLibraryServices
 {
@@ -261,8 +260,8 @@ namespace DevelopmentLibraryServices
                 // subscriber. One call reads one event.
                 qMessage = m_DLSRef.SS.UMTS.WCDMA.RRCSignalingQueue.Dequeue(Subscriber);
 
-                msgDirection = qMessage.messageDirection;
-                logicalChannel = qMessage.logicalChannel;
+                msgDirection = (MessageDirection)qMessage.messageDirection;
+                logicalChannel = (LogicalChannel)qMessage.logicalChannel;
                 MessageType = qMessage.messageType;
                 frameNumber = qMessage.frameNumber;
             }

@@ -131,7 +131,7 @@ namespace DLTestCaseSteps.LoggingSteps
         public DLSResultEnum StartLogging()
         {           
             
-            TCRef.PostMessage(BaseTestCase.eEvents.TC_Diagnostic_Infor, "Saving UE Result Info");
+            TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Saving UE Result Info");
             string file = TCRef.ResultFolder + "\\" + "UEReportData.xml";
 
             UEReportData UERepData = null;
@@ -196,7 +196,7 @@ namespace DLTestCaseSteps.LoggingSteps
             }
             // The whole report is rewritten on every call, so all earlier iterations must survive
             // the load step above.
-            XmlSerializerService.Service.SerializeToFile<UEReportData>(UERepData, file);
+            XmlSerializerService.Service.SerializeToFile(UERepData, file);
             return DLSResultEnum.DLS_OK;
         }
 

@@ -6,14 +6,10 @@ using System.Net;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using DLTestCase;
-using DLTestCase.UtilityGUI;
-using PublicTypeConverter;
-using DLTestCaseSteps.Data;
 using DLTestCaseSteps.DTO;
 using DLTestCaseSteps.TansportLayer;
 using DevelopmentLibraryServices;
 using PacketDotNet;
-using SharedTestCaseServices;
 using SharpPcap;
 
 namespace DLTestCaseSteps.QuerySteps
@@ -71,7 +67,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // The raw capture is parsed here to look for UDP carrying a GTP payload, since the
                 // base analysis only sees the outer headers.
                 Packet packet = Packet.ParsePacket(rawPacket.LinkLayerType, rawPacket.Data);
-                var udp = UdpPacket.GetEncapsulated(packet);
+                var udp = packet.Extract<UdpPacket>();
 
                 if (udp != null && udp.PayloadData != null)
                 {
@@ -111,12 +107,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (!df.SourceIPAddress.Equals(address.ToString()))
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source IP Address " + df.SourceIPAddress + " does not match " + address);
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source IP Address " + df.SourceIPAddress + " does not match " + address);
 								return false;
 							}
 						}
 
-						TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "All Source IP Addresses match " + address);
+						TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Source IP Addresses match " + address);
 					}
 					else
 					{
@@ -126,12 +122,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.SourceIPAddress.Equals(address.ToString()))
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source IP Address " + df.SourceIPAddress + " matches " + address + " (not expected)");
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source IP Address " + df.SourceIPAddress + " matches " + address + " (not expected)");
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source IP Address " + address + " not found (expected)");
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source IP Address " + address + " not found (expected)");
 					}
 				}
 
@@ -144,12 +140,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.SourcePort != SourcePort)
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source Port " + df.SourcePort + " does not match " + SourcePort);
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source Port " + df.SourcePort + " does not match " + SourcePort);
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "All Source Portes match " + SourcePort);
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Source Portes match " + SourcePort);
 					}
 					else
 					{
@@ -157,12 +153,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.SourcePort == SourcePort)
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source Port " + df.SourcePort + " matches " + SourcePort + " (not expected)");
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source Port " + df.SourcePort + " matches " + SourcePort + " (not expected)");
 								return false;
 							}
 						}
 
-						TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Source Port " + SourcePort + " not found (expected)");
+						TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Source Port " + SourcePort + " not found (expected)");
 					}
 				}
 
@@ -176,12 +172,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (!df.DestinationIPAddress.Equals(address.ToString()))
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination IP Address " + df.DestinationIPAddress + " does not match " + address);
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination IP Address " + df.DestinationIPAddress + " does not match " + address);
 								return false;
 							}
 						}
 
-						TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "All Destination IP Addresses match " + address);
+						TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Destination IP Addresses match " + address);
 					}
 					else
 					{
@@ -189,12 +185,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.DestinationIPAddress.Equals(address.ToString()))
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination IP Address " + df.DestinationIPAddress + " matches " + address + " (not expected)");
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination IP Address " + df.DestinationIPAddress + " matches " + address + " (not expected)");
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination IP Address " + address + " not found (expected)");
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination IP Address " + address + " not found (expected)");
 					}
 				}
 
@@ -206,12 +202,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.DestinationPort != DestinationPort)
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination Port " + df.DestinationPort + " does not match " + DestinationPort);
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination Port " + df.DestinationPort + " does not match " + DestinationPort);
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "All Destination Portes match " + DestinationPort);
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "All Destination Portes match " + DestinationPort);
 					}
 					else
 					{
@@ -219,12 +215,12 @@ namespace DLTestCaseSteps.QuerySteps
 						{
 							if (df.DestinationPort == DestinationPort)
 							{
-								TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination Port " + df.DestinationPort + " matches " + DestinationPort + " (not expected)");
+								TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination Port " + df.DestinationPort + " matches " + DestinationPort + " (not expected)");
 								return false;
 							}
 						}
 
-                        TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "Destination Port " + DestinationPort + " not found (expected)");
+                        TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "Destination Port " + DestinationPort + " not found (expected)");
 					}
 				}
 
@@ -235,11 +231,11 @@ namespace DLTestCaseSteps.QuerySteps
 			// be absent. The field checks never run in this case.
 			if (VerifyExists == VerifyExistsType.Exists)
 			{
-				TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "No matching " + direction.ToString() + " Ethernet packets found");
+				TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "No matching " + direction.ToString() + " Ethernet packets found");
 				return false;
 			}
 
-			TCRef.PostMessage(BaseDLTestCase.eEvents.Error, "No matching " + direction.ToString() + " Ethernet packets found (expected)");
+			TCRef.PostMessage(BaseDLTestCase.eEvents.ERROR, "No matching " + direction.ToString() + " Ethernet packets found (expected)");
 			return true;
 		}
 	} // class QueryEthernetPacketInfo

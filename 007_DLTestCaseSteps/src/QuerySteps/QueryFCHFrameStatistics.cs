@@ -3,14 +3,10 @@ using System.ComponentModel;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments; //This is required for Instruments objects
 using DLTestCase;
-using DevelopmentLibraryServices.Analyzers;
-using DevelopmentLibraryServices.CallProcessing;
 using System.Threading;
 using System.Xml.Serialization;
 using System.Drawing.Imaging;
 using DevelopmentLibraryServices.SS.C2K;
-using DevelopmentLibraryServices.Enums;
-using DLTestCaseSteps.VerifySteps;
 
 namespace DLTestCaseSteps.QuerySteps
 {
@@ -129,7 +125,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // without waiting for another.
                 if (eAirAccess.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_FCHFrameStatistics))
                 {
-                    TCRef.PostMessage(BaseTestCase.eEvents.INFO, "Result " + CeAirAccess.eAAResultEnum.eAAResult_FCHFrameStatistics + " Found");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Result " + CeAirAccess.eAAResultEnum.eAAResult_FCHFrameStatistics + " Found");
                     TCRef.DLSRef.SS.C2K.GetFCHFrameStatisticsDetail.Query();
                     // rxCounts needs at least four entries, since the checks below read indexes 0
                     // to 3.
@@ -138,7 +134,7 @@ namespace DLTestCaseSteps.QuerySteps
                     bool pass = false;
                     foreach (int value in rxCounts)
                     {
-                        TCRef.PostMessage(BaseTestCase.eEvents.INFO, "RX Count[" + pos + "]:" + value);
+                        TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "RX Count[" + pos + "]:" + value);
                         pos++;
                     }
 
@@ -171,7 +167,7 @@ namespace DLTestCaseSteps.QuerySteps
                     if (pass)
                     {
                         error = false;
-                        TCRef.PostMessage(BaseTestCase.eEvents.PASS, "1X CALL State is " + CallState.ToString());
+                        TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "1X CALL State is " + CallState.ToString());
                         return DLSResultEnum.Found;
                     }
                     else
