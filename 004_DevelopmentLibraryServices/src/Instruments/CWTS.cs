@@ -12,6 +12,7 @@ using System.Xml.XPath;
 using System.Net.Sockets;
 using LoggingFactory.Definitions;
 using DevelopmentLibraryServices.Platforms;
+using Miroria.LTE.OTA;
 
 namespace DevelopmentLibraryServices.Instruments
 {

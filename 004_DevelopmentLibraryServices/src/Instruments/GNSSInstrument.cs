@@ -27,6 +27,12 @@ namespace DevelopmentLibraryServices.Instruments
 
         public enum applicationTypes { SimGEN, SimReplayPlus }
 
+        public GNSSInstrument(DLSMain DLSRef)
+        {
+            this.DLSRef = DLSRef;
+            m_SimGenObj = new GPSSimulator();
+        }
+
         ~GNSSInstrument()
         {
             this.m_SimGenObj = null;
@@ -145,11 +151,11 @@ namespace DevelopmentLibraryServices.Instruments
                 return this.m_SimGenObj;
             }
 
-            // The value must be a SimGENDriver. Any other type throws InvalidCastException from
+            // The value must be a GPSSimulator. Any other type throws InvalidCastException from
             // the cast.
             set
             {
-                this.m_SimGenObj = (SimGENDriver)value;
+                this.m_SimGenObj = (GPSSimulator)value;
             }
         }
 
