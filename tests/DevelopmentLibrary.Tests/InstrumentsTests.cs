@@ -176,5 +176,129 @@ namespace DevelopmentLibrary.Tests
             }
             finally { listener.Stop(); }
         }
+#if INSTRUMENTS_E2010
+        // These run once CeAirAccess is in the build (it waits for the SS UMTS/CoreNetwork/
+        // ChannelEmulator/Location nodes and the B-series platform): remove the #if then.
+        static CeAirAccess E2010(DLSMain dls, out eAirAccess.API.eAirAccessAPI eAA)
+        {
+            var e2010 = new CeAirAccess(CeAirAccess.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
+            e2010.m_eAAObj = eAA = new eAirAccess.API.eAirAccessAPI();
+            return e2010;
+        }
+
+        [Fact]
+        public void E2010_ResultQueue_FindsByTypeAndPosition_ReadsDetails_AndClears()
+        {
+            eAirAccess.API.eAirAccessAPI eAA;
+            var e2010 = E2010(new DLSMain(), out eAA);
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSAttach, "t1", "attach", true);
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_SIPMessageAvailable, "t2", "sip", true, 6, 1, "INVITE".ToCharArray());
+            uint position;
+            Assert.True(e2010.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_SIPMessageAvailable, out position));
+            Assert.Equal(1u, position);
+            int length = 0; char[] content = null;
+            e2010.GetSIPMessageDetails(position, ref length, ref content);
+            Assert.Equal("INVITE", new string(content));
+            string timeStamp, description; bool passed;
+            Assert.True(e2010.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_EPSAttach));
+            e2010.GetTestResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_EPSAttach, out timeStamp, out description, out passed);
+            Assert.Equal("attach", description);
+            Assert.False(e2010.FindNextResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_EPSAttach));
+
+            bool cleared = false;
+            e2010.On_eAAResultQCleared += (o, a) => cleared = true;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, e2010.ClearResultsQ());
+            Assert.True(cleared);
+            Assert.False(e2010.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_EPSAttach, out position));
+        }
+
+        [Fact]
+        public void E2010_NetworkConfigurationChange_SwitchesTheEmulatorTechnology()
+        {
+            var dls = new DLSMain();
+            eAirAccess.API.eAirAccessAPI eAA;
+            var e2010 = E2010(dls, out eAA);
+            eAA.Connect();
+            dls.m_PlatformConnectedFlag = true;
+            e2010.SetNetworkConfiguration(DevelopmentLibraryServices.Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1eAN);
+            Assert.Equal((int)eAirAccessInterfaces.eAirAccessNetworkConfigurationEnum.eAANetworkConfig_1eNB_1BSC_1eAN, (int)eAA.NetworkConfiguration);
+            Assert.Contains("Disconnect()", eAA.Calls);
+            Assert.True(eAA.Initialized);
+            Assert.Equal(CeAirAccess.TechnologyModeEnum.TECHNOLOGY_LTE | CeAirAccess.TechnologyModeEnum.TECHNOLOGY_CDMA_1X | CeAirAccess.TechnologyModeEnum.TECHNOLOGY_CDMA_EVDO,
+                e2010.GetTechnologyModeMaskFromSelectedMode());
+        }
+        [Fact]
+        public void ProtocolTester_SendsSCPIAndXMLCommandsOverTheBridge_AndRefusesAnErrorReply()
+        {
+            using (var tester = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                int port = ((IPEndPoint)tester.Client.LocalEndPoint).Port;
+                var replies = new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            var from = new IPEndPoint(IPAddress.Any, 0);
+                            string cmd = System.Text.Encoding.ASCII.GetString(tester.Receive(ref from));
+                            string reply = cmd.StartsWith("BSE:CONFig") ? "1.0,OK" : cmd.Contains("Bad") ? "<Result>Failure</Result>" : "<Result>Success</Result>";
+                            byte[] b = System.Text.Encoding.ASCII.GetBytes(reply);
+                            tester.Send(b, b.Length, from);
+                        }
+                    }
+                    catch (SocketException) { }
+                    catch (System.ObjectDisposedException) { }
+                }) { IsBackground = true };
+                replies.Start();
+                int defaultPort = AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort;
+                AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = port;
+                try
+                {
+                    var pt = new CProtocolTester(CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, new DLSMain());
+                    Assert.Equal("1.0,OK", pt.SendSCPICmdToPT("BSE:CONFig:RRC:STATe?"));
+                    pt.SendXMLCommandToPT(new[] { "<Command><InvokeMethod><Name>Good</Name></InvokeMethod></Command>" });
+                    Assert.Throws<DLSException>(() => pt.SendXMLCommandToPT(new[] { "<Command><InvokeMethod><Name>Bad</Name></InvokeMethod></Command>" }));
+                }
+                finally { AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = defaultPort; }
+            }
+        }
+        [Fact]
+        public void SR3420_WrapperReachesTheUTRANNodesOfEitherControlApplication()
+        {
+            var eAA = new eAirAccess.API.eAirAccessAPI();
+            var viaE2010 = new AAHSWrapper(eAA) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
+            eAA.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn2G;
+            Assert.Equal(DevelopmentLibraryServices.SS.UMTS.UMTS.UMTS_RAN_STATE_ENUM.AAHS_GERAN_ENABLED, viaE2010.GetAAHSRANStateFromeAA());
+            Assert.Same(eAA.UTRAN.RNC[1].NodeB, viaE2010.NodeB);
+
+            var sr3420 = new AirAccessHSLib.AirAccessHSAPIClass();
+            var viaAAHS = new AAHSWrapper(sr3420);
+            Assert.Same(sr3420.CN.RNC[1].NodeB, viaAAHS.NodeB);
+            Assert.Equal(DevelopmentLibraryServices.SS.UMTS.UMTS.UMTS_RAN_STATE_ENUM.AAHS_UTRAN_ENABLED, viaAAHS.GetAAHSRANStateFromeAA());
+            Assert.Throws<DLSException>(() => viaAAHS.NAS);
+        }
+        [Fact]
+        public void LTEEventResultQueue_KeepsTheEventsOfEachSubscriber_AndParsesTheirDetails()
+        {
+            var dls = new DLSMain { TestCaseFolder = Path.GetTempPath() };
+            var q = new CLTEEventResultQueue(dls);
+            q.StartLogging();
+            q.Enable("step");
+            q.StartLogging("step", new List<ResultEnum> { ResultEnum.Result_RRCStateUpdate });
+            q.InsertLTEResultQEvent(ResultEnum.Result_EPSAttach, "<r><Description>attach</Description><Timestamp>t1</Timestamp><Passed>true</Passed></r>");
+            q.InsertLTEResultQEvent(ResultEnum.Result_RRCStateUpdate, "<r><RRCState>RRCState_Connected</RRCState><PhysCellId>17</PhysCellId></r>");
+            Assert.Equal(1, q.Count("step"));
+            Assert.True(q.FindFirstResultFromQ("step", ResultEnum.Result_RRCStateUpdate));
+            CLTEEventResultQueue.RRCStateEnum state; int phyId;
+            Assert.True(q.GetRRCStateUpdateDetailsFromQ("step", out state, out phyId));
+            Assert.Equal(CLTEEventResultQueue.RRCStateEnum.RRCState_Connected, state);
+            Assert.Equal(17, phyId);
+            string ts, description; bool passed;
+            q.GetResultFromQ(ResultEnum.Result_EPSAttach, 0, out ts, out description, out passed);
+            Assert.True(passed);
+            Assert.Equal("attach", description);
+            q.StopLogging();
+        }
+#endif
     }
 }
