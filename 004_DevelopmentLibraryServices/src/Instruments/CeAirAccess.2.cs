@@ -547,7 +547,7 @@ namespace DevelopmentLibraryServices.Instruments
                 // The DBB flag is set only after SetRFMode succeeds, so it reflects the applied
                 // mode.
                 m_DBBEnabled = true;
-                DLSLogging.WriteLine(DLSLogging.DLSFilter.DLS_DBG, new object[]
+                DLSLogging.WriteLine(DLSLogging.DLSFilter.DETAILED, new object[]
 				{
 					"Enabled DBB Mode in 3420"
 				});
@@ -564,7 +564,7 @@ namespace DevelopmentLibraryServices.Instruments
             {
                 m_eAAObj.Instruments.SR3420.SetRFMode(AAHS_RF_MODE_ENUM.AAHS_RF_MODE_Undefined, -20f);
                 m_DBBEnabled = false;
-                DLSLogging.WriteLine(DLSLogging.DLSFilter.DLS_DBG, new object[]
+                DLSLogging.WriteLine(DLSLogging.DLSFilter.DETAILED, new object[]
 				{
 					"Disabled DBB Mode in 3420"
 				});
