@@ -53,8 +53,8 @@ namespace eAirAccessInterfaces
 
     // Configuration records the steps fill and hand to the emulator.
     public class CExtExplicitScheudlerSubframeConfig { public bool TransferEnabled; public int SFN, StartRB, NumofRB, TBsize; public Enum Modulation; }
-    public class CSPSDLConfig { }
-    public class CSPSULConfig { }
+    public class CSPSDLConfig { public object DLInterval, numofConfSPS_Processes, N1_PUCCH_AN_PersistentList; }
+    public class CSPSULConfig { public object ULInterval, NominalPUSCH_Peristent, impicitReleaseAfter, twoIntervalsConfig_Included; }
     public class CSPSExplicitScheduler { public int StartRB, NumRB, TBSize; public Enum Modulation; }
     public class eAARRCConnectionRequestResponseConfig { public eAARRCConnectionRequestResponseEnum Response; public int ResponseNum; public eAARRCConnectionResponsePerCfg[] RRCConnectionRespPerCfg; }
     public class eAARRCConnectionResponsePerCfg { public int ConnRespPreDelay, ConnRespRejWaitTime, ConnRespRepetition; }

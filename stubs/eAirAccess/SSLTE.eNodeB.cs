@@ -16,6 +16,8 @@ namespace eAirAccess.API
         public enum SIB5Enum { SIB5_dl_CarrierFreq, SIB5_q_RxLevMin, SIB5_t_ReselectionEUTRA, SIB5_threshX_High, SIB5_threshX_Low, SIB5_allowedMeasBandwidth, SIB5_presenceAntennaPort1, SIB5_neighCellConfig, SIB5_cellReselectionPriority, SIB5_q_OffsetFreq, SIB5_physCellId, SIB5_q_OffsetCell }
     }
 
+    public class E_INVALIDARG_Exception : Exception { public E_INVALIDARG_Exception(string m) : base(m) { } }
+
     public enum ePDCP_LTEASSecurityAlgorithmEnum { ePDCP_LTEASSecurityAlgorithm_EEA0, ePDCP_LTEASSecurityAlgorithm_EEA1, ePDCP_LTEASSecurityAlgorithm_EEA2 }
     public enum eRRCConnectionReestablishmentRequestResponse { eRRCConnectionReestablishmentRequestResponse_Default, eRRCConnectionReestablishmentRequestResponse_Reject, eRRCConnectionReestablishmentRequestResponse_Ignore }
 

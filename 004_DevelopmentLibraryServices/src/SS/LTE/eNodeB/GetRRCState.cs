@@ -19,6 +19,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     [EditorBrowsable(EditorBrowsableState.Always)]
     public class GetRRCState : BaseQueryStep
     {
+        private bool gValid;
         /// <summary>
         /// This holds Idle until the first successful query and keeps its last value if a later
         /// query fails.

@@ -180,7 +180,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // fetched directly and the state is read from the emulator's eNodeB.
                     if (pInstrument.IsLTECommonQueueStarted == false)
                     {
-                        pInstrument.GetResults(DevelopmentLibraryServices.Instruments.ResultEnum.Result_RRCStateUpdate, 0, ref m_TimeStamp, ref m_Description, ref m_Passed);
+                        pInstrument.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResult_RRCStateUpdate, 0, ref m_TimeStamp, ref m_Description, ref m_Passed);
                         if (m_Passed == true)
                         {
                             DLSMain.InstrumentAPITrace("Get::eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex + "].RRCState");

@@ -10,6 +10,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     using System.Threading;
     using DevelopmentLibraryServices.Instruments;
     using DevelopmentLibraryServices.Platforms;
+    using Miroria.Logger;
    
     /// <summary>
     /// Class for handling RLC MAC Statistics , derived from the base class BaseLoggingStep. If your class needs 

@@ -71,4 +71,21 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             get { return GetPathLoss; }
         }
     }
+
+    /// <summary>
+    /// The RLC/MAC statistics log, which reads the power level.
+    /// </summary>
+    public partial class eNodeB
+    {
+        private LogRLCMACStatistics m_LogRLCMACStatistics;
+        public LogRLCMACStatistics LogRLCMACStatistics
+        {
+            get
+            {
+                if (m_LogRLCMACStatistics == null)
+                    m_LogRLCMACStatistics = new LogRLCMACStatistics(this);
+                return m_LogRLCMACStatistics;
+            }
+        }
+    }
 }

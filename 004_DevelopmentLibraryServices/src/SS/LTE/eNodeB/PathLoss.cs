@@ -17,6 +17,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     [Browsable(false)]
     public class PathLoss : BaseQueryStep
     {
+        private bool m_bResult;
         #region Constructors
 
         [NonSerialized]
