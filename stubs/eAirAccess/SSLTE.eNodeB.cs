@@ -59,6 +59,8 @@ namespace eAirAccess.API
         public bool AGCEnabled { get; set; }
         public bool TTIBundlingEnabled { get; set; }
         public Enum DLTransmissionMode { get; set; }
+        public double pA { get; set; }
+        public double pB { get; set; }
         public Enum AgcTargetChannelType { get; set; }
         public int CFI { get; set; }
         public Enum CQIAperiodicReportType { get; set; }

@@ -8,6 +8,39 @@ namespace DevelopmentLibraryServices.SS.LTE
     /// </summary>
     public partial class LTE
     {
+        private PDPContextEstablished m_PDPContextEstablished;
+        public PDPContextEstablished PDPContextEstablished
+        {
+            get
+            {
+                if (m_PDPContextEstablished == null)
+                    m_PDPContextEstablished = new PDPContextEstablished(this);
+                return m_PDPContextEstablished;
+            }
+        }
+
+        private ConfigureCombinedAttachProcedure m_ConfigureCombinedAttachProcedure;
+        public ConfigureCombinedAttachProcedure ConfigureCombinedAttachProcedure
+        {
+            get
+            {
+                if (m_ConfigureCombinedAttachProcedure == null)
+                    m_ConfigureCombinedAttachProcedure = new ConfigureCombinedAttachProcedure(this);
+                return m_ConfigureCombinedAttachProcedure;
+            }
+        }
+
+        private InitiateHandover m_InitiateHandover;
+        public InitiateHandover InitiateHandover
+        {
+            get
+            {
+                if (m_InitiateHandover == null)
+                    m_InitiateHandover = new InitiateHandover(this);
+                return m_InitiateHandover;
+            }
+        }
+
         private IsServiceRequestReceived m_IsServiceRequestReceived;
         public IsServiceRequestReceived IsServiceRequestReceived
         {

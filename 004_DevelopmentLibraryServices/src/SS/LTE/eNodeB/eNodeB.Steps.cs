@@ -8,6 +8,33 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     /// </summary>
     public partial class PHY
     {
+        private ConfigurePhysicalChannelPower m_ConfigurePhysicalChannelPower;
+        public ConfigurePhysicalChannelPower ConfigurePhysicalChannelPower
+        {
+            get
+            {
+                if (m_ConfigurePhysicalChannelPower == null)
+                    m_ConfigurePhysicalChannelPower = new ConfigurePhysicalChannelPower(this);
+                return m_ConfigurePhysicalChannelPower;
+            }
+        }
+
+        public PhysicalChannelPower PhysicalChannelPower
+        {
+            get { return ConfigurePhysicalChannelPower; }
+        }
+
+        private ConfigureUESpecificSearchSpace m_ConfigureUESpecificSearchSpace;
+        public ConfigureUESpecificSearchSpace ConfigureUESpecificSearchSpace
+        {
+            get
+            {
+                if (m_ConfigureUESpecificSearchSpace == null)
+                    m_ConfigureUESpecificSearchSpace = new ConfigureUESpecificSearchSpace(this);
+                return m_ConfigureUESpecificSearchSpace;
+            }
+        }
+
         private ConfigureCyclicPrefix m_ConfigureCyclicPrefix;
         public ConfigureCyclicPrefix ConfigureCyclicPrefix
         {
@@ -190,6 +217,33 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     /// </summary>
     public partial class RRC
     {
+        private ConfigureSIB1 m_ConfigureSIB1;
+        public ConfigureSIB1 ConfigureSIB1
+        {
+            get
+            {
+                if (m_ConfigureSIB1 == null)
+                    m_ConfigureSIB1 = new ConfigureSIB1(eNodeBRef);
+                return m_ConfigureSIB1;
+            }
+        }
+
+        public SIB1 SIB1
+        {
+            get { return ConfigureSIB1; }
+        }
+
+        private CustomizeRRCConnectionRequest m_CustomizeRRCConnectionRequest;
+        public CustomizeRRCConnectionRequest CustomizeRRCConnectionRequest
+        {
+            get
+            {
+                if (m_CustomizeRRCConnectionRequest == null)
+                    m_CustomizeRRCConnectionRequest = new CustomizeRRCConnectionRequest(eNodeBRef);
+                return m_CustomizeRRCConnectionRequest;
+            }
+        }
+
         private ConfigureMIB m_ConfigureMIB;
         public ConfigureMIB ConfigureMIB
         {
