@@ -3,6 +3,7 @@ using System.Reflection;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
+using DevelopmentLibraryServices.SS.LTE;
 using DevelopmentLibraryServices.SS.LTE.eNodeB;
 using eAirAccess.API;
 using eAirAccessInterfaces;
@@ -117,6 +118,22 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Query());
             Assert.Equal(8.0, step.DLAverageThroughput);
             Assert.Equal(1.0, step.ULAverageThroughput);
+        }
+
+        // 8. Decoding and logging: the RRC signalling queue
+        [Fact]
+        public void RRCSignalingQueue_QueuesTheRRCMessagesTheDecoderReports()
+        {
+            DLSMain dls;
+            E2010(out dls);
+            var queue = dls.SS.LTE.LogRRCSignalingQueue;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.StartLogging("steps"));
+            Assert.Equal(0, queue.Count("steps"));
+            Miroria.LTE.OTA.LTEOTAUtilities.Instance().LTEMessages.RaiseRRCProtocolEvent(System.DateTime.Now, new object[] {
+                (int)LogRRCSignalingQueue.RRCMessageTypes.eAAMessageType_LTERRC_CounterCheck, LogRRCSignalingQueue.MessageDirection.DIRECTION_DOWNLINK, 0, 1, 1, 1,
+                LogRRCSignalingQueue.TransportChannel.TRCH_TYPE_BCH, LogRRCSignalingQueue.LogicalChannel.LOG_CHAN_ULDCCH, 20, 2, new byte[] { 0x0A, 0x0B } });
+            Assert.Equal(1, queue.Count("steps"));
+            queue.StopLogging("steps");
         }
 
         // Rules: a commit sends only what changed since the last one.
