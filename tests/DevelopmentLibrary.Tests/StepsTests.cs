@@ -225,6 +225,48 @@ namespace DevelopmentLibrary.Tests
             Assert.True(ctx.Messages.Contains("RESULT: All Destination Portes match 9999"));
         }
 
+        // 6. Editors: the Ethernet logging step's editor, opened from the property grid, shows
+        // the step's configuration and OK gives it back from the form.
+        class Grid : System.ComponentModel.ITypeDescriptorContext, IServiceProvider, System.Windows.Forms.Design.IWindowsFormsEditorService
+        {
+            public object Instance { get; set; }
+            public System.ComponentModel.IContainer Container { get { return null; } }
+            public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get { return null; } }
+            public void OnComponentChanged() { }
+            public bool OnComponentChanging() { return true; }
+            public object GetService(Type serviceType) { return serviceType == typeof(System.Windows.Forms.Design.IWindowsFormsEditorService) ? this : null; }
+            public void CloseDropDown() { }
+            public void DropDownControl(System.Windows.Forms.Control control) { }
+            public System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.Form dialog) { return dialog.ShowDialog(); }
+        }
+
+        [Fact]
+        public void EthernetPacketLoggingEditor_EditsTheStepConfiguration()
+        {
+            DLTestCaseSteps.LoggingSteps.LogEthernetPacket step = new DLTestCaseSteps.LoggingSteps.LogEthernetPacket();
+            step.StepContent = "<EthernetPacketLoggingConfiguration><IPAddress>127.0.0.1</IPAddress><IsPromiscuousMode>false</IsPromiscuousMode>" +
+                "<Filter>udp port 9999</Filter></EthernetPacketLoggingConfiguration>";
+            Grid grid = new Grid { Instance = step };
+            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
+            ok.Tick += (o, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                    if (f is DLTestCaseSteps.LoggingSteps.EthernetPacketLoggingEditor)
+                    {
+                        ok.Stop();
+                        ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
+                        return;
+                    }
+            };
+            ok.Start();
+            new DLTestCaseSteps.Util.StepTypeEditor().EditValue(grid, grid, step.LoggingEditor);
+            DLTestCaseSteps.DTO.EthernetPacketLoggingConfiguration config = DLTestCaseSteps.Util.XmlSerializerService.Service
+                .Deserialize<DLTestCaseSteps.DTO.EthernetPacketLoggingConfiguration>(step.StepContent);
+            Assert.Equal("127.0.0.1", config.IPAddress);
+            Assert.Equal("udp port 9999", config.Filter);
+            Assert.False(config.IsPromiscuousMode);
+        }
+
         // 3. File queries: a parameter of the session's UE file, found by its dotted path.
         [Theory]
         [InlineData("UE.Tab.Radio.Band", true)]
