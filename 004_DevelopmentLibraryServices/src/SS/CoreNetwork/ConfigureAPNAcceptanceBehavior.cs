@@ -5,13 +5,9 @@ using Microsoft.Win32;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using EthernetInterface;
 
 using eAirAccess.API;
-using eAirAccessInterfaces.CoreNetwork;
-using WTSAdaptor;
 
-using Miroria.Drivers.SMLCMgrControl;
 namespace DevelopmentLibraryServices.SS.CoreNetwork
 {
 #region CoreNetwork_Fallback_Controls

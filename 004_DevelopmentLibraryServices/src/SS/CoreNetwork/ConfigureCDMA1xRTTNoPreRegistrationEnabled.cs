@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using System.Windows.Forms;
-using Miroria.LTE.OTA.Bandwidth;
 using eAirAccess.API;
-using SRDriver;
 
 
 namespace DevelopmentLibraryServices.SS.CoreNetwork

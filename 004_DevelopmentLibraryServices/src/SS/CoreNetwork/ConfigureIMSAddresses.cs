@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.ComponentModel;
-using LoggingFactory;
 
 namespace DevelopmentLibraryServices.SS.CoreNetwork
 {

@@ -8,7 +8,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 {
     [ClassInterface(ClassInterfaceType.AutoDual)]
     [Serializable()]
-    public class ConfigurePGWIMSAddressEnable : DevelopmentLibraryServices.SS.CoreNetwork.BaseConfigurationStep
+    public class ConfigurePGWIMSAddressEnable : DevelopmentLibraryServices.BaseConfigurationStep
     {
         public enum PCSCFAddressingOptionsEnum
         {

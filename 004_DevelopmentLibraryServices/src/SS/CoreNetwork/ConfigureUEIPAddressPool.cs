@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Windows.Forms.Design;
 using System.Windows.Forms;
 using System.Drawing.Design;
-using Miroria.LTE.OTA.Bandwidth;
 using System.Runtime.InteropServices;
 using eAirAccess.API;
 

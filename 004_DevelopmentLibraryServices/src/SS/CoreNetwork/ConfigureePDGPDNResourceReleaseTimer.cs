@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using eAirAccess.API;
-using Protobus.Access;
 
 namespace DevelopmentLibraryServices.SS.CoreNetwork
 {

@@ -11,9 +11,6 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
     using System.ComponentModel.Design.Serialization;
     using System.ComponentModel;
     using System.ComponentModel.Design;
-    using DevelopmentLibraryServices.Components;
-    using BSCBTS = DevelopmentLibraryServices.SS.C2K.BSC;
-    using BSCBTS_BTS= DevelopmentLibraryServices.SS.C2K.BSC.BTS;
 
     /// <summary>
     /// eAA.CoreNetwork.ePDG[1]. Parameters

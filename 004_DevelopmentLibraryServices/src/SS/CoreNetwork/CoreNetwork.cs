@@ -7,15 +7,11 @@ using System.Xml.Serialization;
 using eAirAccess.API;
 using AirAccessHSLib;
 
-using DevelopmentLibraryServices.Utilities;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.Utilities.Temp;
 using DevelopmentLibraryServices.SS;
 using DevelopmentLibraryServices.SS.CoreNetwork;
 
-using AT4wireless.E2010COMMON;
-using AT4wireless.E2010Driver.Commons;
 
 using DevelopmentLibraryServices;
 

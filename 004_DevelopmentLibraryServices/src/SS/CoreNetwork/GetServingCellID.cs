@@ -6,7 +6,6 @@ using eAirAccessInterfaces;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA;
 namespace DevelopmentLibraryServices.SS.CoreNetwork
 {
     /// <summary>

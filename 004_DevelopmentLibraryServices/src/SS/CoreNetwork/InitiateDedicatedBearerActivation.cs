@@ -1,20 +1,11 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using DevelopmentLibraryServices.TestSequence;
-using DevelopmentLibraryServices.Execution;
-using DevelopmentLibraryServices.Utilities;
-using DevelopmentLibraryServices.SS.Platform;
-using DevelopmentLibraryServices.SS.Platform.ApplicationFramework;
 using DevelopmentLibraryServices.SS;
-using DevelopmentLibraryServices.SS.Platform.ControlInterface;
 using DevelopmentLibraryServices.SS.LTE.eNodeB;
 using DevelopmentLibraryServices.SS.LTE;
 using System.Windows.Forms;
-using DevelopmentLibraryServices.SS.Platform.ControlInterface.MobileControlIP.SigTransport;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.Instruments.Peripheral;
-using DevelopmentLibraryServices.SS.Platform.ControlInterface.MobileControlIP.SessionMgmt;
 
 namespace DevelopmentLibraryServices.SS.CoreNetwork
 {

@@ -1,5 +1,4 @@
 using System;
-using Miroria.Gen2.Libraries.TestLibraryServices;
 
 namespace DevelopmentLibraryServices.SS.CoreNetwork
 {

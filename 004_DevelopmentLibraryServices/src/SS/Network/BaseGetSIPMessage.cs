@@ -1,7 +1,5 @@
 using System;
 using System.ComponentModel;
-using AT4wireless.E2010Driver.Rv2;
-using ProLab.SIPCommandLibrary;
 
 namespace DevelopmentLibraryServices.SS.Network
 {

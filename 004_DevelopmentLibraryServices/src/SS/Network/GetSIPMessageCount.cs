@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using AirAccessHSLib;
 using eAirAccess.API;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA;
-using DevelopmentLibraryServices.SS.UMTS.GSM;
 using DevelopmentLibraryServices.SS.LTE;
-using DevelopmentLibraryServices.SS.Network.Interfaces;
 
 namespace DevelopmentLibraryServices.SS.Network
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Collections;
 using System.Drawing;
-using DevelopmentLibraryServices.PlatformUtilities;
 using DevelopmentLibraryServices.Instruments;
 using System.Xml.Serialization;
 using SSS = DevelopmentLibraryServices.SS.Network;

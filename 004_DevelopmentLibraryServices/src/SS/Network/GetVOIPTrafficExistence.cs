@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using LoggingFactory;
 using SharpPcap;
 using PacketDotNet;
 using System.Net;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using eAirAccessInterfaces;
-using DevelopmentLibraryServicesInterfaces;
 using eAirAccess;
 using eAirAccess.API;
 using DevelopmentLibraryServices;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using eAirAccessInterfaces;
-using DevelopmentLibraryServicesInterfaces;
 using eAirAccess;
 using eAirAccess.API;
 using DevelopmentLibraryServices;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using eAirAccess.API;
-using LoggingFactory;
 using DevelopmentLibraryServices.Instruments;
 
 namespace DevelopmentLibraryServices.SS.Network

@@ -2,8 +2,6 @@ using System;
 using AirAccessHSLib;
 using eAirAccess.API;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA;
-using DevelopmentLibraryServices.SS.UMTS.GSM;
 using DevelopmentLibraryServices.SS.LTE;
 namespace DevelopmentLibraryServices.SS.Network
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using eAirAccess;
 using eAirAccess.API;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServicesInterfaces;
 using DevelopmentLibraryServices.Instruments;
 
 

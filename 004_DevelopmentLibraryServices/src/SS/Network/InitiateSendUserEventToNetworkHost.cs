@@ -5,11 +5,9 @@ using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.TestLib;
 using eAirAccess.API;
 #region NameSpace Usings
 using DevelopmentLibraryServices.SS.Network;
-using DevelopmentLibraryServices.Common;
 #endregion
 namespace DevelopmentLibraryServices.SS.Network
 {

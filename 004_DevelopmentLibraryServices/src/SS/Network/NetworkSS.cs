@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 
-using STWTypeConf.API;
 using eAirAccess;
 using eAirAccess.API;
 
