@@ -672,7 +672,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                             DLSMain.InstrumentAPITrace("eAAObj.CoreNetwork.PGW[0].PCSCFAddressType", m_PCSCFAddressType);
                             // The address type goes first because the instrument side may check
                             // the per-address Configured flags and addresses against it.
-                            eAPI.CoreNetwork.PGW[0].PCSCFAddressType = m_PCSCFAddressType;
+                            eAPI.CoreNetwork.PGW[0].PCSCFAddressType = (eAirAccessInterfaces.eAAPCSCFAddressTypeEnum)m_PCSCFAddressType;
                         }
 
                         // Each Configured flag is sent before its address, matching the setter

@@ -222,3 +222,21 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         }
     }
 }
+
+namespace DevelopmentLibraryServices
+{
+    /// <summary>
+    /// Value conversions the steps share.
+    /// </summary>
+    internal static class DLSUtil
+    {
+        /// <summary>
+        /// An enum member numbered N (a bit position) as the int with bit N set, the form the
+        /// instrument takes for bit-mask settings (member 0 gives 1).
+        /// </summary>
+        internal static int NBitEnumToNBitInt(Enum value)
+        {
+            return 1 << Convert.ToInt32(value);
+        }
+    }
+}

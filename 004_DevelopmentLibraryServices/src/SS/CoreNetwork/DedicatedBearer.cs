@@ -841,7 +841,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             try
             {
                 DLSMain.InstrumentAPITrace("Get::eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex.ToString() + "].DedicatedBearer[" + m_DedBearerNdx.ToString() + "].AssociateDRB");
-                re = ((CeAirAccess)PDNRef.CoreNetworkRef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].DedicatedBearer[m_DedBearerNdx].AssociateDRB;
+                re = (DRBEnum)((CeAirAccess)PDNRef.CoreNetworkRef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].DedicatedBearer[m_DedBearerNdx].AssociateDRB;
             }
             catch (Exception ex)
             {

@@ -1,5 +1,6 @@
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
+using DevelopmentLibraryServices.SS.UMTS.WCDMA;
 using DevelopmentLibraryServices.SS.LTE;
 using eAirAccess.API;
 using eAirAccessInterfaces;
@@ -28,6 +29,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         /// A bit set of TechType flags built from the platform's network configuration.
         /// </summary>
         private int m_TechMap = 0;
+        private bool m_QueryResultSet;
         private enum TechType
         {
             LTE = 1,
@@ -161,7 +163,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     int eNBCount = eAirAccessRef.LTE.eNodeB.Count;
                     for (int index = 0; index < eNBCount; index++)
                     {
-                        if (eAirAccessRef.LTE.eNodeB[index].RRCState == eAARRCStateEnum.eAARRCState_connected)
+                        if (eAirAccessRef.LTE.eNodeB[index].RRCState == eAARRCStateEnum.eAARRCState_Connected)
                         {
                             // Relies on Target_LTE_eNodeB1 onward being consecutive, so index 1
                             // maps to the second eNodeB target.

@@ -82,6 +82,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         /// was collected.
         /// </summary>
         private int m_IMSMessageCount = 0;
+        private bool mb_AbsoluteWinning = false;
         private string m_SIP200OK = "200 OK";
         private string m_SIP202Accepted = "202 Accepted";
         /// <summary>

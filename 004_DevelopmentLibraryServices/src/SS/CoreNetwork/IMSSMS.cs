@@ -425,7 +425,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         // step's subscriber, so other subscribers keep their own queue positions.
                         bool bResultAvailable = false;
                         DLSLogging.Trace(new object[] { "DLS Result Queue: GetResults", ResultEnum.Result_SIPMessageAvailable.ToString()});
-                        DLSResultQueue resultQ = TheAirAccess.LTEEventQueue;
+                        CLTEEventResultQueue resultQ = TheAirAccess.LTEEventQueue;
                         // check the resultQ configed
                             if (!(resultQ.ResultTypeConfiged(this.m_resQSubscriber,
                                 ResultEnum.Result_SIPMessageAvailable)))

@@ -13,6 +13,8 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         [NonSerialized]
         internal PDN PDNRef = null;
 
+        private bool m_Result;
+
         /// <summary>
         /// Error is just the inverse of the last result, so a PDN that is not connected reads as an
         /// error.

@@ -22,6 +22,7 @@ namespace DevelopmentLibraryServices.SS.Network
 		private RTPLog rtpLog               = null;
 
 		private string m_FilePath;
+		private bool m_passed;
 
 		private int m_interval                  = 20;
 		private int m_toleranceUpper            = 2;
@@ -281,7 +282,7 @@ namespace DevelopmentLibraryServices.SS.Network
 				if (offlinePkt.LinkLayerType == LinkLayers.Ethernet) 
 				{
 					Packet  packet     = Packet.ParsePacket(offlinePkt.LinkLayerType, offlinePkt.Data);		
-					UdpPacket udp      = UdpPacket.GetEncapsulated(packet);	
+					UdpPacket udp      = packet.Extract<UdpPacket>();	
 
 					if (udp != null)
 					{

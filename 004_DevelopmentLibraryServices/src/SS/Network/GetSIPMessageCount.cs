@@ -72,6 +72,7 @@ namespace DevelopmentLibraryServices.SS.Network
         private SIPMessageDefinition.MessageDirection m_direction;
         private int m_MessageCount;
         private int m_Timeout;
+        private string m_SipMessage;
         #endregion PRIVATE VARIABLES
 
         #region PROPERTIES

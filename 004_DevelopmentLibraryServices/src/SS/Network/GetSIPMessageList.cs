@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using DevelopmentLibraryServices.SS.LTE;
 using eAirAccess.API;
+using DevelopmentLibraryServices.Instruments;
 
 namespace DevelopmentLibraryServices.SS.Network
 {

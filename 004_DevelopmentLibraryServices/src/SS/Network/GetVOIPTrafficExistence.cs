@@ -231,7 +231,7 @@ namespace DevelopmentLibraryServices.SS.Network
                 if (capture.LinkLayerType == LinkLayers.Ethernet)
                 {
                     Packet packet  = Packet.ParsePacket(capture.LinkLayerType, capture.Data);
-                    UdpPacket udp  = UdpPacket.GetEncapsulated(packet);
+                    UdpPacket udp  = packet.Extract<UdpPacket>();
                     if (udp != null)
                     {
                         if ((udp.PayloadData != null))

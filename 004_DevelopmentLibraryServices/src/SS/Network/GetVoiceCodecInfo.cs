@@ -261,7 +261,7 @@ namespace DevelopmentLibraryServices.SS.Network
                 {
                     Packet pkt = Packet.ParsePacket(packet.LinkLayerType, packet.Data);
 
-                    UdpPacket gtpPacket = UdpPacket.GetEncapsulated(pkt);
+                    UdpPacket gtpPacket = pkt.Extract<UdpPacket>();
 
                     if (gtpPacket == null)
                     {
