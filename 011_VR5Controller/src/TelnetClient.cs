@@ -204,8 +204,9 @@ namespace VR5Controller
                 _client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 _client.NoDelay = true;
                 // This limits synchronous Receive calls, such as the prompt drain below and
-                // Receive(), to 1 ms. The BeginReceive loop is not affected.
-                _client.ReceiveTimeout = 1;
+                // Receive(), to 500 ms, so a banner sent just after the accept is still drained.
+                // The BeginReceive loop is not affected.
+                _client.ReceiveTimeout = 500;
                 _client.BeginConnect(endpoint, new AsyncCallback(ConnectCallback), _client);
                 _connectDone.WaitOne();
 

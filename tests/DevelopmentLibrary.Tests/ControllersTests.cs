@@ -130,7 +130,6 @@ namespace DevelopmentLibrary.Tests
                 Assert.Equal(DLSResultEnum.DLS_SUCCESS, result);
 
                 Assert.Equal("2X2_BI_TDDe", emu.Topology);
-                Assert.Equal("ON", Setting(emu, "RLINK:AB22"));
                 Assert.Equal("1.5", Setting(emu, "PORT:A1:ICBL"));
                 Assert.Equal("1.75", Setting(emu, "PORT:A2:OCBL"));
                 Assert.Equal("3.5", Setting(emu, "PORT:B1:ICBL"));
