@@ -1,4 +1,5 @@
 using System;
+using AccessPointController;
 using System.Linq;
 using System.Text;
 using System.Net;

@@ -1,4 +1,5 @@
 using System;
+using AccessPointController;
 using System.ComponentModel;
 
 namespace VR5Controller

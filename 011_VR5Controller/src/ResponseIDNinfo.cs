@@ -1,3 +1,4 @@
+using AccessPointController;
 using System.Collections.Generic;
 
 namespace VR5Controller

@@ -1,4 +1,5 @@
 using System;
+using AccessPointController;
 using System.Collections.Generic;
 using System.Runtime.Remoting;
 

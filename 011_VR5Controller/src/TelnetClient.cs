@@ -1,4 +1,5 @@
 using System;
+using AccessPointController;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;

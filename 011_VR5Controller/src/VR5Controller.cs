@@ -1,4 +1,5 @@
 using System;
+using AccessPointController;
 using System.Drawing;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using System;
+using AccessPointController;
 using DevelopmentLibraryServices;
 using System.ComponentModel;
 using System.Windows.Forms;
