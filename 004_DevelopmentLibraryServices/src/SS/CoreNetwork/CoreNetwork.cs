@@ -7,15 +7,11 @@ using System.Xml.Serialization;
 using eAirAccess.API;
 using AirAccessHSLib;
 
-using DevelopmentLibraryServices.Utilities;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.Utilities.Temp;
 using DevelopmentLibraryServices.SS;
 using DevelopmentLibraryServices.SS.CoreNetwork;
 
-using AT4wireless.E2010COMMON;
-using AT4wireless.E2010Driver.Commons;
 
 using DevelopmentLibraryServices;
 
@@ -676,7 +672,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                             DLSMain.InstrumentAPITrace("eAAObj.CoreNetwork.PGW[0].PCSCFAddressType", m_PCSCFAddressType);
                             // The address type goes first because the instrument side may check
                             // the per-address Configured flags and addresses against it.
-                            eAPI.CoreNetwork.PGW[0].PCSCFAddressType = m_PCSCFAddressType;
+                            eAPI.CoreNetwork.PGW[0].PCSCFAddressType = (eAirAccessInterfaces.eAAPCSCFAddressTypeEnum)m_PCSCFAddressType;
                         }
 
                         // Each Configured flag is sent before its address, matching the setter
