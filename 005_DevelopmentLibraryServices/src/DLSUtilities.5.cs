@@ -144,12 +144,12 @@ namespace DevelopmentLibraryServices
                     {
 
                         m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.Enabled = ueCap.LTE.Security_Information.AS_Security.AS_Security_Enabled;
-                        m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.CipheringAlgorithm = ueCap.LTE.Security_Information.AS_Security.AS_Ciphering_Algorithm;
-                        m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.IntegrityAlgorithm = ueCap.LTE.Security_Information.AS_Security.AS_Integrity_Algorithm;
+                        m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.CipheringAlgorithm = (DevelopmentLibraryServices.SS.LTE.eNodeB.ASSecurity.LTEASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.AS_Security.AS_Ciphering_Algorithm;
+                        m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.IntegrityAlgorithm = (DevelopmentLibraryServices.SS.LTE.eNodeB.ASSecurity.LTEASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.AS_Security.AS_Integrity_Algorithm;
                     }
                     m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.Enable = ueCap.LTE.Security_Information.NAS_Security.NAS_Security_Enabled;
-                    m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.IntegrityAlgorithm = ueCap.LTE.Security_Information.NAS_Security.NAS_Integrity_Algorithm;
-                    m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.CipheringAlgorithm = ueCap.LTE.Security_Information.NAS_Security.NAS_Ciphering_Algorithm;
+                    m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.IntegrityAlgorithm = (DevelopmentLibraryServices.SS.LTE.NAS.Security.LTENASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.NAS_Security.NAS_Integrity_Algorithm;
+                    m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.CipheringAlgorithm = (DevelopmentLibraryServices.SS.LTE.NAS.Security.LTENASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.NAS_Security.NAS_Ciphering_Algorithm;
 
                     m_DLSRef.SS.LTE.NAS.ConfigureAuthenticationParameters.AuthenticationAlgorithm = ueCap.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Algorithm;
                     m_DLSRef.SS.LTE.NAS.ConfigureAuthenticationParameters.AuthenticationEnable = ueCap.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Enabled;
@@ -167,8 +167,8 @@ namespace DevelopmentLibraryServices
                     m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.AMF = ueCap.LTE.Security_Information.IMS_Security.AMF;
                     m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.SQNAutoConfigured = ueCap.LTE.Security_Information.IMS_Security.SQN_Auto_Configured;
                     m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.SQN = ueCap.LTE.Security_Information.IMS_Security.SQN;
-                    m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.IMSAuthenticationAlgorithm = ueCap.LTE.Security_Information.IMS_Security.IMS_Authentication_Algorithm;
-                    m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.IMSAKAResLength = ueCap.LTE.Security_Information.IMS_Security.IMS_AKA_RES_Length;
+                    m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.IMSAuthenticationAlgorithm = (DevelopmentLibraryServices.SS.Network.ConfigureIMSSecurity.IMSAuthenticationAlgorithmEnum)ueCap.LTE.Security_Information.IMS_Security.IMS_Authentication_Algorithm;
+                    m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.IMSAKAResLength = (DevelopmentLibraryServices.SS.Network.ConfigureIMSSecurity.IMSAKAResLengthEnum)ueCap.LTE.Security_Information.IMS_Security.IMS_AKA_RES_Length;
 
 
 
@@ -278,7 +278,7 @@ namespace DevelopmentLibraryServices
                     DLSLogging.Trace("Primary IPv6 DNS:" + ueCap.Packet_Data.PDNs[iTmp].PDN.Primary_IPv6_DNS_Address);
                     DLSLogging.Trace("Secondary IPv6 DNS:" + ueCap.Packet_Data.PDNs[iTmp].PDN.Secondary_IPv6_DNS_Address);
                     m_DLSRef.SS.CoreNetwork.PDN[iTmp].APNNetworkIdentifier = ueCap.Packet_Data.PDNs[iTmp].PDN.APN;
-                    m_DLSRef.SS.CoreNetwork.PDN[iTmp].PDNType = ueCap.Packet_Data.PDNs[iTmp].PDN.IP_Address_Type;
+                    m_DLSRef.SS.CoreNetwork.PDN[iTmp].PDNType = (DevelopmentLibraryServices.SS.CoreNetwork.PDN.PDNTypeEnum)ueCap.Packet_Data.PDNs[iTmp].PDN.IP_Address_Type;
                     m_DLSRef.SS.CoreNetwork.PDN[iTmp].PrimaryIPv4DNSAddress = ueCap.Packet_Data.PDNs[iTmp].PDN.Primary_IPv4_DNS_Address;
                     m_DLSRef.SS.CoreNetwork.PDN[iTmp].SecondaryIPv4DNSAddress = ueCap.Packet_Data.PDNs[iTmp].PDN.Secondary_IPv4_DNS_Address;
                     m_DLSRef.SS.CoreNetwork.PDN[iTmp].PrimaryIPv6DNSAddress = ueCap.Packet_Data.PDNs[iTmp].PDN.Primary_IPv6_DNS_Address;
