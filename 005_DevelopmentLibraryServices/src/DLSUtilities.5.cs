@@ -481,12 +481,12 @@ namespace DevelopmentLibraryServices
             bool testdata = true;
 
             // Sort out voice
-            if (umtsCallType != DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForDataOnly)
+            if (umtsCallType != DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_DATA)
             {
                 // For CheckActive, voice passes only when active and, unless technology is None,
                 // only when the reported technology matches. Any other state value checks the
                 // inactive flag instead.
-                if (umtsCallState == DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_STATES_ENUM.CheckActive)
+                if (umtsCallState == DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_STATES_ENUM.UMTS_CALL_STATE_ACTIVE)
                 {
                     testvoice = volatileVoiceIsActive;
                     // Check if we should test for technology                    
@@ -502,9 +502,9 @@ namespace DevelopmentLibraryServices
             }
 
             // Sort out data
-            if (umtsCallType != DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForVoiceOnly)
+            if (umtsCallType != DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_VOICE)
             {
-                if (umtsCallState == DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_STATES_ENUM.CheckActive)
+                if (umtsCallState == DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_STATES_ENUM.UMTS_CALL_STATE_ACTIVE)
                 {
                     testdata = volatileDataIsActive;
                     // Check if we should test for technology
@@ -534,19 +534,19 @@ namespace DevelopmentLibraryServices
             {
                 // Both requires voice and data to pass. Either requires one. Neither means both
                 // checks failed, which is not the same as both calls being inactive.
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForBoth: // Both can survive as true
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_BOTH: // Both can survive as true
                     retState = (!testvoice) ? false : testdata;
                     break;
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForEither: // Either can survive as true
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_EITHER: // Either can survive as true
                     retState = (testvoice) ? true : testdata;
                     break;
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForVoiceOnly:
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_VOICE:
                     retState = testvoice;
                     break;
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForDataOnly:
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_DATA:
                     retState = testdata;
                     break;
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForNeither:
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_NEITHER:
                     retState = ((!testvoice) && (!testdata));
                     break;
                 // An unlisted call type returns false.
@@ -571,23 +571,23 @@ namespace DevelopmentLibraryServices
         {
             // Picks the call type from the three flags; passSingleCondition matters only when both
             // voice and data are checked, and leaving both unchecked is rejected by throwing.
-            DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForBoth;
+            DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_BOTH;
 
             if ((checkVoice == true) && (checkData == true) && (passSingleCondition == true))
             {
-                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForEither;
+                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_EITHER;
             }
             else if ((checkVoice == true) && (checkData == true))
             {
-                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForBoth;
+                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_BOTH;
             }
             else if (checkVoice == true)
             {
-                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForVoiceOnly;
+                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_VOICE;
             }
             else if (checkData == true)
             {
-                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForDataOnly;
+                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_DATA;
             }
             else
             {
