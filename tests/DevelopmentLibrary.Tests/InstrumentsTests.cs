@@ -143,39 +143,24 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
-        public void ATInterface_SendsACommandAndReadsTheUEsReply_AndAnErrorReplyThrows()
+        public void ATInterface_SendsCommandsToTheUE_AndAnErrorReplyThrows()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var service = new Thread(() =>
-            {
-                using (var c = listener.AcceptTcpClient())
-                using (var r = new StreamReader(c.GetStream()))
-                using (var w = new StreamWriter(c.GetStream()) { AutoFlush = true, NewLine = "\n" })
-                {
-                    string line;
-                    while ((line = r.ReadLine()) != null)
-                    {
-                        if (line == "SEND AT+CGMI") { w.WriteLine("Acme"); w.WriteLine("OK"); }
-                        else if (line.StartsWith("SEND")) w.WriteLine("ERROR");
-                        else w.WriteLine("OK");
-                    }
-                }
-            }) { IsBackground = true };
-            service.Start();
+            var ue = new ATSerialService.ATSerialService(0);
             try
             {
-                var at = new CATInterface(new DLSMain()) { IPAddress = "127.0.0.1", Port = ((IPEndPoint)listener.LocalEndpoint).Port };
+                var at = new CATInterface(new DLSMain()) { IPAddress = "127.0.0.1", Port = ue.Port };
                 at.Connect();
                 bool ok = false, error = false;
-                at.ExecuteCommand("AT+CGMI", true, 5, ref ok, ref error);
+                at.ExecuteCommand("AT+CFUN=1", true, 5, ref ok, ref error);
+                at.ExecuteCommand("AT+CFUN?", true, 5, ref ok, ref error);
                 Assert.True(ok);
-                Assert.Contains("Acme", at.Response);
-                Assert.Throws<DLSException>(() => at.ExecuteCommand("AT+BAD", true, 5, ref ok, ref error));
+                Assert.Contains("+CFUN: 1", at.Response);
+                Assert.Throws<DLSException>(() => at.ExecuteCommand("AT+COPS?", true, 5, ref ok, ref error));
                 at.Disconnect();
             }
-            finally { listener.Stop(); }
+            finally { ue.Stop(); }
         }
+
 #if INSTRUMENTS_E2010
         // These run once CeAirAccess is in the build (it waits for the SS UMTS/CoreNetwork/
         // ChannelEmulator/Location nodes and the B-series platform): remove the #if then.
