@@ -1,5 +1,4 @@
 using System;
-using Miroria.Gen2.Libraries.TestLibraryServices;
 
 namespace DevelopmentLibraryServices.SS.CoreNetwork
 {
@@ -13,6 +12,8 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
     {
         [NonSerialized]
         internal PDN PDNRef = null;
+
+        private bool m_Result;
 
         /// <summary>
         /// Error is just the inverse of the last result, so a PDN that is not connected reads as an
