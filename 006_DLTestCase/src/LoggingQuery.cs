@@ -216,7 +216,7 @@ namespace DLTestCase
         {
             // Only DEBUG trace messages are matched; the first series whose name is a substring of
             // the message wins. An empty Name matches every message.
-            if (msgtype == DLSLogging.DLSFilter.DLS_DBG)
+            if (msgtype == DLSLogging.DLSFilter.DEBUG)
             {
                 foreach (DataSeries s in MessageAnnotations)
                 {
