@@ -7,7 +7,7 @@ using CallAction = DevelopmentLibraryServices.SS.Common.Common.CallProcesssingAc
 
 namespace DevelopmentLibrary.Tests
 {
-    public class SSCoreNetworkTests
+    public partial class SSCoreNetworkTests
     {
         /// <summary>A test platform holding the instruments a test hands it.</summary>
         class Bench : CTestPlatform
@@ -46,5 +46,6 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, common.Invoke());
             Assert.False(aa.CallProcessing);
         }
+
     }
 }
