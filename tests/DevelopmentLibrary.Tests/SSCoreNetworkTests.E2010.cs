@@ -5,6 +5,11 @@ using DevelopmentLibraryServices.SS.CoreNetwork;
 using DevelopmentLibraryServices.SS.Network;
 using eAirAccess.API;
 using Xunit;
+using System;
+using System.IO;
+using System.Net;
+using System.Net.NetworkInformation;
+using PacketDotNet;
 using SIP = DevelopmentLibraryServices.SS.Network.SIPMessageDefinition;
 
 namespace DevelopmentLibrary.Tests
@@ -30,20 +35,25 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
-        public void PGW_UEAddressPoolAndPCSCFAddressesReachTheE2010()
+        public void PGW_UEAddressPoolFromTheTestCaseReachesTheE2010()
         {
             DLSMain dls;
             eAirAccessAPI eAA = E2010(out dls);
-            var cn = dls.SS.CoreNetwork;
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml("<Steps xmlns:z='http://schemas.microsoft.com/2003/10/Serialization/'><Type>Configuration</Type><Content>" +
+                        "<ConfigureUEIPAddressPool z:Type='" + typeof(ConfigureUEIPAddressPool).FullName + "' z:Assembly='" + typeof(ConfigureUEIPAddressPool).Assembly.FullName + "'>" +
+                        "<IPv4AddressStart>10.0.0.2</IPv4AddressStart><IPv4AddressEnd>10.0.0.9</IPv4AddressEnd></ConfigureUEIPAddressPool></Content></Steps>");
+            object step = null;
+            BaseStep.FromFactory(ref step, doc.DocumentElement, typeof(BaseStep), dls.SS.CoreNetwork);
 
-            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cn.ConfigureUEIPAddressPool.Commit("10.0.0.2", "10.0.0.9", "FD00:0:0:2", "FD00:0:0:3"));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, ((ConfigureUEIPAddressPool)step).Commit());
             PGWNode pgw = eAA.CoreNetwork.PGW[0];
             Assert.Equal("10.0.0.2", pgw.UEIPv4AddressStart);
             Assert.Equal("10.0.0.9", pgw.UEIPv4AddressEnd);
-            Assert.Equal("FD00:0:0:3", pgw.UEIPv6PrefixEnd);
+            Assert.Null(pgw.UEIPv6PrefixStart);
             // committed once: a second commit sends nothing again
             pgw.UEIPv4AddressStart = null;
-            cn.ConfigureUEIPAddressPool.Commit();
+            ((ConfigureUEIPAddressPool)step).Commit();
             Assert.Null(pgw.UEIPv4AddressStart);
         }
 
@@ -153,6 +163,118 @@ namespace DevelopmentLibrary.Tests
             query.QueryPosition = 2;
             Assert.Equal(DLSResultEnum.DLS_ERROR, query.Query());
             Assert.True(query.Error);
+        }
+
+        [Fact]
+        public void IMSRegistration_GivesTheRegisterTheNetworkAnsweredWith200OK()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            SIPArrives(eAA, "2026-12-14 10:00:01", 1, "SIP/2.0 100 Trying\r\nCSeq: 1 REGISTER\r\n\r\n");
+            SIPArrives(eAA, "2026-12-14 10:00:02", 0, "REGISTER sip:ims.example SIP/2.0\r\nCSeq: 2 REGISTER\r\n\r\n");
+            GetIMSRegistrationMessage registration = dls.SS.CoreNetwork.GetIMSRegistrationMessage;
+            registration.SyncTimeOut = 1;
+
+            // no answer yet
+            Assert.Equal(DLSResultEnum.DLS_ERROR, registration.Query());
+
+            SIPArrives(eAA, "2026-12-14 10:00:03", 1, "SIP/2.0 200 OK\r\nCSeq: 2 REGISTER\r\n\r\n");
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, registration.Query());
+            Assert.StartsWith("REGISTER sip:ims.example", registration.RegistrationMessage);
+        }
+
+        [Fact]
+        public void PDNConnectDetails_ReadsEachPDNConnectResultInTurn()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSPDNConnect, "2026-12-14 10:00:01", "", true,
+                "5", "IPv4", "192.168.9.1", "", 1, "internet", "internet", "mnc001.mcc001.gprs", "IPv4", "", "1400");
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSAttach, "2026-12-14 10:00:02", "", true);
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSPDNConnect, "2026-12-14 10:00:03", "", true,
+                "6", "IPv4v6", "192.168.9.2", "0:0:0:1", 1, "ims", "ims", "mnc001.mcc001.gprs", "IPv4v6", "FD00::1", "1400");
+            GetPDNConnectDetails details = dls.SS.CoreNetwork.GetPDNConnectDetails;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, details.Query());
+            Assert.Equal("5", details.EPSBearerID);
+            Assert.Equal("internet", details.APNAssigned);
+            details.QueryType = GetPDNConnectDetails.QueryTypeEnum.FindNextResult;
+            details.Query();
+            Assert.False(details.Error);
+            Assert.Equal("192.168.9.2", details.IPAddress);
+            Assert.Equal("FD00::1", details.PCSCFIPv6Assigned);
+            // no third PDN connection
+            details.Query();
+            Assert.True(details.Error);
+        }
+
+        /// <summary>An Ethernet frame carrying, over GTP-U, a UE's UDP datagram (an RTP packet).</summary>
+        static byte[] GtpFrame(string source, string destination, ushort sourcePort, ushort destinationPort)
+        {
+            var rtp = new UdpPacket(sourcePort, destinationPort) { PayloadData = new byte[] { 0x80, 0x61, 0, 1, 0, 0, 0, 160, 0, 0, 0, 7, 0xF0, 0x44 } };
+            var inner = new IPv4Packet(IPAddress.Parse(source), IPAddress.Parse(destination)) { PayloadPacket = rtp };
+            rtp.UpdateCalculatedValues();
+            inner.UpdateCalculatedValues();
+            byte[] ip = inner.Bytes;
+            byte[] gtp = new byte[8 + ip.Length];
+            gtp[0] = 0x30; gtp[1] = 0xFF; gtp[2] = (byte)(ip.Length >> 8); gtp[3] = (byte)ip.Length;
+            Array.Copy(ip, 0, gtp, 8, ip.Length);
+            var udp = new UdpPacket(2152, 2152) { PayloadData = gtp };
+            var outer = new IPv4Packet(IPAddress.Parse("127.0.0.10"), IPAddress.Parse("127.0.0.11")) { PayloadPacket = udp };
+            var eth = new EthernetPacket(PhysicalAddress.Parse("000000000001"), PhysicalAddress.Parse("000000000002"), EthernetType.IPv4) { PayloadPacket = outer };
+            udp.UpdateCalculatedValues();
+            outer.UpdateCalculatedValues();
+            return eth.Bytes;
+        }
+
+        /// <summary>A libpcap capture file (Ethernet link) holding the frames, one a second.</summary>
+        static string Capture(params byte[][] frames)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "sscore-" + Guid.NewGuid().ToString("N") + ".pcap");
+            using (var w = new BinaryWriter(File.Create(path)))
+            {
+                w.Write(0xa1b2c3d4); w.Write((ushort)2); w.Write((ushort)4); w.Write(0); w.Write(0); w.Write(65535); w.Write(1);
+                for (int i = 0; i < frames.Length; i++)
+                {
+                    w.Write(1765000000 + i); w.Write(0); w.Write(frames[i].Length); w.Write(frames[i].Length); w.Write(frames[i]);
+                }
+            }
+            return path;
+        }
+
+        [Fact]
+        public void VoIPTraffic_IsFoundInTheCaptureByDirectionAddressAndPortRange()
+        {
+            DLSMain dls;
+            E2010(out dls);
+            GetVOIPTrafficExistence traffic = dls.SS.Network.IMS[0].GetVOIPTrafficExistence;
+            traffic.FilePath = Capture(GtpFrame("192.168.9.1", "10.0.0.9", 40000, 5004), GtpFrame("192.168.9.1", "10.0.0.7", 40000, 5004));
+            traffic.DestinationIP = "10.0.0.9";
+            try
+            {
+                traffic.DestinationPort = "5000-5010";
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, traffic.Query());
+                Assert.False(traffic.Error);
+
+                // nothing came back from the far end
+                traffic.Direction = GetVOIPTrafficExistence.TransferDirection.DownLink;
+                traffic.Query();
+                Assert.True(traffic.Error);
+                traffic.Existence = GetVOIPTrafficExistence.ExistenceType.NotExist;
+                traffic.Query();
+                Assert.False(traffic.Error);
+
+                // a port outside the range is not the call
+                traffic.Direction = GetVOIPTrafficExistence.TransferDirection.Uplink;
+                traffic.Existence = GetVOIPTrafficExistence.ExistenceType.Exist;
+                traffic.DestinationPort = "6000";
+                traffic.Query();
+                Assert.True(traffic.Error);
+            }
+            finally
+            {
+                File.Delete(traffic.FilePath);
+            }
         }
     }
 }
