@@ -122,6 +122,12 @@ namespace DevelopmentLibraryServices
         internal bool m_bReset3420 = false;
         internal bool m_bReset3452 = false;
 
+        /// <summary>
+        /// The UMTS/GSM emulator as the steps reach it: set by CAirAccessHS (SR3420) or by
+        /// CeAirAccess (the E2010's UTRAN/GERAN) when they connect.
+        /// </summary>
+        internal AAHSWrapper m_AAHSWrapper = null;
+
         private NationalInstruments.TestStand.Interop.API.SequenceContext m_TSContext = null;
         private SS.SS m_SS = null;
         private BasePlatform m_SelectedPlatform = null;
@@ -228,6 +234,9 @@ namespace DevelopmentLibraryServices
         /// </summary>
         public object GetInstrumentHandleFromPlatform(SupportedInstruments instrument)
         {
+            // The UMTS steps reach the SR3420 and the E2010's UTRAN alike through the wrapper.
+            if (instrument == SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR && m_AAHSWrapper != null)
+                return m_AAHSWrapper;
             if (m_SelectedPlatform == null)
                 return null;
             Instruments.IInstrument inst = m_SelectedPlatform.Instruments[instrument];

@@ -1,6 +1,5 @@
 using System;
 using Miroria.AirAccessLib30;
-using AT4wireless.Assist.Util.ATLogger;
 
 namespace DevelopmentLibraryServices.SS.UMTS
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.ComponentModel;
 using DevelopmentLibraryServices.Instruments;
-using Miroria.Interop.UTSInterface;
-using Miroria.Gen2.WirelessChEmulator.Interop;
 using System.Runtime.InteropServices;
 
 namespace DevelopmentLibraryServices.SS.UMTS.GSM

@@ -1,5 +1,4 @@
 using System;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA.UE;
 using AirAccessHSLib;
 using System.Runtime.InteropServices;
 

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters;
 using AirAccessHSLib;
-using DevelopmentLibraryServices.Logging;
 
 
 namespace DevelopmentLibraryServices.SS.UMTS.GSM

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Ericsson.TEMS;
 using DevelopmentLibraryServices;
 
 namespace DevelopmentLibraryServices.SS.UMTS.NAS

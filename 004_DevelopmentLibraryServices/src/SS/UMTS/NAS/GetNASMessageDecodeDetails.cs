@@ -4,7 +4,6 @@ using System.Text;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-using DLSLogging;
 
 namespace DevelopmentLibraryServices.SS.UMTS.NAS
 {

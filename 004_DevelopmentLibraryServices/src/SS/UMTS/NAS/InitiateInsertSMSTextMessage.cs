@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using DevelopmentLibraryServices.Instruments;
 using System.Diagnostics;
-using UtilityServices;
 
 namespace DevelopmentLibraryServices.SS.UMTS.NAS
 {

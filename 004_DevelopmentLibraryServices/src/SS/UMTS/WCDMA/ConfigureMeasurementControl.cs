@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using AirAccessHSLib;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryUtility;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 {

@@ -4,19 +4,9 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.Instruments.NetworkEmulator.AAHS;
-using DevelopmentLibraryServices.SignalingDatabase;
 using AT4wireless.E2010Driver;
-using AT4wireless.E2010Driver.ChannelEmu;
 using eAirAccess.API;
 using eAirAccessInterfaces;
-using DevelopmentLibraryServices.Configuration;
-using DevelopmentLibraryServices.Configuration.CE;
-using DevelopmentLibraryServices.Configuration.CDMA;
-using DevelopmentLibraryServices.Configuration.UMTS;
-using DevelopmentLibraryServices.Configuration.UMTS.AwgnMedian.Iub_Window;
-using DevelopmentLibraryServices.Configuration.UMTS.AwgnMedian;
-using Miroria.AirAccess.ChannelInterfaceAPI30;
 using DevelopmentLibraryServices.SS.UMTS.WCDMA;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using AirAccessHSLib;
 using System.Diagnostics;
-using DevelopmentCoreServices;
 using DevelopmentLibraryServices.SS.UMTS.WCDMA;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA

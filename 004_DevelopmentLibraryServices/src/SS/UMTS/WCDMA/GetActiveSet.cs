@@ -1,15 +1,12 @@
 using System;
-using Core.TPM;
 using LoggingFactory;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters;
-using DevelopmentLibraryServices.MarketingGraphicalImages;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Drawing.Design;
 using AirAccessHSLib;
 using DevelopmentLibraryServices.Instruments;
-using Miroria.Gen2.Instruments;
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 {
     /// <summary>

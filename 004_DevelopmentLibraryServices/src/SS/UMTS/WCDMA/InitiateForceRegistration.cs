@@ -7,16 +7,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
     using System.Xml.Serialization;
 
     using DevelopmentLibraryServices;
-    using LTESharedEnvVariables;
-    using LTESharedEnvVariables.BaseClasses;
 
-    using WCDMASharedEnvVariables;
    
-    using Miroria.AirAccess;
-    using Miroria.AirAccess.eAirAccess;
-    using Miroria.AirAccess.Common;
-    using Miroria.AirAccess.WCDMA;
-    using Miroria.AirAccess.Syscom2;
    
     
     /// <summary>

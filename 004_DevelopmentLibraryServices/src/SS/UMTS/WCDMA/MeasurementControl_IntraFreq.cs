@@ -3,8 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevelopmentLibraryServices.SS.Common;
-using DevelopmentLibraryServices.SS.Common.Exceptions;
-using DevelopmentLibraryServices.SS.Common.Interface;
 using System.Runtime.InteropServices;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA

@@ -2,7 +2,6 @@ using System;
 using NationalInstruments;
 using System.Collections.Generic;
 using System.Text;
-using Miroria.Interop.UTSInterface;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Runtime.InteropServices;

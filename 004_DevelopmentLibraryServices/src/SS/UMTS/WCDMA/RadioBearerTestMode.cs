@@ -1,5 +1,4 @@
 using AirAccessHSLib;
-using DevelopmentLibraryServices.Utils.Instruments;
 using System;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA

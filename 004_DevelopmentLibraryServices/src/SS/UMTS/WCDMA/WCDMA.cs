@@ -4,13 +4,9 @@ using System.Linq;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.SS;
-using DevelopmentLibraryServices.General;
-using DevelopmentLibraryServices.HW.TestSystem;
 using System.Xml.Schema;
-using DevelopmentLibraryServices.Utilities;
 using System.Runtime.InteropServices;
 using DevelopmentLibraryServices.SS.Common;
-using eAirAccess.dckwm;
 using eAirAccess.API;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA

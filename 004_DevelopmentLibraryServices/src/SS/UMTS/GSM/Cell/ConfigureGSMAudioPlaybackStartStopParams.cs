@@ -3,10 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using AirAccessHSLib;
-using AirAccessHSLib.TDSCDMALib30;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServices.Instrument;
-using DevelopmentLibraryServices.SS.Cell;
 
 namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 {

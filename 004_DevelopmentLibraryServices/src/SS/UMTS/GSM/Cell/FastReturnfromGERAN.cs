@@ -2,8 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 
 using AirAccessHSLib;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell.Common;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA.UE;
 
 namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 {

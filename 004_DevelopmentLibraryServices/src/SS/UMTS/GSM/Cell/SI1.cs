@@ -1,6 +1,5 @@
 using System;
 using AirAccessHSLib;
-using AT4.DLS.DLSLogging;
 
 namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 {

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Ericsson.TEMS;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.SS.UMTS.GSM;
 

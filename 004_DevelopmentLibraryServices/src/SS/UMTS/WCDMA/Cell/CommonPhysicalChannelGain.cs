@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServices.SS.Internal;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {

@@ -1,5 +1,4 @@
 using System;
-using Ericsson.TEMS;
 using DevelopmentLibraryServices;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell

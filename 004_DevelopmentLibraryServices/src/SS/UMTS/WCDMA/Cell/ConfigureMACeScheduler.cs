@@ -1,7 +1,6 @@
 using System;
 using AirAccessHSLib;
 using System.Runtime.InteropServices;
-using AT4.DLS.DLSLogging;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {

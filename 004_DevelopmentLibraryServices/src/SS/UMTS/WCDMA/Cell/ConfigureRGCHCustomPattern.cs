@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters;
-using Core.TPM;
 using LoggingFactory;
 using System.Runtime.InteropServices;
 using System.Drawing.Design;

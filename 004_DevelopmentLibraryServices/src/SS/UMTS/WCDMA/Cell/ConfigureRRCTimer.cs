@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell.Common;
 using AirAccessHSLib;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell

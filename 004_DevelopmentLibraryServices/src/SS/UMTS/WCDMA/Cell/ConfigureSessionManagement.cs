@@ -1,6 +1,5 @@
 #region Using Directives
 using System;
-using Ericsson.TEMS;
 using DevelopmentLibraryServices;
 using System.ComponentModel;
 #endregion

@@ -5,10 +5,7 @@ using System.Runtime.InteropServices;
 #region NameSpace Usings
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.TestLib;
 using AirAccessHSLib;
-using DevelopmentLibraryServices.Common;
-using DevelopmentLibraryServices.Instruments.Utilities;
 #endregion
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell

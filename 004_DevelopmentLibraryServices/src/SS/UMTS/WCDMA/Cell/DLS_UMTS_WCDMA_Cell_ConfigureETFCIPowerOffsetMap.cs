@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 
 using AirAccessHSLib;
 using System.Xml.Serialization;
-using DLSLogging;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {

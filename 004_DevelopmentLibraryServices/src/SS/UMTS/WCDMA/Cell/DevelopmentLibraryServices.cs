@@ -26,13 +26,8 @@ using PacketDotNet;
 using eAirAccess.API;
 using SharpPcap;
 using Miroria.AirAccessLib30;
-using Miroria.Gen2.WirelessChEmulator;
-using AT4wireless.E2010Driver.ChannelEmu;
-using AT4wireless.E2010Driver.RF;
 using ATSerialControl;
 using eAirAccessInterfaces;
-using AT4wireless.E2010Driver.Commons;
-using AT4wireless.E2010Driver.AWGN;
 using System.Timers;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell

@@ -1,5 +1,4 @@
 using System;
-using DevelopmentLibraryServices.SS.Internal;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {

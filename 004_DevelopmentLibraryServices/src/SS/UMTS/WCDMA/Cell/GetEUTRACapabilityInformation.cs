@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing.Design;
 using System.Threading;
-using Miroria.DataClient.NET;
 
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell

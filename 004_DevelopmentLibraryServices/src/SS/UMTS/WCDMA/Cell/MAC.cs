@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
 using AirAccessHSLib;
-using DLSLogging;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {

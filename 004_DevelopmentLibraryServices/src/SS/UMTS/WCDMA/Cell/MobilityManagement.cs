@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Net.Sockets;
 using System.Diagnostics;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServices.Modules;
 using DevelopmentLibraryServices.SS.UMTS.WCDMA;
 using AirAccessHSLib;
 

@@ -3,9 +3,7 @@ using System.Drawing.Design;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.InteropServices;
 
-using Core.TPM;
 using LoggingFactory;
-using DevelopmentLibraryServices.MarketingGraphicalImages;
 using Convert = System.Convert;
 using AirAccessHSLib;
 using DevelopmentLibraryServices.Instruments;

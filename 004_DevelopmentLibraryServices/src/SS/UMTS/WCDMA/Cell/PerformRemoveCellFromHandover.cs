@@ -1,6 +1,5 @@
 using System;
 using DevelopmentLibraryServices;
-using DevelopmentLibraryServices.SS.Internal;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Runtime.InteropServices;

@@ -7,7 +7,6 @@ using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
-using DevelopmentLibraryServices.SS.ChannelEmulator.Channel;
 
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell

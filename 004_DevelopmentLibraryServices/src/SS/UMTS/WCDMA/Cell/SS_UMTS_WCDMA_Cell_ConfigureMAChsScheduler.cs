@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.InteropServices;
 
-using Core.TPM;
 using LoggingFactory;
 using AirAccessHSLib;
 using DevelopmentLibraryServices.Instruments;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization.Formatters;
 
-using Core.TPM;
 using LoggingFactory;
 using AirAccessHSLib;
 using DevelopmentLibraryServices.Instruments;

@@ -3,7 +3,6 @@ using System.Reflection;
 using DevelopmentLibraryServices.Platforms;
 using AirAccessHSLib;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.SS.ChannelEmulator;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {

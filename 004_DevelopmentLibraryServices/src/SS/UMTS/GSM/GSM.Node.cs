@@ -1,0 +1,68 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace DevelopmentLibraryServices.SS.UMTS.GSM
+{
+    /// <summary>The SIB types the GERAN NE takes in InsertSibFieldValue.</summary>
+    public enum GERAN_SIB_TYPE
+    {
+        GERAN_SIB_1 = 1,
+        GERAN_SIB2 = 2,
+        Aeroflex_GERAN_SIB_TYPE_3 = 3,
+    }
+
+    /// <summary>
+    /// The GSM node of the UMTS tree (DLSMain.SS.UMTS.GSM): its cells (the GERAN NE's BTSs) and
+    /// the steps that act on the GERAN as a whole.
+    /// </summary>
+    [Serializable]
+    [ClassInterface(ClassInterfaceType.AutoDual)]
+    public class GSM : BaseConfigurationStep
+    {
+        public const int MAX_GSM_CELLS = 4;
+
+        /// <summary>The GERAN NE's cell ids; NULL when no cell is active.</summary>
+        public enum GERAN_CELLID_ENUM
+        {
+            GERAN_NULL_CELL_ID = 0,
+            GERAN_CELL_ID_1,
+            GERAN_CELL_ID_2,
+            GERAN_CELL_ID_3,
+            GERAN_CELL_ID_4,
+        }
+
+        [NonSerialized]
+        internal UMTS UMTSRef;
+
+        private Cell.Cell[] m_Cell;
+
+        public GSM(UMTS instance)
+        {
+            UMTSRef = instance;
+            InitializeVars();
+        }
+
+        protected override void InitializeVars()
+        {
+            m_Cell = new Cell.Cell[MAX_GSM_CELLS];
+            for (int i = 0; i < MAX_GSM_CELLS; i++)
+                m_Cell[i] = new Cell.Cell(this, i);
+        }
+
+        [Element(1)]
+        public Cell.Cell[] Cell { get { return m_Cell; } }
+
+        public int CellCount { get { return MAX_GSM_CELLS; } }
+
+        /// <summary>
+        /// The bitmap form (UMTS_CELL_ID_BITMAP_ENUM) of a GERAN cell id: GSM cells follow the
+        /// WCDMA cells in the bitmap; no cell gives no bit.
+        /// </summary>
+        internal int ConvertCellIdToBitmapInteger(int cellId)
+        {
+            if (cellId <= (int)GERAN_CELLID_ENUM.GERAN_NULL_CELL_ID)
+                return (int)UMTS.UMTS_CELL_ID_BITMAP_ENUM.NO_CELL;
+            return 1 << (global::DevelopmentLibraryServices.SS.UMTS.WCDMA.WCDMA.MAX_WCDMA_CELLS + cellId - 1);
+        }
+    }
+}

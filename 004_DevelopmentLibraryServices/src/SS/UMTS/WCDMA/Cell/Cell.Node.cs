@@ -1,0 +1,50 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
+{
+    /// <summary>
+    /// One WCDMA cell (DLSMain.SS.UMTS.WCDMA.Cell[i]) and its steps. The emulator numbers its
+    /// NodeBs and their cells from 1, two cells to a NodeB: cell i is cell i%2+1 of NodeB i/2+1.
+    /// </summary>
+    [Serializable]
+    [ClassInterface(ClassInterfaceType.AutoDual)]
+    public class Cell : BaseConfigurationStep
+    {
+        [NonSerialized]
+        internal WCDMA WCDMARef;
+
+        internal int CellIndex;
+
+        private DPCHGains m_DPCHGains;
+        private ConfigureDPCHGains m_ConfigureDPCHGains;
+
+        public Cell(WCDMA instance, int index)
+        {
+            WCDMARef = instance;
+            CellIndex = index;
+            InitializeVars();
+        }
+
+        protected override void InitializeVars()
+        {
+            m_ConfigureDPCHGains = new ConfigureDPCHGains(this);
+            m_DPCHGains = m_ConfigureDPCHGains;
+        }
+
+        internal int GetAANodeBIndex()
+        {
+            return CellIndex / 2 + 1;
+        }
+
+        internal int GetAACellIndex()
+        {
+            return CellIndex % 2 + 1;
+        }
+
+        [Element(1)]
+        public ConfigureDPCHGains ConfigureDPCHGains { get { return m_ConfigureDPCHGains; } }
+
+        public DPCHGains DPCHGains { get { return m_DPCHGains; } }
+    }
+}
