@@ -144,12 +144,12 @@ namespace DevelopmentLibraryServices
                     {
 
                         m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.Enabled = ueCap.LTE.Security_Information.AS_Security.AS_Security_Enabled;
-                        m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.CipheringAlgorithm = ueCap.LTE.Security_Information.AS_Security.AS_Ciphering_Algorithm;
-                        m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.IntegrityAlgorithm = ueCap.LTE.Security_Information.AS_Security.AS_Integrity_Algorithm;
+                        m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.CipheringAlgorithm = (DevelopmentLibraryServices.SS.LTE.eNodeB.ASSecurity.LTEASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.AS_Security.AS_Ciphering_Algorithm;
+                        m_DLSRef.SS.LTE.eNodeB[iTmp].RRC.ASSecurity.IntegrityAlgorithm = (DevelopmentLibraryServices.SS.LTE.eNodeB.ASSecurity.LTEASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.AS_Security.AS_Integrity_Algorithm;
                     }
                     m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.Enable = ueCap.LTE.Security_Information.NAS_Security.NAS_Security_Enabled;
-                    m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.IntegrityAlgorithm = ueCap.LTE.Security_Information.NAS_Security.NAS_Integrity_Algorithm;
-                    m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.CipheringAlgorithm = ueCap.LTE.Security_Information.NAS_Security.NAS_Ciphering_Algorithm;
+                    m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.IntegrityAlgorithm = (DevelopmentLibraryServices.SS.LTE.NAS.Security.LTENASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.NAS_Security.NAS_Integrity_Algorithm;
+                    m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.CipheringAlgorithm = (DevelopmentLibraryServices.SS.LTE.NAS.Security.LTENASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.NAS_Security.NAS_Ciphering_Algorithm;
 
                     m_DLSRef.SS.LTE.NAS.ConfigureAuthenticationParameters.AuthenticationAlgorithm = ueCap.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Algorithm;
                     m_DLSRef.SS.LTE.NAS.ConfigureAuthenticationParameters.AuthenticationEnable = ueCap.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Enabled;
@@ -167,8 +167,8 @@ namespace DevelopmentLibraryServices
                     m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.AMF = ueCap.LTE.Security_Information.IMS_Security.AMF;
                     m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.SQNAutoConfigured = ueCap.LTE.Security_Information.IMS_Security.SQN_Auto_Configured;
                     m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.SQN = ueCap.LTE.Security_Information.IMS_Security.SQN;
-                    m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.IMSAuthenticationAlgorithm = ueCap.LTE.Security_Information.IMS_Security.IMS_Authentication_Algorithm;
-                    m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.IMSAKAResLength = ueCap.LTE.Security_Information.IMS_Security.IMS_AKA_RES_Length;
+                    m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.IMSAuthenticationAlgorithm = (DevelopmentLibraryServices.SS.Network.ConfigureIMSSecurity.IMSAuthenticationAlgorithmEnum)ueCap.LTE.Security_Information.IMS_Security.IMS_Authentication_Algorithm;
+                    m_DLSRef.SS.Network.IMS[0].ConfigureIMSSecurity.IMSAKAResLength = (DevelopmentLibraryServices.SS.Network.ConfigureIMSSecurity.IMSAKAResLengthEnum)ueCap.LTE.Security_Information.IMS_Security.IMS_AKA_RES_Length;
 
 
 
@@ -278,7 +278,7 @@ namespace DevelopmentLibraryServices
                     DLSLogging.Trace("Primary IPv6 DNS:" + ueCap.Packet_Data.PDNs[iTmp].PDN.Primary_IPv6_DNS_Address);
                     DLSLogging.Trace("Secondary IPv6 DNS:" + ueCap.Packet_Data.PDNs[iTmp].PDN.Secondary_IPv6_DNS_Address);
                     m_DLSRef.SS.CoreNetwork.PDN[iTmp].APNNetworkIdentifier = ueCap.Packet_Data.PDNs[iTmp].PDN.APN;
-                    m_DLSRef.SS.CoreNetwork.PDN[iTmp].PDNType = ueCap.Packet_Data.PDNs[iTmp].PDN.IP_Address_Type;
+                    m_DLSRef.SS.CoreNetwork.PDN[iTmp].PDNType = (DevelopmentLibraryServices.SS.CoreNetwork.PDN.PDNTypeEnum)ueCap.Packet_Data.PDNs[iTmp].PDN.IP_Address_Type;
                     m_DLSRef.SS.CoreNetwork.PDN[iTmp].PrimaryIPv4DNSAddress = ueCap.Packet_Data.PDNs[iTmp].PDN.Primary_IPv4_DNS_Address;
                     m_DLSRef.SS.CoreNetwork.PDN[iTmp].SecondaryIPv4DNSAddress = ueCap.Packet_Data.PDNs[iTmp].PDN.Secondary_IPv4_DNS_Address;
                     m_DLSRef.SS.CoreNetwork.PDN[iTmp].PrimaryIPv6DNSAddress = ueCap.Packet_Data.PDNs[iTmp].PDN.Primary_IPv6_DNS_Address;
@@ -481,12 +481,12 @@ namespace DevelopmentLibraryServices
             bool testdata = true;
 
             // Sort out voice
-            if (umtsCallType != DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForDataOnly)
+            if (umtsCallType != DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_DATA)
             {
                 // For CheckActive, voice passes only when active and, unless technology is None,
                 // only when the reported technology matches. Any other state value checks the
                 // inactive flag instead.
-                if (umtsCallState == DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_STATES_ENUM.CheckActive)
+                if (umtsCallState == DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_STATES_ENUM.UMTS_CALL_STATE_ACTIVE)
                 {
                     testvoice = volatileVoiceIsActive;
                     // Check if we should test for technology                    
@@ -502,9 +502,9 @@ namespace DevelopmentLibraryServices
             }
 
             // Sort out data
-            if (umtsCallType != DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForVoiceOnly)
+            if (umtsCallType != DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_VOICE)
             {
-                if (umtsCallState == DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_STATES_ENUM.CheckActive)
+                if (umtsCallState == DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_STATES_ENUM.UMTS_CALL_STATE_ACTIVE)
                 {
                     testdata = volatileDataIsActive;
                     // Check if we should test for technology
@@ -534,19 +534,19 @@ namespace DevelopmentLibraryServices
             {
                 // Both requires voice and data to pass. Either requires one. Neither means both
                 // checks failed, which is not the same as both calls being inactive.
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForBoth: // Both can survive as true
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_BOTH: // Both can survive as true
                     retState = (!testvoice) ? false : testdata;
                     break;
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForEither: // Either can survive as true
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_EITHER: // Either can survive as true
                     retState = (testvoice) ? true : testdata;
                     break;
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForVoiceOnly:
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_VOICE:
                     retState = testvoice;
                     break;
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForDataOnly:
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_DATA:
                     retState = testdata;
                     break;
-                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForNeither:
+                case DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_NEITHER:
                     retState = ((!testvoice) && (!testdata));
                     break;
                 // An unlisted call type returns false.
@@ -571,23 +571,23 @@ namespace DevelopmentLibraryServices
         {
             // Picks the call type from the three flags; passSingleCondition matters only when both
             // voice and data are checked, and leaving both unchecked is rejected by throwing.
-            DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForBoth;
+            DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_BOTH;
 
             if ((checkVoice == true) && (checkData == true) && (passSingleCondition == true))
             {
-                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForEither;
+                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_EITHER;
             }
             else if ((checkVoice == true) && (checkData == true))
             {
-                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForBoth;
+                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_BOTH;
             }
             else if (checkVoice == true)
             {
-                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForVoiceOnly;
+                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_VOICE;
             }
             else if (checkData == true)
             {
-                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.CheckCallsForDataOnly;
+                type = DevelopmentLibraryServices.SS.UMTS.CallState.UMTS_CALL_TYPES_ENUM.UMTS_CALL_TYPE_DATA;
             }
             else
             {
