@@ -5,14 +5,13 @@ using DevelopmentLibraryServices.Platforms;
 namespace DevelopmentLibraryServices
 {
     /// <summary>
-    /// The members of DLSMain that build or hand out the platform objects, the peripherals, the
-    /// LTE event result queue and the SR3420 wrapper; they join the build with the platforms.
+    /// The members of DLSMain that build or hand out the platform objects, the peripherals and
+    /// the LTE event result queue; they join the build with the platforms.
     /// </summary>
     public partial class DLSMain
     {
         private CPeripherals m_Peripherals = null;
         private CLTEEventResultQueue m_LTEEventResultQueue = null;
-        internal AAHSWrapper m_AAHSWrapper = null;
 
         /// <summary>
         /// Chooses the platform: builds its platform object, which becomes the selected and the
