@@ -276,5 +276,58 @@ namespace DevelopmentLibrary.Tests
                 File.Delete(traffic.FilePath);
             }
         }
+
+        [Fact]
+        public void CoreNetwork_PCSCFWaitsOutValidationModeAndThePDNCountStaysInRange()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            CoreNetwork cn = dls.SS.CoreNetwork;
+            PGWNode pgw = eAA.CoreNetwork.PGW[0];
+            cn.PCSCF_1_IPv6Addr = "FD00::5";
+            Assert.Throws<DLSException>(() => cn.PDNCount = CoreNetwork.MAX_PDN_SUPPORTED + 1);
+            cn.PDNCount = 2;
+
+            dls.ControlMode = DLSMain.DLSControlModeEnum.VALIDATION_MODE;
+            cn.PDNCount = CoreNetwork.MAX_PDN_SUPPORTED + 1;
+            Assert.Equal(2, cn.PDNCount);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cn.Commit());
+            Assert.Equal(2, pgw.PDN.Count);
+            Assert.Null(pgw.PCSCFIPv6Address_1);
+
+            dls.ControlMode = DLSMain.DLSControlModeEnum.NORMAL_MODE;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cn.Commit());
+            Assert.Equal("FD00::5", pgw.PCSCFIPv6Address_1);
+            Assert.Equal(eAirAccessInterfaces.eAAPCSCFAddressTypeEnum.eAAPCSCFAddressType_IPv6, pgw.PCSCFAddressType);
+
+            // an IPv4 P-CSCF takes no IPv6 address
+            cn.PCSCFAddressType = CoreNetwork.PCSCFAddressTypeEnum.IPv4;
+            Assert.Throws<DLSException>(() => cn.PCSCF_1_IPv6Addr = "FD00::6");
+        }
+
+        [Fact]
+        public void IMSUserEvents_GoToTheNetworkHostAndComeBackFromTheMessageFlow()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            IMS ims = dls.SS.Network.IMS[0];
+            InitiateSendUserEventToNetworkHost send = ims.InitiateSendUserEventToNetworkHost;
+            send.EventIndex = InitiateSendUserEventToNetworkHost.Event.USERDEFINED_EVENT_2;
+            send.Parameters = new[] { "a", "", "c" };
+            send.ServerNumber = 1;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, send.Invoke());
+            Assert.Equal(new[] { "SendUserEventPasteBufAsciiToNetworkHost(29,2,0|2,a|c,1)" }, eAA.Network.IMSService[0].Calls.ToArray());
+
+            GetUserEventInfoFromIMSMsgFlow info = ims.GetUserEventInfoFromIMSMsgFlow;
+            info.Query();
+            Assert.True(info.Error);
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_IMSMsgFlowUserEvent, "2026-12-14 10:00:05", "", true,
+                3, 1, new[] { "callId" }, new[] { "42" }, 0, 1);
+            info.Query();
+            Assert.False(info.Error);
+            Assert.Equal(3, info.EventIndex);
+            Assert.Equal("42", info.ValueList[0]);
+        }
     }
 }
