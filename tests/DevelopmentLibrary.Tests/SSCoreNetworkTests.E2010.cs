@@ -329,5 +329,25 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(3, info.EventIndex);
             Assert.Equal("42", info.ValueList[0]);
         }
+
+        [Fact]
+        public void IMSServer_NetworkCommitConfiguresFeaturesAndSignallingCompression()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            IMS ims = dls.SS.Network.IMS[0];
+            ims.ConfigureNetworkFeatures.FeatureBits = 0x05;
+            ims.ConfigureSignalingCompression.CompressionEnabled = true;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.Network.Commit());
+            Assert.True(eAA.Network.IMSService[0].SigCompEnabled);
+            Assert.Equal(new[] { "ConfigureNetworkFeature(5)" }, eAA.CoreNetwork.MME[0].Calls.ToArray());
+
+            // with no IMS committed nothing more is sent
+            eAA.CoreNetwork.MME[0].Calls.Clear();
+            ims.ConfigureNetworkFeatures.FeatureBits = 0x07;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.Network.Commit(0));
+            Assert.Empty(eAA.CoreNetwork.MME[0].Calls);
+        }
     }
 }
