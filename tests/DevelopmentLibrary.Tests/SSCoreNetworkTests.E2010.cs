@@ -349,5 +349,30 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.Network.Commit(0));
             Assert.Empty(eAA.CoreNetwork.MME[0].Calls);
         }
+
+        [Fact]
+        public void CoreNetwork_OnACDMAOnlyPlatformConfiguresThePDNsOfTheSR3452()
+        {
+            var dls = new DLSMain();
+            var c2k = new CAirAccessC2K(dls);
+            new Bench(dls).Add(DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR, c2k);
+            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_C2K_Only;
+            var aa = (Miroria.AirAccessLib30.AirAccessAPI)c2k.InstrumentInstance;
+            CoreNetwork cn = dls.SS.CoreNetwork;
+            cn.PDNCount = 2;
+            cn.PDN[0].APNNetworkIdentifier = "internet";
+            cn.PDN[0].PrimaryIPv4DNSAddress = "192.168.9.250";
+            cn.PDN[1].APNNetworkIdentifier = "ims";
+            cn.PDN[1].PDNType = PDN.PDNTypeEnum.PDNType_IPv6;
+            cn.PDN[0].ConfigureIMSAddresses.PCSCF_1_IPv6Addr = "FD00::9";
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cn.Commit());
+            Assert.Equal("internet", aa.PGW.DefaultAPN);
+            Assert.Equal(new[] { "internet", "ims" }, aa.PGW.APNLists[0]);
+            Assert.Equal((Miroria.AirAccessLib30.AAPDNTypeEnum)1, aa.PGW.PDNTypes["ims"]);
+            Assert.Equal("192.168.9.250", aa.PGW.PDNDNSAddresses["internet"][0]);
+            Assert.Equal("FD00::9", aa.HSGW.PCSCFIPv6Address);
+            Assert.Single(aa.PGW[1].Calls);
+        }
     }
 }
