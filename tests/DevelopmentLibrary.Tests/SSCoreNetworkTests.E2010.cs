@@ -230,13 +230,21 @@ namespace DevelopmentLibrary.Tests
         /// <summary>A libpcap capture file (Ethernet link) holding the frames, one a second.</summary>
         static string Capture(params byte[][] frames)
         {
+            int[] ms = new int[frames.Length];
+            for (int i = 0; i < ms.Length; i++) ms[i] = 1000 * i;
+            return Capture(ms, frames);
+        }
+
+        /// <summary>A libpcap capture file holding the frames at the given milliseconds.</summary>
+        static string Capture(int[] ms, params byte[][] frames)
+        {
             string path = Path.Combine(Path.GetTempPath(), "sscore-" + Guid.NewGuid().ToString("N") + ".pcap");
             using (var w = new BinaryWriter(File.Create(path)))
             {
                 w.Write(0xa1b2c3d4); w.Write((ushort)2); w.Write((ushort)4); w.Write(0); w.Write(0); w.Write(65535); w.Write(1);
                 for (int i = 0; i < frames.Length; i++)
                 {
-                    w.Write(1765000000 + i); w.Write(0); w.Write(frames[i].Length); w.Write(frames[i].Length); w.Write(frames[i]);
+                    w.Write(1765000000 + ms[i] / 1000); w.Write(ms[i] % 1000 * 1000); w.Write(frames[i].Length); w.Write(frames[i].Length); w.Write(frames[i]);
                 }
             }
             return path;
@@ -373,6 +381,54 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal("192.168.9.250", aa.PGW.PDNDNSAddresses["internet"][0]);
             Assert.Equal("FD00::9", aa.HSGW.PCSCFIPv6Address);
             Assert.Single(aa.PGW[1].Calls);
+        }
+
+        [Fact]
+        public void ePDGPDNConnectDetails_ReportTheHandoverToTheEPDG()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            GetePDGPDNConnectDetails details = dls.SS.CoreNetwork.GetePDGPDNConnectDetails;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, details.Query());
+            Assert.True(details.Error);
+
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_ePDGPDNConnect, "2026-12-14 10:00:01", "", true,
+                "IPv4v6", "IPv4v6", "192.168.9.3", "0:0:0:3", "ims", "ims", "mnc001.mcc001.gprs", 1, "192.168.9.250", "FD00::250", "FD00::9");
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, details.Query());
+            Assert.False(details.Error);
+            Assert.Equal(GetePDGPDNConnectDetails.ePDGAttachTypeEnum.ePDGAttachType_HandoverToEPDG, details.AttachType);
+            Assert.Equal("192.168.9.3", details.IPAddress);
+            Assert.Equal("FD00::9", details.PCSCFIPv6Assigned);
+        }
+
+        [Fact]
+        public void RTPTransferInterval_ChecksEachGapAgainstTheIntervalAndTolerance()
+        {
+            DLSMain dls;
+            E2010(out dls);
+            GetRTPTransferInterval interval = dls.SS.Network.IMS[0].GetRTPTransferInterval;
+            byte[] up = GtpFrame("192.168.9.1", "10.0.0.9", 40000, 5004);
+            interval.DestinationIP = "10.0.0.9";
+            interval.DestinationPort = "5004";
+            interval.Interval = 20;
+            interval.ToleranceLower = 2;
+            interval.ToleranceUpper = 2;
+            string steady = Capture(new[] { 0, 20, 41 }, up, up, up);
+            string late = Capture(new[] { 0, 20, 60 }, up, up, up);
+            try
+            {
+                interval.FilePath = steady;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, interval.Query());
+                Assert.False(interval.Error);
+                interval.FilePath = late;
+                interval.Query();
+                Assert.True(interval.Error);
+            }
+            finally
+            {
+                File.Delete(steady);
+                File.Delete(late);
+            }
         }
     }
 }
