@@ -113,6 +113,95 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "SetDefaultCapability(EDCH_CATEGORY,6)" }, ue.Calls);
         }
 
+        static IGERANNEBTS BTS(IAirAccessHSAPI sr3420, eAirAccessAPI e2010, int index)
+        {
+            return (sr3420 != null ? sr3420.GERANNE.BSC : e2010.GERAN.BSC).BTS[index];
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GSMSystemInformation_SI1FieldReachesTheBTSOfTheCell(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.GSM.Cell[1].RR.ConfigureSIB1.Commit("RACH_CTRL", 3));
+
+            Assert.Equal(new[] { "InsertSibFieldValue(1,RACH_CTRL,3)" }, BTS(sr3420, e2010, 2).Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GSMBarring_BarsTheCellInEverySIAndInTheSR3420sBarredList(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var barred = dls.SS.UMTS.GSM.Cell[0].ConfigureBarredState;
+            barred.CellBarredState = true;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, barred.Commit());
+
+            var calls = BTS(sr3420, e2010, 1).Calls;
+            Assert.Contains("InsertSibFieldValue(1,CELL_BARR_ACCESS,1)", calls);
+            Assert.Contains("InsertSibFieldValue(4,AC_C15,1)", calls);
+            Assert.DoesNotContain("InsertSibFieldValue(1,AC_C10,1)", calls);
+            Assert.Equal(4 + 4 * 15, calls.Count);
+            // the barred-cell bitmap (GSM cells from bit 16) is the SR3420's own setting
+            if (!bSeries)
+                Assert.Equal(new[] { "SetInterferenceCellsStates(65536)" }, sr3420.UMTSCalls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GSMLocationUpdate_RejectOfTheLAURequestReachesTheBTS(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var lau = dls.SS.UMTS.GSM.Cell[0].ConfigureLAURequest;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, lau.Commit(DevelopmentLibraryServices.SS.UMTS.GSM.Cell.CustomizeLAURequest.MMCustomizeRequestEnum.ADV_MSG_RSP_REJECT,
+                                                               DevelopmentLibraryServices.SS.UMTS.GSM.Cell.CustomizeLAURequest.MMRejectCauseEnum.MM_MSG_ADV_CAUSE_NETWORK_FAILURE));
+
+            Assert.Equal(new[] { "SetAdversarialModeParams(02-03-00-02-11)" }, BTS(sr3420, e2010, 1).Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GSMAudio_AMRFileReachesTheGERANNE(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var amr = dls.SS.UMTS.GSM.Cell[0].ConfigureGSMAMRFilePath;
+            amr.AMRFilePath = @"c:\temp\speech.amr";
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, amr.Commit());
+
+            var ne = sr3420 != null ? sr3420.GERANNE : e2010.GERAN.NEAPI;
+            Assert.Equal(new[] { @"SetGSMAMRFilePath(c:\temp\speech.amr)" }, ne.Calls);
+        }
+
+        [Fact]
+        public void GSMActiveSet_ReadsTheCampedCellOnlyWhenTheGERANRuns()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(true, out sr3420, out e2010);
+            e2010.GERAN.NEAPI.ActiveCell = 2;
+            var activeSet = dls.SS.UMTS.GSM.GetActiveSet;
+
+            // UTRAN only: there is no GSM cell to read
+            e2010.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn3G;
+            Assert.Throws<DLSError>(() => activeSet.Query());
+            Assert.True(activeSet.Error);
+
+            e2010.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn2G;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, activeSet.Query());
+            Assert.Equal(1 << 17, activeSet.CurrentActiveSet);
+        }
+
         [Fact]
         public void Commit_SendsOnlyWhatChangedSinceTheLastCommit()
         {

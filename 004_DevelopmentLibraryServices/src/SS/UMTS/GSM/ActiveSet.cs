@@ -122,7 +122,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
                     AAHSWrapper aahsHnd = (AAHSWrapper)GSMRef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
                     GERANNEAPI GeranneAPIObj = (GERANNEAPI)aahsHnd.GERANNE;
                     DLSLogging.Trace(DLSLogging.DLSFilter.DLS_FUNC, "AirAccessHSLib.GERANNEAPI.GetActiveCell");
-                    CellId = GeranneAPIObj.GetActiveCell();
+                    CellId = (GSM.GERAN_CELLID_ENUM)GeranneAPIObj.GetActiveCell();
                     // The instrument's cell id is turned into the bitmap form exposed through
                     // CurrentActiveSet.
                     m_ActiveSet = GSMRef.ConvertCellIdToBitmapInteger(CellId);

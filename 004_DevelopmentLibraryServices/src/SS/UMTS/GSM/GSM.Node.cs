@@ -9,6 +9,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         GERAN_SIB_1 = 1,
         GERAN_SIB2 = 2,
         Aeroflex_GERAN_SIB_TYPE_3 = 3,
+        Aeroflex_GERAN_SIB_TYPE_4 = 4,
     }
 
     /// <summary>
@@ -35,6 +36,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         internal UMTS UMTSRef;
 
         private Cell.Cell[] m_Cell;
+        private GetActiveSet m_GetActiveSet;
+        private Initiate2GDataCallRelease m_Initiate2GDataCallRelease;
 
         public GSM(UMTS instance)
         {
@@ -47,6 +50,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
             m_Cell = new Cell.Cell[MAX_GSM_CELLS];
             for (int i = 0; i < MAX_GSM_CELLS; i++)
                 m_Cell[i] = new Cell.Cell(this, i);
+            m_GetActiveSet = new GetActiveSet(this);
+            m_Initiate2GDataCallRelease = new Initiate2GDataCallRelease(UMTSRef.DLSRef);
         }
 
         [Element(1)]
@@ -54,15 +59,21 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
 
         public int CellCount { get { return MAX_GSM_CELLS; } }
 
+        public GetActiveSet GetActiveSet { get { return m_GetActiveSet; } }
+        public ActiveSet ActiveSet { get { return m_GetActiveSet; } }
+
+        public Initiate2GDataCallRelease Initiate2GDataCallRelease { get { return m_Initiate2GDataCallRelease; } }
+
         /// <summary>
-        /// The bitmap form (UMTS_CELL_ID_BITMAP_ENUM) of a GERAN cell id: GSM cells follow the
-        /// WCDMA cells in the bitmap; no cell gives no bit.
+        /// The bitmap form (UMTS_CELL_ID_BITMAP_ENUM) of a GERAN cell id: the GSM cells take the
+        /// bits from 16 up (as the barred-cell list and the registered cell have them); no cell
+        /// gives no bit.
         /// </summary>
-        internal int ConvertCellIdToBitmapInteger(int cellId)
+        internal int ConvertCellIdToBitmapInteger(GERAN_CELLID_ENUM cellId)
         {
-            if (cellId <= (int)GERAN_CELLID_ENUM.GERAN_NULL_CELL_ID)
+            if (cellId <= GERAN_CELLID_ENUM.GERAN_NULL_CELL_ID)
                 return (int)UMTS.UMTS_CELL_ID_BITMAP_ENUM.NO_CELL;
-            return 1 << (global::DevelopmentLibraryServices.SS.UMTS.WCDMA.WCDMA.MAX_WCDMA_CELLS + cellId - 1);
+            return 1 << (16 + (int)cellId - 1);
         }
     }
 }

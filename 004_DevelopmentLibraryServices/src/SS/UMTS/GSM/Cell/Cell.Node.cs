@@ -4,7 +4,8 @@ using System.Runtime.InteropServices;
 namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 {
     /// <summary>
-    /// One GSM cell (DLSMain.SS.UMTS.GSM.Cell[i]), the GERAN NE's BTS i+1, and its steps.
+    /// One GSM cell (DLSMain.SS.UMTS.GSM.Cell[i]), the GERAN NE's BTS i+1, and its steps. Each
+    /// step has one object, reached under its step name and its Configure name.
     /// </summary>
     [Serializable]
     [ClassInterface(ClassInterfaceType.AutoDual)]
@@ -15,6 +16,17 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 
         internal int BTSIndex;
 
+        private RR m_RR;
+        private ConfigureCellTRXMode m_ConfigureCellTRXMode;
+        private ConfigureBarredState m_ConfigureBarredState;
+        private ConfigureLAURequest m_ConfigureLAURequest;
+        private ConfigureMobilityManagement m_ConfigureMobilityManagement;
+        private ConfigureFastReturnfromGERAN m_ConfigureFastReturnfromGERAN;
+        private ConfigureCSCallType m_ConfigureCSCallType;
+        private ConfigureGSMAudioParameters m_ConfigureGSMAudioParameters;
+        private ConfigureGSMAudioPlaybackStartStopParams m_ConfigureGSMAudioPlaybackStartStopParams;
+        private ConfigureGSMAMRFilePath m_ConfigureGSMAMRFilePath;
+
         public Cell(GSM instance, int index)
         {
             GSMRef = instance;
@@ -22,10 +34,58 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             InitializeVars();
         }
 
+        protected override void InitializeVars()
+        {
+            m_RR = new RR(this);
+            m_ConfigureCellTRXMode = new ConfigureCellTRXMode(this);
+            m_ConfigureBarredState = new ConfigureBarredState(this);
+            m_ConfigureLAURequest = new ConfigureLAURequest(this);
+            m_ConfigureMobilityManagement = new ConfigureMobilityManagement(this);
+            m_ConfigureFastReturnfromGERAN = new ConfigureFastReturnfromGERAN(this);
+            m_ConfigureCSCallType = new ConfigureCSCallType(this);
+            m_ConfigureGSMAudioParameters = new ConfigureGSMAudioParameters(this);
+            m_ConfigureGSMAudioPlaybackStartStopParams = new ConfigureGSMAudioPlaybackStartStopParams(this);
+            m_ConfigureGSMAMRFilePath = new ConfigureGSMAMRFilePath(this);
+        }
+
         /// <summary>A full cell carries traffic; the other cells only broadcast.</summary>
         public bool IsFullCell
         {
             get { return BTSIndex < 2; }
         }
+
+        [Element(1)]
+        public RR RR { get { return m_RR; } }
+
+        [Element(2)]
+        public ConfigureCellTRXMode ConfigureCellTRXMode { get { return m_ConfigureCellTRXMode; } }
+        public EnableCell EnableCell { get { return m_ConfigureCellTRXMode; } }
+
+        [Element(3)]
+        public ConfigureBarredState ConfigureBarredState { get { return m_ConfigureBarredState; } }
+        public BarredState BarredState { get { return m_ConfigureBarredState; } }
+
+        [Element(4)]
+        public ConfigureLAURequest ConfigureLAURequest { get { return m_ConfigureLAURequest; } }
+        public CustomizeLAURequest CustomizeLAURequest { get { return m_ConfigureLAURequest; } }
+
+        [Element(5)]
+        public ConfigureMobilityManagement ConfigureMobilityManagement { get { return m_ConfigureMobilityManagement; } }
+        public MobilityManagement MobilityManagement { get { return m_ConfigureMobilityManagement; } }
+
+        [Element(6)]
+        public ConfigureFastReturnfromGERAN ConfigureFastReturnfromGERAN { get { return m_ConfigureFastReturnfromGERAN; } }
+        public FastReturnfromGERAN FastReturnfromGERAN { get { return m_ConfigureFastReturnfromGERAN; } }
+
+        [Element(7)]
+        public ConfigureGSMAudioParameters ConfigureGSMAudioParameters { get { return m_ConfigureGSMAudioParameters; } }
+
+        [Element(8)]
+        public ConfigureGSMAudioPlaybackStartStopParams ConfigureGSMAudioPlaybackStartStopParams { get { return m_ConfigureGSMAudioPlaybackStartStopParams; } }
+
+        [Element(9)]
+        public ConfigureGSMAMRFilePath ConfigureGSMAMRFilePath { get { return m_ConfigureGSMAMRFilePath; } }
+
+        public ConfigureCSCallType ConfigureCSCallType { get { return m_ConfigureCSCallType; } }
     }
 }

@@ -124,7 +124,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             DLSResultEnum retVal = DLSResultEnum.DLS_ERROR;
             try
             {
-                DLSMain.InstrumentHandle instrumenthandle = BTSRef.GSMRef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform( DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
+                object instrumenthandle = BTSRef.GSMRef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform( DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
                 AAHSWrapper aahsObj = (AAHSWrapper)instrumenthandle;
                 // If the control application matches neither case, nothing is sent, the dirty
                 // flags stay set, and Commit still returns success.

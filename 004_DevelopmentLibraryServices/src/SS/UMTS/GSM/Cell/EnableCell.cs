@@ -100,7 +100,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
                     //
                     CellTxState observedstate;
 
-                    observedstate = pNENAHDRBSCLib.BTS[BTSRef.BTSIndex + 1].GetGSMCellTrxStatus();
+                    observedstate = (CellTxState)pNENAHDRBSCLib.BTS[BTSRef.BTSIndex + 1].GetGSMCellTrxStatus();
                     int wait = 5000;
 
                     while (wait > 0 && observedstate != state)
@@ -109,7 +109,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
                         wait -= 500;
 
                         DLSLogging.Trace(DLSLogging.BOP, "AAHS.GERANNE.BSC.BTS[" + (BTSRef.BTSIndex + 1) + "].GetGSMCellTrxStatus");
-                        observedstate = pNENAHDRBSCLib.BTS[BTSRef.BTSIndex + 1].GetGSMCellTrxStatus();
+                        observedstate = (CellTxState)pNENAHDRBSCLib.BTS[BTSRef.BTSIndex + 1].GetGSMCellTrxStatus();
                     }
 
                     // wait reaches 0 only after ten polls, so a state that matches on the last

@@ -110,7 +110,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             DLSResultEnum retVal = DLSResultEnum.DLS_ERROR;
             try
             {
-                DLSMain.InstrumentHandle instrumenthandle = BTSRef.GSMRef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform( DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
+                object instrumenthandle = BTSRef.GSMRef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform( DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
                 AAHSWrapper aahsObj = (AAHSWrapper)instrumenthandle;
                 AirAccessHSLib.GERANNEBSC m_BSCObj = (AirAccessHSLib.GERANNEBSC) aahsObj.GERANNEBSC;
                 // The first three bytes are fixed and go out unchanged on every call. The last two

@@ -63,7 +63,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             DLSResultEnum retVal = DLSResultEnum.DLS_ERROR;
             try
             {
-                DLSMain.InstrumentHandle instrumenthandle = CellRef.WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
+                object instrumenthandle = CellRef.WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
                 AAHSWrapper aahsObj = (AAHSWrapper)instrumenthandle;
                 AirAccessHSLib.AirAccessHSRNCAPI m_RNCObj = (AirAccessHSLib.AirAccessHSRNCAPI)aahsObj.RNC;
 
