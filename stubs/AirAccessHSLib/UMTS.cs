@@ -17,12 +17,26 @@ namespace AirAccessHSLib
     {
         public AAHSCallLog UMTSCalls = new AAHSCallLog();
         public void SetInterferenceCellsStates(AAHS_CELL_ID_BITMAP_ENUM cells) { UMTSCalls.Record("SetInterferenceCellsStates", (int)cells); }
+
+        /// <summary>The call as the emulator sees it; a test sets it (no call until then).</summary>
+        public AAHS_CALL_STATE_ENUM CallState = AAHS_CALL_STATE_ENUM.AAHS_CALL_STATE_IDLE;
+        public AAHS_CALL_PROCESSING_STATE_ENUM CallProcessingState = AAHS_CALL_PROCESSING_STATE_ENUM.CALLPROCSTATE_NONE;
+        public AAHS_CALL_TYPES_ENUM CallType = AAHS_CALL_TYPES_ENUM.AAHS_CALL_NONE;
+        public AAHS_CALL_STATE_ENUM GetCallState() { return CallState; }
+        public AAHS_CALL_PROCESSING_STATE_ENUM GetCallProcessingState() { return CallProcessingState; }
+        public AAHS_CALL_TYPES_ENUM GetCallType() { return CallType; }
     }
 
     /// <summary>The coclass-side name of the RNC; the RNC items are reached under both names.</summary>
     public partial class AirAccessHSRNCAPI
     {
+        public AAHSCallLog Calls = new AAHSCallLog();
         public IAirAccessHSNodeBCollection NodeB { get { return ((IAirAccessHSRNCAPI)this).NodeB; } }
+        /// <summary>The UE's RRC state, as set (0 until set).</summary>
+        public int RRCState;
+        public void SetRRCState(object state) { RRCState = Convert.ToInt32(state); Calls.Record("SetRRCState", RRCState); }
+        public int GetRRCState() { return RRCState; }
+        public void SetNumPages(int pages) { Calls.Record("SetNumPages", pages); }
     }
     public partial class IAirAccessHSRNCAPI : AirAccessHSRNCAPI { }
 
@@ -30,13 +44,13 @@ namespace AirAccessHSLib
     public partial class IAirAccessHSNodeBCollection
     {
         readonly Dictionary<int, IAirAccessHSNodeBAPI> items = new Dictionary<int, IAirAccessHSNodeBAPI>();
-        public IAirAccessHSNodeBAPI this[int index]
+        public IAirAccessHSNodeBAPI this[object index]
         {
             get
             {
                 IAirAccessHSNodeBAPI nodeB;
-                if (!items.TryGetValue(index, out nodeB))
-                    items[index] = nodeB = new IAirAccessHSNodeBAPI();
+                if (!items.TryGetValue(Convert.ToInt32(index), out nodeB))
+                    items[Convert.ToInt32(index)] = nodeB = new IAirAccessHSNodeBAPI();
                 return nodeB;
             }
         }
@@ -47,19 +61,24 @@ namespace AirAccessHSLib
         public AAHSCallLog Calls = new AAHSCallLog();
         public IAirAccessHSCellCollection Cell = new IAirAccessHSCellCollection();
         public void SetMAChsHARQTransmission(int maxTransmissions, int rv1, int rv2, int rv3, int rv4) { Calls.Record("SetMAChsHARQTransmission", maxTransmissions, rv1, rv2, rv3, rv4); }
+        public void SetHICHCustomPattern(int repetitions, AAHS_EDCH_PATTERN_SCOPE_ENUM scope, int length, byte[] pattern) { Calls.Record("SetHICHCustomPattern", repetitions, scope, length, BitConverter.ToString(pattern)); }
+        public void SetRGCHCustomPattern(int repetitions, AAHS_EDCH_PATTERN_SCOPE_ENUM scope, int length, byte[] pattern) { Calls.Record("SetRGCHCustomPattern", repetitions, scope, length, BitConverter.ToString(pattern)); }
+        public void SetAGCHCustomPattern(int repetitions, int interval, AAHS_EDCH_PATTERN_SCOPE_ENUM scope, int length, object pattern) { Calls.Record("SetAGCHCustomPattern", repetitions, interval, scope, length, BitConverter.ToString((byte[])pattern)); }
+        public void ActivateMACeCustomPattern(int frame) { Calls.Record("ActivateMACeCustomPattern", frame); }
+        public void SetEDCHETFCIPOTable(byte[] table) { Calls.Record("SetEDCHETFCIPOTable", BitConverter.ToString(table)); }
     }
 
     /// <summary>The cells of a NodeB, numbered from 1.</summary>
     public partial class IAirAccessHSCellCollection
     {
         readonly Dictionary<int, IAirAccessHSCellAPI> items = new Dictionary<int, IAirAccessHSCellAPI>();
-        public IAirAccessHSCellAPI this[int index]
+        public IAirAccessHSCellAPI this[object index]
         {
             get
             {
                 IAirAccessHSCellAPI cell;
-                if (!items.TryGetValue(index, out cell))
-                    items[index] = cell = new IAirAccessHSCellAPI();
+                if (!items.TryGetValue(Convert.ToInt32(index), out cell))
+                    items[Convert.ToInt32(index)] = cell = new IAirAccessHSCellAPI();
                 return cell;
             }
         }
@@ -70,6 +89,11 @@ namespace AirAccessHSLib
         public AAHSCallLog Calls = new AAHSCallLog();
         public void SetDPCHGains(double min, double max, double initial, double current) { Calls.Record("SetDPCHGains", min, max, initial, current); }
         public void SetSIBIEContents(AAHS_SIB_TYPE sib, string field, int occurrence, int value) { Calls.Record("SetSIBIEContents", sib, field, occurrence, value); }
+        public void SetSIBScheduling(AAHS_SIB_TYPE_ENUM sib, AAHS_BOOL_ENABLED_DISABLED state) { Calls.Record("SetSIBScheduling", (int)sib, state); }
+        public void SetCommonChannelGain(AAHS_COMMON_CHANNEL_ENUM channel, double gain) { Calls.Record("SetCommonChannelGain", channel, gain); }
+        public void SetPCPICHAndRelatedGains(double pcpich, double aich, double pich) { Calls.Record("SetPCPICHAndRelatedGains", pcpich, aich, pich); }
+        public void SetAdversarialModeParams(object data) { Calls.Record("SetAdversarialModeParams", BitConverter.ToString((byte[])data)); }
+        public void SetTimer(AAHS_RRC_TIMER_ENUM timer, int value) { Calls.Record("SetTimer", timer, value); }
     }
 
     public partial class AirAccessHSUEAPI
@@ -81,5 +105,22 @@ namespace AirAccessHSLib
 
     public enum AAHS_CELL_ID_BITMAP_ENUM { }
     public enum AAHS_SIB_TYPE { SIB1 = 1, SIB3 = 3, SIB4 = 4, SIB5 = 5, SIB7 = 7, SIB11 = 11, SIB19 = 19 }
+    public enum AAHS_CALL_STATE_ENUM { AAHS_CALL_STATE_CONNECTED = 0, AAHS_CALL_ACTIVE_STATE = 0, AAHS_CALL_STATE_IDLE = 1 }
+    public enum AAHS_CALL_PROCESSING_STATE_ENUM { CALLPROCSTATE_NONE = 0, AAHS_CALL_STARTED = 1 }
+    public enum AAHS_CALL_TYPES_ENUM
+    {
+        AAHS_CALL_NONE, AAHS_CALL_TYPES_12_2KBPS, AAHS_CALL_TYPES_DPCH, AAHS_CALL_TYPES_DPCH_E_PCH, AAHS_CALL_TYPES_DPCH_E_HS_DSCH_ENHANCED_UP,
+        AAHS_SPARE_AAHS_CALL_TYPES_DPCH_E_HS_DSCH_UPA, AAHS_SPARE_AAHS_CALL_TYPES_DPCH_EHANCED_UP, AAHS_CALL_DATA, AAHS_CALL_DATA_MOBILE_ORIG,
+        AAHS_CALL_DATA_MOBILE_TERM, AAHS_CALL_PS_STREAM, AAHS_CALL_VIDEO_CS, AAHS_CALL_VIDEO_CSPS, AAHS_CALL_TYPE_HSDPA, AAHS_CALL_TYPE_HSDPA_HS_DSCH,
+        AAHS_CALL_TYPE_HSDPA_HS_PDSCH_STEP, AAHS_CALL_TYPE_HSDPA_HS_SCCH_PERSIST, AAHS_CALL_TYPE_HSDPA_HS_SCCH_STREAMING, AAHS_CALL_TYPE_HSDPA_CLOSED_LOOP_MIMO,
+    }
+    public enum AAHS_EDCH_PATTERN_SCOPE_ENUM { }
+    public enum AAHS_SIB_TYPE_ENUM { }
+    public enum AAHS_COMMON_CHANNEL_ENUM
+    {
+        AAHS_PSCH_COMMON_CHANNEL, AAHS_SSCH_COMMON_CHANNEL, AAHS_PCCPCH_COMMON_CHANNEL, AAHS_SCCPCH_COMMON_CHANNEL, AAHS_HS_PDSCH_COMMON_CHANNEL,
+        AAHS_HS_SCCH_COMMON_CHANNEL, AAHS_E_AGCH_COMMON_CHANNEL, AAHS_HICH_COMMON_CHANNEL, AAHS_E_RGCH_COMMON_CHANNEL,
+    }
+    public enum AAHS_RRC_TIMER_ENUM { AAHS_UMTS_323_TIMER, AAHS_UMTS_RRC_CON_REJ_WAIT_TIME }
     public enum UECategory { HSDSCH_CATEGORY = 0, EDCH_CATEGORY = 1, FDPCH = 2 }
 }

@@ -202,6 +202,82 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(1 << 17, activeSet.CurrentActiveSet);
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void RRCState_TheStateSetIsTheStateQueried(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var set = Build<WCell.InitiateSetRRCState>(dls.SS.UMTS.WCDMA.Cell[0], "<TargetRRCState>RRC_STATE_CELL_PCH</TargetRRCState>");
+            var get = Build<WCell.GetRRCState>(dls.SS.UMTS.WCDMA.Cell[0], "");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, set.Invoke());
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, get.Query());
+
+            Assert.Equal(WCell.GetRRCState.RRC_STATE_ENUM.RRC_STATE_CELL_PCH, get.RRCState);
+        }
+
+        [Fact]
+        public void MACe_HICHPatternIsActivatedOnlyDuringADPCHCall()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var hich = Build<WCell.ConfigureHICHCustomPattern>(dls.SS.UMTS.WCDMA.Cell[2], "");
+            var nodeB = sr3420.CN.RNC[1].NodeB[2];
+
+            // no call: the pattern is stored, not activated
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, hich.Commit(1, 2, new[] { "ACK", "NACK" }));
+            Assert.Single(nodeB.Calls);
+            Assert.StartsWith("SetHICHCustomPattern(1,", nodeB.Calls[0]);
+            Assert.EndsWith(",01-03-00-00-00-00-00-00-00-00-00-00-00-00-00-00)", nodeB.Calls[0]);
+
+            sr3420.CallState = AAHS_CALL_STATE_ENUM.AAHS_CALL_STATE_CONNECTED;
+            sr3420.CallType = AAHS_CALL_TYPES_ENUM.AAHS_CALL_TYPES_DPCH;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, hich.Commit());
+            Assert.Equal(2, nodeB.Calls.Count);
+            Assert.StartsWith("ActivateMACeCustomPattern(", nodeB.Calls[1]);
+        }
+
+        [Fact]
+        public void MACe_HICHPatternIsTheSR3420sOwnSetting()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(true, out sr3420, out e2010);
+            var hich = Build<WCell.ConfigureHICHCustomPattern>(dls.SS.UMTS.WCDMA.Cell[0], "");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, hich.Commit(1, 2, new[] { "ACK", "NACK" }));
+
+            Assert.Empty(e2010.UTRAN.RNC[1].NodeB[1].Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void NASAuthentication_RejectOfTheAuthenticationReachesTheCell(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var auth = Build<WCell.ConfigureAuthResponse>(dls.SS.UMTS.WCDMA.Cell[1], "");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, auth.Commit(WCell.CustomizeAuthResponse.MMCustomizeRequestEnum.RSP_REJECT,
+                                                                WCell.CustomizeAuthResponse.MMRejectCauseEnum.MM_MSG_ADV_CAUSE_NETWORK_FAILURE));
+
+            Assert.Equal(new[] { "SetAdversarialModeParams(02-02-01-02-11)" }, NodeB(sr3420, e2010, 1).Cell[2].Calls);
+        }
+
+        [Fact]
+        public void CellPower_CommonChannelGainsReachTheCell()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.Cell[0].ConfigureCommonPhysicalChannelGains.Commit(-10.0, -14.0));
+
+            Assert.Contains("SetCommonChannelGain(AAHS_HS_PDSCH_COMMON_CHANNEL,-10)", sr3420.CN.RNC[1].NodeB[1].Cell[1].Calls);
+            Assert.Contains("SetCommonChannelGain(AAHS_HS_SCCH_COMMON_CHANNEL,-14)", sr3420.CN.RNC[1].NodeB[1].Cell[1].Calls);
+        }
+
         [Fact]
         public void Commit_SendsOnlyWhatChangedSinceTheLastCommit()
         {

@@ -18,6 +18,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
         private DPCHGains m_DPCHGains;
         private ConfigureDPCHGains m_ConfigureDPCHGains;
+        private ConfigureCommonPhysicalChannelGains m_ConfigureCommonPhysicalChannelGains;
 
         public Cell(WCDMA instance, int index)
         {
@@ -30,6 +31,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         {
             m_ConfigureDPCHGains = new ConfigureDPCHGains(this);
             m_DPCHGains = m_ConfigureDPCHGains;
+            m_ConfigureCommonPhysicalChannelGains = new ConfigureCommonPhysicalChannelGains(this);
         }
 
         internal int GetAANodeBIndex()
@@ -46,5 +48,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         public ConfigureDPCHGains ConfigureDPCHGains { get { return m_ConfigureDPCHGains; } }
 
         public DPCHGains DPCHGains { get { return m_DPCHGains; } }
+
+        [Element(2)]
+        public ConfigureCommonPhysicalChannelGains ConfigureCommonPhysicalChannelGains { get { return m_ConfigureCommonPhysicalChannelGains; } }
+
+        public CommonPhysicalChannelGain CommonPhysicalChannelGain { get { return m_ConfigureCommonPhysicalChannelGains; } }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 using AirAccessHSLib;
+using static DevelopmentLibraryServices.DLSLogging;
 using System.Xml.Serialization;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell

@@ -521,7 +521,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 {
                     // In validation mode the call reports success and clears the flag without
                     // driving the instrument.
-                    if (((UMTS.UMTS)(CellRef.WCDMARef.UMTSRef)).DLSRef.m_ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
+                    if (((UMTS)(CellRef.WCDMARef.UMTSRef)).DLSRef.m_ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
                     {
                         m_InitiateSetRRCState_IsDirty = false;
                         return DLSResultEnum.DLS_SUCCESS;
@@ -674,7 +674,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 DLSLogging.InstrumentTrace("AAHS.RNC.GetRRCState");
                 // RRCState is overwritten only when the instrument call returns. A failed query
                 // keeps the previous value.
-                m_RRCState = RNCPtr.GetRRCState();
+                m_RRCState = (RRC_STATE_ENUM)RNCPtr.GetRRCState();
                 aw = true;
                 RetVal = DLSResultEnum.DLS_SUCCESS;
 
