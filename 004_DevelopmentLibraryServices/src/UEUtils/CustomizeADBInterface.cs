@@ -6,11 +6,9 @@ using System.Net;
 using System.Net.Sockets;
 using LoggingFactory;
 using System.Runtime.InteropServices;
-using Miroria.AirAccess.Aux;
 using GSSRPSDriver;
 using Miroria.LTE.OTA;
 using eAirAccessInterfaces;
-using eAirAccessInterfaces.AirAccessTypes;
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
 

@@ -3,8 +3,6 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.SS.UMTS;
-using DevelopmentLibraryServices.Action.UE;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA.UE;
 using DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
 
 

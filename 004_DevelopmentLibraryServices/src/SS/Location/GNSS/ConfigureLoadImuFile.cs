@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using DevelopmentLibraryServices.Utilities;
 using Miroria.Drivers.GPSSimulator;
 using SIMGENDRVLib;
 namespace DevelopmentLibraryServices.SS.Location.GNSS

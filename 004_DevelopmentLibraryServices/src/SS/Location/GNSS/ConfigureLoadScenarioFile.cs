@@ -3,7 +3,6 @@ using System.Security;
 
 using System.Windows.Forms;
 using Miroria.Drivers.GPSSimulator;
-using Miroria.Gen2.Libraries.TestLibraryServices;
 
 using System.IO;
 

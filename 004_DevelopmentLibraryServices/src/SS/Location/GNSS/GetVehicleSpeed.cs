@@ -4,7 +4,6 @@ using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices;
 using Miroria.Drivers.GPSSimulator;
 using Miroria.Drivers.SMLCMgrClient;
-using Miroria.Interop.UTSInterface.TCUCtrlCom;
 using SIMGENDRVLib;
 using System.Windows;
 

@@ -3,7 +3,6 @@ using System;
 
 
 using GSSRPSDriver;
-using Miroria.Gen2.Libraries.TestLibraryServices;
 namespace DevelopmentLibraryServices.SS.Location.GSSRPS
 {
     /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
-using Miroria.AirAccessLib30.Modules.TD_SS.WTS.UserDataFiles.AGPS.SUPL2;
-using Miroria.Gen2.Libraries.TestLibraryServices;
 namespace DevelopmentLibraryServices.SS.Location.PositionEngine
 {
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Text;
 using System.Runtime.InteropServices;
-using Miroria.Gen2.Libraries.TestLibraryServices;
 
 namespace DevelopmentLibraryServices.SS.Location.PositionEngine
 {

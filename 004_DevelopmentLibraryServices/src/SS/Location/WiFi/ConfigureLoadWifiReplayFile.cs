@@ -81,11 +81,11 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi
                     m_FileName_IsDirty = false;
 
                     WifiSimObj = (WiFiSimulatorLib.WiFiSimAPI)DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    DLSInstrumentAPITrace("WIFI.SetWiFiMode", WiFiSimulatorLib.WIFIOperModeTypeEnum.WIFI_Replay);
+                    DLSMain.InstrumentAPITrace("WIFI.SetWiFiMode", WiFiSimulatorLib.WIFIOperModeTypeEnum.WIFI_Replay);
                     WifiSimObj.SetWiFiMode(WiFiSimulatorLib.WIFIOperModeTypeEnum.WIFI_Replay);
-                    DLSInstrumentAPITrace("WIFI.TransferReplayFile", m_FileName);
+                    DLSMain.InstrumentAPITrace("WIFI.TransferReplayFile", m_FileName);
                     WifiSimObj.TransferReplayFile(this.m_FileName);
-                    DLSInstrumentAPITrace("WIFI.LoadReplayFile", m_FileName);
+                    DLSMain.InstrumentAPITrace("WIFI.LoadReplayFile", m_FileName);
                     WifiSimObj.LoadReplayFile(this.m_FileName);
                 }
                 eRes = DLSResultEnum.DLS_SUCCESS;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Miroria.Gen2.WirelessChEmulator;
 
 namespace DevelopmentLibraryServices.SS.Location.WiFi
 {
