@@ -747,12 +747,13 @@ namespace DLTestCase
             // and HSS settings are committed once.
             for (int i = 0; i < this.m_DevLibSvcsRef.SS.LTE.eNodeBCount; i++)
             {
+                // The UE file's algorithms (Null, Snow3G, AES) number as the SS ones do.
                 this.m_DevLibSvcsRef.SS.LTE.eNodeB[i].RRC.ASSecurity.Commit(UEU.LTE.Security_Information.AS_Security.AS_Security_Enabled,
-                                UEU.LTE.Security_Information.AS_Security.AS_Ciphering_Algorithm,
-                                UEU.LTE.Security_Information.AS_Security.AS_Integrity_Algorithm);
+                                (DevelopmentLibraryServices.SS.LTE.eNodeB.ASSecurity.LTEASSecurityAlgorithmEnum)UEU.LTE.Security_Information.AS_Security.AS_Ciphering_Algorithm,
+                                (DevelopmentLibraryServices.SS.LTE.eNodeB.ASSecurity.LTEASSecurityAlgorithmEnum)UEU.LTE.Security_Information.AS_Security.AS_Integrity_Algorithm);
             }
-            this.m_DevLibSvcsRef.SS.LTE.NAS.Security.Commit(UEU.LTE.Security_Information.NAS_Security.NAS_Ciphering_Algorithm,
-                            UEU.LTE.Security_Information.NAS_Security.NAS_Integrity_Algorithm,
+            this.m_DevLibSvcsRef.SS.LTE.NAS.Security.Commit((DevelopmentLibraryServices.SS.LTE.NAS.Security.LTENASSecurityAlgorithmEnum)UEU.LTE.Security_Information.NAS_Security.NAS_Ciphering_Algorithm,
+                            (DevelopmentLibraryServices.SS.LTE.NAS.Security.LTENASSecurityAlgorithmEnum)UEU.LTE.Security_Information.NAS_Security.NAS_Integrity_Algorithm,
                             UEU.LTE.Security_Information.NAS_Security.NAS_Security_Enabled);
 
             this.m_DevLibSvcsRef.SS.LTE.NAS.EnableAuthentication.Commit(UEU.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Enabled,
