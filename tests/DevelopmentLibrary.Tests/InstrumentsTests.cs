@@ -161,6 +161,21 @@ namespace DevelopmentLibrary.Tests
             finally { ue.Stop(); }
         }
 
+        [Fact]
+        public void SR3420_WrapperReachesTheUTRANNodesOfEitherControlApplication()
+        {
+            var eAA = new eAirAccess.API.eAirAccessAPI();
+            var viaE2010 = new AAHSWrapper(eAA) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
+            eAA.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn2G;
+            Assert.Equal(DevelopmentLibraryServices.SS.UMTS.UMTS.UMTS_RAN_STATE_ENUM.AAHS_GERAN_ENABLED, viaE2010.GetAAHSRANStateFromeAA());
+            Assert.Same(eAA.UTRAN.RNC[1].NodeB, viaE2010.NodeB);
+
+            var sr3420 = new AirAccessHSLib.AirAccessHSAPIClass();
+            var viaAAHS = new AAHSWrapper(sr3420);
+            Assert.Same(sr3420.CN.RNC[1].NodeB, viaAAHS.NodeB);
+            Assert.Equal(DevelopmentLibraryServices.SS.UMTS.UMTS.UMTS_RAN_STATE_ENUM.AAHS_UTRAN_ENABLED, viaAAHS.GetAAHSRANStateFromeAA());
+            Assert.Throws<DLSException>(() => viaAAHS.NAS);
+        }
 #if INSTRUMENTS_E2010
         // These run once CeAirAccess is in the build (it waits for the SS UMTS/CoreNetwork/
         // ChannelEmulator/Location nodes and the B-series platform): remove the #if then.
@@ -246,21 +261,6 @@ namespace DevelopmentLibrary.Tests
                 }
                 finally { AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = defaultPort; }
             }
-        }
-        [Fact]
-        public void SR3420_WrapperReachesTheUTRANNodesOfEitherControlApplication()
-        {
-            var eAA = new eAirAccess.API.eAirAccessAPI();
-            var viaE2010 = new AAHSWrapper(eAA) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
-            eAA.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn2G;
-            Assert.Equal(DevelopmentLibraryServices.SS.UMTS.UMTS.UMTS_RAN_STATE_ENUM.AAHS_GERAN_ENABLED, viaE2010.GetAAHSRANStateFromeAA());
-            Assert.Same(eAA.UTRAN.RNC[1].NodeB, viaE2010.NodeB);
-
-            var sr3420 = new AirAccessHSLib.AirAccessHSAPIClass();
-            var viaAAHS = new AAHSWrapper(sr3420);
-            Assert.Same(sr3420.CN.RNC[1].NodeB, viaAAHS.NodeB);
-            Assert.Equal(DevelopmentLibraryServices.SS.UMTS.UMTS.UMTS_RAN_STATE_ENUM.AAHS_UTRAN_ENABLED, viaAAHS.GetAAHSRANStateFromeAA());
-            Assert.Throws<DLSException>(() => viaAAHS.NAS);
         }
         [Fact]
         public void LTEEventResultQueue_KeepsTheEventsOfEachSubscriber_AndParsesTheirDetails()
