@@ -430,5 +430,23 @@ namespace DevelopmentLibrary.Tests
                 File.Delete(late);
             }
         }
+
+        [Fact]
+        public void DedicatedBearer_QCIWaitsForTheBearerOnTheE2010WhileOtherSettingsDoNot()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            PDNNode pdn = eAA.CoreNetwork.PGW[0].PDN[0];
+            pdn.RemoveDedicatedBearer();
+            DedicatedBearer bearer = dls.SS.CoreNetwork.PDN[0].DedicatedBearer[1];
+            bearer.QCI = 1;
+            bearer.UplinkMBR = 64;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, bearer.Commit());
+            pdn.AddDedicatedBearer();
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, bearer.Commit());
+            Assert.Equal(1, pdn.DedicatedBearer[1].QCI);
+            Assert.Equal(0, pdn.DedicatedBearer[1].ULMBR);
+        }
     }
 }
