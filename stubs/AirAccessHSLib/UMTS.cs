@@ -25,6 +25,18 @@ namespace AirAccessHSLib
         public AAHS_CALL_STATE_ENUM GetCallState() { return CallState; }
         public AAHS_CALL_PROCESSING_STATE_ENUM GetCallProcessingState() { return CallProcessingState; }
         public AAHS_CALL_TYPES_ENUM GetCallType() { return CallType; }
+
+        public AAHS_APP_MODE_ENUM AppMode;
+        public void SetAppMode(AAHS_APP_MODE_ENUM mode) { AppMode = mode; UMTSCalls.Record("SetAppMode", mode); }
+
+        /// <summary>The SMS the UE sent, oldest first; only a test puts one here.</summary>
+        public Queue<AAHS_STRUCT_SMS_MSG> ReceivedSMS = new Queue<AAHS_STRUCT_SMS_MSG>();
+        public void GetSMSMsg(ref AAHS_STRUCT_SMS_MSG message, ref AAHS_BOOL received)
+        {
+            received = ReceivedSMS.Count > 0 ? AAHS_BOOL.AAHS_TRUE : AAHS_BOOL.AAHS_FALSE;
+            if (ReceivedSMS.Count > 0)
+                message = ReceivedSMS.Dequeue();
+        }
     }
 
     /// <summary>The coclass-side name of the RNC; the RNC items are reached under both names.</summary>
@@ -37,6 +49,18 @@ namespace AirAccessHSLib
         public void SetRRCState(object state) { RRCState = Convert.ToInt32(state); Calls.Record("SetRRCState", RRCState); }
         public int GetRRCState() { return RRCState; }
         public void SetNumPages(int pages) { Calls.Record("SetNumPages", pages); }
+        public void SetMAChsSDUSize(AAHS_UE_CATEGORY_ENUM category, int size) { Calls.Record("SetMAChsSDUSize", (int)category, size); }
+        public void SetUTRANDRXCycleLength(AAHS_UTRAN_DRX_CYCLE_LEN_ENUM length) { Calls.Record("SetUTRANDRXCycleLength", length); }
+        public void SetTGPSParams(AAHS_TGPS_TYPE_ENUM tgps, object direction, AAHS_COMP_TGMP_ENUM purpose, int repetitions, object tgsn, object tgl1, object tgl2, int tgd, int tgpl1)
+        {
+            Calls.Record("SetTGPSParams", tgps, Convert.ToInt32(direction), purpose, repetitions, Convert.ToInt32(tgsn), Convert.ToInt32(tgl1), Convert.ToInt32(tgl2), tgd, tgpl1);
+        }
+        public void SetTGPSPowerControlParams(AAHS_TGPS_TYPE_ENUM tgps, object frameType, double deltaSIR1, double deltaSIRAfter1, double deltaSIR2, double deltaSIRAfter2, object rpp, object itp)
+        {
+            Calls.Record("SetTGPSPowerControlParams", tgps, Convert.ToInt32(frameType), deltaSIR1, deltaSIRAfter1, deltaSIR2, deltaSIRAfter2, Convert.ToInt32(rpp), Convert.ToInt32(itp));
+        }
+        public void SetNumTGPS(AAHS_ENABLE_TGPS_ENUM count) { Calls.Record("SetNumTGPS", (int)count); }
+        public void SetTGPSState(AAHS_BOOL_ON_OFF state) { Calls.Record("SetTGPSState", state); }
     }
     public partial class IAirAccessHSRNCAPI : AirAccessHSRNCAPI { }
 
@@ -65,6 +89,9 @@ namespace AirAccessHSLib
         public void SetRGCHCustomPattern(int repetitions, AAHS_EDCH_PATTERN_SCOPE_ENUM scope, int length, byte[] pattern) { Calls.Record("SetRGCHCustomPattern", repetitions, scope, length, BitConverter.ToString(pattern)); }
         public void SetAGCHCustomPattern(int repetitions, int interval, AAHS_EDCH_PATTERN_SCOPE_ENUM scope, int length, object pattern) { Calls.Record("SetAGCHCustomPattern", repetitions, interval, scope, length, BitConverter.ToString((byte[])pattern)); }
         public void ActivateMACeCustomPattern(int frame) { Calls.Record("ActivateMACeCustomPattern", frame); }
+        public void SetMAChsTBSSelectionMethodState(object method) { Calls.Record("SetMAChsTBSSelectionMethodState", Convert.ToInt32(method)); }
+        public void SetMAChsFixedCQI(int cqi) { Calls.Record("SetMAChsFixedCQI", cqi); }
+        public void SetMAChsFixedTBSParams(int tbs, object modulation, int codes, int pduSize) { Calls.Record("SetMAChsFixedTBSParams", tbs, Convert.ToInt32(modulation), codes, pduSize); }
         public void SetEDCHETFCIPOTable(byte[] table) { Calls.Record("SetEDCHETFCIPOTable", BitConverter.ToString(table)); }
     }
 
@@ -122,5 +149,20 @@ namespace AirAccessHSLib
         AAHS_HS_SCCH_COMMON_CHANNEL, AAHS_E_AGCH_COMMON_CHANNEL, AAHS_HICH_COMMON_CHANNEL, AAHS_E_RGCH_COMMON_CHANNEL,
     }
     public enum AAHS_RRC_TIMER_ENUM { AAHS_UMTS_323_TIMER, AAHS_UMTS_RRC_CON_REJ_WAIT_TIME }
+    public enum AAHS_UTRAN_DRX_CYCLE_LEN_ENUM { AAHS_UTRAN_DRX_CYCLE_LEN_3 = 3, AAHS_UTRAN_DRX_CYCLE_LEN_4, AAHS_UTRAN_DRX_CYCLE_LEN_5, AAHS_UTRAN_DRX_CYCLE_LEN_6, AAHS_UTRAN_DRX_CYCLE_LEN_7, AAHS_UTRAN_DRX_CYCLE_LEN_8, AAHS_UTRAN_DRX_CYCLE_LEN_9 }
+    public enum AAHS_TGPS_TYPE_ENUM { AAHS_TGPS_1, AAHS_TGPS_2, AAHS_TGPS_3 }
+    public enum AAHS_COMP_TGMP_ENUM { AAHS_COMP_TGMP_MEASURE_FDD, AAHS_COMP_TGMP_MEASURE_GSM_RSSI, AAHS_COMP_TGMP_MEASURE_GSM_BSIC, AAHS_COMP_TGMP_MEASURE_EUTRA }
+    public enum AAHS_ENABLE_TGPS_ENUM { }
+    public enum AAHS_BOOL_ON_OFF { AAHS_BOOL_ON_OFF_FALSE, AAHS_BOOL_ON_OFF_TRUE }
+    public enum AAHS_UE_CATEGORY_ENUM { }
+    public enum AAHS_APP_MODE_ENUM { AAHS_APP_MODE_NORMAL, AAHS_APP_MODE_TEST }
+    public enum AAHS_BOOL { AAHS_FALSE = 0, AAHS_TRUE = 1, AAHS_BOOL_NO = 0, AAHS_BOOL_YES = 1 }
+    public struct AAHS_STRUCT_SMS_MSG
+    {
+        public byte[] byAddr;
+        public int nAddrLen;
+        public byte[] byTxt;
+        public int nTxtLen;
+    }
     public enum UECategory { HSDSCH_CATEGORY = 0, EDCH_CATEGORY = 1, FDPCH = 2 }
 }

@@ -5,6 +5,7 @@ using DevelopmentLibraryServices;
 using eAirAccess.API;
 using Xunit;
 using WCell = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
+using CM = DevelopmentLibraryServices.SS.UMTS.WCDMA.EnableCompressedMode;
 
 namespace DevelopmentLibrary.Tests
 {
@@ -276,6 +277,97 @@ namespace DevelopmentLibrary.Tests
 
             Assert.Contains("SetCommonChannelGain(AAHS_HS_PDSCH_COMMON_CHANNEL,-10)", sr3420.CN.RNC[1].NodeB[1].Cell[1].Calls);
             Assert.Contains("SetCommonChannelGain(AAHS_HS_SCCH_COMMON_CHANNEL,-14)", sr3420.CN.RNC[1].NodeB[1].Cell[1].Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void CompressedMode_FDDGapsAreWrittenThenSwitchedOn(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var cm = dls.SS.UMTS.WCDMA.InitiateEnableCompressedMode;
+            cm.Commit(CM.WCDMA_COMP_MODE_MEASUREMENT_PURPOSE_ENUM.FDD, 5, CM.WCDMA_COMP_MODE_TGSN_ENUM.TGSN_4, (CM.WCDMA_COMP_MODE_TGL_ENUM)7, (CM.WCDMA_COMP_MODE_TGL_ENUM)7,
+                      0, 1, (CM.WCDMA_COMP_MODE_FRAME_TYPE_ENUM)0, 0.0, 0.0, 0.0, 0.0, (CM.WCDMA_COMP_MODE_RPP_TYPE_ENUM)0, (CM.WCDMA_COMP_MODE_ITP_TYPE_ENUM)0);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cm.Invoke(true, false, false));
+
+            var rnc = sr3420 != null ? (AirAccessHSRNCAPI)sr3420.CN.RNC[1] : e2010.UTRAN.RNC[1];
+            Assert.Equal(4, rnc.Calls.Count);
+            Assert.Equal("SetTGPSParams(AAHS_TGPS_1,0,AAHS_COMP_TGMP_MEASURE_FDD,5,4,7,7,0,1)", rnc.Calls[0]);
+            Assert.StartsWith("SetTGPSPowerControlParams(AAHS_TGPS_1,", rnc.Calls[1]);
+            Assert.Equal(new[] { "SetNumTGPS(0)", "SetTGPSState(AAHS_BOOL_ON_OFF_TRUE)" }, rnc.Calls.GetRange(2, 2));
+        }
+
+        [Fact]
+        public void CompressedMode_NeedsOneToThreeMeasurementPurposes()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var cm = dls.SS.UMTS.WCDMA.InitiateEnableCompressedMode;
+
+            Assert.Throws<DLSError>(() => cm.Invoke(false, false, false, false));
+            Assert.Throws<DLSError>(() => cm.Invoke(true, true, true, true));
+            Assert.Empty(((AirAccessHSRNCAPI)sr3420.CN.RNC[1]).Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void DRXCycle_UTRANDRXCycleLengthReachesTheRNC(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.ConfigureUTRANDRXCycleLength.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.ConfigureUTRANDRXCycleLength.UTRAN_DRX_CYCLE_LEN_ENUM.UTRAN_DRX_LEN_8));
+
+            var rnc = sr3420 != null ? (AirAccessHSRNCAPI)sr3420.CN.RNC[1] : e2010.UTRAN.RNC[1];
+            Assert.Equal(new[] { "SetUTRANDRXCycleLength(AAHS_UTRAN_DRX_CYCLE_LEN_8)" }, rnc.Calls);
+        }
+
+        [Fact]
+        public void ValidationMode_SendsNothingToTheEmulator()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            dls.ControlMode = DLSMain.DLSControlModeEnum.VALIDATION_MODE;
+
+            dls.SS.UMTS.WCDMA.ConfigureUTRANDRXCycleLength.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.ConfigureUTRANDRXCycleLength.UTRAN_DRX_CYCLE_LEN_ENUM.UTRAN_DRX_LEN_8);
+            dls.SS.UMTS.WCDMA.InitiateEnableCompressedMode.Invoke(true, false, false);
+
+            Assert.Empty(((AirAccessHSRNCAPI)sr3420.CN.RNC[1]).Calls);
+        }
+
+        [Fact]
+        public void TestModeCall_TheRadioBearerTestModeSwitchesTheSR3420sApplication()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.RadioBearerTestMode.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.RadioBearerTestMode.RBModeEnum.TEST_MODE_FRC));
+            Assert.Equal(AAHS_APP_MODE_ENUM.AAHS_APP_MODE_TEST, sr3420.AppMode);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.RadioBearerTestMode.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.RadioBearerTestMode.RBModeEnum.NORMAL_MODE));
+            Assert.Equal(AAHS_APP_MODE_ENUM.AAHS_APP_MODE_NORMAL, sr3420.AppMode);
+        }
+
+        [Fact]
+        public void EmergencySMS_TheSMSTheUESentIsReadOnce()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var query = dls.SS.UMTS.NAS.GetEmergencySMSDetails;
+            var text = System.Text.Encoding.UTF8.GetBytes("help");
+            sr3420.ReceivedSMS.Enqueue(new AAHS_STRUCT_SMS_MSG { byAddr = System.Text.Encoding.UTF8.GetBytes("112"), nAddrLen = 3, byTxt = text, nTxtLen = text.Length });
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, query.Query());
+            Assert.True(query.IsSMSReceived);
+            Assert.Equal("112", query.SourceAddress);
+            Assert.Equal("help", query.MsgContent);
+
+            // nothing more sent: the query finds no SMS
+            Assert.Equal(DLSResultEnum.DLS_ERROR, query.Query());
+            Assert.False(query.IsSMSReceived);
         }
 
         [Fact]

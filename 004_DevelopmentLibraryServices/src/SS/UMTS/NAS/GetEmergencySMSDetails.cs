@@ -18,6 +18,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         private int m_AddressLength;
         private string m_MsgContent;
         private int m_ContentLength;
+        private bool m_Abort;
         private bool m_IsSMSReceived;
         #endregion
         #region Public Configurable Parameters

@@ -14,10 +14,19 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         [NonSerialized]
         internal UMTS UMTSRef;
 
+        private GetEmergencySMSDetails m_GetEmergencySMSDetails;
+
         public NAS(UMTS instance)
         {
             UMTSRef = instance;
             InitializeVars();
         }
+
+        protected override void InitializeVars()
+        {
+            m_GetEmergencySMSDetails = new GetEmergencySMSDetails(this);
+        }
+
+        public GetEmergencySMSDetails GetEmergencySMSDetails { get { return m_GetEmergencySMSDetails; } }
     }
 }

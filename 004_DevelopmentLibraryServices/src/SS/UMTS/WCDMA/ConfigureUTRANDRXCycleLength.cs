@@ -95,6 +95,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                     //Hardware not present, silently consume api calls.
                     DLSMain.InstrumentAPITrace(" Hardware not Present, Skipping SetUTRANDRXCycleLength()");
                 }
+                retVal = DLSResultEnum.DLS_SUCCESS;
             }
             
             catch (Exception exp)

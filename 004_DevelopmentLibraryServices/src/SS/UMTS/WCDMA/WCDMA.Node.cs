@@ -18,6 +18,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         internal UMTS UMTSRef;
 
         private Cell.Cell[] m_Cell;
+        internal MAChsPDUSizeProcessor MAChsPDUSizeProcessorRef;
+        private RadioBearerTestMode m_RadioBearerTestMode;
+        private InitiateEnableCompressedMode m_InitiateEnableCompressedMode;
+        private ConfigureUTRANDRXCycleLength m_ConfigureUTRANDRXCycleLength;
 
         public WCDMA(UMTS instance)
         {
@@ -30,11 +34,24 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_Cell = new Cell.Cell[MAX_WCDMA_CELLS];
             for (int i = 0; i < MAX_WCDMA_CELLS; i++)
                 m_Cell[i] = new Cell.Cell(this, i);
+            MAChsPDUSizeProcessorRef = new MAChsPDUSizeProcessor(this);
+            m_RadioBearerTestMode = new RadioBearerTestMode(this);
+            m_InitiateEnableCompressedMode = new InitiateEnableCompressedMode(this);
+            m_ConfigureUTRANDRXCycleLength = new ConfigureUTRANDRXCycleLength(this);
         }
 
         [Element(1)]
         public Cell.Cell[] Cell { get { return m_Cell; } }
 
         public int CellCount { get { return MAX_WCDMA_CELLS; } }
+
+        [Element(2)]
+        public RadioBearerTestMode RadioBearerTestMode { get { return m_RadioBearerTestMode; } }
+
+        [Element(3)]
+        public ConfigureUTRANDRXCycleLength ConfigureUTRANDRXCycleLength { get { return m_ConfigureUTRANDRXCycleLength; } }
+
+        public InitiateEnableCompressedMode InitiateEnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
+        public EnableCompressedMode EnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
     }
 }
