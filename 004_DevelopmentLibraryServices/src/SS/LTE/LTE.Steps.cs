@@ -8,36 +8,37 @@ namespace DevelopmentLibraryServices.SS.LTE
     /// </summary>
     public partial class LTE
     {
-        private IsAttachRequestReceived m_IsAttachRequestReceived;
-        public IsAttachRequestReceived IsAttachRequestReceived
+        private PDPContextEstablished m_PDPContextEstablished;
+        public PDPContextEstablished PDPContextEstablished
         {
             get
             {
-                if (m_IsAttachRequestReceived == null)
-                    m_IsAttachRequestReceived = new IsAttachRequestReceived(this);
-                return m_IsAttachRequestReceived;
+                if (m_PDPContextEstablished == null)
+                    m_PDPContextEstablished = new PDPContextEstablished(this);
+                return m_PDPContextEstablished;
             }
         }
 
-        public AttachRequested AttachRequested
-        {
-            get { return IsAttachRequestReceived; }
-        }
-
-        private IsAuthenticationCompleted m_IsAuthenticationCompleted;
-        public IsAuthenticationCompleted IsAuthenticationCompleted
+        private ConfigureCombinedAttachProcedure m_ConfigureCombinedAttachProcedure;
+        public ConfigureCombinedAttachProcedure ConfigureCombinedAttachProcedure
         {
             get
             {
-                if (m_IsAuthenticationCompleted == null)
-                    m_IsAuthenticationCompleted = new IsAuthenticationCompleted(this);
-                return m_IsAuthenticationCompleted;
+                if (m_ConfigureCombinedAttachProcedure == null)
+                    m_ConfigureCombinedAttachProcedure = new ConfigureCombinedAttachProcedure(this);
+                return m_ConfigureCombinedAttachProcedure;
             }
         }
 
-        public AuthenticationCompleted AuthenticationCompleted
+        private InitiateHandover m_InitiateHandover;
+        public InitiateHandover InitiateHandover
         {
-            get { return IsAuthenticationCompleted; }
+            get
+            {
+                if (m_InitiateHandover == null)
+                    m_InitiateHandover = new InitiateHandover(this);
+                return m_InitiateHandover;
+            }
         }
 
         private IsServiceRequestReceived m_IsServiceRequestReceived;
@@ -303,17 +304,6 @@ namespace DevelopmentLibraryServices.SS.LTE
             }
         }
 
-        private ConfigureCAEnable m_ConfigureCAEnable;
-        public ConfigureCAEnable ConfigureCAEnable
-        {
-            get
-            {
-                if (m_ConfigureCAEnable == null)
-                    m_ConfigureCAEnable = new ConfigureCAEnable(this);
-                return m_ConfigureCAEnable;
-            }
-        }
-
         private InitiateSCellAddition m_InitiateSCellAddition;
         public InitiateSCellAddition InitiateSCellAddition
         {
@@ -358,17 +348,6 @@ namespace DevelopmentLibraryServices.SS.LTE
             }
         }
 
-        private IsSMSSent m_IsSMSSent;
-        public IsSMSSent IsSMSSent
-        {
-            get
-            {
-                if (m_IsSMSSent == null)
-                    m_IsSMSSent = new IsSMSSent(this);
-                return m_IsSMSSent;
-            }
-        }
-
         private IsSMSoverSGsReceived m_IsSMSoverSGsReceived;
         public IsSMSoverSGsReceived IsSMSoverSGsReceived
         {
@@ -388,61 +367,6 @@ namespace DevelopmentLibraryServices.SS.LTE
                 if (m_InitiateUETestLoopMode == null)
                     m_InitiateUETestLoopMode = new InitiateUETestLoopMode(this);
                 return m_InitiateUETestLoopMode;
-            }
-        }
-
-        private GetRRCMessageDecodeDetails m_GetRRCMessageDecodeDetails;
-        public GetRRCMessageDecodeDetails GetRRCMessageDecodeDetails
-        {
-            get
-            {
-                if (m_GetRRCMessageDecodeDetails == null)
-                    m_GetRRCMessageDecodeDetails = new GetRRCMessageDecodeDetails(this);
-                return m_GetRRCMessageDecodeDetails;
-            }
-        }
-
-        private GetPDNConnReqMessageDecodeDetails m_GetPDNConnReqMessageDecodeDetails;
-        public GetPDNConnReqMessageDecodeDetails GetPDNConnReqMessageDecodeDetails
-        {
-            get
-            {
-                if (m_GetPDNConnReqMessageDecodeDetails == null)
-                    m_GetPDNConnReqMessageDecodeDetails = new GetPDNConnReqMessageDecodeDetails(this);
-                return m_GetPDNConnReqMessageDecodeDetails;
-            }
-        }
-
-        private GetPDNConnReqDecodeDetailsWithAPN m_GetPDNConnReqDecodeDetailsWithAPN;
-        public GetPDNConnReqDecodeDetailsWithAPN GetPDNConnReqDecodeDetailsWithAPN
-        {
-            get
-            {
-                if (m_GetPDNConnReqDecodeDetailsWithAPN == null)
-                    m_GetPDNConnReqDecodeDetailsWithAPN = new GetPDNConnReqDecodeDetailsWithAPN(this);
-                return m_GetPDNConnReqDecodeDetailsWithAPN;
-            }
-        }
-
-        private LogRRCSignalingQueue m_LogRRCSignalingQueue;
-        public LogRRCSignalingQueue LogRRCSignalingQueue
-        {
-            get
-            {
-                if (m_LogRRCSignalingQueue == null)
-                    m_LogRRCSignalingQueue = new LogRRCSignalingQueue(DLSRef);
-                return m_LogRRCSignalingQueue;
-            }
-        }
-
-        private LogLTEResultQueue m_LogLTEResultQueue;
-        public LogLTEResultQueue LogLTEResultQueue
-        {
-            get
-            {
-                if (m_LogLTEResultQueue == null)
-                    m_LogLTEResultQueue = new LogLTEResultQueue(DLSRef);
-                return m_LogLTEResultQueue;
             }
         }
 

@@ -8,6 +8,33 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     /// </summary>
     public partial class PHY
     {
+        private ConfigurePhysicalChannelPower m_ConfigurePhysicalChannelPower;
+        public ConfigurePhysicalChannelPower ConfigurePhysicalChannelPower
+        {
+            get
+            {
+                if (m_ConfigurePhysicalChannelPower == null)
+                    m_ConfigurePhysicalChannelPower = new ConfigurePhysicalChannelPower(this);
+                return m_ConfigurePhysicalChannelPower;
+            }
+        }
+
+        public PhysicalChannelPower PhysicalChannelPower
+        {
+            get { return ConfigurePhysicalChannelPower; }
+        }
+
+        private ConfigureUESpecificSearchSpace m_ConfigureUESpecificSearchSpace;
+        public ConfigureUESpecificSearchSpace ConfigureUESpecificSearchSpace
+        {
+            get
+            {
+                if (m_ConfigureUESpecificSearchSpace == null)
+                    m_ConfigureUESpecificSearchSpace = new ConfigureUESpecificSearchSpace(this);
+                return m_ConfigureUESpecificSearchSpace;
+            }
+        }
+
         private ConfigureCyclicPrefix m_ConfigureCyclicPrefix;
         public ConfigureCyclicPrefix ConfigureCyclicPrefix
         {
@@ -22,22 +49,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         public CyclicPrefix CyclicPrefix
         {
             get { return ConfigureCyclicPrefix; }
-        }
-
-        private ConfigureCellIdentity m_ConfigureCellIdentity;
-        public ConfigureCellIdentity ConfigureCellIdentity
-        {
-            get
-            {
-                if (m_ConfigureCellIdentity == null)
-                    m_ConfigureCellIdentity = new ConfigureCellIdentity(this);
-                return m_ConfigureCellIdentity;
-            }
-        }
-
-        public CellIdentity CellIdentity
-        {
-            get { return ConfigureCellIdentity; }
         }
 
         private ConfigureDownLinkTransmissionMode m_ConfigureDownLinkTransmissionMode;
@@ -126,17 +137,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
         }
 
-        private GetFrameNumbers m_GetFrameNumbers;
-        public GetFrameNumbers GetFrameNumbers
-        {
-            get
-            {
-                if (m_GetFrameNumbers == null)
-                    m_GetFrameNumbers = new GetFrameNumbers(this);
-                return m_GetFrameNumbers;
-            }
-        }
-
         private ConfigureSRConfigIndex m_ConfigureSRConfigIndex;
         public ConfigureSRConfigIndex ConfigureSRConfigIndex
         {
@@ -177,28 +177,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     /// </summary>
     public partial class MAC
     {
-        private ConfigureULStaticGrant m_ConfigureULStaticGrant;
-        public ConfigureULStaticGrant ConfigureULStaticGrant
-        {
-            get
-            {
-                if (m_ConfigureULStaticGrant == null)
-                    m_ConfigureULStaticGrant = new ConfigureULStaticGrant(eNodeBRef);
-                return m_ConfigureULStaticGrant;
-            }
-        }
-
-        private ConfigureDLDynamicAllSubframe m_ConfigureDLDynamicAllSubframe;
-        public ConfigureDLDynamicAllSubframe ConfigureDLDynamicAllSubframe
-        {
-            get
-            {
-                if (m_ConfigureDLDynamicAllSubframe == null)
-                    m_ConfigureDLDynamicAllSubframe = new ConfigureDLDynamicAllSubframe(eNodeBRef);
-                return m_ConfigureDLDynamicAllSubframe;
-            }
-        }
-
         private InitiateMACScheduler m_InitiateMACScheduler;
         public InitiateMACScheduler InitiateMACScheduler
         {
@@ -221,28 +199,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
         }
 
-        private ConfigureConnectedModeDRXParameters m_ConfigureConnectedModeDRXParameters;
-        public ConfigureConnectedModeDRXParameters ConfigureConnectedModeDRXParameters
-        {
-            get
-            {
-                if (m_ConfigureConnectedModeDRXParameters == null)
-                    m_ConfigureConnectedModeDRXParameters = new ConfigureConnectedModeDRXParameters(eNodeBRef);
-                return m_ConfigureConnectedModeDRXParameters;
-            }
-        }
-
-        private ConfigureTTIBundling m_ConfigureTTIBundling;
-        public ConfigureTTIBundling ConfigureTTIBundling
-        {
-            get
-            {
-                if (m_ConfigureTTIBundling == null)
-                    m_ConfigureTTIBundling = new ConfigureTTIBundling(eNodeBRef);
-                return m_ConfigureTTIBundling;
-            }
-        }
-
         private ConfigureMSG4Enable m_ConfigureMSG4Enable;
         public ConfigureMSG4Enable ConfigureMSG4Enable
         {
@@ -261,6 +217,33 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     /// </summary>
     public partial class RRC
     {
+        private ConfigureSIB1 m_ConfigureSIB1;
+        public ConfigureSIB1 ConfigureSIB1
+        {
+            get
+            {
+                if (m_ConfigureSIB1 == null)
+                    m_ConfigureSIB1 = new ConfigureSIB1(eNodeBRef);
+                return m_ConfigureSIB1;
+            }
+        }
+
+        public SIB1 SIB1
+        {
+            get { return ConfigureSIB1; }
+        }
+
+        private CustomizeRRCConnectionRequest m_CustomizeRRCConnectionRequest;
+        public CustomizeRRCConnectionRequest CustomizeRRCConnectionRequest
+        {
+            get
+            {
+                if (m_CustomizeRRCConnectionRequest == null)
+                    m_CustomizeRRCConnectionRequest = new CustomizeRRCConnectionRequest(eNodeBRef);
+                return m_CustomizeRRCConnectionRequest;
+            }
+        }
+
         private ConfigureMIB m_ConfigureMIB;
         public ConfigureMIB ConfigureMIB
         {
@@ -269,17 +252,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 if (m_ConfigureMIB == null)
                     m_ConfigureMIB = new ConfigureMIB(eNodeBRef);
                 return m_ConfigureMIB;
-            }
-        }
-
-        private ConfigureSIB2 m_ConfigureSIB2;
-        public ConfigureSIB2 ConfigureSIB2
-        {
-            get
-            {
-                if (m_ConfigureSIB2 == null)
-                    m_ConfigureSIB2 = new ConfigureSIB2(eNodeBRef);
-                return m_ConfigureSIB2;
             }
         }
 
@@ -391,33 +363,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
         }
 
-        private ConfigureIdentifiers m_ConfigureIdentifiers;
-        public ConfigureIdentifiers ConfigureIdentifiers
-        {
-            get
-            {
-                if (m_ConfigureIdentifiers == null)
-                    m_ConfigureIdentifiers = new ConfigureIdentifiers(eNodeBRef);
-                return m_ConfigureIdentifiers;
-            }
-        }
-
-        public Identifiers Identifiers
-        {
-            get { return ConfigureIdentifiers; }
-        }
-
-        private ASSecurity m_ASSecurity;
-        public ASSecurity ASSecurity
-        {
-            get
-            {
-                if (m_ASSecurity == null)
-                    m_ASSecurity = new ASSecurity(eNodeBRef);
-                return m_ASSecurity;
-            }
-        }
-
         private InitiateRRCConnectionRelease m_InitiateRRCConnectionRelease;
         public InitiateRRCConnectionRelease InitiateRRCConnectionRelease
         {
@@ -432,44 +377,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         public ReleaseRRCConnection ReleaseRRCConnection
         {
             get { return InitiateRRCConnectionRelease; }
-        }
-
-        private ConfigureRACHRspEnabled m_ConfigureRACHRspEnabled;
-        public ConfigureRACHRspEnabled ConfigureRACHRspEnabled
-        {
-            get
-            {
-                if (m_ConfigureRACHRspEnabled == null)
-                    m_ConfigureRACHRspEnabled = new ConfigureRACHRspEnabled(eNodeBRef);
-                return m_ConfigureRACHRspEnabled;
-            }
-        }
-
-        public ConfigureRACHRspEnabled ConfigureRachRspEnabled
-        {
-            get { return ConfigureRACHRspEnabled; }
-        }
-
-        private ConfigureRachPreambleReport m_ConfigureRachPreambleReport;
-        public ConfigureRachPreambleReport ConfigureRachPreambleReport
-        {
-            get
-            {
-                if (m_ConfigureRachPreambleReport == null)
-                    m_ConfigureRachPreambleReport = new ConfigureRachPreambleReport(eNodeBRef);
-                return m_ConfigureRachPreambleReport;
-            }
-        }
-
-        private GetRachPreambleDetails m_GetRachPreambleDetails;
-        public GetRachPreambleDetails GetRachPreambleDetails
-        {
-            get
-            {
-                if (m_GetRachPreambleDetails == null)
-                    m_GetRachPreambleDetails = new GetRachPreambleDetails(eNodeBRef);
-                return m_GetRachPreambleDetails;
-            }
         }
 
         private ConfigureRRCConnectionRejectConfiguration m_ConfigureRRCConnectionRejectConfiguration;
@@ -599,24 +506,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         public DedicatedRB DedicatedRB
         {
             get { return ConfigureDedicatedRadioBearers; }
-        }
-    }
-
-    /// <summary>
-    /// The NAS steps, each built on first use. An older name of a step returns the same
-    /// object as its current name.
-    /// </summary>
-    public partial class NAS
-    {
-        private MobilityManagement m_MobilityMgmt;
-        public MobilityManagement MobilityMgmt
-        {
-            get
-            {
-                if (m_MobilityMgmt == null)
-                    m_MobilityMgmt = new MobilityManagement(this);
-                return m_MobilityMgmt;
-            }
         }
     }
 
