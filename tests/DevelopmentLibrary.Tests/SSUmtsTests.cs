@@ -6,6 +6,8 @@ using eAirAccess.API;
 using Xunit;
 using WCell = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
 using CM = DevelopmentLibraryServices.SS.UMTS.WCDMA.EnableCompressedMode;
+using RRCQ = DevelopmentLibraryServices.SS.UMTS.WCDMA.RRCSignalingQueue;
+using Miroria.Interop.UTSInterface;
 
 namespace DevelopmentLibrary.Tests
 {
@@ -368,6 +370,38 @@ namespace DevelopmentLibrary.Tests
             // nothing more sent: the query finds no SMS
             Assert.Equal(DLSResultEnum.DLS_ERROR, query.Query());
             Assert.False(query.IsSMSReceived);
+        }
+
+        static object[] RrcMessage(int type, int nodeB, int cell)
+        {
+            return new object[] { type, 0, 1, nodeB, cell, 2, 0, 0, 100, 3, new byte[] { 1, 2, 3 } };
+        }
+
+        [Fact]
+        public void RRCSignalling_TheQueueKeepsWhatTheUTSReportsWhileLogging()
+        {
+            var dls = new DLSMain();
+            var queue = dls.SS.UMTS.WCDMA.LogRRCSignalingQueue;
+            int index;
+
+            // not logging yet: nothing is kept
+            WCDMANEInst.Report(WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now, RrcMessage(5, 1, 1));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.StartLogging("tc"));
+            WCDMANEInst.Report(WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now, RrcMessage(7, 1, 2));
+            WCDMANEInst.Report(WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now, RrcMessage(9, 2, 1));
+
+            Assert.Equal(2, queue.Count("tc"));
+            var found = queue.FindMessage("tc", 9, RRCQ.LogicalChannel.LOG_CHAN_Any, -1, -1, out index);
+            Assert.Equal(1, index);
+            Assert.Equal(2, found.nodeBId);
+            Assert.Equal(new byte[] { 1, 2, 3 }, found.messageData);
+
+            // a search that finds nothing says so by the index
+            queue.FindMessage("tc", 5, RRCQ.LogicalChannel.LOG_CHAN_Any, -1, -1, out index);
+            Assert.Equal(-1, index);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.StopLogging("tc"));
+            Assert.Throws<DLSException>(() => queue.StopLogging("tc"));
         }
 
         [Fact]

@@ -38,6 +38,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         private Cell.Cell[] m_Cell;
         private GetActiveSet m_GetActiveSet;
         private Initiate2GDataCallRelease m_Initiate2GDataCallRelease;
+        private LogRRSignalingQueue m_LogRRSignalingQueue;
 
         public GSM(UMTS instance)
         {
@@ -52,6 +53,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
                 m_Cell[i] = new Cell.Cell(this, i);
             m_GetActiveSet = new GetActiveSet(this);
             m_Initiate2GDataCallRelease = new Initiate2GDataCallRelease(UMTSRef.DLSRef);
+            m_LogRRSignalingQueue = new LogRRSignalingQueue(UMTSRef.DLSRef);
         }
 
         [Element(1)]
@@ -61,6 +63,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
 
         public GetActiveSet GetActiveSet { get { return m_GetActiveSet; } }
         public ActiveSet ActiveSet { get { return m_GetActiveSet; } }
+
+        /// <summary>The GERAN RR signalling the UTS reports (one queue under both names).</summary>
+        public LogRRSignalingQueue LogRRSignalingQueue { get { return m_LogRRSignalingQueue; } }
+        public GeranRRQueue GeranRRQueue { get { return m_LogRRSignalingQueue; } }
 
         public Initiate2GDataCallRelease Initiate2GDataCallRelease { get { return m_Initiate2GDataCallRelease; } }
 

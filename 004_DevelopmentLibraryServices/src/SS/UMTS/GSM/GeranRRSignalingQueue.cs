@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.ComponentModel;
 using DevelopmentLibraryServices.Instruments;
+using Miroria.Interop.UTSInterface;
 using System.Runtime.InteropServices;
 
 namespace DevelopmentLibraryServices.SS.UMTS.GSM

@@ -266,6 +266,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         }
         
         private string m_SubscriberID;
+        /// <summary>Wait: the last query found and decoded its field.</summary>
+        private struct QueryState { public bool Wait; }
+        private QueryState m_query;
         private NASQueue.NASSignalingEvent m_LastFoundNASMsg;
         private SearchCriterionEnum m_Search;
         /// <summary>

@@ -15,6 +15,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         internal UMTS UMTSRef;
 
         private GetEmergencySMSDetails m_GetEmergencySMSDetails;
+        private NASQueue m_NASQueue;
+        private GetNASMessageDecodeDetails m_GetNASMessageDecodeDetails;
 
         public NAS(UMTS instance)
         {
@@ -25,8 +27,16 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         protected override void InitializeVars()
         {
             m_GetEmergencySMSDetails = new GetEmergencySMSDetails(this);
+            m_NASQueue = new NASQueue(UMTSRef.DLSRef);
+            m_GetNASMessageDecodeDetails = new GetNASMessageDecodeDetails(this);
         }
 
         public GetEmergencySMSDetails GetEmergencySMSDetails { get { return m_GetEmergencySMSDetails; } }
+
+        /// <summary>The NAS signalling the UTS reports (one queue, also named LogNASQueue).</summary>
+        public NASQueue NASQueue { get { return m_NASQueue; } }
+        public NASQueue LogNASQueue { get { return m_NASQueue; } }
+
+        public GetNASMessageDecodeDetails GetNASMessageDecodeDetails { get { return m_GetNASMessageDecodeDetails; } }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
+using Miroria.Interop.UTSInterface;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Collections;
@@ -1090,6 +1091,28 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
             public NASSignalingProtocolEventQueue(DLSMain DLSRef)
             {
                 m_DLSRef = DLSRef;
+            }
+
+            /// <summary>
+            /// Connects to the UTS protocol event source and takes its messages; Enable then
+            /// switches their reporting on.
+            /// </summary>
+            public void SubscribeToEvents()
+            {
+                WCDMANEInst inst = new WCDMANEInst();
+                inst.WCDMANENASSignalingProtocolEvent += wcdmaNEInst_WCDMANENASSignalingProtocolEvent;
+                m_WCDMANEInst = inst;
+            }
+
+            /// <summary>
+            /// Lets go of the UTS protocol event source (after Disable switched the reporting off).
+            /// </summary>
+            public void UnsubscribeToEvents()
+            {
+                WCDMANEInst inst = m_WCDMANEInst as WCDMANEInst;
+                if (inst != null)
+                    inst.WCDMANENASSignalingProtocolEvent -= wcdmaNEInst_WCDMANENASSignalingProtocolEvent;
+                m_WCDMANEInst = null;
             }
 
             /// <summary>

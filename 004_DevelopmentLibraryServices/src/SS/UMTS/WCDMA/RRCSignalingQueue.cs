@@ -2,6 +2,7 @@ using System;
 using NationalInstruments;
 using System.Collections.Generic;
 using System.Text;
+using Miroria.Interop.UTSInterface;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Runtime.InteropServices;
@@ -1750,6 +1751,28 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                 : base()
             {
                 m_DLSRef = DLSRef;
+            }
+
+            /// <summary>
+            /// Connects to the UTS protocol event source and takes its messages; Enable then
+            /// switches their reporting on.
+            /// </summary>
+            public void SubscribeToEvents()
+            {
+                WCDMANEInst inst = new WCDMANEInst();
+                inst.WCDMANERRCSignalingProtocolEvent += wcdmaNEInst_WCDMANERRCSignalingProtocolEvent;
+                m_WCDMANEInst = inst;
+            }
+
+            /// <summary>
+            /// Lets go of the UTS protocol event source (after Disable switched the reporting off).
+            /// </summary>
+            public void UnsubscribeToEvents()
+            {
+                WCDMANEInst inst = m_WCDMANEInst as WCDMANEInst;
+                if (inst != null)
+                    inst.WCDMANERRCSignalingProtocolEvent -= wcdmaNEInst_WCDMANERRCSignalingProtocolEvent;
+                m_WCDMANEInst = null;
             }
 
             /// <summary>

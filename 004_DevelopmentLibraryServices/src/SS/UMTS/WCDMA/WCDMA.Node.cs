@@ -22,6 +22,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private RadioBearerTestMode m_RadioBearerTestMode;
         private InitiateEnableCompressedMode m_InitiateEnableCompressedMode;
         private ConfigureUTRANDRXCycleLength m_ConfigureUTRANDRXCycleLength;
+        private LogRRCSignalingQueue m_LogRRCSignalingQueue;
 
         public WCDMA(UMTS instance)
         {
@@ -38,6 +39,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_RadioBearerTestMode = new RadioBearerTestMode(this);
             m_InitiateEnableCompressedMode = new InitiateEnableCompressedMode(this);
             m_ConfigureUTRANDRXCycleLength = new ConfigureUTRANDRXCycleLength(this);
+            m_LogRRCSignalingQueue = new LogRRCSignalingQueue(UMTSRef.DLSRef);
         }
 
         [Element(1)]
@@ -50,6 +52,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         [Element(3)]
         public ConfigureUTRANDRXCycleLength ConfigureUTRANDRXCycleLength { get { return m_ConfigureUTRANDRXCycleLength; } }
+
+        /// <summary>The RRC signalling the UTS reports (one queue under both names).</summary>
+        public LogRRCSignalingQueue LogRRCSignalingQueue { get { return m_LogRRCSignalingQueue; } }
+        public RRCSignalingQueue RRCSignalingQueue { get { return m_LogRRCSignalingQueue; } }
 
         public InitiateEnableCompressedMode InitiateEnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
         public EnableCompressedMode EnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
