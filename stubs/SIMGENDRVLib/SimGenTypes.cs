@@ -3,5 +3,5 @@
 namespace SIMGENDRVLib
 {
     public enum ConnectionStatus { NOT_CONNECTED, CONNECTED }
-    public enum SimStatusType { INIT, CW, SCEN_START, RUNNING }
+    public enum SimStatusType { INIT, CW, SCEN_START, RUNNING, scenarioFileNotLoaded, scenarioInMemory, scenarioRunning }
 }

@@ -87,7 +87,7 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
 
             try
             {
-                DLSInstrumentAPITrace("GNSS Engine Setting All Satellites Power Level");
+                DLSMain.InstrumentAPITrace("GNSS Engine Setting All Satellites Power Level");
 
                 if (RangeCheckPowerLevel(this.m_PowerLevel) == true)
                 {
@@ -107,7 +107,7 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
             }
             catch (Exception e)
             {
-                DLSInstrumentAPITrace("GNSS Engine Setting Satellite Power Level Error");
+                DLSMain.InstrumentAPITrace("GNSS Engine Setting Satellite Power Level Error");
                 throw new DLSException("GNSS Engine Setting Satellite Power Level Error Failed: " + e.Message, e);
             }
             return eRes;          

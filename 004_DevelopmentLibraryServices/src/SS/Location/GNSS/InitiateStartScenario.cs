@@ -44,7 +44,7 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
 				Miroria.Drivers.GPSSimulator.GPSSimulator SimGenClassObj=null;
 				SimStatusType   StatusReturn = SimStatusType.scenarioFileNotLoaded;
 				SimGenClassObj = (Miroria.Drivers.GPSSimulator.GPSSimulator)this.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_GNSS6700_SIMGEN);
-				SimGenClassObj.GetStatus(out StatusReturn);
+				SimGenClassObj.GetStatus(ref StatusReturn);
 				// Any status other than scenarioInMemory or scenarioFileNotLoaded skips
 				// configuration and Run, yet still returns success.
 				if(StatusReturn == SimStatusType.scenarioInMemory)
@@ -65,8 +65,8 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
 							RFGPSPowerLevel = DevelopmentLibraryServices.SS.Location.GNSS.Channel.Channel.GNSSChannelData[SatelliteNdx].PowerLevel;				
 							MultiPathIndex = DevelopmentLibraryServices.SS.Location.GNSS.Channel.Channel.GNSSChannelData[SatelliteNdx].MultiPathIndex;																		
 							SatelliteStatus = DevelopmentLibraryServices.SS.Location.GNSS.Channel.Channel.GNSSChannelData[SatelliteNdx].SatelliteStatus;				
-							SatType = DevelopmentLibraryServices.SS.Location.GNSS.Channel.Channel.GNSSChannelData[SatelliteNdx].SatType;				
-							VID = DevelopmentLibraryServices.SS.Location.GNSS.Channel.Channel.GNSSChannelData[SatelliteNdx].VehicleId;
+							SatType = (SatSystemType)DevelopmentLibraryServices.SS.Location.GNSS.Channel.Channel.GNSSChannelData[SatelliteNdx].SatType;				
+							VID = (VehicleType)DevelopmentLibraryServices.SS.Location.GNSS.Channel.Channel.GNSSChannelData[SatelliteNdx].VehicleId;
 							// A channel set OFF gets only its status sent. Any other channel gets
 							// only its power level, so its status is not re-sent.
 							if(SatelliteStatus == DevelopmentLibraryServices.SS.Location.GNSS.Channel.SatelliteStatusEnum.OFF)

@@ -88,7 +88,7 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
             {
                 GSSRPSDriver.GSSRPSDriverAPI gssrpsDriverAPIObj = null;
                 gssrpsDriverAPIObj = (GSSRPSDriver.GSSRPSDriverAPI)DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_GSSRPS);
-                DLSInstrumentAPITrace("GSSRPS.GetStatus");
+                DLSMain.InstrumentAPITrace("GSSRPS.GetStatus");
                 m_Status = (GSSRPSStatusEnum)(gssrpsDriverAPIObj.GetStatus());
                 aw = true;
                 eRes = DLSResultEnum.DLS_SUCCESS;

@@ -44,6 +44,8 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS.Channel
             }
         }
 
+        public const int MAX_GNSS_CHANNEL = 25;
+
         /// <summary>
         /// Static, so all Channel instances share this one array of 25 entries.
         /// </summary>
