@@ -23,9 +23,9 @@ namespace Miroria.WirelessChEmulator
     public enum DEETriggerModeType { SUITE_DEE_TRIGGER_MODE_IMMEDIATE, DEETriggerEveryFrame }
     public enum MeasurementModeType { Continuous, Triggered }
 
-    public class DriverFunction
+    public partial class DriverFunction
     {
-        public class DEECompileProgressEventArgs : EventArgs { public int PercentComplete; }
+        public partial class DEECompileProgressEventArgs : EventArgs { public int PercentComplete; }
         public class AutosetProgressEventArgs : EventArgs { public string Message; public double PercentComplete; }
     }
     public delegate void DEECompileProgressChangeHandler(object sender, DriverFunction.DEECompileProgressEventArgs e);

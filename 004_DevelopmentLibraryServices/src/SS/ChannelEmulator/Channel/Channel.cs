@@ -743,7 +743,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                         }
                         DLSMain.InstrumentAPITrace("CE.SetStandardFadeModel", m_InstrumentChannelIndex, StdFadingProfile);
 
-                        ce8100.SetStandardFadeModel((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex, StdFadingProfile, m_UnitIndex);
+                        ce8100.SetStandardFadeModel((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex, (AT4wireless.E2010Driver.StandardFadingProfile)StdFadingProfile, m_UnitIndex);
                         break;
 
                     
@@ -852,7 +852,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                     case CEInstrumentType.E2010_CHANNEL_EMULATOR:
                         CE2010ChannelEmulator ce8100 = DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_CHANNEL_EMULATOR] as CE2010ChannelEmulator;
                         DLSMain.InstrumentAPITrace("CE.SetCorrelationMode",m_InstrumentChannelIndex,m_LTECorrMode, m_UnitIndex);
-                        ce8100.SetCorrelationMode((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex, m_LTECorrMode, m_UnitIndex);
+                        ce8100.SetCorrelationMode((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex, (AT4wireless.E2010Driver.CorrelationMode)m_LTECorrMode, m_UnitIndex);
 
                         // Set the Alpha + Beta internal DLS vars
                         if (m_LTECorrMode == LTEMIMOCorrelationEnum.LOW)
