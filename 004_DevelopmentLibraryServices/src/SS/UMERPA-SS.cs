@@ -8,14 +8,8 @@ using eAirAccess.API;
 using DevelopmentLibraryServices;
 using System.Runtime.InteropServices;
 
-namespace DevelopmentLibraryServices.SS
+namespace DevelopmentLibraryServices.SS.C2K.BSC.BTS
 {
-    partial class C2K
-    {
-        partial class BSC
-        {
-            partial class BTS
-            {
                 /// <summary>
                 /// This holds one BTS's access-parameter overhead message. Values are cached
                 /// locally and pushed to the emulator only on Commit.
@@ -253,23 +247,18 @@ namespace DevelopmentLibraryServices.SS
                 [global::System.Runtime.InteropServices.ClassInterface(global::System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
                 [global::System.Runtime.InteropServices.ComVisible(true)]
 
-                public class ConfigureAccessParameters : BTS.AccessParameters
+                public class ConfigureAccessParameters : AccessParameters
                 {
                     /// <summary>
                     /// This is the COM-visible, browsable entry point. All behaviour comes from
                     /// AccessParameters.
                     /// </summary>
-                    public ConfigureAccessParameters(global::DevelopmentLibraryServices.SS.C2K.BSC.BTS instance) : base(instance) { }
+                    public ConfigureAccessParameters(BTS instance) : base(instance) { }
                 }
-            }
-        }
-    }
 }
 
-namespace DevelopmentLibraryServices.SS
+namespace DevelopmentLibraryServices.SS.C2K
 {
-    partial class C2K
-    {
         /// <summary>
         /// <B>DLS Command Line Syntax:</B> DLS_C2K_EndCall <br/>
         /// <B>Description: </B> Ends Call<br/>
@@ -368,13 +357,10 @@ namespace DevelopmentLibraryServices.SS
             /// </summary>
             public InitiateEndCall(DLSMain instance) : base(instance) { }
         }
-    }
 }
 
-namespace DevelopmentLibraryServices.SS
+namespace DevelopmentLibraryServices.SS.C2K
 {
-    partial class C2K
-    {
         /// <summary>
         /// This configures how the emulated home agent authenticates mobile IP clients, on either
         /// platform generation.
@@ -435,7 +421,7 @@ namespace DevelopmentLibraryServices.SS
                 get { return m_PasswordAscii; }
                 // Setting the ASCII form also recomputes the hex form. Only the hex form is ever
                 // sent to the instrument.
-                set { m_PasswordAscii = value; m_PasswordHex = Data_Asc_Hex(m_PasswordAscii); m_Password_IsDirty = true; }
+                set { m_PasswordAscii = value; m_PasswordHex = C2K.Data_Asc_Hex(m_PasswordAscii); m_Password_IsDirty = true; }
             }
             public string Password_HEX
             {
@@ -627,5 +613,4 @@ namespace DevelopmentLibraryServices.SS
                 return Commit();
             }
         }
-    }
 }

@@ -1,5 +1,4 @@
 using System;
-using AT4wireless.Assist.Util.ATLogger;
 using Miroria.AirAccessLib30;
 using DevelopmentLibraryServices.Instruments;
 using Miroria.Drivers;
@@ -11,7 +10,7 @@ namespace DevelopmentLibraryServices.SS.C2K
     /// which adds only a constructor.
     /// </summary>
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never), System.ComponentModel.Browsable(false), System.SerializableAttribute]
-    public class AttachToPDNDetails : SS.C2K.BaseQueryStep
+    public class AttachToPDNDetails : BaseQueryStep
     {
         [NonSerialized]
         DLSMain DLSRef;

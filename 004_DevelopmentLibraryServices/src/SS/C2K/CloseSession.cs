@@ -1,5 +1,4 @@
 using System;
-using AT4wireless.Assist.Util.ATLogger;
 using Miroria.AirAccessLib30;
 using DevelopmentLibraryServices.Instruments;
 using Miroria.Drivers;

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 
 using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.DLSException;
 using AirAccessLib30 = Miroria.AirAccessLib30;
 using LTEDefinition = DevelopmentLibraryServices.SS.LTE.LTEDefinition;
 

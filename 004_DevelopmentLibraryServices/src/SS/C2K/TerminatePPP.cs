@@ -8,7 +8,6 @@ namespace DevelopmentLibraryServices.SS.C2K
     using eAirAccess.API;
     using Miroria.AirAccessLib30;
     using System.Runtime.InteropServices;
-    using DevelopmentLibraryServices.Components;
     using System.ComponentModel.Design;
     using System.ComponentModel;
     using System.ComponentModel.Design.Serialization;

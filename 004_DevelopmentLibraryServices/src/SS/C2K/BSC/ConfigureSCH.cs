@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.DLSException;
 using AirAccessLib30 = Miroria.AirAccessLib30;
 
 namespace DevelopmentLibraryServices.SS.C2K.BSC

@@ -1,4 +1,3 @@
-using DevelopmentLibraryServices.SS.C2K.PPP;
 using System;
 
 namespace DevelopmentLibraryServices.SS.C2K.eAN

@@ -11,7 +11,7 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN
 	/// </summary>
 	[ClassInterface(ClassInterfaceType.AutoDual), Serializable()]
 	
-	public class eAN : BaseConfigurationStep
+	public partial class eAN : BaseConfigurationStep
 	{
         #region Variables and Properties
 
