@@ -221,6 +221,42 @@ namespace DevelopmentLibraryServices
         }
 
         /// <summary>
+        /// Puts the UMTS subtree back to its defaults, as the emulator's network parameters are
+        /// reset with it.
+        /// </summary>
+        public void ResetUMTSNetworkParameters()
+        {
+            m_SS.ResetUMTS();
+        }
+
+        /// <summary>
+        /// Sets or clears the dirty bits of every step of the SS tree that keeps them.
+        /// </summary>
+        public void SetDirtyBits(bool DirtyBitState)
+        {
+            SetDirtyBits(m_SS, DirtyBitState, new System.Collections.Generic.List<object>());
+        }
+
+        private static void SetDirtyBits(object step, bool DirtyBitState, System.Collections.Generic.List<object> done)
+        {
+            if (step == null || done.Contains(step))
+                return;
+            done.Add(step);
+            if (step is Array)
+            {
+                foreach (object item in (Array)step)
+                    SetDirtyBits(item, DirtyBitState, done);
+                return;
+            }
+            System.Reflection.MethodInfo method = step.GetType().GetMethod("SetDirtyBits", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, new Type[] { typeof(bool) }, null);
+            if (method != null)
+                method.Invoke(step, new object[] { DirtyBitState });
+            if (step is IElement)
+                foreach (object element in ((IElement)step).Elements)
+                    SetDirtyBits(element, DirtyBitState, done);
+        }
+
+        /// <summary>
         /// Called when the platform disconnects. DLSMain registers no assembly resolve handlers
         /// of its own (DLSUtilities adds and keeps its own), so there is none to drop here.
         /// </summary>

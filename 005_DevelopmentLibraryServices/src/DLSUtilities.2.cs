@@ -71,6 +71,7 @@ namespace DevelopmentLibraryServices
             if (SR8078Enabled)
             	qseriesPlatformObj.TCUIPAddress = returnDataOfXPath(configDoc, "SR8078 Test Configuration Unit.SR8078 IP Address", "Platforms.8100-Q Series.Platform", nsmgr);
             String IPWTS = returnDataOfXPath(configDoc,"WTS Configuration.WTS IPAddress", "Platforms.8100-Q Series.Platform", nsmgr);
+            qseriesPlatformObj.HypervisorIPAddress = returnDataOfXPath(configDoc, "WTS Configuration.Hypervisor IP Address", "Platforms.8100-Q Series.Platform", nsmgr);
             DLSLogging.Trace("WTSIPAddress"+IPWTS);
             qseriesPlatformObj.WTSIPAddress = IPWTS;
             

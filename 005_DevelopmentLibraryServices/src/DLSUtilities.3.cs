@@ -99,6 +99,7 @@ namespace DevelopmentLibraryServices {
             string TesterMode = returnDataOfXPath(doc, "E2010S Broadband Wireless Test Set.Tester Mode", RequiredDir, manager);
             string ProtocolTesterDuplexScheme = returnDataOfXPath(doc, "E2010S Broadband Wireless Test Set.Protocol Tester Duplex Scheme", RequiredDir, manager);
             string strE2010IPAddress = returnDataOfXPath(doc, "E2010S Broadband Wireless Test Set.E2010S IP Address", RequiredDir, manager);
+            BSeriesObject.HypervisorIPAddress = returnDataOfXPath(doc, "E2010S Broadband Wireless Test Set.Hypervisor IP Address", RequiredDir, manager);
             string strTCUIPAddress = returnDataOfXPath(doc, "SR8078 Test Configuration Unit.SR8078 IP Address", RequiredDir, manager);
             useLastWord = "SR3452_1_IP_Address";
             string strCEAirAccess1IPAddress = returnDataOfXPath(doc, "SR3452 CDMA Network Emulator.SR3452 #1 IP Address", RequiredDir, manager);

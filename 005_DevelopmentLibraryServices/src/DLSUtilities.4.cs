@@ -414,7 +414,7 @@ namespace DevelopmentLibraryServices
                 {
                     m_DLSRef.UEUtils.CustomizeATInterface.Commands[i] = new DevelopmentLibraryServices.UEUtils.CustomizeATInterface.CommandsType();
                     m_DLSRef.UEUtils.CustomizeATInterface.Commands[i].AT_String = UE_UEATInterface.UE_AT_Interface.Commands[i].AT_String;
-                    m_DLSRef.UEUtils.CustomizeATInterface.Commands[i].Name = UE_UEATInterface.UE_AT_Interface.Commands[i].Name;
+                    m_DLSRef.UEUtils.CustomizeATInterface.Commands[i].Name = (DevelopmentLibraryServices.UEUtils.CustomizeATInterface.CommandsType.CommandNameType)UE_UEATInterface.UE_AT_Interface.Commands[i].Name;
                     m_DLSRef.UEUtils.CustomizeATInterface.Commands[i].Port_Type = UE_UEATInterface.UE_AT_Interface.Commands[i].Port_Type;
 
                 }
@@ -504,7 +504,7 @@ namespace DevelopmentLibraryServices
                 {
                     m_DLSRef.UEUtils.CustomizeADBInterface.Commands[i] = new DevelopmentLibraryServices.UEUtils.CustomizeADBInterface.CommandsType();
                     m_DLSRef.UEUtils.CustomizeADBInterface.Commands[i].ADB_String = UE_UEADBInterface.UE_ADB_Interface.Commands[i].ADB_String;
-                    m_DLSRef.UEUtils.CustomizeADBInterface.Commands[i].Name = UE_UEADBInterface.UE_ADB_Interface.Commands[i].Name;
+                    m_DLSRef.UEUtils.CustomizeADBInterface.Commands[i].Name = (DevelopmentLibraryServices.UEUtils.CustomizeADBInterface.CommandsType.CommandNameType)UE_UEADBInterface.UE_ADB_Interface.Commands[i].Name;
                     // Same rule as the script timeouts: non-numeric text throws.
                     m_DLSRef.UEUtils.CustomizeADBInterface.Commands[i].ADB_Timeout = int.Parse(UE_UEADBInterface.UE_ADB_Interface.Commands[i].ADB_Timeout);
 

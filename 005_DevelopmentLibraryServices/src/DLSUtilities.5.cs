@@ -11,7 +11,7 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Net.NetworkInformation;
 using static DevelopmentLibraryServices.SS.UMTS.UMTS;
-using DevelopmentLibraryServices.SS.LTE.eNodeB.SIB1;
+using static DevelopmentLibraryServices.SS.LTE.eNodeB.SIB1;
 using DevelopmentLibraryServices.Platforms;
 using DevelopmentLibraryServices.SS.LTE.eNodeB;
 using DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
@@ -194,12 +194,9 @@ namespace DevelopmentLibraryServices
                     }
                 }
 
-                // Convert.ToInt16 throws on non-numeric text or on values outside -32768..32767
-                // (for example an MSIN of "123456789"), and the exception lands in the empty
-                // catch, skipping every later setting including PDNs and IMSI.
-                m_DLSRef.SS.C2K.Configure3gppParameters.MCC=Convert.ToInt16(ueCap.CDMA.eHRPD.Security_Information.Network_Address_Identifier.MCC);
-                m_DLSRef.SS.C2K.Configure3gppParameters.MNC = Convert.ToInt16(ueCap.CDMA.eHRPD.Security_Information.Network_Address_Identifier.MNC);
-                m_DLSRef.SS.C2K.Configure3gppParameters.MSIN = Convert.ToInt16(ueCap.CDMA.eHRPD.Security_Information.Network_Address_Identifier.MSIN);
+                m_DLSRef.SS.C2K.Configure3gppParameters.MCC=ueCap.CDMA.eHRPD.Security_Information.Network_Address_Identifier.MCC;
+                m_DLSRef.SS.C2K.Configure3gppParameters.MNC = ueCap.CDMA.eHRPD.Security_Information.Network_Address_Identifier.MNC;
+                m_DLSRef.SS.C2K.Configure3gppParameters.MSIN = ueCap.CDMA.eHRPD.Security_Information.Network_Address_Identifier.MSIN;
                 m_DLSRef.SS.C2K.Configure3gppParameters.SharedSecret = ueCap.CDMA.eHRPD.Security_Information.EAP_AKA_Parameters.Shared_Secret;
                 m_DLSRef.SS.C2K.Configure3gppParameters.OperatorVariantAlgorithmField = ueCap.CDMA.eHRPD.Security_Information.EAP_AKA_Parameters.Operator_Variant;
                 m_DLSRef.SS.C2K.Configure3gppParameters.InitialSequenceNumber = ueCap.CDMA.eHRPD.Security_Information.EAP_AKA_Parameters.Initial_Sequence_Number;
@@ -212,7 +209,7 @@ namespace DevelopmentLibraryServices
                 }
                 else
                 {
-                    m_DLSRef.SS.C2K.Configure3gppParameters.EAPAKAAuthenticationAlgorithm = DevelopmentLibraryServices.SS.C2K.Configure3gppParameters.EAPAKAAuthenticationAlgorithmEnum.Milenage;
+                    m_DLSRef.SS.C2K.Configure3gppParameters.EAPAKAAuthenticationAlgorithm = DevelopmentLibraryServices.SS.C2K.Configure3gppParameters.EAPAKAAuthenticationAlgorithmEnum.MileNage;
                 }
 
                 m_DLSRef.SS.C2K.ConfigureAAA_Um_PPP_Authentication.UserName = ueCap.CDMA.HRPD.Security_Information.Um_PPP_Authentication.User_Name;
@@ -248,16 +245,16 @@ namespace DevelopmentLibraryServices
                 switch (ueCap.Packet_Data.PDSN_IP_Mode)
                 {
                     case "Simple IP Only":
-                        ipServiceType = SS.C2K.ConfigurePDSNParameters.IPServiceTypeEnum.SimpleIPOnly;
+                        ipServiceType = SS.C2K.ConfigurePDSNParameters.IPServiceTypeEnum.IPServiceType_SimpleIPOnly;
                         break;
                     case "Mobile IP Only":
-                        ipServiceType = SS.C2K.ConfigurePDSNParameters.IPServiceTypeEnum.MobileIPOnly;
+                        ipServiceType = SS.C2K.ConfigurePDSNParameters.IPServiceTypeEnum.IPServiceType_MobileIPOnly;
                         break;
                     case "Mobile IP Preferred":
-                        ipServiceType = SS.C2K.ConfigurePDSNParameters.IPServiceTypeEnum.MobileIPPrefered;
+                        ipServiceType = SS.C2K.ConfigurePDSNParameters.IPServiceTypeEnum.IPServiceType_MobileIPPreferred;
                         break;
                     default:
-                        ipServiceType = SS.C2K.ConfigurePDSNParameters.IPServiceTypeEnum.SimpleIPOnly;
+                        ipServiceType = SS.C2K.ConfigurePDSNParameters.IPServiceTypeEnum.IPServiceType_SimpleIPOnly;
                         break;
                 }
                 m_DLSRef.SS.C2K.ConfigurePDSNParameters.IPServiceType = ipServiceType;

@@ -315,6 +315,9 @@ namespace DevelopmentLibraryServices.Platforms
 			get { return ((int)(m_Instruments.Count)); }
 		}
 
+        /// <summary>The hypervisor's address, as the platform file gives it ("Hypervisor IP Address").</summary>
+        public string HypervisorIPAddress;
+
         public void SendSshToHypervisor(string ip, string username, string password, string command)
         {
             try

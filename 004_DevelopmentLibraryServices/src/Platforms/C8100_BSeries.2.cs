@@ -116,7 +116,7 @@ namespace DevelopmentLibraryServices.Platforms
 			{
 			Instruments.IInstrument inst = null;
 			// One time start up for TCU Only connect
-			SendSshToHypervisor("192.168.0.20","root","<hypervisor-password>","/etc/init.d/dnsmasq start");
+			SendSshToHypervisor(HypervisorIPAddress,"root","<hypervisor-password>","/etc/init.d/dnsmasq start");
 			// The TCU is connected only if it is in the instrument list. Otherwise the call only
 			// runs the hypervisor command.
 			if(m_Instruments.Contains(DLSMain.SupportedInstruments.INSTRUMENT_SR8078_TCU))
@@ -209,7 +209,7 @@ namespace DevelopmentLibraryServices.Platforms
 		public override void Connect()
 			{
 			// One time start up for TCU Only connect
-			SendSshToHypervisor("192.168.0.20","root","<hypervisor-password>","/etc/init.d/dnsmasq start");
+			SendSshToHypervisor(HypervisorIPAddress,"root","<hypervisor-password>","/etc/init.d/dnsmasq start");
 
 			System.Diagnostics.Trace.WriteLine(" Connecting to instrument");
 			this.Connect(null);

@@ -318,7 +318,7 @@ namespace DevelopmentLibraryServices.Platforms
             IInstrument T;
             // Stops the hypervisor DHCP service before the TCU connects, the same step Connect
             // takes.
-            SendSshToHypervisor("192.168.0.20", "root", "<HYPERVISOR_PASSWORD>", "/etc/init.d/dnsmasq stop");
+            SendSshToHypervisor(HypervisorIPAddress, "root", "<HYPERVISOR_PASSWORD>", "/etc/init.d/dnsmasq stop");
             //Try to get the TCU instrument        
             if (m_Instruments.Contains(DLSMain.SupportedInstruments.INSTRUMENT_SR8078_TCU))
             {
@@ -331,7 +331,7 @@ namespace DevelopmentLibraryServices.Platforms
         {
             IInstrument T;
             // Restarts the hypervisor DHCP service that ConnectToTCU stopped.
-            SendSshToHypervisor("192.168.0.20", "root", "<HYPERVISOR_PASSWORD>", "/etc/init.d/dnsmasq start");
+            SendSshToHypervisor(HypervisorIPAddress, "root", "<HYPERVISOR_PASSWORD>", "/etc/init.d/dnsmasq start");
             
             //Try to get the TCU instrument       
             if (m_Instruments.Contains(DLSMain.SupportedInstruments.INSTRUMENT_SR8078_TCU))
@@ -706,7 +706,7 @@ namespace DevelopmentLibraryServices.Platforms
                 m_Instruments.Keys.CopyTo(m_InstrumentListCopy, 0);
                 // The DHCP service on the hypervisor is stopped before any instrument connects,
                 // and Disconnect starts it again, so this pair of calls must stay matched.
-                SendSshToHypervisor("192.168.0.20", "root", "<HYPERVISOR_PASSWORD>", "/etc/init.d/dnsmasq stop");
+                SendSshToHypervisor(HypervisorIPAddress, "root", "<HYPERVISOR_PASSWORD>", "/etc/init.d/dnsmasq stop");
                 foreach (DLSMain.SupportedInstruments key in m_InstrumentListCopy)
                 {
                     T = (IInstrument)m_Instruments[key];
@@ -778,7 +778,7 @@ namespace DevelopmentLibraryServices.Platforms
                 DLSLogging.OutputAssemblyVersions();
                 // Restarts the hypervisor DHCP service that Connect and ConnectToTCU stop; this
                 // runs before the instruments disconnect.
-                SendSshToHypervisor("192.168.0.20", "root", "<HYPERVISOR_PASSWORD>", "/etc/init.d/dnsmasq start");
+                SendSshToHypervisor(HypervisorIPAddress, "root", "<HYPERVISOR_PASSWORD>", "/etc/init.d/dnsmasq start");
                 foreach (Object o in m_Instruments.Values)
                 {
                     T = (IInstrument)o;

@@ -44,7 +44,7 @@ namespace DevelopmentLibraryServices
         /// <summary>
         /// The peripherals (data client, AT, script and ADB interfaces), built on first use.
         /// </summary>
-        public IInstrumentCollection GetInstrumentHandle
+        public CPeripherals GetInstrumentHandle
         {
             get
             {

@@ -19,5 +19,11 @@ namespace DevelopmentLibraryServices.SS
                 return m_UMTS;
             }
         }
+
+        /// <summary>The UMTS subtree is built anew on its next use.</summary>
+        internal void ResetUMTS()
+        {
+            m_UMTS = null;
+        }
     }
 }

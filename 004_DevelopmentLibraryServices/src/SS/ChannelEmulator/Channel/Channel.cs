@@ -1073,7 +1073,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                 // change the caller has not yet committed.
                 if (!DLSRef.SS.LTE.eNodeB[0].PHY.Bandwidth.IsDownLinkBandwidthDirty())
                 {
-                    SS.LTE.eNodeB.Bandwidth.BandwidthEnum BW=DLSRef.SS.LTE.eNodeB[0].PHY.Bandwidth.DownlinkBandWidth;
+                    global::DevelopmentLibraryServices.SS.LTE.eNodeB.Bandwidth.BandwidthEnum BW=DLSRef.SS.LTE.eNodeB[0].PHY.Bandwidth.DownlinkBandWidth;
                     DLSRef.SS.LTE.eNodeB[0].PHY.Bandwidth.Commit(BW);
                 }
 

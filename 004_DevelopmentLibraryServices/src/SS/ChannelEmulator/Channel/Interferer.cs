@@ -665,7 +665,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                                     // MIMO is disabled on this channel; every other combination
                                     // switches both connectors together.
                                     if ((ChannelRef.InstrumentRFMapping != Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF1) ||
-                                        (DLSRef.SS.LTE.eNodeB[0].PHY.DownLinkTransmissionMode.DLTransmissionMode != LTE.eNodeB.Phy.DownlinkTransmissionModeBaseClass.DLTransmissionModeEnum.TransmitDiversity) ||
+                                        (DLSRef.SS.LTE.eNodeB[0].PHY.DownLinkTransmissionMode.DLTransmissionMode != global::DevelopmentLibraryServices.SS.LTE.eNodeB.DownLinkTransmissionMode.DownLinkTransmissionModeEnum.DownlinkTransmissionMode_TxDiversity) ||
                                         (ChannelRef.MIMOConfiguration != Channel.MIMOConfigurationEnum.DISABLED))
                                     {
                                         ce2010.EnableAWGN(AT4wireless.E2010Driver.Connector.TX_RX_A, m_AWGNEnable, ChannelRef.UnitIndex);
@@ -675,7 +675,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                                 {
                                     ce2010.EnableAWGN(AT4wireless.E2010Driver.Connector.TX1_A, m_AWGNEnable, ChannelRef.UnitIndex);
                                     if ((ChannelRef.InstrumentRFMapping != Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF1) ||
-                                        (DLSRef.SS.LTE.eNodeB[0].PHY.DownLinkTransmissionMode.DLTransmissionMode != LTE.eNodeB.Phy.DownlinkTransmissionModeBaseClass.DLTransmissionModeEnum.TransmitDiversity) ||
+                                        (DLSRef.SS.LTE.eNodeB[0].PHY.DownLinkTransmissionMode.DLTransmissionMode != global::DevelopmentLibraryServices.SS.LTE.eNodeB.DownLinkTransmissionMode.DownLinkTransmissionModeEnum.DownlinkTransmissionMode_TxDiversity) ||
                                         (ChannelRef.MIMOConfiguration != Channel.MIMOConfigurationEnum.DISABLED))
                                     {
                                         ce2010.EnableAWGN(AT4wireless.E2010Driver.Connector.TX_RX_A, m_AWGNEnable, ChannelRef.UnitIndex);
@@ -818,7 +818,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                             // Same rule as the A-side path: with transmit diversity and MIMO
                             // disabled only TX2_B carries the noise state, and TX_RX_B keeps
                             // whatever it had before.
-                            if ((DLSRef.SS.LTE.eNodeB[0].PHY.DownLinkTransmissionMode.DLTransmissionMode != LTE.eNodeB.Phy.DownlinkTransmissionModeBaseClass.DLTransmissionModeEnum.TransmitDiversity) ||
+                            if ((DLSRef.SS.LTE.eNodeB[0].PHY.DownLinkTransmissionMode.DLTransmissionMode != global::DevelopmentLibraryServices.SS.LTE.eNodeB.DownLinkTransmissionMode.DownLinkTransmissionModeEnum.DownlinkTransmissionMode_TxDiversity) ||
                                 ChannelRef.MIMOConfiguration != Channel.MIMOConfigurationEnum.DISABLED)
                             {
                                 ce2010.EnableAWGN(AT4wireless.E2010Driver.Connector.TX_RX_B, m_AWGNEnable, ChannelRef.UnitIndex);

@@ -9,6 +9,7 @@ using DevelopmentLibraryServices.Instruments;
 
 using System.Runtime.InteropServices;
 using DevelopmentLibraryServices.Platforms;
+using DevelopmentLibraryServices.SS.ChannelEmulator.Channel;
 
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 {

@@ -189,6 +189,11 @@ using DevelopmentLibraryServices.Platforms;
       }
     }
 
+    /// <summary>The DL frequency in MHz of the band and DL eARFCN set.</summary>
+    internal double DLFrequency {
+      get { return FrequencyInfo.CalculateDLFrequency(FrequencyBand, DLeARFCN); }
+    }
+
     private int m_ulEARFCN;
     [Element(3),EditorBrowsable(EditorBrowsableState.Always),Browsable(true),System.Runtime.InteropServices.ComVisible(true)]
     public int ULeARFCN {
@@ -383,7 +388,7 @@ using DevelopmentLibraryServices.Platforms;
         DLSMain.InstrumentAPITrace("SetPathLossAttenuation:"+eNodeBIndex.ToString(), new object[] { });
         CE2010ChannelEmulator CEObject = (CE2010ChannelEmulator)PHYRef.eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_CHANNEL_EMULATOR];
         C8100_BSeries C8100 = (C8100_BSeries)PHYRef.eNodeBRef.LTERef.DLSRef.SelectedPlaform;
-        SS.ChannelEmulator.Channel.Channel curChannel = null;
+        global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel curChannel = null;
         // Cells 0 and 1 use channel slots 0 and 1, and cells 2 and 3 use slots 6 and 7. Any other
         // index leaves curChannel null, and the trace below then throws NullReferenceException.
         if (PHYRef.eNodeBRef.eNodeBIndex == 0 || PHYRef.eNodeBRef.eNodeBIndex == 1) {
@@ -411,9 +416,9 @@ using DevelopmentLibraryServices.Platforms;
         // must be set before any GetPathLoss call.
         C8100.CellIndexforPathLoss = new C8100_BSeries.CellIdxforPathLoss(C8100_BSeries.PlatformTechnologyModeEnum.TECHNOLOGY_LTE, eNodeBIndex);         // for the PathLoss
         DLSMain.InstrumentAPITrace("Calling DLS Internal SetPathLossAttenuation Helper API:" + (curChannel.MIMOConfiguration).ToString()+":  eNodeBIndex:"+ PHYRef.eNodeBRef.eNodeBIndex.ToString(), new object[] { }); 
-        SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum PC1Mapping;
+        global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum PC1Mapping;
         // check if calibration path loss mode is set for the attenuation
-        if (curChannel.Attenuation.RFAttenuationMode == SS.ChannelEmulator.Channel.Attenuation.RFAttenuationModeEnum.CALIBRATION_PATHLOSS) {
+        if (curChannel.Attenuation.RFAttenuationMode == global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.RFAttenuationModeEnum.CALIBRATION_PATHLOSS) {
             try {
                 // Any configured platform connection mode takes over completely, and none of the
                 // MIMO-based logic below runs.
@@ -425,10 +430,10 @@ using DevelopmentLibraryServices.Platforms;
                 switch (curChannel.MIMOConfiguration) {
                     // MIMO disabled: a SISO transmission mode commits a single primary loss. Any
                     // other mode commits primary and diversity losses as a pair.
-                    case SS.ChannelEmulator.Channel.Channel.MIMOConfigurationEnum.DISABLED:
+                    case global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.MIMOConfigurationEnum.DISABLED:
                         if (PHYRef.DownLinkTransmissionMode.DLTransmissionMode == DownLinkTransmissionMode.DownLinkTransmissionModeEnum.DownlinkTransmissionMode_SISO) {
                             DLSMain.InstrumentAPITrace("DL Transmission Mode set as SISO",new object[] { });
-                            PC1Mapping = SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum.PRIMARY;
+                            PC1Mapping = global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum.PRIMARY;
 
                             carrierFrequency = Convert.ToInt32(PHYRef.eNodeBRef.LTERef.DLSRef.SS.LTE.eNodeB[eNodeBIndex].PHY.RFChannel.DLFrequency);
                             if (eNodeBIndex == 0) {
@@ -566,7 +571,7 @@ using DevelopmentLibraryServices.Platforms;
                                 DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString(), new object[] { });
                                 // Assigned for tracing parity with the SISO branch. The pair
                                 // Commit below does not take a connector.
-                                PC1Mapping = SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum.PRIMARY;
+                                PC1Mapping = global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum.PRIMARY;
                                 pathLoss += FaderLoss;
                                 divPathLoss += DivFaderLoss;
                             }
@@ -583,7 +588,7 @@ using DevelopmentLibraryServices.Platforms;
                                     DivFaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, true, false);
                                 DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:0:" + FaderLoss.ToString(), new object[] { });
                                 DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString(), new object[] { });
-                                PC1Mapping = SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum.DIVERSITY;
+                                PC1Mapping = global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum.DIVERSITY;
                                 pathLoss += FaderLoss;
                                 divPathLoss += DivFaderLoss;
                             }
@@ -617,7 +622,7 @@ using DevelopmentLibraryServices.Platforms;
     {
         C8100_BSeries C8100 = (C8100_BSeries)PHYRef.eNodeBRef.LTERef.DLSRef.SelectedPlaform;
         // Slot chosen by PHYRef's index, which is 0 or 1 in the only supported configuration.
-        SS.ChannelEmulator.Channel.Channel curChannel = PHYRef.eNodeBRef.LTERef.DLSRef.SS.ChannelEmulator.Channel[PHYRef.eNodeBRef.eNodeBIndex];
+        global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel curChannel = PHYRef.eNodeBRef.LTERef.DLSRef.SS.ChannelEmulator.Channel[PHYRef.eNodeBRef.eNodeBIndex];
         try
         {
             DLSMain.InstrumentAPITrace("PlatformConfiguration=" + C8100.PlatformConfiguration.ToString(), new object[] { });

@@ -59,7 +59,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         [Element(1)]
         public Cell.Cell[] Cell { get { return m_Cell; } }
 
-        public int CellCount { get { return MAX_GSM_CELLS; } }
+        public int CellCount { get; set; } = MAX_GSM_CELLS;
 
         public GetActiveSet GetActiveSet { get { return m_GetActiveSet; } }
         public ActiveSet ActiveSet { get { return m_GetActiveSet; } }

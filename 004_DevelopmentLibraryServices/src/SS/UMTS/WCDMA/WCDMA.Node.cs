@@ -45,7 +45,12 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         [Element(1)]
         public Cell.Cell[] Cell { get { return m_Cell; } }
 
-        public int CellCount { get { return MAX_WCDMA_CELLS; } }
+        public Cell.Cell[] Cells { get { return m_Cell; } }
+
+        /// <summary>The cells the emulator's cell mapping configures, and how many of them are full cells.</summary>
+        public int CellCount { get; set; } = MAX_WCDMA_CELLS;
+        public int FullCellCount { get; set; }
+        public bool[] IsCellPresent { get; set; }
 
         [Element(2)]
         public RadioBearerTestMode RadioBearerTestMode { get { return m_RadioBearerTestMode; } }

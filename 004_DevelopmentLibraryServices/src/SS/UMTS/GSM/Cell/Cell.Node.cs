@@ -51,8 +51,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
         /// <summary>A full cell carries traffic; the other cells only broadcast.</summary>
         public bool IsFullCell
         {
-            get { return BTSIndex < 2; }
+            get { return m_IsFullCell ?? BTSIndex < 2; }
+            set { m_IsFullCell = value; }
         }
+        private bool? m_IsFullCell;
 
         [Element(1)]
         public RR RR { get { return m_RR; } }
