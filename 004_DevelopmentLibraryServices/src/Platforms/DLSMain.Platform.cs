@@ -5,12 +5,12 @@ using DevelopmentLibraryServices.Platforms;
 namespace DevelopmentLibraryServices
 {
     /// <summary>
-    /// The members of DLSMain that build or hand out the platform objects, the peripherals and
-    /// the LTE event result queue; they join the build with the platforms.
+    /// The members of DLSMain that build or hand out the platform objects and the LTE event
+    /// result queue; they join the build with the platforms (the peripherals are in
+    /// UEUtils/DLSMain.UEUtils.cs).
     /// </summary>
     public partial class DLSMain
     {
-        private CPeripherals m_Peripherals = null;
         private CLTEEventResultQueue m_LTEEventResultQueue = null;
 
         /// <summary>
@@ -38,19 +38,6 @@ namespace DevelopmentLibraryServices
                 }
                 m_PlatformType = m_InitialPlatformType = value;
                 m_SelectedPlatform = m_InitialSelectedPlatform = platform;
-            }
-        }
-
-        /// <summary>
-        /// The peripherals (data client, AT, script and ADB interfaces), built on first use.
-        /// </summary>
-        public IInstrumentCollection GetInstrumentHandle
-        {
-            get
-            {
-                if (m_Peripherals == null)
-                    m_Peripherals = new CPeripherals(this);
-                return m_Peripherals;
             }
         }
 
