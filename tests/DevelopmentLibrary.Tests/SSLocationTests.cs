@@ -9,7 +9,7 @@ using AP = DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint.AccessPoint;
 
 namespace DevelopmentLibrary.Tests
 {
-    public class SSLocationTests
+    public partial class SSLocationTests
     {
         /// <summary>A test platform holding the instruments a test hands it.</summary>
         class Bench : CTestPlatform
