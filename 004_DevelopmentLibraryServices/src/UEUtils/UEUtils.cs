@@ -10,7 +10,7 @@ namespace DevelopmentLibraryServices.UEUtils
     /// </summary>
     [Serializable]
     [ClassInterface(ClassInterfaceType.AutoDual)]
-    public class UEUtils : BaseConfigurationStep
+    public partial class UEUtils : BaseConfigurationStep
     {
         [NonSerialized]
         internal DLSMain DLSRef;
