@@ -92,6 +92,8 @@ namespace AirAccessHSLib
         public void SetMAChsTBSSelectionMethodState(object method) { Calls.Record("SetMAChsTBSSelectionMethodState", Convert.ToInt32(method)); }
         public void SetMAChsFixedCQI(int cqi) { Calls.Record("SetMAChsFixedCQI", cqi); }
         public void SetMAChsFixedTBSParams(int tbs, object modulation, int codes, int pduSize) { Calls.Record("SetMAChsFixedTBSParams", tbs, Convert.ToInt32(modulation), codes, pduSize); }
+        public void SetCQItoTFRCMapping(byte[] row) { Calls.Record("SetCQItoTFRCMapping", BitConverter.ToString(row)); }
+        public void SetMAChsCustomSchedulerState(AAHS_BOOL state) { Calls.Record("SetMAChsCustomSchedulerState", (int)state); }
         public void SetEDCHETFCIPOTable(byte[] table) { Calls.Record("SetEDCHETFCIPOTable", BitConverter.ToString(table)); }
     }
 

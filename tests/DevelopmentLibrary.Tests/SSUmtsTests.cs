@@ -405,6 +405,26 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void MAChs_CustomCQIToTFRCTablesAreSentOnlyForTheCustomMapping()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var cqi = Build<WCell.ConfigureCQItoTFRCMapping>(dls.SS.UMTS.WCDMA.Cell[0], "<CQIMappingType>CQIMappingType_Default</CQIMappingType>");
+            var nodeB = sr3420.CN.RNC[1].NodeB[1];
+            cqi.UECat1to6_CustomCQI = cqi.UECat1to6_CustomCQI;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cqi.Commit());
+            Assert.Equal(new[] { "SetMAChsCustomSchedulerState(0)" }, nodeB.Calls);
+
+            cqi.CQIMappingType = WCell.ConfigureCQItoTFRCMapping.CQIMappingTypeEnum.CQIMappingType_Custom;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cqi.Commit());
+            Assert.Equal("SetMAChsCustomSchedulerState(1)", nodeB.Calls[1]);
+            // 30 CQI rows for each of the 7 category groups, the first for categories 1-6 (sent as 6)
+            Assert.Equal(2 + 7 * 30, nodeB.Calls.Count);
+            Assert.StartsWith("SetCQItoTFRCMapping(02-06-01-", nodeB.Calls[2]);
+        }
+
+        [Fact]
         public void Commit_SendsOnlyWhatChangedSinceTheLastCommit()
         {
             IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
