@@ -425,6 +425,20 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void DTXDRX_UEDRXCycleFromTheTestCaseReachesTheNodeB()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var dtxdrx = Build<WCell.DTXDRXParameters>(dls.SS.UMTS.WCDMA.Cell[3], "<UE_DRX_Cycle>UE_DRX_CYCLE_SF_16</UE_DRX_Cycle>");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dtxdrx.Commit());
+
+            var nodeB = sr3420.CN.RNC[1].NodeB[2];
+            Assert.Contains("SetDRXParams()", nodeB.Calls);
+            Assert.Equal(AAHS_UE_DRX_CYCLE_ENUM.AAHS_UE_DRX_CYCLE_SF_16, nodeB.DRXParams.ue_drx_cycle);
+        }
+
+        [Fact]
         public void Commit_SendsOnlyWhatChangedSinceTheLastCommit()
         {
             IAirAccessHSAPI sr3420; eAirAccessAPI e2010;

@@ -6,7 +6,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
     [Serializable]
     [System.ComponentModel.Browsable(false)]
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-    public class DTXDRXParameters : DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell.BaseConfigurationStep
+    public class DTXDRXParameters : BaseConfigurationStep
     {
         #region Internal Variables
 
