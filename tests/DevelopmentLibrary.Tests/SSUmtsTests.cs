@@ -5,6 +5,9 @@ using DevelopmentLibraryServices;
 using eAirAccess.API;
 using Xunit;
 using WCell = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
+using CM = DevelopmentLibraryServices.SS.UMTS.WCDMA.EnableCompressedMode;
+using RRCQ = DevelopmentLibraryServices.SS.UMTS.WCDMA.RRCSignalingQueue;
+using Miroria.Interop.UTSInterface;
 
 namespace DevelopmentLibrary.Tests
 {
@@ -111,6 +114,328 @@ namespace DevelopmentLibrary.Tests
 
             var ue = sr3420 != null ? sr3420.UE : e2010.UE.UTRANInfo;
             Assert.Equal(new[] { "SetDefaultCapability(EDCH_CATEGORY,6)" }, ue.Calls);
+        }
+
+        static IGERANNEBTS BTS(IAirAccessHSAPI sr3420, eAirAccessAPI e2010, int index)
+        {
+            return (sr3420 != null ? sr3420.GERANNE.BSC : e2010.GERAN.BSC).BTS[index];
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GSMSystemInformation_SI1FieldReachesTheBTSOfTheCell(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.GSM.Cell[1].RR.ConfigureSIB1.Commit("RACH_CTRL", 3));
+
+            Assert.Equal(new[] { "InsertSibFieldValue(1,RACH_CTRL,3)" }, BTS(sr3420, e2010, 2).Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GSMBarring_BarsTheCellInEverySIAndInTheSR3420sBarredList(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var barred = dls.SS.UMTS.GSM.Cell[0].ConfigureBarredState;
+            barred.CellBarredState = true;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, barred.Commit());
+
+            var calls = BTS(sr3420, e2010, 1).Calls;
+            Assert.Contains("InsertSibFieldValue(1,CELL_BARR_ACCESS,1)", calls);
+            Assert.Contains("InsertSibFieldValue(4,AC_C15,1)", calls);
+            Assert.DoesNotContain("InsertSibFieldValue(1,AC_C10,1)", calls);
+            Assert.Equal(4 + 4 * 15, calls.Count);
+            // the barred-cell bitmap (GSM cells from bit 16) is the SR3420's own setting
+            if (!bSeries)
+                Assert.Equal(new[] { "SetInterferenceCellsStates(65536)" }, sr3420.UMTSCalls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GSMLocationUpdate_RejectOfTheLAURequestReachesTheBTS(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var lau = dls.SS.UMTS.GSM.Cell[0].ConfigureLAURequest;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, lau.Commit(DevelopmentLibraryServices.SS.UMTS.GSM.Cell.CustomizeLAURequest.MMCustomizeRequestEnum.ADV_MSG_RSP_REJECT,
+                                                               DevelopmentLibraryServices.SS.UMTS.GSM.Cell.CustomizeLAURequest.MMRejectCauseEnum.MM_MSG_ADV_CAUSE_NETWORK_FAILURE));
+
+            Assert.Equal(new[] { "SetAdversarialModeParams(02-03-00-02-11)" }, BTS(sr3420, e2010, 1).Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GSMAudio_AMRFileReachesTheGERANNE(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var amr = dls.SS.UMTS.GSM.Cell[0].ConfigureGSMAMRFilePath;
+            amr.AMRFilePath = @"c:\temp\speech.amr";
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, amr.Commit());
+
+            var ne = sr3420 != null ? sr3420.GERANNE : e2010.GERAN.NEAPI;
+            Assert.Equal(new[] { @"SetGSMAMRFilePath(c:\temp\speech.amr)" }, ne.Calls);
+        }
+
+        [Fact]
+        public void GSMActiveSet_ReadsTheCampedCellOnlyWhenTheGERANRuns()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(true, out sr3420, out e2010);
+            e2010.GERAN.NEAPI.ActiveCell = 2;
+            var activeSet = dls.SS.UMTS.GSM.GetActiveSet;
+
+            // UTRAN only: there is no GSM cell to read
+            e2010.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn3G;
+            Assert.Throws<DLSError>(() => activeSet.Query());
+            Assert.True(activeSet.Error);
+
+            e2010.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn2G;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, activeSet.Query());
+            Assert.Equal(1 << 17, activeSet.CurrentActiveSet);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void RRCState_TheStateSetIsTheStateQueried(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var set = Build<WCell.InitiateSetRRCState>(dls.SS.UMTS.WCDMA.Cell[0], "<TargetRRCState>RRC_STATE_CELL_PCH</TargetRRCState>");
+            var get = Build<WCell.GetRRCState>(dls.SS.UMTS.WCDMA.Cell[0], "");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, set.Invoke());
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, get.Query());
+
+            Assert.Equal(WCell.GetRRCState.RRC_STATE_ENUM.RRC_STATE_CELL_PCH, get.RRCState);
+        }
+
+        [Fact]
+        public void MACe_HICHPatternIsActivatedOnlyDuringADPCHCall()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var hich = Build<WCell.ConfigureHICHCustomPattern>(dls.SS.UMTS.WCDMA.Cell[2], "");
+            var nodeB = sr3420.CN.RNC[1].NodeB[2];
+
+            // no call: the pattern is stored, not activated
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, hich.Commit(1, 2, new[] { "ACK", "NACK" }));
+            Assert.Single(nodeB.Calls);
+            Assert.StartsWith("SetHICHCustomPattern(1,", nodeB.Calls[0]);
+            Assert.EndsWith(",01-03-00-00-00-00-00-00-00-00-00-00-00-00-00-00)", nodeB.Calls[0]);
+
+            sr3420.CallState = AAHS_CALL_STATE_ENUM.AAHS_CALL_STATE_CONNECTED;
+            sr3420.CallType = AAHS_CALL_TYPES_ENUM.AAHS_CALL_TYPES_DPCH;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, hich.Commit());
+            Assert.Equal(2, nodeB.Calls.Count);
+            Assert.StartsWith("ActivateMACeCustomPattern(", nodeB.Calls[1]);
+        }
+
+        [Fact]
+        public void MACe_HICHPatternIsTheSR3420sOwnSetting()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(true, out sr3420, out e2010);
+            var hich = Build<WCell.ConfigureHICHCustomPattern>(dls.SS.UMTS.WCDMA.Cell[0], "");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, hich.Commit(1, 2, new[] { "ACK", "NACK" }));
+
+            Assert.Empty(e2010.UTRAN.RNC[1].NodeB[1].Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void NASAuthentication_RejectOfTheAuthenticationReachesTheCell(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var auth = Build<WCell.ConfigureAuthResponse>(dls.SS.UMTS.WCDMA.Cell[1], "");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, auth.Commit(WCell.CustomizeAuthResponse.MMCustomizeRequestEnum.RSP_REJECT,
+                                                                WCell.CustomizeAuthResponse.MMRejectCauseEnum.MM_MSG_ADV_CAUSE_NETWORK_FAILURE));
+
+            Assert.Equal(new[] { "SetAdversarialModeParams(02-02-01-02-11)" }, NodeB(sr3420, e2010, 1).Cell[2].Calls);
+        }
+
+        [Fact]
+        public void CellPower_CommonChannelGainsReachTheCell()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.Cell[0].ConfigureCommonPhysicalChannelGains.Commit(-10.0, -14.0));
+
+            Assert.Contains("SetCommonChannelGain(AAHS_HS_PDSCH_COMMON_CHANNEL,-10)", sr3420.CN.RNC[1].NodeB[1].Cell[1].Calls);
+            Assert.Contains("SetCommonChannelGain(AAHS_HS_SCCH_COMMON_CHANNEL,-14)", sr3420.CN.RNC[1].NodeB[1].Cell[1].Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void CompressedMode_FDDGapsAreWrittenThenSwitchedOn(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var cm = dls.SS.UMTS.WCDMA.InitiateEnableCompressedMode;
+            cm.Commit(CM.WCDMA_COMP_MODE_MEASUREMENT_PURPOSE_ENUM.FDD, 5, CM.WCDMA_COMP_MODE_TGSN_ENUM.TGSN_4, (CM.WCDMA_COMP_MODE_TGL_ENUM)7, (CM.WCDMA_COMP_MODE_TGL_ENUM)7,
+                      0, 1, (CM.WCDMA_COMP_MODE_FRAME_TYPE_ENUM)0, 0.0, 0.0, 0.0, 0.0, (CM.WCDMA_COMP_MODE_RPP_TYPE_ENUM)0, (CM.WCDMA_COMP_MODE_ITP_TYPE_ENUM)0);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cm.Invoke(true, false, false));
+
+            var rnc = sr3420 != null ? (AirAccessHSRNCAPI)sr3420.CN.RNC[1] : e2010.UTRAN.RNC[1];
+            Assert.Equal(4, rnc.Calls.Count);
+            Assert.Equal("SetTGPSParams(AAHS_TGPS_1,0,AAHS_COMP_TGMP_MEASURE_FDD,5,4,7,7,0,1)", rnc.Calls[0]);
+            Assert.StartsWith("SetTGPSPowerControlParams(AAHS_TGPS_1,", rnc.Calls[1]);
+            Assert.Equal(new[] { "SetNumTGPS(0)", "SetTGPSState(AAHS_BOOL_ON_OFF_TRUE)" }, rnc.Calls.GetRange(2, 2));
+        }
+
+        [Fact]
+        public void CompressedMode_NeedsOneToThreeMeasurementPurposes()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var cm = dls.SS.UMTS.WCDMA.InitiateEnableCompressedMode;
+
+            Assert.Throws<DLSError>(() => cm.Invoke(false, false, false, false));
+            Assert.Throws<DLSError>(() => cm.Invoke(true, true, true, true));
+            Assert.Empty(((AirAccessHSRNCAPI)sr3420.CN.RNC[1]).Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void DRXCycle_UTRANDRXCycleLengthReachesTheRNC(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.ConfigureUTRANDRXCycleLength.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.ConfigureUTRANDRXCycleLength.UTRAN_DRX_CYCLE_LEN_ENUM.UTRAN_DRX_LEN_8));
+
+            var rnc = sr3420 != null ? (AirAccessHSRNCAPI)sr3420.CN.RNC[1] : e2010.UTRAN.RNC[1];
+            Assert.Equal(new[] { "SetUTRANDRXCycleLength(AAHS_UTRAN_DRX_CYCLE_LEN_8)" }, rnc.Calls);
+        }
+
+        [Fact]
+        public void ValidationMode_SendsNothingToTheEmulator()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            dls.ControlMode = DLSMain.DLSControlModeEnum.VALIDATION_MODE;
+
+            dls.SS.UMTS.WCDMA.ConfigureUTRANDRXCycleLength.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.ConfigureUTRANDRXCycleLength.UTRAN_DRX_CYCLE_LEN_ENUM.UTRAN_DRX_LEN_8);
+            dls.SS.UMTS.WCDMA.InitiateEnableCompressedMode.Invoke(true, false, false);
+
+            Assert.Empty(((AirAccessHSRNCAPI)sr3420.CN.RNC[1]).Calls);
+        }
+
+        [Fact]
+        public void TestModeCall_TheRadioBearerTestModeSwitchesTheSR3420sApplication()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.RadioBearerTestMode.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.RadioBearerTestMode.RBModeEnum.TEST_MODE_FRC));
+            Assert.Equal(AAHS_APP_MODE_ENUM.AAHS_APP_MODE_TEST, sr3420.AppMode);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.RadioBearerTestMode.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.RadioBearerTestMode.RBModeEnum.NORMAL_MODE));
+            Assert.Equal(AAHS_APP_MODE_ENUM.AAHS_APP_MODE_NORMAL, sr3420.AppMode);
+        }
+
+        [Fact]
+        public void EmergencySMS_TheSMSTheUESentIsReadOnce()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var query = dls.SS.UMTS.NAS.GetEmergencySMSDetails;
+            var text = System.Text.Encoding.UTF8.GetBytes("help");
+            sr3420.ReceivedSMS.Enqueue(new AAHS_STRUCT_SMS_MSG { byAddr = System.Text.Encoding.UTF8.GetBytes("112"), nAddrLen = 3, byTxt = text, nTxtLen = text.Length });
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, query.Query());
+            Assert.True(query.IsSMSReceived);
+            Assert.Equal("112", query.SourceAddress);
+            Assert.Equal("help", query.MsgContent);
+
+            // nothing more sent: the query finds no SMS
+            Assert.Equal(DLSResultEnum.DLS_ERROR, query.Query());
+            Assert.False(query.IsSMSReceived);
+        }
+
+        static object[] RrcMessage(int type, int nodeB, int cell)
+        {
+            return new object[] { type, 0, 1, nodeB, cell, 2, 0, 0, 100, 3, new byte[] { 1, 2, 3 } };
+        }
+
+        [Fact]
+        public void RRCSignalling_TheQueueKeepsWhatTheUTSReportsWhileLogging()
+        {
+            var dls = new DLSMain();
+            var queue = dls.SS.UMTS.WCDMA.LogRRCSignalingQueue;
+            int index;
+
+            // not logging yet: nothing is kept
+            WCDMANEInst.Report(WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now, RrcMessage(5, 1, 1));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.StartLogging("tc"));
+            WCDMANEInst.Report(WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now, RrcMessage(7, 1, 2));
+            WCDMANEInst.Report(WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now, RrcMessage(9, 2, 1));
+
+            Assert.Equal(2, queue.Count("tc"));
+            var found = queue.FindMessage("tc", 9, RRCQ.LogicalChannel.LOG_CHAN_Any, -1, -1, out index);
+            Assert.Equal(1, index);
+            Assert.Equal(2, found.nodeBId);
+            Assert.Equal(new byte[] { 1, 2, 3 }, found.messageData);
+
+            // a search that finds nothing says so by the index
+            queue.FindMessage("tc", 5, RRCQ.LogicalChannel.LOG_CHAN_Any, -1, -1, out index);
+            Assert.Equal(-1, index);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.StopLogging("tc"));
+            Assert.Throws<DLSException>(() => queue.StopLogging("tc"));
+        }
+
+        [Fact]
+        public void MAChs_CustomCQIToTFRCTablesAreSentOnlyForTheCustomMapping()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var cqi = Build<WCell.ConfigureCQItoTFRCMapping>(dls.SS.UMTS.WCDMA.Cell[0], "<CQIMappingType>CQIMappingType_Default</CQIMappingType>");
+            var nodeB = sr3420.CN.RNC[1].NodeB[1];
+            cqi.UECat1to6_CustomCQI = cqi.UECat1to6_CustomCQI;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cqi.Commit());
+            Assert.Equal(new[] { "SetMAChsCustomSchedulerState(0)" }, nodeB.Calls);
+
+            cqi.CQIMappingType = WCell.ConfigureCQItoTFRCMapping.CQIMappingTypeEnum.CQIMappingType_Custom;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cqi.Commit());
+            Assert.Equal("SetMAChsCustomSchedulerState(1)", nodeB.Calls[1]);
+            // 30 CQI rows for each of the 7 category groups, the first for categories 1-6 (sent as 6)
+            Assert.Equal(2 + 7 * 30, nodeB.Calls.Count);
+            Assert.StartsWith("SetCQItoTFRCMapping(02-06-01-", nodeB.Calls[2]);
+        }
+
+        [Fact]
+        public void DTXDRX_UEDRXCycleFromTheTestCaseReachesTheNodeB()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var dtxdrx = Build<WCell.DTXDRXParameters>(dls.SS.UMTS.WCDMA.Cell[3], "<UE_DRX_Cycle>UE_DRX_CYCLE_SF_16</UE_DRX_Cycle>");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dtxdrx.Commit());
+
+            var nodeB = sr3420.CN.RNC[1].NodeB[2];
+            Assert.Contains("SetDRXParams()", nodeB.Calls);
+            Assert.Equal(AAHS_UE_DRX_CYCLE_ENUM.AAHS_UE_DRX_CYCLE_SF_16, nodeB.DRXParams.ue_drx_cycle);
         }
 
         [Fact]

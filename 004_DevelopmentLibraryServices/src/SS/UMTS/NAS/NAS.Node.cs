@@ -14,10 +14,29 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         [NonSerialized]
         internal UMTS UMTSRef;
 
+        private GetEmergencySMSDetails m_GetEmergencySMSDetails;
+        private NASQueue m_NASQueue;
+        private GetNASMessageDecodeDetails m_GetNASMessageDecodeDetails;
+
         public NAS(UMTS instance)
         {
             UMTSRef = instance;
             InitializeVars();
         }
+
+        protected override void InitializeVars()
+        {
+            m_GetEmergencySMSDetails = new GetEmergencySMSDetails(this);
+            m_NASQueue = new NASQueue(UMTSRef.DLSRef);
+            m_GetNASMessageDecodeDetails = new GetNASMessageDecodeDetails(this);
+        }
+
+        public GetEmergencySMSDetails GetEmergencySMSDetails { get { return m_GetEmergencySMSDetails; } }
+
+        /// <summary>The NAS signalling the UTS reports (one queue, also named LogNASQueue).</summary>
+        public NASQueue NASQueue { get { return m_NASQueue; } }
+        public NASQueue LogNASQueue { get { return m_NASQueue; } }
+
+        public GetNASMessageDecodeDetails GetNASMessageDecodeDetails { get { return m_GetNASMessageDecodeDetails; } }
     }
 }

@@ -18,6 +18,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         internal UMTS UMTSRef;
 
         private Cell.Cell[] m_Cell;
+        internal MAChsPDUSizeProcessor MAChsPDUSizeProcessorRef;
+        private RadioBearerTestMode m_RadioBearerTestMode;
+        private InitiateEnableCompressedMode m_InitiateEnableCompressedMode;
+        private ConfigureUTRANDRXCycleLength m_ConfigureUTRANDRXCycleLength;
+        private LogRRCSignalingQueue m_LogRRCSignalingQueue;
 
         public WCDMA(UMTS instance)
         {
@@ -30,11 +35,29 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_Cell = new Cell.Cell[MAX_WCDMA_CELLS];
             for (int i = 0; i < MAX_WCDMA_CELLS; i++)
                 m_Cell[i] = new Cell.Cell(this, i);
+            MAChsPDUSizeProcessorRef = new MAChsPDUSizeProcessor(this);
+            m_RadioBearerTestMode = new RadioBearerTestMode(this);
+            m_InitiateEnableCompressedMode = new InitiateEnableCompressedMode(this);
+            m_ConfigureUTRANDRXCycleLength = new ConfigureUTRANDRXCycleLength(this);
+            m_LogRRCSignalingQueue = new LogRRCSignalingQueue(UMTSRef.DLSRef);
         }
 
         [Element(1)]
         public Cell.Cell[] Cell { get { return m_Cell; } }
 
         public int CellCount { get { return MAX_WCDMA_CELLS; } }
+
+        [Element(2)]
+        public RadioBearerTestMode RadioBearerTestMode { get { return m_RadioBearerTestMode; } }
+
+        [Element(3)]
+        public ConfigureUTRANDRXCycleLength ConfigureUTRANDRXCycleLength { get { return m_ConfigureUTRANDRXCycleLength; } }
+
+        /// <summary>The RRC signalling the UTS reports (one queue under both names).</summary>
+        public LogRRCSignalingQueue LogRRCSignalingQueue { get { return m_LogRRCSignalingQueue; } }
+        public RRCSignalingQueue RRCSignalingQueue { get { return m_LogRRCSignalingQueue; } }
+
+        public InitiateEnableCompressedMode InitiateEnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
+        public EnableCompressedMode EnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
     }
 }
