@@ -8,7 +8,7 @@ using System.Collections.Generic;
 namespace Miroria.AirAccessLib30
 {
     /// <summary>A 1-based collection of nodes, as the emulator numbers them.</summary>
-    public class AACollection<T> : IEnumerable<T> where T : new()
+    public partial class AACollection<T> : IEnumerable<T> where T : new()
     {
         readonly List<T> items = new List<T>();
         public AACollection(int count) { for (int i = 0; i < count; i++) items.Add(new T()); }

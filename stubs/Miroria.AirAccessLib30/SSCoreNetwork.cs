@@ -17,7 +17,7 @@ namespace Miroria.AirAccessLib30
         public HSGWNode HSGW = new HSGWNode();
     }
 
-    public class HSGWNode
+    public partial class HSGWNode
     {
         public string PCSCFIPv6Address { get; set; }
     }

@@ -98,7 +98,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 		{           
             // The subscriber defaults to the one defined for the LTE result queue and can be
             // overridden through ResQSubscriber.
-            m_ResQSubscriber = SS.LTE.LTEDefinition.ResQSubscriber;
+            m_ResQSubscriber = LTE.LTEDefinition.ResQSubscriber;
             aw = false;
 		}
 		
@@ -373,12 +373,12 @@ namespace DevelopmentLibraryServices.SS.C2K
 				// Every field is compared and each mismatch is logged before one exception is
 				// thrown, so a failing run reports all differences at once.
 				bool ReturnFlag = false;
-				if (VSNCPDetail.AttachType != AttachType)
+				if ((int)VSNCPDetail.AttachType != (int)AttachType)
 				{
 					ReturnFlag = true;
 					DLSLogging.WriteLine(DLSLogging.DLSFilter.INSTRUMENT, "Attach Type Does Not Match " + VSNCPDetail.AttachType + " != " + AttachType);
 				}
-				if (VSNCPDetail.PDNType != PDNType)
+				if ((int)VSNCPDetail.PDNType != (int)PDNType)
 				{
 					ReturnFlag = true;
 					DLSLogging.WriteLine(DLSLogging.DLSFilter.INSTRUMENT, "PDNType Does Not Match " + VSNCPDetail.PDNType + " != " + PDNType);
@@ -510,7 +510,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 				DLSMain.InstrumentAPITrace("Get::UE state");
 				// The call state is always read from base station index 1 of the emulator's CDMA
 				// interface.
-				m_State = eAAObj.CDMA.BSC[1].CallState;
+				m_State = (AACallStateEnum)eAAObj.CDMA.BSC[1].CallState;
 				DLSMain.InstrumentAPITrace("State returned by the AAc2k"+ m_State);				
 				aw = true;
 				RetValue = DLSResultEnum.DLS_SUCCESS;
@@ -676,7 +676,7 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
         {
             // Auto-set is attempted only when transmission is on and channel-emulator channel 3 is
             // mapped to SR3452 unit 1 RF1. Otherwise nothing happens.
-            if (this.m_RFTransmissionEnable == true && (BSCRef.C2KRef.DLSRef.SS.ChannelEmulator.Channel[3].InstrumentRFMapping == SS.ChannelEmulator.Channel.Channel.InstrumentRFEnum.SR3452_UNIT1_RF1))
+            if (this.m_RFTransmissionEnable == true && (BSCRef.C2KRef.DLSRef.SS.ChannelEmulator.Channel[3].InstrumentRFMapping == ChannelEmulator.Channel.Channel.InstrumentRFEnum.SR3452_UNIT1_RF1))
             {
                 DLSLogging.Trace("Try to autoset since C2K 1x RFTransmission is enabled. ");
                 bool isCPEnd = ((Platforms.C8100_BSeries)BSCRef.C2KRef.DLSRef.SelectedPlaform).m_TransmissionActive;

@@ -121,7 +121,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 					}
 				}
 				//Check the result Q to get the call setup completed result
-				Instrument.GetResults((eAAResultEnum)eAAResultEnum.eAAResult_CallSetupCompleted, m_SyncTimeOut, out m_TimeStamp, out m_Description, out aw);
+				Instrument.GetResults((eAAResultEnum)eAAResultEnum.eAAResult_CallSetupCompleted, m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref aw);
 				if(aw == true)
 				{	
 					DLSMain.InstrumentAPITrace("Call Setup Completed");

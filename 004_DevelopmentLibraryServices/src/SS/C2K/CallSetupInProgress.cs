@@ -22,6 +22,7 @@ namespace DevelopmentLibraryServices.SS.C2K
     {
         [NonSerialized]
         private DevelopmentLibraryServices.DLSMain DLSRef;
+        private bool mb_AbsoluteWinning;
 
         /// <summary>
         /// Determines if Report step finished without error.

@@ -165,7 +165,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 					DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult" , new Object[]{(String)eAAObjr0.ToString()});
 					// aw receives the pass flag of the result itself, so a result that was found
 					// but did not pass still leaves Error true.
-					eAAObjr0.ResultsQ.GetTestResult((eAAResultEnum)eAAResultEnum.eAAResult_CallTerminated , out m_TimeStamp , out m_Description , out aw);
+					eAAObjr0.ResultsQ.GetTestResult((eAAResultEnum)eAAResultEnum.eAAResult_CallTerminated , ref m_TimeStamp , ref m_Description , ref aw);
 
 					DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult: GetTestResult return value: TimeStamp is " + m_TimeStamp + "; Description is " + m_Description + "Passed is " + aw);
 

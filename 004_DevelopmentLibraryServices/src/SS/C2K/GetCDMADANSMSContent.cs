@@ -175,7 +175,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                 // throws a NullReferenceException, which the DLSException-only catch does not
                 // intercept.
                 CeAirAccess eAAWrapper = null;
-                if (DLSRef.SelectedPlaform.Instruments.ContainsKey(DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR) == true)
+                if (DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR] != null)
                 {
                     eAAWrapper = (CeAirAccess)DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
                 }

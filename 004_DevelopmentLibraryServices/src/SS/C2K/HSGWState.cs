@@ -90,12 +90,12 @@ namespace DevelopmentLibraryServices.SS.C2K
                 {
                     CeAirAccess Instrument = (CeAirAccess)DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
                     eAirAccessAPI eAAObjr0 = Instrument.m_eAAObj;
-                    m_State = eAAObjr0.CoreNetwork.HSGW.State; 
+                    m_State = (HSGWStateEnum)eAAObjr0.CoreNetwork.HSGW.State; 
                 }
                 else
                 {
                     object AAHandle = DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR);
-                    m_State = ((IAAHSGW)((AirAccessAPI)AAHandle).HSGW).State;
+                    m_State = (HSGWStateEnum)((IAAHSGW)((AirAccessAPI)AAHandle).HSGW).State;
                 }
 				// Only set after a successful read. It is not cleared at the start of Query, but a
 				// failing query throws anyway.

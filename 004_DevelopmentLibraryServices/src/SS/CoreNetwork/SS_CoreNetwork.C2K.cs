@@ -2,6 +2,7 @@
 // SS/CoreNetwork/SS_CoreNetwork.cs; moved here unchanged. They build with the C2K part (SS.C2K.C2K).
 using System;
 using System.ComponentModel;
+using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using eAirAccess.API;
 using DevelopmentLibraryServices.Instruments;

@@ -80,7 +80,7 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                     ("Get::eAA.CDMA.BSC[" + (BSCRef.BSCIndex + 1) + "].CallState");
                 // The instrument's BSC collection is one-based, hence the added 1.
                 IAABSC bsc = ((IAABSC)(eAA.CDMA.BSC[(BSCRef.BSCIndex + 1)]));
-                m_CallState = bsc.CallState;
+                m_CallState = (C2K.CallStateEnum)bsc.CallState;
                 aw = true;
                 if (aw == true)
                 {

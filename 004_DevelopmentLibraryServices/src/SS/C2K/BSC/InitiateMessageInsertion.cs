@@ -135,7 +135,7 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
 
                 // The instrument's BSC collection is indexed from 1 and BSCIndex from 0, so
                 // BSCIndex 0 targets BSC[1], both here and in InsertMessage.
-                Utils.DLSMain.InstrumentAPITrace("eAA.CDMA.BSC[" + (BSCRef.BSCIndex + 1).ToString() + "].InsertMessage");
+                DLSMain.InstrumentAPITrace("eAA.CDMA.BSC[" + (BSCRef.BSCIndex + 1).ToString() + "].InsertMessage");
 
 
                 Miroria.AirAccessLib30.CDMAMessage eMessage;
@@ -236,9 +236,9 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                                                                         );
                 DLSRetVal = DLSResultEnum.DLS_SUCCESS;
             }
-            catch (Utils.DLSException dlsExp)
+            catch (DLSException dlsExp)
             {
-                throw new Utils.DLSException("Exception in CDMA.InsertMessage.Invoke()" + dlsExp.Message);
+                throw new DLSException("Exception in CDMA.InsertMessage.Invoke()" + dlsExp.Message);
             }
             return DLSRetVal;
         }
