@@ -112,7 +112,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 
         protected override void InitializeVars()
         {
-            m_SPI = 2;
+            m_SPI = 4321;
             m_PasswordAscii = "secret";
             m_PasswordHex = "0x736563726574";
             m_SPI_IsDirty = true;
