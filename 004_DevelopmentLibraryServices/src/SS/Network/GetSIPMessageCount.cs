@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using AirAccessHSLib;
 using eAirAccess.API;
 using DevelopmentLibraryServices.Instruments;
-using DevelopmentLibraryServices.SS.UMTS.WCDMA;
-using DevelopmentLibraryServices.SS.UMTS.GSM;
 using DevelopmentLibraryServices.SS.LTE;
-using DevelopmentLibraryServices.SS.Network.Interfaces;
 
 namespace DevelopmentLibraryServices.SS.Network
 {
@@ -75,6 +72,7 @@ namespace DevelopmentLibraryServices.SS.Network
         private SIPMessageDefinition.MessageDirection m_direction;
         private int m_MessageCount;
         private int m_Timeout;
+        private string m_SipMessage;
         #endregion PRIVATE VARIABLES
 
         #region PROPERTIES
