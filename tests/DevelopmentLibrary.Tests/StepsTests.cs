@@ -72,9 +72,9 @@ namespace DevelopmentLibrary.Tests
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "CS8 Developer Template.par"), par);
             ctx.ParameterFile = new FileInfo(Path.Combine(folder, "CS8 Developer Template.par"));
-            DLSUtilities dls = new DLSUtilities();
-            dls.DLSMain.SelectedPlatform = new CTestPlatform(dls.DLSMain);
-            ctx.Instruments = new IInstrument[] { dls };
+            DLSMain main = new DLSMain();
+            main.SelectedPlatform = new CTestPlatform(main);
+            ctx.Instruments = new IInstrument[] { new DLSUtilities(main) };
             BaseDLTestCase tc = new BaseDLTestCase();
             tc.Context = ctx;
             return tc.Engine.Execute();
