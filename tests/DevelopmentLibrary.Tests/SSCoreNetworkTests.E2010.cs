@@ -230,13 +230,21 @@ namespace DevelopmentLibrary.Tests
         /// <summary>A libpcap capture file (Ethernet link) holding the frames, one a second.</summary>
         static string Capture(params byte[][] frames)
         {
+            int[] ms = new int[frames.Length];
+            for (int i = 0; i < ms.Length; i++) ms[i] = 1000 * i;
+            return Capture(ms, frames);
+        }
+
+        /// <summary>A libpcap capture file holding the frames at the given milliseconds.</summary>
+        static string Capture(int[] ms, params byte[][] frames)
+        {
             string path = Path.Combine(Path.GetTempPath(), "sscore-" + Guid.NewGuid().ToString("N") + ".pcap");
             using (var w = new BinaryWriter(File.Create(path)))
             {
                 w.Write(0xa1b2c3d4); w.Write((ushort)2); w.Write((ushort)4); w.Write(0); w.Write(0); w.Write(65535); w.Write(1);
                 for (int i = 0; i < frames.Length; i++)
                 {
-                    w.Write(1765000000 + i); w.Write(0); w.Write(frames[i].Length); w.Write(frames[i].Length); w.Write(frames[i]);
+                    w.Write(1765000000 + ms[i] / 1000); w.Write(ms[i] % 1000 * 1000); w.Write(frames[i].Length); w.Write(frames[i].Length); w.Write(frames[i]);
                 }
             }
             return path;
@@ -275,6 +283,170 @@ namespace DevelopmentLibrary.Tests
             {
                 File.Delete(traffic.FilePath);
             }
+        }
+
+        [Fact]
+        public void CoreNetwork_PCSCFWaitsOutValidationModeAndThePDNCountStaysInRange()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            CoreNetwork cn = dls.SS.CoreNetwork;
+            PGWNode pgw = eAA.CoreNetwork.PGW[0];
+            cn.PCSCF_1_IPv6Addr = "FD00::5";
+            Assert.Throws<DLSException>(() => cn.PDNCount = CoreNetwork.MAX_PDN_SUPPORTED + 1);
+            cn.PDNCount = 2;
+
+            dls.ControlMode = DLSMain.DLSControlModeEnum.VALIDATION_MODE;
+            cn.PDNCount = CoreNetwork.MAX_PDN_SUPPORTED + 1;
+            Assert.Equal(2, cn.PDNCount);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cn.Commit());
+            Assert.Equal(2, pgw.PDN.Count);
+            Assert.Null(pgw.PCSCFIPv6Address_1);
+
+            dls.ControlMode = DLSMain.DLSControlModeEnum.NORMAL_MODE;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cn.Commit());
+            Assert.Equal("FD00::5", pgw.PCSCFIPv6Address_1);
+            Assert.Equal(eAirAccessInterfaces.eAAPCSCFAddressTypeEnum.eAAPCSCFAddressType_IPv6, pgw.PCSCFAddressType);
+
+            // an IPv4 P-CSCF takes no IPv6 address
+            cn.PCSCFAddressType = CoreNetwork.PCSCFAddressTypeEnum.IPv4;
+            Assert.Throws<DLSException>(() => cn.PCSCF_1_IPv6Addr = "FD00::6");
+        }
+
+        [Fact]
+        public void IMSUserEvents_GoToTheNetworkHostAndComeBackFromTheMessageFlow()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            IMS ims = dls.SS.Network.IMS[0];
+            InitiateSendUserEventToNetworkHost send = ims.InitiateSendUserEventToNetworkHost;
+            send.EventIndex = InitiateSendUserEventToNetworkHost.Event.USERDEFINED_EVENT_2;
+            send.Parameters = new[] { "a", "", "c" };
+            send.ServerNumber = 1;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, send.Invoke());
+            Assert.Equal(new[] { "SendUserEventPasteBufAsciiToNetworkHost(29,2,0|2,a|c,1)" }, eAA.Network.IMSService[0].Calls.ToArray());
+
+            GetUserEventInfoFromIMSMsgFlow info = ims.GetUserEventInfoFromIMSMsgFlow;
+            info.Query();
+            Assert.True(info.Error);
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_IMSMsgFlowUserEvent, "2026-12-14 10:00:05", "", true,
+                3, 1, new[] { "callId" }, new[] { "42" }, 0, 1);
+            info.Query();
+            Assert.False(info.Error);
+            Assert.Equal(3, info.EventIndex);
+            Assert.Equal("42", info.ValueList[0]);
+        }
+
+        [Fact]
+        public void IMSServer_NetworkCommitConfiguresFeaturesAndSignallingCompression()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            IMS ims = dls.SS.Network.IMS[0];
+            ims.ConfigureNetworkFeatures.FeatureBits = 0x05;
+            ims.ConfigureSignalingCompression.CompressionEnabled = true;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.Network.Commit());
+            Assert.True(eAA.Network.IMSService[0].SigCompEnabled);
+            Assert.Equal(new[] { "ConfigureNetworkFeature(5)" }, eAA.CoreNetwork.MME[0].Calls.ToArray());
+
+            // with no IMS committed nothing more is sent
+            eAA.CoreNetwork.MME[0].Calls.Clear();
+            ims.ConfigureNetworkFeatures.FeatureBits = 0x07;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.Network.Commit(0));
+            Assert.Empty(eAA.CoreNetwork.MME[0].Calls);
+        }
+
+        [Fact]
+        public void CoreNetwork_OnACDMAOnlyPlatformConfiguresThePDNsOfTheSR3452()
+        {
+            var dls = new DLSMain();
+            var c2k = new CAirAccessC2K(dls);
+            new Bench(dls).Add(DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR, c2k);
+            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_C2K_Only;
+            var aa = (Miroria.AirAccessLib30.AirAccessAPI)c2k.InstrumentInstance;
+            CoreNetwork cn = dls.SS.CoreNetwork;
+            cn.PDNCount = 2;
+            cn.PDN[0].APNNetworkIdentifier = "internet";
+            cn.PDN[0].PrimaryIPv4DNSAddress = "192.168.9.250";
+            cn.PDN[1].APNNetworkIdentifier = "ims";
+            cn.PDN[1].PDNType = PDN.PDNTypeEnum.PDNType_IPv6;
+            cn.PDN[0].ConfigureIMSAddresses.PCSCF_1_IPv6Addr = "FD00::9";
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cn.Commit());
+            Assert.Equal("internet", aa.PGW.DefaultAPN);
+            Assert.Equal(new[] { "internet", "ims" }, aa.PGW.APNLists[0]);
+            Assert.Equal((Miroria.AirAccessLib30.AAPDNTypeEnum)1, aa.PGW.PDNTypes["ims"]);
+            Assert.Equal("192.168.9.250", aa.PGW.PDNDNSAddresses["internet"][0]);
+            Assert.Equal("FD00::9", aa.HSGW.PCSCFIPv6Address);
+            Assert.Single(aa.PGW[1].Calls);
+        }
+
+        [Fact]
+        public void ePDGPDNConnectDetails_ReportTheHandoverToTheEPDG()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            GetePDGPDNConnectDetails details = dls.SS.CoreNetwork.GetePDGPDNConnectDetails;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, details.Query());
+            Assert.True(details.Error);
+
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_ePDGPDNConnect, "2026-12-14 10:00:01", "", true,
+                "IPv4v6", "IPv4v6", "192.168.9.3", "0:0:0:3", "ims", "ims", "mnc001.mcc001.gprs", 1, "192.168.9.250", "FD00::250", "FD00::9");
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, details.Query());
+            Assert.False(details.Error);
+            Assert.Equal(GetePDGPDNConnectDetails.ePDGAttachTypeEnum.ePDGAttachType_HandoverToEPDG, details.AttachType);
+            Assert.Equal("192.168.9.3", details.IPAddress);
+            Assert.Equal("FD00::9", details.PCSCFIPv6Assigned);
+        }
+
+        [Fact]
+        public void RTPTransferInterval_ChecksEachGapAgainstTheIntervalAndTolerance()
+        {
+            DLSMain dls;
+            E2010(out dls);
+            GetRTPTransferInterval interval = dls.SS.Network.IMS[0].GetRTPTransferInterval;
+            byte[] up = GtpFrame("192.168.9.1", "10.0.0.9", 40000, 5004);
+            interval.DestinationIP = "10.0.0.9";
+            interval.DestinationPort = "5004";
+            interval.Interval = 20;
+            interval.ToleranceLower = 2;
+            interval.ToleranceUpper = 2;
+            string steady = Capture(new[] { 0, 20, 41 }, up, up, up);
+            string late = Capture(new[] { 0, 20, 60 }, up, up, up);
+            try
+            {
+                interval.FilePath = steady;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, interval.Query());
+                Assert.False(interval.Error);
+                interval.FilePath = late;
+                interval.Query();
+                Assert.True(interval.Error);
+            }
+            finally
+            {
+                File.Delete(steady);
+                File.Delete(late);
+            }
+        }
+
+        [Fact]
+        public void DedicatedBearer_QCIWaitsForTheBearerOnTheE2010WhileOtherSettingsDoNot()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            PDNNode pdn = eAA.CoreNetwork.PGW[0].PDN[0];
+            pdn.RemoveDedicatedBearer();
+            DedicatedBearer bearer = dls.SS.CoreNetwork.PDN[0].DedicatedBearer[1];
+            bearer.QCI = 1;
+            bearer.UplinkMBR = 64;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, bearer.Commit());
+            pdn.AddDedicatedBearer();
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, bearer.Commit());
+            Assert.Equal(1, pdn.DedicatedBearer[1].QCI);
+            Assert.Equal(0, pdn.DedicatedBearer[1].ULMBR);
         }
     }
 }
