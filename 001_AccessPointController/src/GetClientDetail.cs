@@ -252,7 +252,7 @@ namespace AccessPointController
                             Debug.WriteDebug("Current Rate : " + _currentRate);
                             Debug.WriteDebug("IP Address Client : " + _ipAddressClient);
 
-                            m_Passed = true;
+                            aw = true;
                             _error = false;
                             _errorDescription = "NO ERROR";
                             result = DLSResultEnum.Pass;

@@ -169,14 +169,14 @@ namespace AccessPointController
 
                     // Pass state and the cleared error are set only after every field has been
                     // read.
-                    this.m_Passed = true;
+                    this.aw = true;
                     _error = false;
                     _errorDescription = "NO ERROR";
                     result = DLSResultEnum.Pass;
                 }
                 catch (Exception e)
                 {
-                    // m_Passed is not reset on failure and keeps its earlier value.
+                    // aw (the query-passed flag) is not reset on failure and keeps its earlier value.
                     Debug.WriteException(e, "GetClientDetail - ProcessCisco3702e()");
                     _errorDescription = "EXCEPTION: " + e.Message;
                     _error = true;

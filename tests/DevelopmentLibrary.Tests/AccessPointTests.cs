@@ -168,6 +168,77 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void GetSystemInfo_ReadsTheControllersIdentity()
+        {
+            _wlc.Version = "8.5.140.0";
+            var q = new GetSystemInfo();
+            Assert.Equal(DLSResultEnum.Pass, q.Query());
+            Assert.Equal("Cisco Controller", q.ProductName);
+            Assert.Equal("8.5.140.0", q.WLANVersion);
+            Assert.Equal("4050 rpm", q.FanSpeed);
+        }
+
+        [Fact]
+        public void GetAPSummary_PassesOnlyForOneAPOfTheExpectedModel()
+        {
+            var q = new GetAPSummary();
+            Assert.Equal(DLSResultEnum.Pass, q.Query());
+            Assert.Equal("3702e", q.Name);
+            Assert.Equal("192.168.3.10", q.Address);
+            _wlc.Aps[0].Model = "AIR-CAP3702I-E-K9";
+            Assert.Equal(DLSResultEnum.Fail, q.Query());
+            Assert.Equal("ACCESS POINT MODEL DOES NOT MATCH - EXPECTED: AIR-CAP3702E-A-K9, DETECTED: AIR-CAP3702I-E-K9", q.ErrorDescription);
+            _wlc.AddAp("3702e-2", "AIR-CAP3702E-A-K9", "2c:97:11:92:e8:ee", "192.168.3.11");
+            Assert.Equal(DLSResultEnum.Fail, q.Query());
+            Assert.Equal(2, q.NumberOfAPs);
+        }
+
+        [Fact]
+        public void GetClientSummary_CountsTheAssociatedClients()
+        {
+            _wlc.Associate(UeMac, "127.0.0.2", -44, 62);
+            _wlc.Associate("aa:bb:cc:dd:ee:ff", "127.0.0.3", -50, 40);
+            var q = new GetClientSummary();
+            Assert.Equal(DLSResultEnum.Pass, q.Query());
+            Assert.Equal(2, q.NumberOfClients);
+        }
+
+        [Fact]
+        public void GetClientDetail_ReadsTheUesLinkAsTheControllerIsConfigured()
+        {
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, new ConfigAP { RadioFrequency = AP_RF_Technology.WiFi_802_11a, Encryption = EncryptionType.None, WMM = WmmType.Disabled, MCS_15 = McsType.Disabled, MCS_14 = McsType.Disabled }.Commit());
+            _wlc.Associate(UeMac, "127.0.0.2", -44, 62);
+            var q = new GetClientDetail();
+            Assert.Equal(DLSResultEnum.Pass, q.Query());
+            Assert.Equal(-44, q.RSSI);
+            Assert.Equal(62, q.SNR);
+            Assert.Equal("127.0.0.2", q.IP);
+            Assert.Equal(3, q.WLAN);
+            Assert.Equal("Disabled", q.WMM);
+            Assert.Equal("m13", q.CurrentRate);
+            Assert.Equal("802.11n(5GHz)", q.Protocol);
+        }
+
+        [Fact]
+        public void GetClientDetail_FailsWhenTheUeIsNotAssociated()
+        {
+            _wlc.Associate("aa:bb:cc:dd:ee:ff", "127.0.0.3", -50, 40);
+            var q = new GetClientDetail();
+            Assert.Equal(DLSResultEnum.Fail, q.Query());
+            Assert.Equal("COULD NOT DETECTED DEVICE UNDER TEST ON ACCESS POINT : EXPECTED:  - " + UeMac, q.ErrorDescription);
+        }
+
+        [Fact]
+        public void GetClientDetailQuick_ReadsTheUesDetailOnly()
+        {
+            _wlc.Associate(UeMac, "127.0.0.2", -61, 23);
+            var q = new GetClientDetailQuick();
+            Assert.Equal(DLSResultEnum.Pass, q.Query());
+            Assert.Equal(-61, q.RSSI);
+            Assert.Equal(23, q.SNR);
+        }
+
+        [Fact]
         public void ApSummary_ReadsTheRowsAfterTheLastDashedLine()
         {
             var rsp = ResponseApSummary.Extract(new List<string> {
