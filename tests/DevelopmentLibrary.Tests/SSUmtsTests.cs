@@ -439,6 +439,26 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void MAChsStatistics_TheAverageRateIsReadOnlyWhileCollecting()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var stats = dls.SS.UMTS.WCDMA.LogMAChsStatistics;
+
+            Assert.Throws<DLSError>(() => stats.Query());
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, stats.StartLogging());
+            Assert.True(sr3420.Stats.MAChsCollecting);
+            sr3420.Stats.MAChsAverageDataRate = 3.6e6;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, stats.Query());
+            Assert.Equal(3.6e6, stats.PhysicalThroughput);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, stats.StopLogging());
+            Assert.Equal("SetMAChsStatistics(AAHS_STATS_OPERATION_CLEAR_DATA,0)", sr3420.Stats.Calls[sr3420.Stats.Calls.Count - 1]);
+            Assert.Throws<DLSError>(() => stats.Query());
+        }
+
+        [Fact]
         public void Commit_SendsOnlyWhatChangedSinceTheLastCommit()
         {
             IAirAccessHSAPI sr3420; eAirAccessAPI e2010;

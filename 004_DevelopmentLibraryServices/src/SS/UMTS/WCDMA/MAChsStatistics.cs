@@ -143,7 +143,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                 {
                     if (m_loggingstate == loggingState.StartLogging)
                     {
-                        AirAccessHSLib.AAHSWrapper wrap = (AirAccessHSLib.AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
+                        AAHSWrapper wrap = (AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
                         AirAccessHSLib.AirAccessStats AAHSStats = (AirAccessHSLib.AirAccessStats)wrap.Stats;
                         DLSLogging.Trace(DLSLogging.DLSFilter.DLS_FUNC, "AAHS.Stats.SetMAChsStatistics", AirAccessHSLib.AAHS_STATS_OPERATION_ENUM.AAHS_STATS_OPERATION_STOP, 0);
                         // Statistics are stopped first so that the logging file name and state can
@@ -200,7 +200,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                 DLSResultEnum result = DLSResultEnum.DLS_ERROR;
                 try
                 {
-                    AirAccessHSLib.AAHSWrapper wrap = (AirAccessHSLib.AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
+                    AAHSWrapper wrap = (AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
                     AirAccessHSLib.AirAccessStats AAHSStats = (AirAccessHSLib.AirAccessStats)wrap.Stats;
                     // The file is closed before the counters are cleared.
                     if (IsLoggingToFile() == true)
@@ -234,7 +234,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             {
                 if (IsLogging())
                 {
-                    AirAccessHSLib.AAHSWrapper wrap = (AirAccessHSLib.AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
+                    AAHSWrapper wrap = (AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
                     AirAccessHSLib.AirAccessStats AAHSStats = (AirAccessHSLib.AirAccessStats)wrap.Stats;
                     DLSMain.InstrumentAPITrace("AAHS.Stats.GetMACHsAverageDataRate");
                     // The rate is written straight into the field, so if the call throws, the

@@ -23,6 +23,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private InitiateEnableCompressedMode m_InitiateEnableCompressedMode;
         private ConfigureUTRANDRXCycleLength m_ConfigureUTRANDRXCycleLength;
         private LogRRCSignalingQueue m_LogRRCSignalingQueue;
+        private LogMAChsStatistics m_LogMAChsStatistics;
 
         public WCDMA(UMTS instance)
         {
@@ -40,6 +41,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_InitiateEnableCompressedMode = new InitiateEnableCompressedMode(this);
             m_ConfigureUTRANDRXCycleLength = new ConfigureUTRANDRXCycleLength(this);
             m_LogRRCSignalingQueue = new LogRRCSignalingQueue(UMTSRef.DLSRef);
+            m_LogMAChsStatistics = new LogMAChsStatistics(this);
         }
 
         [Element(1)]
@@ -56,6 +58,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         /// <summary>The RRC signalling the UTS reports (one queue under both names).</summary>
         public LogRRCSignalingQueue LogRRCSignalingQueue { get { return m_LogRRCSignalingQueue; } }
         public RRCSignalingQueue RRCSignalingQueue { get { return m_LogRRCSignalingQueue; } }
+
+        public LogMAChsStatistics LogMAChsStatistics { get { return m_LogMAChsStatistics; } }
+        public MAChsStatistics MAChsStatistics { get { return m_LogMAChsStatistics; } }
 
         public InitiateEnableCompressedMode InitiateEnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
         public EnableCompressedMode EnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
