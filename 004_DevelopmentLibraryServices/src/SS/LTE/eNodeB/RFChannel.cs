@@ -189,11 +189,6 @@ using DevelopmentLibraryServices.Platforms;
       }
     }
 
-    /// <summary>The DL frequency in MHz of the band and DL eARFCN set.</summary>
-    internal double DLFrequency {
-      get { return FrequencyInfo.CalculateDLFrequency(FrequencyBand, DLeARFCN); }
-    }
-
     private int m_ulEARFCN;
     [Element(3),EditorBrowsable(EditorBrowsableState.Always),Browsable(true),System.Runtime.InteropServices.ComVisible(true)]
     public int ULeARFCN {
