@@ -7,7 +7,7 @@ using Xunit;
 
 namespace DevelopmentLibrary.Tests
 {
-    public class DLSCoreTests
+    public partial class DLSCoreTests
     {
         public enum Mode { Off, On }
 
