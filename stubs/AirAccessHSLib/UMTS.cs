@@ -49,6 +49,10 @@ namespace AirAccessHSLib
         public void SetRRCState(object state) { RRCState = Convert.ToInt32(state); Calls.Record("SetRRCState", RRCState); }
         public int GetRRCState() { return RRCState; }
         public void SetNumPages(int pages) { Calls.Record("SetNumPages", pages); }
+        public void SetRABEntryParams(AAHS_RAB_ENTRY_ENUM entry, AAHS_RAB_TYPE_ENUM type, AAHS_TRAFFIC_CLASS_ENUM trafficClass, AAHS_SSD_TYPE_ENUM ssd, object ulRate, object dlRate)
+        {
+            Calls.Record("SetRABEntryParams", entry, type, trafficClass, ssd, Convert.ToInt32(ulRate), Convert.ToInt32(dlRate));
+        }
         public void SetMAChsSDUSize(AAHS_UE_CATEGORY_ENUM category, int size) { Calls.Record("SetMAChsSDUSize", (int)category, size); }
         public void SetUTRANDRXCycleLength(AAHS_UTRAN_DRX_CYCLE_LEN_ENUM length) { Calls.Record("SetUTRANDRXCycleLength", length); }
         public void SetTGPSParams(AAHS_TGPS_TYPE_ENUM tgps, object direction, AAHS_COMP_TGMP_ENUM purpose, int repetitions, object tgsn, object tgl1, object tgl2, int tgd, int tgpl1)
@@ -166,5 +170,9 @@ namespace AirAccessHSLib
         public byte[] byTxt;
         public int nTxtLen;
     }
+    public enum AAHS_RAB_ENTRY_ENUM { AAHS_RAB_ENTRY_1 }
+    public enum AAHS_RAB_TYPE_ENUM { AAHS_RAB_TYPE_MULTIPLE }
+    public enum AAHS_TRAFFIC_CLASS_ENUM { AAHS_TRAFFIC_CLASS_BACKGROUND }
+    public enum AAHS_SSD_TYPE_ENUM { AAHS_SSD_LOOPED_BACK }
     public enum UECategory { HSDSCH_CATEGORY = 0, EDCH_CATEGORY = 1, FDPCH = 2 }
 }

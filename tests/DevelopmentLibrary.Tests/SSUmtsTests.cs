@@ -459,6 +459,23 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void TestModeFRC_TheFRCRABIsSetOnlyInFRCTestMode()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var rnc = (AirAccessHSRNCAPI)sr3420.CN.RNC[1];
+
+            // normal mode: the FRC rates are refused
+            Assert.ThrowsAny<Exception>(() => Build<WCell.ConfigureTestModeFRCConfiguration>(dls.SS.UMTS.WCDMA.Cell[0], "<ULDataRate>UL_DATA_RATE_HSUPA</ULDataRate>"));
+
+            dls.SS.UMTS.WCDMA.RadioBearerTestMode.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.RadioBearerTestMode.RBModeEnum.TEST_MODE_FRC);
+            var frc = Build<WCell.ConfigureTestModeFRCConfiguration>(dls.SS.UMTS.WCDMA.Cell[0], "<ULDataRate>UL_DATA_RATE_HSUPA</ULDataRate>");
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, frc.Commit());
+
+            Assert.Equal(new[] { "SetRABEntryParams(AAHS_RAB_ENTRY_1,AAHS_RAB_TYPE_MULTIPLE,AAHS_TRAFFIC_CLASS_BACKGROUND,AAHS_SSD_LOOPED_BACK,22,21)" }, rnc.Calls);
+        }
+
+        [Fact]
         public void Commit_SendsOnlyWhatChangedSinceTheLastCommit()
         {
             IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
