@@ -10,7 +10,7 @@ using System.Text;
 
 namespace AT4wireless.E2010Driver
 {
-    public enum Connector { CON_1, CON_2, CON_3, TX1_A, TX1_B, TX2_A, TX2_B, TX_RX_A, TX_RX_B, Tx1_A, Tx1_B, Tx2_A, Tx2_B, TxRx_A, TxRx_B, eTx1, eTx2, eTx3, eTx4, eRx1 }
+    public enum Connector { CON_1, CON_2, CON_3, TX1_A, TX1_B, TX2_A, TX2_B, TX_RX_A, TX_RX_B, Tx1_A, Tx1_B, Tx2_A, Tx2_B, TxRx_A, TxRx_B, eTx1, eTx2, eTx3, eTx4, eRx1, E2010_CHANNEL_EMULATOR_DL_TYPE }
     public enum HWSet { HWSetA, HWSetB }
     public enum ConnectionScenario { Bypass, CH_1OUT_1CH, CH_1OUT_2CH, CH_1OUT_4CH, CH_2OUT_4CH, CH_3OUT_4C }
     public enum CorrelationMode { CM_LOW, CM_MEDIUM, CM_HIGH, CM_CUSTOM }

@@ -12,6 +12,20 @@ namespace DevelopmentLibraryServices
         internal static WTSAdaptor.Connector convert = WTSAdaptor.Connector.GetConnectorInstance();
 
         /// <summary>
+        /// Sends one WTS command line through the bridge: DLS_ERROR when no reply came back,
+        /// otherwise the reply's status as CommonHandlingWTSResponse reads it.
+        /// </summary>
+        internal static DLSResultEnum ConvertToWTS(string Command)
+        {
+            string sRetBuffer = "";
+            DLSLogging.InstrumentTrace("Sending WTS Command " + Command);
+            if (convert.SendWTSCommand(Command, ref sRetBuffer) != 0)
+                return DLSResultEnum.DLS_ERROR;
+            string Results;
+            return CommonHandlingWTSResponse(Command, sRetBuffer, out Results);
+        }
+
+        /// <summary>
         /// Reads the Status of a WTS reply (attribute or element): "Success" gives DLS_SUCCESS,
         /// anything else, or a reply that is not XML, DLS_ERROR. Results holds the status text.
         /// </summary>

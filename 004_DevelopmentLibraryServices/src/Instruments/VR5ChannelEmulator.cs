@@ -33,6 +33,7 @@ namespace DevelopmentLibraryServices.Instruments
         #region Constant Variables
         //Count definition: First 8 slots of Downlink cable loss are for port A 1-8, and the rest 8 slots for B1-8.
         private const int DLCableLossCount = 16; 
+        public const int VR5_CHANNEL_0 = 0;
 
         private const string VR5Prompt = @"VR5>";
 

@@ -48,11 +48,22 @@ namespace DevelopmentLibraryServices.SS.LTE
         public enum HandoverTargetIdEnum
         {
             Target_NotApplicable,
-            Target_EUTRAN_,
-            Target_UTRAN_,
-            Target_GERAN_,
-            Target_UTRAN_CELL_ID_,
-            Target_LTE_eNodeB
+            Target_EUTRAN_1,
+            Target_EUTRAN_2,
+            Target_UTRAN_1,
+            Target_UTRAN_2,
+            Target_GERAN_1,
+            Target_GERAN_2,
+            Target_UTRAN_CELL_ID_1,
+            Target_UTRAN_CELL_ID_2,
+            Target_UTRAN_CELL_ID_3,
+            Target_UTRAN_CELL_ID_4,
+            Target_UTRAN_CELL_ID_5,
+            Target_UTRAN_CELL_ID_6,
+            Target_LTE_eNodeB1,
+            Target_LTE_eNodeB2,
+            Target_LTE_eNodeB3,
+            Target_LTE_eNodeB4
         }
 
         /// <summary>

@@ -119,7 +119,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 var eAA = ptrPlatformObject.m_eAAObj;
 
                 iotdb = eAA.LTE.eNodeB[0].RSTP;
-                ptrE2010ChannelEmulator.GetAWGNPSD(Connector.E2010_CHANNEL_EMULATOR_DL_TYPE, out rsre, 0);
+                ptrE2010ChannelEmulator.GetAWGNPSD(AT4wireless.E2010Driver.Connector.E2010_CHANNEL_EMULATOR_DL_TYPE, out rsre, 0);
                 DLSMain.InstrumentAPITrace("SNRPowerRamp.Invoke", iotdb, this.m_TargetSNR, rsre, this.m_pA, this.m_stepSizeIndB);
 
                 // Target RSTP = target SNR + DL AWGN PSD - pA. With SNR 10, PSD -100 and pA -3

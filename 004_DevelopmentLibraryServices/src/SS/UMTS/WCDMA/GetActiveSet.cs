@@ -134,7 +134,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                             if (((Instruments.CDataClient)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.INSTRUMENT_DATA_CLIENT]).bDataCall)
 
                                 if (WCDMARef.UMTSRef.DLSRef.SS.LTE.eNodeB[0].RRC.ReleaseRRCConnection.m_RedirectParameters_IsDirty ||
-                                    WCDMARef.UMTSRef.DLSRef.SS.LTE.eNodeB[0].RRC.ReleaseRRCConnection.TargetId == SS.LTE.eNodeB.ReleaseRRCConnection.HandoverTargetIdEnum.HandoverTarget_UTRAN_NodeB1_Cell1)
+                                    WCDMARef.UMTSRef.DLSRef.SS.LTE.eNodeB[0].RRC.ReleaseRRCConnection.TargetId == DevelopmentLibraryServices.SS.LTE.eNodeB.ReleaseRRCConnection.HandoverTargetIdEnum.HandoverTarget_UTRAN_NodeB1_Cell1)
                                 {
                                     m_ActiveSet = 1;
                                     this.aw = true;

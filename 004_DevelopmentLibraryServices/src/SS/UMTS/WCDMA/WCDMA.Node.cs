@@ -24,6 +24,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private ConfigureUTRANDRXCycleLength m_ConfigureUTRANDRXCycleLength;
         private LogRRCSignalingQueue m_LogRRCSignalingQueue;
         private LogMAChsStatistics m_LogMAChsStatistics;
+        private GetActiveSet m_GetActiveSet;
 
         public WCDMA(UMTS instance)
         {
@@ -42,6 +43,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_ConfigureUTRANDRXCycleLength = new ConfigureUTRANDRXCycleLength(this);
             m_LogRRCSignalingQueue = new LogRRCSignalingQueue(UMTSRef.DLSRef);
             m_LogMAChsStatistics = new LogMAChsStatistics(this);
+            m_GetActiveSet = new GetActiveSet(this);
         }
 
         [Element(1)]
@@ -66,6 +68,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         public LogMAChsStatistics LogMAChsStatistics { get { return m_LogMAChsStatistics; } }
         public MAChsStatistics MAChsStatistics { get { return m_LogMAChsStatistics; } }
+
+        public GetActiveSet GetActiveSet { get { return m_GetActiveSet; } }
+        public ActiveSet ActiveSet { get { return m_GetActiveSet; } }
 
         public InitiateEnableCompressedMode InitiateEnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
         public EnableCompressedMode EnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }

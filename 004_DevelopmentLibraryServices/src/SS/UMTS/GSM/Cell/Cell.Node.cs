@@ -16,6 +16,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 
         internal int BTSIndex;
 
+        private PHY m_PHY;
         private RR m_RR;
         private ConfigureCellTRXMode m_ConfigureCellTRXMode;
         private ConfigureBarredState m_ConfigureBarredState;
@@ -37,6 +38,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
         protected override void InitializeVars()
         {
             m_RR = new RR(this);
+            m_PHY = new PHY(this);
             m_ConfigureCellTRXMode = new ConfigureCellTRXMode(this);
             m_ConfigureBarredState = new ConfigureBarredState(this);
             m_ConfigureLAURequest = new ConfigureLAURequest(this);
@@ -89,5 +91,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
         public ConfigureGSMAMRFilePath ConfigureGSMAMRFilePath { get { return m_ConfigureGSMAMRFilePath; } }
 
         public ConfigureCSCallType ConfigureCSCallType { get { return m_ConfigureCSCallType; } }
+
+        [Element(10)]
+        public PHY PHY { get { return m_PHY; } }
     }
 }

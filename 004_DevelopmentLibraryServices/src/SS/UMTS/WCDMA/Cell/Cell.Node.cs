@@ -16,6 +16,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
         internal int CellIndex;
 
+        private PHY m_PHY;
         private DPCHGains m_DPCHGains;
         private ConfigureDPCHGains m_ConfigureDPCHGains;
         private ConfigureCommonPhysicalChannelGains m_ConfigureCommonPhysicalChannelGains;
@@ -32,6 +33,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             m_ConfigureDPCHGains = new ConfigureDPCHGains(this);
             m_DPCHGains = m_ConfigureDPCHGains;
             m_ConfigureCommonPhysicalChannelGains = new ConfigureCommonPhysicalChannelGains(this);
+            m_PHY = new PHY(this);
         }
 
         internal int GetAANodeBIndex()
@@ -53,5 +55,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         public ConfigureCommonPhysicalChannelGains ConfigureCommonPhysicalChannelGains { get { return m_ConfigureCommonPhysicalChannelGains; } }
 
         public CommonPhysicalChannelGain CommonPhysicalChannelGain { get { return m_ConfigureCommonPhysicalChannelGains; } }
+
+        [Element(3)]
+        public PHY PHY { get { return m_PHY; } }
     }
 }

@@ -7,6 +7,7 @@ using DevelopmentLibraryServices;
 using DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
 using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
+using Channel = DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel;
 
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
@@ -230,7 +231,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
       // current instruments. The casts throw if the platform holds a different type.
       AAHSWrapper lAAHSWrap = (AAHSWrapper)this.CellRef.WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
       IAirAccessHSSR3420API lSR3420Obj = (AirAccessHSSR3420API)lAAHSWrap.SR3420;
-      IAirAccessHSRNCAPI lAAHSRNCObj = (AirAccessHSRNCAPI)lAAHSWrap.RNC;
+      IAirAccessHSRNCAPI lAAHSRNCObj = (IAirAccessHSRNCAPI)lAAHSWrap.RNC;
 
       SR5500ChannelEmulator cSR5500ChannelEmulator = (SR5500ChannelEmulator)CellRef.WCDMARef.UMTSRef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR];
       DevelopmentLibraryServices.Platforms.BasePlatform.PlatformTechnologyModeEnum platformTechnologyMode = BasePlatform.PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA;
