@@ -176,9 +176,6 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DevelopmentLibraryServices.SS.UMTS.UMTS.UMTS_RAN_STATE_ENUM.AAHS_UTRAN_ENABLED, viaAAHS.GetAAHSRANStateFromeAA());
             Assert.Throws<DLSException>(() => viaAAHS.NAS);
         }
-#if INSTRUMENTS_E2010
-        // These run once CeAirAccess is in the build (it waits for the SS UMTS/CoreNetwork/
-        // ChannelEmulator/Location nodes and the B-series platform): remove the #if then.
         static CeAirAccess E2010(DLSMain dls, out eAirAccess.API.eAirAccessAPI eAA)
         {
             var e2010 = new CeAirAccess(CeAirAccess.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
@@ -284,6 +281,5 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal("attach", description);
             q.StopLogging();
         }
-#endif
     }
 }
