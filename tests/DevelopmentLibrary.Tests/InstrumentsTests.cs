@@ -180,6 +180,7 @@ namespace DevelopmentLibrary.Tests
         {
             var e2010 = new CeAirAccess(CeAirAccess.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
             e2010.m_eAAObj = eAA = new eAirAccess.API.eAirAccessAPI();
+            System.GC.SuppressFinalize(e2010); // its finalizer pumps messages for 15 s; the tests' instances are dropped at exit
             return e2010;
         }
 

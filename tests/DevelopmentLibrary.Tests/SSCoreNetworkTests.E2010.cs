@@ -31,6 +31,7 @@ namespace DevelopmentLibrary.Tests
             platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
             var e2010 = (CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
             e2010.m_eAAObj = new eAirAccessAPI();
+            GC.SuppressFinalize(e2010); // its finalizer pumps messages for 15 s; the tests' instances are dropped at exit
             return e2010.m_eAAObj;
         }
 

@@ -23,6 +23,7 @@ namespace DevelopmentLibrary.Tests
             var platform = new CTestPlatform(dls);
             var e2010 = new CeAirAccess(CeAirAccess.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
             e2010.m_eAAObj = new eAirAccessAPI();
+            System.GC.SuppressFinalize(e2010); // its finalizer pumps messages for 15 s; the tests' instances are dropped at exit
             var instruments = (Hashtable)typeof(BasePlatform).GetField("m_Instruments", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(platform);
             instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR] = e2010;
             dls.SelectedPlatform = platform;
