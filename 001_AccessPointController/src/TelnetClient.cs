@@ -20,8 +20,9 @@ namespace AccessPointController
         /// <summary> Mutex to block on asynchronous send call. </summary>
         private static ManualResetEvent _sendDone = new ManualResetEvent(false);
 
-        /// <summary> Mutex to block on asynchronous receive call. </summary>
-        private static ManualResetEvent _receiveDone = new ManualResetEvent(false);
+        /// <summary> Mutex to block on asynchronous receive call. Each client has its own, so a
+        /// receive thread still closing after Disconnect never takes the next client's data. </summary>
+        private ManualResetEvent _receiveDone = new ManualResetEvent(false);
 
         /// <summary> Thread to process communication with client. </summary>
         private Thread _rxThread = null;
@@ -33,7 +34,7 @@ namespace AccessPointController
         private bool _connected = false;
 
         /// <summary> Shutdown controller for receive thread. </summary>
-        private static bool _shutdown = false;
+        private bool _shutdown = false;
 
         /// <summary> Delegate for DataReceived event. </summary>
         public delegate void DataReceivedHandler(object sender, string Data);
@@ -170,8 +171,8 @@ namespace AccessPointController
         {
             //	Reset critical events
             _connectDone.Reset();
-            // The events, _response and _shutdown are static, so every TelnetClient shares them.
-            // Any constructor resets them for all instances.
+            // The connect and send events and _response are static, so every TelnetClient shares
+            // them. Any constructor resets them for all instances.
             _sendDone.Reset();
             _receiveDone.Reset();
             _response = String.Empty;
@@ -274,7 +275,7 @@ namespace AccessPointController
                 // returns.
                 _connectDone.WaitOne();
 
-                // _shutdown is static and an earlier Disconnect leaves it true. It must be cleared
+                // An earlier Disconnect of this client leaves _shutdown true. It must be cleared
                 // before the receive thread starts, or the loop exits at once.
                 _shutdown = false;
                 _connected = true;
