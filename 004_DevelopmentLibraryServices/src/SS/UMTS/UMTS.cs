@@ -65,6 +65,9 @@ namespace DevelopmentLibraryServices.SS.UMTS
         private StartTransmission m_StartTransmission;
         private StopTransmission m_StopTransmission;
         private ConfigureUEDefaultCapability m_ConfigureUEDefaultCapability;
+        private GetCallState m_GetCallState;
+        private GetActiveSet m_GetActiveSet;
+        private InitiateClearUERegistration m_InitiateClearUERegistration;
         internal BarredCellManager BarredCellManager;
 
         public UMTS(DLSMain instance)
@@ -81,6 +84,9 @@ namespace DevelopmentLibraryServices.SS.UMTS
             m_StartTransmission = new StartTransmission(DLSRef);
             m_StopTransmission = new StopTransmission(DLSRef);
             m_ConfigureUEDefaultCapability = new ConfigureUEDefaultCapability(DLSRef);
+            m_GetCallState = new GetCallState(this);
+            m_GetActiveSet = new GetActiveSet(this);
+            m_InitiateClearUERegistration = new InitiateClearUERegistration(DLSRef);
             BarredCellManager = new BarredCellManager(this);
         }
 
@@ -99,6 +105,15 @@ namespace DevelopmentLibraryServices.SS.UMTS
 
 
         public ConfigureUEDefaultCapability ConfigureUEDefaultCapability { get { return m_ConfigureUEDefaultCapability; } }
+
+        public GetCallState GetCallState { get { return m_GetCallState; } }
+        public CallState CallState { get { return m_GetCallState; } }
+
+        public GetActiveSet GetActiveSet { get { return m_GetActiveSet; } }
+        public ActiveSet ActiveSet { get { return m_GetActiveSet; } }
+
+        public InitiateClearUERegistration InitiateClearUERegistration { get { return m_InitiateClearUERegistration; } }
+        public ClearUEInformation ClearUEInformation { get { return m_InitiateClearUERegistration; } }
 
         /// <summary>
         /// The radio access networks in use, as the emulator reports them (UTRAN in validation

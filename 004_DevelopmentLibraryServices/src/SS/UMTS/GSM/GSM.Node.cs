@@ -39,6 +39,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         private GetActiveSet m_GetActiveSet;
         private Initiate2GDataCallRelease m_Initiate2GDataCallRelease;
         private LogRRSignalingQueue m_LogRRSignalingQueue;
+        private CallState m_CallState;
 
         public GSM(UMTS instance)
         {
@@ -54,6 +55,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
             m_GetActiveSet = new GetActiveSet(this);
             m_Initiate2GDataCallRelease = new Initiate2GDataCallRelease(UMTSRef.DLSRef);
             m_LogRRSignalingQueue = new LogRRSignalingQueue(UMTSRef.DLSRef);
+            m_CallState = new CallState(this);
         }
 
         [Element(1)]
@@ -67,6 +69,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         /// <summary>The GERAN RR signalling the UTS reports (one queue under both names).</summary>
         public LogRRSignalingQueue LogRRSignalingQueue { get { return m_LogRRSignalingQueue; } }
         public GeranRRQueue GeranRRQueue { get { return m_LogRRSignalingQueue; } }
+
+        public CallState CallState { get { return m_CallState; } }
 
         public Initiate2GDataCallRelease Initiate2GDataCallRelease { get { return m_Initiate2GDataCallRelease; } }
 

@@ -25,6 +25,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private LogRRCSignalingQueue m_LogRRCSignalingQueue;
         private LogMAChsStatistics m_LogMAChsStatistics;
         private GetActiveSet m_GetActiveSet;
+        private GetCallState m_GetCallState;
+        private InitiateAddCellToHandover m_InitiateAddCellToHandover;
+        private Initiate3Gto2GInterRATHandover m_Initiate3Gto2GInterRATHandover;
 
         public WCDMA(UMTS instance)
         {
@@ -44,6 +47,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_LogRRCSignalingQueue = new LogRRCSignalingQueue(UMTSRef.DLSRef);
             m_LogMAChsStatistics = new LogMAChsStatistics(this);
             m_GetActiveSet = new GetActiveSet(this);
+            m_GetCallState = new GetCallState(this);
+            m_InitiateAddCellToHandover = new InitiateAddCellToHandover(this);
+            m_Initiate3Gto2GInterRATHandover = new Initiate3Gto2GInterRATHandover(this);
         }
 
         [Element(1)]
@@ -71,6 +77,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         public GetActiveSet GetActiveSet { get { return m_GetActiveSet; } }
         public ActiveSet ActiveSet { get { return m_GetActiveSet; } }
+
+        public GetCallState GetCallState { get { return m_GetCallState; } }
+        public CallState CallState { get { return m_GetCallState; } }
+
+        public InitiateAddCellToHandover InitiateAddCellToHandover { get { return m_InitiateAddCellToHandover; } }
+        public AddCelltoSoftHandover AddCelltoSoftHandover { get { return m_InitiateAddCellToHandover; } }
+
+        public Initiate3Gto2GInterRATHandover Initiate3Gto2GInterRATHandover { get { return m_Initiate3Gto2GInterRATHandover; } }
 
         public InitiateEnableCompressedMode InitiateEnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
         public EnableCompressedMode EnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }

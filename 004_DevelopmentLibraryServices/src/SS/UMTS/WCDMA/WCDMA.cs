@@ -316,11 +316,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         eAirAccessAPI l_eAirAccessAPI = ((DevelopmentLibraryServices.Instruments.CeAirAccess)WCDMARef.UMTSRef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
 
                         DLSLogging.Trace(DLSLogging.DLSFilter.DLS_FUNC, "eAirAccessAPI.UTRAN.GetCallState");
-                        l_CallState = l_eAirAccessAPI.UTRAN.GetCallState();
+                        l_CallState = (WCDMA_CALL_STATE_ENUM)l_eAirAccessAPI.UTRAN.GetCallState();
                         DLSLogging.Trace("CallState = " + l_CallState.ToString());
 
                         DLSLogging.Trace(DLSLogging.DLSFilter.DLS_FUNC, "eAirAccessAPI.UTRAN.GetCallType");
-                        l_CallType = l_eAirAccessAPI.UTRAN.GetCallType();
+                        l_CallType = (WCDMA_CALL_TYPE_ENUM)l_eAirAccessAPI.UTRAN.GetCallType();
                         DLSLogging.Trace("CallType = " + l_CallType.ToString());
                     }
 
@@ -330,10 +330,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         AirAccessHSLib.AirAccessHSAPIClass l_AAHS = (AirAccessHSLib.AirAccessHSAPIClass)l_AAHSWrapper.AAHS;
 
                         DLSLogging.Trace(DLSLogging.DLSFilter.DLS_FUNC, "AirAccessHSLib.AirAccessHSAPIClass.GetCallState");
-                        l_CallState = l_AAHS.GetCallState();
+                        l_CallState = (WCDMA_CALL_STATE_ENUM)l_AAHS.GetCallState();
 
                         DLSLogging.Trace(DLSLogging.DLSFilter.DLS_FUNC, "AirAccessHSLib.AirAccessHSAPIClass.GetCallType");
-                        l_CallType = l_AAHS.GetCallType();
+                        l_CallType = (WCDMA_CALL_TYPE_ENUM)l_AAHS.GetCallType();
                     }
 
                     // Only CONNECTED and DISCONNECTED set any flags. CONNECTING, DISCONNECTING,

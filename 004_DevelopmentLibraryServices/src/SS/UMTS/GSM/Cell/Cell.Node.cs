@@ -27,6 +27,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
         private ConfigureGSMAudioParameters m_ConfigureGSMAudioParameters;
         private ConfigureGSMAudioPlaybackStartStopParams m_ConfigureGSMAudioPlaybackStartStopParams;
         private ConfigureGSMAMRFilePath m_ConfigureGSMAMRFilePath;
+        private PerformHandOver m_PerformHandOver;
 
         public Cell(GSM instance, int index)
         {
@@ -48,6 +49,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             m_ConfigureGSMAudioParameters = new ConfigureGSMAudioParameters(this);
             m_ConfigureGSMAudioPlaybackStartStopParams = new ConfigureGSMAudioPlaybackStartStopParams(this);
             m_ConfigureGSMAMRFilePath = new ConfigureGSMAMRFilePath(this);
+            m_PerformHandOver = new PerformHandOver(this);
         }
 
         /// <summary>A full cell carries traffic; the other cells only broadcast.</summary>
@@ -60,6 +62,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 
         [Element(1)]
         public RR RR { get { return m_RR; } }
+
+        internal PerformHandOver PerformHandOver { get { return m_PerformHandOver; } }
 
         [Element(2)]
         public ConfigureCellTRXMode ConfigureCellTRXMode { get { return m_ConfigureCellTRXMode; } }

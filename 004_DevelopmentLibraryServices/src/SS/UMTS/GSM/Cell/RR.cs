@@ -46,6 +46,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
         [Element(5)]
         public ConfigureSI13 ConfigureSI13 { get { return m_SI13; } }
 
+        /// <summary>The cell's barred state, reached from its RR node as well.</summary>
+        public BarredState BarredState { get { return BTSRef.BarredState; } }
+
         public SI1 SI1 { get { return m_SI1; } }
         public SI2 SI2 { get { return m_SI2; } }
         public SI3 SI3 { get { return m_SI3; } }
