@@ -301,6 +301,20 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "SetNumTGPS(0)", "SetTGPSState(AAHS_BOOL_ON_OFF_TRUE)" }, rnc.Calls.GetRange(2, 2));
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void CompressedMode_DisableSwitchesTheGapsOff(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.DisableCompressedMode.Invoke());
+
+            var rnc = sr3420 != null ? (AirAccessHSRNCAPI)sr3420.CN.RNC[1] : e2010.UTRAN.RNC[1];
+            Assert.Equal(new[] { "SetTGPSState(AAHS_BOOL_ON_OFF_FALSE)" }, rnc.Calls);
+        }
+
         [Fact]
         public void CompressedMode_NeedsOneToThreeMeasurementPurposes()
         {
@@ -325,6 +339,63 @@ namespace DevelopmentLibrary.Tests
 
             var rnc = sr3420 != null ? (AirAccessHSRNCAPI)sr3420.CN.RNC[1] : e2010.UTRAN.RNC[1];
             Assert.Equal(new[] { "SetUTRANDRXCycleLength(AAHS_UTRAN_DRX_CYCLE_LEN_8)" }, rnc.Calls);
+        }
+
+        [Fact]
+        public void CallState_AGSMCallIsReportedBeforeTheWCDMACall()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(true, out sr3420, out e2010);
+            e2010.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn3G2GInDualMode;
+            e2010.GERAN.NEAPI.CallState = GERAN_CALL_STATE_ENUM.GERAN_CALL_STATE_CS_CONNECTED;
+            var state = dls.SS.UMTS.CallState;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, state.Query());
+
+            Assert.Equal(DevelopmentLibraryServices.SS.UMTS.UMTS.UMTS_TECHNOLOGIES_ENUM.UMTS_TECHNOLOGY_GSM, state.Technology);
+            Assert.True(state.VoiceCallActive);
+            Assert.False(state.DataCallActive);
+        }
+
+        [Fact]
+        public void CallState_AConnectedSR3420VoiceCallIsAWCDMAVoiceCall()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            sr3420.CallState = AAHS_CALL_STATE_ENUM.AAHS_CALL_STATE_CONNECTED;
+            sr3420.CallType = AAHS_CALL_TYPES_ENUM.AAHS_CALL_TYPES_12_2KBPS;
+            var state = dls.SS.UMTS.CallState;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, state.Query());
+
+            Assert.Equal(DevelopmentLibraryServices.SS.UMTS.UMTS.UMTS_TECHNOLOGIES_ENUM.UMTS_TECHNOLOGY_WCDMA, state.Technology);
+            Assert.True(state.VoiceCallActive);
+            Assert.True(state.DataCallInactive);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ClearUEInformation_ReachesTheUE(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.ClearUEInformation.Invoke());
+
+            var ue = sr3420 != null ? sr3420.UE : e2010.UE.UTRANInfo;
+            Assert.Equal(new[] { "ClearUEInformation()" }, ue.Calls);
+        }
+
+        [Fact]
+        public void SoftHandover_TheTargetCellIsAddedOnItsNodeB()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.AddCelltoSoftHandover.Invoke(3));
+
+            Assert.Contains("AddCellToHandover(AAHS_SOFT_HANDOVER)", NodeB(sr3420, e2010, 2).Cell[2].Calls);
         }
 
         [Fact]

@@ -28,6 +28,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private GetCallState m_GetCallState;
         private InitiateAddCellToHandover m_InitiateAddCellToHandover;
         private Initiate3Gto2GInterRATHandover m_Initiate3Gto2GInterRATHandover;
+        private DisableCompressedMode m_DisableCompressedMode;
 
         public WCDMA(UMTS instance)
         {
@@ -50,6 +51,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_GetCallState = new GetCallState(this);
             m_InitiateAddCellToHandover = new InitiateAddCellToHandover(this);
             m_Initiate3Gto2GInterRATHandover = new Initiate3Gto2GInterRATHandover(this);
+            m_DisableCompressedMode = new DisableCompressedMode(this);
         }
 
         [Element(1)]
@@ -88,5 +90,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         public InitiateEnableCompressedMode InitiateEnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
         public EnableCompressedMode EnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
+
+        public DisableCompressedMode DisableCompressedMode { get { return m_DisableCompressedMode; } }
     }
 }
