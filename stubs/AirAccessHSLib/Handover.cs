@@ -1,5 +1,5 @@
 // Stand-in for the SR3420 network emulator's COM API (AirAccessHSLib interop): the soft-handover
-// request on a cell that the SS UMTS WCDMA AddCelltoSoftHandover step makes. The cell records the
+// requests on a cell that the SS UMTS WCDMA AddCelltoSoftHandover/RemoveCellfromSoftHandover steps make. The cell records the
 // call in Calls.
 namespace AirAccessHSLib
 {
@@ -8,5 +8,6 @@ namespace AirAccessHSLib
     public partial class IAirAccessHSCellAPI
     {
         public void AddCellToHandover(AAHS_HANDOVER_TYPE_ENUM type) { Calls.Record("AddCellToHandover", type); }
+        public void DeleteCellFromHandover(AAHS_HANDOVER_TYPE_ENUM type) { Calls.Record("DeleteCellFromHandover", type); }
     }
 }

@@ -388,7 +388,7 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
-        public void SoftHandover_TheTargetCellIsAddedOnItsNodeB()
+        public void SoftHandover_TheTargetCellIsAddedAndRemovedOnItsNodeB()
         {
             IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
             var dls = Connect(false, out sr3420, out e2010);
@@ -396,6 +396,10 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.AddCelltoSoftHandover.Invoke(3));
 
             Assert.Contains("AddCellToHandover(AAHS_SOFT_HANDOVER)", NodeB(sr3420, e2010, 2).Cell[2].Calls);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.RemoveCellfromSoftHandover.Invoke(3));
+
+            Assert.Equal("DeleteCellFromHandover(AAHS_SOFT_HANDOVER)", NodeB(sr3420, e2010, 2).Cell[2].Calls[1]);
         }
 
         [Fact]

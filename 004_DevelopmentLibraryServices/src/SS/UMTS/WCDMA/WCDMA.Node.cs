@@ -29,6 +29,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private InitiateAddCellToHandover m_InitiateAddCellToHandover;
         private Initiate3Gto2GInterRATHandover m_Initiate3Gto2GInterRATHandover;
         private DisableCompressedMode m_DisableCompressedMode;
+        private RemoveCellfromSoftHandover m_RemoveCellfromSoftHandover;
 
         public WCDMA(UMTS instance)
         {
@@ -52,6 +53,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_InitiateAddCellToHandover = new InitiateAddCellToHandover(this);
             m_Initiate3Gto2GInterRATHandover = new Initiate3Gto2GInterRATHandover(this);
             m_DisableCompressedMode = new DisableCompressedMode(this);
+            m_RemoveCellfromSoftHandover = new RemoveCellfromSoftHandover(this);
         }
 
         [Element(1)]
@@ -85,6 +87,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         public InitiateAddCellToHandover InitiateAddCellToHandover { get { return m_InitiateAddCellToHandover; } }
         public AddCelltoSoftHandover AddCelltoSoftHandover { get { return m_InitiateAddCellToHandover; } }
+
+        public RemoveCellfromSoftHandover RemoveCellfromSoftHandover { get { return m_RemoveCellfromSoftHandover; } }
 
         public Initiate3Gto2GInterRATHandover Initiate3Gto2GInterRATHandover { get { return m_Initiate3Gto2GInterRATHandover; } }
 
