@@ -28,6 +28,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private GetCallState m_GetCallState;
         private InitiateAddCellToHandover m_InitiateAddCellToHandover;
         private Initiate3Gto2GInterRATHandover m_Initiate3Gto2GInterRATHandover;
+        private DisableCompressedMode m_DisableCompressedMode;
+        private RemoveCellfromSoftHandover m_RemoveCellfromSoftHandover;
 
         public WCDMA(UMTS instance)
         {
@@ -50,6 +52,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_GetCallState = new GetCallState(this);
             m_InitiateAddCellToHandover = new InitiateAddCellToHandover(this);
             m_Initiate3Gto2GInterRATHandover = new Initiate3Gto2GInterRATHandover(this);
+            m_DisableCompressedMode = new DisableCompressedMode(this);
+            m_RemoveCellfromSoftHandover = new RemoveCellfromSoftHandover(this);
         }
 
         [Element(1)]
@@ -84,9 +88,13 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         public InitiateAddCellToHandover InitiateAddCellToHandover { get { return m_InitiateAddCellToHandover; } }
         public AddCelltoSoftHandover AddCelltoSoftHandover { get { return m_InitiateAddCellToHandover; } }
 
+        public RemoveCellfromSoftHandover RemoveCellfromSoftHandover { get { return m_RemoveCellfromSoftHandover; } }
+
         public Initiate3Gto2GInterRATHandover Initiate3Gto2GInterRATHandover { get { return m_Initiate3Gto2GInterRATHandover; } }
 
         public InitiateEnableCompressedMode InitiateEnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
         public EnableCompressedMode EnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
+
+        public DisableCompressedMode DisableCompressedMode { get { return m_DisableCompressedMode; } }
     }
 }
