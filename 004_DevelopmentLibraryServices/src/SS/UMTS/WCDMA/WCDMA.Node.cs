@@ -30,6 +30,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private Initiate3Gto2GInterRATHandover m_Initiate3Gto2GInterRATHandover;
         private DisableCompressedMode m_DisableCompressedMode;
         private RemoveCellfromSoftHandover m_RemoveCellfromSoftHandover;
+        private ConfigureMeasurementControl m_MeasurementControl;
 
         public WCDMA(UMTS instance)
         {
@@ -54,6 +55,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_Initiate3Gto2GInterRATHandover = new Initiate3Gto2GInterRATHandover(this);
             m_DisableCompressedMode = new DisableCompressedMode(this);
             m_RemoveCellfromSoftHandover = new RemoveCellfromSoftHandover(this);
+            m_MeasurementControl = new ConfigureMeasurementControl(this);
         }
 
         [Element(1)]
@@ -96,5 +98,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         public EnableCompressedMode EnableCompressedMode { get { return m_InitiateEnableCompressedMode; } }
 
         public DisableCompressedMode DisableCompressedMode { get { return m_DisableCompressedMode; } }
+
+        public ConfigureMeasurementControl ConfigureMeasurementControl { get { return m_MeasurementControl; } }
+        public MeasurementControl MeasurementControl { get { return m_MeasurementControl; } }
     }
 }
