@@ -221,6 +221,22 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(WCell.GetRRCState.RRC_STATE_ENUM.RRC_STATE_CELL_PCH, get.RRCState);
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void PSRABParameters_RatesGoToRABEntry1(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var rab = Build<WCell.ConfigurePSRABParameters>(dls.SS.UMTS.WCDMA.Cell[0], "<ULDataRate>UL_DATA_RATE_128K</ULDataRate><DLDataRate>DL_DATA_RATE_HSDPA</DLDataRate>");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, rab.Commit());
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, rab.Commit());
+
+            var rnc = sr3420 != null ? (AirAccessHSRNCAPI)sr3420.CN.RNC[1] : e2010.UTRAN.RNC[1];
+            Assert.Equal(new[] { "SetRABEntryParams(AAHS_RAB_ENTRY_1,AAHS_RAB_TYPE_MULTIPLE,AAHS_TRAFFIC_CLASS_BACKGROUND,AAHS_SSD_LOOPED_BACK,18,21)" }, rnc.Calls);
+        }
+
         [Fact]
         public void MACe_HICHPatternIsActivatedOnlyDuringADPCHCall()
         {
