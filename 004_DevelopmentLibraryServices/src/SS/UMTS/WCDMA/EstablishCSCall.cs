@@ -107,7 +107,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
 			try
 			{
-				DevelopmentLibraryServices.SS.AAHSWrapper iAAHS = (DevelopmentLibraryServices.SS.AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(
+				AAHSWrapper iAAHS = (AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(
 					DevelopmentLibraryServices.DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
                // The audio mode is applied to the cell before the registration check, so it stays
                // set even when the call is rejected.
@@ -155,13 +155,13 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 					{
 						// If the control application is neither of these, no call is placed, but
 						// the wait and the success return still happen.
-						if (iAAHS.m_ControlApp ==  DevelopmentLibraryServices.SS.AAHSWrapper.AAHSControlApplicationEnum.AAHS)
+						if (iAAHS.m_ControlApp ==  AAHSWrapper.AAHSControlApplicationEnum.AAHS)
 						    {
 							AirAccessHSLib. IAirAccessHSAPI iAAHSObj =
 								(AirAccessHSLib.IAirAccessHSAPI)iAAHS.AAHS;
 							iAAHSObj.EstablishCall(AirAccessHSLib.AAHS_CALL_TYPE_ENUM.AAHS_CALL_TYPE_MT);
 						}
-						else if (iAAHS.m_ControlApp ==  DevelopmentLibraryServices.SS.AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS) 
+						else if (iAAHS.m_ControlApp ==  AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS) 
 						{
                             eAirAccess.API.eAirAccessAPI iAAHSObj =
                                 ((DevelopmentLibraryServices.Instruments.CeAirAccess)WCDMARef.UMTSRef.DLSRef.SelectedPlaform.Instruments[DevelopmentLibraryServices.DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;

@@ -104,11 +104,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         // This is the current AAHS UMTS Calls Interface
                         eAirAccess.API.eAirAccessAPI pAA = ((DevelopmentLibraryServices.Instruments.CeAirAccess)WCDMARef.UMTSRef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
                         DLSLogging.Trace(new object[] { DLSLogging.DLSFilter.DLS_FUNC, "eAirAccessAPI.UTRAN.GetCallStateSpecified" });
-                        pCallState = pAA.UTRAN.GetCallStateSpecified((UMTS.UMTS_NAS_DOMAIN_ENUM)NasDomain,
+                        pCallState = (CallState.WCDMA_CALL_STATE_ENUM)pAA.UTRAN.GetCallStateSpecified((UMTS.UMTS_NAS_DOMAIN_ENUM)NasDomain,
                                                                        (UMTS.UMTS_CALL_MARK_ENUM)CallMark);
                         DLSLogging.Trace(new object[] { "CallState = " + pCallState.ToString() });
                         DLSLogging.Trace(new object[] { DLSLogging.DLSFilter.DLS_FUNC, "eAirAccessAPI.UTRAN.GetCallType" });
-                        pCallType = pAA.UTRAN.GetCallType();
+                        pCallType = (CallState.WCDMA_CALL_TYPE_ENUM)pAA.UTRAN.GetCallType();
                         DLSLogging.Trace(new object[] { "CallType = " + pCallType.ToString() });
                     }
 
@@ -117,10 +117,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         //This is the old WCDMA Calls Interface
                         AirAccessHSLib.AirAccessHSAPIClass pAAHS = (AirAccessHSLib.AirAccessHSAPIClass)((AAHSWrapper)pWCDMAcall).AAHS;
                         DLSLogging.Trace(new object[] { DLSLogging.DLSFilter.DLS_FUNC, "AirAccessHSLib.AirAccessHSAPIClass.GetCallStateSpecified" });
-                        pCallState = pAAHS.GetCallStateSpecified((UMTS.UMTS_NAS_DOMAIN_ENUM)NasDomain,
+                        pCallState = (CallState.WCDMA_CALL_STATE_ENUM)pAAHS.GetCallStateSpecified((UMTS.UMTS_NAS_DOMAIN_ENUM)NasDomain,
                                                                     (UMTS.UMTS_CALL_MARK_ENUM)CallMark);
                         DLSLogging.Trace(new object[] { DLSLogging.DLSFilter.DLS_FUNC, "AirAccessHSLib.AirAccessHSAPIClass.GetCallType" });
-                        pCallType = pAAHS.GetCallType();
+                        pCallType = (CallState.WCDMA_CALL_TYPE_ENUM)pAAHS.GetCallType();
                     }
 
                     // Call type is only interpreted for a connected call; any other state besides

@@ -11,6 +11,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         [System.NonSerialized]
         internal WCDMA WCDMARef;
         private string m_TimeStamp, m_Description, m_ResQSubscriber;
+        private bool m_Passed;
         private DevelopmentLibraryServices.SS.LTE.LTEDefinition.SearchCriterionEnum m_SearchOrder;
         public QueryQoSIndicationIE(WCDMA instance)
         {
@@ -255,10 +256,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                     // values.
                     switch (m_SearchOrder)
                     {
-                        case SS.LTE.LTEDefinition.SearchCriterionEnum.FindFirst:
-                        case SS.LTE.LTEDefinition.SearchCriterionEnum.FindLast:
-                        case SS.LTE.LTEDefinition.SearchCriterionEnum.FindNext:
-                        case SS.LTE.LTEDefinition.SearchCriterionEnum.FindPrev:
+                        case DevelopmentLibraryServices.SS.LTE.LTEDefinition.SearchCriterionEnum.FindFirst:
+                        case DevelopmentLibraryServices.SS.LTE.LTEDefinition.SearchCriterionEnum.FindLast:
+                        case DevelopmentLibraryServices.SS.LTE.LTEDefinition.SearchCriterionEnum.FindNext:
+                        case DevelopmentLibraryServices.SS.LTE.LTEDefinition.SearchCriterionEnum.FindPrev:
                             {
                                 int m_bIndex = 0;
 
@@ -272,7 +273,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                             }
                         // UseCurrent rereads the event the subscriber already points at instead of
                         // moving through the queue.
-                        case SS.LTE.LTEDefinition.SearchCriterionEnum.UseCurrent:
+                        case DevelopmentLibraryServices.SS.LTE.LTEDefinition.SearchCriterionEnum.UseCurrent:
                             {
                                 DLSLogging.Trace("Get::ResultsQ.UseCurrent:", Instruments.ResultEnum.Result_AAHSTestEvent);
 

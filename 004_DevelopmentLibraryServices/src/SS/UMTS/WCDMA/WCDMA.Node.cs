@@ -31,6 +31,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private DisableCompressedMode m_DisableCompressedMode;
         private RemoveCellfromSoftHandover m_RemoveCellfromSoftHandover;
         private ConfigureMeasurementControl m_MeasurementControl;
+        private Initiate3GToLTEHandover m_Initiate3GToLTEHandover;
+        private LogMACeStatistics m_LogMACeStatistics;
+        private GetMultiCallState m_GetMultiCallState;
+        private GetHandoverDetails m_GetHandoverDetails;
+        private Initiate3GDataCallRelease m_Initiate3GDataCallRelease;
+        private Initiate3GVoiceCallRelease m_Initiate3GVoiceCallRelease;
+        private InitiateTestModeCallRelease m_InitiateTestModeCallRelease;
+        private QueryQoSIndicationIE m_QueryQoSIndicationIE;
 
         public WCDMA(UMTS instance)
         {
@@ -56,6 +64,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_DisableCompressedMode = new DisableCompressedMode(this);
             m_RemoveCellfromSoftHandover = new RemoveCellfromSoftHandover(this);
             m_MeasurementControl = new ConfigureMeasurementControl(this);
+            m_Initiate3GToLTEHandover = new Initiate3GToLTEHandover(UMTSRef.DLSRef);
+            m_LogMACeStatistics = new LogMACeStatistics(this);
+            m_GetMultiCallState = new GetMultiCallState(this);
+            m_GetHandoverDetails = new GetHandoverDetails(this);
+            m_Initiate3GDataCallRelease = new Initiate3GDataCallRelease(UMTSRef.DLSRef);
+            m_Initiate3GVoiceCallRelease = new Initiate3GVoiceCallRelease(UMTSRef.DLSRef);
+            m_InitiateTestModeCallRelease = new InitiateTestModeCallRelease(this);
+            m_QueryQoSIndicationIE = new QueryQoSIndicationIE(this);
         }
 
         [Element(1)]
@@ -101,5 +117,26 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         public ConfigureMeasurementControl ConfigureMeasurementControl { get { return m_MeasurementControl; } }
         public MeasurementControl MeasurementControl { get { return m_MeasurementControl; } }
+
+        public Initiate3GToLTEHandover Initiate3GToLTEHandover { get { return m_Initiate3GToLTEHandover; } }
+
+        public LogMACeStatistics LogMACeStatistics { get { return m_LogMACeStatistics; } }
+        public MACeStatistics MACeStatistics { get { return m_LogMACeStatistics; } }
+
+        public GetMultiCallState GetMultiCallState { get { return m_GetMultiCallState; } }
+
+        public GetHandoverDetails GetHandoverDetails { get { return m_GetHandoverDetails; } }
+        public HandoverDetails HandoverDetails { get { return m_GetHandoverDetails; } }
+
+        public Initiate3GDataCallRelease Initiate3GDataCallRelease { get { return m_Initiate3GDataCallRelease; } }
+        public Release3GDataCall Release3GDataCall { get { return m_Initiate3GDataCallRelease; } }
+
+        public Initiate3GVoiceCallRelease Initiate3GVoiceCallRelease { get { return m_Initiate3GVoiceCallRelease; } }
+        public Release3GVoiceCall Release3GVoiceCall { get { return m_Initiate3GVoiceCallRelease; } }
+
+        public InitiateTestModeCallRelease InitiateTestModeCallRelease { get { return m_InitiateTestModeCallRelease; } }
+        public ReleaseTestModeCall ReleaseTestModeCall { get { return m_InitiateTestModeCallRelease; } }
+
+        public QueryQoSIndicationIE QueryQoSIndicationIE { get { return m_QueryQoSIndicationIE; } }
     }
 }

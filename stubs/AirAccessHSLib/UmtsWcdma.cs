@@ -1,0 +1,32 @@
+// Stand-in for the SR3420 network emulator's COM API (AirAccessHSLib interop): the call control
+// (establish/release a call of a type, the call state of a NAS domain and call mark) and the RMC
+// and MAC-e statistics the SS UMTS WCDMA call, handover and statistics steps use. Each call is
+// recorded in the node's log; the state and the MAC-e rate are only what a test sets.
+using System;
+
+namespace AirAccessHSLib
+{
+    public enum AAHS_CALL_TYPE_ENUM { AAHS_CALL_TYPE_NONE, AAHS_CALL_TYPE_MT, AAHS_CALL_TYPE_FRC, AAHS_CALL_TYPE_RMC }
+
+    public partial class IAirAccessHSAPI
+    {
+        public void EstablishCall(AAHS_CALL_TYPE_ENUM callType) { UMTSCalls.Record("EstablishCall", callType); }
+        public void ReleaseCall(AAHS_CALL_TYPE_ENUM callType) { UMTSCalls.Record("ReleaseCall", callType); }
+        /// <summary>The state of the call of a NAS domain and call mark (VARIANTs): the call state as set.</summary>
+        public AAHS_CALL_STATE_ENUM GetCallStateSpecified(object nasDomain, object callMark) { return CallState; }
+    }
+
+    public partial class AirAccessStats
+    {
+        public bool MACeCollecting;
+        public double MACeAverageDataRate;
+        public void SetRMCStatistics(AAHS_STATS_OPERATION_ENUM operation, int value) { Calls.Record("SetRMCStatistics", operation, value); }
+        public void SetMACeStatistics(AAHS_STATS_OPERATION_ENUM operation, int value)
+        {
+            if (operation == AAHS_STATS_OPERATION_ENUM.AAHS_RESET_THEN_START_STATS_LOGGING || operation == AAHS_STATS_OPERATION_ENUM.AAHS_START_STATS_LOGGING) MACeCollecting = true;
+            if (operation == AAHS_STATS_OPERATION_ENUM.AAHS_STOP_STATS_LOGGING) MACeCollecting = false;
+            Calls.Record("SetMACeStatistics", operation, value);
+        }
+        public void GetMACeAverageDataRate(ref double rate) { rate = MACeAverageDataRate; }
+    }
+}
