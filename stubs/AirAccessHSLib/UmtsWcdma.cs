@@ -29,4 +29,27 @@ namespace AirAccessHSLib
         }
         public void GetMACeAverageDataRate(ref double rate) { rate = MACeAverageDataRate; }
     }
+
+    /// <summary>
+    /// The coclass-side names of the NodeB collection, a NodeB and a cell: the interface-side
+    /// objects are reached under both names (as AirAccessHSRNCAPI is for the RNC).
+    /// </summary>
+    public partial class AirAccessHSNodeBCollectionClass
+    {
+        public IAirAccessHSNodeBAPI this[object index] { get { return ((IAirAccessHSNodeBCollection)this)[index]; } }
+    }
+    public partial class IAirAccessHSNodeBCollection : AirAccessHSNodeBCollectionClass { }
+
+    public partial class AirAccessHSNodeBAPIClass
+    {
+        public IAirAccessHSCellCollection Cell { get { return ((IAirAccessHSNodeBAPI)this).Cell; } }
+    }
+    public partial class IAirAccessHSNodeBAPI : AirAccessHSNodeBAPIClass { }
+
+    public partial class AirAccessHSCellAPIClass
+    {
+        public void AddCellToHandover(AAHS_HANDOVER_TYPE_ENUM type) { ((IAirAccessHSCellAPI)this).AddCellToHandover(type); }
+        public void DeleteCellFromHandover(AAHS_HANDOVER_TYPE_ENUM type) { ((IAirAccessHSCellAPI)this).DeleteCellFromHandover(type); }
+    }
+    public partial class IAirAccessHSCellAPI : AirAccessHSCellAPIClass { }
 }

@@ -120,7 +120,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 xCell = (AirAccessHSCellAPIClass) xhNodeB.Cell[(m_TargetCell%2) + 1];
                 object[] objTrace = new object[] { "AirAccessHSLib.AirAccessHSCellAPIClass.DeleteCellFromHandover", "HandOver type is " + m_HandOverType, "Target Cell is " + m_TargetCell };
                 DLSLogging.Trace(objTrace);
-                xCell.DeleteCellFromHandover(m_HandOverType);
+                xCell.DeleteCellFromHandover((AAHS_HANDOVER_TYPE_ENUM)m_HandOverType);
                 RetStatus = DLSResultEnum.DLS_SUCCESS;
             }
             catch (System.Exception e)
