@@ -1,0 +1,49 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+
+namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
+{
+    /// <summary>
+    /// The cell's ReselectionParameters step (RRC.ReselectionParameters). Written from its callers, RRC and
+    /// DLSUtilities' RRC object getter, which build it, hand it out and commit it; none of them
+    /// sets a parameter of it, so it holds none and its Commit has nothing to send.
+    /// </summary>
+    [Serializable]
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    [Browsable(false)]
+    public class ReselectionParameters : BaseConfigurationStep
+    {
+        [NonSerialized]
+        internal Cell CellRef = null;
+
+        public ReselectionParameters(Cell instance)
+        {
+            CellRef = instance;
+            InitializeVars();
+        }
+
+        protected override void InitializeVars()
+        {
+        }
+
+        public override DLSResultEnum Commit()
+        {
+            return DLSResultEnum.DLS_SUCCESS;
+        }
+    }
+
+    [Serializable]
+    [EditorBrowsable(EditorBrowsableState.Always)]
+    [Browsable(true)]
+    [ComVisible(true)]
+    [ClassInterface(ClassInterfaceType.AutoDual)]
+    public class ConfigureReselectionParameters : ReselectionParameters
+    {
+        public ConfigureReselectionParameters(Cell instance)
+            : base(instance)
+        {
+            base.CellRef = instance;
+        }
+    }
+}

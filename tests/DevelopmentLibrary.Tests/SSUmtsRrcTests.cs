@@ -1,0 +1,78 @@
+using System.Xml;
+using AirAccessHSLib;
+using DevelopmentLibraryServices;
+using eAirAccess.API;
+using Xunit;
+using WCell = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
+
+namespace DevelopmentLibrary.Tests
+{
+    /// <summary>The WCDMA cell's RRC node and its system information steps, on either emulator.</summary>
+    public class SSUmtsRrcTests
+    {
+        /// <summary>A DLS on the B series (E2010's UTRAN) or the Q series (SR3420); returns the cell the steps reach.</summary>
+        static IAirAccessHSCellAPI Connect(bool bSeries, out DLSMain dls, int nodeB, int cell)
+        {
+            dls = new DLSMain();
+            IAirAccessHSRNCAPI rnc;
+            if (bSeries)
+            {
+                dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+                var e2010 = new eAirAccessAPI();
+                dls.m_AAHSWrapper = new AAHSWrapper(e2010) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
+                rnc = e2010.UTRAN.RNC[1];
+            }
+            else
+            {
+                dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_QSERIES;
+                var aahs = new AirAccessHSAPIClass();
+                dls.m_AAHSWrapper = new AAHSWrapper(aahs) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.AAHS };
+                rnc = aahs.CN.RNC[1];
+            }
+            return rnc.NodeB[nodeB].Cell[cell];
+        }
+
+        /// <summary>A step as the test case builds it: from its XML, under its parent node.</summary>
+        static T Build<T>(object parent, string properties)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<Steps xmlns:z='http://schemas.microsoft.com/2003/10/Serialization/'><Content><S z:Type='" + typeof(T).FullName +
+                        "' z:Assembly='" + typeof(T).Assembly.FullName + "'>" + properties + "</S></Content></Steps>");
+            object step = null;
+            BaseStep.FromFactory(ref step, doc.DocumentElement, typeof(BaseStep), parent);
+            return (T)step;
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void SystemInformation_SIB3AndSIB4FieldsReachTheirCell(bool bSeries)
+        {
+            DLSMain dls;
+            var cell = Connect(bSeries, out dls, 1, 2);
+            var sib3 = Build<WCell.ConfigureSIB3>(dls.SS.UMTS.WCDMA.Cell[1], "<SIBField>accessClassBarred</SIBField><FieldValue>0</FieldValue><Occurrence>16</Occurrence>");
+            var sib4 = new WCell.ConfigureSIB4(dls.SS.UMTS.WCDMA.Cell[1]);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, sib3.Commit());
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, sib4.Commit("cellBarredChoice", 1, 1));
+            // nothing changed since: nothing more is sent
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, sib3.Commit());
+
+            Assert.Equal(new[] { "SetSIBIEContents(SIB3,accessClassBarred,16,0)", "SetSIBIEContents(SIB4,cellBarredChoice,1,1)" }, cell.Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void SystemInformation_SIB5bisSchedulingFollowsTheFlag(bool bSeries)
+        {
+            DLSMain dls;
+            var cell = Connect(bSeries, out dls, 1, 1);
+            var contents = Build<WCell.ConfigureSIBContents>(dls.SS.UMTS.WCDMA.Cell[0], "<SIB5_bis_Enabled>true</SIB5_bis_Enabled>");
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, contents.Commit());
+
+            Assert.Equal(new[] { "SetSIBScheduling(30,ENABLED)" }, cell.Calls);
+        }
+    }
+}
