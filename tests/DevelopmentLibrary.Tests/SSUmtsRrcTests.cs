@@ -1,8 +1,10 @@
+using System;
 using System.Xml;
 using AirAccessHSLib;
 using DevelopmentLibraryServices;
 using eAirAccess.API;
 using Xunit;
+using Miroria.Interop.UTSInterface;
 using WCell = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
 
 namespace DevelopmentLibrary.Tests
@@ -73,6 +75,35 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, contents.Commit());
 
             Assert.Equal(new[] { "SetSIBScheduling(30,ENABLED)" }, cell.Calls);
+        }
+    
+        [Fact]
+        public void EUTRACapability_TheRRCConnectionRequestsPreRedirectionInfoIsReadFromTheQueue()
+        {
+            var dls = new DLSMain();
+            var query = Build<WCell.GetEUTRACapabilityInformation>(dls.SS.UMTS.WCDMA.Cell[0], "<Timeout>5</Timeout>");
+            var request = new byte[] { 0x5A, 0x01, 0xE7 };
+            MessageReader.Messages[BitConverter.ToString(request)] = new MessageReader.Message { MessageType = 1, EUTRAInfoPresent = true, EUTRA_FDDSupport = true };
+            dls.SS.UMTS.WCDMA.LogRRCSignalingQueue.StartLogging(query.Subscriber);
+            try
+            {
+                // a cell update on the same channel comes first and is passed over
+                WCDMANEInst.Report(WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now, new object[] { 0, 1, 1, 1, 1, 0, 0, 4, 100, 2, new byte[] { 1, 2 } });
+                WCDMANEInst.Report(WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now, new object[] { 1, 1, 1, 1, 1, 0, 0, 4, 101, 3, request });
+
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, query.Query());
+
+                Assert.False(query.Error);
+                Assert.True(query.RRCConnectionRequestFound);
+                Assert.True(query.EUTRAInfoPresent);
+                Assert.True(query.EUTRA_FDDSupportInSetup);
+                Assert.False(query.EUTRA_TDDSupportInSetup);
+                Assert.Equal(0, dls.SS.UMTS.WCDMA.LogRRCSignalingQueue.Count(query.Subscriber));
+            }
+            finally
+            {
+                dls.SS.UMTS.WCDMA.LogRRCSignalingQueue.StopLogging(query.Subscriber);
+            }
         }
     }
 }

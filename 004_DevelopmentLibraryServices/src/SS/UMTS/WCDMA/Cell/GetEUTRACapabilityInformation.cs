@@ -21,6 +21,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         [NonSerialized()]
         internal Cell CellRef = null;
 
+        private const int MAX_SYNC_TIMEOUT = 600;
         private int m_Timeout;
         private string m_Subscriber;
 
@@ -152,9 +153,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         {
             get
             {
-                // Error is just the inverse of IsCompleted, so it reads true before Query runs and
+                // Error is just the inverse of Synced, so it reads true before Query runs and
                 // while it is running.
-                if (IsCompleted == true)
+                if (Synced == true)
                     return false;
                 else
                     return true;
@@ -236,7 +237,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             DLSResultEnum dlsResult = DLSResultEnum.DLS_ERROR;
             // Only the found flags are reset here; capability flags keep values from an earlier
             // run unless a matching message with decodable data overwrites them.
-            IsCompleted = false;
+            Synced = false;
 
             // Reset all the embedded Query result parameters.
             m_RRCConnectionRequestFound = false;
@@ -396,7 +397,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                     
                 }
                     // Success
-                    IsCompleted = true;
+                    Synced = true;
                     // Success means the wait ended, not that the message was found; callers must
                     // check the found flags.
                     dlsResult = DLSResultEnum.DLS_SUCCESS;
