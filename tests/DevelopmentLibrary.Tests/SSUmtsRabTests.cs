@@ -3,6 +3,7 @@ using DevelopmentLibraryServices;
 using eAirAccess.API;
 using Xunit;
 using WCell = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
+using RRCQ = DevelopmentLibraryServices.SS.UMTS.WCDMA.RRCSignalingQueue;
 using RBMode = DevelopmentLibraryServices.SS.UMTS.WCDMA.RadioBearerTestMode.RBModeEnum;
 
 namespace DevelopmentLibrary.Tests
@@ -57,6 +58,51 @@ namespace DevelopmentLibrary.Tests
 
             Assert.Throws<DLSError>(() => rmc.ULDataRate = WCell.TestModeRMCConfiguration.UL_DATA_RATE_ENUM.UL_DATA_RATE_384K);
             Assert.Throws<DLSError>(() => rmc.Commit());
+            Assert.Empty(rnc.Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void SRBAndCSRAB_RatesReachTheRNCOnceEach(bool bSeries)
+        {
+            AirAccessHSRNCAPI rnc;
+            var dls = Connect(bSeries, out rnc);
+            var srb = new WCell.ConfigureSRBParameters(dls.SS.UMTS.WCDMA.Cell[0]);
+            var cs = new WCell.ConfigureCSRABParameters(dls.SS.UMTS.WCDMA.Cell[0]);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, srb.Commit(WCell.SRBParameters.SRB_DATA_RATE_ENUM.SRB_DATA_RATE_13_6K));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cs.Commit(WCell.CSRABParameters.CS_DATA_RATE_ENUM.CS_DATA_RATE_64K));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, srb.Commit());
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cs.Commit());
+
+            Assert.Equal(new[] { "SetSRBDataRate(2)", "SetCSRABDataRate(1)" }, rnc.Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void PeerMessageAndDataRateReconfigurationReachTheRNC(bool bSeries)
+        {
+            AirAccessHSRNCAPI rnc;
+            var dls = Connect(bSeries, out rnc);
+            var peer = new WCell.InitiateSendPeerMessage(dls.SS.UMTS.WCDMA.Cell[0]);
+            var reconfigure = new WCell.InitiateReconfigureDataRate(dls.SS.UMTS.WCDMA.Cell[0]);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, peer.Invoke(RRCQ.LogicalChannel.LOG_CHAN_DL_DCCH, "2A 0c01"));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, reconfigure.Invoke(WCell.PSRABParameters.UL_DATA_RATE_ENUM.UL_DATA_RATE_HSUPA, WCell.PSRABParameters.DL_DATA_RATE_ENUM.DL_DATA_RATE_HSDPA));
+
+            Assert.Equal(new[] { "SendPeerMessage(1,2A-0C-01)", "ReconfigureDataRate(22,21)" }, rnc.Calls);
+        }
+
+        [Fact]
+        public void PeerMessage_MessageThatIsNotHexIsRefusedBeforeTheRNC()
+        {
+            AirAccessHSRNCAPI rnc;
+            var dls = Connect(false, out rnc);
+            var peer = new WCell.InitiateSendPeerMessage(dls.SS.UMTS.WCDMA.Cell[0]);
+
+            Assert.Throws<DLSError>(() => peer.Invoke(RRCQ.LogicalChannel.LOG_CHAN_DL_DCCH, "2X"));
             Assert.Empty(rnc.Calls);
         }
     }
