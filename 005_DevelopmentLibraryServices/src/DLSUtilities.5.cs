@@ -151,7 +151,7 @@ namespace DevelopmentLibraryServices
                     m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.IntegrityAlgorithm = (DevelopmentLibraryServices.SS.LTE.NAS.Security.LTENASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.NAS_Security.NAS_Integrity_Algorithm;
                     m_DLSRef.SS.LTE.NAS.ConfigureSecurityParameters.CipheringAlgorithm = (DevelopmentLibraryServices.SS.LTE.NAS.Security.LTENASSecurityAlgorithmEnum)ueCap.LTE.Security_Information.NAS_Security.NAS_Ciphering_Algorithm;
 
-                    m_DLSRef.SS.LTE.NAS.ConfigureAuthenticationParameters.AuthenticationAlgorithm = ueCap.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Algorithm;
+                    m_DLSRef.SS.LTE.NAS.ConfigureAuthenticationParameters.AuthenticationAlgorithm = (DevelopmentLibraryServices.SS.LTE.NAS.EnableAuthentication.LTENASAuthenticationAlgorithmEnum)ueCap.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Algorithm;
                     m_DLSRef.SS.LTE.NAS.ConfigureAuthenticationParameters.AuthenticationEnable = ueCap.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Enabled;
 
 
