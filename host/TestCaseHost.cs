@@ -22,6 +22,8 @@ namespace Host
         public static int Run(string[] args)
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
+            // The test manager runs in its install folder: the platform file names its calibration file from there.
+            Environment.CurrentDirectory = folder;
             if (args.Length > 0 && args[0] == "--edit")
                 return Edit(args);
 

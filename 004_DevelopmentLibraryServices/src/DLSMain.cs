@@ -68,6 +68,7 @@ namespace DevelopmentLibraryServices
             PLATFORM_8100_ASERIES,
             PLATFORM_C2K_Only,
             C8100_UMTSProxy,
+            PT_QCAT,
 
             C8100_B_SERIES = PLATFORM_8100_BSERIES,
             C8100_Q_SERIES = PLATFORM_8100_QSERIES,

@@ -757,7 +757,7 @@ namespace DLTestCase
                             UEU.LTE.Security_Information.NAS_Security.NAS_Security_Enabled);
 
             this.m_DevLibSvcsRef.SS.LTE.NAS.EnableAuthentication.Commit(UEU.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Enabled,
-                            UEU.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Algorithm);
+                            (DevelopmentLibraryServices.SS.LTE.NAS.EnableAuthentication.LTENASAuthenticationAlgorithmEnum)UEU.LTE.Security_Information.NAS_Authentication.NAS_Authentication_Algorithm);
 
 
 

@@ -75,7 +75,8 @@ namespace DevelopmentLibraryServices.Instruments
             // We need to put a check here to make sure that the tm3 is installed on the system. Whether the drivers are installed ... 
             //
 
-            if ((Directory.Exists("C:\\Program Files\\Miroria Communications\\Test Manager") ||
+            // The Test Manager folder is the one the libraries run from (they are installed beside it).
+            if ((Directory.Exists(AppDomain.CurrentDomain.BaseDirectory) ||
                 Directory.Exists("C:\\Program Files (x86)\\Miroria Communications\\Test Manager")) ||
 
                 (Directory.Exists("C:\\Program Files\\Miroria Communications\\UE AT Interface") ||
@@ -103,7 +104,7 @@ namespace DevelopmentLibraryServices.Instruments
             //
             // We need to put a check here to make sure that the TM3 is installed on the system. Whether the drivers are installed ... 
             //
-            if ((Directory.Exists("C:\\Program Files\\Miroria Communications\\Test Manager") ||
+            if ((Directory.Exists(AppDomain.CurrentDomain.BaseDirectory) ||
                 Directory.Exists("C:\\Program Files (x86)\\Miroria Communications\\Test Manager")) &&
 
                 (Directory.Exists("C:\\Program Files\\Miroria Communications\\Miroria Script Control") ||
@@ -129,7 +130,7 @@ namespace DevelopmentLibraryServices.Instruments
             // We need to put a check here to make sure that the tm3 is installed on the system. Whether the drivers are installed ... 
             //
 
-            if ((Directory.Exists("C:\\Program Files\\Miroria Communications\\Test Manager") ||
+            if ((Directory.Exists(AppDomain.CurrentDomain.BaseDirectory) ||
                 Directory.Exists("C:\\Program Files (x86)\\Miroria Communications\\Test Manager")) ||
 
                 (Directory.Exists("C:\\Program Files\\Miroria Communications\\UE ADB Interface") ||

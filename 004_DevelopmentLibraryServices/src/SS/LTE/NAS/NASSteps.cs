@@ -182,6 +182,16 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
         public string RAND { get; set; }
         public string SecretKey { get; set; }
         public string SQN { get; set; }
+
+        public DLSResultEnum Commit(string SecretKey, string RAND, string OPVar, string SQN, string AMF)
+        {
+            this.SecretKey = SecretKey;
+            this.RAND = RAND;
+            this.OPVar = OPVar;
+            this.SQN = SQN;
+            this.AMF = AMF;
+            return Commit();
+        }
     }
 
     /// <summary>
@@ -235,7 +245,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
     }
 
     /// <summary>
-    /// Older name of ConfigureAuthenticationParameters, which holds its behaviour; no settings of its own.
+    /// Older name of ConfigureAuthenticationParameters, which holds its behaviour: the NAS authentication settings the UE file gives (enabled, algorithm).
     /// </summary>
     [Serializable]
     [ComVisible(true)]
@@ -245,10 +255,26 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
         [NonSerialized]
         internal NAS NASRef;
 
+        public enum LTENASAuthenticationAlgorithmEnum
+        {
+            MileNage,
+            TestSIM
+        }
+
         public EnableAuthentication(NAS instance)
         {
             NASRef = instance;
             InitializeVars();
+        }
+
+        public bool AuthenticationEnable { get; set; }
+        public LTENASAuthenticationAlgorithmEnum AuthenticationAlgorithm { get; set; }
+
+        public DLSResultEnum Commit(bool AuthenticationEnable, LTENASAuthenticationAlgorithmEnum AuthenticationAlgorithm)
+        {
+            this.AuthenticationEnable = AuthenticationEnable;
+            this.AuthenticationAlgorithm = AuthenticationAlgorithm;
+            return Commit();
         }
     }
 }
