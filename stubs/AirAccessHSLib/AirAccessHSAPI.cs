@@ -49,7 +49,7 @@ namespace AirAccessHSLib
     /// <summary>The RNCs, numbered from 1.</summary>
     public partial class IAirAccessHSRNCCollection
     {
-        readonly List<IAirAccessHSRNCAPI> items = new List<IAirAccessHSRNCAPI> { new IAirAccessHSRNCAPI() };
+        readonly List<IAirAccessHSRNCAPI> items = new List<IAirAccessHSRNCAPI> { new AirAccessHSRNCAPIClass() };
         public IAirAccessHSRNCAPI this[int index] { get { return items[index - 1]; } }
         public int Count { get { return items.Count; } }
     }

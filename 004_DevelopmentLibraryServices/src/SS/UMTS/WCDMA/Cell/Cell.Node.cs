@@ -21,6 +21,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         private ConfigureDPCHGains m_ConfigureDPCHGains;
         private ConfigureCommonPhysicalChannelGains m_ConfigureCommonPhysicalChannelGains;
 
+        // MAC and RLC layers
+        private MAC m_MAC;
+        private RLC m_RLC;
+
         public Cell(WCDMA instance, int index)
         {
             WCDMARef = instance;
@@ -34,6 +38,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             m_DPCHGains = m_ConfigureDPCHGains;
             m_ConfigureCommonPhysicalChannelGains = new ConfigureCommonPhysicalChannelGains(this);
             m_PHY = new PHY(this);
+
+            // MAC and RLC layers
+            m_MAC = new MAC(this);
+            m_RLC = new RLC(this);
         }
 
         internal int GetAANodeBIndex()
@@ -58,5 +66,12 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
         [Element(3)]
         public PHY PHY { get { return m_PHY; } }
+
+        // MAC and RLC layers
+        [Element(4)]
+        public MAC MAC { get { return m_MAC; } }
+
+        [Element(5)]
+        public RLC RLC { get { return m_RLC; } }
     }
 }

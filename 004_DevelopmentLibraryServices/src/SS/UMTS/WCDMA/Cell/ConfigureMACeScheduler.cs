@@ -492,7 +492,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 IAirAccessHSRNCAPI TempRNCHandle = (IAirAccessHSRNCAPI)Handle.RNC;
                 int NodeBIndex = CellRef.GetAANodeBIndex();
 
-                DLSLogging.DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "NodeBIndex is " + NodeBIndex);
+                DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "NodeBIndex is " + NodeBIndex);
 
                 // Only this group is blocked by an active call; feedback and UE parameter groups
                 // are still sent during a call.
@@ -509,7 +509,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                         throw new DLSError("Active Data Call found. No call may be active while setting the MACe Scheduler Mode.");
                     }
 
-                    DLSLogging.DLSLogging.InstrumentTrace("AAHS.CN.RNC[1].NodeB[" + NodeBIndex.ToString() + "].SetEDCHParams", m_EDCHChannelizationCode, m_EDCHTTI, m_MACePDUSize);
+                    DLSLogging.InstrumentTrace("AAHS.CN.RNC[1].NodeB[" + NodeBIndex.ToString() + "].SetEDCHParams", m_EDCHChannelizationCode, m_EDCHTTI, m_MACePDUSize);
                     // The PDU size enum values are the sizes in bits, so the cast passes 336 or
                     // 656 directly.
                     TempRNCHandle.NodeB[NodeBIndex].SetEDCHParams(m_EDCHChannelizationCode, m_EDCHTTI, (int)m_MACePDUSize);
@@ -520,7 +520,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
                 if (m_MACeFeedbackParams_IsDirty)
                 {
-                    DLSLogging.DLSLogging.InstrumentTrace("AAHS.CN.RNC[1].NodeB[" + NodeBIndex.ToString() + "].SetMACeFeedbackParams", m_HappyBitDelay, m_SchedInfoPO);
+                    DLSLogging.InstrumentTrace("AAHS.CN.RNC[1].NodeB[" + NodeBIndex.ToString() + "].SetMACeFeedbackParams", m_HappyBitDelay, m_SchedInfoPO);
                     // Argument order is offset then delay here, the reverse of the trace line
                     // above.
                     TempRNCHandle.NodeB[NodeBIndex].SetMACeFeedbackParams(m_SchedInfoPO, m_HappyBitDelay);
@@ -533,8 +533,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
                     MACeParams.two_step_index_threshold = m_TwoStepIndThreshold;
                     MACeParams.three_step_index_threshold = m_ThreeStepIndThreshold;
-                    MACeParams.pl_non_max = m_PunctureLimit;
-                    MACeParams.si_periodicity = m_PeriodicitySI;
+                    MACeParams.pl_non_max = (int)m_PunctureLimit;
+                    MACeParams.si_periodicity = (int)m_PeriodicitySI;
 
                     //Convert the structure to byte array
                     byte[] buffer1 = new byte[Marshal.SizeOf(MACeParams)];
@@ -555,7 +555,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                     // then the packed structure bytes.
                     object[] parameters = new object[] { AddChanges, parameter };
 
-                    DLSLogging.DLSLogging.InstrumentTrace("AAHS.CN.RNC[1].NodeB[" + NodeBIndex.ToString() + "].SetMACeParams", m_TwoStepIndThreshold, m_ThreeStepIndThreshold, m_PunctureLimit, m_PeriodicitySI);
+                    DLSLogging.InstrumentTrace("AAHS.CN.RNC[1].NodeB[" + NodeBIndex.ToString() + "].SetMACeParams", m_TwoStepIndThreshold, m_ThreeStepIndThreshold, m_PunctureLimit, m_PeriodicitySI);
                     TempRNCHandle.NodeB[NodeBIndex].SetMACeParams(parameters);
                     m_MACeUEParams_IsDirty = false;
                 }

@@ -18,6 +18,15 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         private RFChannel m_RFChannel;
         private TxRxPower m_TxRxPower;
 
+        private Common m_Common;
+        private DummyHSDSCHUsers m_DummyHSDSCHUsers;
+        private EnableCell m_EnableCell;
+        private FDPCHGains m_FDPCHGains;
+        private FDPCHChannelizationCodes m_FDPCHChannelizationCodes;
+        private OCNSConfiguration m_OCNSConfiguration;
+        private PowerControlParams m_PowerControlParams;
+        private DTXDRXParameters m_DTXDRXParameters;
+
         public PHY(Cell instance)
         {
             CellRef = instance;
@@ -28,6 +37,15 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         {
             m_RFChannel = new RFChannel(CellRef);
             m_TxRxPower = new TxRxPower(CellRef);
+
+            m_Common = new Common(CellRef);
+            m_DummyHSDSCHUsers = new DummyHSDSCHUsers(CellRef);
+            m_EnableCell = new EnableCell(CellRef);
+            m_FDPCHGains = new FDPCHGains(CellRef);
+            m_FDPCHChannelizationCodes = new FDPCHChannelizationCodes(CellRef);
+            m_OCNSConfiguration = new OCNSConfiguration(CellRef);
+            m_PowerControlParams = new PowerControlParams(CellRef);
+            m_DTXDRXParameters = new DTXDRXParameters(CellRef);
         }
 
         [Element(1)]
@@ -40,5 +58,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
         public DPCHGains DPCHGains { get { return CellRef.DPCHGains; } }
         public CommonPhysicalChannelGain CommonPhysicalChannelGain { get { return CellRef.CommonPhysicalChannelGain; } }
+
+        public Common Common { get { return m_Common; } }
+        public DummyHSDSCHUsers DummyHSDSCHUsers { get { return m_DummyHSDSCHUsers; } }
+        public EnableCell EnableCell { get { return m_EnableCell; } }
+        public FDPCHGains FDPCHGains { get { return m_FDPCHGains; } }
+        public FDPCHChannelizationCodes FDPCHChannelizationCodes { get { return m_FDPCHChannelizationCodes; } }
+        public OCNSConfiguration OCNSConfiguration { get { return m_OCNSConfiguration; } }
+        public PowerControlParams PowerControlParams { get { return m_PowerControlParams; } }
+        public DTXDRXParameters DTXDRXParameters { get { return m_DTXDRXParameters; } }
     }
 }

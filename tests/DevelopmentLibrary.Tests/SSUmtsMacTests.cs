@@ -1,0 +1,102 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using AirAccessHSLib;
+using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.Instruments;
+using DevelopmentLibraryServices.Platforms;
+using eAirAccess.API;
+using Xunit;
+using WCell = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
+
+namespace DevelopmentLibrary.Tests
+{
+    /// <summary>The WCDMA cell's MAC steps as DLSMain.SS.UMTS.WCDMA.Cell[i].MAC hands them out.</summary>
+    public class SSUmtsMacTests
+    {
+        /// <summary>A DLS whose UMTS emulator is the E2010's UTRAN (B series) or the SR3420 (Q series); returns NodeB nodeB.</summary>
+        static DLSMain Connect(bool bSeries, int nodeB, out IAirAccessHSNodeBAPI node, out IAirAccessHSAPI sr3420)
+        {
+            var dls = new DLSMain();
+            var platform = new CTestPlatform(dls);
+            dls.SelectedPlatform = platform;
+            sr3420 = null;
+            if (bSeries)
+            {
+                var e2010 = new eAirAccessAPI();
+                var eAA = new CeAirAccess(CeAirAccess.TechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA, dls) { m_eAAObj = e2010 };
+                GC.SuppressFinalize(eAA); // its finalizer pumps messages for 15 s
+                var instruments = (Hashtable)typeof(BasePlatform).GetField("m_Instruments", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(platform);
+                instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR] = eAA;
+                dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+                dls.m_AAHSWrapper = new AAHSWrapper(e2010) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
+                node = e2010.UTRAN.RNC[1].NodeB[nodeB];
+            }
+            else
+            {
+                var aahs = new AirAccessHSAPIClass();
+                sr3420 = aahs;
+                dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_QSERIES;
+                dls.m_AAHSWrapper = new AAHSWrapper(aahs) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.AAHS };
+                node = sr3420.CN.RNC[1].NodeB[nodeB];
+            }
+            return dls;
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void MACeScheduler_UEParametersReachTheNodeBAsOnePackedStructure(bool bSeries)
+        {
+            IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
+            var dls = Connect(bSeries, 2, out nodeB, out sr3420);
+            var mace = dls.SS.UMTS.WCDMA.Cell[3].MAC.ConfigureMACeScheduler;
+            mace.Commit();
+            nodeB.Calls.Clear();
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, mace.Commit(2, 3, WCell.ConfigureMACeScheduler.PunctureLimitEnum.PUNCTURE_LIMIT_0P48,
+                                                                 WCell.ConfigureMACeScheduler.PeriodicitySIEnum.SI_10_MS));
+
+            Assert.Equal(new[] { "SetMACeParams(1,02-00-00-00-03-00-00-00-02-00-00-00-02-00-00-00)" }, nodeB.Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void MAChsScheduler_ParametersThenModeReachTheNodeB(bool bSeries)
+        {
+            IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
+            var dls = Connect(bSeries, 1, out nodeB, out sr3420);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.Cell[1].MAC.MAChsScheduler.Commit(WCell.MAChsScheduler.MAChsSchedulerModeEnum.MACHS_SCHED_ALGO_RIGID));
+
+            Assert.Equal(new[] { "SetMAChsSchedulerParams(0,1,6)", "SetMAChsSchedulerMode(1)" }, nodeB.Calls);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void MACehs_EntityReachesTheNodeBOfTheCell(bool bSeries)
+        {
+            IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
+            var dls = Connect(bSeries, 2, out nodeB, out sr3420);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.Cell[2].MAC.ConfigureMACehsBehavior.Commit(WCell.MACehsConfiguration.MACehsConfigEnum.MACEHS_CONFIG_MACEHS_64QAM));
+
+            Assert.Equal(new[] { "SetMACehsConfiguration(3)" }, nodeB.Calls);
+        }
+
+        [Fact]
+        public void MACehs_RefusedWhileAVoiceCallIsUp()
+        {
+            IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
+            var dls = Connect(false, 1, out nodeB, out sr3420);
+            sr3420.CallState = AAHS_CALL_STATE_ENUM.AAHS_CALL_STATE_CONNECTED;
+            sr3420.CallType = AAHS_CALL_TYPES_ENUM.AAHS_CALL_TYPES_12_2KBPS;
+
+            Assert.Throws<DLSError>(() => dls.SS.UMTS.WCDMA.Cell[0].MAC.MACehsConfiguration.Commit());
+
+            Assert.Empty(nodeB.Calls);
+        }
+    }
+}
