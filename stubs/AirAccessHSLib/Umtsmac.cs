@@ -1,6 +1,6 @@
 // Stand-in for the SR3420 network emulator's COM API (AirAccessHSLib interop): the members the
 // WCDMA cell's HSPA channelisation codes, MAC-hs/MAC-e scheduler, MAC-ehs entity and RRC release
-// steps and the MAC-e statistics reach. Calls are kept in order in the node's Calls; getters
+// steps reach. Calls are kept in order in the node's Calls; getters
 // return only what was set.
 using System;
 
@@ -31,20 +31,6 @@ namespace AirAccessHSLib
         public void SetHSDSCHChannelParams(int maxNumHSPDSCHCodes, int value) { Calls.Record("SetHSDSCHChannelParams", maxNumHSPDSCHCodes, value); }
         public void SetHSSCCHChannelParams(int numCodes, int code1, int code2, int code3, int code4) { Calls.Record("SetHSSCCHChannelParams", numCodes, code1, code2, code3, code4); }
         public void SetPhysicalChannelChannelizationCode(AAHS_PHYSICAL_CHANNEL_ENUM channel, int code) { Calls.Record("SetPhysicalChannelChannelizationCode", (int)channel, code); }
-    }
-
-    public partial class AirAccessStats
-    {
-        public bool MACeCollecting;
-        /// <summary>What the device would measure while collecting; only a test sets it.</summary>
-        public double MACeAverageDataRate;
-        public void SetMACeStatistics(AAHS_STATS_OPERATION_ENUM operation, int value)
-        {
-            if (operation == AAHS_STATS_OPERATION_ENUM.AAHS_START_STATS_LOGGING || operation == AAHS_STATS_OPERATION_ENUM.AAHS_RESET_THEN_START_STATS_LOGGING) MACeCollecting = true;
-            if (operation == AAHS_STATS_OPERATION_ENUM.AAHS_STOP_STATS_LOGGING) MACeCollecting = false;
-            Calls.Record("SetMACeStatistics", operation, value);
-        }
-        public void GetMACeAverageDataRate(ref double rate) { rate = MACeAverageDataRate; }
     }
 
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]

@@ -6,7 +6,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {
     /// <summary>
     /// The RLC layer of one WCDMA cell (DLSMain.SS.UMTS.WCDMA.Cell[i].RLC): its acknowledged-mode
-    /// and ciphering parameters.
+    /// parameters.
     /// </summary>
     [Serializable]
     [ClassInterface(ClassInterfaceType.AutoDual)]
@@ -16,7 +16,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         internal Cell CellRef;
 
         private AMParameters m_AMParameters;
-        private ConfigureCipheringParameters m_ConfigureCipheringParameters;
 
         public RLC(Cell instance)
         {
@@ -27,15 +26,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         protected override void InitializeVars()
         {
             m_AMParameters = new AMParameters(CellRef);
-            m_ConfigureCipheringParameters = new ConfigureCipheringParameters(CellRef);
         }
 
         [Element(1)]
         public AMParameters AMParameters { get { return m_AMParameters; } }
-
-        [Element(2)]
-        public ConfigureCipheringParameters ConfigureCipheringParameters { get { return m_ConfigureCipheringParameters; } }
-        public CipheringParameters CipheringParameters { get { return m_ConfigureCipheringParameters; } }
     }
 
     /// <summary>
@@ -56,21 +50,4 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         }
     }
 
-    /// <summary>
-    /// The step for the ciphering parameters of the cell's RLC (RLC.CipheringParameters, shown as ConfigureCipheringParameters). No caller sets
-    /// a value on it, so it holds none to send and Commit commits only its elements.
-    /// </summary>
-    [Serializable]
-    [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
-    public class CipheringParameters : BaseConfigurationStep
-    {
-        [NonSerialized]
-        internal Cell CellRef = null;
-
-        public CipheringParameters(Cell instance)
-        {
-            CellRef = instance;
-            InitializeVars();
-        }
-    }
 }
