@@ -99,7 +99,7 @@ namespace eAirAccess.API
     public partial class UTRANNode
     {
         public AirAccessHSLib.IAirAccessHSRNCCollection RNC = new AirAccessHSLib.IAirAccessHSRNCCollection();
-        public object NAS = new object();
+        public UTRANNASNode NAS = new UTRANNASNode();
     }
     public partial class GERANNode
     {

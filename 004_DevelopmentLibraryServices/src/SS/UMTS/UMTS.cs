@@ -70,6 +70,8 @@ namespace DevelopmentLibraryServices.SS.UMTS
         private InitiateClearUERegistration m_InitiateClearUERegistration;
         internal BarredCellManager BarredCellManager;
 
+        private Registration m_Registration;
+
         public UMTS(DLSMain instance)
         {
             DLSRef = instance;
@@ -88,6 +90,8 @@ namespace DevelopmentLibraryServices.SS.UMTS
             m_GetActiveSet = new GetActiveSet(this);
             m_InitiateClearUERegistration = new InitiateClearUERegistration(DLSRef);
             BarredCellManager = new BarredCellManager(this);
+
+            m_Registration = new Registration(this);
         }
 
         [Element(1)]
@@ -114,6 +118,8 @@ namespace DevelopmentLibraryServices.SS.UMTS
 
         public InitiateClearUERegistration InitiateClearUERegistration { get { return m_InitiateClearUERegistration; } }
         public ClearUEInformation ClearUEInformation { get { return m_InitiateClearUERegistration; } }
+
+        public Registration Registration { get { return m_Registration; } }
 
         /// <summary>
         /// The radio access networks in use, as the emulator reports them (UTRAN in validation

@@ -21,6 +21,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         private bool m_IsIpV4;
         private ushort m_Port;
         private UInt32 m_SSRC;
+        private bool m_Success;
         #endregion
 
         #region Public Properties
@@ -171,15 +172,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
                     // left as they were.
                     m_Success = false;
                 }
-               
+                RetVal = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception e)
             {
-                DLSLogging.DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetImMgwInformation Exception :" + e.ToString());
+                DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetImMgwInformation Exception :" + e.ToString());
                 throw new DLSException(e);               
             }
-            // RetVal is never set to success, so callers must use Error or the properties rather
-            // than the return value.
+            // Success means the emulator answered; Error tells whether a gateway is registered.
             return RetVal;           
         }
        

@@ -32,6 +32,12 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private RemoveCellfromSoftHandover m_RemoveCellfromSoftHandover;
         private ConfigureMeasurementControl m_MeasurementControl;
 
+        // The core network settings the cells' NAS steps share; made before the cells, whose
+        // steps write their defaults into them.
+        internal CNDomainMgr CNDomainMgrRef;
+        internal CNMobilityMgr CNMobilityMgrRef;
+        internal CNModeMgr CNModeMgrRef;
+
         public WCDMA(UMTS instance)
         {
             UMTSRef = instance;
@@ -40,6 +46,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         protected override void InitializeVars()
         {
+            CNDomainMgrRef = new CNDomainMgr(this);
+            CNMobilityMgrRef = new CNMobilityMgr(this);
+            CNModeMgrRef = new CNModeMgr(this);
+
             m_Cell = new Cell.Cell[MAX_WCDMA_CELLS];
             for (int i = 0; i < MAX_WCDMA_CELLS; i++)
                 m_Cell[i] = new Cell.Cell(this, i);
