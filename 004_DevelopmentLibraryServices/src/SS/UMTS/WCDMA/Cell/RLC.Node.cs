@@ -6,7 +6,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {
     /// <summary>
     /// The RLC layer of one WCDMA cell (DLSMain.SS.UMTS.WCDMA.Cell[i].RLC): its acknowledged-mode
-    /// parameters.
+    /// and ciphering parameters.
     /// </summary>
     [Serializable]
     [ClassInterface(ClassInterfaceType.AutoDual)]
@@ -16,6 +16,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         internal Cell CellRef;
 
         private AMParameters m_AMParameters;
+        private ConfigureCipheringParameters m_ConfigureCipheringParameters;
 
         public RLC(Cell instance)
         {
@@ -26,10 +27,15 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         protected override void InitializeVars()
         {
             m_AMParameters = new AMParameters(CellRef);
+            m_ConfigureCipheringParameters = new ConfigureCipheringParameters(CellRef);
         }
 
         [Element(1)]
         public AMParameters AMParameters { get { return m_AMParameters; } }
+
+        [Element(2)]
+        public ConfigureCipheringParameters ConfigureCipheringParameters { get { return m_ConfigureCipheringParameters; } }
+        public CipheringParameters CipheringParameters { get { return m_ConfigureCipheringParameters; } }
     }
 
     /// <summary>
