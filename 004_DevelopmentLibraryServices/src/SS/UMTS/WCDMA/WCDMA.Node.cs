@@ -40,6 +40,12 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private InitiateTestModeCallRelease m_InitiateTestModeCallRelease;
         private QueryQoSIndicationIE m_QueryQoSIndicationIE;
 
+        // The core network settings the cells' NAS steps share; made before the cells, whose
+        // steps write their defaults into them.
+        internal CNDomainMgr CNDomainMgrRef;
+        internal CNMobilityMgr CNMobilityMgrRef;
+        internal CNModeMgr CNModeMgrRef;
+
         public WCDMA(UMTS instance)
         {
             UMTSRef = instance;
@@ -48,6 +54,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         protected override void InitializeVars()
         {
+            CNDomainMgrRef = new CNDomainMgr(this);
+            CNMobilityMgrRef = new CNMobilityMgr(this);
+            CNModeMgrRef = new CNModeMgr(this);
+
             m_Cell = new Cell.Cell[MAX_WCDMA_CELLS];
             for (int i = 0; i < MAX_WCDMA_CELLS; i++)
                 m_Cell[i] = new Cell.Cell(this, i);
