@@ -170,7 +170,7 @@ namespace AirAccessHSLib
         public byte[] byTxt;
         public int nTxtLen;
     }
-    public enum AAHS_RAB_ENTRY_ENUM { AAHS_RAB_ENTRY_1 }
+    public enum AAHS_RAB_ENTRY_ENUM { AAHS_RAB_ENTRY_1, AAHS_RAB_ENTRY_2 }
     public enum AAHS_RAB_TYPE_ENUM { AAHS_RAB_TYPE_MULTIPLE }
     public enum AAHS_TRAFFIC_CLASS_ENUM { AAHS_TRAFFIC_CLASS_BACKGROUND }
     public enum AAHS_SSD_TYPE_ENUM { AAHS_SSD_LOOPED_BACK }

@@ -164,5 +164,42 @@ namespace DevelopmentLibrary.Tests
             Assert.False(query.Error);
             Assert.Equal("t2", query.TimeStampAsString);
         }
+
+        [Fact]
+        public void GSMHandover_TheCallGoesToTheTargetBTS()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(true, out sr3420, out e2010);
+            var handover = dls.SS.UMTS.GSM.Initiate2GHardHandover;
+
+            // no call: no handover
+            Assert.Throws<DLSError>(() => handover.Invoke(DevelopmentLibraryServices.SS.UMTS.GSM.Initiate2GHardHandover.TARGET_GSM_CELL_ENUM.E2));
+
+            e2010.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn3G2GInDualMode;
+            e2010.GERAN.NEAPI.CallState = GERAN_CALL_STATE_ENUM.GERAN_CALL_STATE_CS_CONNECTED;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, handover.Invoke(DevelopmentLibraryServices.SS.UMTS.GSM.Initiate2GHardHandover.TARGET_GSM_CELL_ENUM.E2));
+
+            Assert.Equal(new[] { "HandoverToCell()" }, e2010.GERAN.NEAPI.BSC.BTS[2].Calls);
+        }
+
+        [Fact]
+        public void RREvents_TheHandoverEventsTheUTSReportsAreQueuedWhileLogging()
+        {
+            var dls = new DLSMain();
+            var queue = dls.SS.UMTS.GSM.RREventsQueue;
+            var handoverToUtran = new byte[] { 0, 0, 1, 0, 0x10, 0x27, 0, 0 }; // type 1, frame 10000
+            var report = Miroria.Interop.UTSInterface.WCDMANEInst.GERAN_RR_PROTOCOL_INFO;
+
+            Miroria.Interop.UTSInterface.WCDMANEInst.Report(report, DateTime.Now, handoverToUtran);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.StartLogging("tc"));
+            Miroria.Interop.UTSInterface.WCDMANEInst.Report(report, DateTime.Now, new object[] { 7, 1 }); // an RR message, not an RR event
+            Miroria.Interop.UTSInterface.WCDMANEInst.Report(report, DateTime.Now, handoverToUtran);
+
+            Assert.Equal(1, queue.Count("tc"));
+            var e = queue.Dequeue("tc");
+            Assert.Equal(DevelopmentLibraryServices.SS.UMTS.GSM.RREventsQueue.MessageType.HANDOVER_TO_UTRAN, e.messageType);
+            Assert.Equal(10000u, e.frameNumber);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.StopLogging("tc"));
+        }
     }
 }

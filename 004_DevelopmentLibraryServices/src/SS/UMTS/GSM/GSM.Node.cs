@@ -40,6 +40,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         private Initiate2GDataCallRelease m_Initiate2GDataCallRelease;
         private LogRRSignalingQueue m_LogRRSignalingQueue;
         private CallState m_CallState;
+        private LogRREventsQueue m_LogRREventsQueue;
+        private Initiate2GHardHandover m_Initiate2GHardHandover;
 
         public GSM(UMTS instance)
         {
@@ -56,6 +58,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
             m_Initiate2GDataCallRelease = new Initiate2GDataCallRelease(UMTSRef.DLSRef);
             m_LogRRSignalingQueue = new LogRRSignalingQueue(UMTSRef.DLSRef);
             m_CallState = new CallState(this);
+            m_LogRREventsQueue = new LogRREventsQueue(UMTSRef.DLSRef);
+            m_Initiate2GHardHandover = new Initiate2GHardHandover(this);
         }
 
         [Element(1)]
@@ -73,6 +77,12 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         public CallState CallState { get { return m_CallState; } }
 
         public Initiate2GDataCallRelease Initiate2GDataCallRelease { get { return m_Initiate2GDataCallRelease; } }
+
+        /// <summary>The GERAN RR handover events the UTS reports (one queue under both names).</summary>
+        public LogRREventsQueue LogRREventsQueue { get { return m_LogRREventsQueue; } }
+        public RREventsQueue RREventsQueue { get { return m_LogRREventsQueue; } }
+
+        public Initiate2GHardHandover Initiate2GHardHandover { get { return m_Initiate2GHardHandover; } }
 
         /// <summary>
         /// The bitmap form (UMTS_CELL_ID_BITMAP_ENUM) of a GERAN cell id: the GSM cells take the
