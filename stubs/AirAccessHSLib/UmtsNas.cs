@@ -1,6 +1,6 @@
 // Stand-in for the SR3420 network emulator's COM API (AirAccessHSLib interop): the members the SS
 // UMTS NAS steps call (cell PLMN and area codes, the core network's packet domain, mode of
-// operation and periodic update timers, GGSN addresses, GERAN NE timers and packet domain). Each
+// operation and periodic update timers, GGSN addresses, the SMS the network sends, GERAN NE timers and packet domain). Each
 // call is kept in its node's Calls, a setting in its field; nothing is answered that was not set.
 using System;
 using System.Collections.Generic;
@@ -31,6 +31,15 @@ namespace AirAccessHSLib
     {
         public void SetTimer(GERAN_TIMER_ENUM timer, int value) { Calls.Record("SetTimer", timer, value); }
         public void SetPacketDomainState(AAHS_BOOL_ENABLED_DISABLED state) { Calls.Record("SetPacketDomainState", state); }
+    }
+
+    public partial class IAirAccessHSAPI
+    {
+        /// <summary>The SMS the network sent the UE, as "InsertSMSMsg(domain,address,text)".</summary>
+        public void InsertSMSMsg(int domain, AAHS_STRUCT_SMS_MSG message)
+        {
+            UMTSCalls.Record("InsertSMSMsg", domain, System.Text.Encoding.ASCII.GetString(message.byAddr, 0, message.nAddrLen), System.Text.Encoding.ASCII.GetString(message.byTxt, 0, message.nTxtLen));
+        }
     }
 
     public enum AAHS_AREA_CODE_ENUM { AAHS_LAC, AAHS_RAC }

@@ -112,6 +112,47 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "SetNetworkOperationMode(0)" }, e2010.UTRAN.RNC[1].Calls);
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void AuthCipheringResponse_ARejectWithItsCauseReachesTheCell(bool bSeries)
+        {
+            eAirAccessAPI e2010; IAirAccessHSAPI sr3420;
+            var dls = Connect(bSeries, out e2010, out sr3420);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.Cell[1].NAS.ConfigureAuthCipheringResponse.Commit(
+                WCell.NAS.GMMCustomizeRequestResponseEnum.RSP_REJECT, WCell.NAS.GMMCustomizeRejectCauseEnum.MAC_FAILURE));
+
+            Assert.Equal(new[] { "SetAdversarialModeParams(02-03-02-02-14)" }, RNC(e2010, sr3420).NodeB[1].Cell[2].Calls);
+        }
+
+        [Fact]
+        public void NASRequests_AttachAndPDPActivationAnswersReachTheCellAsCustomizeViewsOfOneStep()
+        {
+            eAirAccessAPI e2010; IAirAccessHSAPI sr3420;
+            var dls = Connect(false, out e2010, out sr3420);
+            var nas = dls.SS.UMTS.WCDMA.Cell[0].NAS;
+            nas.CustomizeAttachRequest.Customization = WCell.NAS.GMMCustomizeRequestResponseEnum.RSP_IGNORE;
+
+            Assert.Equal(WCell.NAS.GMMCustomizeRequestResponseEnum.RSP_IGNORE, nas.ConfigureAttachRequest.Customization);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, nas.ConfigureAttachRequest.Commit());
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, nas.ConfigurePDPContextActRequest.Commit(WCell.NAS.GMMCustomizeRequestResponseEnum.RSP_REJECT, WCell.NAS.GMMCustomizeRejectCauseEnum.NET_FAILURE));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, nas.ConfigureAttachRequest.Commit());
+
+            Assert.Equal(new[] { "SetAdversarialModeParams(02-03-00-01-16)", "SetAdversarialModeParams(02-04-00-02-11)" }, sr3420.CN.RNC[1].NodeB[1].Cell[1].Calls);
+        }
+
+        [Fact]
+        public void PacketDomain_TheCellsDomainSettingReachesTheCoreNetwork()
+        {
+            eAirAccessAPI e2010; IAirAccessHSAPI sr3420;
+            var dls = Connect(true, out e2010, out sr3420);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.Cell[0].NAS.ConfigurePacketDomain.Commit(false));
+
+            Assert.Equal(new[] { "SetPacketDomainState(AAHS_DISABLED)" }, e2010.UTRAN.RNC[1].Calls);
+        }
+
         [Fact]
         public void TMSIReallocation_IsStartedOnTheE2010sUTRANNAS()
         {
@@ -207,6 +248,19 @@ namespace DevelopmentLibrary.Tests
 
             Assert.Equal(UMTS_CELL_MAP_ENUM.GSM_CELL2, dls.SS.UMTS.Registration.RegisteredCell);
             Assert.True((int)dls.SS.UMTS.Registration.RegisteredCell >= 65536);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void SMS_TheTextMessageReachesTheEmulatorWithItsDomainAndSender(bool bSeries)
+        {
+            eAirAccessAPI e2010; IAirAccessHSAPI sr3420;
+            var dls = Connect(bSeries, out e2010, out sr3420);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.NAS.InsertSMSMessage.Invoke(UNAS.InitiateInsertSMSTextMessage.AAHS_DOMAIN_ENUM.PS, "hello", "2222"));
+
+            Assert.Equal(new[] { "InsertSMSMsg(2,2222,hello)" }, bSeries ? (System.Collections.Generic.List<string>)e2010.UTRAN.NAS.Calls : sr3420.UMTSCalls);
         }
 
         [Fact]

@@ -17,6 +17,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         private GetEmergencySMSDetails m_GetEmergencySMSDetails;
         private NASQueue m_NASQueue;
         private GetNASMessageDecodeDetails m_GetNASMessageDecodeDetails;
+        private InitiateInsertSMSTextMessage m_InitiateInsertSMSTextMessage;
 
         public NAS(UMTS instance)
         {
@@ -29,6 +30,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
             m_GetEmergencySMSDetails = new GetEmergencySMSDetails(this);
             m_NASQueue = new NASQueue(UMTSRef.DLSRef);
             m_GetNASMessageDecodeDetails = new GetNASMessageDecodeDetails(this);
+            m_InitiateInsertSMSTextMessage = new InitiateInsertSMSTextMessage(this);
         }
 
         public GetEmergencySMSDetails GetEmergencySMSDetails { get { return m_GetEmergencySMSDetails; } }
@@ -38,5 +40,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         public NASQueue LogNASQueue { get { return m_NASQueue; } }
 
         public GetNASMessageDecodeDetails GetNASMessageDecodeDetails { get { return m_GetNASMessageDecodeDetails; } }
+
+        /// <summary>The downlink SMS step, the one NAS message the network inserts (under both names).</summary>
+        public InitiateInsertSMSTextMessage InsertSMSMessage { get { return m_InitiateInsertSMSTextMessage; } }
+        public InitiateInsertSMSTextMessage InsertNASMessage { get { return m_InitiateInsertSMSTextMessage; } }
     }
 }

@@ -25,6 +25,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         private MAC m_MAC;
         private RLC m_RLC;
 
+        // NAS
+        private NAS m_NAS;
+
         public Cell(WCDMA instance, int index)
         {
             WCDMARef = instance;
@@ -42,6 +45,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             // MAC and RLC layers
             m_MAC = new MAC(this);
             m_RLC = new RLC(this);
+
+            // NAS
+            m_NAS = new NAS(this);
         }
 
         internal int GetAANodeBIndex()
@@ -73,5 +79,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
         [Element(5)]
         public RLC RLC { get { return m_RLC; } }
+
+        // NAS
+        public NAS NAS { get { return m_NAS; } }
     }
 }
