@@ -98,5 +98,18 @@ namespace DevelopmentLibrary.Tests
 
             Assert.Empty(nodeB.Calls);
         }
+
+        [Fact]
+        public void FrameNumber_PastTheSFNCycleRollsOverIntoSystemTime()
+        {
+            IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
+            var dls = Connect(false, 1, out nodeB, out sr3420);
+            uint tick = 0, rollOver = 0;
+
+            dls.SS.UMTS.WCDMA.Cell[0].ConvertFNToSysTime(0, 4096 + 7, 0, ref tick, ref rollOver);
+
+            Assert.Equal(70u, tick);
+            Assert.Equal(1u, rollOver);
+        }
     }
 }

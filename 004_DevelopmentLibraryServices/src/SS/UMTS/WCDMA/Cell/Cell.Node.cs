@@ -44,6 +44,21 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             m_RLC = new RLC(this);
         }
 
+        /// <summary>The system frame number counts 10 ms radio frames from 0 to 4095, then wraps.</summary>
+        private const int SFN_CYCLE = 4096;
+        private const uint FRAME_MS = 10;
+
+        /// <summary>
+        /// The system time of frame StartFN of this cell: tick is the start of the frame in ms
+        /// within the SFN cycle, rollOver the number of whole SFN cycles before it. Uplink and
+        /// downlink frames (MsgDirection) share the frame numbering.
+        /// </summary>
+        public void ConvertFNToSysTime(int cellNo, int StartFN, int MsgDirection, ref uint tick, ref uint rollOver)
+        {
+            tick = (uint)(StartFN % SFN_CYCLE) * FRAME_MS;
+            rollOver = (uint)(StartFN / SFN_CYCLE);
+        }
+
         internal int GetAANodeBIndex()
         {
             return CellIndex / 2 + 1;
