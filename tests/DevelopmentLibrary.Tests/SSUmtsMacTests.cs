@@ -111,5 +111,53 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(70u, tick);
             Assert.Equal(1u, rollOver);
         }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void HSPACodes_ChannelisationCodesReachTheCell(bool bSeries)
+        {
+            IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
+            var dls = Connect(bSeries, 1, out nodeB, out sr3420);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.Cell[1].PHY.ConfigureHSPAChannelizationCodes.Commit(5, 2, new uint[] { 4, 5 }, null, 101, 203));
+
+            var calls = nodeB.Cell[2].Calls;
+            Assert.Equal(11, calls.Count);
+            Assert.Equal(new[] { "SetHSDSCHChannelParams(5,1)", "SetHSSCCHChannelParams(2,4,5,6,7)", "SetPhysicalChannelChannelizationCode(8,3)" }, calls.GetRange(0, 3));
+            Assert.Equal(new[] { "SetPhysicalChannelChannelizationCode(15,101)", "SetPhysicalChannelChannelizationCode(16,203)" }, calls.GetRange(9, 2));
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void BarredState_BarsTheCellInSIB3AndSIB4(bool bSeries)
+        {
+            IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
+            var dls = Connect(bSeries, 2, out nodeB, out sr3420);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.Cell[2].RRC.BarredState.Commit(true));
+
+            var calls = nodeB.Cell[1].Calls;
+            Assert.Equal(18, calls.Count);
+            Assert.Equal(new[] { "SetSIBIEContents(SIB3,cellBarredChoice,1,0)", "SetSIBIEContents(SIB4,cellBarredChoice,1,0)" }, calls.GetRange(0, 2));
+            Assert.Equal("SetSIBIEContents(SIB3,accessClassBarred,16,0)", calls[17]);
+            // the barred-cell bitmap (NodeB 2 cell 1 is bit 2) is the SR3420's own setting
+            if (!bSeries)
+                Assert.Equal(new[] { "SetInterferenceCellsStates(4)" }, sr3420.UMTSCalls);
+        }
+
+        [Fact]
+        public void RRCRelease_RefusedWhenTheUEIsIdle()
+        {
+            IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
+            var dls = Connect(false, 1, out nodeB, out sr3420);
+            var rnc = (AirAccessHSRNCAPI)sr3420.CN.RNC[1];
+            rnc.SetRRCState(AAHS_RRC_STATE_ENUM.AAHS_RRC_STATE_IDLE);
+
+            Assert.Equal(DLSResultEnum.DLS_ERROR, dls.SS.UMTS.WCDMA.Cell[0].RRC.InitiateRRCConnectionRelease.Invoke());
+
+            Assert.Equal(new[] { "SetRRCState(4)" }, rnc.Calls);
+        }
     }
 }

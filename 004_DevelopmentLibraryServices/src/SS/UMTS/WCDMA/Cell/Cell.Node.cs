@@ -21,7 +21,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         private ConfigureDPCHGains m_ConfigureDPCHGains;
         private ConfigureCommonPhysicalChannelGains m_ConfigureCommonPhysicalChannelGains;
 
-        // MAC and RLC layers
+        // RRC, MAC and RLC layers
+        private RRC m_RRC;
         private MAC m_MAC;
         private RLC m_RLC;
 
@@ -42,7 +43,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             m_ConfigureCommonPhysicalChannelGains = new ConfigureCommonPhysicalChannelGains(this);
             m_PHY = new PHY(this);
 
-            // MAC and RLC layers
+            // RRC, MAC and RLC layers
+            m_RRC = new RRC(this);
             m_MAC = new MAC(this);
             m_RLC = new RLC(this);
 
@@ -88,7 +90,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         [Element(3)]
         public PHY PHY { get { return m_PHY; } }
 
-        // MAC and RLC layers
+        // RRC, MAC and RLC layers
+        public RRC RRC { get { return m_RRC; } }
+
         [Element(4)]
         public MAC MAC { get { return m_MAC; } }
 

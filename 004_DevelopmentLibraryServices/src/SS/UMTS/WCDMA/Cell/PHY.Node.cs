@@ -25,6 +25,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         private FDPCHChannelizationCodes m_FDPCHChannelizationCodes;
         private OCNSConfiguration m_OCNSConfiguration;
         private PowerControlParams m_PowerControlParams;
+        private ConfigureHSPAChannelizationCodes m_HSPAChannelizationCodes;
         private DTXDRXParameters m_DTXDRXParameters;
 
         public PHY(Cell instance)
@@ -45,6 +46,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             m_FDPCHChannelizationCodes = new FDPCHChannelizationCodes(CellRef);
             m_OCNSConfiguration = new OCNSConfiguration(CellRef);
             m_PowerControlParams = new PowerControlParams(CellRef);
+            m_HSPAChannelizationCodes = new ConfigureHSPAChannelizationCodes(CellRef);
             m_DTXDRXParameters = new DTXDRXParameters(CellRef);
         }
 
@@ -66,6 +68,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         public FDPCHChannelizationCodes FDPCHChannelizationCodes { get { return m_FDPCHChannelizationCodes; } }
         public OCNSConfiguration OCNSConfiguration { get { return m_OCNSConfiguration; } }
         public PowerControlParams PowerControlParams { get { return m_PowerControlParams; } }
+        public HSPAChannelizationCodes HSPAChannelizationCodes { get { return m_HSPAChannelizationCodes; } }
+        public ConfigureHSPAChannelizationCodes ConfigureHSPAChannelizationCodes { get { return m_HSPAChannelizationCodes; } }
         public DTXDRXParameters DTXDRXParameters { get { return m_DTXDRXParameters; } }
     }
 }
