@@ -21,7 +21,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         private ConfigureDPCHGains m_ConfigureDPCHGains;
         private ConfigureCommonPhysicalChannelGains m_ConfigureCommonPhysicalChannelGains;
 
-        // MAC and RLC layers
+        // RRC, MAC and RLC layers
+        private RRC m_RRC;
         private MAC m_MAC;
         private RLC m_RLC;
 
@@ -42,12 +43,28 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             m_ConfigureCommonPhysicalChannelGains = new ConfigureCommonPhysicalChannelGains(this);
             m_PHY = new PHY(this);
 
-            // MAC and RLC layers
+            // RRC, MAC and RLC layers
+            m_RRC = new RRC(this);
             m_MAC = new MAC(this);
             m_RLC = new RLC(this);
 
             // NAS
             m_NAS = new NAS(this);
+        }
+
+        /// <summary>The system frame number counts 10 ms radio frames from 0 to 4095, then wraps.</summary>
+        private const int SFN_CYCLE = 4096;
+        private const uint FRAME_MS = 10;
+
+        /// <summary>
+        /// The system time of frame StartFN of this cell: tick is the start of the frame in ms
+        /// within the SFN cycle, rollOver the number of whole SFN cycles before it. Uplink and
+        /// downlink frames (MsgDirection) share the frame numbering.
+        /// </summary>
+        public void ConvertFNToSysTime(int cellNo, int StartFN, int MsgDirection, ref uint tick, ref uint rollOver)
+        {
+            tick = (uint)(StartFN % SFN_CYCLE) * FRAME_MS;
+            rollOver = (uint)(StartFN / SFN_CYCLE);
         }
 
         internal int GetAANodeBIndex()
@@ -73,7 +90,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         [Element(3)]
         public PHY PHY { get { return m_PHY; } }
 
-        // MAC and RLC layers
+        // RRC, MAC and RLC layers
+        public RRC RRC { get { return m_RRC; } }
+
         [Element(4)]
         public MAC MAC { get { return m_MAC; } }
 
