@@ -25,6 +25,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         private MAC m_MAC;
         private RLC m_RLC;
 
+        // NAS
+        private NAS m_NAS;
+
         public Cell(WCDMA instance, int index)
         {
             WCDMARef = instance;
@@ -42,6 +45,24 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             // MAC and RLC layers
             m_MAC = new MAC(this);
             m_RLC = new RLC(this);
+
+            // NAS
+            m_NAS = new NAS(this);
+        }
+
+        /// <summary>The system frame number counts 10 ms radio frames from 0 to 4095, then wraps.</summary>
+        private const int SFN_CYCLE = 4096;
+        private const uint FRAME_MS = 10;
+
+        /// <summary>
+        /// The system time of frame StartFN of this cell: tick is the start of the frame in ms
+        /// within the SFN cycle, rollOver the number of whole SFN cycles before it. Uplink and
+        /// downlink frames (MsgDirection) share the frame numbering.
+        /// </summary>
+        public void ConvertFNToSysTime(int cellNo, int StartFN, int MsgDirection, ref uint tick, ref uint rollOver)
+        {
+            tick = (uint)(StartFN % SFN_CYCLE) * FRAME_MS;
+            rollOver = (uint)(StartFN / SFN_CYCLE);
         }
 
         internal int GetAANodeBIndex()
@@ -73,5 +94,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
         [Element(5)]
         public RLC RLC { get { return m_RLC; } }
+
+        // NAS
+        public NAS NAS { get { return m_NAS; } }
     }
 }
