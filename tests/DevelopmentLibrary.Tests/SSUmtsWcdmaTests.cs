@@ -201,5 +201,92 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(10000u, e.frameNumber);
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.StopLogging("tc"));
         }
+    
+        static void ConnectedCall(IAirAccessHSAPI sr3420, eAirAccessAPI e2010, CallState.WCDMA_CALL_TYPE_ENUM type)
+        {
+            if (e2010 != null)
+            {
+                e2010.UTRAN.CallState = AAHS_CALL_STATE_ENUM.AAHS_CALL_STATE_CONNECTED;
+                e2010.UTRAN.CallType = (AAHS_CALL_TYPES_ENUM)type;
+            }
+            else
+            {
+                sr3420.CallState = AAHS_CALL_STATE_ENUM.AAHS_CALL_STATE_CONNECTED;
+                sr3420.CallType = (AAHS_CALL_TYPES_ENUM)type;
+            }
+        }
+
+        static IAirAccessHSCellAPI WCell(IAirAccessHSAPI sr3420, eAirAccessAPI e2010, int nodeB, int cell)
+        {
+            return (sr3420 != null ? sr3420.CN.RNC[1] : e2010.UTRAN.RNC[1]).NodeB[nodeB].Cell[cell];
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void HardHandover_TheTargetCellTakesTheActiveCall(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+            var handover = dls.SS.UMTS.WCDMA.Initiate3GHardHandover;
+            handover.TargetCellNum = Initiate3GHardHandover.TARGET_CELL_ENUM.NodeB2_Cell1;
+
+            // no call: no handover
+            Assert.Throws<DLSError>(() => handover.Invoke());
+
+            ConnectedCall(sr3420, e2010, CallState.WCDMA_CALL_TYPE_ENUM.VOICE_CALL_ACTIVE);
+            handover.RLCReset = true;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, handover.Invoke());
+
+            Assert.Equal(new[] { "AddCellToHandover(AAHS_HARD_HANDOVER_RLC_REESTABLISHMENT)" }, WCell(sr3420, e2010, 2, 1).Calls);
+        }
+
+        [Fact]
+        public void HSServingCellChange_TheBearerReconfigurationSwitchesToTheAlternatePSRAB()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            ConnectedCall(sr3420, e2010, CallState.WCDMA_CALL_TYPE_ENUM.DATA_CALL_ACTIVE);
+            var change = dls.SS.UMTS.WCDMA.Initiate3GHSServingCellChange;
+            change.DataRate = Initiate3GHSServingCellChange.DATARATE_ENUM.DATA_RATE_128K;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, change.Invoke(Initiate3GHSServingCellChange.TARGET_CELL_ENUM.Cell4, Initiate3GHSServingCellChange.PROCEDURE_ENUM.HSDPA_R99_Data_Radio_Bearer_Reconfig));
+            // back to HSDPA on the RAB entry now free
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, change.Invoke(Initiate3GHSServingCellChange.TARGET_CELL_ENUM.Cell1, Initiate3GHSServingCellChange.PROCEDURE_ENUM.R99_Data_HSDPA_Radio_Bearer_Reconfig));
+
+            Assert.Equal(new[] { "SetRABEntryParams(AAHS_RAB_ENTRY_2,AAHS_RAB_TYPE_MULTIPLE,AAHS_TRAFFIC_CLASS_BACKGROUND,AAHS_SSD_LOOPED_BACK,17,18)",
+                                 "SetRABEntryParams(AAHS_RAB_ENTRY_1,AAHS_RAB_TYPE_MULTIPLE,AAHS_TRAFFIC_CLASS_BACKGROUND,AAHS_SSD_LOOPED_BACK,17,21)" },
+                         ((AirAccessHSRNCAPI)sr3420.CN.RNC[1]).Calls);
+            Assert.Equal(new[] { "AddCellToHandover(AAHS_HARD_HANDOVER_ALT_PS_RAB)" }, WCell(sr3420, e2010, 2, 2).Calls);
+            Assert.Equal(new[] { "AddCellToHandover(AAHS_HARD_HANDOVER_ALT_PS_RAB)" }, WCell(sr3420, e2010, 1, 1).Calls);
+        }
+
+        [Fact]
+        public void InterRATHandover_TheGSMCallGoesToTheWCDMACell()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(true, out sr3420, out e2010);
+            e2010.NetworkConfiguration = eAirAccessInterfaces.eAANetworkConfigEnum.eOperatingIn3G2GInDualMode;
+            e2010.GERAN.NEAPI.CallState = GERAN_CALL_STATE_ENUM.GERAN_CALL_STATE_CS_CONNECTED;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.GSM.Initiate2Gto3GInterRATHandover.Invoke(DevelopmentLibraryServices.SS.UMTS.GSM.Initiate2Gto3GInterRATHandover.TARGET_CELL_ENUM.NodeB3_Cell1));
+
+            Assert.Equal(new[] { "AddCellToHandover(AAHS_IRAT_HANDOVER)" }, WCell(sr3420, e2010, 3, 1).Calls);
+        }
+
+        [Fact]
+        public void VoiceCallSetup_AnMTCallIsSetUpOnlyForAUERegisteredOnAWCDMACell()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var setup = dls.SS.UMTS.WCDMA.Initiate3GVoiceCallSetup;
+
+            Assert.Equal(DLSResultEnum.DLS_ERROR, setup.Invoke(EstablishCSCall.CALL_TYPE_ENUM.MT, DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell.DownlinkAudioMode.AudioModeEnum.SILENCE_FRAMES));
+
+            sr3420.UE.ActiveSet = 1;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, setup.Invoke(EstablishCSCall.CALL_TYPE_ENUM.MT, DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell.DownlinkAudioMode.AudioModeEnum.SILENCE_FRAMES));
+
+            Assert.Equal(new[] { "EstablishCall(AAHS_CALL_TYPE_MT)" }, sr3420.UMTSCalls);
+        }
     }
 }

@@ -42,6 +42,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         private CallState m_CallState;
         private LogRREventsQueue m_LogRREventsQueue;
         private Initiate2GHardHandover m_Initiate2GHardHandover;
+        private Initiate2Gto3GInterRATHandover m_Initiate2Gto3GInterRATHandover;
 
         public GSM(UMTS instance)
         {
@@ -60,6 +61,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
             m_CallState = new CallState(this);
             m_LogRREventsQueue = new LogRREventsQueue(UMTSRef.DLSRef);
             m_Initiate2GHardHandover = new Initiate2GHardHandover(this);
+            m_Initiate2Gto3GInterRATHandover = new Initiate2Gto3GInterRATHandover(this);
         }
 
         [Element(1)]
@@ -83,6 +85,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         public RREventsQueue RREventsQueue { get { return m_LogRREventsQueue; } }
 
         public Initiate2GHardHandover Initiate2GHardHandover { get { return m_Initiate2GHardHandover; } }
+
+        public Initiate2Gto3GInterRATHandover Initiate2Gto3GInterRATHandover { get { return m_Initiate2Gto3GInterRATHandover; } }
 
         /// <summary>
         /// The bitmap form (UMTS_CELL_ID_BITMAP_ENUM) of a GERAN cell id: the GSM cells take the

@@ -155,10 +155,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                     // Any other target falls back to a hard handover.
                     if (WCDMARef.ActiveSet.IsTargetCellInActiveSet)
                         WCDMARef.Cell[0].PerformHandover.Invoke((int)TargetCellNum,
-                            UMTS.WCDMA.Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HSDPA_HANDOVER_PCR);
+                            Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HSDPA_HANDOVER_PCR);
                     else
                         WCDMARef.Cell[0].PerformHandover.Invoke((int)TargetCellNum,
-                            UMTS.WCDMA.Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER);
+                            Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER);
 
                 }
                 //HSDPA_HSDPA_Active_Set_Update/HSDPA_HSDPA_Active_Set_Update_CMD
@@ -167,7 +167,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                     // Active set update is requested without first checking whether the target
                     // cell is in the active set.
                     WCDMARef.Cell[0].PerformHandover.Invoke((int)TargetCellNum,
-                            UMTS.WCDMA.Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HSDPA_HANDOVER_ASU);
+                            Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HSDPA_HANDOVER_ASU);
                 }
                 //HSDPA_R99_Data_Radio_Bearer_Reconfig/HSDPA_R99_Data_Radio_Bearer_Reconfig_CMD
                 //R99_Data_HSDPA_Radio_Bearer_Reconfig/R99_Data_HSDPA_Radio_Bearer_Reconfig_CMD
@@ -176,16 +176,16 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                     // The cast converts the local DataRate value into PerformHandover's data rate
                     // enum.
                     WCDMARef.Cell[0].PerformHandover.Invoke((int)TargetCellNum,
-                        UMTS.WCDMA.Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER_ALT_PS_RAB,
-                        (UMTS.WCDMA.Cell.PerformHandover.DATA_RATE_ENUM)DataRate);
+                        Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER_ALT_PS_RAB,
+                        (Cell.PerformHandover.DATA_RATE_ENUM)DataRate);
                 }
                 else
                 {
                     // This branch covers R99_Data_HSDPA_Radio_Bearer_Reconfig and always moves to
                     // HSDPA, ignoring DataRate.
                     WCDMARef.Cell[0].PerformHandover.Invoke((int)TargetCellNum,
-                            UMTS.WCDMA.Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER_ALT_PS_RAB,
-                            UMTS.WCDMA.Cell.PerformHandover.DATA_RATE_ENUM.DATA_RATE_HSDPA);
+                            Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER_ALT_PS_RAB,
+                            Cell.PerformHandover.DATA_RATE_ENUM.DATA_RATE_HSDPA);
                 }
                 // Success is returned whatever PerformHandover returns. Only an exception reports
                 // failure.

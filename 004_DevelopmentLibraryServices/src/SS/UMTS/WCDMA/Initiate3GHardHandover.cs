@@ -128,14 +128,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                     if (m_TargetDLDataRate == TARGET_DL_DATARATE_ENUM.No_Change)
                     {
                         if (!m_RLCReset)
-                            iRetVal = WCDMARef.Cell[0].PerformHandover.Invoke((int)m_TargetCellNum, UMTS.WCDMA.Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER);
+                            iRetVal = WCDMARef.Cell[0].PerformHandover.Invoke((int)m_TargetCellNum, Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER);
                         else
-                            iRetVal = WCDMARef.Cell[0].PerformHandover.Invoke((int)m_TargetCellNum, UMTS.WCDMA.Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER_RLC_REESTABLISHMENT);
+                            iRetVal = WCDMARef.Cell[0].PerformHandover.Invoke((int)m_TargetCellNum, Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER_RLC_REESTABLISHMENT);
 
                     }
                     else
                     {
-                        iRetVal = WCDMARef.Cell[0].PerformHandover.Invoke((int)m_TargetCellNum,UMTS.WCDMA.Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER_ALT_PS_RAB,DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell.PerformHandover.DATA_RATE_ENUM.DATA_RATE_HSDPA);
+                        iRetVal = WCDMARef.Cell[0].PerformHandover.Invoke((int)m_TargetCellNum,Cell.PerformHandover.EHANDOVER_TYPE.AAHS_HARD_HANDOVER_ALT_PS_RAB,DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell.PerformHandover.DATA_RATE_ENUM.DATA_RATE_HSDPA);
                     }
 
 				}

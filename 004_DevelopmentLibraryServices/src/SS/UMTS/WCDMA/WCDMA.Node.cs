@@ -19,6 +19,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         private Cell.Cell[] m_Cell;
         internal MAChsPDUSizeProcessor MAChsPDUSizeProcessorRef;
+        internal AlternatePSRAB AlternatePSRABRef;
         private RadioBearerTestMode m_RadioBearerTestMode;
         private InitiateEnableCompressedMode m_InitiateEnableCompressedMode;
         private ConfigureUTRANDRXCycleLength m_ConfigureUTRANDRXCycleLength;
@@ -39,6 +40,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private Initiate3GVoiceCallRelease m_Initiate3GVoiceCallRelease;
         private InitiateTestModeCallRelease m_InitiateTestModeCallRelease;
         private QueryQoSIndicationIE m_QueryQoSIndicationIE;
+        private Initiate3GVoiceCallSetup m_Initiate3GVoiceCallSetup;
+        private Initiate3GHardHandover m_Initiate3GHardHandover;
+        private Initiate3GHSServingCellChange m_Initiate3GHSServingCellChange;
 
         // The core network settings the cells' NAS steps share; made before the cells, whose
         // steps write their defaults into them.
@@ -62,6 +66,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             for (int i = 0; i < MAX_WCDMA_CELLS; i++)
                 m_Cell[i] = new Cell.Cell(this, i);
             MAChsPDUSizeProcessorRef = new MAChsPDUSizeProcessor(this);
+            AlternatePSRABRef = new AlternatePSRAB(this);
             m_RadioBearerTestMode = new RadioBearerTestMode(this);
             m_InitiateEnableCompressedMode = new InitiateEnableCompressedMode(this);
             m_ConfigureUTRANDRXCycleLength = new ConfigureUTRANDRXCycleLength(this);
@@ -82,6 +87,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_Initiate3GVoiceCallRelease = new Initiate3GVoiceCallRelease(UMTSRef.DLSRef);
             m_InitiateTestModeCallRelease = new InitiateTestModeCallRelease(this);
             m_QueryQoSIndicationIE = new QueryQoSIndicationIE(this);
+            m_Initiate3GVoiceCallSetup = new Initiate3GVoiceCallSetup(this);
+            m_Initiate3GHardHandover = new Initiate3GHardHandover(this);
+            m_Initiate3GHSServingCellChange = new Initiate3GHSServingCellChange(this);
         }
 
         [Element(1)]
@@ -148,5 +156,15 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         public ReleaseTestModeCall ReleaseTestModeCall { get { return m_InitiateTestModeCallRelease; } }
 
         public QueryQoSIndicationIE QueryQoSIndicationIE { get { return m_QueryQoSIndicationIE; } }
+
+        public Initiate3GVoiceCallSetup Initiate3GVoiceCallSetup { get { return m_Initiate3GVoiceCallSetup; } }
+        public EstablishCSCall EstablishCSCall { get { return m_Initiate3GVoiceCallSetup; } }
+
+        public Initiate3GHardHandover Initiate3GHardHandover { get { return m_Initiate3GHardHandover; } }
+
+        public Initiate3GHSServingCellChange Initiate3GHSServingCellChange { get { return m_Initiate3GHSServingCellChange; } }
+
+        /// <summary>The PS RAB parameters the RNC's RAB entry 1 is set from (those of the cells' RRC).</summary>
+        internal Cell.PSRABParameters PSRABParameterMgrRef { get { return m_Cell[0].RRC.PSRABParameters; } }
     }
 }

@@ -29,6 +29,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         // NAS
         private NAS m_NAS;
 
+        // handovers to this cell
+        private PerformHandover m_PerformHandover;
+        private PerformRemoveCellFromHandover m_PerformRemoveCellFromHandover;
+
         public Cell(WCDMA instance, int index)
         {
             WCDMARef = instance;
@@ -50,6 +54,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
             // NAS
             m_NAS = new NAS(this);
+
+            // handovers to this cell
+            m_PerformHandover = new PerformHandover(this);
+            m_PerformRemoveCellFromHandover = new PerformRemoveCellFromHandover(this);
         }
 
         /// <summary>The system frame number counts 10 ms radio frames from 0 to 4095, then wraps.</summary>
@@ -101,5 +109,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
         // NAS
         public NAS NAS { get { return m_NAS; } }
+
+        // handovers to this cell
+        internal PerformHandover PerformHandover { get { return m_PerformHandover; } }
+        internal PerformRemoveCellFromHandover PerformRemoveCellFromHandover { get { return m_PerformRemoveCellFromHandover; } }
     }
 }
