@@ -288,5 +288,31 @@ namespace DevelopmentLibrary.Tests
 
             Assert.Equal(new[] { "EstablishCall(AAHS_CALL_TYPE_MT)" }, sr3420.UMTSCalls);
         }
+    
+        [Fact]
+        public void HandoverDetails_AReconfigurationCompleteWithTheCellsInTheActiveSetIsASuccess()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            ConnectedCall(sr3420, e2010, CallState.WCDMA_CALL_TYPE_ENUM.VOICE_CALL_ACTIVE);
+            sr3420.UE.ActiveSet = 4;
+            var details = dls.SS.UMTS.WCDMA.GetHandoverDetails;
+            details.ActiveSetCells = new[] { HandoverDetails.WCDMA_Cells.NodeB2_Cell1 };
+
+            // the UE answers on the UL DCCH while the step waits for it
+            var ue = new System.Threading.Thread(() =>
+            {
+                System.Threading.Thread.Sleep(300);
+                Miroria.Interop.UTSInterface.WCDMANEInst.Report(Miroria.Interop.UTSInterface.WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now,
+                    new object[] { (int)RRCSignalingQueue.UL_DCCH_Message.UL_DCCH_PhysicalChannelReconfigurationComplete, 0, 1, 2, 1, 2, 0, (int)RRCSignalingQueue.LogicalChannel.LOG_CHAN_UL_DCCH, 100, 3, new byte[] { 1, 2, 3 } });
+            });
+            ue.Start();
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, details.Query());
+            ue.Join();
+
+            Assert.Equal(HandoverDetails.HOResult.HOResult_Success, details.HandoverResult);
+            Assert.False(details.Error);
+        }
     }
 }
