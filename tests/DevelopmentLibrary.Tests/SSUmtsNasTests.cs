@@ -142,6 +142,22 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "SetAdversarialModeParams(02-03-00-01-16)", "SetAdversarialModeParams(02-04-00-02-11)" }, sr3420.CN.RNC[1].NodeB[1].Cell[1].Calls);
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GSMNASRequests_TheAttachAnswerReachesTheBTSOfTheCell(bool bSeries)
+        {
+            eAirAccessAPI e2010; IAirAccessHSAPI sr3420;
+            var dls = Connect(bSeries, out e2010, out sr3420);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.GSM.Cell[1].NAS.ConfigureAttachRequest.Commit(
+                WCell.NAS.GMMCustomizeRequestResponseEnum.RSP_REJECT, WCell.NAS.GMMCustomizeRejectCauseEnum.GPRS_SERVICE_NOT_ALLOWED));
+
+            var bsc = bSeries ? e2010.GERAN.BSC : sr3420.GERANNE.BSC;
+            Assert.Equal(new[] { "SetAdversarialModeParams(02-03-01-02-07)" }, bsc.BTS[2].Calls);
+            Assert.Empty(bsc.BTS[1].Calls);
+        }
+
         [Fact]
         public void PacketDomain_TheCellsDomainSettingReachesTheCoreNetwork()
         {

@@ -29,6 +29,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
         private ConfigureGSMAMRFilePath m_ConfigureGSMAMRFilePath;
         private PerformHandOver m_PerformHandOver;
 
+        // NAS
+        private NAS m_NAS;
+
         public Cell(GSM instance, int index)
         {
             GSMRef = instance;
@@ -50,6 +53,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             m_ConfigureGSMAudioPlaybackStartStopParams = new ConfigureGSMAudioPlaybackStartStopParams(this);
             m_ConfigureGSMAMRFilePath = new ConfigureGSMAMRFilePath(this);
             m_PerformHandOver = new PerformHandOver(this);
+
+            // NAS
+            m_NAS = new NAS(this);
         }
 
         /// <summary>A full cell carries traffic; the other cells only broadcast.</summary>
@@ -98,5 +104,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 
         [Element(10)]
         public PHY PHY { get { return m_PHY; } }
+
+        // NAS
+        public NAS NAS { get { return m_NAS; } }
     }
 }
