@@ -159,5 +159,19 @@ namespace DevelopmentLibrary.Tests
 
             Assert.Equal(new[] { "SetRRCState(4)" }, rnc.Calls);
         }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void AttachIntegrity_RejectOfTheAttachReachesTheCell(bool bSeries)
+        {
+            IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
+            var dls = Connect(bSeries, 1, out nodeB, out sr3420);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.Cell[1].NAS.ConfigureAttachRequestIntegrityProtection.Commit(
+                WCell.NAS.GMMCustomizeRequestResponseEnum.RSP_REJECT, WCell.NAS.GMMCustomizeRejectCauseEnum.ILLEGAL_MS));
+
+            Assert.Equal(new[] { "SetAdversarialModeParams(02-03-05-02-03)" }, nodeB.Cell[2].Calls);
+        }
     }
 }
