@@ -100,7 +100,7 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
-        public void FrameNumber_PastTheSFNCycleRollsOverIntoSystemTime()
+        public void FrameNumber_PastTheFrameCycleRollsOverIntoSystemTime()
         {
             IAirAccessHSNodeBAPI nodeB; IAirAccessHSAPI sr3420;
             var dls = Connect(false, 1, out nodeB, out sr3420);
@@ -109,6 +109,12 @@ namespace DevelopmentLibrary.Tests
             dls.SS.UMTS.WCDMA.Cell[0].ConvertFNToSysTime(0, 4096 + 7, 0, ref tick, ref rollOver);
 
             Assert.Equal(70u, tick);
+            Assert.Equal(1u, rollOver);
+
+            // GSM: 26 TDMA frames take 120 ms; the hyperframe holds 2715648 frames
+            dls.SS.UMTS.GSM.Cell[0].ConvertFNToSysTime(0, 2715648 + 26, 0, ref tick, ref rollOver);
+
+            Assert.Equal(120u, tick);
             Assert.Equal(1u, rollOver);
         }
 

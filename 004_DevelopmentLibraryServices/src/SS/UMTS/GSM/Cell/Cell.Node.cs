@@ -66,6 +66,20 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
         }
         private bool? m_IsFullCell;
 
+        /// <summary>The TDMA frame number counts 120/26 ms frames through a hyperframe of 2715648, then wraps.</summary>
+        private const int HYPERFRAME = 2715648;
+
+        /// <summary>
+        /// The system time of frame StartFN of this cell: tick is the start of the frame in ms
+        /// within the hyperframe, rollOver the number of whole hyperframes before it. Uplink and
+        /// downlink frames (MsgDirection) share the frame numbering.
+        /// </summary>
+        public void ConvertFNToSysTime(int cellNo, int StartFN, int MsgDirection, ref uint tick, ref uint rollOver)
+        {
+            tick = (uint)((long)(StartFN % HYPERFRAME) * 120 / 26);
+            rollOver = (uint)(StartFN / HYPERFRAME);
+        }
+
         [Element(1)]
         public RR RR { get { return m_RR; } }
 
