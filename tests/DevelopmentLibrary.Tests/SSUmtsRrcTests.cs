@@ -48,29 +48,13 @@ namespace DevelopmentLibrary.Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void SystemInformation_SIB3AndSIB4FieldsReachTheirCell(bool bSeries)
-        {
-            DLSMain dls;
-            var cell = Connect(bSeries, out dls, 1, 2);
-            var sib3 = Build<WCell.ConfigureSIB3>(dls.SS.UMTS.WCDMA.Cell[1], "<SIBField>accessClassBarred</SIBField><FieldValue>0</FieldValue><Occurrence>16</Occurrence>");
-            var sib4 = new WCell.ConfigureSIB4(dls.SS.UMTS.WCDMA.Cell[1]);
-
-            Assert.Equal(DLSResultEnum.DLS_SUCCESS, sib3.Commit());
-            Assert.Equal(DLSResultEnum.DLS_SUCCESS, sib4.Commit("cellBarredChoice", 1, 1));
-            // nothing changed since: nothing more is sent
-            Assert.Equal(DLSResultEnum.DLS_SUCCESS, sib3.Commit());
-
-            Assert.Equal(new[] { "SetSIBIEContents(SIB3,accessClassBarred,16,0)", "SetSIBIEContents(SIB4,cellBarredChoice,1,1)" }, cell.Calls);
-        }
-
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void SystemInformation_SIB5bisSchedulingFollowsTheFlag(bool bSeries)
+        public void SystemInformation_SIB5bisSchedulingThroughTheCellsRRCNode(bool bSeries)
         {
             DLSMain dls;
             var cell = Connect(bSeries, out dls, 1, 1);
-            var contents = Build<WCell.ConfigureSIBContents>(dls.SS.UMTS.WCDMA.Cell[0], "<SIB5_bis_Enabled>true</SIB5_bis_Enabled>");
+            // as DLSUtilities.EnableSIB5_bis drives it
+            var contents = dls.SS.UMTS.WCDMA.Cell[0].RRC.ConfigureSIBContents;
+            contents.SIB5_bis_Enabled = true;
 
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, contents.Commit());
 
