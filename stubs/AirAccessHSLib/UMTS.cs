@@ -133,7 +133,7 @@ namespace AirAccessHSLib
     {
         public AAHSCallLog Calls = new AAHSCallLog();
         public void ClearUEInformation() { Calls.Record("ClearUEInformation"); }
-        public void SetDefaultCapability(UECategory category, int value) { Calls.Record("SetDefaultCapability", category, value); }
+        public void SetDefaultCapability(UECategory category, int value) { Calls.Record("SetDefaultCapability", category, value); DefaultCapability[category] = value; }
     }
 
     public enum AAHS_CELL_ID_BITMAP_ENUM { }

@@ -1,7 +1,8 @@
 // Stand-in for the SR3420 network emulator's COM API (AirAccessHSLib interop): the call control
 // (establish/release a call of a type, the call state of a NAS domain and call mark) and the RMC
-// and MAC-e statistics the SS UMTS WCDMA call, handover and statistics steps use. Each call is
-// recorded in the node's log; the state and the MAC-e rate are only what a test sets.
+// and MAC-e statistics the SS UMTS WCDMA call, handover and statistics steps use, and the UE's HSPA
+// categories and serving cells the HSPA queries read. Each call is recorded in the node's log; the
+// call state, the MAC-e rate and the HSPA serving cells are only what a test sets.
 using System;
 
 namespace AirAccessHSLib
@@ -52,4 +53,16 @@ namespace AirAccessHSLib
         public void DeleteCellFromHandover(AAHS_HANDOVER_TYPE_ENUM type) { ((IAirAccessHSCellAPI)this).DeleteCellFromHandover(type); }
     }
     public partial class IAirAccessHSCellAPI : AirAccessHSCellAPIClass { }
+
+    /// <summary>
+    /// The UE's default HSPA capabilities (kept as set; 0 until set), and the cells (cell bits)
+    /// serving its HSDPA and HSUPA channels, which only a test sets (none until then).
+    /// </summary>
+    public partial class AirAccessHSUEAPI
+    {
+        public System.Collections.Generic.Dictionary<UECategory, int> DefaultCapability = new System.Collections.Generic.Dictionary<UECategory, int>();
+        public int GetDefaultCapability(UECategory category) { int value; DefaultCapability.TryGetValue(category, out value); return value; }
+        public int HsdpaActiveCell, HsupaActiveCell;
+        public void GetHspaActiveCells(ref int hsdpa, ref int hsupa) { hsdpa = HsdpaActiveCell; hsupa = HsupaActiveCell; }
+    }
 }

@@ -314,5 +314,40 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(HandoverDetails.HOResult.HOResult_Success, details.HandoverResult);
             Assert.False(details.Error);
         }
+    
+        [Fact]
+        public void HSPA_TheTestManagerReadsTheCategoriesSetAndTheServingCellsOfTheUE()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var utilities = new DLSUtilities(dls);
+            var capability = dls.SS.UMTS.ConfigureUEDefaultCapability;
+            capability.Category = DevelopmentLibraryServices.SS.UMTS.ConfigureUEDefaultCapability.CategoryEnum.DLS_UE_DEFAULT_CAPABILITY_HSDSCH_CATEGORY;
+            capability.CategoryValue = 10;
+            capability.Commit();
+            sr3420.UE.HsdpaActiveCell = 4;
+            sr3420.UE.HsupaActiveCell = 1;
+            int hsdpa, hsupa;
+
+            utilities.GetHspaCategories(out hsdpa, out hsupa);
+            Assert.Equal(10, hsdpa);
+            Assert.Equal(0, hsupa);
+
+            utilities.GetHspaActiveCells(out hsdpa, out hsupa);
+            Assert.Equal(4, hsdpa);
+            Assert.Equal(1, hsupa);
+        }
+
+        [Fact]
+        public void InactiveRAB_TheTestManagerCopiesTheRatesInUseToTheOtherRABEntry()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.Pass, new DLSUtilities(dls).ConfigureInactiveRAB());
+
+            Assert.Equal(new[] { "SetRABEntryParams(AAHS_RAB_ENTRY_2,AAHS_RAB_TYPE_MULTIPLE,AAHS_TRAFFIC_CLASS_BACKGROUND,AAHS_SSD_LOOPED_BACK,17,20)" },
+                         ((AirAccessHSRNCAPI)sr3420.CN.RNC[1]).Calls);
+        }
     }
 }

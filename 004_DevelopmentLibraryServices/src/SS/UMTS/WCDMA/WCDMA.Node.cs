@@ -43,6 +43,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private Initiate3GVoiceCallSetup m_Initiate3GVoiceCallSetup;
         private Initiate3GHardHandover m_Initiate3GHardHandover;
         private Initiate3GHSServingCellChange m_Initiate3GHSServingCellChange;
+        private HspaCategory m_HspaCategory;
+        private HspaActiveCell m_HspaActiveCell;
+        private SetupDTXDRX m_SetupDTXDRX;
+        private ConfigureSCRITransitionParameters m_ConfigureSCRITransitionParameters;
+        private ConfigureCNDRXCycleLength m_ConfigureCNDRXCycleLength;
 
         // The core network settings the cells' NAS steps share; made before the cells, whose
         // steps write their defaults into them.
@@ -90,6 +95,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_Initiate3GVoiceCallSetup = new Initiate3GVoiceCallSetup(this);
             m_Initiate3GHardHandover = new Initiate3GHardHandover(this);
             m_Initiate3GHSServingCellChange = new Initiate3GHSServingCellChange(this);
+            m_HspaCategory = new HspaCategory(this);
+            m_HspaActiveCell = new HspaActiveCell(this);
+            m_SetupDTXDRX = new SetupDTXDRX(this);
+            m_ConfigureSCRITransitionParameters = new ConfigureSCRITransitionParameters(this);
+            m_ConfigureCNDRXCycleLength = new ConfigureCNDRXCycleLength(this);
         }
 
         [Element(1)]
@@ -163,6 +173,16 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         public Initiate3GHardHandover Initiate3GHardHandover { get { return m_Initiate3GHardHandover; } }
 
         public Initiate3GHSServingCellChange Initiate3GHSServingCellChange { get { return m_Initiate3GHSServingCellChange; } }
+
+        public HspaCategory HspaCategory { get { return m_HspaCategory; } }
+
+        public HspaActiveCell HspaActiveCell { get { return m_HspaActiveCell; } }
+
+        public SetupDTXDRX SetupDTXDRX { get { return m_SetupDTXDRX; } }
+
+        public ConfigureSCRITransitionParameters ConfigureSCRITransitionParameters { get { return m_ConfigureSCRITransitionParameters; } }
+
+        public ConfigureCNDRXCycleLength ConfigureCNDRXCycleLength { get { return m_ConfigureCNDRXCycleLength; } }
 
         /// <summary>The PS RAB parameters the RNC's RAB entry 1 is set from (those of the cells' RRC).</summary>
         internal Cell.PSRABParameters PSRABParameterMgrRef { get { return m_Cell[0].RRC.PSRABParameters; } }
