@@ -13,6 +13,7 @@ namespace AirAccessHSLib
     {
         public void EstablishCall(AAHS_CALL_TYPE_ENUM callType) { UMTSCalls.Record("EstablishCall", callType); }
         public void ReleaseCall(AAHS_CALL_TYPE_ENUM callType) { UMTSCalls.Record("ReleaseCall", callType); }
+        public void ForceRegistration() { UMTSCalls.Record("ForceRegistration"); }
         /// <summary>The state of the call of a NAS domain and call mark (VARIANTs): the call state as set.</summary>
         public AAHS_CALL_STATE_ENUM GetCallStateSpecified(object nasDomain, object callMark) { return CallState; }
     }

@@ -349,5 +349,18 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "SetRABEntryParams(AAHS_RAB_ENTRY_2,AAHS_RAB_TYPE_MULTIPLE,AAHS_TRAFFIC_CLASS_BACKGROUND,AAHS_SSD_LOOPED_BACK,17,20)" },
                          ((AirAccessHSRNCAPI)sr3420.CN.RNC[1]).Calls);
         }
+    
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ForceRegistration_ReachesTheEmulatorOfThePlatform(bool bSeries)
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(bSeries, out sr3420, out e2010);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.UMTS.WCDMA.InitiateForceRegistration.Invoke());
+
+            Assert.Equal(new[] { "ForceRegistration()" }, bSeries ? (System.Collections.Generic.List<string>)e2010.UTRAN.CallLog : sr3420.UMTSCalls);
+        }
     }
 }

@@ -44,6 +44,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         private Initiate3GHardHandover m_Initiate3GHardHandover;
         private Initiate3GHSServingCellChange m_Initiate3GHSServingCellChange;
         private HspaCategory m_HspaCategory;
+        private InitiateForceRegistration m_InitiateForceRegistration;
         private HspaActiveCell m_HspaActiveCell;
         private SetupDTXDRX m_SetupDTXDRX;
         private ConfigureSCRITransitionParameters m_ConfigureSCRITransitionParameters;
@@ -96,6 +97,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             m_Initiate3GHardHandover = new Initiate3GHardHandover(this);
             m_Initiate3GHSServingCellChange = new Initiate3GHSServingCellChange(this);
             m_HspaCategory = new HspaCategory(this);
+            m_InitiateForceRegistration = new InitiateForceRegistration(this);
             m_HspaActiveCell = new HspaActiveCell(this);
             m_SetupDTXDRX = new SetupDTXDRX(this);
             m_ConfigureSCRITransitionParameters = new ConfigureSCRITransitionParameters(this);
@@ -175,6 +177,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         public Initiate3GHSServingCellChange Initiate3GHSServingCellChange { get { return m_Initiate3GHSServingCellChange; } }
 
         public HspaCategory HspaCategory { get { return m_HspaCategory; } }
+
+        public InitiateForceRegistration InitiateForceRegistration { get { return m_InitiateForceRegistration; } }
+        public ForceRegistration ForceRegistration { get { return m_InitiateForceRegistration; } }
 
         public HspaActiveCell HspaActiveCell { get { return m_HspaActiveCell; } }
 
