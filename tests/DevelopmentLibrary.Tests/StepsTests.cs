@@ -336,5 +336,36 @@ namespace DevelopmentLibrary.Tests
                 "<InnerDestinationPort>5060</InnerDestinationPort>"));
             Assert.True(Posted("All ESP Inner Destination IP Addresses match 192.168.1.20"));
         }
+
+        // 1. Capture queries: a SIP message in the decrypted ESP capture, found by method and
+        // checked by a header value.
+        [Theory]
+        [InlineData("sip:bob@ims.test", true)]
+        [InlineData("sip:carol@ims.test", false)]
+        public void SipMessageIPSec_FindsTheMessageInTheDecryptedCapture(string to, bool passes)
+        {
+            string key = "000102030405060708090a0b0c0d0e0f";
+            byte[] invite = System.Text.Encoding.ASCII.GetBytes("INVITE sip:bob@ims.test SIP/2.0\r\nTo: <sip:bob@ims.test>\r\nFrom: <sip:alice@ims.test>\r\nCall-ID: 1\r\n\r\n");
+            Capture(20, Esp(Udp("192.168.1.10", "192.168.1.20", 5060, 5060, invite), Aes.Create(), Hex(key)));
+            Assert.Equal(passes ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Query("GetSIPMessageIPSec",
+                "<ReferenceIP>10.0.0.1</ReferenceIP><SPI>1001</SPI><EncryptionAlgorithm>AES_CBC</EncryptionAlgorithm><EncryptionKey>" + key +
+                "</EncryptionKey><AuthenticationAlgorithm>Any96bits</AuthenticationAlgorithm><Method>INVITE</Method><TimeOut>1</TimeOut>" +
+                "<TargetType>HEADER_VALUE_WITHIN_MSG</TargetType><Header>To</Header><Value>" + to + "</Value>"));
+        }
+
+        // 1. Capture queries: AMR voice frames (octet-aligned, 12.2 kbit/s speech) in a GTP
+        // capture, checked by their frame type.
+        [Theory]
+        [InlineData(7, true)]
+        [InlineData(6, false)]
+        public void VoiceCodecInfo_ChecksTheAmrFrames(int frameType, bool passes)
+        {
+            byte[] amr = new byte[] { 0xF0, 7 << 3 | 4 }.Concat(Enumerable.Repeat((byte)0x5A, 31)).ToArray();
+            Capture(20, Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(1, payloadType: 97, payload: amr))), Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(2, payloadType: 97, payload: amr))));
+            Assert.Equal(passes ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Query("QueryVoiceCodecInfo",
+                "<DestinationIP>" + Peer + "</DestinationIP><DestinationPort>7001</DestinationPort><Codec>AMR</Codec><IsBandwidthEfficientMode>false</IsBandwidthEfficientMode>" +
+                "<FrameType>" + frameType + "</FrameType><Existence>Exist</Existence>"));
+            Assert.Equal(!passes, Posted("The Frame Type (FT) Field of the AMR Packet is 7, is not 6"));
+        }
     }
 }

@@ -66,27 +66,23 @@ namespace DLTestCaseSteps.DTO
 
             switch (rules.SearchMethod)
             {
-                case QueueSearchRules.QueueNavigationMethod.FIRST:
+                case QueueSearchRules.QueueNavigationMethod.FindFirst:
                     currentIndex = 0;
                     break;
-                case QueueSearchRules.QueueNavigationMethod.LAST:
+                case QueueSearchRules.QueueNavigationMethod.FindLast:
                     // An empty list gives 0, which still reads as EndOfData.
                     currentIndex = Math.Max(activeList.Count - 1, 0);
                     break;
-                case QueueSearchRules.QueueNavigationMethod.NEXT:
+                case QueueSearchRules.QueueNavigationMethod.FindNext:
                     if (currentIndex < activeList.Count)
                         currentIndex++;
                     break;
-                case QueueSearchRules.QueueNavigationMethod.PREV:
+                case QueueSearchRules.QueueNavigationMethod.FindPrevious:
                     // PREV never moves below 0, and it leaves the start position -1 unchanged.
                     if (currentIndex > 0)
                         currentIndex--;
                     break;
-                case QueueSearchRules.QueueNavigationMethod.NEXT_OR_FIRST:
-                case QueueSearchRules.QueueNavigationMethod.INTERACTIVE:
-                case QueueSearchRules.QueueNavigationMethod.LAST_OR_FIRST:
-                case QueueSearchRules.QueueNavigationMethod.PREV_OR_LAST:
-                // These modes return false without moving the cursor.
+                // Any other mode returns false without moving the cursor.
                 default:
                     return false;
             }

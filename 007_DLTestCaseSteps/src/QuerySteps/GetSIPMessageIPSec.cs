@@ -80,18 +80,18 @@ namespace DLTestCaseSteps.QuerySteps
                 if (sipMessage != null)
                 {
                     base.Direction = value;
-                    (sipMessage as GetSIPMessage).Direction = value;
+                    (sipMessage as GetSIPMessage).Direction = (SIPMessageDefinition.MessageDirection)value;
                 }
             }
         }
 
         [Category("Conditions")]
         [Description("Query target type")]
-        public GetSIPMessage.tagTargetType TargetType
+        public SIPMessage.tagTargetType TargetType
         {
             get
             {
-                return (GetSIPMessage.tagTargetType)(sipMessage != null ? (int)(sipMessage as GetSIPMessage).TargetType : 0);
+                return (SIPMessage.tagTargetType)(sipMessage != null ? (int)(sipMessage as GetSIPMessage).TargetType : 0);
             }
             set
             {

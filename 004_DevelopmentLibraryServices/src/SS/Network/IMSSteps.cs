@@ -72,7 +72,10 @@ namespace DevelopmentLibraryServices.SS.Network
     }
 
     /// <summary>
-    /// Waits up to Timeout seconds for one SIP message of Method in Direction from server ServerNum.
+    /// Waits up to TimeOut seconds (or, with DelayMax set, between DelayMin and DelayMax seconds) for
+    /// one SIP message of Method in Direction from server ServerNum, then checks what TargetType names
+    /// (header, header value, request URI, body, SDP, XML) as SIPMessage does; KeepSearching goes on to
+    /// the next such message while the check fails.
     /// </summary>
     [Serializable]
     [EditorBrowsable(EditorBrowsableState.Always)]
@@ -80,9 +83,21 @@ namespace DevelopmentLibraryServices.SS.Network
     {
         private SIPMessageDefinition.Method m_Method;
         private SIPMessageDefinition.MessageDirection m_Direction;
+        private SIPMessage.tagTargetType m_TargetType;
+        private string m_Header;
+        private string m_Value;
+        private string m_MessageBuffer;
         private int m_ServerNum;
-        private int m_Timeout;
+        private int m_TimeOut;
+        private int m_DelayMin;
+        private int m_DelayMax;
+        private bool m_KeepSearching;
         private int m_InstanceId;
+
+        public GetSIPMessage()
+        {
+            InitializeVars();
+        }
 
         public GetSIPMessage(Network instance)
             : base(instance)
@@ -95,33 +110,77 @@ namespace DevelopmentLibraryServices.SS.Network
             aw = false;
             m_Method = SIPMessageDefinition.Method.REGISTER;
             m_Direction = SIPMessageDefinition.MessageDirection.UpLink;
+            m_TargetType = SIPMessage.tagTargetType.METHOD_WITHIN_MSG;
+            m_Header = "";
+            m_Value = "";
+            m_MessageBuffer = "";
             m_ServerNum = 1;
-            m_Timeout = 60;
+            m_TimeOut = 60;
+            m_DelayMin = 0;
+            m_DelayMax = 0;
+            m_KeepSearching = false;
             m_InstanceId = 0;
         }
 
         public SIPMessageDefinition.Method Method { get { return m_Method; } set { m_Method = value; } }
         public SIPMessageDefinition.MessageDirection Direction { get { return m_Direction; } set { m_Direction = value; } }
+        public SIPMessage.tagTargetType TargetType { get { return m_TargetType; } set { m_TargetType = value; } }
+        public string Header { get { return m_Header; } set { m_Header = value; } }
+        public string Value { get { return m_Value; } set { m_Value = value; } }
         public int ServerNum { get { return m_ServerNum; } set { m_ServerNum = value; } }
-        public int Timeout { get { return m_Timeout; } set { m_Timeout = value; } }
+        public int TimeOut { get { return m_TimeOut; } set { m_TimeOut = value; } }
+        public int DelayMin { get { return m_DelayMin; } set { m_DelayMin = value; } }
+        public int DelayMax { get { return m_DelayMax; } set { m_DelayMax = value; } }
+        public bool KeepSearching { get { return m_KeepSearching; } set { m_KeepSearching = value; } }
+        public string MessageBuffer { get { return m_MessageBuffer; } }
         public int InstanceID { get { return m_InstanceId; } }
 
         /// <summary>
-        /// What the found message must also hold; the plain query asks nothing more.
+        /// What the found message must also hold, by TargetType.
         /// </summary>
         internal virtual bool CheckContent(SIPQuery sipQuery)
         {
-            return true;
+            switch (m_TargetType)
+            {
+                case SIPMessage.tagTargetType.HEADER_VALUE_WITHIN_MSG:
+                    return sipQuery.CheckSIPMessageHeaderValue(m_Header, m_Value, ref m_MessageBuffer);
+                case SIPMessage.tagTargetType.HEADER_NO_VALUE_WITHIN_MSG:
+                    return sipQuery.CheckNoSIPMessageHeaderValue(m_Header, m_Value, ref m_MessageBuffer);
+                case SIPMessage.tagTargetType.HEADER_WITHIN_MSG:
+                    return sipQuery.CheckSIPHeader(m_Header, ref m_MessageBuffer);
+                case SIPMessage.tagTargetType.NO_HEADER_WITHIN_MSG:
+                    return sipQuery.CheckNoSIPHeader(m_Header, ref m_MessageBuffer);
+                case SIPMessage.tagTargetType.SDP_WITHIN_MSG:
+                    return sipQuery.CheckSDP();
+                case SIPMessage.tagTargetType.XML_WITHIN_MSG:
+                    return sipQuery.CheckXML();
+                case SIPMessage.tagTargetType.BODY_WITHIN_MSG:
+                    return sipQuery.CheckBody();
+                case SIPMessage.tagTargetType.NO_BODY_WITHIN_MSG:
+                    return !sipQuery.CheckBody();
+                case SIPMessage.tagTargetType.REQUEST_URI_WITHIN_MSG:
+                    return sipQuery.CheckSIPMessageFirstLineValue(m_Value, ref m_MessageBuffer);
+                default:
+                    return true;
+            }
         }
 
         public override DLSResultEnum Query()
         {
             aw = false;
+            m_MessageBuffer = "";
             try
             {
                 SIPQuery sipQuery = GetSIPQuery();
-                aw = sipQuery.QuerySIPMessage(m_Method, m_Direction, m_ServerNum, m_Timeout, ref bb, ref m_InstanceId)
-                    && CheckContent(sipQuery);
+                bool found;
+                do
+                {
+                    found = m_DelayMax > 0
+                        ? sipQuery.QuerySIPMessage(m_Method, m_Direction, m_ServerNum, m_DelayMin, m_DelayMax, ref bb, ref m_InstanceId)
+                        : sipQuery.QuerySIPMessage(m_Method, m_Direction, m_ServerNum, m_TimeOut, ref bb, ref m_InstanceId);
+                    aw = found && CheckContent(sipQuery);
+                }
+                while (found && !aw && m_KeepSearching && !sipQuery.EndOfData);
                 return aw ? DLSResultEnum.DLS_SUCCESS : DLSResultEnum.DLS_ERROR;
             }
             catch (Exception ex)
