@@ -142,8 +142,8 @@ namespace DLTestCaseSteps
 				}
 			}
 
-			// Every state other than RRC_Connected is logged as "Idle".
-			if(returnedRRCState == DevelopmentLibraryServices.SS.LTE.eNodeB.RRCStateUpdated.RRCStateEnum.RRC_Connected)
+			// Every state other than RRCState_Connected is logged as "Idle".
+			if(returnedRRCState == DevelopmentLibraryServices.SS.LTE.eNodeB.RRCStateUpdated.RRCStateEnum.RRCState_Connected)
 				rrcstate = "Connected";
 			else
 				rrcstate = "Idle";

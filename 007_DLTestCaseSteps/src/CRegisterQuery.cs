@@ -311,7 +311,7 @@ namespace DLTestCaseSteps
 			}
 
 			// Registration on LTE is taken to mean RRC Connected; any other state keeps polling.
-			if (DLSRef.SS.LTE.eNodeB[cellID].RRC.IsRRCStateUpdateCompleted.RRCState == DevelopmentLibraryServices.SS.LTE.eNodeB.RRCStateUpdated.RRCStateEnum.RRC_Connected)
+			if (DLSRef.SS.LTE.eNodeB[cellID].RRC.IsRRCStateUpdateCompleted.RRCState == DevelopmentLibraryServices.SS.LTE.eNodeB.RRCStateUpdated.RRCStateEnum.RRCState_Connected)
 			{				
 				isRegistered = true;
 			}
@@ -325,7 +325,7 @@ namespace DLTestCaseSteps
 				lock (DLSRef)
 				{
 					DLSRef.SS.LTE.eNodeB[cellID].RRC.IsRRCStateUpdateCompleted.Query();
-					isRegistered = (DLSRef.SS.LTE.eNodeB[cellID].RRC.IsRRCStateUpdateCompleted.RRCState == DevelopmentLibraryServices.SS.LTE.eNodeB.RRCStateUpdated.RRCStateEnum.RRC_Connected ? true : false);
+					isRegistered = (DLSRef.SS.LTE.eNodeB[cellID].RRC.IsRRCStateUpdateCompleted.RRCState == DevelopmentLibraryServices.SS.LTE.eNodeB.RRCStateUpdated.RRCStateEnum.RRCState_Connected ? true : false);
 				}
 				queryCount++;
 				if (((CQuery)o).Tag != null && ((string)((CQuery)o).Tag) == "Abort")

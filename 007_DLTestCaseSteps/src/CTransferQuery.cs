@@ -5,6 +5,7 @@ using DevelopmentLibraryServices;
 
 using DLTestCase;
 
+using DevelopmentLibraryServices.Instruments;
 using static DevelopmentLibraryServices.Instruments.CDataClient;
 
 
@@ -152,20 +153,20 @@ namespace DLTestCaseSteps
 
 			// Throughput is logged once after polling whatever the outcome, so the report shows
 			// the rates at the moment the wait ended.
-			CDataClient.LastTransferDirection lastTransferDirection = ((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).TransferDirection;
+			CDataClient.LastTransferDirection lastTransferDirection = (CDataClient.LastTransferDirection)((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).TransferDirection;
 						
-			if (lastTransferDirection != CDataClient.LastTransferDirection.None)
+			if (lastTransferDirection != CDataClient.LastTransferDirection.NONE)
 			{
-				if (lastTransferDirection == CDataClient.LastTransferDirection.Download ||
-					lastTransferDirection == CDataClient.LastTransferDirection.Both)
+				if (lastTransferDirection == CDataClient.LastTransferDirection.DOWNLOAD ||
+					lastTransferDirection == CDataClient.LastTransferDirection.BIDIRECTIONAL)
 				{
 					double downloadThroughput;
 					downloadThroughput = ((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).GetDownloadInstantaneousThroughput();
 					if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Instantaneous Download Throughput = " + downloadThroughput.ToString("F2") + " Kbps");
 				}
 
-				if (lastTransferDirection == CDataClient.LastTransferDirection.Upload ||
-					lastTransferDirection == CDataClient.LastTransferDirection.Both)
+				if (lastTransferDirection == CDataClient.LastTransferDirection.UPLOAD ||
+					lastTransferDirection == CDataClient.LastTransferDirection.BIDIRECTIONAL)
 				{
 					double uploadThroughput;
 					uploadThroughput = ((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).GetUploadInstantaneousThroughput();
@@ -193,19 +194,19 @@ namespace DLTestCaseSteps
 
 		/// <summary>
 		/// Active means a direction is reported and every direction in use shows non-zero
-		/// instantaneous throughput. With Both, a stalled upload alone counts as idle.
+		/// instantaneous throughput. With BIDIRECTIONAL, a stalled upload alone counts as idle.
 		/// </summary>
 		private bool IsTransferActive()
 		{
-			CDataClient.LastTransferDirection lastTransferDirection = ((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).TransferDirection;
+			CDataClient.LastTransferDirection lastTransferDirection = (CDataClient.LastTransferDirection)((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).TransferDirection;
 
 			bool bTransferActive = true;
 
-			if (lastTransferDirection == CDataClient.LastTransferDirection.None)
+			if (lastTransferDirection == CDataClient.LastTransferDirection.NONE)
 				bTransferActive = false;
 
-			if (lastTransferDirection == CDataClient.LastTransferDirection.Download ||
-				lastTransferDirection == CDataClient.LastTransferDirection.Both)
+			if (lastTransferDirection == CDataClient.LastTransferDirection.DOWNLOAD ||
+				lastTransferDirection == CDataClient.LastTransferDirection.BIDIRECTIONAL)
 			{
 				double downloadThroughput;
 				downloadThroughput = ((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).GetDownloadInstantaneousThroughput();
@@ -213,8 +214,8 @@ namespace DLTestCaseSteps
 					bTransferActive = false;
 			}
 
-			if (lastTransferDirection == CDataClient.LastTransferDirection.Upload ||
-				lastTransferDirection == CDataClient.LastTransferDirection.Both)
+			if (lastTransferDirection == CDataClient.LastTransferDirection.UPLOAD ||
+				lastTransferDirection == CDataClient.LastTransferDirection.BIDIRECTIONAL)
 			{
 				double uploadThroughput;
 				uploadThroughput = ((CDataClient)DLSRef.GetInstrumentHandle[DLSMain.SupportedInstruments.DataClient]).GetUploadInstantaneousThroughput();

@@ -59,8 +59,8 @@ namespace DevelopmentLibrary.Tests
             return Run(Step("Query", "QuerySteps.", cls, properties));
         }
 
-        // Runs the steps as a test case's test conditions.
-        DLSResultEnum Run(string steps)
+        // Runs the steps as a test case's test conditions (on the test platform unless given one).
+        DLSResultEnum Run(string steps, DLSMain main = null)
         {
             string step = steps;
             string par = "<?xml version=\"1.0\" encoding=\"utf-8\"?><TestCase><General><PlatformType>B-Series</PlatformType><Params /></General>" +
@@ -72,8 +72,11 @@ namespace DevelopmentLibrary.Tests
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "CS8 Developer Template.par"), par);
             ctx.ParameterFile = new FileInfo(Path.Combine(folder, "CS8 Developer Template.par"));
-            DLSMain main = new DLSMain();
-            main.SelectedPlatform = new CTestPlatform(main);
+            if (main == null)
+            {
+                main = new DLSMain();
+                main.SelectedPlatform = new CTestPlatform(main);
+            }
             ctx.Instruments = new IInstrument[] { new DLSUtilities(main) };
             BaseDLTestCase tc = new BaseDLTestCase();
             tc.Context = ctx;
@@ -366,6 +369,27 @@ namespace DevelopmentLibrary.Tests
                 "<DestinationIP>" + Peer + "</DestinationIP><DestinationPort>7001</DestinationPort><Codec>AMR</Codec><IsBandwidthEfficientMode>false</IsBandwidthEfficientMode>" +
                 "<FrameType>" + frameType + "</FrameType><Existence>Exist</Existence>"));
             Assert.Equal(!passes, Posted("The Frame Type (FT) Field of the AMR Packet is 7, is not 6"));
+        }
+
+        // 2. Instrument queries: a result in the E2010's result queue (put there as the network
+        // emulator would), found by type; one that never comes fails after the time-out.
+        [Theory]
+        [InlineData("eAAResult_EPSAttach", true)]
+        [InlineData("eAAResult_EPSDetach", false)]
+        public void LteResultQueue_FindsTheResultTheEmulatorQueued(string resultType, bool found)
+        {
+            DLSMain main = new DLSMain();
+            C8100_BSeries platform = new C8100_BSeries(main);
+            main.SelectedPlatform = platform;
+            main.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
+            var e2010 = (DevelopmentLibraryServices.Instruments.CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            e2010.m_eAAObj = new eAirAccess.API.eAirAccessAPI();
+            GC.SuppressFinalize(e2010);
+            e2010.m_eAAObj.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSAttach, "2026-12-14 10:00:00", "attached", true);
+            Assert.Equal(found ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Run(Step("Query", "QuerySteps.", "QueryLTEResultQueue",
+                "<ResultType>" + resultType + "</ResultType><QueryType>FindFirstResult</QueryType><TimeOut>1</TimeOut>"), main));
+            Assert.Equal(found, Posted("LTE Result " + resultType + " Found"));
         }
     }
 }

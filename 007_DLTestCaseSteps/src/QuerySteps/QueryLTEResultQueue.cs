@@ -172,7 +172,7 @@ namespace DLTestCaseSteps.QuerySteps
                         // this loop blocks its thread.
                         Application.DoEvents();
                         Thread.Sleep(1000);
-                        if (eAirAccess.FindFirstResultFromQ(ResultType, ref queryPosition) == true)
+                        if (eAirAccess.FindFirstResultFromQ(ResultType, out queryPosition) == true)
                         {
                             resultExists = true;
                             TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
@@ -189,7 +189,7 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         Application.DoEvents();
                         Thread.Sleep(1000);
-                        if (eAirAccess.FindLastResultFromQ(ResultType, ref queryPosition) == true)
+                        if (eAirAccess.FindLastResultFromQ(ResultType, out queryPosition) == true)
                         {
                             resultExists = true;
                             TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "LTE Result " + ResultType.ToString() + " Found");
@@ -274,7 +274,7 @@ namespace DLTestCaseSteps.QuerySteps
                 Boolean pass = false;
                 // m_Passed is filled by the instrument; timestamp and description keep their
                 // previous values when it returns them empty.
-                eAirAccess.GetTestResultFromQ(ResultType, queryPosition, ref timeStamp, ref desc, ref m_Passed);
+                eAirAccess.GetTestResultFromQ(ResultType, queryPosition, out timeStamp, out desc, out m_Passed);
                 if (!String.IsNullOrEmpty(timeStamp))
                 {
                     timeStampString = timeStamp;

@@ -209,12 +209,12 @@ namespace DLTestCaseSteps.QuerySteps
         		string apn = "";
         		string registeredECGI = "";
         		string registeredTAC = "";
-        		CeAirAccess.PDNConnRequestTypeEnum requestType = CeAirAccess.PDNConnRequestTypeEnum.Undefined;
+        		CeAirAccess.PDNConnRequestTypeEnum requestType = CeAirAccess.PDNConnRequestTypeEnum.eAAPDNConnectionRequestType_Undefined;
         		
         		uint currentPosition = 0;
         		// The result queue position is saved before the searches below move it. It is
         		// restored at the end only if it could be read here.
-        		bool suspendedResult = ceAirAccess.GetCurrentPositionInResultQ( ref currentPosition );
+        		bool suspendedResult = ceAirAccess.GetCurrentPositionInResultQ( out currentPosition );
         		bool foundPDNConnect = false;
         		
         		// The search starts at the newest PDN connect response and walks backwards. It
@@ -224,7 +224,7 @@ namespace DLTestCaseSteps.QuerySteps
 				{
 					do
 					{
-						ceAirAccess.GetEPSPDNConnectDetailsFromQ( ref ueIPv4Address, ref registeredECGI, ref registeredTAC, ref PDNType, ref requestType, ref apn, ref ueIPv6Address, ref protConfigOptions );
+						ceAirAccess.GetEPSPDNConnectDetailsFromQ( out ueIPv4Address, out registeredECGI, out registeredTAC, out PDNType, out requestType, out apn, out ueIPv6Address, out protConfigOptions );
 						
 						// The fields filled in above come from the response the queue currently
 						// points at, so ueIPv4Address belongs to the matched connection once the
@@ -260,7 +260,7 @@ namespace DLTestCaseSteps.QuerySteps
 	        					string uplinkTEID = "";
 	        					string downlinkTEID = "";
 	        					
-			        			ceAirAccess.GetDedicatedBearerActivateDetail( ref activatingApn, out ebi, out uplinkTEID, out downlinkTEID );
+			        			ceAirAccess.GetDedicatedBearerActivateDetail( out activatingApn, out ebi, out uplinkTEID, out downlinkTEID );
 			        			
 			        			if( activatingApn.Equals( ueIPv4Address ) )
 			        			{
