@@ -90,7 +90,7 @@ namespace DevelopmentLibrary.Tests
         public void Connect_FailsWhenAnInstrumentCannotConnect_AndKeepsTheInitialPlatform()
         {
             string file = BSeriesFileWith("<Wi-Fi_x0020_Enabled>False", "<Wi-Fi_x0020_Enabled>True",
-                "<Wi-Fi_x0020_IP_x0020_Address>127.0.0.1<", "<Wi-Fi_x0020_IP_x0020_Address><");
+                "<Wi-Fi_x0020_IP_x0020_Address>127.0.0.1<", "<Wi-Fi_x0020_Model_x0020_Number>1</Wi-Fi_x0020_Model_x0020_Number><Wi-Fi_x0020_IP_x0020_Address><");
             var dls = BSeries(file);
             var platform = dls.getSelectedPlatform();
             Assert.ThrowsAny<Exception>(() => dls.Connect());
