@@ -6,26 +6,27 @@ using AirAccessHSLib;
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {
     /// <summary>
-    /// Configuration step that writes one SIB3 information element of one emulated cell
-    /// (RRC.SIB3). Written from its callers: BarredState commits fields such as cellBarredChoice
-    /// through Commit(field, value, occurrence); the field goes out as SIB1's does.
+    /// Configuration step that writes one information element of one SIB of one emulated cell
+    /// (RRC.SIB3, RRC.SIB4). Written from its callers: BarredState commits fields such as
+    /// cellBarredChoice through Commit(field, value, occurrence); the field goes out as SIB1's does.
     /// </summary>
     [Serializable]
     [EditorBrowsable(EditorBrowsableState.Never)]
     [Browsable(false)]
-    public class SIB3 : BaseConfigurationStep
+    public class SIBInformationElement : BaseConfigurationStep
     {
-        string m_SIB3Field;
+        readonly AAHS_SIB_TYPE m_SIBType;
+        string m_SIBFieldName;
         int m_FieldValue;
         int m_Occurrence;
         private bool m_SIBField_IsDirty;
 
         public string SIBField
         {
-            get { return (m_SIB3Field); }
+            get { return (m_SIBFieldName); }
             set
             {
-                m_SIB3Field = value;
+                m_SIBFieldName = value;
                 m_SIBField_IsDirty = true;
             }
         }
@@ -53,9 +54,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         [NonSerialized]
         internal Cell CellRef = null;
 
-        public SIB3(Cell instance)
+        protected SIBInformationElement(Cell instance, AAHS_SIB_TYPE sibType)
         {
             CellRef = instance;
+            m_SIBType = sibType;
             InitializeVars();
         }
 
@@ -81,15 +83,15 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 if (m_SIBField_IsDirty)
                 {
                     string apiCmd = "AAHS.CN.RNC[1].NodeB[" + AANodeBIndex + "].Cell[" + AACellIndex + "].SetSIBIEContents";
-                    DLSMain.InstrumentAPITrace(apiCmd, AAHS_SIB_TYPE.SIB3, m_SIB3Field, m_Occurrence, m_FieldValue);
-                    rnc.NodeB[AANodeBIndex].Cell[AACellIndex].SetSIBIEContents(AAHS_SIB_TYPE.SIB3, m_SIB3Field, m_Occurrence, m_FieldValue);
+                    DLSMain.InstrumentAPITrace(apiCmd, m_SIBType, m_SIBFieldName, m_Occurrence, m_FieldValue);
+                    rnc.NodeB[AANodeBIndex].Cell[AACellIndex].SetSIBIEContents(m_SIBType, m_SIBFieldName, m_Occurrence, m_FieldValue);
                     m_SIBField_IsDirty = false;
                 }
                 functionReturnValue = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception ex)
             {
-                DLSMain.InstrumentAPITrace("Exception in WCDMA.Cell.SIB3.Commit, " + ex.Message);
+                DLSMain.InstrumentAPITrace("Exception in WCDMA.Cell." + m_SIBType + ".Commit, " + ex.Message);
                 throw new Exception(ex.Message);
             }
             return functionReturnValue;
@@ -101,6 +103,17 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             this.FieldValue = Value;
             this.Occurrence = Occurrence;
             return Commit();
+        }
+    }
+
+    [Serializable]
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    [Browsable(false)]
+    public class SIB3 : SIBInformationElement
+    {
+        public SIB3(Cell instance)
+            : base(instance, AAHS_SIB_TYPE.SIB3)
+        {
         }
     }
 
