@@ -40,7 +40,7 @@ namespace DLTestCase
         private string m_Name = null;
         private string m_Description = "";
         private RunModeType m_RunMode = RunModeType.Normal;
-        private ErrorHandlingType m_ErrorHandling = ErrorHandlingType.Fail;
+        protected internal ErrorHandlingType m_Error_Handling = ErrorHandlingType.Fail;
         [NonSerialized]
         private object m_Tag = null;
 
@@ -111,8 +111,8 @@ namespace DLTestCase
         [Browsable(false), XmlIgnore, IgnoreDataMember]
         public ErrorHandlingType ErrorHandling
         {
-            get { return m_ErrorHandling; }
-            set { m_ErrorHandling = value; }
+            get { return m_Error_Handling; }
+            set { m_Error_Handling = value; }
         }
 
         /// <summary>

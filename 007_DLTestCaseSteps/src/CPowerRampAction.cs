@@ -425,7 +425,7 @@ namespace DLTestCaseSteps
             catch (Exception e)
             {
                 //if set cell power error happens, abort power ramping
-                if (m_Error_Handling == ErrorHandlingType.Stop)
+                if (m_Error_Handling == ErrorHandlingType.Fail)
                 {
                     if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Invalid Power Level: " + power);
                 }
@@ -467,7 +467,7 @@ namespace DLTestCaseSteps
                 catch (Exception e)
                 {
                     //if set cell power error happens, abort power ramping
-                    if (m_Error_Handling == ErrorHandlingType.Stop)
+                    if (m_Error_Handling == ErrorHandlingType.Fail)
                     {
                         if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Invalid Power Level: " + power);
                     }
@@ -519,12 +519,12 @@ namespace DLTestCaseSteps
                 {
                     if (AWGNHandlingOptions == CPower_Ramping_Options.AWGNHandlingEnum.Fixed_Noise)
                     {
-                        DLSRef.SS.UMTS.WCDMA.Cell[index].PHY.TxRxPower.AWGNHandlingOptions = SS.UMTS.WCDMA.Cell.TxRxPower.AWGNHandlingEnum.Fixed_Noise;
+                        DLSRef.SS.UMTS.WCDMA.Cell[index].PHY.TxRxPower.AWGNHandlingOptions = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell.TxRxPower.AWGNHandlingEnum.Fixed_Noise;
                         DLSRef.SS.UMTS.WCDMA.Cell[index].PHY.TxRxPower.PowerRampStepDelta = AWGNStepSize;
                     }
                     else
                     {
-                        DLSRef.SS.UMTS.WCDMA.Cell[index].PHY.TxRxPower.AWGNHandlingOptions = SS.UMTS.WCDMA.Cell.TxRxPower.AWGNHandlingEnum.Default;
+                        DLSRef.SS.UMTS.WCDMA.Cell[index].PHY.TxRxPower.AWGNHandlingOptions = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell.TxRxPower.AWGNHandlingEnum.Default;
                         DLSRef.SS.UMTS.WCDMA.Cell[index].PHY.TxRxPower.PowerRampStepDelta = 0;
                     }
                 }

@@ -11,7 +11,7 @@ namespace DLTestCaseSteps.QuerySteps
         public string BearerID = "";
         public string APNName = "";
         public Int64 PDNID = 0;
-        public DevelopmentLibraryServices.SS.C2K.VSNCPDetails.PDNTypeEnum PDNType = DevelopmentLibraryServices.SS.C2K.VSNCPDetails.PDNTypeEnum.Type1_IPv4;
+        public DevelopmentLibraryServices.SS.C2K.VSNCPDetails.PDNTypeEnum PDNType = DevelopmentLibraryServices.SS.C2K.VSNCPDetails.PDNTypeEnum.IPv4;
         public string IPv4Address = "";
         public string IPv6Address = "";
 

@@ -172,7 +172,7 @@ namespace DLTestCaseSteps.QuerySteps
                     }
                     XmlSerializerService.Service.SerializeToFile(PDNPhaseLst, fileName);
                     this.TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "IP Address Assigned By PDN in " + this.RANType.ToString() + " Stored");
-                    this.TCRef.AddXAxisAnnotation("IP Address Assigned By PDN in " + this.RANType.ToString() + " Stored", "enumLabelPosition_Middle", "enumColor_Green");
+                    this.TCRef.AddXAxisAnnotation("IP Address Assigned By PDN in " + this.RANType.ToString() + " Stored", "enumLabelPosition_Middle", "enumColor_Green", "Events");
                     return DLSResultEnum.ePassed;
                 }
                 else
@@ -183,7 +183,7 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         PDNPhaseLst.Add(PDNPhaseIns);
                         this.TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "No IP Stored, Can not Verify ");
-                        this.TCRef.AddXAxisAnnotation("No IP Stored, Can not Verify ", "enumLabelPosition_Middle", "enumColor_Red");
+                        this.TCRef.AddXAxisAnnotation("No IP Stored, Can not Verify ", "enumLabelPosition_Middle", "enumColor_Red", "Events");
                         return DLSResultEnum.ePassed;
                     }
                     else
@@ -255,13 +255,13 @@ namespace DLTestCaseSteps.QuerySteps
                         {
                             this.error = true;
                             TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "IP Address Assigned By PDN in " + this.RANType + " Different With Previous Phase");
-                            this.TCRef.AddXAxisAnnotation("IP Address Assigned By PDN in " + this.RANType + " Different With Previous Phase", "enumLabelPosition_Middle", "enumColor_Red");
+                            this.TCRef.AddXAxisAnnotation("IP Address Assigned By PDN in " + this.RANType + " Different With Previous Phase", "enumLabelPosition_Middle", "enumColor_Red", "Events");
                             return DLSResultEnum.eFailed;
                         }
                         else
                         {
                             this.TCRef.PostMessage(BaseTestCase.eEvents.WARNING, "IP Address Assigned By PDN in " + this.RANType + " Same With Previous Phase");
-                            this.TCRef.AddXAxisAnnotation("IP Address Assigned By PDN in " + this.RANType + " Same With Previous Phase", "enumLabelPosition_Middle", "enumColor_Green");
+                            this.TCRef.AddXAxisAnnotation("IP Address Assigned By PDN in " + this.RANType + " Same With Previous Phase", "enumLabelPosition_Middle", "enumColor_Green", "Events");
                             return DLSResultEnum.ePassed;
                         }
 
@@ -286,7 +286,7 @@ namespace DLTestCaseSteps.QuerySteps
                 string IPV4ADDR = "";
 
                 string IPV6ADDR = "";
-                eAirAccessRef.GetEPSUEAttachedToPDNDetails(ref PDNTypeStr, ref IPV4ADDR, ref IPV6ADDR);
+                eAirAccessRef.GetEPSUEAttachedToPDNDetails(out PDNTypeStr, out IPV4ADDR, out IPV6ADDR);
                 // For LTE the attach record must agree with the connect record on both PDN type
                 // and IPv4 address before its IPv6 address is taken.
                 if (PDNTypeStr.ToUpper() == tPDNInfo.PDNType.ToString().ToUpper() && IPV4ADDR == tPDNInfo.IPv4Address)
@@ -312,18 +312,18 @@ namespace DLTestCaseSteps.QuerySteps
                 for (int i = 0;i < AttachToPDNDetailsRef.NumPDNs;i++)
                 {
                     ret = true;
-                    if (AttachToPDNDetailsRef.PDNIdArray[i] == tPDNInfo.PDNID && AttachToPDNDetailsRef.PDNTypeArray[i] == tPDNInfo.PDNType)
+                    if (AttachToPDNDetailsRef.PDNIdArray[i] == tPDNInfo.PDNID && (VSNCPDetails.PDNTypeEnum)AttachToPDNDetailsRef.PDNTypeArray[i] == tPDNInfo.PDNType)
                     {
 
-                        if (tPDNInfo.PDNType == VSNCPDetails.PDNTypeEnum.eIPV4)
+                        if (tPDNInfo.PDNType == VSNCPDetails.PDNTypeEnum.IPv4)
                         { 
                             tPDNInfo.IPv4Address = AttachToPDNDetailsRef.MSIPAddressArray[i];         
                         }
-                        else if (tPDNInfo.PDNType == VSNCPDetails.PDNTypeEnum.eIPV6)
+                        else if (tPDNInfo.PDNType == VSNCPDetails.PDNTypeEnum.IPv6)
                         {
                             tPDNInfo.IPv6Address = AttachToPDNDetailsRef.MSIPAddressArray[i];   
                         }
-                        else if (tPDNInfo.PDNType == VSNCPDetails.PDNTypeEnum.eIPV4V6)
+                        else if (tPDNInfo.PDNType == VSNCPDetails.PDNTypeEnum.IPv4v6)
                         {
                             if (AttachToPDNDetailsRef.MSIPAddressArray[i].IndexOf(":") != -1)
                             {
@@ -515,7 +515,7 @@ namespace DLTestCaseSteps.QuerySteps
             // tPDNInfo is created before any check so that the out parameter is always assigned.
             // The failure paths then replace it with null.
             tPDNInfo = new PDNInfo();
-            CeAirAccess.PDNConnRequestTypeEnum temp = CeAirAccess.PDNConnRequestTypeEnum.eUnknown;
+            CeAirAccess.PDNConnRequestTypeEnum temp = CeAirAccess.PDNConnRequestTypeEnum.eAAPDNConnectionRequestType_Undefined;
             if (RANType == ENUM_RAN_TYPE.LTE)
             {
                 if (PDNCountIndex == 0)
@@ -538,8 +538,8 @@ namespace DLTestCaseSteps.QuerySteps
                 }
                 // The request type returned through temp and PDNRequestType is read but not stored
                 // in tPDNInfo.
-                eAirAccessRef.GetEPSPDNConnectDetailsFromQ(ref PDNBearerID, ref PDNType, ref IPV4ADDR, ref IPV6ADDR,
-                    ref temp,   ref PDNState, ref APNName, ref PDNRequestType);
+                eAirAccessRef.GetEPSPDNConnectDetailsFromQ(out PDNBearerID, out PDNType, out IPV4ADDR, out IPV6ADDR,
+                    out temp,   out PDNState, out APNName, out PDNRequestType);
                 tPDNInfo.BearerID = PDNBearerID;
                 tPDNInfo.APNName = APNName;
                 tPDNInfo.IPv4Address = IPV4ADDR;
@@ -549,15 +549,15 @@ namespace DLTestCaseSteps.QuerySteps
                 switch (PDNType.ToUpper())
                 {
                     case "IPV4":
-                        tPDNInfo.PDNType = VSNCPDetails.PDNTypeEnum.eIPV4;
+                        tPDNInfo.PDNType = VSNCPDetails.PDNTypeEnum.IPv4;
                         ret = true;
                         break;
                     case "IPV6":
-                        tPDNInfo.PDNType = VSNCPDetails.PDNTypeEnum.eIPV6;
+                        tPDNInfo.PDNType = VSNCPDetails.PDNTypeEnum.IPv6;
                         ret = true;
                         break;
                     case "IPV4V6":
-                        tPDNInfo.PDNType = VSNCPDetails.PDNTypeEnum.eIPV4V6;
+                        tPDNInfo.PDNType = VSNCPDetails.PDNTypeEnum.IPv4v6;
                         ret = true;
                         break;
                     default:
