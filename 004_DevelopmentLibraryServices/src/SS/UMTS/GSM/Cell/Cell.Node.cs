@@ -29,6 +29,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
         private ConfigureGSMAMRFilePath m_ConfigureGSMAMRFilePath;
         private PerformHandOver m_PerformHandOver;
 
+        // NAS
+        private NAS m_NAS;
+
         public Cell(GSM instance, int index)
         {
             GSMRef = instance;
@@ -50,6 +53,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             m_ConfigureGSMAudioPlaybackStartStopParams = new ConfigureGSMAudioPlaybackStartStopParams(this);
             m_ConfigureGSMAMRFilePath = new ConfigureGSMAMRFilePath(this);
             m_PerformHandOver = new PerformHandOver(this);
+
+            // NAS
+            m_NAS = new NAS(this);
         }
 
         /// <summary>A full cell carries traffic; the other cells only broadcast.</summary>
@@ -59,6 +65,20 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             set { m_IsFullCell = value; }
         }
         private bool? m_IsFullCell;
+
+        /// <summary>The TDMA frame number counts 120/26 ms frames through a hyperframe of 2715648, then wraps.</summary>
+        private const int HYPERFRAME = 2715648;
+
+        /// <summary>
+        /// The system time of frame StartFN of this cell: tick is the start of the frame in ms
+        /// within the hyperframe, rollOver the number of whole hyperframes before it. Uplink and
+        /// downlink frames (MsgDirection) share the frame numbering.
+        /// </summary>
+        public void ConvertFNToSysTime(int cellNo, int StartFN, int MsgDirection, ref uint tick, ref uint rollOver)
+        {
+            tick = (uint)((long)(StartFN % HYPERFRAME) * 120 / 26);
+            rollOver = (uint)(StartFN / HYPERFRAME);
+        }
 
         [Element(1)]
         public RR RR { get { return m_RR; } }
@@ -98,5 +118,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 
         [Element(10)]
         public PHY PHY { get { return m_PHY; } }
+
+        // NAS
+        public NAS NAS { get { return m_NAS; } }
     }
 }
