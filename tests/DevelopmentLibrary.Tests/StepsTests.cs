@@ -391,5 +391,45 @@ namespace DevelopmentLibrary.Tests
                 "<ResultType>" + resultType + "</ResultType><QueryType>FindFirstResult</QueryType><TimeOut>1</TimeOut>"), main));
             Assert.Equal(found, Posted("LTE Result " + resultType + " Found"));
         }
+
+        // 3. File queries: the layer-3 messages the logging step wrote (MessageQLoggerResult.xml)
+        // are counted against the query's counter row; a count outside its range fails.
+        [Theory]
+        [InlineData(2, true)]
+        [InlineData(3, false)]
+        public void Layer3MessageQuery_CountsTheLoggedMessages(int min, bool passes)
+        {
+            Directory.CreateDirectory(folder);
+            DLTestCaseSteps.Util.XmlSerializerService.Service.SerializeToFile(new List<DLTestCaseSteps.DTO.InternalMessage>
+            {
+                new DLTestCaseSteps.DTO.InternalMessage("2026-12-14 10:00:00", "RRCConnectionRequest", "LTE", "Uplink", ""),
+                new DLTestCaseSteps.DTO.InternalMessage("2026-12-14 10:00:01", "RRCConnectionSetup", "LTE", "Downlink", ""),
+                new DLTestCaseSteps.DTO.InternalMessage("2026-12-14 10:00:05", "RRCConnectionRequest", "LTE", "Uplink", "")
+            }, Path.Combine(folder, "MessageQLoggerResult.xml"));
+            var config = new DLTestCaseSteps.DTO.QueryConfiguration();
+            config.CounterList.Add(new DLTestCaseSteps.DTO.CounterRow { TechType = DLTestCaseSteps.QuerySteps.TechType.LTE, Message = "RRCConnectionRequest", InstancesMin = min, InstancesMax = 3 });
+            Assert.Equal(passes ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Query("QueryLayer3MessageLogging",
+                "<StepContent>" + System.Security.SecurityElement.Escape(DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(config)) + "</StepContent>"));
+            Assert.Equal(!passes, Posted("The Number of the Message (RRCConnectionRequest) is not between 3 and 3"));
+        }
+
+        // 1. Capture queries: the UE's TMMBR to the peer and the peer's TMMBN (RTCP-FB, PT 205)
+        // give the negotiated maximum bit rate (mantissa 125, exponent 10: 128000); without the
+        // TMMBN the query fails.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void TmmbrAndTmmbn_GiveTheBitRate(bool answered)
+        {
+            Func<int, byte[]> fb = fmt => new byte[] { (byte)(0x80 | fmt), 205, 0, 4, 0, 0, 0x12, 0x34, 0, 0, 0, 0, 0, 0, 0x56, 0x78, 0x28, 0x00, 0xFA, 0x28 };
+            byte[] tmmbr = Gtp(Udp(Ue, Peer, 7001, 7001, fb(3))), tmmbn = Gtp(Udp(Peer, Ue, 7001, 7001, fb(4)));
+            if (answered)
+                Capture(20, tmmbr, tmmbn);
+            else
+                Capture(20, tmmbr);
+            Assert.Equal(answered ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Query("QueryTMMBRAndTMMBNBitRate",
+                "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort>"));
+            Assert.Equal(answered, Posted("TMMBR MaxBitRate :128000TMMBN MaxBitRate128000"));
+        }
     }
 }
