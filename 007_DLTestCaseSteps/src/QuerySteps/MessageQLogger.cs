@@ -237,12 +237,12 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 Trace.WriteLine("\tLocated to the latest message in CDMA MessageQ");
                 // Clear old message queue.
-                CeAirAccess.CDMAMessageEnum cdmaMsgType = CeAirAccess.CDMAMessageEnum.eAACDMAMessageEnum_All;
-                CeAirAccess.CDMAProtocolEnum cdmaMsgProtType = CeAirAccess.CDMAProtocolEnum.cpcALL;
+                CeAirAccess.CDMAMessageEnum cdmaMsgType = CeAirAccess.CDMAMessageEnum.CDMAMessage_Registration;
+                CeAirAccess.CDMAProtocolEnum cdmaMsgProtType = CeAirAccess.CDMAProtocolEnum.AAProtocol_IS_2000_Rev0;
                 string timestamp = "";
                 int LTEnum = 0;
                 int SIDnum = 0;
-                CeAirAccess.CDMACodeChannelEnum CCtype = CeAirAccess.CDMACodeChannelEnum.cccFwdDedControlChannel;
+                CeAirAccess.CDMACodeChannelEnum CCtype = CeAirAccess.CDMACodeChannelEnum.AACodeChannel_F_FCH;
                 string msgContent = "";
                 bool found = false;
 
@@ -628,7 +628,7 @@ namespace DLTestCaseSteps.QuerySteps
                             NASQueue.NASSignalingEvent msg = UMTSNASMsgQ.Dequeue(UTS_SUBSCRIBER_NAME);
                             
                             // GMM Message
-                            if (msg.protocolDiscriminator == NASQueue.ProtocolDiscriminator.MobilityManagementNAS)
+                            if (msg.protocolDiscriminator == NASQueue.ProtocolDiscriminator.PROTOCOL_DISCRIMINATOR_GMM)
                             {
                                 NASQueue.NASGMMMessages messageType = (NASQueue.NASGMMMessages)msg.messageType;
                                 Trace.WriteLine("UMTS NAS GMM Message found:" + messageType);
@@ -654,7 +654,7 @@ namespace DLTestCaseSteps.QuerySteps
                             }
                             
                             // CC Message
-                            if (msg.protocolDiscriminator == NASQueue.ProtocolDiscriminator.CallControlSS_SMS)
+                            if (msg.protocolDiscriminator == NASQueue.ProtocolDiscriminator.PROTOCOL_DISCRIMINATOR_CC)
                             {
                                 NASQueue.NASCCMessages messageType = (NASQueue.NASCCMessages)msg.messageType;
                                 Trace.WriteLine("UMTS NAS CC Message found:" + messageType);
@@ -675,7 +675,7 @@ namespace DLTestCaseSteps.QuerySteps
                             }
 
                             // MM Message
-                            if (msg.protocolDiscriminator == NASQueue.ProtocolDiscriminator.MobilityManagementNAS_CS)
+                            if (msg.protocolDiscriminator == NASQueue.ProtocolDiscriminator.PROTOCOL_DISCRIMINATOR_MM)
                             {
                                 NASQueue.NASMMMessages messageType = (NASQueue.NASMMMessages)msg.messageType;
                                 Trace.WriteLine("UMTS NAS MM Message found:" + messageType);
@@ -696,7 +696,7 @@ namespace DLTestCaseSteps.QuerySteps
                             }
 
                             // SM message
-                            if (msg.protocolDiscriminator == NASQueue.ProtocolDiscriminator.SessionManagementNAS)
+                            if (msg.protocolDiscriminator == NASQueue.ProtocolDiscriminator.PROTOCOL_DISCRIMINATOR_SM)
                             {
                                 NASQueue.NASGPRSSMMessages messageType = (NASQueue.NASGPRSSMMessages)msg.messageType;
                                 Trace.WriteLine("UMTS NAS SM Message found:" + messageType);
@@ -755,7 +755,7 @@ namespace DLTestCaseSteps.QuerySteps
                             eofFlag = eAAMsgQOperator.FindNextMessageFromQ(CeAirAccess.eAAMessageTypeEnum.eAAMessageType_ALL_MESSAGE);
                             if (eofFlag)
                             {                                
-                                eAAMsgQOperator.GetMessageFromQ(ref aMessageTypeEnum, ref aSFN_SubFN, ref aMessageType, ref aLogicalChannel, ref aRefID);
+                                eAAMsgQOperator.GetMessageFromQ(out aMessageTypeEnum, out aSFN_SubFN, out aMessageType, out aLogicalChannel, out aRefID);
                                 Trace.WriteLine("LTE Message Found: Type = " + aMessageType);
                                 GetLTEEmbeddedMsgTypes(aMessageType, ref empTypeList);
                                 foreach (string embeddedType in empTypeList)
@@ -798,12 +798,12 @@ namespace DLTestCaseSteps.QuerySteps
                     if ((msgQUsingState & MessageQType.CDMA_OTA_MSG_Q) != 0)
                     {
                         bool eofFlag = true;
-                        CeAirAccess.CDMAMessageEnum cdmaMsgType = CeAirAccess.CDMAMessageEnum.eAACDMAMessageEnum_All;
-                        CeAirAccess.CDMAProtocolEnum cdmaMsgProtType = CeAirAccess.CDMAProtocolEnum.cpcALL;
+                        CeAirAccess.CDMAMessageEnum cdmaMsgType = CeAirAccess.CDMAMessageEnum.CDMAMessage_Registration;
+                        CeAirAccess.CDMAProtocolEnum cdmaMsgProtType = CeAirAccess.CDMAProtocolEnum.AAProtocol_IS_2000_Rev0;
                         string timestamp = "";
                         int LTEnum = 0;
                         int SIDnum = 0;
-                        CeAirAccess.CDMACodeChannelEnum CCtype = CeAirAccess.CDMACodeChannelEnum.cccFwdDedControlChannel;
+                        CeAirAccess.CDMACodeChannelEnum CCtype = CeAirAccess.CDMACodeChannelEnum.AACodeChannel_F_FCH;
                         string msgContent = "";
 
                         List<string> empTypeList = new List<string>();
