@@ -299,7 +299,7 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN
                     }
                 }
                 #endregion
-                
+                returnResult = DLSResultEnum.DLS_SUCCESS;
             }
             #region Exception Handling
             catch (Exception _objException)
@@ -310,8 +310,6 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN
             }
             #endregion
             #endregion
-            // Never assigned after initialisation, so Commit returns DLS_ERROR even when the
-            // instrument calls succeed.
             return returnResult;
         }
         /// <summary>
