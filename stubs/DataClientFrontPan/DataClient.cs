@@ -94,9 +94,9 @@ namespace DataClientFrontPan
         }
         public string UploadFilePathname { get; set; }
 
-        public string GetDataClientVersionOnClient() { return Result<string>("VersionOnClient"); }
-        public string GetDataClientVersionOnController() { return Result<string>("VersionOnController"); }
-        public string GetDataClientVersionOnServer() { return Result<string>("VersionOnServer"); }
+        public string GetDataClientVersionOnClient() { return Result<string>("VersionOnClient") ?? Version; }
+        public string GetDataClientVersionOnController() { return Result<string>("VersionOnController") ?? Version; }
+        public string GetDataClientVersionOnServer() { return Result<string>("VersionOnServer") ?? Version; }
         public void CheckMTUSizeOnServer() { Record("CheckMTUSizeOnServer"); }
         public void EnsureIdleState() { transferActive = false; Record("EnsureIdleState"); }
         public bool BeginDataCall<T>(ref T ipAddress) { callActive = true; ipAddress = Result<T>("UEIPAddress"); Record("BeginDataCall"); return true; }

@@ -111,6 +111,7 @@ namespace DevelopmentLibrary.Tests
             platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.SR5500_1] = true;
             var sr5500 = (SR5500ChannelEmulator)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR];
             sr5500.Connect();
+            ((CDataClient)dls.GetInstrumentHandle[DLSMain.SupportedInstruments.INSTRUMENT_DATA_CLIENT]).Connect(); // as the platform's Connect does
             var suite = (SR5500Suite)sr5500.GetSuiteObject();
             suite.SuiteEmulation.SuitePlay();
             platform.EnsureIdle();
@@ -143,6 +144,21 @@ namespace DevelopmentLibrary.Tests
                 Assert.Contains("+CFUN: 1", utils.ExecuteATCommand.ResponseMessage);
             }
             finally { ue.Stop(); }
+        }
+
+        [Fact]
+        public void UEUtilities_AnFTPDownloadOfTheChosenSizeStartsOnTheDataClient()
+        {
+            var dls = new DLSMain();
+            var ftp = dls.UEUtils.StartFTPTransfer;
+            ftp.Direction = DevelopmentLibraryServices.UEUtils.StartFTPTransfer.DirectionType.Download;
+            ftp.FileSize = DevelopmentLibraryServices.UEUtils.StartFTPTransfer.FileSizeType.e100KB;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, ftp.Invoke());
+
+            var client = (DataClientFrontPan.DataClient)dls.GetInstrumentHandle.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_DATA_CLIENT].InstrumentInstance;
+            Assert.Equal("Rand100.bin", client.DownloadFilePathname);
+            Assert.Contains("DownloadTransfer()", client.Calls);
         }
     }
 }

@@ -50,7 +50,9 @@ namespace DevelopmentLibraryServices.Instruments
             // We need to put a check here to make sure that the Data Client is installed on the system.It always has to be installed when
             // DLS starts... we do not need another installer for it. 
             //
-            if (System.IO.File.Exists("C:\\Program Files\\Miroria Communications\\Miroria Data Client\\Miroria Data Client.exe") ||
+            // The data client's front panel (DataClientFrontPan) installed beside the libraries counts as installed too.
+            if (System.IO.File.Exists(Path.Combine(Path.GetDirectoryName(typeof(CPeripherals).Assembly.Location), "DataClientFrontPan.dll")) ||
+                System.IO.File.Exists("C:\\Program Files\\Miroria Communications\\Miroria Data Client\\Miroria Data Client.exe") ||
                 System.IO.File.Exists("C:\\Program Files (x86)\\Miroria Communications\\Miroria Data Client\\Miroria Data Client.exe"))
             {
                 DLSMain.InstrumentAPITrace("Adding Data Client to peripheral list");
