@@ -140,7 +140,7 @@ namespace DevelopmentLibraryServices.Instruments {
         /// once after the commands run. This keeps one remote session from carrying over into the
         /// next call. P1 opens the session and receives the translated commands. The fixed sleeps
         /// give each typed line time to run, because nothing waits for command completion. Output
-        /// from both shells is collected into m_log.
+        /// from both shells is collected into m_log, which becomes the Response.
         /// </summary>
         public void ExecuteCommand(String ADBString, Boolean CheckForResponse, int Timeout, ref Boolean OKResponseRecd, ref Boolean ErrorResponseRecd)
         {
@@ -167,8 +167,12 @@ namespace DevelopmentLibraryServices.Instruments {
                     P1.Start();
                     P1.BeginOutputReadLine();
                     P1.BeginErrorReadLine();
-                    while (P1.MainWindowHandle == (IntPtr)0) P1.Refresh();
-                    ShowWindow(P1.MainWindowHandle, SwHide);
+                    // Only Windows gives the shell a console window to hide; Mono reports none.
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    {
+                        while (P1.MainWindowHandle == (IntPtr)0) P1.Refresh();
+                        ShowWindow(P1.MainWindowHandle, SwHide);
+                    }
 
 
                     Process P2 = new Process();
@@ -183,8 +187,12 @@ namespace DevelopmentLibraryServices.Instruments {
                     P2.Start();
                     P2.BeginOutputReadLine();
                     P2.BeginErrorReadLine();
-                    while (P2.MainWindowHandle == (IntPtr)0) P2.Refresh();
-                    ShowWindow(P2.MainWindowHandle, SwHide);
+                    // Only Windows gives the shell a console window to hide; Mono reports none.
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    {
+                        while (P2.MainWindowHandle == (IntPtr)0) P2.Refresh();
+                        ShowWindow(P2.MainWindowHandle, SwHide);
+                    }
 
                     DLSMain.InstrumentAPITrace("Process 2 - Before execute adb command: taskkill /IM winrs.exe /F");
                     P2.StandardInput.WriteLine("taskkill /IM winrs.exe /F");
@@ -209,6 +217,7 @@ namespace DevelopmentLibraryServices.Instruments {
                     DLSMain.InstrumentAPITrace("Process CLOSE");
                     P1.Close();
                     P2.Close();
+                    m_Response = m_log;
 
 
                     DLSMain.InstrumentAPITrace("EXECUTE COMMAND SUCCESSFUL");
