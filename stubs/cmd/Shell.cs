@@ -5,7 +5,7 @@
 //   winrm set winrm/config/client @{TrustedHosts="<host>"}  keeps the trusted host
 //   winrs -r:http://<host>:5985 -u:<user> -p:<password> "cmd"  opens a remote shell when <host> is
 //     trusted and is this machine (the phone PC stands here); lines then go to the remote shell
-//   taskkill /IM winrs.exe /F  ends this shell's remote session, if it has one
+//   taskkill /IM <name> /F  finds no such process (each shell's winrs session is its own state)
 //   adb ... (remote shell only; the phone PC has adb): shell am start, shell input, shell pm clear
 //     and reboot, answered as adb does for them
 //   exit; anything else is not recognized.
