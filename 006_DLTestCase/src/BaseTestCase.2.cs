@@ -384,7 +384,9 @@ namespace DLTestCase
                         {
                             ConstructorInfo ctor = type.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, System.Type.EmptyTypes, null);
                             obj = ctor.Invoke(null);
-                            type.GetField("m_Parent", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(obj, this);
+                            // DLS steps (BaseStep) of the step assemblies hold no m_Parent.
+                            FieldInfo parentField = type.GetField("m_Parent", BindingFlags.NonPublic | BindingFlags.Instance);
+                            if (parentField != null) parentField.SetValue(obj, this);
                         }
                         nodeCount += GetAllSteps(obj, t, ref containerNode);
                     }

@@ -1,0 +1,99 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DevelopmentLibraryServices;
+using DLTestCase;
+using Xunit;
+
+namespace DevelopmentLibrary.Tests
+{
+    // Issue 10's jobs not yet run by TestCaseTests.cs: run modes, the per-step watchdog, abort,
+    // the flow-control steps left (Continue, Wait, WaitForStepComplete, AbortStep), and the
+    // editor of a loaded test case (the step assemblies of its folder, Execute).
+    public partial class TestCaseTests
+    {
+        [Fact]
+        public void RunMode_SkipLeavesTheStepOut()
+        {
+            BaseDLTestCase tc = Load(Par(Step("FlowControl", "TRACE", "<MessageText>\"skipped\"</MessageText>", runMode: "Skip") + Trace("\"ran\"")));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+            Assert.Equal(new[] { "ran" }, Info());
+        }
+
+        [Fact]
+        public void FlowControl_ContinueWaitAbortStepAndWaitForStepComplete()
+        {
+            string function = "<Function><Name>F</Name><Steps>" + Trace("\"in F\"") + "</Steps></Function>";
+            BaseDLTestCase tc = Load(Par(
+                Flow("CallFunction", "<FunctionName>F</FunctionName>") + Flow("WaitForStepComplete", "<ListOfSteps>1</ListOfSteps><SyncTimeOut>10</SyncTimeOut>") +
+                Flow("For", "<Iterations>2</Iterations>") + Flow("Continue") + Trace("\"never\"") + Flow("End") +
+                Flow("Wait", "<SyncTimeOut>1</SyncTimeOut>") + Flow("AbortStep", "<StepIndex>1</StepIndex>") + Trace("\"end\""), function));
+            Stopwatch sw = Stopwatch.StartNew();
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+            Assert.True(sw.Elapsed.TotalSeconds >= 1);
+            Assert.Equal(new[] { "in F", "For (Step 3) iteration index 0", "For (Step 3) iteration index 1", "end" }, Info());
+        }
+
+        [Fact]
+        public void Watchdog_StopsAStepPastItsSyncTimeOut()
+        {
+            BaseDLTestCase tc = Load(Par(Flow("TRACE", "<MessageText>new System.Threading.ManualResetEvent(false).WaitOne(20000)</MessageText><SyncTimeOut>1</SyncTimeOut>") + Trace("\"after\"")));
+            DLSResultEnum result = DLSResultEnum.dlsSUCCESS;
+            Stopwatch sw = Stopwatch.StartNew();
+            Thread run = new Thread(() => result = tc.Engine.Execute());
+            run.Start();
+            Assert.True(run.Join(15000));
+            Assert.Equal(DLSResultEnum.dlsFAILED, result);
+            Assert.True(sw.Elapsed.TotalSeconds >= 3);
+            // The step's error goes out as ERRORBOXSHOW, which PostMessage does not pass on.
+            Assert.Contains(ctx.Messages, m => m.EndsWith(": Exception 1 watchdog.bIsThrown:True"));
+            Assert.DoesNotContain("after", Info());
+        }
+
+        [Fact]
+        public void Abort_StopsTheRunAtTheRunningStep()
+        {
+            BaseDLTestCase tc = Load(Par(Flow("Wait", "<SyncTimeOut>30</SyncTimeOut>") + Trace("\"after\"")));
+            Thread run = new Thread(() => tc.Engine.Execute());
+            Thread abort = new Thread(() => tc.Abort());
+            try
+            {
+                run.Start();
+                Thread.Sleep(1000);
+                abort.Start();
+                Assert.True(run.Join(10000));
+                Assert.DoesNotContain("after", Info());
+            }
+            finally
+            {
+                // What Main does: its end tells Abort the run is over and clears the request,
+                // the next run's start clears the aborted flag.
+                BaseTestCase.m_bIsAborted = true;
+                abort.Join(5000);
+                BaseTestCase.m_bToAbort = false;
+                BaseTestCase.m_bIsAborted = false;
+            }
+        }
+
+        [Fact]
+        public void Editor_OfALoadedTestCase_ListsTheStepAssembliesOfItsFolderAndExecutesTheSelectedStep()
+        {
+            BaseDLTestCase tc = Load(Par(Trace("\"x\"")));
+            using (Form form = new Form())
+            {
+                form.Controls.Add(tc);
+                form.Show();
+                TreeNode action = tc.treeView1.Nodes.Cast<TreeNode>().Single(n => n.Text == "Action");
+                TreeNode library = action.Nodes.Cast<TreeNode>().Single(n => n.Text == "AccessPointController");
+                TreeNode wait = library.Nodes.Cast<TreeNode>().Single(n => n.Tag.GetType().FullName == "AccessPointController.Wait");
+                tc.treeView1.SelectedNode = wait;
+                Stopwatch sw = Stopwatch.StartNew();
+                tc.btnExecute1.PerformClick();
+                Assert.True(sw.Elapsed.TotalSeconds >= 1);
+                Assert.True(tc.btnExecute1.Enabled);
+            }
+        }
+    }
+}
