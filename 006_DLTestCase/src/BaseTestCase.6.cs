@@ -400,10 +400,10 @@ namespace DLTestCase
 					BaseStep.AssignValue(ref tempObj, oldPropElem);
 					if (tempObj != null)
 					{
-						// The owning object of the grid row is read through the grid item's public
-						// Instance property, so nested objects receive the value instead of this
-						// control.
-						object parent = gridItem.GetType().GetProperty("Instance", BindingFlags.Instance | BindingFlags.Public).GetValue(gridItem, null);
+						// The owning object of the grid row is read through the grid item's
+						// Instance (its ITypeDescriptorContext; Mono's grid entry has no public
+						// Instance), so nested objects receive the value instead of this control.
+						object parent = ((ITypeDescriptorContext)gridItem).Instance;
 						gridItem.PropertyDescriptor.SetValue(parent, tempObj);
 						propertyGrid1.Refresh();
 					}
@@ -419,7 +419,6 @@ namespace DLTestCase
 
 		private IEnumerable<TreeNode> TreeTopDown(TreeNodeCollection treeNodes)
 		{
-			bool keepLooking;
 			IEnumerator enumerator = treeNodes.GetEnumerator();
 			try
 			{
@@ -427,19 +426,9 @@ namespace DLTestCase
 				{
 					TreeNode childTreeNode = (TreeNode)enumerator.Current;
 					yield return childTreeNode;
-					// checked makes an overflow in the index arithmetic throw instead of wrapping.
-					int start = checked(treeNodes.IndexOf(childTreeNode) + 1);
-					int num = treeNodes.Count - 1;
-					for (int i = start; i <= num; i = checked(i + 1))
-					{
-						TreeNode childChildNode = treeNodes[i];
+					// Each node is followed by its own subtree, so the search reaches every step.
+					foreach (TreeNode childChildNode in TreeTopDown(childTreeNode.Nodes))
 						yield return childChildNode;
-						keepLooking = childChildNode.Nodes.Count > 0;
-						if (keepLooking)
-						{
-							break;
-						}
-					}
 				}
 			}
 			finally

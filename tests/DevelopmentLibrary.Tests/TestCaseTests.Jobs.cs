@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DevelopmentLibraryServices;
@@ -94,6 +96,52 @@ namespace DevelopmentLibrary.Tests
                 Assert.True(sw.Elapsed.TotalSeconds >= 1);
                 Assert.True(tc.btnExecute1.Enabled);
             }
+        }
+        [Fact]
+        public void Editor_ExpandSearchHelpTextAndUndo()
+        {
+            BaseDLTestCase editor = new BaseDLTestCase(new DLSMain(), "");
+            editor.StepType = StepType.FlowControl;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(editor);
+                form.Show();
+                Menu(editor, "expandAllToolStripMenuItem").PerformClick();
+                TreeNode flow = editor.treeView1.Nodes[0];
+                Assert.True(flow.IsExpanded && flow.Nodes[0].IsExpanded);
+
+                editor.treeView1.SelectedNode = flow;
+                Menu(editor, "searchToolStripMenuItem").PerformClick();
+                SearchForm search = Application.OpenForms.OfType<SearchForm>().Single();
+                search.textBoxSearch.Text = "trace";
+                ((Button)search.AcceptButton).PerformClick();
+                search.Close();
+                TRACE trace = Assert.IsType<TRACE>(editor.treeView1.SelectedNode.Tag);
+
+                trace.MessageText = "before";
+                editor.propertyGrid1.Refresh();
+                GridItem root = editor.propertyGrid1.SelectedGridItem;
+                while (root.Parent != null) root = root.Parent;
+                GridItem text = Items(root).First(g => g.Label == "MessageText");
+                editor.propertyGrid1.SelectedGridItem = text;
+                Assert.Contains("Reference: ((TRACE)DL2.Step[#]).MessageText", text.PropertyDescriptor.Description);
+                trace.MessageText = "after";
+                Menu(editor, "undoToolStripMenuItem").PerformClick();
+                Assert.Equal("before", trace.MessageText);
+            }
+        }
+
+        static ToolStripMenuItem Menu(BaseTestCase editor, string name)
+        {
+            return (ToolStripMenuItem)typeof(BaseTestCase).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+        }
+
+        static IEnumerable<GridItem> Items(GridItem item)
+        {
+            yield return item;
+            foreach (GridItem child in item.GridItems)
+                foreach (GridItem g in Items(child))
+                    yield return g;
         }
     }
 }
