@@ -10,6 +10,10 @@ namespace DevelopmentLibraryServices
         ClassInterfaceType.AutoDual)]
     public abstract class BaseActionStep : BaseStep, IActionStep
     {
+        /// <summary>
+        /// The editor and the test case set the step's parent here by reflection.
+        /// </summary>
+        protected object m_Parent;
         #region Public Constructors Area..
         /// <summary>
         /// Protected so only derived steps can be constructed.

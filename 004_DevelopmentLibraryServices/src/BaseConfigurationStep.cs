@@ -9,6 +9,10 @@ namespace DevelopmentLibraryServices
 	[ClassInterface(ClassInterfaceType.AutoDual)]
     public abstract class BaseConfigurationStep : BaseStep, ICommitStep
 	{		
+        /// <summary>
+        /// The editor and the test case set the step's parent here by reflection.
+        /// </summary>
+        protected object m_Parent;
         #region constractor
         protected BaseConfigurationStep()
         {

@@ -9,6 +9,10 @@ namespace DevelopmentLibraryServices
 	public abstract class BaseQueryStep : BaseStep, IQueryStep, IStep, IElement
 	{
 		/// <summary>
+		/// The editor and the test case set the step's parent here by reflection.
+		/// </summary>
+		protected object m_Parent;
+		/// <summary>
 		/// Derived queries set this to true only after a query completes; Error reports its
 		/// inverse.
 		/// </summary>
