@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.Instruments;
+using DevelopmentLibraryServices.Platforms;
+using DevelopmentLibraryServices.SS.CoreNetwork;
+using DevelopmentLibraryServices.SS.LTE;
+using eAirAccess.API;
+using Miroria.AirAccessLib30;
+using Xunit;
+using CallAction = DevelopmentLibraryServices.SS.Common.Common.CallProcesssingAction;
+
+namespace DevelopmentLibrary.Tests
+{
+    /// <summary>
+    /// The SS LTE, core network and IMS jobs the other SS tests leave untried: as the test manager
+    /// reaches them (DLSUtilities' GetSys_* getters on a bench connected from the shipped platform
+    /// file) and through the E2010's event result queue.
+    /// </summary>
+    public class SSJobsTestsLteCore
+    {
+        class Context : Miroria.TestManager.IInstrumentContext
+        {
+            public void PostMessage(Miroria.TestManager.TestManagerEventType type, string message) { }
+        }
+
+        /// <summary>The B-series bench of the shipped platform file, connected by the test manager.</summary>
+        static DLSUtilities TestManager(out eAirAccessAPI eAA)
+        {
+            var utilities = new DLSUtilities();
+            utilities["Platform"] = "8100-B Series";
+            utilities["PlatformFile"] = Path.Combine(Path.GetDirectoryName(typeof(DLSMain).Assembly.Location), "Platforms", "8100-B Series.xml");
+            utilities["ResultFolder"] = Path.GetTempPath();
+            utilities.Context = new Context();
+            utilities.Connect();
+            var e2010 = ((C8100_BSeries)utilities.getSelectedPlatform()).Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            GC.SuppressFinalize(e2010); // its finalizer pumps messages for 15 s
+            eAA = (eAirAccessAPI)e2010.InstrumentInstance;
+            return utilities;
+        }
+
+        // Issue 5, groups 7 and 8: the attach the E2010 reports reaches the step's event queue.
+        [Fact]
+        public void LteAttach_TheTestManagerReadsTheAttachTheE2010ReportsToTheEventQueue()
+        {
+            eAirAccessAPI eAA;
+            DLSUtilities utilities = TestManager(out eAA);
+            try
+            {
+                // the test case starts transmission, then logs the LTE results
+                var lte = (LTE)utilities.GetSys_LTE_Object();
+                lte.DLSRef.SS.Common.CallProcessingAction = CallAction.START;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, lte.DLSRef.SS.Common.Invoke());
+                var log = lte.LogLTEResultQueue;
+                log.TrackingResults = new List<ResultEnum> { ResultEnum.Result_EPSAttach };
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, log.StartLogging("steps"));
+                var registration = (Registration)utilities.GetSys_LTE_API_Object(DLSUtilities.LTEAPIObjectEnum.REGISTRATION);
+                registration.ResQSubscriber = "steps";
+
+                // no attach yet
+                Assert.Equal(DLSResultEnum.DLS_ERROR, registration.Query());
+                Assert.True(registration.Error);
+
+                // the E2010 reports the attach
+                eAA.RaiseTestResult(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSAttach,
+                    "<r><Description>attached</Description><Timestamp>2026-12-14 10:00:00</Timestamp><Passed>true</Passed></r>");
+
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, registration.Query());
+                Assert.False(registration.Error);
+                Assert.Equal("attached", registration.Description);
+                log.StopLogging("steps");
+            }
+            finally { utilities.Disconnect(); }
+        }
+
+        // Issue 6, group 5: the IMS SMS the UE sent and the network's 200 OK, from the E2010's queue.
+        [Fact]
+        public void IMSSMS_TheTestManagerFindsTheMessageTheUESentAndItsAnswer()
+        {
+            eAirAccessAPI eAA;
+            DLSUtilities utilities = TestManager(out eAA);
+            try
+            {
+                var sms = (IMSSMS)utilities.GetSys_CoreNetwork_API_Object(DLSUtilities.CoreNetworkAPIObjectEnum.IMS_SMS);
+                sms.SyncTimeOut = 1;
+                SIPArrives(eAA, "2026-12-14 10:00:01", 0, "MESSAGE sip:+15551234@ims.example SIP/2.0\r\nCSeq: 7 MESSAGE\r\n\r\nhello");
+
+                // no answer yet
+                Assert.Equal(DLSResultEnum.DLS_ERROR, sms.Query(IMSSMS.IMSSMSTypeEnum.eMobileOriginated));
+
+                SIPArrives(eAA, "2026-12-14 10:00:02", 1, "SIP/2.0 200 OK\r\nCSeq: 7 MESSAGE\r\n\r\n");
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, sms.Query(IMSSMS.IMSSMSTypeEnum.eMobileOriginated));
+                Assert.StartsWith("MESSAGE sip:+15551234", sms.SMSMessage);
+                Assert.StartsWith("SIP/2.0 200 OK", sms.SMS200OKMessage);
+            }
+            finally { utilities.Disconnect(); }
+        }
+
+        static void SIPArrives(eAirAccessAPI eAA, string time, int direction, string message)
+        {
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_SIPMessageAvailable, time, "", true,
+                message.Length, direction, message.ToCharArray(), time, 0, 1);
+        }
+
+        // Issue 6, group 7: UMERPA-SS.cs's access parameters reach the BTS's overhead message.
+        [Fact]
+        public void C2KAccessParameters_SetTheFieldsOfTheBTSAccessParametersMessage()
+        {
+            var dls = new DLSMain();
+            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_QSERIES;
+            var c2k = new CAirAccessC2K(dls);
+            var bench = new Bench(dls);
+            bench.Add(DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR, c2k);
+            var aa = (AirAccessAPI)c2k.InstrumentInstance;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.C2K.BSC[0].BTS[1].LAYER3.ConfigureAccessParameters.Commit(-50, 3, 4, 5));
+
+            var fields = aa.BSC[1].BTS[2].GetOverheadMessage(AAOverheadMsgEnum.ACCESS_PARAMETERS).Fields;
+            Assert.Equal(-50, fields["INIT_PWR[1,1,1,1]"]);
+            Assert.Equal(3, fields["PWR_STEP[1,1,1,1]"]);
+            Assert.Equal(4, fields["NUM_STEP[1,1,1,1]"]);
+            Assert.Equal(5, fields["MAX_REQ_SEQ[1,1,1,1]"]);
+        }
+
+        class Bench : CTestPlatform
+        {
+            public Bench(DLSMain dls) : base(dls) { dls.SelectedPlatform = this; }
+            public void Add(DLSMain.SupportedInstruments key, IInstrument inst) { m_Instruments[key] = inst; }
+        }
+    }
+}
