@@ -55,6 +55,9 @@ namespace Host
                 status = 1;
             }
             dls.Disconnect();
+            // The emulator wrapper's finalizer pumps window messages: let it run while the display is open.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             return status;
         }
 
