@@ -130,7 +130,7 @@ namespace DLTestCaseSteps
                     // interleave commands.
                     lock (d.VR5CE)
                     {
-                        d.VR5CE.SendQuery(command, 500, 1, ref answer);
+                        d.VR5CE.SendQuery(command, 500, 1, out answer);
                     }
                     // Only the first six characters are parsed; answers of six or fewer characters
                     // are skipped and leave the old value.

@@ -202,11 +202,14 @@ namespace DevelopmentLibraryServices.SS.C2K
         private int m_BSCID;
         private int m_TotalFrames;
         private int m_ErrorFrames;
+        private int[] m_RXCounts;
 
         public int BSCID { get { return m_BSCID; } set { m_BSCID = value; } }
         public int TotalFrames { get { return m_TotalFrames; } }
         public int ErrorFrames { get { return m_ErrorFrames; } }
         public double FrameErrorRate { get { return m_TotalFrames == 0 ? 0 : (double)m_ErrorFrames / m_TotalFrames; } }
+        /// <summary>The received frame counts per frame rate, as the instrument reports them.</summary>
+        public int[] RXCounts { get { return m_RXCounts; } }
 
         public override bool Error { get { return !aw; } }
 
@@ -222,6 +225,7 @@ namespace DevelopmentLibraryServices.SS.C2K
             m_BSCID = 0;
             m_TotalFrames = 0;
             m_ErrorFrames = 0;
+            m_RXCounts = new int[0];
         }
 
         public override DLSResultEnum Query()
@@ -232,6 +236,7 @@ namespace DevelopmentLibraryServices.SS.C2K
             DLSMain.InstrumentAPITrace("eAA.CDMA.GetFCHFrameStatistics", m_BSCID);
             eAirAccess.API.eAirAccessAPI eAA = ((CeAirAccess)DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
             eAA.CDMA.GetFCHFrameStatistics(m_BSCID, ref m_TotalFrames, ref m_ErrorFrames);
+            eAA.CDMA.GetFCHFrameStatistics(m_BSCID, ref m_RXCounts);
             aw = true;
             return DLSResultEnum.DLS_SUCCESS;
         }

@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.Platforms;
+using DLTestCase;
+using Miroria.TestManager;
+using Miroria.WirelessChEmulator;
+using Miroria.WirelessChEmulator.RealTime;
+using Xunit;
+
+namespace DevelopmentLibrary.Tests
+{
+    // The test-case steps on the channel emulator and the CDMA2000 side of the E2010, as a test
+    // case runs them: a .par holding the steps, loaded through the test manager's context and run
+    // by the engine behind the licence check (BUILD.md).
+    public class StepsDeeTests : IDisposable
+    {
+        const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
+
+        class Context : ITestCaseContext
+        {
+            public List<string> Messages = new List<string>();
+            public IInstrument[] Instruments { get; set; }
+            public FileInfo ParameterFile { get; set; }
+            public void PostMessage(TestManagerEventType type, string message) { lock (Messages) Messages.Add(type + ": " + message); }
+            public void PostSummaryResultMessage(string name, string description, string value) { }
+            public void PostFinalStatus(int status) { }
+        }
+
+        // A test platform with the given instruments on it.
+        class Bench : CTestPlatform
+        {
+            public Bench(DLSMain dls) : base(dls) { dls.SelectedPlatform = this; }
+            public void Add(DLSMain.SupportedInstruments key, DevelopmentLibraryServices.Instruments.IInstrument inst) { m_Instruments[key] = inst; }
+        }
+
+        readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 steps " + Path.GetRandomFileName());
+        readonly Context ctx = new Context();
+
+        public void Dispose()
+        {
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+
+        static string Step(string type, string cls, string properties)
+        {
+            return "<Step><Description>" + cls.Split('.').Last() + "</Description><Type>" + type + "</Type><Subtype>" + cls.Split('.').Last() + "</Subtype><RunMode>Normal</RunMode>" +
+                "<ErrorHandling>Fail</ErrorHandling><NumberOfRetries>0</NumberOfRetries><Delay>0</Delay><ErrorDescription /><Params />" +
+                "<Content><" + cls.Split('.').Last() + " z:Type=\"" + cls + "\" z:Assembly=\"" + cls.Split('.')[0] + "\" " + Z + ">" + properties + "</" + cls.Split('.').Last() + "></Content></Step>";
+        }
+
+        DLSResultEnum Run(string steps, DLSMain main)
+        {
+            string par = "<?xml version=\"1.0\" encoding=\"utf-8\"?><TestCase><General><PlatformType>B-Series</PlatformType><Params /></General>" +
+                "<Setup><NetworkConfiguration>Default</NetworkConfiguration></Setup><Initial_x0020_Conditions><Steps /></Initial_x0020_Conditions>" +
+                "<Test_x0020_Conditions><Steps>" + steps + "</Steps></Test_x0020_Conditions><Cleanup_x0020_Conditions><Steps /></Cleanup_x0020_Conditions>" +
+                "<Test_x0020_Functions><Functions /></Test_x0020_Functions><Test_x0020_Criteria><ErrorHandling>Default</ErrorHandling>" +
+                "<ExecutionLimit>Iterations</ExecutionLimit><Iterations>1</Iterations><MaxFailurePercentage>10</MaxFailurePercentage>" +
+                "<EarlyTerminationEnabled>true</EarlyTerminationEnabled></Test_x0020_Criteria></TestCase>";
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "CS8 Developer Template.par"), par);
+            ctx.ParameterFile = new FileInfo(Path.Combine(folder, "CS8 Developer Template.par"));
+            ctx.Instruments = new IInstrument[] { new DLSUtilities(main) };
+            BaseDLTestCase tc = new BaseDLTestCase();
+            tc.Context = ctx;
+            return tc.Engine.Execute();
+        }
+
+        // 2. Instrument actions: DEE logging on the SR5500 takes the unit's periodic reports (DEE
+        // state, loop, set and measured output power) while the test conditions run, and stops
+        // taking them when they end.
+        [Fact]
+        public void DeeLogging_TakesTheSR5500ReportsWhileTheTestRuns()
+        {
+            // The SR5500 as the B-series platform connects it, run on a test platform (no RF path
+            // calibration to look up).
+            DLSMain main = new DLSMain();
+            C8100_BSeries platform = new C8100_BSeries(main);
+            main.SelectedPlatform = platform;
+            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.SR5500_1] = true;
+            var sr5500 = (DevelopmentLibraryServices.Instruments.SR5500ChannelEmulator)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR];
+            sr5500.Connect();
+            new Bench(main).Add(DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR, sr5500);
+            SR5500 unit = ((SR5500Suite)sr5500.GetSuiteObject()).get_Unit(0);
+            var report = new PeriodicReportingArgs { NumSamples = 40, DeeStateNum = 7, DeeLoopNum = 2, SetOutputPowers = new[] { -60.5, -61.5 }, ChanOutputPowers = new[] { -60.25, -61.75 } };
+            using (new System.Threading.Timer(_ => unit.SendPeriodicReport(report), null, 0, 100))
+            {
+                Assert.Equal(DLSResultEnum.dlsSUCCESS, Run(Step("Logging", "DLTestCaseSteps.DEELogging", "<DEEInstrumentType>SR5500</DEEInstrumentType>") +
+                    Step("FlowControl", "DLTestCase.Wait", "<SyncTimeOut>1</SyncTimeOut>"), main));
+            }
+            Assert.Empty(unit.Spoolers);
+            var dee = new DLTestCaseSteps.DEELogging(null);
+            Assert.Equal(new[] { 7, 40, 2 }, new[] { dee.StateNum, dee.NumStates, dee.LoopNum });
+            Assert.Equal(new[] { -60.5, -61.5 }, dee.OutputPower.Take(2));
+            Assert.Equal(new[] { -60.25, -61.75 }, dee.ChannelPower.Take(2));
+        }
+
+        // 2. Instrument queries: the 1x call state judged from the FCH frame statistics result and
+        // the received frame counts per rate the E2010 gives: frames at the lower rates mean an
+        // active call, full-rate frames alone do not.
+        [Theory]
+        [InlineData(new[] { 0, 3, 0, 0 }, true)]
+        [InlineData(new[] { 5, 0, 0, 0 }, false)]
+        public void FchFrameStatistics_JudgesTheCallStateFromTheRxCounts(int[] rxCounts, bool active)
+        {
+            DLSMain main = new DLSMain();
+            C8100_BSeries platform = new C8100_BSeries(main);
+            main.SelectedPlatform = platform;
+            main.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
+            var e2010 = (DevelopmentLibraryServices.Instruments.CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            e2010.m_eAAObj = new eAirAccess.API.eAirAccessAPI();
+            GC.SuppressFinalize(e2010);
+            e2010.m_eAAObj.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_FCHFrameStatistics, "2026-12-14 10:00:00", "FCH frame statistics", true);
+            e2010.m_eAAObj.CDMA.FCHFrameRXCounts[0] = rxCounts;
+            Assert.Equal(active ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED,
+                Run(Step("Query", "DLTestCaseSteps.QuerySteps.QueryFCHFrameStatistics", "<CallState>Active</CallState>"), main));
+            Assert.Contains("INFORMATION: RX Count[1]:" + rxCounts[1], ctx.Messages);
+        }
+    }
+}
