@@ -74,6 +74,89 @@ namespace DevelopmentLibrary.Tests
             finally { utilities.Disconnect(); }
         }
 
+        // Issue 5, group 8: a field of a NAS message the decoder reported, read from the NAS queue.
+        [Fact]
+        public void NASDecode_ReadsAFieldOfTheLoggedAttachRequest()
+        {
+            var dls = new DLSMain();
+            dls.SelectedPlatform = new CTestPlatform(dls);
+            var log = dls.SS.LTE.NAS.LogNASSignalingQueue;
+            log.NASMessage = DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.NASMessageTypes.eAAMessageType_Any;
+            log.eNodeBID = DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.eNodeBIDEnum.eNodeB_Any;
+            log.Logical_Channel = DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.LogicalChannel.LOG_CHAN_ANY;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, log.StartLogging("LTENASSubscriber"));
+            var decode = dls.SS.LTE.NAS.GetNASMessageDecodeDetails;
+            decode.ASNSearchPath = "attachRequest/epsAttachType";
+            try
+            {
+                var messages = Miroria.LTE.OTA.LTEOTAUtilities.Instance().LTEMessages;
+                messages.InformationElements["attach"] = new Dictionary<string, string> { { "attachRequest/epsAttachType", "2" } };
+                messages.OTADecoder.RaiseNASProtocolEvent(DateTime.Now, new object[] {
+                    (int)DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.NASMessageTypes.eAAMessageType_LTENAS_AttachRequest,
+                    DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.MessageDirection.DIRECTION_UPLINK, 1, 1, 1,
+                    DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.LogicalChannel.LOG_CHAN_ULDCCH, 20, System.Text.Encoding.ASCII.GetBytes("attach") });
+
+                // no detach request was logged
+                decode.TargetMessageType = DevelopmentLibraryServices.SS.LTE.NAS.GetNASMessageDecodeDetails.MessageTypeEnum.MessageType_LTENAS_DetachRequest;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, decode.Query());
+                Assert.True(decode.Error);
+
+                decode.TargetMessageType = DevelopmentLibraryServices.SS.LTE.NAS.GetNASMessageDecodeDetails.MessageTypeEnum.MessageType_LTENAS_AttachRequest;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, decode.Query());
+                Assert.False(decode.Error);
+                Assert.Equal("2", decode.DecodedIE);
+            }
+            finally { log.StopLogging("LTENASSubscriber"); }
+        }
+
+        // Issue 5, group 4, on a bench with the protocol tester: TTI bundling goes to it as an SCPI command.
+        [Fact]
+        public void TTIBundling_GoesToTheProtocolTesterWhenTheBenchHasOne()
+        {
+            using (var tester = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)))
+            {
+                var received = new List<string>();
+                var replies = new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
+                            string cmd = System.Text.Encoding.ASCII.GetString(tester.Receive(ref from));
+                            lock (received) received.Add(cmd);
+                            byte[] b = System.Text.Encoding.ASCII.GetBytes(cmd.EndsWith("Enable1") ? "0,OK" : "5,\"cell busy\"");
+                            tester.Send(b, b.Length, from);
+                        }
+                    }
+                    catch (System.Net.Sockets.SocketException) { }
+                    catch (ObjectDisposedException) { }
+                }) { IsBackground = true };
+                replies.Start();
+                int defaultPort = AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort;
+                AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = ((System.Net.IPEndPoint)tester.Client.LocalEndPoint).Port;
+                try
+                {
+                    var dls = new DLSMain();
+                    var platform = new C8100_BSeries(dls);
+                    dls.SelectedPlatform = platform;
+                    dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+                    platform.IsProtocolTesterAvailable = true;
+                    platform.PTObject = new CProtocolTester(CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
+                    GC.SuppressFinalize(platform.PTObject);
+                    var step = dls.SS.LTE.eNodeB[1].MAC.ConfigureTTIBundling;
+
+                    Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit(true));
+                    Assert.Equal(new[] { "cell2:SetTTIBundling:Enable1" }, received.ToArray());
+
+                    // the tester refuses: the step reports its answer
+                    var refused = Assert.Throws<DLSException>(() => { step.Commit(false); });
+                    Assert.Contains("cell busy", refused.Message);
+                }
+                finally { AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = defaultPort; }
+            }
+        }
+
         // Issue 6, group 5: the IMS SMS the UE sent and the network's 200 OK, from the E2010's queue.
         [Fact]
         public void IMSSMS_TheTestManagerFindsTheMessageTheUESentAndItsAnswer()

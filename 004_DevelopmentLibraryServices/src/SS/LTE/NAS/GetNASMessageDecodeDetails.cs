@@ -244,6 +244,80 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
             m_DecodedIEHEX = -1;
             m_TimeStamp = "01/01/1970 00:00:00";
         }
+
+        /// <summary>
+        /// Looks up the target message in the NAS signalling queue and decodes one field from it, as
+        /// GetRRCMessageDecodeDetails does for RRC. Whether a message was found is told by Error.
+        /// </summary>
+        public override DLSResultEnum Query()
+        {
+            DLSResultEnum retVal = DLSResultEnum.DLS_ERROR;
+            aw = false;
+            try
+            {
+                bool foundIt = false;
+                int foundQueueIndex = -1;
+                string decodeResult = "";
+
+                if (m_Search != SearchCriterionEnum.UseCurrent)
+                {
+                    if (m_Search != SearchCriterionEnum.FindNext)
+                        m_SearchIndex = 0;
+
+                    m_LastFoundNASMsg = NASRef.LogNASSignalingQueue.FindMessage(m_SubscriberID, (int)m_MessageType, LogNASSignalingQueue.LogicalChannel.LOG_CHAN_ANY, -1,
+                          out foundQueueIndex, (LogNASSignalingQueue.SearchCriterionEnum)m_Search, m_SearchIndex);
+
+                    m_TimeStamp = m_LastFoundNASMsg.messageTimeHour.ToString() + ":" + m_LastFoundNASMsg.messageTimeMinute.ToString() + ":" + m_LastFoundNASMsg.messageTimeSecond.ToString() +
+                        "." + m_LastFoundNASMsg.messageTimeMillisecond.ToString();
+
+                    DLSLogging.Trace("Retrieved Queue Index was found to be " + foundQueueIndex.ToString());
+
+                    if (foundQueueIndex != -1)
+                    {
+                        foundIt = true;
+                        m_SearchIndex = foundQueueIndex + 1;
+                    }
+                }
+
+                if (foundIt || m_Search == SearchCriterionEnum.UseCurrent)
+                {
+                    aw = true;
+                    if (m_SearchType == SearchTypeEnum.Search_By_Field && m_GenericSearchField.Length <= 0)
+                        throw new Exception("Generic Search field cannot be empty!");
+
+                    if (m_LastFoundNASMsg.messageData == null || m_LastFoundNASMsg.messageData.Length <= 0)
+                        throw new DLSException("Decode failed, message length is zero!");
+
+                    if (m_SearchType == SearchTypeEnum.Absolute_Path)
+                        NASRef.LogNASSignalingQueue.GetIEByPath(ref m_DecodedIE, m_ASN1SearchPath, m_LastFoundNASMsg.messageData, true, 0, ref decodeResult);
+                    else
+                        NASRef.LogNASSignalingQueue.GetIEByPath(ref m_DecodedIE, m_GenericSearchField.Replace(".", "/"), m_LastFoundNASMsg.messageData, false, m_GenericSearchOccurrence, ref decodeResult);
+
+                    // as the UMTS NAS query: a field that does not decode clears the outputs and sets Error
+                    if (!string.IsNullOrEmpty(decodeResult))
+                    {
+                        DLSLogging.Trace("Decoded value is" + decodeResult);
+                        m_DecodedIEHEX = Convert.ToInt32(decodeResult);
+                    }
+                    else
+                    {
+                        DLSLogging.Trace("Could not decode IE inside target message!");
+                        m_DecodedIEHEX = -1;
+                        m_DecodedIE = "";
+                        aw = false;
+                    }
+                }
+
+                retVal = DLSResultEnum.DLS_SUCCESS;
+            }
+            catch (DLSException e)
+            {
+                throw new DLSException(e);
+            }
+
+            return retVal;
+        }
+
         /// <summary>
         /// ASCII encoding turns every non-ASCII character into '?'.
         /// </summary>
