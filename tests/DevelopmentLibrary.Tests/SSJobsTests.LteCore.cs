@@ -180,6 +180,41 @@ namespace DevelopmentLibrary.Tests
             finally { utilities.Disconnect(); }
         }
 
+        // Issue 6, group 6: ProLab's SIP and XCAP results go into the event result queue.
+        [Fact]
+        public void ProlabResults_QueueTheSIPAndXCAPMessagesProLabReports()
+        {
+            eAirAccessAPI eAA;
+            DLSUtilities utilities = TestManager(out eAA);
+            var prolab = Miroria.ProLabServices.Queues.Queues.ProLabSIPQueue.Instance();
+            var lte = (LTE)utilities.GetSys_LTE_Object();
+            var ims = lte.DLSRef.SS.Network.IMS[0];
+            try
+            {
+                lte.DLSRef.SS.Common.CallProcessingAction = CallAction.START;
+                lte.DLSRef.SS.Common.Invoke();
+                var log = lte.LogLTEResultQueue;
+                log.TrackingResults = new List<ResultEnum> { ResultEnum.Result_SIPMessageAvailable, ResultEnum.Result_XCAPMessageAvailable };
+                log.StartLogging("sip");
+
+                // not logging yet
+                prolab.Arrive("SIPMessageArrived", "<r><Description>REGISTER</Description></r>");
+                Assert.Equal(0, log.Count("sip"));
+
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, ims.LogProlabResults.StartLogging());
+                prolab.Arrive("SIPMessageArrived", "<r><Description>REGISTER</Description></r>");
+                prolab.Arrive("XCAPMessageArrived", "<r><Description>GET</Description></r>");
+                prolab.Arrive("SomethingElse", "<r />");
+                Assert.Equal(2, log.Count("sip"));
+                log.StopLogging("sip");
+            }
+            finally
+            {
+                ims.LogProlabResults.StopLogging();
+                utilities.Disconnect();
+            }
+        }
+
         static void SIPArrives(eAirAccessAPI eAA, string time, int direction, string message)
         {
             eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_SIPMessageAvailable, time, "", true,
