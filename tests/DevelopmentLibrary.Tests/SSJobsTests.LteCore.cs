@@ -6,6 +6,7 @@ using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
 using DevelopmentLibraryServices.SS.CoreNetwork;
 using DevelopmentLibraryServices.SS.LTE;
+using DevelopmentLibraryServices.SS.LTE.NAS;
 using eAirAccess.API;
 using Miroria.AirAccessLib30;
 using Xunit;
@@ -155,6 +156,28 @@ namespace DevelopmentLibrary.Tests
                 }
                 finally { AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = defaultPort; }
             }
+        }
+
+        // Issue 5, group 6: the MME answers the next attach request with the reject the test case asks for.
+        [Fact]
+        public void AttachRequestResponse_TheMMERejectsTheAttachWithTheCauseAsked()
+        {
+            var dls = new DLSMain();
+            var platform = new C8100_BSeries(dls);
+            dls.SelectedPlatform = platform;
+            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
+            var e2010 = (CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            e2010.m_eAAObj = new eAirAccessAPI();
+            GC.SuppressFinalize(e2010);
+
+            var response = dls.SS.LTE.NAS.ConfigureAttachRequestResponse;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, response.Commit(CustomizeAttachRequest.AttachRequestResponseEnum.AttachReject, 100, 2, 15));
+            response.DAMDelay = 30;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, response.Commit());
+
+            Assert.Equal(new[] { "CustomizeAttachRequestEvent(AttachReject,100,2,15,0)", "CustomizeAttachRequestEvent(AttachReject,100,30,2,15,0)" },
+                         e2010.m_eAAObj.CoreNetwork.MME[0].Calls.ToArray());
         }
 
         // Issue 6, group 5: the IMS SMS the UE sent and the network's 200 OK, from the E2010's queue.
