@@ -773,7 +773,7 @@ namespace DevelopmentLibraryServices
             if ((IMSNdx < 1) || (IMSNdx > 1))
                 throw new Exception("Invalid IMS Index [1...MAX_IMS_SUPPORTED]");
 
-            IMSRef = m_DLSRef.SS.CoreNetwork.PDN[IMSNdx - 1];
+            IMSRef = m_DLSRef.SS.Network.IMS[IMSNdx - 1];
 
             return IMSRef;
         }
