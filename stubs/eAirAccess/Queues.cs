@@ -1,7 +1,8 @@
 // Stand-in for the E2010 network emulator's result and message queues (eAirAccess.API). The
 // queues hold only what a test adds (Add); the finders move a current position, and the
 // Get...Details readers hand out the current entry's detail values in the order the test gave
-// them, converted to the caller's variable types.
+// them, converted to the caller's variable types. Result positions count from 1, as the callers
+// take position 0 for "none found yet": position 0 is before the first entry.
 using System;
 using System.Collections.Generic;
 
@@ -32,7 +33,7 @@ namespace eAirAccess.API
     public partial class ResultsQueue
     {
         public List<ResultEntry> Entries = new List<ResultEntry>();
-        int position = -1;
+        int position = -1; // index into Entries, -1 before the first
 
         public void Add(Enum type, string timeStamp, string description, bool passed, params object[] details)
         {
@@ -40,8 +41,8 @@ namespace eAirAccess.API
         }
         public short NumEntries { get { return (short)Entries.Count; } }
         public void Clear() { Entries.Clear(); position = -1; }
-        public bool SetCurrentPosition(uint p) { if (p >= Entries.Count) return false; position = (int)p; return true; }
-        public bool GetCurrentPosition(ref uint p) { if (position < 0) return false; p = (uint)position; return true; }
+        public bool SetCurrentPosition(uint p) { if (p > Entries.Count) return false; position = (int)p - 1; return true; }
+        public bool GetCurrentPosition(ref uint p) { p = (uint)(position + 1); return true; }
 
         bool Matches(int i, Enum type) { return Entries[i].Type.ToString() == type.ToString(); }
         bool Find(int from, int step, Enum type)

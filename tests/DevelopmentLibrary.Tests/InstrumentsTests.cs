@@ -193,7 +193,7 @@ namespace DevelopmentLibrary.Tests
             eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_SIPMessageAvailable, "t2", "sip", true, 6, 1, "INVITE".ToCharArray());
             uint position;
             Assert.True(e2010.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_SIPMessageAvailable, out position));
-            Assert.Equal(1u, position);
+            Assert.Equal(2u, position);
             int length = 0; char[] content = null;
             e2010.GetSIPMessageDetails(position, ref length, ref content);
             Assert.Equal("INVITE", new string(content));

@@ -158,10 +158,10 @@ namespace DevelopmentLibrary.Tests
 
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, query.Query());
             Assert.False(query.Error);
-            Assert.Equal(2, query.QueryPosition);
+            Assert.Equal(3, query.QueryPosition);
 
             // from there on: a REGISTER but no answer
-            query.QueryPosition = 2;
+            query.QueryPosition = 3;
             Assert.Equal(DLSResultEnum.DLS_ERROR, query.Query());
             Assert.True(query.Error);
         }

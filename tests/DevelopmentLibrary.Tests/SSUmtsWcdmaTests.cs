@@ -152,8 +152,6 @@ namespace DevelopmentLibrary.Tests
             IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
             var dls = Connect(true, out sr3420, out e2010);
             var query = dls.SS.UMTS.WCDMA.QueryQoSIndicationIE;
-            // the step takes queue position 0 for "none found yet"; the stand-in counts from 0
-            e2010.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSAttach, "t0", "attach", true);
             e2010.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_AAHSTestEvent, "t1", "PDP context", false);
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, query.Query());
             Assert.Equal("PDP context", query.Description);
