@@ -196,6 +196,7 @@ namespace DevelopmentLibrary.Tests
         [InlineData("8100-B Series", "GNSS_x0020_Simulator", DLSMain.SupportedInstruments.INSTRUMENT_GNSS6700_SIMGEN, typeof(GNSSInstrument))]
         [InlineData("8100-B Series", "PosServer", DLSMain.SupportedInstruments.INSTRUMENT_PosServer, typeof(SSEPositionServer))]
         [InlineData("8100-B Series", "GSSRPS", DLSMain.SupportedInstruments.INSTRUMENT_GSSRPS, typeof(GSSRPSInstrument))]
+        [InlineData("8100-B Series", "SR5500_x0020__x0023_1", DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR, typeof(SR5500ChannelEmulator))]
         [InlineData("8100-Q Series", "QSeries_x0020_SR3452_x0020__x0023_1", DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR, typeof(CAirAccessC2K), ">1 - UTRAN<", ">1 - BSC<")]
         public void PlatformFile_BringsTheInstrumentOntoTheBench_AndConnectConnectsIt(string name, string element, DLSMain.SupportedInstruments key, Type wrapper, params string[] changes)
         {
