@@ -20,7 +20,7 @@ namespace DevelopmentLibrary.Tests
     // test manager's context and run by the engine behind the licence check (BUILD.md). Each test
     // writes the capture the step reads (result folder\EthernetPacketLog\EthernetPacket0.pcap)
     // with SharpPcap and PacketDotNet, as the Ethernet packet logging step would have.
-    public class StepsTests : IDisposable
+    public partial class StepsTests : IDisposable
     {
         const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
         const string Ue = "fd00::10", Peer = "fd00:0:20:1:0:4543:484f:1";

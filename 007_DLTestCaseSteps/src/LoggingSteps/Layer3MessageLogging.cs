@@ -128,9 +128,9 @@ namespace DLTestCaseSteps.LoggingSteps
 
                 if (loggingEnabled)
                 {
-                    // With logging enabled but the shared logger already stopped, the step does
+                    // With logging enabled and the shared logger already running, the step does
                     // nothing and continues.
-                    if (MessageQLogger.Service.IsLoggingStopped)
+                    if (!MessageQLogger.Service.IsLoggingStopped)
                     {
                         return DLSResultEnum.Continue;
                     }

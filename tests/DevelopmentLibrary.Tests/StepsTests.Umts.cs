@@ -1,0 +1,122 @@
+using System;
+using System.IO;
+using System.Linq;
+using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.SS.UMTS.NAS;
+using DLTestCaseSteps.DTO;
+using Miroria.Interop.UTSInterface;
+using Xunit;
+
+namespace DevelopmentLibrary.Tests
+{
+    // The layer-3 message steps as a test case runs them: the UTS reports RRC and NAS messages
+    // (as the test hands them to the stand-in) while the logging step has the message-queue
+    // logger collect them into the result folder; the TMMBR query on a capture the test writes.
+    public partial class StepsTests
+    {
+        // Layer-3 logging on, a wait while the UTS reports, logging off; more steps after that.
+        string Layer3Logging(MonitoredMessages mm, string before = "", string after = "")
+        {
+            string content = System.Security.SecurityElement.Escape(DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(mm));
+            DLSResultEnum result;
+            using (new System.Threading.Timer(_ => ReportUts(), null, 500, 1000))
+                result = Run(before +
+                    Step("Logging", "LoggingSteps.", "Layer3MessageLogging", "<LoggingEnabled>true</LoggingEnabled><StepContent>" + content + "</StepContent>") +
+                    "<Step><Description>Wait</Description><Type>FlowControl</Type><Subtype>Wait</Subtype><RunMode>Normal</RunMode><ErrorHandling>Fail</ErrorHandling>" +
+                    "<NumberOfRetries>0</NumberOfRetries><Delay>0</Delay><ErrorDescription /><Params /><Content><Wait z:Type=\"DLTestCase.Wait\" z:Assembly=\"DLTestCase\" " + Z +
+                    "><SyncTimeOut>6</SyncTimeOut></Wait></Content></Step>" +
+                    Step("Logging", "LoggingSteps.", "Layer3MessageLogging", "<LoggingEnabled>false</LoggingEnabled><SyncTimeOut>12</SyncTimeOut>") + after);
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, result);
+            return File.ReadAllText(Path.Combine(folder, "MessageQLoggerResult.xml"));
+        }
+
+        // An RRC connection request (UL-CCCH, type 1) and a GMM attach request from RNC 1; a GMM
+        // attach request from RNC 3 (the GSM side) and a GERAN RR application information (56).
+        static void ReportUts()
+        {
+            WCDMANEInst.Report(WCDMANEInst.UTRAN_RRC_PROTOCOL_INFO, DateTime.Now, new object[] { 1, 0, 1, 1, 1, 0, 0, 4, 100, 2, new byte[] { 1, 2 } });
+            foreach (short rnc in new short[] { 1, 3 })
+                WCDMANEInst.Report(WCDMANEInst.NAS_PROTOCOL_INFO, DateTime.Now, new object[] { (short)0, (short)1, (short)0, rnc, (short)1, (short)1, (short)0,
+                    (short)NASQueue.ProtocolDiscriminator.PROTOCOL_DISCRIMINATOR_GMM, (short)4, (short)0, (short)2, new byte[] { 8, 1 } });
+            WCDMANEInst.Report(WCDMANEInst.GERAN_RR_PROTOCOL_INFO, DateTime.Now, new object[] { 56, 0, 1, 1, 0, 0, 6, 200, 2, new byte[] { 6, 56 } });
+        }
+
+        // 4. Logging: the layer-3 messages the step monitors are logged from the UMTS RRC and NAS
+        // queues, each under its technology; those it does not monitor are dropped.
+        [Fact]
+        public void Layer3MessageLogging_LogsTheUmtsQueues()
+        {
+            MonitoredMessages mm = new MonitoredMessages();
+            mm.UMTSRRCMessage.Add(WCDMARRCMessageConvertor.WCDMARRCMessageType.UL_CCCH_RRCConnectionRequest);
+            mm.UMTSNASMessage.Add(NASQueue.NASGMMMessages.NAS_GMM_ATTACH_REQ);
+            var log = DLTestCaseSteps.Util.XmlSerializerService.Service.Deserialize<System.Collections.Generic.List<InternalMessage>>(Layer3Logging(mm));
+            Assert.Equal("START_LOGGING_REFERENCE_PONIT", log[0].MessageType);
+            Assert.Contains(log, m => m.MessageType == "UL_CCCH_RRCConnectionRequest" && m.Technology == "UMTS");
+            Assert.Contains(log, m => m.MessageType == "NAS_GMM_ATTACH_REQ" && m.Technology == "UMTS");
+            Assert.DoesNotContain(log, m => m.Technology == "GSM");
+        }
+
+        // An RTCP feedback message (RFC 5104): TMMBR (FMT 3) or TMMBN (FMT 4) of a bit rate
+        // mantissa * 2^exp, with a measured overhead of 40.
+        static byte[] Tmmb(int fmt, int mantissa, int exp)
+        {
+            uint fci = (uint)(exp << 26 | mantissa << 9 | 40);
+            return new byte[] { (byte)(0x80 | fmt), 205, 0, 4, 0, 0, 0x12, 0x34, 0, 0, 0, 0, 0, 0, 0x56, 0x78,
+                (byte)(fci >> 24), (byte)(fci >> 16), (byte)(fci >> 8), (byte)fci };
+        }
+
+        // 1. Capture queries: the TMMBR the device sends the peer and the peer's TMMBN, in a GTP
+        // capture, give the bit rates; a TMMBR left unanswered fails.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void TmmbrAndTmmbnBitRate_ReadsTheUplinkPair(bool answered)
+        {
+            byte[] tmmbr = Gtp(Udp(Ue, Peer, 7001, 7001, Tmmb(3, 375, 6))), tmmbn = Gtp(Udp(Peer, Ue, 7001, 7001, Tmmb(4, 375, 6)));
+            Capture(20, answered ? new[] { tmmbr, tmmbn } : new[] { tmmbr });
+            Assert.Equal(answered ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Query("QueryTMMBRAndTMMBNBitRate",
+                "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort><Direction>Uplink</Direction>"));
+            Assert.Equal(answered, Posted("TMMBR MaxBitRate :24000TMMBN MaxBitRate24000"));
+            Assert.Equal(!answered, Posted("TMMBR/TMMBN message not found, TMMBR Count : 1TMMBN Count : 0"));
+        }
+
+        // 5. The timeline chart: configured before the logging, it charts each monitored message
+        // the logger writes (the RRC connection request here, not the NAS attach) in ChartData.xml.
+        [Fact]
+        public void Layer3MessageTimelineChart_ChartsTheLoggedMessages()
+        {
+            MonitoredMessages charted = new MonitoredMessages();
+            charted.UMTSRRCMessage.Add(WCDMARRCMessageConvertor.WCDMARRCMessageType.UL_CCCH_RRCConnectionRequest);
+            MonitoredMessages mm = new MonitoredMessages();
+            mm.UMTSRRCMessage.Add(WCDMARRCMessageConvertor.WCDMARRCMessageType.UL_CCCH_RRCConnectionRequest);
+            mm.UMTSNASMessage.Add(NASQueue.NASGMMMessages.NAS_GMM_ATTACH_REQ);
+            Layer3Logging(mm, Step("Configuration", "ConfigurationSteps.", "ConfigureLayer3MessageTimelineChart", "<StepContent>" +
+                System.Security.SecurityElement.Escape(DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(charted)) + "</StepContent>"));
+            ChartResult chart = DLTestCaseSteps.Util.XmlSerializerService.Service.DeserializeFromFile<ChartResult>(Path.Combine(folder, "ChartData.xml"));
+            Assert.Equal("UMTS", chart.MessageList.Single().MessageName);
+            Assert.Equal("UMTS_UL_CCCH_RRCConnectionRequest", chart.RetryCountList.Single().MessageName);
+            Assert.True(chart.RetryCountList[0].Count > 0);
+            Assert.Equal(chart.RetryCountList[0].Count, chart.RegistrationMessageList.Count);
+        }
+
+        // 4. Logging: the message-queue logger merges the GERAN RR queue and the NAS messages of
+        // the GSM side (RNC 3) into one time-ordered log, which the layer-3 query counts.
+        [Fact]
+        public void MessageQLogger_MergesTheGsmQueuesForTheLayer3Query()
+        {
+            MonitoredMessages mm = new MonitoredMessages();
+            mm.GSMOTAMessage.Add(GSMOTAMessageConvertor.GSMOTAMessageType.APPL_APPLICATION_INFORMATION);
+            mm.GSMNASMessage.Add(NASQueue.NASGMMMessages.NAS_GMM_ATTACH_REQ);
+            QueryConfiguration query = new QueryConfiguration();
+            foreach (string message in new[] { "APPL_APPLICATION_INFORMATION", "NAS_GMM_ATTACH_REQ" })
+                query.CounterList.Add(new CounterRow { TechType = DLTestCaseSteps.QuerySteps.TechType.GSM, Message = message, InstancesMin = 1, InstancesMax = 100 });
+            query.CounterList.Add(new CounterRow { TechType = DLTestCaseSteps.QuerySteps.TechType.UMTS, Message = "NAS_GMM_ATTACH_REQ", InstancesMin = 0, InstancesMax = 0 });
+            var log = DLTestCaseSteps.Util.XmlSerializerService.Service.Deserialize<System.Collections.Generic.List<InternalMessage>>(Layer3Logging(mm, after:
+                Step("Query", "QuerySteps.", "QueryLayer3MessageLogging", "<StepContent>" +
+                System.Security.SecurityElement.Escape(DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(query)) + "</StepContent>")));
+            Assert.True(Posted("Query Pattern Verification Passed"));
+            Assert.Equal(log.Select(m => m.Timestamp).OrderBy(t => t), log.Select(m => m.Timestamp));
+            Assert.All(log.Skip(1), m => Assert.Equal("GSM", m.Technology));
+        }
+    }
+}
