@@ -118,5 +118,78 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(log.Select(m => m.Timestamp).OrderBy(t => t), log.Select(m => m.Timestamp));
             Assert.All(log.Skip(1), m => Assert.Equal("GSM", m.Technology));
         }
+
+        // 6. Editors: the layer-3 logging step's editor, opened from the property grid, checks the
+        // monitored messages of the step's content; OK gives those still checked back, each in its
+        // technology's list.
+        [Fact]
+        public void LoggingEditorForm_EditsTheMonitoredMessages()
+        {
+            MonitoredMessages mm = new MonitoredMessages();
+            mm.UMTSRRCMessage.Add(WCDMARRCMessageConvertor.WCDMARRCMessageType.UL_CCCH_RRCConnectionRequest);
+            mm.UMTSNASMessage.Add(NASQueue.NASGMMMessages.NAS_GMM_ATTACH_REQ);
+            mm.GSMNASMessage.Add(NASQueue.NASGMMMessages.NAS_GMM_ATTACH_REQ);
+            mm.GSMOTAMessage.Add(GSMOTAMessageConvertor.GSMOTAMessageType.APPL_APPLICATION_INFORMATION);
+            DLTestCaseSteps.LoggingSteps.Layer3MessageLogging step = new DLTestCaseSteps.LoggingSteps.Layer3MessageLogging();
+            step.StepContent = DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(mm);
+            Grid grid = new Grid { Instance = step };
+            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
+            ok.Tick += (o, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                    if (f is DLTestCaseSteps.LoggingSteps.LoggingEditorForm)
+                    {
+                        ok.Stop();
+                        var gsm = (System.Windows.Forms.CheckedListBox)f.Controls.Find("clbGSM", true)[0];
+                        gsm.SetItemChecked(gsm.Items.IndexOf("APPL_APPLICATION_INFORMATION"), false);
+                        ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
+                        return;
+                    }
+            };
+            ok.Start();
+            new DLTestCaseSteps.Util.StepTypeEditor().EditValue(grid, grid, step.LoggingEditor);
+            MonitoredMessages edited = DLTestCaseSteps.Util.XmlSerializerService.Service.Deserialize<MonitoredMessages>(step.StepContent);
+            Assert.Equal(mm.UMTSRRCMessage, edited.UMTSRRCMessage);
+            Assert.Equal(mm.UMTSNASMessage, edited.UMTSNASMessage);
+            Assert.Equal(mm.GSMNASMessage, edited.GSMNASMessage);
+            Assert.Empty(edited.GSMOTAMessage);
+            Assert.Empty(edited.LTEMessages);
+        }
+
+        // 6. Editors: the layer-3 query's editor, opened from the property grid, adds a counter of
+        // the chosen technology's message, and OK gives the step the query with it.
+        [Fact]
+        public void QueryEditorForm_AddsACounterToTheQuery()
+        {
+            DLTestCaseSteps.QuerySteps.QueryLayer3MessageLogging step = new DLTestCaseSteps.QuerySteps.QueryLayer3MessageLogging();
+            Grid grid = new Grid { Instance = step };
+            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
+            ok.Tick += (o, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                    if (f is DLTestCaseSteps.QuerySteps.QueryEditorForm)
+                    {
+                        ok.Stop();
+                        var tech = (System.Windows.Forms.ComboBox)f.Controls.Find("cbCounterTech", true)[0];
+                        tech.Text = "GSM";
+                        var message = (System.Windows.Forms.ComboBox)f.Controls.Find("cbCounterMessage", true)[0];
+                        message.Text = "APPL_APPLICATION_INFORMATION";
+                        ((System.Windows.Forms.NumericUpDown)f.Controls.Find("nudInstanceMax", true)[0]).Value = 3;
+                        System.Windows.Forms.Control add = f.Controls.Find("btCounterAdd", true)[0], page = add;
+                        while (!(page is System.Windows.Forms.TabPage))
+                            page = page.Parent;
+                        ((System.Windows.Forms.TabControl)page.Parent).SelectedTab = (System.Windows.Forms.TabPage)page;
+                        ((System.Windows.Forms.Button)add).PerformClick();
+                        ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
+                        return;
+                    }
+            };
+            ok.Start();
+            new DLTestCaseSteps.Util.StepTypeEditor().EditValue(grid, grid, step.QueryEditor);
+            CounterRow counter = DLTestCaseSteps.Util.XmlSerializerService.Service.Deserialize<QueryConfiguration>(step.StepContent).CounterList.Single();
+            Assert.Equal(DLTestCaseSteps.QuerySteps.TechType.GSM, counter.TechType);
+            Assert.Equal("APPL_APPLICATION_INFORMATION", counter.Message);
+            Assert.Equal(3, counter.InstancesMax);
+        }
     }
 }
