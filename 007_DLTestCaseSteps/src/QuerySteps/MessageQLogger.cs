@@ -237,12 +237,12 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 Trace.WriteLine("\tLocated to the latest message in CDMA MessageQ");
                 // Clear old message queue.
-                CeAirAccess.CDMAMessageEnum cdmaMsgType = CeAirAccess.CDMAMessageEnum.CDMAMessage_Registration;
-                CeAirAccess.CDMAProtocolEnum cdmaMsgProtType = CeAirAccess.CDMAProtocolEnum.AAProtocol_IS_2000_Rev0;
+                CeAirAccess.CDMAMessageEnum cdmaMsgType = default(CeAirAccess.CDMAMessageEnum);
+                CeAirAccess.CDMAProtocolEnum cdmaMsgProtType = default(CeAirAccess.CDMAProtocolEnum);
                 string timestamp = "";
                 int LTEnum = 0;
                 int SIDnum = 0;
-                CeAirAccess.CDMACodeChannelEnum CCtype = CeAirAccess.CDMACodeChannelEnum.AACodeChannel_F_FCH;
+                CeAirAccess.CDMACodeChannelEnum CCtype = default(CeAirAccess.CDMACodeChannelEnum);
                 string msgContent = "";
                 bool found = false;
 
@@ -798,12 +798,12 @@ namespace DLTestCaseSteps.QuerySteps
                     if ((msgQUsingState & MessageQType.CDMA_OTA_MSG_Q) != 0)
                     {
                         bool eofFlag = true;
-                        CeAirAccess.CDMAMessageEnum cdmaMsgType = CeAirAccess.CDMAMessageEnum.CDMAMessage_Registration;
-                        CeAirAccess.CDMAProtocolEnum cdmaMsgProtType = CeAirAccess.CDMAProtocolEnum.AAProtocol_IS_2000_Rev0;
+                        CeAirAccess.CDMAMessageEnum cdmaMsgType = default(CeAirAccess.CDMAMessageEnum);
+                        CeAirAccess.CDMAProtocolEnum cdmaMsgProtType = default(CeAirAccess.CDMAProtocolEnum);
                         string timestamp = "";
                         int LTEnum = 0;
                         int SIDnum = 0;
-                        CeAirAccess.CDMACodeChannelEnum CCtype = CeAirAccess.CDMACodeChannelEnum.AACodeChannel_F_FCH;
+                        CeAirAccess.CDMACodeChannelEnum CCtype = default(CeAirAccess.CDMACodeChannelEnum);
                         string msgContent = "";
 
                         List<string> empTypeList = new List<string>();
