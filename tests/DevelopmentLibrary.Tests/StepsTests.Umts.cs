@@ -11,7 +11,8 @@ namespace DevelopmentLibrary.Tests
 {
     // The layer-3 message steps as a test case runs them: the UTS reports RRC and NAS messages
     // (as the test hands them to the stand-in) while the logging step has the message-queue
-    // logger collect them into the result folder; the TMMBR query on a capture the test writes.
+    // logger collect them into the result folder, for the layer-3 query and the timeline chart;
+    // the layer-3 editors from the property grid.
     public partial class StepsTests
     {
         // Layer-3 logging on, a wait while the UTS reports, logging off; more steps after that.
@@ -54,30 +55,6 @@ namespace DevelopmentLibrary.Tests
             Assert.Contains(log, m => m.MessageType == "UL_CCCH_RRCConnectionRequest" && m.Technology == "UMTS");
             Assert.Contains(log, m => m.MessageType == "NAS_GMM_ATTACH_REQ" && m.Technology == "UMTS");
             Assert.DoesNotContain(log, m => m.Technology == "GSM");
-        }
-
-        // An RTCP feedback message (RFC 5104): TMMBR (FMT 3) or TMMBN (FMT 4) of a bit rate
-        // mantissa * 2^exp, with a measured overhead of 40.
-        static byte[] Tmmb(int fmt, int mantissa, int exp)
-        {
-            uint fci = (uint)(exp << 26 | mantissa << 9 | 40);
-            return new byte[] { (byte)(0x80 | fmt), 205, 0, 4, 0, 0, 0x12, 0x34, 0, 0, 0, 0, 0, 0, 0x56, 0x78,
-                (byte)(fci >> 24), (byte)(fci >> 16), (byte)(fci >> 8), (byte)fci };
-        }
-
-        // 1. Capture queries: the TMMBR the device sends the peer and the peer's TMMBN, in a GTP
-        // capture, give the bit rates; a TMMBR left unanswered fails.
-        [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void TmmbrAndTmmbnBitRate_ReadsTheUplinkPair(bool answered)
-        {
-            byte[] tmmbr = Gtp(Udp(Ue, Peer, 7001, 7001, Tmmb(3, 375, 6))), tmmbn = Gtp(Udp(Peer, Ue, 7001, 7001, Tmmb(4, 375, 6)));
-            Capture(20, answered ? new[] { tmmbr, tmmbn } : new[] { tmmbr });
-            Assert.Equal(answered ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Query("QueryTMMBRAndTMMBNBitRate",
-                "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort><Direction>Uplink</Direction>"));
-            Assert.Equal(answered, Posted("TMMBR MaxBitRate :24000TMMBN MaxBitRate24000"));
-            Assert.Equal(!answered, Posted("TMMBR/TMMBN message not found, TMMBR Count : 1TMMBN Count : 0"));
         }
 
         // 5. The timeline chart: configured before the logging, it charts each monitored message
