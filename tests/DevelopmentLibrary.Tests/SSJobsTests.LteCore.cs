@@ -6,6 +6,7 @@ using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
 using DevelopmentLibraryServices.SS.CoreNetwork;
 using DevelopmentLibraryServices.SS.LTE;
+using DevelopmentLibraryServices.SS.LTE.NAS;
 using eAirAccess.API;
 using Miroria.AirAccessLib30;
 using Xunit;
@@ -74,6 +75,111 @@ namespace DevelopmentLibrary.Tests
             finally { utilities.Disconnect(); }
         }
 
+        // Issue 5, group 8: a field of a NAS message the decoder reported, read from the NAS queue.
+        [Fact]
+        public void NASDecode_ReadsAFieldOfTheLoggedAttachRequest()
+        {
+            var dls = new DLSMain();
+            dls.SelectedPlatform = new CTestPlatform(dls);
+            var log = dls.SS.LTE.NAS.LogNASSignalingQueue;
+            log.NASMessage = DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.NASMessageTypes.eAAMessageType_Any;
+            log.eNodeBID = DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.eNodeBIDEnum.eNodeB_Any;
+            log.Logical_Channel = DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.LogicalChannel.LOG_CHAN_ANY;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, log.StartLogging("LTENASSubscriber"));
+            var decode = dls.SS.LTE.NAS.GetNASMessageDecodeDetails;
+            decode.ASNSearchPath = "attachRequest/epsAttachType";
+            try
+            {
+                var messages = Miroria.LTE.OTA.LTEOTAUtilities.Instance().LTEMessages;
+                messages.InformationElements["attach"] = new Dictionary<string, string> { { "attachRequest/epsAttachType", "2" } };
+                messages.OTADecoder.RaiseNASProtocolEvent(DateTime.Now, new object[] {
+                    (int)DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.NASMessageTypes.eAAMessageType_LTENAS_AttachRequest,
+                    DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.MessageDirection.DIRECTION_UPLINK, 1, 1, 1,
+                    DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.LogicalChannel.LOG_CHAN_ULDCCH, 20, System.Text.Encoding.ASCII.GetBytes("attach") });
+
+                // no detach request was logged
+                decode.TargetMessageType = DevelopmentLibraryServices.SS.LTE.NAS.GetNASMessageDecodeDetails.MessageTypeEnum.MessageType_LTENAS_DetachRequest;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, decode.Query());
+                Assert.True(decode.Error);
+
+                decode.TargetMessageType = DevelopmentLibraryServices.SS.LTE.NAS.GetNASMessageDecodeDetails.MessageTypeEnum.MessageType_LTENAS_AttachRequest;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, decode.Query());
+                Assert.False(decode.Error);
+                Assert.Equal("2", decode.DecodedIE);
+            }
+            finally { log.StopLogging("LTENASSubscriber"); }
+        }
+
+        // Issue 5, group 4, on a bench with the protocol tester: TTI bundling goes to it as an SCPI command.
+        [Fact]
+        public void TTIBundling_GoesToTheProtocolTesterWhenTheBenchHasOne()
+        {
+            using (var tester = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)))
+            {
+                var received = new List<string>();
+                var replies = new System.Threading.Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
+                            string cmd = System.Text.Encoding.ASCII.GetString(tester.Receive(ref from));
+                            lock (received) received.Add(cmd);
+                            byte[] b = System.Text.Encoding.ASCII.GetBytes(cmd.EndsWith("Enable1") ? "0,OK" : "5,\"cell busy\"");
+                            tester.Send(b, b.Length, from);
+                        }
+                    }
+                    catch (System.Net.Sockets.SocketException) { }
+                    catch (ObjectDisposedException) { }
+                }) { IsBackground = true };
+                replies.Start();
+                int defaultPort = AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort;
+                AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = ((System.Net.IPEndPoint)tester.Client.LocalEndPoint).Port;
+                try
+                {
+                    var dls = new DLSMain();
+                    var platform = new C8100_BSeries(dls);
+                    dls.SelectedPlatform = platform;
+                    dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+                    platform.IsProtocolTesterAvailable = true;
+                    platform.PTObject = new CProtocolTester(CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
+                    GC.SuppressFinalize(platform.PTObject);
+                    var step = dls.SS.LTE.eNodeB[1].MAC.ConfigureTTIBundling;
+
+                    Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit(true));
+                    Assert.Equal(new[] { "cell2:SetTTIBundling:Enable1" }, received.ToArray());
+
+                    // the tester refuses: the step reports its answer
+                    var refused = Assert.Throws<DLSException>(() => { step.Commit(false); });
+                    Assert.Contains("cell busy", refused.Message);
+                }
+                finally { AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = defaultPort; }
+            }
+        }
+
+        // Issue 5, group 6: the MME answers the next attach request with the reject the test case asks for.
+        [Fact]
+        public void AttachRequestResponse_TheMMERejectsTheAttachWithTheCauseAsked()
+        {
+            var dls = new DLSMain();
+            var platform = new C8100_BSeries(dls);
+            dls.SelectedPlatform = platform;
+            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
+            var e2010 = (CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            e2010.m_eAAObj = new eAirAccessAPI();
+            GC.SuppressFinalize(e2010);
+
+            var response = dls.SS.LTE.NAS.ConfigureAttachRequestResponse;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, response.Commit(CustomizeAttachRequest.AttachRequestResponseEnum.AttachReject, 100, 2, 15));
+            response.DAMDelay = 30;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, response.Commit());
+
+            Assert.Equal(new[] { "CustomizeAttachRequestEvent(AttachReject,100,2,15,0)", "CustomizeAttachRequestEvent(AttachReject,100,30,2,15,0)" },
+                         e2010.m_eAAObj.CoreNetwork.MME[0].Calls.ToArray());
+        }
+
         // Issue 6, group 5: the IMS SMS the UE sent and the network's 200 OK, from the E2010's queue.
         [Fact]
         public void IMSSMS_TheTestManagerFindsTheMessageTheUESentAndItsAnswer()
@@ -95,6 +201,41 @@ namespace DevelopmentLibrary.Tests
                 Assert.StartsWith("SIP/2.0 200 OK", sms.SMS200OKMessage);
             }
             finally { utilities.Disconnect(); }
+        }
+
+        // Issue 6, group 6: ProLab's SIP and XCAP results go into the event result queue.
+        [Fact]
+        public void ProlabResults_QueueTheSIPAndXCAPMessagesProLabReports()
+        {
+            eAirAccessAPI eAA;
+            DLSUtilities utilities = TestManager(out eAA);
+            var prolab = Miroria.ProLabServices.Queues.Queues.ProLabSIPQueue.Instance();
+            var lte = (LTE)utilities.GetSys_LTE_Object();
+            var ims = lte.DLSRef.SS.Network.IMS[0];
+            try
+            {
+                lte.DLSRef.SS.Common.CallProcessingAction = CallAction.START;
+                lte.DLSRef.SS.Common.Invoke();
+                var log = lte.LogLTEResultQueue;
+                log.TrackingResults = new List<ResultEnum> { ResultEnum.Result_SIPMessageAvailable, ResultEnum.Result_XCAPMessageAvailable };
+                log.StartLogging("sip");
+
+                // not logging yet
+                prolab.Arrive("SIPMessageArrived", "<r><Description>REGISTER</Description></r>");
+                Assert.Equal(0, log.Count("sip"));
+
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, ims.LogProlabResults.StartLogging());
+                prolab.Arrive("SIPMessageArrived", "<r><Description>REGISTER</Description></r>");
+                prolab.Arrive("XCAPMessageArrived", "<r><Description>GET</Description></r>");
+                prolab.Arrive("SomethingElse", "<r />");
+                Assert.Equal(2, log.Count("sip"));
+                log.StopLogging("sip");
+            }
+            finally
+            {
+                ims.LogProlabResults.StopLogging();
+                utilities.Disconnect();
+            }
         }
 
         static void SIPArrives(eAirAccessAPI eAA, string time, int direction, string message)
