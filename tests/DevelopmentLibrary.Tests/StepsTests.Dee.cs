@@ -29,11 +29,19 @@ namespace DevelopmentLibrary.Tests
             public void PostFinalStatus(int status) { }
         }
 
-        // A test platform with the given instruments on it.
-        class Bench : CTestPlatform
+        // The B-series platform with the E2010 present, which the test case starts call
+        // processing on.
+        static DLSMain B2010()
         {
-            public Bench(DLSMain dls) : base(dls) { dls.SelectedPlatform = this; }
-            public void Add(DLSMain.SupportedInstruments key, DevelopmentLibraryServices.Instruments.IInstrument inst) { m_Instruments[key] = inst; }
+            DLSMain main = new DLSMain();
+            C8100_BSeries platform = new C8100_BSeries(main);
+            main.SelectedPlatform = platform;
+            main.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
+            var e2010 = (DevelopmentLibraryServices.Instruments.CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            e2010.m_eAAObj = new eAirAccess.API.eAirAccessAPI();
+            GC.SuppressFinalize(e2010);
+            return main;
         }
 
         readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 steps " + Path.GetRandomFileName());
@@ -74,15 +82,11 @@ namespace DevelopmentLibrary.Tests
         [Fact]
         public void DeeLogging_TakesTheSR5500ReportsWhileTheTestRuns()
         {
-            // The SR5500 as the B-series platform connects it, run on a test platform (no RF path
-            // calibration to look up).
-            DLSMain main = new DLSMain();
-            C8100_BSeries platform = new C8100_BSeries(main);
-            main.SelectedPlatform = platform;
+            DLSMain main = B2010();
+            var platform = (C8100_BSeries)main.SelectedPlatform;
             platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.SR5500_1] = true;
             var sr5500 = (DevelopmentLibraryServices.Instruments.SR5500ChannelEmulator)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR];
             sr5500.Connect();
-            new Bench(main).Add(DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR, sr5500);
             SR5500 unit = ((SR5500Suite)sr5500.GetSuiteObject()).get_Unit(0);
             var report = new PeriodicReportingArgs { NumSamples = 40, DeeStateNum = 7, DeeLoopNum = 2, SetOutputPowers = new[] { -60.5, -61.5 }, ChanOutputPowers = new[] { -60.25, -61.75 } };
             using (new System.Threading.Timer(_ => unit.SendPeriodicReport(report), null, 0, 100))
@@ -105,14 +109,8 @@ namespace DevelopmentLibrary.Tests
         [InlineData(new[] { 5, 0, 0, 0 }, false)]
         public void FchFrameStatistics_JudgesTheCallStateFromTheRxCounts(int[] rxCounts, bool active)
         {
-            DLSMain main = new DLSMain();
-            C8100_BSeries platform = new C8100_BSeries(main);
-            main.SelectedPlatform = platform;
-            main.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
-            var e2010 = (DevelopmentLibraryServices.Instruments.CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = new eAirAccess.API.eAirAccessAPI();
-            GC.SuppressFinalize(e2010);
+            DLSMain main = B2010();
+            var e2010 = (DevelopmentLibraryServices.Instruments.CeAirAccess)main.SelectedPlatform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
             e2010.m_eAAObj.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_FCHFrameStatistics, "2026-12-14 10:00:00", "FCH frame statistics", true);
             e2010.m_eAAObj.CDMA.FCHFrameRXCounts[0] = rxCounts;
             Assert.Equal(active ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED,
