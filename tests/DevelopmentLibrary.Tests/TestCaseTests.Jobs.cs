@@ -131,6 +131,41 @@ namespace DevelopmentLibrary.Tests
             }
         }
 
+        [Fact]
+        public void RunMode_BreakStopsAtTheStepRunsWhatTheUserPicksUntilTheWindowCloses()
+        {
+            BaseDLTestCase tc = Load(Par(Step("FlowControl", "Wait", "<SyncTimeOut>0</SyncTimeOut>", runMode: "Break") + Trace("\"after\"")));
+            using (Form form = new Form())
+            {
+                form.Controls.Add(tc);
+                form.Show();
+                TreeNode action = tc.treeView1.Nodes.Cast<TreeNode>().Single(n => n.Text == "Action");
+                TreeNode wait = action.Nodes.Cast<TreeNode>().Single(n => n.Text == "AccessPointController").Nodes.Cast<TreeNode>().Single(n => n.Tag.GetType().FullName == "AccessPointController.Wait");
+                DLSResultEnum result = DLSResultEnum.dlsFAILED;
+                Thread run = new Thread(() => result = tc.Engine.Execute());
+                run.Start();
+                WaitForBreak();
+                tc.treeView1.SelectedNode = wait;
+                tc.btnExecute1.PerformClick();
+                // The break stays on the step, to run it again, until its window closes.
+                WaitForBreak();
+                Assert.Contains("Current Step|AccessPointController.Wait|Test 1", ctx.Summaries);
+                Assert.DoesNotContain("after", Info());
+                form.Close();
+                Assert.True(run.Join(20000));
+                Assert.Equal(DLSResultEnum.dlsSUCCESS, result);
+                Assert.Equal(new[] { "after" }, Info());
+            }
+        }
+
+        static void WaitForBreak()
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!BaseTestCase.m_bToBreak && sw.Elapsed.TotalSeconds < 20)
+                Application.DoEvents();
+            Assert.True(BaseTestCase.m_bToBreak);
+        }
+
         static ToolStripMenuItem Menu(BaseTestCase editor, string name)
         {
             return (ToolStripMenuItem)typeof(BaseTestCase).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
