@@ -35,8 +35,10 @@ namespace DLTestCase
         {
             if (m_TextBox.IsDisposed)
                 return;
+            // A line traced by a finalizer at the process's end finds the display gone: it is dropped.
             if (m_TextBox.InvokeRequired)
-                m_TextBox.BeginInvoke(new Action<string>(m_TextBox.AppendText), text);
+                try { m_TextBox.BeginInvoke(new Action<string>(m_TextBox.AppendText), text); }
+                catch (ObjectDisposedException) { }
             else
                 m_TextBox.AppendText(text);
         }

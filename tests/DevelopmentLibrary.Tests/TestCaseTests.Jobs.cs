@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -156,6 +157,28 @@ namespace DevelopmentLibrary.Tests
                 Assert.Equal(DLSResultEnum.dlsSUCCESS, result);
                 Assert.Equal(new[] { "after" }, Info());
             }
+        }
+
+        [Fact]
+        public void LoggingQuery_AnnotatesTheChartWithTheMatchingDLSTraceMessage()
+        {
+            string series = "<StepPropertyNames><DataSeries><Name>DL2.Test_Criteria.Iterations</Name><Label>Iterations</Label></DataSeries></StepPropertyNames>" +
+                "<MessageAnnotations><DataSeries><Name>PowerLevel</Name><Label>Events</Label></DataSeries></MessageAnnotations>";
+            BaseDLTestCase tc = Load(Par(Step("Logging", "LoggingQuery", "<SamplingPeriod>1</SamplingPeriod>" + series) + Flow("Wait", "<SyncTimeOut>2</SyncTimeOut>")));
+            LoggingQuery lq = (LoggingQuery)((CCompositeStep)tc.Steps[1]).Steps[0];
+            Thread run = new Thread(() => tc.Engine.Execute());
+            try
+            {
+                run.Start();
+                Thread.Sleep(1000);
+                DLSLogging.WriteLine(DLSLogging.DLSFilter.DEBUG, "PowerLevel -70");
+                Assert.True(run.Join(20000));
+            }
+            finally { lq.Tag = "Abort"; }
+            // The sampling thread writes the chart once a second until it sees the abort.
+            Thread.Sleep(2500);
+            string chart = File.ReadAllText(Path.Combine(folder, "CoolGraphData.xml"));
+            Assert.Contains("PowerLevel -70</Annotation_Label>", chart);
         }
 
         static void WaitForBreak()
