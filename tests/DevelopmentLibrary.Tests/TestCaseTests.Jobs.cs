@@ -13,8 +13,9 @@ using Xunit;
 namespace DevelopmentLibrary.Tests
 {
     // Issue 10's jobs not yet run by TestCaseTests.cs: run modes, the per-step watchdog, abort,
-    // the flow-control steps left (Continue, Wait, WaitForStepComplete, AbortStep), and the
-    // editor of a loaded test case (the step assemblies of its folder, Execute).
+    // the flow-control steps left (Continue, Wait, WaitForStepComplete, AbortStep), chart
+    // annotations, and the editor: the DevelopmentLibraryServices steps and those of the step
+    // assemblies in its folder, a configuration step saved, Execute, expand, search, help, undo.
     public partial class TestCaseTests
     {
         [Fact]
@@ -179,6 +180,28 @@ namespace DevelopmentLibrary.Tests
             Thread.Sleep(2500);
             string chart = File.ReadAllText(Path.Combine(folder, "CoolGraphData.xml"));
             Assert.Contains("PowerLevel -70</Annotation_Label>", chart);
+        }
+
+        [Fact]
+        public void Editor_ListsTheDevelopmentLibraryServicesStepsAndSavesAConfigurationStep()
+        {
+            DLSMain dls = new DLSMain();
+            BaseDLTestCase editor = new BaseDLTestCase(dls, "");
+            editor.StepType = StepType.Configuration;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(editor);
+                form.Show();
+                TreeNode main = editor.treeView1.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Tag == dls);
+                TreeNode ueUtils = main.Nodes.Cast<TreeNode>().Single(n => n.Tag == dls.UEUtils);
+                Assert.Contains(main.Nodes.Cast<TreeNode>(), n => n.Tag == dls.SS);
+                TreeNode dataClient = ueUtils.Nodes.Cast<TreeNode>().Single(n => n.Tag == dls.UEUtils.CustomizeDataClient);
+                editor.treeView1.SelectedNode = dataClient;
+                dls.UEUtils.CustomizeDataClient.ServerIPAddress = "127.0.0.2";
+                editor.Save();
+                Assert.StartsWith("<CustomizeDataClient z:XPath=\"DLSMain.UEUtils.CustomizeDataClient\"", editor.XmlContent);
+                Assert.Contains("<ServerIPAddress>127.0.0.2</ServerIPAddress>", editor.XmlContent);
+            }
         }
 
         static void WaitForBreak()
