@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -12,8 +13,9 @@ using Xunit;
 namespace DevelopmentLibrary.Tests
 {
     // Issue 10's jobs not yet run by TestCaseTests.cs: run modes, the per-step watchdog, abort,
-    // the flow-control steps left (Continue, Wait, WaitForStepComplete, AbortStep), and the
-    // editor of a loaded test case (the step assemblies of its folder, Execute).
+    // the flow-control steps left (Continue, Wait, WaitForStepComplete, AbortStep), chart
+    // annotations, and the editor: the DevelopmentLibraryServices steps and those of the step
+    // assemblies in its folder, a configuration step saved, Execute, expand, search, help, undo.
     public partial class TestCaseTests
     {
         [Fact]
@@ -129,6 +131,85 @@ namespace DevelopmentLibrary.Tests
                 Menu(editor, "undoToolStripMenuItem").PerformClick();
                 Assert.Equal("before", trace.MessageText);
             }
+        }
+
+        [Fact]
+        public void RunMode_BreakStopsAtTheStepRunsWhatTheUserPicksUntilTheWindowCloses()
+        {
+            BaseDLTestCase tc = Load(Par(Step("FlowControl", "Wait", "<SyncTimeOut>0</SyncTimeOut>", runMode: "Break") + Trace("\"after\"")));
+            using (Form form = new Form())
+            {
+                form.Controls.Add(tc);
+                form.Show();
+                TreeNode action = tc.treeView1.Nodes.Cast<TreeNode>().Single(n => n.Text == "Action");
+                TreeNode wait = action.Nodes.Cast<TreeNode>().Single(n => n.Text == "AccessPointController").Nodes.Cast<TreeNode>().Single(n => n.Tag.GetType().FullName == "AccessPointController.Wait");
+                DLSResultEnum result = DLSResultEnum.dlsFAILED;
+                Thread run = new Thread(() => result = tc.Engine.Execute());
+                run.Start();
+                WaitForBreak();
+                tc.treeView1.SelectedNode = wait;
+                tc.btnExecute1.PerformClick();
+                // The break stays on the step, to run it again, until its window closes.
+                WaitForBreak();
+                Assert.Contains("Current Step|AccessPointController.Wait|Test 1", ctx.Summaries);
+                Assert.DoesNotContain("after", Info());
+                form.Close();
+                Assert.True(run.Join(20000));
+                Assert.Equal(DLSResultEnum.dlsSUCCESS, result);
+                Assert.Equal(new[] { "after" }, Info());
+            }
+        }
+
+        [Fact]
+        public void LoggingQuery_AnnotatesTheChartWithTheMatchingDLSTraceMessage()
+        {
+            string series = "<StepPropertyNames><DataSeries><Name>DL2.Test_Criteria.Iterations</Name><Label>Iterations</Label></DataSeries></StepPropertyNames>" +
+                "<MessageAnnotations><DataSeries><Name>PowerLevel</Name><Label>Events</Label></DataSeries></MessageAnnotations>";
+            BaseDLTestCase tc = Load(Par(Step("Logging", "LoggingQuery", "<SamplingPeriod>1</SamplingPeriod>" + series) + Flow("Wait", "<SyncTimeOut>2</SyncTimeOut>")));
+            LoggingQuery lq = (LoggingQuery)((CCompositeStep)tc.Steps[1]).Steps[0];
+            Thread run = new Thread(() => tc.Engine.Execute());
+            try
+            {
+                run.Start();
+                Thread.Sleep(1000);
+                DLSLogging.WriteLine(DLSLogging.DLSFilter.DEBUG, "PowerLevel -70");
+                Assert.True(run.Join(20000));
+            }
+            finally { lq.Tag = "Abort"; }
+            // The sampling thread writes the chart once a second until it sees the abort.
+            Thread.Sleep(2500);
+            string chart = File.ReadAllText(Path.Combine(folder, "CoolGraphData.xml"));
+            Assert.Contains("PowerLevel -70</Annotation_Label>", chart);
+        }
+
+        [Fact]
+        public void Editor_ListsTheDevelopmentLibraryServicesStepsAndSavesAConfigurationStep()
+        {
+            DLSMain dls = new DLSMain();
+            BaseDLTestCase editor = new BaseDLTestCase(dls, "");
+            editor.StepType = StepType.Configuration;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(editor);
+                form.Show();
+                TreeNode main = editor.treeView1.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Tag == dls);
+                TreeNode ueUtils = main.Nodes.Cast<TreeNode>().Single(n => n.Tag == dls.UEUtils);
+                Assert.Contains(main.Nodes.Cast<TreeNode>(), n => n.Tag == dls.SS);
+                TreeNode dataClient = ueUtils.Nodes.Cast<TreeNode>().Single(n => n.Tag == dls.UEUtils.CustomizeDataClient);
+                editor.treeView1.SelectedNode = dataClient;
+                dls.UEUtils.CustomizeDataClient.ServerIPAddress = "127.0.0.2";
+                editor.Save();
+                Assert.StartsWith("<CustomizeDataClient z:XPath=\"DLSMain.UEUtils.CustomizeDataClient\"", editor.XmlContent);
+                Assert.Contains("<ServerIPAddress>127.0.0.2</ServerIPAddress>", editor.XmlContent);
+            }
+        }
+
+        static void WaitForBreak()
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            while (!BaseTestCase.m_bToBreak && sw.Elapsed.TotalSeconds < 20)
+                Application.DoEvents();
+            Assert.True(BaseTestCase.m_bToBreak);
         }
 
         static ToolStripMenuItem Menu(BaseTestCase editor, string name)
