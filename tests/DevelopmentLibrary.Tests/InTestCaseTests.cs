@@ -164,23 +164,25 @@ namespace DevelopmentLibrary.Tests
             {
                 global::UEMuxController.UEMuxController.Address = "127.0.0.1";
                 global::UEMuxController.UEMuxController.Port = mux.Port;
+                // Each exchange with the VR5 holds 400 ms (the setup 6 s more): the steps' SyncTimeOut keeps the watchdog off them.
+                // The ramps move less than 3 dB, so they set the ports at once (their 5 s ramps are ControllersTests').
                 BaseDLTestCase tc = Load(
                     Step("Configuration", v, "ConfigInterface", "<IPAddress>127.0.0.1</IPAddress><Port>" + emu.Port + "</Port>") +
-                    Step("Configuration", v, "ConfigPathloss", "<Antennas>1</Antennas><Frequency>2412</Frequency><DownlinkPathloss>20</DownlinkPathloss><UplinkPathloss>30</UplinkPathloss>") +
-                    Step("Action", v, "EmulationControl", "<PlayState>PLAYING</PlayState>") +
-                    Step("Action", v, "WiFiSetOutputPower", "<OutputPowerDL>-40</OutputPowerDL><OutputPowerUL>-40</OutputPowerUL>") +
-                    Step("Action", v, "WiFiRampOutputPower", "<OutputPowerDL>-60</OutputPowerDL><OutputPowerUL>-50</OutputPowerUL><SyncTimeOut>10</SyncTimeOut>") +
-                    Step("Action", v, "WiFiRampOutputPathloss", "<DownlinkPathloss>70</DownlinkPathloss><UplinkPathloss>71</UplinkPathloss><SyncTimeOut>10</SyncTimeOut>") +
-                    Step("Action", v, "WiFiSetInterferer", "<InterfererMode>CtoN</InterfererMode><CtoNRatio>12</CtoNRatio>") +
+                    Step("Configuration", v, "ConfigPathloss", "<Antennas>1</Antennas><Frequency>2412</Frequency><DownlinkPathloss>20</DownlinkPathloss><UplinkPathloss>30</UplinkPathloss><SyncTimeOut>60</SyncTimeOut>") +
+                    Step("Action", v, "EmulationControl", "<PlayState>PLAYING</PlayState><SyncTimeOut>10</SyncTimeOut>") +
+                    Step("Action", v, "WiFiSetOutputPower", "<OutputPowerDL>-40</OutputPowerDL><OutputPowerUL>-40</OutputPowerUL><SyncTimeOut>10</SyncTimeOut>") +
+                    Step("Action", v, "WiFiRampOutputPower", "<OutputPowerDL>-42</OutputPowerDL><OutputPowerUL>-41</OutputPowerUL><SyncTimeOut>10</SyncTimeOut>") +
+                    Step("Action", v, "WiFiRampOutputPathloss", "<DownlinkPathloss>" + (Calibration.AP_Ref_Tx_Level_Band_B + 43) + "</DownlinkPathloss><UplinkPathloss>" + (Calibration.UE_Ref_Tx_Level_Band_B + 42) + "</UplinkPathloss><SyncTimeOut>10</SyncTimeOut>") +
+                    Step("Action", v, "WiFiSetInterferer", "<InterfererMode>CtoN</InterfererMode><CtoNRatio>12</CtoNRatio><SyncTimeOut>10</SyncTimeOut>") +
                     Step("Query", "UEMuxController", "QueryInfo"));
                 Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
 
                 Assert.Equal("2x1_BI_TDDe", emu.Topology);
                 Assert.Equal("WLAN_TGn_B_NLOS", emu.Settings["CHM1:LIB"]);
                 Assert.Equal("PLAY", emu.PlayState);
-                Assert.Contains("PORT:B1:OUTP -60", emu.Log);
-                Assert.Equal(Calibration.UE_Ref_Tx_Level_Band_B - 71, double.Parse(emu.Settings["PORT:A2:OUTP"]), 6);
-                Assert.Equal(Calibration.AP_Ref_Tx_Level_Band_B - 70, double.Parse(emu.Settings["PORT:B1:OUTP"]), 6);
+                Assert.Contains("PORT:B1:OUTP -42", emu.Log);
+                Assert.Equal("-42", emu.Settings["PORT:A2:OUTP"]);
+                Assert.Equal("-43", emu.Settings["PORT:B1:OUTP"]);
                 Assert.Equal("12", emu.Settings["PORT:B1:INT:CTON"]);
                 Assert.Empty(emu.Errors);
                 var info = Ran<global::UEMuxController.QueryInfo>(tc);
