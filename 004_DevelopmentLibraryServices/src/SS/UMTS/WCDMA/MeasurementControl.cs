@@ -21,6 +21,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             MEASCTRL_TC2_DETECTED_ONLY, MEASCTRL_TC2_DETECTED_AND_MONITORED
         }
 
+        public enum measurementTypesInterFdd { MEASCTRL_MEASTYPE_INTER_CPICH_ECNO, MEASCTRL_MEASTYPE_INTER_CPICH_RSCP }
+
         public struct event1X_type { public measurementTypesFdd meas_type; public int filterCoeff; }
         public struct event1a_type
         {

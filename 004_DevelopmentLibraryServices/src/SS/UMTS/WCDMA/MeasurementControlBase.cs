@@ -32,8 +32,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         public enum measurementTypesFdd { MEASCTRL_MEASTYPE_CPICH_ECNO, MEASCTRL_MEASTYPE_CPICH_RSCP, MEASCTRL_MEASTYPE_PATHLOSS }
 
-        public enum measurementTypesInterFdd { MEASCTRL_MEASTYPE_INTER_CPICH_ECNO, MEASCTRL_MEASTYPE_INTER_CPICH_RSCP }
-
         public enum timeToTrigger
         {
             MEASCTRL_TTT_0_MS, MEASCTRL_TTT_10_MS, MEASCTRL_TTT_20_MS, MEASCTRL_TTT_40_MS, MEASCTRL_TTT_60_MS,

@@ -56,6 +56,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         internal CNMobilityMgr CNMobilityMgrRef;
         internal CNModeMgr CNModeMgrRef;
 
+        // The RRC ASN.1 encoder the measurement control steps configure.
+        internal RrcAsn1EncoderDecoder RrcAsn1EncoderDecoder;
+
         public WCDMA(UMTS instance)
         {
             UMTSRef = instance;
@@ -67,6 +70,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             CNDomainMgrRef = new CNDomainMgr(this);
             CNMobilityMgrRef = new CNMobilityMgr(this);
             CNModeMgrRef = new CNModeMgr(this);
+            RrcAsn1EncoderDecoder = new RrcAsn1EncoderDecoder();
 
             m_Cell = new Cell.Cell[MAX_WCDMA_CELLS];
             for (int i = 0; i < MAX_WCDMA_CELLS; i++)
