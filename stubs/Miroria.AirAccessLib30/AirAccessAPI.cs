@@ -207,7 +207,7 @@ namespace Miroria.AirAccessLib30
     public enum AA_StreamAttributeEnum { AAAttribute_Stream_0_Application, AAAttribute_Stream_2_Application, AAAttribute_Stream_3_Application }
     public enum AAIPAddressTypeEnum { AAAll }
     public enum AANetworkConfigEnum { AANetworkConfig_1xEVDO, AANetworkConfig_1xRTT }
-    public enum AAPDSNStateEnum { AAPDSNState_Active, AAPDSNState_Dormant, AAPDSNState_Idle }
+    public enum AAPDSNStateEnum { AAPDSNState_Idle = 0, AAPDSNState_Active = 1, AAPDSNState_Dormant = 2 }   // numbered as PDSNState (GL4MP_C2K.cs) reads them: 0 Null, 1 Active, 2 Dormant
 public enum AACodeChannelEnum { AACodeChannel_F_FCH }
     public enum AABandClassEnum { AABandClass_0, AABandClass_1 }
     public enum AAServiceOptionEnum { AAServiceOption_Any = 0, AAServiceOption_3 = 3, AAServiceOption_33 = 33 }
