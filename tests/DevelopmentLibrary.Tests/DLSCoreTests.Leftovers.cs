@@ -93,6 +93,7 @@ namespace DevelopmentLibrary.Tests
                 {
                     var dls = Select("8100-B Series", BSeriesFileWith("<Tester_x0020_Mode>Network Emulator", "<Tester_x0020_Mode>Protocol Tester"));
                     var platform = (C8100_BSeries)dls.getSelectedPlatform();
+                    Assert.Same(platform.Instruments[DLSMain.SupportedInstruments.PROTOCOL_TESTER], platform.PTObject);
                     dls.Connect();
                     var bandwidth = dls.getSysObject().LTE.eNodeB[0].PHY.Bandwidth;
                     bandwidth.DownlinkBandWidth = DevelopmentLibraryServices.SS.LTE.eNodeB.Bandwidth.BandwidthEnum.Bandwidth_20_MHZ;

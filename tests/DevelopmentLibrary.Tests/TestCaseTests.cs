@@ -215,7 +215,7 @@ namespace DevelopmentLibrary.Tests
                 Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
                 Thread.Sleep(1500);
             }
-            finally { lq.Tag = "Abort"; }
+            finally { lq.Tag = "Abort"; while (LoggingQuery.m_LoggingThread != null) Thread.Sleep(50); }
             string chart = File.ReadAllText(Path.Combine(folder, "CoolGraphData.xml"));
             Assert.Contains("<Series_Label>Iterations</Series_Label>", chart);
             Assert.Contains("<Y_Axis_Value>1</Y_Axis_Value>", chart);

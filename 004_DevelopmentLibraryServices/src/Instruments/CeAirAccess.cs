@@ -126,7 +126,9 @@ namespace DevelopmentLibraryServices.Instruments {
       // loses it as well.
       DLSRef.m_AAHSWrapper = null;
       DLSMain.InstrumentAPITrace("Inside ~CeAirAccess");
-      for (int i = 0; i < 150; i++) {
+      // Under Mono one X connection serves every thread: pumping it from the finalizer thread takes
+      // the window events another thread waits for, so it pumps on Windows only.
+      for (int i = 0; i < 150 && Environment.OSVersion.Platform == PlatformID.Win32NT; i++) {
         Application.DoEvents();
         Thread.Sleep(100);
       }

@@ -473,6 +473,8 @@ namespace DevelopmentLibraryServices.Platforms
                 DLSMain.InstrumentAPITrace("Adding Protocol Tester to the B-Series instrument configuration");
                 if (!m_Instruments.Contains(DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER))
                     m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER, new DevelopmentLibraryServices.Instruments.CProtocolTester(DevelopmentLibraryServices.Instruments.CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, m_DLSRef));
+                // The platform file is read before the tester is added: PTObject is the tester added here.
+                m_PTRef = (DevelopmentLibraryServices.Instruments.CProtocolTester)m_Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER];
                 bRetVal = true;
             }
             catch (Exception ex)
