@@ -8,18 +8,47 @@ if ! command -v mono >/dev/null || ! ldconfig -p | grep libpcap.so.0.8 >/dev/nul
 fi
 dotnet build DevelopmentLibrary.sln -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+dll=tests/DevelopmentLibrary.Tests/bin/Debug/net48/DevelopmentLibrary.Tests.dll
 export MONO_IOMAP=all
-log=$(mktemp)
+t=DevelopmentLibrary.Tests
+# Most of the suite's time is the product's own waits (instrument connects, the VR5's 400 ms per command, step
+# delays), so the classes run in shards side by side: each shard is its own runner process with its own X server
+# and temp folder, and runs its tests one at a time as before. A class not named here runs in the last shard.
+shards=(
+  "-method $t.DLSCoreTests.PlatformFile_* -method $t.DLSCoreTests.Connect_*"
+  "-class $t.DLSCoreTests -nomethod $t.DLSCoreTests.PlatformFile_* -nomethod $t.DLSCoreTests.Connect_*"
+  "-class $t.ControllersTests"
+  "-class $t.InTestCaseTests -class $t.AthenaTests -class $t.AccessPointTests"
+  "-class $t.StepsTests -class $t.StepsDeeTests -class $t.TestCaseTests"
+  "-noclass $t.DLSCoreTests -noclass $t.ControllersTests -noclass $t.InTestCaseTests -noclass $t.AthenaTests -noclass $t.AccessPointTests -noclass $t.StepsTests -noclass $t.StepsDeeTests -noclass $t.TestCaseTests"
+)
+work=$(mktemp -d)
+trap 'rm -rf "$work"' EXIT
 # libgdiplus now and then crashes or hangs Mono freeing a font on the finalizer thread (fontconfig):
-# a run that ends with no summary is run once more.
-for attempt in 1 2; do
-  status=0
-  timeout 1200 xvfb-run -a mono "$runner" tests/DevelopmentLibrary.Tests/bin/Debug/net48/DevelopmentLibrary.Tests.dll -noappdomain -parallel none 2>&1 | tee "$log" || status=$?
-  total=$(sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$log" | tail -1)
-  [ -z "$total" ] && [ $attempt = 1 ] && echo "the test runner ended with no summary: running the tests again" || break
+# a shard that ends with no summary is run once more.
+shard() {
+  local i=$1 log="$work/$1.log"
+  set -f # the filters' wildcards are xunit's
+  for attempt in 1 2; do
+    rm -rf "$work/tmp$i" && mkdir "$work/tmp$i"
+    TMPDIR="$work/tmp$i" timeout 1200 xvfb-run -a mono "$runner" "$dll" -noappdomain -parallel none ${shards[$i]} > "$log" 2>&1 || true
+    grep -q 'Total: [0-9]*, Errors' "$log" && return
+    [ $attempt = 1 ] && cat "$log" > "$work/$i.first.log"
+  done
+}
+for i in "${!shards[@]}"; do
+  shard $i &
+  sleep 2 # xvfb-run -a picks a free display: let each server take its lock before the next looks
 done
-rm -f "$log"
-[ -n "$total" ] || { echo "the test runner printed no summary"; exit 1; }
-set -- $total
-echo "tests: $(($1 - $2 - $3 - $4)) passed, $(($2 + $3)) failed, $4 skipped"
-exit $status
+wait
+passed=0 failed=0 skipped=0 missing=0
+for i in "${!shards[@]}"; do
+  [ -f "$work/$i.first.log" ] && { cat "$work/$i.first.log"; echo "shard $i: the test runner ended with no summary: ran it again"; }
+  cat "$work/$i.log"
+  total=$(sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$work/$i.log" | tail -1)
+  [ -n "$total" ] || { echo "shard $i: the test runner printed no summary"; missing=$((missing + 1)); continue; }
+  set -- $total
+  passed=$((passed + $1 - $2 - $3 - $4)) failed=$((failed + $2 + $3)) skipped=$((skipped + $4))
+done
+echo "tests: $passed passed, $failed failed, $skipped skipped"
+[ $missing = 0 ] && [ $failed = 0 ]
