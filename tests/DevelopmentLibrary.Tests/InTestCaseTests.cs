@@ -47,9 +47,16 @@ namespace DevelopmentLibrary.Tests
         readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 intc " + Path.GetRandomFileName());
         readonly Context ctx = new Context();
 
+        // What earlier tests left is finalized before this test shows an editor: the editor's trace
+        // listener writes a finalizer's trace line into its text box from the finalizer thread
+        // while the box has no handle (WinForms and libgdiplus are not thread-safe).
+        public InTestCaseTests() { GC.Collect(); GC.WaitForPendingFinalizers(); }
+
         public void Dispose()
         {
             try { Directory.Delete(folder, true); } catch (IOException) { }
+            // The editor's trace listener stays in Trace.Listeners after its form is gone.
+            while (System.Diagnostics.Trace.Listeners["DL2"] != null) System.Diagnostics.Trace.Listeners.Remove("DL2");
         }
 
         // A step of the named assembly (its namespace too), its properties as XML elements, its
@@ -215,7 +222,7 @@ namespace DevelopmentLibrary.Tests
                     Step("Configuration", a, "ConfigureTest", "<Direction>Downlink</Direction><Duration>1</Duration><DownlinkTraffic>Fixed</DownlinkTraffic>" +
                         "<DownlinkFixedModeInterval>10</DownlinkFixedModeInterval><DownlinkPacketSize>1000</DownlinkPacketSize>") +
                     Step("FlowControl", "DLTestCase", "TRACE", "<MessageText>\"start the throughput test\"</MessageText>") +
-                    Step("FlowControl", "DLTestCase", "Wait", "<SyncTimeOut>6</SyncTimeOut>") +
+                    Step("FlowControl", "DLTestCase", "Wait", "<SyncTimeOut>3</SyncTimeOut>") +
                     Step("Query", a, "GetTestStatus") + Step("Query", a, "GetThroughputResults"));
                 Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
 

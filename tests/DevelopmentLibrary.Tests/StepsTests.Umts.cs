@@ -15,7 +15,9 @@ namespace DevelopmentLibrary.Tests
     // the layer-3 editors from the property grid.
     public partial class StepsTests
     {
-        // Layer-3 logging on, a wait while the UTS reports, logging off; more steps after that.
+        // Layer-3 logging on, a wait while the UTS reports, logging off; more steps after that. The
+        // logger collects when it starts and every 5 s; logging off waits 5 s before it stops the
+        // logger, so a 2 s wait lets the 5 s collection take the reports.
         string Layer3Logging(MonitoredMessages mm, string before = "", string after = "")
         {
             string content = System.Security.SecurityElement.Escape(DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(mm));
@@ -25,7 +27,7 @@ namespace DevelopmentLibrary.Tests
                     Step("Logging", "LoggingSteps.", "Layer3MessageLogging", "<LoggingEnabled>true</LoggingEnabled><StepContent>" + content + "</StepContent>") +
                     "<Step><Description>Wait</Description><Type>FlowControl</Type><Subtype>Wait</Subtype><RunMode>Normal</RunMode><ErrorHandling>Fail</ErrorHandling>" +
                     "<NumberOfRetries>0</NumberOfRetries><Delay>0</Delay><ErrorDescription /><Params /><Content><Wait z:Type=\"DLTestCase.Wait\" z:Assembly=\"DLTestCase\" " + Z +
-                    "><SyncTimeOut>6</SyncTimeOut></Wait></Content></Step>" +
+                    "><SyncTimeOut>2</SyncTimeOut></Wait></Content></Step>" +
                     Step("Logging", "LoggingSteps.", "Layer3MessageLogging", "<LoggingEnabled>false</LoggingEnabled><SyncTimeOut>12</SyncTimeOut>") + after);
             Assert.Equal(DLSResultEnum.dlsSUCCESS, result);
             return File.ReadAllText(Path.Combine(folder, "MessageQLoggerResult.xml"));

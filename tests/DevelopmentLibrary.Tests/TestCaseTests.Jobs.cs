@@ -175,9 +175,8 @@ namespace DevelopmentLibrary.Tests
                 DLSLogging.WriteLine(DLSLogging.DLSFilter.DEBUG, "PowerLevel -70");
                 Assert.True(run.Join(20000));
             }
-            finally { lq.Tag = "Abort"; while (LoggingQuery.m_LoggingThread != null) Thread.Sleep(50); }
             // The sampling thread writes the chart once a second until it sees the abort.
-            Thread.Sleep(2500);
+            finally { lq.Tag = "Abort"; while (LoggingQuery.m_LoggingThread != null) Thread.Sleep(50); }
             string chart = File.ReadAllText(Path.Combine(folder, "CoolGraphData.xml"));
             Assert.Contains("PowerLevel -70</Annotation_Label>", chart);
         }

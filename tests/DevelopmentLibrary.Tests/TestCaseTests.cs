@@ -34,9 +34,16 @@ namespace DevelopmentLibrary.Tests
         readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 " + Path.GetRandomFileName());
         readonly Context ctx = new Context();
 
+        // What earlier tests left is finalized before this test shows an editor: the editor's trace
+        // listener writes a finalizer's trace line into its text box from the finalizer thread
+        // while the box has no handle (WinForms and libgdiplus are not thread-safe).
+        public TestCaseTests() { GC.Collect(); GC.WaitForPendingFinalizers(); }
+
         public void Dispose()
         {
             try { Directory.Delete(folder, true); } catch (IOException) { }
+            // The editor's trace listener stays in Trace.Listeners after its form is gone.
+            while (System.Diagnostics.Trace.Listeners["DL2"] != null) System.Diagnostics.Trace.Listeners.Remove("DL2");
         }
 
         static string Step(string type, string cls, string content = "", string errorHandling = "Fail", string prms = "", int retries = 0, string runMode = "Normal")
