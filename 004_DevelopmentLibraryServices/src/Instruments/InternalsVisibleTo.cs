@@ -5,3 +5,6 @@ using System.Runtime.CompilerServices;
 
 // The test case (DLTestCase) reaches the framework's internal members (DLSLogging's trace messages, the step internals) as one assembly did.
 [assembly: InternalsVisibleTo("DLTestCase")]
+
+// The test-case steps (DLTestCaseSteps) read and write their captures through the one ported PcapService and VoLTEUtility.
+[assembly: InternalsVisibleTo("DLTestCaseSteps")]

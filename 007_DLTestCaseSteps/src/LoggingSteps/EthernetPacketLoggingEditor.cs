@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DLTestCaseSteps.Interfaces;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
 
 namespace DLTestCaseSteps.LoggingSteps
 {
@@ -78,7 +79,7 @@ namespace DLTestCaseSteps.LoggingSteps
         {
             deviceList.Clear();
             // Refresh runs before the null check, so the check cannot guard this call.
-            SharpPcap.CaptureDeviceList devices = Util.PcapService.Service.GetInterfaceDevices();
+            SharpPcap.CaptureDeviceList devices = PcapService.Service.GetInterfaceDevices();
             devices.Refresh();
             if (devices != null)
             {
@@ -122,7 +123,7 @@ namespace DLTestCaseSteps.LoggingSteps
             {
                 // The port is parsed as Int16, so values above 32767 or non-numeric text throw and
                 // are swallowed, leaving deviceList empty.
-                deviceList = Util.PcapService.Service.GetRemoteInterfaceDevices(tbIP.Text, Int16.Parse(tbPort.Text));
+                deviceList = PcapService.Service.GetRemoteInterfaceDevices(tbIP.Text, Int16.Parse(tbPort.Text));
             }
             catch
             { 
@@ -219,7 +220,7 @@ namespace DLTestCaseSteps.LoggingSteps
             SharpPcap.LibPcap.LibPcapLiveDevice dev = GetDeviceByIP(cbIP.Text);
             if (dev != null)
             {
-                Util.PcapService.Service.StopCaptureToFile(dev);
+                PcapService.Service.StopCaptureToFile(dev);
                 testStarted = false;
                 ChangeControlStatus(true);
             }
@@ -372,7 +373,7 @@ namespace DLTestCaseSteps.LoggingSteps
                         try
                         {
                             // -1 and 1000 are passed through to the capture service unchanged.
-                            Util.PcapService.Service.StartCaptureToFile(dev, tbFilePath.Text, -1, flag, cbFilter.Text, 1000);
+                            PcapService.Service.StartCaptureToFile(dev, tbFilePath.Text, -1, flag, cbFilter.Text, 1000);
                             testStarted = true;
                             ChangeControlStatus(false);
                         }

@@ -15,6 +15,7 @@ using SharpPcap;
 using SharpPcap.LibPcap;
 using PacketDotNet;
 using System.Threading;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
 
 namespace DLTestCaseSteps.LoggingSteps
 {

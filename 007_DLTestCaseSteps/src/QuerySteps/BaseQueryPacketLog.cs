@@ -12,6 +12,9 @@ using DLTestCaseSteps.TansportLayer;
 using System.Net;
 using System.IO;
 using DLTestCaseSteps.DTO;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
+using VoLTEUtility = DevelopmentLibraryServices.SS.Network.RTPUtil.VoLTEUtility;
+using static DevelopmentLibraryServices.SS.Network.RTPUtil.CaptureDeviceExtensions;
 
 namespace DLTestCaseSteps.QuerySteps
 {

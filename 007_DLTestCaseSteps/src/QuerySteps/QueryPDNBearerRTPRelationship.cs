@@ -15,6 +15,9 @@ using DLTestCaseSteps.TansportLayer;
 using PacketDotNet;
 using PacketDotNet.Utils;
 using System.Net.NetworkInformation;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
+using VoLTEUtility = DevelopmentLibraryServices.SS.Network.RTPUtil.VoLTEUtility;
+using static DevelopmentLibraryServices.SS.Network.RTPUtil.CaptureDeviceExtensions;
 
 namespace DLTestCaseSteps.QuerySteps
 {

@@ -12,6 +12,9 @@ using DLTestCaseSteps.Util;
 using System.ComponentModel;
 using DLTestCaseSteps.DTO;
 using DLTestCaseSteps.TansportLayer;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
+using VoLTEUtility = DevelopmentLibraryServices.SS.Network.RTPUtil.VoLTEUtility;
+using static DevelopmentLibraryServices.SS.Network.RTPUtil.CaptureDeviceExtensions;
 
 namespace DLTestCaseSteps.QuerySteps
 {
@@ -52,7 +55,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 // An invalid address is ignored, and the previous value is kept without any
                 // message.
-                if (Util.VoLTEUtility.Service.IsValideIP(value))
+                if (VoLTEUtility.Service.IsValideIP(value))
                 {
                     referenceIP = value;
                 }
@@ -71,7 +74,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 // An invalid port string is ignored, and the previous value is kept without any
                 // message.
-                if (Util.VoLTEUtility.Service.VerifyPort(value))
+                if (VoLTEUtility.Service.VerifyPort(value))
                 {
                     referencePort = value;
                 }
@@ -155,14 +158,14 @@ namespace DLTestCaseSteps.QuerySteps
         {
             // Both settings are checked again before any file is opened. An invalid value sets
             // Error and stops the step before the capture is read.
-            if (!Util.VoLTEUtility.Service.VerifyPort(ReferencePort))
+            if (!VoLTEUtility.Service.VerifyPort(ReferencePort))
             {
                 error = true;
                 TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination Port Setting is Invalid");
                 return DLSResultEnum.DLS_ERROR;
             }
 
-            if (!Util.VoLTEUtility.Service.IsValideIP(ReferenceIP))
+            if (!VoLTEUtility.Service.IsValideIP(ReferenceIP))
             {
                 error = true;
                 TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Destination IP Setting is Invalid");
@@ -178,7 +181,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 //The detailed log file is not specified. By default, $resultfolder/EthernetPacketLog
                 String resultFolder = TCRef.ResultFolder + "\\" + resultDirectoryName;
-                capFile = Util.VoLTEUtility.Service.FindLatestEthernetPacketLog(resultFolder, resultFileName);
+                capFile = VoLTEUtility.Service.FindLatestEthernetPacketLog(resultFolder, resultFileName);
                 if (capFile.Equals(""))
                 {
                     TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Ethernet Packet Log does not Exist, Verification Failed");
@@ -189,11 +192,11 @@ namespace DLTestCaseSteps.QuerySteps
             // A new log is made on every Query so packets from an earlier run are not counted
             // again.
             rtcpLog = new RTCPLog();
-            ICaptureDevice device = Util.PcapService.Service.StartToReadCaptureFile(capFile, null);
+            ICaptureDevice device = PcapService.Service.StartToReadCaptureFile(capFile, null);
             AnalyzePacketLog(device);
             // The whole capture is read and the device released before anything is saved or
             // verified.
-            Util.PcapService.Service.StopReadingCaptureFile(device, null);
+            PcapService.Service.StopReadingCaptureFile(device, null);
 
             //Save RTCP log
             SaveRTCPLog();
@@ -254,7 +257,7 @@ namespace DLTestCaseSteps.QuerySteps
         /// <param name="device">capture device</param>
         private void AnalyzePacketLog(ICaptureDevice device)
         {
-            bool isIPv6 = Util.VoLTEUtility.Service.IsIPv6Address(ReferenceIP);
+            bool isIPv6 = VoLTEUtility.Service.IsIPv6Address(ReferenceIP);
             RawCapture packet;
 
             // GetNextPacket returns null at the end of the file. Packets are read in capture

@@ -9,6 +9,9 @@ using DLTestCase;
 using DevelopmentLibraryServices;
 using DLTestCaseSteps.DTO;
 using DLTestCaseSteps.Util;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
+using VoLTEUtility = DevelopmentLibraryServices.SS.Network.RTPUtil.VoLTEUtility;
+using static DevelopmentLibraryServices.SS.Network.RTPUtil.CaptureDeviceExtensions;
 
 namespace DLTestCaseSteps.QuerySteps
 {

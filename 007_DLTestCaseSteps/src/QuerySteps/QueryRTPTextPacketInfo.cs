@@ -14,6 +14,9 @@ using DLTestCaseSteps;
 using DLTestCaseSteps.Util;
 using DLTestCaseSteps.DTO;
 using DLTestCaseSteps.TansportLayer;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
+using VoLTEUtility = DevelopmentLibraryServices.SS.Network.RTPUtil.VoLTEUtility;
+using static DevelopmentLibraryServices.SS.Network.RTPUtil.CaptureDeviceExtensions;
 
 
 namespace DLTestCaseSteps.QuerySteps

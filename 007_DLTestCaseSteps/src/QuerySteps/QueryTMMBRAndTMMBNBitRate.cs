@@ -12,6 +12,9 @@ using PacketDotNet;
 using DLTestCaseSteps.TansportLayer;
 using DLTestCaseSteps.Util;
 using DLTestCaseSteps.DTO;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
+using VoLTEUtility = DevelopmentLibraryServices.SS.Network.RTPUtil.VoLTEUtility;
+using static DevelopmentLibraryServices.SS.Network.RTPUtil.CaptureDeviceExtensions;
 
 namespace DLTestCaseSteps.QuerySteps
 {

@@ -8,6 +8,9 @@ using DLTestCaseSteps.Util;
 using PacketDotNet;
 using System.Net;
 using DLTestCaseSteps.TansportLayer;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
+using VoLTEUtility = DevelopmentLibraryServices.SS.Network.RTPUtil.VoLTEUtility;
+using static DevelopmentLibraryServices.SS.Network.RTPUtil.CaptureDeviceExtensions;
 
 namespace DLTestCaseSteps.QuerySteps
 {

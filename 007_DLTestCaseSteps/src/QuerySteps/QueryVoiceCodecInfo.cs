@@ -12,7 +12,10 @@ using DLTestCaseSteps.TansportLayer;
 using DLTestCaseSteps.Util;
 using PacketDotNet;
 using SharpPcap;
-using static DLTestCaseSteps.Util.VoLTEUtility;
+using static DevelopmentLibraryServices.SS.Network.RTPUtil.VoLTEUtility;
+using PcapService = DevelopmentLibraryServices.SS.Network.RTPUtil.PcapService;
+using VoLTEUtility = DevelopmentLibraryServices.SS.Network.RTPUtil.VoLTEUtility;
+using static DevelopmentLibraryServices.SS.Network.RTPUtil.CaptureDeviceExtensions;
 
 namespace DLTestCaseSteps.QuerySteps
 {

@@ -99,6 +99,10 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
             // capture begins is missed.
             device.OnPacketArrival += new PacketArrivalEventHandler(device_OnPacketArrival);
 
+            // NoCaptureLocal and NoCaptureRemote are WinPcap/Npcap open flags that libpcap does
+            // not offer; elsewhere the device opens without them.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                flags &= ~(DeviceModes.NoCaptureLocal | DeviceModes.NoCaptureRemote);
             device.Open(flags, readTimeout);
 
             // An empty filter string is passed through as is, and the device's filter is set from
