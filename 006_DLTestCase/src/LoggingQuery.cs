@@ -112,6 +112,7 @@ namespace DLTestCase
         public virtual DLSResultEnum StartLogging()
         {
             m_IsDone = false;
+            Tag = null;
             try
             {
                 // Value Charting.
@@ -200,6 +201,8 @@ namespace DLTestCase
             // Removing a new delegate works because delegate equality compares target and method,
             // so the handler added in StartLogging is detached.
             DLSLogging.OnTraceMessage -= new DLSLogging.TraceMessageHandler(DLSLogging_OnTraceMessage);
+            // Ends the sampling thread after its current period, so a later run starts its own.
+            Tag = "Abort";
 
             foreach (DataSeries s in MessageAnnotations)
             {
@@ -239,8 +242,8 @@ namespace DLTestCase
             set
             {
                 base.Done = value;
-                // Setting Done to either value also detaches all handlers; the sampling thread
-                // keeps running until the Tag is "Abort".
+                // Setting Done to either value also detaches all handlers and stops the sampling
+                // thread.
                 StopLogging();
             }
         }

@@ -35,10 +35,11 @@ namespace DLTestCase
         {
             if (m_TextBox.IsDisposed)
                 return;
-            // A line traced by a finalizer at the process's end finds the display gone: it is dropped.
+            // A line traced by a finalizer at the process's end finds the display gone (disposed or its
+            // window destroyed): it is dropped.
             if (m_TextBox.InvokeRequired)
                 try { m_TextBox.BeginInvoke(new Action<string>(m_TextBox.AppendText), text); }
-                catch (ObjectDisposedException) { }
+                catch (InvalidOperationException) { }
             else
                 m_TextBox.AppendText(text);
         }

@@ -194,7 +194,8 @@ namespace DevelopmentLibrary.Tests
                 form.Show();
                 TreeNode main = editor.treeView1.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Tag == dls);
                 TreeNode ueUtils = main.Nodes.Cast<TreeNode>().Single(n => n.Tag == dls.UEUtils);
-                Assert.Contains(main.Nodes.Cast<TreeNode>(), n => n.Tag == dls.SS);
+                TreeNode umts = main.Nodes.Cast<TreeNode>().Single(n => n.Tag == dls.SS).Nodes.Cast<TreeNode>().Single(n => n.Tag == dls.SS.UMTS);
+                Assert.Contains(umts.Nodes.Cast<TreeNode>(), n => n.Tag == dls.SS.UMTS.WCDMA);
                 TreeNode dataClient = ueUtils.Nodes.Cast<TreeNode>().Single(n => n.Tag == dls.UEUtils.CustomizeDataClient);
                 editor.treeView1.SelectedNode = dataClient;
                 dls.UEUtils.CustomizeDataClient.ServerIPAddress = "127.0.0.2";

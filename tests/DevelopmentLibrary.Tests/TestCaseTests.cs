@@ -213,7 +213,8 @@ namespace DevelopmentLibrary.Tests
             try
             {
                 Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
-                Thread.Sleep(1500);
+                // The run's end stops the sampling thread.
+                Assert.True(SpinWait.SpinUntil(() => LoggingQuery.m_LoggingThread == null, 5000));
             }
             finally { lq.Tag = "Abort"; while (LoggingQuery.m_LoggingThread != null) Thread.Sleep(50); }
             string chart = File.ReadAllText(Path.Combine(folder, "CoolGraphData.xml"));

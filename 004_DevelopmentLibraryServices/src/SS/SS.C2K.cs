@@ -10,6 +10,7 @@ namespace DevelopmentLibraryServices.SS
         /// <summary>
         /// The CDMA2000 subtree (DLSMain.SS.C2K): BSC/BTS, eAN/DO sector and the C2K steps, built on first use.
         /// </summary>
+        [Element(3)]
         public global::DevelopmentLibraryServices.SS.C2K.C2K C2K
         {
             get

@@ -10,6 +10,7 @@ namespace DevelopmentLibraryServices.SS
         /// <summary>
         /// The channel emulator subtree (DLSMain.SS.ChannelEmulator: its 16 channels), built on first use.
         /// </summary>
+        [Element(7)]
         public global::DevelopmentLibraryServices.SS.ChannelEmulator.ChannelEmulator ChannelEmulator
         {
             get

@@ -10,6 +10,7 @@ namespace DevelopmentLibraryServices.SS
         /// <summary>
         /// The common actions (DLSMain.SS.Common): start and stop transmission, built on first use.
         /// </summary>
+        [Element(8)]
         public global::DevelopmentLibraryServices.SS.Common.Common Common
         {
             get

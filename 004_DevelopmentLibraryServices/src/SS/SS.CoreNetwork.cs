@@ -11,6 +11,7 @@ namespace DevelopmentLibraryServices.SS
         /// The core network subtree (DLSMain.SS.CoreNetwork): PDNs, bearers, P-GW, ePDG and IMS
         /// core steps, built on first use.
         /// </summary>
+        [Element(4)]
         public global::DevelopmentLibraryServices.SS.CoreNetwork.CoreNetwork CoreNetwork
         {
             get
@@ -27,6 +28,7 @@ namespace DevelopmentLibraryServices.SS
         /// <summary>
         /// The IMS network subtree (DLSMain.SS.Network), built on first use.
         /// </summary>
+        [Element(5)]
         public global::DevelopmentLibraryServices.SS.Network.Network Network
         {
             get

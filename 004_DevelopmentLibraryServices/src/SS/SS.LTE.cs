@@ -10,6 +10,7 @@ namespace DevelopmentLibraryServices.SS
         /// <summary>
         /// The LTE subtree (DLSMain.SS.LTE), built on first use.
         /// </summary>
+        [Element(1)]
         public global::DevelopmentLibraryServices.SS.LTE.LTE LTE
         {
             get

@@ -10,6 +10,7 @@ namespace DevelopmentLibraryServices.SS
         /// <summary>
         /// The Location subtree (DLSMain.SS.Location: GNSS, WiFi, GSS record/playback, position engine), built on first use.
         /// </summary>
+        [Element(6)]
         public global::DevelopmentLibraryServices.SS.Location.Location Location
         {
             get

@@ -10,6 +10,7 @@ namespace DevelopmentLibraryServices.SS
         /// <summary>
         /// The UMTS subtree (DLSMain.SS.UMTS): WCDMA, GSM and NAS steps, built on first use.
         /// </summary>
+        [Element(2)]
         public global::DevelopmentLibraryServices.SS.UMTS.UMTS UMTS
         {
             get
