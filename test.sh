@@ -26,15 +26,15 @@ work=$(mktemp -d)
 trap 'rm -rf "$work"' EXIT
 # libgdiplus now and then crashes or hangs Mono freeing a font on the finalizer thread (fontconfig):
 # a shard that ends with no summary is run once more. A shard still running after 10 minutes (it takes about 2)
-# prints its threads (Mono's SIGQUIT dump, into its log) and is stopped.
+# prints its threads (Mono's SIGQUIT dump, into its log) and is stopped; timeout bounds it where pgrep is missing.
 shard() {
   local i=$1 log="$work/$1.log" run dog
   set -f # the filters' wildcards are xunit's
   for attempt in 1 2; do
     rm -rf "$work/tmp$i" && mkdir "$work/tmp$i"
-    TMPDIR="$work/tmp$i" xvfb-run -a mono "$runner" "$dll" -noappdomain -parallel none ${shards[$i]} > "$log" 2>&1 &
+    TMPDIR="$work/tmp$i" timeout 900 xvfb-run -a mono "$runner" "$dll" -noappdomain -parallel none ${shards[$i]} > "$log" 2>&1 &
     run=$!
-    ( trap 'kill $s; exit' TERM; sleep 600 & s=$!; wait $s; m=$(pgrep -P $run -x mono) || exit; kill -QUIT $m; sleep 5; kill -9 $m ) > /dev/null 2>&1 &
+    ( trap 'kill $s; exit' TERM; sleep 600 & s=$!; wait $s; m=$(pgrep -P "$(pgrep -d, -P $run)" -x mono) || exit; kill -QUIT $m; sleep 5; kill -9 $m ) > /dev/null 2>&1 &
     dog=$!
     wait $run || true
     kill $dog 2>/dev/null || true
