@@ -180,7 +180,7 @@ namespace DevelopmentLibraryServices
             set { m_ControlMode = value; }
         }
 
-        public string ResultsFolder { get; set; }
+        public string ResultsFolder { get { return TestCaseFolder; } set { TestCaseFolder = value; } }
 
         public string TestCaseFolder { get; set; }
 

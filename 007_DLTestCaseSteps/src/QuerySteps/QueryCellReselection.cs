@@ -185,7 +185,7 @@ namespace DLTestCaseSteps.QuerySteps
                         // Any reselection-details result in the instrument's queue means a
                         // reselection happened, which fails the step whether or not the details
                         // can be read.
-                        if (CeAir.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.SignalingInformation_CellReselectionDetails))
+                        if (CeAir.FindFirstResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_CellReselectionResult))
                         {
                             if (GCRD.Query() == DLSResultEnum.Done)
                             {
