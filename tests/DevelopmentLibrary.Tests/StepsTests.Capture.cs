@@ -79,6 +79,17 @@ namespace DevelopmentLibrary.Tests
             Assert.True(Posted(message));
         }
 
+        // A STUN binding request on the media port is no text packet: it is passed over.
+        [Fact]
+        public void RtpTextPacketInfo_PassesOverAPacketThatIsNotText()
+        {
+            byte[] stun = new byte[] { 0, 1, 0, 0, 0x21, 0x12, 0xA4, 0x42 }.Concat(new byte[12]).ToArray();
+            Capture(300, Gtp(Udp(Ue, Peer, 7000, 7000, stun)),
+                Gtp(Udp(Ue, Peer, 7000, 7000, Text(10, true, 111, "", "", "a"))), Gtp(Udp(Ue, Peer, 7000, 7000, Text(11, false, 111, "", "a", "b"))));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, Query("QueryRTPTextPacketInfo", "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7000</ReferencePort>"));
+            Assert.True(Posted("Successfully Verified, Marker Bit and Payload Type[Uplink] Expected"));
+        }
+
         // 1. Capture queries: the RTCP reports from the UE to the peer come every Interval
         // milliseconds, within the tolerance.
         [Theory]
@@ -106,6 +117,20 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(passes ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Query("QueryRTCPXRPacketInfo",
                 "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort><Interval>100</Interval><IntervalTolerance>10</IntervalTolerance>"));
             Assert.True(Posted(message));
+        }
+
+        // The statistics summary block (RFC 3611 4.6; L, D, J set, ToH IPv4) beside a VoIP
+        // metrics block: its counts are reported.
+        [Fact]
+        public void RtcpXrPacketInfo_ReportsTheStatisticsSummary()
+        {
+            byte[] summary = new byte[] { 6, 0xE8, 0, 9, 0, 0, 0x56, 0x78, 0, 1, 0, 50, 0, 0, 0, 3, 0, 0, 0, 1,
+                0, 0, 0, 2, 0, 0, 0, 9, 0, 0, 0, 5, 0, 0, 0, 1, 60, 64, 62, 1 };
+            byte[] report = new byte[] { 0x80, 207, 0, 20, 0, 0, 0x12, 0x34 }.Concat(summary).Concat(ExtendedReport.Skip(8)).ToArray();
+            Capture(100, Gtp(Udp(Ue, Peer, 7001, 7001, report)), Gtp(Udp(Ue, Peer, 7001, 7001, report)));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, Query("QueryRTCPXRPacketInfo",
+                "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort><Interval>100</Interval><IntervalTolerance>10</IntervalTolerance>"));
+            Assert.Contains(ctx.Messages, m => m.Contains("lost_packets=3, dup_packets=1, min_jitter=2, max_jitter=9, mean_jitter=5, min_ttl_or_hl=60, max_ttl_or_hl=64"));
         }
 
         // 1. Capture queries: the UE sends voice to the peer but receives none.

@@ -468,10 +468,8 @@ namespace DLTestCaseSteps.QuerySteps
         /// </summary>
         private void DecodeRTPTextPacket(RawCapture packet, IPAddress srcAddr, int srcPort, IPAddress destAddr, int destPort, byte[] payload, bool isUplink)
         {
-            // The block list is read before the null check that follows, so a payload that fails
-            // to parse would be dereferenced first.
             RTPTextPacket rtpTextPacket = RTPTextPacket.parse(payload);
-            List<RTPBlockHdrWithPayload> rtpBlockHdrInfoList = rtpTextPacket.RTPBlockHeader;
+            List<RTPBlockHdrWithPayload> rtpBlockHdrInfoList = null != rtpTextPacket ? rtpTextPacket.RTPBlockHeader : null;
 
             if (null != rtpTextPacket)
             {

@@ -262,9 +262,9 @@ namespace DLTestCaseSteps.TansportLayer
                         rtcpxr.summarrystatblock = true;
                         donotreadnext = true;
                         BitVector32 temp = new BitVector32((int)rawData[index]);
-                        // Layout of the type-specific byte: 4 low bits unused, then the 2-bit
+                        // Layout of the type-specific byte: 3 low bits reserved, then the 2-bit
                         // TTL/HL selector, then J, D, and L going toward the high bit.
-                        BitVector32.Section sect1 = BitVector32.CreateSection(0x000f); 
+                        BitVector32.Section sect1 = BitVector32.CreateSection(0x0007); 
                         BitVector32.Section sect2 = BitVector32.CreateSection(0x0003, sect1);
                         BitVector32.Section sect3 = BitVector32.CreateSection(0x0001, sect2);
                         BitVector32.Section sect4 = BitVector32.CreateSection(0x0001, sect3);
