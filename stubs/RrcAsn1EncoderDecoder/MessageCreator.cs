@@ -15,7 +15,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
     }
 
     [Serializable]
-    public class MessageCreator
+    public partial class MessageCreator
     {
         /// <summary>The parameters of the last call of each Configure* member, by member name.</summary>
         public Dictionary<string, object[]> Configured { get; } = new Dictionary<string, object[]>();

@@ -103,5 +103,50 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         public event5X_type Event5X { get; set; }
         public event6X_type Event6X { get; set; }
         public periodicMeasurementInfo PeriodicMeasurementInfo { get; set; }
+
+        /// <summary>
+        /// For a start message, hands the settings of the selected category to the encoder: the
+        /// common 1X/2X parameters, then each event whose EventID bit is set (event 1b one-shot or
+        /// periodic by the reporting mode; inter frequency in periodical mode the periodic
+        /// measurement info instead of events), as the intra/inter-frequency steps commit theirs.
+        /// Then sends the message.
+        /// </summary>
+        public override DLSResultEnum Invoke()
+        {
+            DLSMain.InstrumentAPITrace("Enter");
+            MessageCreator encoder = WCDMARef.RrcAsn1EncoderDecoder.RrcAsn1Encoder;
+            bool periodic = PeriodicOrEventTriggered == periodicOrEventTrigger.MEASCTRL_POET_PERIODICAL;
+            if (MessageType == measurementControlMessageType.MEASCTRL_START && EventCategory == eventCategories.ENCDEC_INTRA_FREQ_1X)
+            {
+                encoder.ConfigureEvent1XParams(Event1X.meas_type, Event1X.filterCoeff);
+                if ((EventID & eventIDs.MEASCTRL_EVENTID_A) != 0)
+                    encoder.ConfigureEvent1aParams(Event1a.tc2, Event1a.reporting_range, Event1a.w, Event1a.hysteresis, Event1a.reporting_deactivation_threshold, (int)Event1a.time_to_trigger, (int)Event1a.reporting_amount, (int)Event1a.reporting_interval);
+                if ((EventID & eventIDs.MEASCTRL_EVENTID_B) != 0 && periodic)
+                    encoder.ConfigureEvent1bParams(Event1bPeriodic.tc1, Event1bPeriodic.reporting_range, Event1bPeriodic.w, Event1bPeriodic.hysteresis, (int)Event1bPeriodic.time_to_trigger, (int)Event1bPeriodic.reporting_amount, (int)Event1bPeriodic.reporting_interval);
+                else if ((EventID & eventIDs.MEASCTRL_EVENTID_B) != 0)
+                    encoder.ConfigureEvent1bParams(Event1bOneShot.tc1, Event1bOneShot.reporting_range, Event1bOneShot.w, Event1bOneShot.hysteresis, (int)Event1bOneShot.time_to_trigger);
+                if ((EventID & eventIDs.MEASCTRL_EVENTID_C) != 0)
+                    encoder.ConfigureEvent1cParams(Event1c.hysteresis, Event1c.replacement_activation_threshold, (int)Event1c.time_to_trigger, (int)Event1c.reporting_amount, (int)Event1c.reporting_interval);
+                if ((EventID & eventIDs.MEASCTRL_EVENTID_D) != 0)
+                    encoder.ConfigureEvent1dParams(Event1d.hysteresis, (int)Event1d.time_to_trigger);
+                if ((EventID & eventIDs.MEASCTRL_EVENTID_E) != 0)
+                    encoder.ConfigureEvent1eParams(Event1e.tc1, Event1e.threshold3G, Event1e.hysteresis, (int)Event1e.time_to_trigger);
+                if ((EventID & eventIDs.MEASCTRL_EVENTID_F) != 0)
+                    encoder.ConfigureEvent1fParams(Event1f.tc1, Event1f.threshold3G, Event1f.hysteresis, (int)Event1f.time_to_trigger);
+            }
+            else if (MessageType == measurementControlMessageType.MEASCTRL_START)
+            {
+                encoder.ConfigureEvent2XParams(Event2X.meas_type, Event2X.filterCoeff);
+                if (periodic)
+                    encoder.ConfigurePeriodicMeasurements((int)PeriodicMeasurementInfo.reporting_amount, (int)PeriodicMeasurementInfo.reporting_interval);
+                if (!periodic && (EventID & eventIDs.MEASCTRL_EVENTID_B) != 0)
+                    encoder.ConfigureEvent2bParams(Event2b.thresholdUsed, Event2b.wUsed, Event2b.hysteresis, (int)Event2b.time_to_trigger, Event2b.thresholdNonUsed, Event2b.wNonUsed);
+                if (!periodic && (EventID & eventIDs.MEASCTRL_EVENTID_D) != 0)
+                    encoder.ConfigureEvent2dParams(Event2d.threshold3G, Event2d.w, Event2d.hysteresis, (int)Event2d.time_to_trigger);
+                if (!periodic && (EventID & eventIDs.MEASCTRL_EVENTID_F) != 0)
+                    encoder.ConfigureEvent2fParams(Event2f.thresholdUsed, Event2f.wUsed, Event2f.hysteresis, (int)Event2f.time_to_trigger);
+            }
+            return base.Invoke();
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using AirAccessHSLib;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 {
@@ -86,9 +87,13 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         }
 
         /// <summary>The event category (1x intra-frequency, 2x inter-frequency) this step configures.</summary>
-        public eventCategories EventCategory { get { return m_EventCategory; } }
+        public eventCategories EventCategory
+        {
+            get { return m_EventCategory; }
+            set { m_EventCategory = value; }
+        }
 
-        /// <summary>The events the enabled flags have added.</summary>
+        /// <summary>The events the enabled flags have added (on MeasurementControl, the ones the test manager sets).</summary>
         public eventIDs EventID { get; set; }
 
         public measurementControlMessageType MessageType { get; set; }
@@ -101,6 +106,27 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         {
             get { return m_UtranFilterCoeff; }
             set { m_UtranFilterCoeff = value; }
+        }
+
+        /// <summary>
+        /// Has the encoder build the MEASUREMENT CONTROL message of MessageType for the event
+        /// category and events from what it has been configured with, and sends it to the UE on the
+        /// DL-DCCH through the emulator's RNC (the E2010's UTRAN on the B series, the SR3420 otherwise).
+        /// </summary>
+        public override DLSResultEnum Invoke()
+        {
+            try
+            {
+                byte[] message = WCDMARef.RrcAsn1EncoderDecoder.RrcAsn1Encoder.CreateMeasurementControlMessage(MessageType, EventCategory, EventID);
+                AAHSWrapper wrap = (AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
+                DLSMain.InstrumentAPITrace("AAHS.CN.RNC[1].SendPeerMessage", RRCSignalingQueue.LogicalChannel.LOG_CHAN_DL_DCCH, BitConverter.ToString(message));
+                ((AirAccessHSRNCAPI)wrap.RNC).SendPeerMessage((int)RRCSignalingQueue.LogicalChannel.LOG_CHAN_DL_DCCH, message);
+            }
+            catch (Exception ex)
+            {
+                throw new DLSError("Error occurred during " + DLSNames.GetFullPathOfType("UMTS.WCDMA.MeasurementControl") + ex.Message);
+            }
+            return DLSResultEnum.DLS_SUCCESS;
         }
     }
 }
