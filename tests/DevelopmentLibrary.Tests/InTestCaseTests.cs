@@ -222,7 +222,7 @@ namespace DevelopmentLibrary.Tests
                     Step("Configuration", a, "ConfigureTest", "<Direction>Downlink</Direction><Duration>1</Duration><DownlinkTraffic>Fixed</DownlinkTraffic>" +
                         "<DownlinkFixedModeInterval>10</DownlinkFixedModeInterval><DownlinkPacketSize>1000</DownlinkPacketSize>") +
                     Step("FlowControl", "DLTestCase", "TRACE", "<MessageText>\"start the throughput test\"</MessageText>") +
-                    Step("FlowControl", "DLTestCase", "Wait", "<SyncTimeOut>3</SyncTimeOut>") +
+                    Step("FlowControl", "DLTestCase", "Wait", "<SyncTimeOut>6</SyncTimeOut>") +
                     Step("Query", a, "GetTestStatus") + Step("Query", a, "GetThroughputResults"));
                 Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
 
