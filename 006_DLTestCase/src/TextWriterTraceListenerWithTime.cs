@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace DLTestCase
@@ -11,6 +12,7 @@ namespace DLTestCase
     {
         private TextBox m_TextBox;
         private bool m_NewLine = true;
+        private readonly Thread m_Owner = Thread.CurrentThread;
 
         public TextWriterTraceListenerWithTime(TextBox textBox)
         {
@@ -40,7 +42,9 @@ namespace DLTestCase
             if (m_TextBox.InvokeRequired)
                 try { m_TextBox.BeginInvoke(new Action<string>(m_TextBox.AppendText), text); }
                 catch (InvalidOperationException) { }
-            else
+            // Before the box has a window no other thread can hand the line to the box's thread
+            // (InvokeRequired is false then): such a line is dropped, not written from that thread.
+            else if (Thread.CurrentThread == m_Owner || m_TextBox.IsHandleCreated)
                 m_TextBox.AppendText(text);
         }
     }
