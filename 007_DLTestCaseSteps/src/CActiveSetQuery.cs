@@ -79,7 +79,7 @@ namespace DLTestCaseSteps
 
         #region blockSync options
         [Browsable(true)]
-        public override int SyncTimeOut
+        public int SyncTimeOut
         {
             get { return m_TimeOut; }
             set { m_TimeOut = value; }

@@ -96,7 +96,7 @@ namespace DLTestCaseSteps
 		/// </para>
 		/// </summary>
 		[System.ComponentModel.Browsable(true)]
-		public override int SyncTimeOut
+		public int SyncTimeOut
 		{
 			get
 			{
