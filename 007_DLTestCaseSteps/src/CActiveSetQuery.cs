@@ -79,7 +79,7 @@ namespace DLTestCaseSteps
 
         #region blockSync options
         [Browsable(true)]
-        public int SyncTimeOut
+        public override int SyncTimeOut
         {
             get { return m_TimeOut; }
             set { m_TimeOut = value; }

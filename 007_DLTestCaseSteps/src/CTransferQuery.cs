@@ -96,7 +96,7 @@ namespace DLTestCaseSteps
 		/// </para>
 		/// </summary>
 		[System.ComponentModel.Browsable(true)]
-		public int SyncTimeOut
+		public override int SyncTimeOut
 		{
 			get
 			{

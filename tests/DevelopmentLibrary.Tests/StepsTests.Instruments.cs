@@ -13,6 +13,7 @@ namespace DevelopmentLibrary.Tests
     // client stand-in; what the emulator would report is put there by the test.
     public partial class StepsTests
     {
+        // The B-series platform with the E2010 present.
         static DLSMain E2010(out eAirAccessAPI e2010)
         {
             DLSMain main = new DLSMain();
@@ -23,6 +24,16 @@ namespace DevelopmentLibrary.Tests
             var instrument = (CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
             e2010 = instrument.m_eAAObj = new eAirAccessAPI();
             GC.SuppressFinalize(instrument);
+            main.m_AAHSWrapper = new AAHSWrapper(e2010) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
+            return main;
+        }
+
+        // The UTRAN side alone (the wrapper over the E2010 stand-in) on the test platform.
+        static DLSMain Utran(out eAirAccessAPI e2010)
+        {
+            DLSMain main = new DLSMain();
+            main.SelectedPlatform = new CTestPlatform(main);
+            e2010 = new eAirAccessAPI();
             main.m_AAHSWrapper = new AAHSWrapper(e2010) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
             return main;
         }
@@ -47,6 +58,16 @@ namespace DevelopmentLibrary.Tests
             Assert.True(Posted(passes ? "UMTS Active Set Query: Pass (Active Set has at least one active cell.)" : "UMTS Active Set Query: Fail (Active Set does not have any active cell.)"));
         }
 
+        // The query waits (a second a try, up to its time-out) for the UE to camp on a cell.
+        [Fact]
+        public void ActiveSet_WaitsForTheUEToCamp()
+        {
+            eAirAccessAPI e2010;
+            DLSMain main = Utran(out e2010);
+            using (new System.Threading.Timer(_ => e2010.UE.UTRANInfo.ActiveSet = 1, null, 2500, System.Threading.Timeout.Infinite))
+                Assert.Equal(DLSResultEnum.dlsSUCCESS, RunQuery("CActiveSetQuery", "<SetCurrentActiveSet>1</SetCurrentActiveSet><SyncTimeOut>4</SyncTimeOut>", main));
+        }
+
         // 2. Instrument queries: the LTE RRC state the emulator reported (its RRC state result
         // and eNodeB state) against the one expected; with no result the state stays idle and
         // the query fails after its time-out.
@@ -65,16 +86,6 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(reported ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED,
                 RunQuery("CRRStateQuery", "<SetRRCState>RRCState_Connected</SetRRCState><SyncTimeOut>1</SyncTimeOut>", main));
             Assert.True(Posted(reported ? "LTE RRC State Query: Pass (RRC State = Connected)" : "LTE RRC State Query: Fail (RRC State = Idle)"));
-        }
-
-        // The UTRAN side alone (the wrapper over the E2010 stand-in) on the test platform.
-        static DLSMain Utran(out eAirAccessAPI e2010)
-        {
-            DLSMain main = new DLSMain();
-            main.SelectedPlatform = new CTestPlatform(main);
-            e2010 = new eAirAccessAPI();
-            main.m_AAHSWrapper = new AAHSWrapper(e2010) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
-            return main;
         }
 
         // 2. Instrument queries: registration waits (a second a try, SyncTimeOut tries) for the UE
@@ -104,11 +115,12 @@ namespace DevelopmentLibrary.Tests
         }
 
         // 2. Instrument queries: a transfer counts as active while the data client reports
-        // throughput in the direction it last started; none fails.
+        // throughput in the direction it last started, for three one-second samples in a row (or
+        // as many as the time-out allows); none fails.
         [Theory]
-        [InlineData(5000.0, true)]
-        [InlineData(0.0, false)]
-        public void Transfer_ChecksTheDataClientThroughput(double throughput, bool passes)
+        [InlineData(5000.0, 5, true)]
+        [InlineData(0.0, 1, false)]
+        public void Transfer_ChecksTheDataClientThroughput(double throughput, int timeout, bool passes)
         {
             eAirAccessAPI e2010;
             DLSMain main = Utran(out e2010);
@@ -117,7 +129,7 @@ namespace DevelopmentLibrary.Tests
             client.TransferDirection = (int)CDataClient.LastTransferDirection.DOWNLOAD;
             var frontPanel = (DataClientFrontPan.DataClient)typeof(CDataClient).GetField("m_DataClient", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client);
             frontPanel.Results["FwdThroughput"] = throughput;
-            Assert.Equal(passes ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, RunQuery("CTransferQuery", "<SyncTimeOut>1</SyncTimeOut>", main));
+            Assert.Equal(passes ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, RunQuery("CTransferQuery", "<SyncTimeOut>" + timeout + "</SyncTimeOut>", main));
             Assert.True(Posted("Instantaneous Download Throughput = " + throughput.ToString("F2") + " Kbps"));
             Assert.True(Posted(passes ? "Transfer Active Query: Pass" : "Transfer Active Query: Fail, TransferActive=False, TransferActiveNum=0"));
         }
