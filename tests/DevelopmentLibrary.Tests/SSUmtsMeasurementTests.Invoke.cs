@@ -13,33 +13,13 @@ namespace DevelopmentLibrary.Tests
     /// </summary>
     public class SSUmtsMeasurementInvokeTests
     {
-        static DLSMain Connect(bool bSeries, out AirAccessHSRNCAPI rnc)
-        {
-            var dls = new DLSMain();
-            if (bSeries)
-            {
-                var e2010 = new eAirAccessAPI();
-                dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-                dls.m_AAHSWrapper = new AAHSWrapper(e2010) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
-                rnc = e2010.UTRAN.RNC[1];
-            }
-            else
-            {
-                var aahs = new AirAccessHSAPIClass();
-                dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_QSERIES;
-                dls.m_AAHSWrapper = new AAHSWrapper(aahs) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.AAHS };
-                rnc = (AirAccessHSRNCAPI)((IAirAccessHSAPI)aahs).CN.RNC[1];
-            }
-            return dls;
-        }
-
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
         public void TestManager_ProvidedIntraFrequencyEventsReachTheEncoderAndTheMessageTheRNC(bool bSeries)
         {
             AirAccessHSRNCAPI rnc;
-            var dls = Connect(bSeries, out rnc);
+            var dls = SSUmtsRabTests.Connect(bSeries, out rnc);
             var encoder = dls.SS.UMTS.WCDMA.RrcAsn1EncoderDecoder.RrcAsn1Encoder;
             var utilities = new DLSUtilities(dls);
             utilities.ProvideMeasurementControlEvent1XParameters(MC.measurementTypesFdd.MEASCTRL_MEASTYPE_CPICH_RSCP, 4);
@@ -66,7 +46,7 @@ namespace DevelopmentLibrary.Tests
         public void TestManager_InterFrequencyPeriodicalSendsThePeriodicInfoAndNoEvents()
         {
             AirAccessHSRNCAPI rnc;
-            var dls = Connect(false, out rnc);
+            var dls = SSUmtsRabTests.Connect(false, out rnc);
             var encoder = dls.SS.UMTS.WCDMA.RrcAsn1EncoderDecoder.RrcAsn1Encoder;
             var utilities = new DLSUtilities(dls);
             utilities.ProvideMeasurementControlEvent2XParameters(MC.measurementTypesInterFdd.MEASCTRL_MEASTYPE_INTER_CPICH_RSCP, 6);
@@ -90,7 +70,7 @@ namespace DevelopmentLibrary.Tests
         public void IntraFrequencyStep_InvokeCommitsItsEventsThenSendsTheMessage()
         {
             AirAccessHSRNCAPI rnc;
-            var dls = Connect(true, out rnc);
+            var dls = SSUmtsRabTests.Connect(true, out rnc);
             var encoder = dls.SS.UMTS.WCDMA.RrcAsn1EncoderDecoder.RrcAsn1Encoder;
             var intra = new ConfigureMeasurementControl_IntraFreq(dls.SS.UMTS.WCDMA);
             intra.E1E_Enabled = true;

@@ -12,7 +12,7 @@ namespace DevelopmentLibrary.Tests
     public class SSUmtsRabTests
     {
         /// <summary>A DLS whose UMTS emulator is the SR3420 (Q series) or the E2010's UTRAN (B series); returns the RNC the steps reach.</summary>
-        static DLSMain Connect(bool bSeries, out AirAccessHSRNCAPI rnc)
+        internal static DLSMain Connect(bool bSeries, out AirAccessHSRNCAPI rnc)
         {
             var dls = new DLSMain();
             if (bSeries)
