@@ -154,18 +154,12 @@ namespace DevelopmentLibrary.Tests
         [InlineData("0x9", false)]
         public void PdnBearerRtpRelationship_ChecksTheTunnelOfTheDefaultBearer(string uplinkTeid, bool passes)
         {
-            DLSMain main = new DLSMain();
-            C8100_BSeries platform = new C8100_BSeries(main);
-            main.SelectedPlatform = platform;
-            main.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
-            var e2010 = (DevelopmentLibraryServices.Instruments.CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = new eAirAccess.API.eAirAccessAPI();
-            GC.SuppressFinalize(e2010);
+            eAirAccess.API.eAirAccessAPI e2010;
+            DLSMain main = E2010(out e2010);
             main.SS.CoreNetwork.PDN[0].APNNetworkIdentifier = "IMS";
             // the PDN connection (EPS bearer 5, APN ims), then its default bearer's TEIDs
-            e2010.m_eAAObj.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.PDNConnectRspResult, "2026-12-14 10:00:00", "", true, "5", "IPv4", "10.0.0.7", "", null, "ims");
-            e2010.m_eAAObj.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.CreateBearerRspSentResult, "2026-12-14 10:00:01", "", true, "5", uplinkTeid, "0x2");
+            e2010.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.PDNConnectRspResult, "2026-12-14 10:00:00", "", true, "5", "IPv4", "10.0.0.7", "", null, "ims");
+            e2010.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.CreateBearerRspSentResult, "2026-12-14 10:00:01", "", true, "5", uplinkTeid, "0x2");
             Capture(20, Gtp(Udp(Ue, Peer, 7000, 7000, Rtp(1))), Gtp(Udp(Ue, Peer, 7000, 7000, Rtp(2))));
             Assert.Equal(passes ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Run(Step("Query", "QuerySteps.", "QueryPDNBearerRTPRelationship",
                 "<DestinationIP>" + Peer + "</DestinationIP><DestinationPort>7000</DestinationPort><Bearer>Default</Bearer><Direction>Uplink</Direction>"), main));

@@ -378,15 +378,9 @@ namespace DevelopmentLibrary.Tests
         [InlineData("eAAResult_EPSDetach", false)]
         public void LteResultQueue_FindsTheResultTheEmulatorQueued(string resultType, bool found)
         {
-            DLSMain main = new DLSMain();
-            C8100_BSeries platform = new C8100_BSeries(main);
-            main.SelectedPlatform = platform;
-            main.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
-            var e2010 = (DevelopmentLibraryServices.Instruments.CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = new eAirAccess.API.eAirAccessAPI();
-            GC.SuppressFinalize(e2010);
-            e2010.m_eAAObj.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSAttach, "2026-12-14 10:00:00", "attached", true);
+            eAirAccess.API.eAirAccessAPI e2010;
+            DLSMain main = E2010(out e2010);
+            e2010.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSAttach, "2026-12-14 10:00:00", "attached", true);
             Assert.Equal(found ? DLSResultEnum.dlsSUCCESS : DLSResultEnum.dlsFAILED, Run(Step("Query", "QuerySteps.", "QueryLTEResultQueue",
                 "<ResultType>" + resultType + "</ResultType><QueryType>FindFirstResult</QueryType><TimeOut>1</TimeOut>"), main));
             Assert.Equal(found, Posted("LTE Result " + resultType + " Found"));
