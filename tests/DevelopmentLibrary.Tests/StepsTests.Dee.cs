@@ -33,15 +33,8 @@ namespace DevelopmentLibrary.Tests
         // processing on.
         static DLSMain B2010()
         {
-            DLSMain main = new DLSMain();
-            C8100_BSeries platform = new C8100_BSeries(main);
-            main.SelectedPlatform = platform;
-            main.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
-            var e2010 = (DevelopmentLibraryServices.Instruments.CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = new eAirAccess.API.eAirAccessAPI();
-            GC.SuppressFinalize(e2010);
-            return main;
+            eAirAccess.API.eAirAccessAPI e2010;
+            return StepsTests.E2010(out e2010);
         }
 
         readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 steps " + Path.GetRandomFileName());

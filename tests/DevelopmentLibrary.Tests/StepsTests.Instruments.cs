@@ -14,7 +14,7 @@ namespace DevelopmentLibrary.Tests
     public partial class StepsTests
     {
         // The B-series platform with the E2010 present.
-        static DLSMain E2010(out eAirAccessAPI e2010)
+        internal static DLSMain E2010(out eAirAccessAPI e2010)
         {
             DLSMain main = new DLSMain();
             C8100_BSeries platform = new C8100_BSeries(main);
