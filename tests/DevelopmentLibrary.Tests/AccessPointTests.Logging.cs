@@ -16,19 +16,8 @@ namespace DevelopmentLibrary.Tests
     {
         const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
 
-        class Context : ITestCaseContext
-        {
-            public List<string> Messages = new List<string>();
-            public List<string> Summaries = new List<string>();
-            public IInstrument[] Instruments { get; set; }
-            public FileInfo ParameterFile { get; set; }
-            public void PostMessage(TestManagerEventType type, string message) { lock (Messages) Messages.Add(type + ": " + message); }
-            public void PostSummaryResultMessage(string name, string description, string value) { lock (Summaries) Summaries.Add(name + "|" + description + "|" + value); }
-            public void PostFinalStatus(int status) { }
-        }
-
         readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 ap " + Path.GetRandomFileName());
-        readonly Context ctx = new Context();
+        readonly TestCaseTests.Context ctx = new TestCaseTests.Context();
 
         public void Dispose()
         {

@@ -27,17 +27,6 @@ namespace DevelopmentLibrary.Tests
         const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
         const string UeMac = "12:6e:11:a7:3d:7e";
 
-        class Context : ITestCaseContext
-        {
-            public List<string> Summaries = new List<string>();
-            public Action<string> OnMessage = m => { };
-            public IInstrument[] Instruments { get; set; }
-            public FileInfo ParameterFile { get; set; }
-            public void PostMessage(TestManagerEventType type, string message) { OnMessage(type + ": " + message); }
-            public void PostSummaryResultMessage(string name, string description, string value) { lock (Summaries) Summaries.Add(name + "|" + description + "|" + value); }
-            public void PostFinalStatus(int status) { }
-        }
-
         /// <summary>Settings and calibration files go to a folder of this run, not the machine's shared one.</summary>
         static InTestCaseTests()
         {
@@ -45,7 +34,7 @@ namespace DevelopmentLibrary.Tests
         }
 
         readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 intc " + Path.GetRandomFileName());
-        readonly Context ctx = new Context();
+        readonly TestCaseTests.Context ctx = new TestCaseTests.Context();
 
         // What earlier tests left is finalized before this test shows an editor: the editor's trace
         // listener writes a finalizer's trace line into its text box from the finalizer thread

@@ -19,16 +19,6 @@ namespace DevelopmentLibrary.Tests
     {
         const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
 
-        class Context : ITestCaseContext
-        {
-            public List<string> Messages = new List<string>();
-            public IInstrument[] Instruments { get; set; }
-            public FileInfo ParameterFile { get; set; }
-            public void PostMessage(TestManagerEventType type, string message) { lock (Messages) Messages.Add(type + ": " + message); }
-            public void PostSummaryResultMessage(string name, string description, string value) { }
-            public void PostFinalStatus(int status) { }
-        }
-
         // The B-series platform with the E2010 present, which the test case starts call
         // processing on.
         static DLSMain B2010()
@@ -38,7 +28,7 @@ namespace DevelopmentLibrary.Tests
         }
 
         readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 steps " + Path.GetRandomFileName());
-        readonly Context ctx = new Context();
+        readonly TestCaseTests.Context ctx = new TestCaseTests.Context();
 
         public void Dispose()
         {

@@ -25,20 +25,10 @@ namespace DevelopmentLibrary.Tests
         const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
         const string Ue = "fd00::10", Peer = "fd00:0:20:1:0:4543:484f:1";
 
-        class Context : ITestCaseContext
-        {
-            public List<string> Messages = new List<string>();
-            public IInstrument[] Instruments { get; set; }
-            public FileInfo ParameterFile { get; set; }
-            public void PostMessage(TestManagerEventType type, string message) { lock (Messages) Messages.Add(type + ": " + message); }
-            public void PostSummaryResultMessage(string name, string description, string value) { }
-            public void PostFinalStatus(int status) { }
-        }
-
         // The result folder (where the .par is) sits in a run folder, which holds the session
         // context files.
         readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 steps " + Path.GetRandomFileName(), "Result");
-        readonly Context ctx = new Context();
+        readonly TestCaseTests.Context ctx = new TestCaseTests.Context();
 
         public void Dispose()
         {

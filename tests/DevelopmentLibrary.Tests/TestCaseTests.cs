@@ -19,14 +19,16 @@ namespace DevelopmentLibrary.Tests
     {
         const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
 
-        class Context : ITestCaseContext
+        /// <summary>The test manager's side of a test case: what it is posted (the test classes that run test cases share it).</summary>
+        internal class Context : ITestCaseContext
         {
             public List<string> Messages = new List<string>();
             public List<string> Summaries = new List<string>();
             public List<int> FinalStatus = new List<int>();
+            public Action<string> OnMessage = m => { };
             public IInstrument[] Instruments { get; set; }
             public FileInfo ParameterFile { get; set; }
-            public void PostMessage(TestManagerEventType type, string message) { lock (Messages) Messages.Add(type + ": " + message); }
+            public void PostMessage(TestManagerEventType type, string message) { lock (Messages) Messages.Add(type + ": " + message); OnMessage(type + ": " + message); }
             public void PostSummaryResultMessage(string name, string description, string value) { lock (Summaries) Summaries.Add(name + "|" + description + "|" + value); }
             public void PostFinalStatus(int status) { FinalStatus.Add(status); }
         }
