@@ -66,21 +66,7 @@ namespace DevelopmentLibrary.Tests
         // Loads the steps as a test case's test conditions, as the test manager gives it its context.
         BaseDLTestCase Load(string steps, string generalParams = "")
         {
-            string par = "<?xml version=\"1.0\" encoding=\"utf-8\"?><TestCase><General><PlatformType>B-Series</PlatformType><Params>" + generalParams + "</Params></General>" +
-                "<Setup><NetworkConfiguration>Default</NetworkConfiguration></Setup><Initial_x0020_Conditions><Steps /></Initial_x0020_Conditions>" +
-                "<Test_x0020_Conditions><Steps>" + steps + "</Steps></Test_x0020_Conditions><Cleanup_x0020_Conditions><Steps /></Cleanup_x0020_Conditions>" +
-                "<Test_x0020_Functions><Functions /></Test_x0020_Functions><Test_x0020_Criteria><ErrorHandling>Default</ErrorHandling>" +
-                "<ExecutionLimit>Iterations</ExecutionLimit><Iterations>1</Iterations><MaxFailurePercentage>10</MaxFailurePercentage>" +
-                "<EarlyTerminationEnabled>true</EarlyTerminationEnabled></Test_x0020_Criteria></TestCase>";
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "CS8 Developer Template.par"), par);
-            ctx.ParameterFile = new FileInfo(Path.Combine(folder, "CS8 Developer Template.par"));
-            DLSMain main = new DLSMain();
-            main.SelectedPlatform = new CTestPlatform(main);
-            ctx.Instruments = new IInstrument[] { new DLSUtilities(main) };
-            BaseDLTestCase tc = new BaseDLTestCase();
-            tc.Context = ctx;
-            return tc;
+            return ctx.Load(folder, TestCaseTests.Par(steps, "", generalParams));
         }
 
         static T Ran<T>(BaseDLTestCase tc)

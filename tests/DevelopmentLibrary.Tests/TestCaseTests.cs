@@ -31,6 +31,24 @@ namespace DevelopmentLibrary.Tests
             public void PostMessage(TestManagerEventType type, string message) { lock (Messages) Messages.Add(type + ": " + message); OnMessage(type + ": " + message); }
             public void PostSummaryResultMessage(string name, string description, string value) { lock (Summaries) Summaries.Add(name + "|" + description + "|" + value); }
             public void PostFinalStatus(int status) { FinalStatus.Add(status); }
+
+            /// <summary>Gives a new test case this context, whose parameter file is the .par written in folder and
+            /// whose instrument is the DLSUtilities of main (by default on the test platform).</summary>
+            internal BaseDLTestCase Load(string folder, string par, DLSMain main = null)
+            {
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "CS8 Developer Template.par"), par);
+                ParameterFile = new FileInfo(Path.Combine(folder, "CS8 Developer Template.par"));
+                if (main == null)
+                {
+                    main = new DLSMain();
+                    main.SelectedPlatform = new CTestPlatform(main);
+                }
+                Instruments = new IInstrument[] { new DLSUtilities(main) };
+                BaseDLTestCase tc = new BaseDLTestCase();
+                tc.Context = this;
+                return tc;
+            }
         }
 
         readonly string folder = Path.Combine(Path.GetTempPath(), "DL2 " + Path.GetRandomFileName());
@@ -75,7 +93,7 @@ namespace DevelopmentLibrary.Tests
             return "<Param><Name>" + name + "</Name><Value>" + value + "</Value>" + (type == null ? "" : "<Type>" + type + "</Type>") + "</Param>";
         }
 
-        static string Par(string test, string functions = "", string generalParams = "", string testParams = "")
+        internal static string Par(string test, string functions = "", string generalParams = "", string testParams = "")
         {
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?><TestCase><General><PlatformType>B-Series</PlatformType><Params>" + generalParams + "</Params></General>" +
                 "<Setup><NetworkConfiguration>Default</NetworkConfiguration></Setup>" +
@@ -91,15 +109,7 @@ namespace DevelopmentLibrary.Tests
         // parameter file's folder.
         BaseDLTestCase Load(string par)
         {
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "CS8 Developer Template.par"), par);
-            ctx.ParameterFile = new FileInfo(Path.Combine(folder, "CS8 Developer Template.par"));
-            DLSMain main = new DLSMain();
-            main.SelectedPlatform = new CTestPlatform(main);
-            ctx.Instruments = new IInstrument[] { new DLSUtilities(main) };
-            BaseDLTestCase tc = new BaseDLTestCase();
-            tc.Context = ctx;
-            return tc;
+            return ctx.Load(folder, par);
         }
 
         List<string> Info()
