@@ -32,18 +32,9 @@ namespace DevelopmentLibrary.Tests
             return (AirAccessAPI)c2k.InstrumentInstance;
         }
 
-        /// <summary>A B-series platform with the E2010 present, as the platform file sets it up.</summary>
         static eAirAccessAPI E2010(out DLSMain dls)
         {
-            dls = new DLSMain();
-            var platform = new C8100_BSeries(dls);
-            dls.SelectedPlatform = platform;
-            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
-            var e2010 = (CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = new eAirAccessAPI();
-            GC.SuppressFinalize(e2010); // its finalizer pumps messages for 15 s; the tests' instances are dropped at exit
-            return e2010.m_eAAObj;
+            return SSCoreNetworkTests.E2010(out dls);
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace DevelopmentLibrary.Tests
     public partial class SSCoreNetworkTests
     {
         /// <summary>A B-series platform with the E2010 present, as the platform file sets it up.</summary>
-        static eAirAccessAPI E2010(out DLSMain dls)
+        internal static eAirAccessAPI E2010(out DLSMain dls)
         {
             dls = new DLSMain();
             var platform = new C8100_BSeries(dls);

@@ -162,14 +162,8 @@ namespace DevelopmentLibrary.Tests
         [Fact]
         public void AttachRequestResponse_TheMMERejectsTheAttachWithTheCauseAsked()
         {
-            var dls = new DLSMain();
-            var platform = new C8100_BSeries(dls);
-            dls.SelectedPlatform = platform;
-            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
-            var e2010 = (CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = new eAirAccessAPI();
-            GC.SuppressFinalize(e2010);
+            DLSMain dls;
+            var e2010 = SSCoreNetworkTests.E2010(out dls);
 
             var response = dls.SS.LTE.NAS.ConfigureAttachRequestResponse;
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, response.Commit(CustomizeAttachRequest.AttachRequestResponseEnum.AttachReject, 100, 2, 15));
@@ -177,7 +171,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, response.Commit());
 
             Assert.Equal(new[] { "CustomizeAttachRequestEvent(AttachReject,100,2,15,0)", "CustomizeAttachRequestEvent(AttachReject,100,30,2,15,0)" },
-                         e2010.m_eAAObj.CoreNetwork.MME[0].Calls.ToArray());
+                         e2010.CoreNetwork.MME[0].Calls.ToArray());
         }
 
         // Issue 6, group 5: the IMS SMS the UE sent and the network's 200 OK, from the E2010's queue.

@@ -66,21 +66,14 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "CustomizeCallProcessing(0,1)" }, aa.BSC[1].Calls.ToArray());
 
             // B series: the E2010's CDMA side, an access network's customised call processing
-            dls = new DLSMain();
-            var platform = new C8100_BSeries(dls);
-            dls.SelectedPlatform = platform;
-            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
-            var e2010 = (CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = new eAirAccessAPI();
-            GC.SuppressFinalize(e2010);
+            var e2010 = SSCoreNetworkTests.E2010(out dls);
             var docp = (DOCallProcessing)new DLSUtilities(dls).GetSys_C2K_eAN_LAYER3_API_Object(1, DLSUtilities.C2KANLAYER3APIObjectEnum.CUSTOMIZE_CALL_PROCESSING);
             docp.Mode = DOCallProcessing.CallProcessingModeEnum.Customized_Mode;
             docp.CallProcessingEvent = DOCallProcessing.DOCallProcessingEventEnum.DOCallProcessingEvent_OnATAcquired;
             docp.CustomResponse = DOCallProcessing.CustomResponseEnum.CustomResponse_SkipNegotiationPhase;
 
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, docp.Commit());
-            Assert.Equal(new[] { "CustomizeCallProcessing(1,2)" }, e2010.m_eAAObj.CDMA.eAN[1].Calls.ToArray());
+            Assert.Equal(new[] { "CustomizeCallProcessing(1,2)" }, e2010.CDMA.eAN[1].Calls.ToArray());
         }
 
         [Fact]

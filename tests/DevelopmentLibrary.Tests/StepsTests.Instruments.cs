@@ -16,14 +16,8 @@ namespace DevelopmentLibrary.Tests
         // The B-series platform with the E2010 present.
         internal static DLSMain E2010(out eAirAccessAPI e2010)
         {
-            DLSMain main = new DLSMain();
-            C8100_BSeries platform = new C8100_BSeries(main);
-            main.SelectedPlatform = platform;
-            main.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
-            var instrument = (CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010 = instrument.m_eAAObj = new eAirAccessAPI();
-            GC.SuppressFinalize(instrument);
+            DLSMain main;
+            e2010 = SSCoreNetworkTests.E2010(out main);
             main.m_AAHSWrapper = new AAHSWrapper(e2010) { m_ControlApp = AAHSWrapper.AAHSControlApplicationEnum.EAIRACCESS };
             return main;
         }
