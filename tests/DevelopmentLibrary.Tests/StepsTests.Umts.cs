@@ -111,22 +111,12 @@ namespace DevelopmentLibrary.Tests
             mm.GSMOTAMessage.Add(GSMOTAMessageConvertor.GSMOTAMessageType.APPL_APPLICATION_INFORMATION);
             DLTestCaseSteps.LoggingSteps.Layer3MessageLogging step = new DLTestCaseSteps.LoggingSteps.Layer3MessageLogging();
             step.StepContent = DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(mm);
-            Grid grid = new Grid { Instance = step };
-            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
-            ok.Tick += (o, e) =>
+            Edit<DLTestCaseSteps.LoggingSteps.LoggingEditorForm>(step, step.LoggingEditor, f =>
             {
-                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
-                    if (f is DLTestCaseSteps.LoggingSteps.LoggingEditorForm)
-                    {
-                        ok.Stop();
-                        var gsm = (System.Windows.Forms.CheckedListBox)f.Controls.Find("clbGSM", true)[0];
-                        gsm.SetItemChecked(gsm.Items.IndexOf("APPL_APPLICATION_INFORMATION"), false);
-                        ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
-                        return;
-                    }
-            };
-            ok.Start();
-            new DLTestCaseSteps.Util.StepTypeEditor().EditValue(grid, grid, step.LoggingEditor);
+                var gsm = (System.Windows.Forms.CheckedListBox)f.Controls.Find("clbGSM", true)[0];
+                gsm.SetItemChecked(gsm.Items.IndexOf("APPL_APPLICATION_INFORMATION"), false);
+                ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
+            });
             MonitoredMessages edited = DLTestCaseSteps.Util.XmlSerializerService.Service.Deserialize<MonitoredMessages>(step.StepContent);
             Assert.Equal(mm.UMTSRRCMessage, edited.UMTSRRCMessage);
             Assert.Equal(mm.UMTSNASMessage, edited.UMTSNASMessage);
@@ -141,30 +131,20 @@ namespace DevelopmentLibrary.Tests
         public void QueryEditorForm_AddsACounterToTheQuery()
         {
             DLTestCaseSteps.QuerySteps.QueryLayer3MessageLogging step = new DLTestCaseSteps.QuerySteps.QueryLayer3MessageLogging();
-            Grid grid = new Grid { Instance = step };
-            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
-            ok.Tick += (o, e) =>
+            Edit<DLTestCaseSteps.QuerySteps.QueryEditorForm>(step, step.QueryEditor, f =>
             {
-                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
-                    if (f is DLTestCaseSteps.QuerySteps.QueryEditorForm)
-                    {
-                        ok.Stop();
-                        var tech = (System.Windows.Forms.ComboBox)f.Controls.Find("cbCounterTech", true)[0];
-                        tech.Text = "GSM";
-                        var message = (System.Windows.Forms.ComboBox)f.Controls.Find("cbCounterMessage", true)[0];
-                        message.Text = "APPL_APPLICATION_INFORMATION";
-                        ((System.Windows.Forms.NumericUpDown)f.Controls.Find("nudInstanceMax", true)[0]).Value = 3;
-                        System.Windows.Forms.Control add = f.Controls.Find("btCounterAdd", true)[0], page = add;
-                        while (!(page is System.Windows.Forms.TabPage))
-                            page = page.Parent;
-                        ((System.Windows.Forms.TabControl)page.Parent).SelectedTab = (System.Windows.Forms.TabPage)page;
-                        ((System.Windows.Forms.Button)add).PerformClick();
-                        ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
-                        return;
-                    }
-            };
-            ok.Start();
-            new DLTestCaseSteps.Util.StepTypeEditor().EditValue(grid, grid, step.QueryEditor);
+                var tech = (System.Windows.Forms.ComboBox)f.Controls.Find("cbCounterTech", true)[0];
+                tech.Text = "GSM";
+                var message = (System.Windows.Forms.ComboBox)f.Controls.Find("cbCounterMessage", true)[0];
+                message.Text = "APPL_APPLICATION_INFORMATION";
+                ((System.Windows.Forms.NumericUpDown)f.Controls.Find("nudInstanceMax", true)[0]).Value = 3;
+                System.Windows.Forms.Control add = f.Controls.Find("btCounterAdd", true)[0], page = add;
+                while (!(page is System.Windows.Forms.TabPage))
+                    page = page.Parent;
+                ((System.Windows.Forms.TabControl)page.Parent).SelectedTab = (System.Windows.Forms.TabPage)page;
+                ((System.Windows.Forms.Button)add).PerformClick();
+                ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
+            });
             CounterRow counter = DLTestCaseSteps.Util.XmlSerializerService.Service.Deserialize<QueryConfiguration>(step.StepContent).CounterList.Single();
             Assert.Equal(DLTestCaseSteps.QuerySteps.TechType.GSM, counter.TechType);
             Assert.Equal("APPL_APPLICATION_INFORMATION", counter.Message);

@@ -202,6 +202,26 @@ namespace DevelopmentLibrary.Tests
 
         // 6. Editors: the Ethernet logging step's editor, opened from the property grid, shows
         // the step's configuration and OK gives it back from the form.
+        // Opens the step's editor from the property grid, as the grid does; once the editor's form
+        // is shown, act works it.
+        static void Edit<TForm>(object step, object value, Action<TForm> act) where TForm : System.Windows.Forms.Form
+        {
+            Grid grid = new Grid { Instance = step };
+            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
+            ok.Tick += (o, e) =>
+            {
+                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
+                    if (f is TForm)
+                    {
+                        ok.Stop();
+                        act((TForm)f);
+                        return;
+                    }
+            };
+            ok.Start();
+            new DLTestCaseSteps.Util.StepTypeEditor().EditValue(grid, grid, value);
+        }
+
         class Grid : System.ComponentModel.ITypeDescriptorContext, IServiceProvider, System.Windows.Forms.Design.IWindowsFormsEditorService
         {
             public object Instance { get; set; }
@@ -221,20 +241,10 @@ namespace DevelopmentLibrary.Tests
             DLTestCaseSteps.LoggingSteps.LogEthernetPacket step = new DLTestCaseSteps.LoggingSteps.LogEthernetPacket();
             step.StepContent = "<EthernetPacketLoggingConfiguration><IPAddress>127.0.0.1</IPAddress><IsPromiscuousMode>false</IsPromiscuousMode>" +
                 "<Filter>udp port 9999</Filter></EthernetPacketLoggingConfiguration>";
-            Grid grid = new Grid { Instance = step };
-            System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 200 };
-            ok.Tick += (o, e) =>
+            Edit<DLTestCaseSteps.LoggingSteps.EthernetPacketLoggingEditor>(step, step.LoggingEditor, f =>
             {
-                foreach (System.Windows.Forms.Form f in System.Windows.Forms.Application.OpenForms)
-                    if (f is DLTestCaseSteps.LoggingSteps.EthernetPacketLoggingEditor)
-                    {
-                        ok.Stop();
-                        ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
-                        return;
-                    }
-            };
-            ok.Start();
-            new DLTestCaseSteps.Util.StepTypeEditor().EditValue(grid, grid, step.LoggingEditor);
+                ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
+            });
             DLTestCaseSteps.DTO.EthernetPacketLoggingConfiguration config = DLTestCaseSteps.Util.XmlSerializerService.Service
                 .Deserialize<DLTestCaseSteps.DTO.EthernetPacketLoggingConfiguration>(step.StepContent);
             Assert.Equal("127.0.0.1", config.IPAddress);
