@@ -201,6 +201,12 @@ namespace DLTestCase
                                 }
                                 else
                                 {
+                                    // A step of the DLSMain tree, which the editor names by its path (z:XPath),
+                                    // is the live object at that path on the test case's DLSMain; FromFactory
+                                    // loads the content into it.
+                                    XmlAttribute el_xpath = (XmlAttribute)el2.Attributes.GetNamedItem("XPath", "http://schemas.microsoft.com/2003/10/Serialization/");
+                                    if (el_xpath != null && el_xpath.InnerText.StartsWith("DLSMain"))
+                                        newval = GetPublicPropertyValue(el_xpath.InnerText);
                                     BaseStep.FromFactory(ref newval, el, elemT, this);
                                 }
                             }
