@@ -276,6 +276,12 @@ namespace DevelopmentLibraryServices
                 return m_AAHSWrapper;
             if (m_SelectedPlatform == null)
                 return null;
+            // The C2K steps reach the B series' E2010 CDMA node under the SR3452's name.
+            if (instrument == SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR && m_PlatformType == SupportedPlatforms.PLATFORM_8100_BSERIES)
+            {
+                Instruments.CeAirAccess e2010 = m_SelectedPlatform.Instruments[SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR] as Instruments.CeAirAccess;
+                return e2010 == null || e2010.m_eAAObj == null ? null : e2010.m_eAAObj.CDMA;
+            }
             Instruments.IInstrument inst = m_SelectedPlatform.Instruments[instrument];
             return inst == null ? null : inst.InstrumentInstance;
         }

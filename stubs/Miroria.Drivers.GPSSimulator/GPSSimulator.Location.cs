@@ -1,6 +1,7 @@
 // Stand-in for the GPS/GNSS simulator driver (Miroria.Drivers.GPSSimulator): the scenario,
 // file, power level, satellite status, location and run members the SS.Location.GNSS steps
-// call. Each call is recorded in Calls; power levels are kept per vehicle and channel.
+// call. Each call is recorded in Calls; power levels are kept per vehicle and channel (the
+// by-channel calls without a system are the GPS system's), as set, in dBm.
 using System;
 using System.Collections.Generic;
 using SIMGENDRVLib;
@@ -27,10 +28,12 @@ namespace Miroria.Drivers.GPSSimulator
         public void EnableFile(Option option, string file, ObjectType type, short index) { EnabledFiles[type + ":" + file] = option == Option.Immediate || option == Option.CompleteLoad; Record("EnableFile", option, file, type, index); }
         public void IsFileEnabled(string file, ObjectType type, short index, ref string enabled) { bool on; enabled = EnabledFiles.TryGetValue(type + ":" + file, out on) && on ? "yes" : "no"; }
         public void SetSystemTimeDuration(string date, string time, string duration) { Record("SetSystemTimeDuration", date, time, duration); }
-        public void SetPowerLevelByChannel(VehicleType vehicle, short channel, float level) { PowerLevels[vehicle + ":" + channel] = level; Record("SetPowerLevelByChannel", vehicle, channel, level); }
+        public void SetPowerLevelByChannel(VehicleType vehicle, short channel, float level) { PowerLevels[vehicle + ":" + SatSystemType.GPS + ":" + channel] = level; Record("SetPowerLevelByChannel", vehicle, channel, level); }
+        /// <summary>The channel's level relative to -130 dBm (as ConfigureSetAllSatellitePowerLevelOffset reads it).</summary>
         public void GetPowerLevelByChannel(VehicleType vehicle, short channel, ref float level, ref short active)
         {
-            active = (short)(PowerLevels.TryGetValue(vehicle + ":" + channel, out level) ? 1 : 0);
+            active = (short)(PowerLevels.TryGetValue(vehicle + ":" + SatSystemType.GPS + ":" + channel, out level) ? 1 : 0);
+            if (active == 1) level += 130;
         }
         public void SetPowerLevelByChannelEx(VehicleType vehicle, short channel, float level, SatSystemType system) { PowerLevels[vehicle + ":" + system + ":" + channel] = level; Record("SetPowerLevelByChannelEx", vehicle, channel, level, system); }
         public void SetPowerLevelEx(VehicleType vehicle, short satellite, float level, SatSystemType system) { PowerLevels[vehicle + ":" + system + ":sat" + satellite] = level; Record("SetPowerLevelEx", vehicle, satellite, level, system); }

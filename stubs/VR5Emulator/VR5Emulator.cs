@@ -1,5 +1,5 @@
 // Stands in for the VR5 channel emulator (011 VR5Controller): a raw TCP text server on 127.0.0.1.
-// It sends a short banner on accept, reads CRLF-ended commands and answers each in one write:
+// It sends a short banner on accept, reads commands ended by CR, LF or CRLF and answers each in one write:
 // "\r\n", the reply line if the command is a query, then the prompt "VR5>". It keeps the
 // topology (CON:LIB), channel models (CHMn:), links (RLINK:), per-port settings (PORT:p:),
 // the play state (EMUL:) and a SCPI error queue (ERR?, *CLS). Any stored setting is read back by
@@ -99,11 +99,13 @@ namespace VR5Emulator
                 StringBuilder line = new StringBuilder();
                 try
                 {
-                    int b;
+                    int b, last = 0;
                     while ((b = stream.ReadByte()) >= 0)
                     {
-                        if (b == '\r') continue;
-                        if (b != '\n') { line.Append((char)b); continue; }
+                        // a line ends on CR or LF; the LF of a CRLF ends no second line
+                        if (b == '\n' && last == '\r') { last = b; continue; }
+                        last = b;
+                        if (b != '\r' && b != '\n') { line.Append((char)b); continue; }
 
                         string reply = Execute(line.ToString().Trim());
                         byte[] data = Encoding.ASCII.GetBytes("\r\n" + (reply == null ? "" : reply + "\r\n") + PROMPT);

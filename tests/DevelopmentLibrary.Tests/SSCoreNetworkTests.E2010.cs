@@ -21,7 +21,8 @@ namespace DevelopmentLibrary.Tests
     /// </summary>
     public partial class SSCoreNetworkTests
     {
-        /// <summary>A B-series platform with the E2010 present, as the platform file sets it up.</summary>
+        /// <summary>A B-series platform with the E2010 present, as the platform file sets it up, and up
+        /// (initialized), as the test manager's Connect leaves it before a test case starts call processing.</summary>
         internal static eAirAccessAPI E2010(out DLSMain dls)
         {
             dls = new DLSMain();
@@ -30,7 +31,7 @@ namespace DevelopmentLibrary.Tests
             dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
             platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE] = true;
             var e2010 = (CeAirAccess)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = new eAirAccessAPI();
+            e2010.m_eAAObj = new eAirAccessAPI { Initialized = true };
             GC.SuppressFinalize(e2010); // its finalizer pumps messages for 15 s; the tests' instances are dropped at exit
             return e2010.m_eAAObj;
         }

@@ -108,9 +108,9 @@ namespace DevelopmentLibraryServices.Instruments
                 // When the object is not initialized, nothing is stopped and no error is raised.
                 if (m_AAObj.Initialized)
                 {
-                    // The stop is only issued when the EVDO bit is set. In a 1x-only mode with an
-                    // initialized object, this throws and flags a reset.
-                    if ((m_TechnologyMode & TechnologyModeEnum.TECHNOLOGY_CDMA_EVDO) > 0)
+                    // The stop is issued when either CDMA technology (1x or EV-DO) is in use. With
+                    // neither set, this throws and flags a reset.
+                    if ((m_TechnologyMode & (TechnologyModeEnum.TECHNOLOGY_CDMA_1X | TechnologyModeEnum.TECHNOLOGY_CDMA_EVDO)) > 0)
                     {
                         DLSMain.InstrumentAPITrace("C2K AA StopCallProcessing...");
                         m_AAObj.StopCallProcessing();

@@ -20,8 +20,8 @@ namespace DevelopmentLibraryServices.Instruments
         {
             try
             {
-                // This goes ahead if the E2010 bit is set in the technology mode, or if an eAA
-                // object still exists whatever the mode. If neither holds, only the
+                // This goes ahead if the technology mode holds any of the E2010's technologies, or
+                // if an eAA object still exists whatever the mode. If neither holds, only the
                 // platform-connected flag is cleared.
                 if ((m_TechnologyMode & TechnologyModeEnum.TECHNOLOGY_E2010) > TechnologyModeEnum.TECHNOLOGY_UNKNOWN || m_eAAObj != null)
                 {
@@ -123,8 +123,8 @@ namespace DevelopmentLibraryServices.Instruments
                 {
                     throw new Exception("Hardware present registry flag is set to 0. Delete it or set it to 1");
                 }
-                // Call processing is started only in E2010 mode. In other modes the method does
-                // nothing.
+                // Call processing is started when the mode holds any of the E2010's technologies.
+                // With none (TECHNOLOGY_UNKNOWN) the method does nothing.
                 if ((m_TechnologyMode & TechnologyModeEnum.TECHNOLOGY_E2010) > TechnologyModeEnum.TECHNOLOGY_UNKNOWN)
                 {
                     DLSMain.InstrumentAPITrace("Get::eAA.Initialized");

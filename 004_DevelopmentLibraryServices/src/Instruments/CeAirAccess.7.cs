@@ -523,10 +523,10 @@ namespace DevelopmentLibraryServices.Instruments
 		public enum TechnologyModeEnum			
 		{
 			/// <summary>
-			/// Flags enum: each member is a distinct bit, so values combine with bitwise OR. For
+			/// Flags enum: each technology is a distinct bit, so values combine with bitwise OR. For
 			/// example, TECHNOLOGY_LTE | TECHNOLOGY_CDMA_EVDO = 0x1 | 0x4 = 0x5. Test for a mode
-			/// with (value &amp; TECHNOLOGY_X) != 0. New members must take the next unused power of
-			/// two (0x20, 0x40, ...) or they will overlap existing bits.
+			/// with (value &amp; TECHNOLOGY_X) != 0. A new technology must take the next unused power
+			/// of two (0x20, 0x40, ...) or it will overlap existing bits.
 			/// </summary>
 			TECHNOLOGY_LTE = 0x00000001,
 			TECHNOLOGY_CDMA_1X = 0x00000002,
@@ -537,7 +537,8 @@ namespace DevelopmentLibraryServices.Instruments
 			/// (TECHNOLOGY_UNKNOWN).
 			/// </summary>
 			TECHNOLOGY_UMTS_GSM = 0x00000010,
-			TECHNOLOGY_E2010 = 0x00000020,
+			/// <summary>The E2010's technologies, all of the above: a test against it holds for any of them.</summary>
+			TECHNOLOGY_E2010 = TECHNOLOGY_LTE | TECHNOLOGY_CDMA_1X | TECHNOLOGY_CDMA_EVDO | TECHNOLOGY_UMTS_WCDMA | TECHNOLOGY_UMTS_GSM,
 			TECHNOLOGY_UNKNOWN = 0
 		};
 

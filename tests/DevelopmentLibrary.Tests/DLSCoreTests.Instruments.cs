@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.Instruments;
+using Miroria.Drivers.GPSSimulator;
+using SIMGENDRVLib;
+
+namespace DevelopmentLibrary.Tests
+{
+    // Issue 21: the instruments of a bench the test manager set up from a platform file and
+    // connected, as a test case and the steps reach them.
+    public partial class DLSCoreTests
+    {
+        // Runs a test case with no steps on the bench, as the test manager does; what it was posted.
+        static List<string> RunTestCase(DLSUtilities dls)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "DL2 " + Path.GetRandomFileName());
+            var ctx = new TestCaseTests.Context();
+            try
+            {
+                Assert.Equal(DLSResultEnum.dlsSUCCESS, ctx.Load(folder, TestCaseTests.Par(""), dls.DLSMain).Engine.Execute());
+                return ctx.Messages;
+            }
+            finally { Directory.Delete(folder, true); }
+        }
+
+        static string[] CallProcessing(IEnumerable<string> calls)
+        {
+            return calls.Where(c => c.EndsWith("CallProcessing()")).ToArray();
+        }
+
+        // 1. The test conditions run with call processing started on the E2010, and it is stopped after.
+        [Fact]
+        public void E2010_ATestCaseStartsCallProcessingAndStopsIt()
+        {
+            var dls = Select("8100-B Series");
+            dls.Connect();
+            IInstrument e2010 = dls.getSelectedPlatform().Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            GC.SuppressFinalize(e2010); // its finalizer pumps messages for 15 s
+            var eAA = (eAirAccess.API.eAirAccessAPI)e2010.InstrumentInstance;
+            try
+            {
+                List<string> messages = RunTestCase(dls);
+                Assert.Equal(new[] { "StartCallProcessing()", "StopCallProcessing()" }, CallProcessing(eAA.Calls));
+                Assert.DoesNotContain(messages, m => m.StartsWith("ERROR"));
+            }
+            finally { dls.Disconnect(); }
+        }
+
+        // 2. A C2K step on the B series writes through the E2010's CDMA node, handed out under the SR3452's name.
+        [Fact]
+        public void E2010_TheBTSPowerStepWritesThroughTheCDMANode()
+        {
+            var dls = Select("8100-B Series");
+            dls.Connect();
+            IInstrument e2010 = dls.getSelectedPlatform().Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            GC.SuppressFinalize(e2010);
+            var eAA = (eAirAccess.API.eAirAccessAPI)e2010.InstrumentInstance;
+            try
+            {
+                var power = (DevelopmentLibraryServices.SS.C2K.BSC.BTS.PowerLevel)dls.GetSys_C2K_BTS_PHY_API_Object(1, 1, DLSUtilities.C2KBTSPHYAPIObjectEnum.POWER_LEVEL);
+                power.TxPowerLevel = -70;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, power.Commit());
+                Assert.Equal(-70, eAA.CDMA.BSC[1].BTS[1].Level);
+            }
+            finally { dls.Disconnect(); }
+        }
+
+        // 3. On a Q series bench with the SR3452 in 1x only, a test case stops the call processing it started.
+        [Fact]
+        public void SR3452_A1xOnlyTestCaseStopsCallProcessing()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.WriteAllText(file, File.ReadAllText(ShippedPlatformFile("8100-Q Series"))
+                .Replace("<QSeries_x0020_SR3452_x0020__x0023_1_x0020_Enabled>False", "<QSeries_x0020_SR3452_x0020__x0023_1_x0020_Enabled>True")
+                .Replace("<QSeries_x0020_SR3420_x0020_Enabled>True", "<QSeries_x0020_SR3420_x0020_Enabled>False")
+                .Replace(">1 - UTRAN<", ">1 - BSC<"));
+            var dls = Select("8100-Q Series", file);
+            dls.Connect();
+            var sr3452 = (CAirAccessC2K)dls.getSelectedPlatform().Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR];
+            var aa = (Miroria.AirAccessLib30.AirAccessAPI)sr3452.InstrumentInstance;
+            try
+            {
+                Assert.Equal(CAirAccessC2K.TechnologyModeEnum.TECHNOLOGY_CDMA_1X, sr3452.TechnologyMode);
+                List<string> messages = RunTestCase(dls);
+                Assert.Equal(new[] { "StartCallProcessing()", "StopCallProcessing()" }, CallProcessing(aa.Calls));
+                Assert.DoesNotContain(messages, m => m.StartsWith("ERROR"));
+            }
+            finally { dls.Disconnect(); File.Delete(file); }
+        }
+
+        // 4. The VR5 of the bench answers the platform's VR5 channel emulator, which ends each line with CR only.
+        [Fact]
+        public void VR5_TheChannelEmulatorOfTheBenchGetsItsAnswer()
+        {
+            var emu = new VR5Emulator.VR5Emulator(0) { Identity = "VR5 stand-in,VR5,21,1.0" };
+            emu.Start();
+            try
+            {
+                var dls = Select("8100-B Series", BSeriesFileWith(
+                    "<VR5_x0020__x0023_1_x0020_Enabled>False", "<VR5_x0020__x0023_1_x0020_Enabled>True",
+                    "<SR5500_x0020__x0023_1_x0020_Enabled>False", "<SR5500_x0020__x0023_1_x0020_Enabled>True",
+                    "<VR5_x0020__x0023_1_x0020_Communication_x0020_Port>5025<", "<VR5_x0020__x0023_1_x0020_Communication_x0020_Port>" + emu.Port + "<"));
+                dls.Connect();
+                var vr5 = (VR5ChannelEmulator)dls.getSelectedPlatform().Instruments[DLSMain.SupportedInstruments.INSTRUMENT_VR5_HD_SPATIAL_CHANNEL_EMULATOR];
+                string idn;
+                vr5.SendQuery("*IDN?", out idn);
+                Assert.Equal("VR5 stand-in,VR5,21,1.0", idn);
+                dls.Disconnect();
+            }
+            finally { emu.Stop(); }
+        }
+
+        // 5. A started scenario counts as running until the bench is made idle, and the GNSS
+        // insertion loss is added to the level each satellite channel has.
+        [Fact]
+        public void GNSS_AStartedScenarioRunsWithTheInsertionLossOnEveryChannel()
+        {
+            var dls = Select("8100-B Series", BSeriesFileWith("<GNSS_x0020_Simulator_x0020_Enabled>False", "<GNSS_x0020_Simulator_x0020_Enabled>True"));
+            dls.Connect();
+            var sim = (GPSSimulator)dls.getSelectedPlatform().Instruments[DLSMain.SupportedInstruments.INSTRUMENT_GNSS6700_SIMGEN].InstrumentInstance;
+            var location = dls.getSysObject().Location;
+            try
+            {
+                location.GNSS.ConfigureSetAllSatellitePowerLevel.Commit(-120);
+                location.ConfigureHLTSParameters.GNSSInsertionLoss = 3;
+                location.GNSS.ConfigureScenarioLoadFile.Commit("drive.scn");
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, location.GNSS.InitiateStartScenario.Invoke());
+                Assert.Contains("SetPowerLevelByChannel(" + VehicleType.GPS + ",1,-117)", sim.Calls);
+                Assert.Contains("SetPowerLevelByChannel(" + VehicleType.GPS + ",24,-117)", sim.Calls);
+
+                var running = location.GNSS.GetIsScenarioRunning;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, running.Query());
+                Assert.True(running.Result);
+                // making the bench idle stops the running scenario
+                dls.getSelectedPlatform().EnsureIdle();
+                running.Query();
+                Assert.False(running.Result);
+            }
+            finally { dls.Disconnect(); }
+        }
+    }
+}
