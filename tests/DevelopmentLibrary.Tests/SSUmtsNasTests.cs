@@ -25,7 +25,7 @@ namespace DevelopmentLibrary.Tests
         /// A DLS on a B-series platform with the E2010 present, or on a Q-series platform with the
         /// SR3420 present, connected as the platform does it. Returns the emulator's API object.
         /// </summary>
-        static DLSMain Connect(bool bSeries, out eAirAccessAPI e2010, out IAirAccessHSAPI sr3420)
+        internal static DLSMain Connect(bool bSeries, out eAirAccessAPI e2010, out IAirAccessHSAPI sr3420)
         {
             var dls = new DLSMain();
             e2010 = null;

@@ -687,10 +687,10 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                                 this.m_DOCPEvent, this.m_CustomResponse);
                             ((Miroria.AirAccessLib30.AirAccessAPI)inObj).BSC[((BSCRef.BSCIndex) + 1)].CustomizeCallProcessing
                             (ref AACPevent, ref AACustomRspEvent, ref CdmaMsg, ref TempData, ref RepetitionEnum);
-                            res = DLSResultEnum.DLS_SUCCESS;
                         }
                     }
                 }
+                res = DLSResultEnum.DLS_SUCCESS;
             }
             catch (DLSException ex)
             {

@@ -433,9 +433,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                                                            eLongDRXCycleEnum, this.m_iLongDRXCycleOffset,
                                                            this.ShortDRXEnable, eShortDRXCycle,
                                                            this.ShortCycleTimer);
-                            // Success is reported only when the timers were actually sent; a
-                            // Commit that only toggles DRXEnabled returns DLS_ERROR.
-                            result = DLSResultEnum.DLS_SUCCESS;
                         }
 
                     }
@@ -446,6 +443,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         DLSMain.InstrumentAPITrace("eAA.DRXEnabled", this.m_bDRXEnable);
                         obj_eAA.LTE.eNodeB[this.m_eNodeBIndex].DRXEnabled = this.m_bDRXEnable;
                     }
+                    // Whatever was sent, timers or DRXEnabled alone, or nothing, reports success.
+                    result = DLSResultEnum.DLS_SUCCESS;
                     return result;
                     #endregion
                 }

@@ -170,6 +170,44 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN.DOSector
             }
         }
 
+        /// <summary>
+        /// Sends band class, channel and power only when they are dirty: on the 8100 B series to
+        /// the E2010's sector with the platform's path loss added, its uplink loss as the sector's
+        /// input attenuation, and the SR5500's carrier when its fader takes the SR3452's unit 2 RF1
+        /// (as the platform pairs them); on other platforms to the SR3452's sector as set.
+        /// </summary>
+        public override DLSResultEnum Commit()
+        {
+            DLSMain DLSRef = this.DOSectorRef.eANRef.C2KRef.DLSRef;
+            object AAHandle = DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR);
+
+            DLSResultEnum returnVal = DLSResultEnum.DLS_ERROR;
+            try
+            {
+                if (this.m_Power_IsDirty)
+                {
+                    // Cleared before the instrument calls, so a failed Commit is not retried
+                    // unless a value is set again.
+                    this.m_Power_IsDirty = false;
+                    DLSMain.InstrumentAPITrace("Set::eAA.CDMA.eAN[" + (this.DOSectorRef.eANRef.eANIndex + 1) + "].DOSector[" + (this.DOSectorRef.DOSectorIndex + 1) + "].ConfigureRF", this.m_BandClass, this.m_CDMAChannel, this.m_Power);
+                    if (DLSRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)
+                    {
+                        this.SetRFParamsViaEairAccessWrapper(this.m_Power + this.GetPathLossFromPlatform());
+                        this.SetUplinkLossBasedOnPlatform();
+                        if (DLSRef.SS.ChannelEmulator.Channel[2].InstrumentRFMapping == DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.InstrumentRFEnum.SR3452_UNIT2_RF1)
+                            this.SetCEFrequencyParametersIfPaired();
+                    }
+                    else ((IAADOSector)((AirAccessAPI)AAHandle).AN[this.DOSectorRef.eANRef.eANIndex + 1].DOSector[this.DOSectorRef.DOSectorIndex + 1]).ConfigureRF((AABandClassEnum)this.m_BandClass, this.m_CDMAChannel, this.m_Power);
+                }
+                returnVal = DLSResultEnum.DLS_SUCCESS;
+            }
+            catch (System.Exception e)
+            {
+                throw new DLSException("Exception while Configuring CDMA DOSector" + e);
+            }
+            return returnVal;
+        }
+
         #region Setters and Getters
         /// <summary>
         /// Use this overloaded member to quickly set the CDMA Channel SynCh parameters in 1 iteration.

@@ -183,6 +183,35 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             return Commit();
         }
 
+        /// <summary>
+        /// Sends the RF channel only when it is dirty: the path loss at the new downlink frequency
+        /// to the cell's BTS, then the carrier of the SR5500 channel whose fader takes the GERAN RF
+        /// output the platform maps this cell to (RF1 on fader channel 2, RF2 on channel 3, as
+        /// TxRxPower pairs them).
+        /// </summary>
+        /// <returns>DLS_SUCCESS</returns>
+        public override DLSResultEnum Commit()
+        {
+            DLSResultEnum dlsReturn = DLSResultEnum.DLS_ERROR;
+            if (m_RFChannelParams_IsDirty)
+            {
+                // Cleared before the instrument calls, so if one throws the next Commit does not
+                // retry unless a property is set again.
+                m_RFChannelParams_IsDirty = false;
+                SetPathLossAttenuation();
+
+                PHY.UMTS_GSM_RF_CHANNEL_ENUM RFMapping = GetGSMRFMapping();
+                DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel Fader = BTSRef.GSMRef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[2 + (int)RFMapping];
+                if (BTSRef.GSMRef.UMTSRef.DLSRef.ControlMode != DLSMain.DLSControlModeEnum.VALIDATION_MODE &&
+                    Fader.InstrumentRFMapping == (RFMapping == PHY.UMTS_GSM_RF_CHANNEL_ENUM.GERAN_RF_CHANNEL_1 ?
+                        DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.InstrumentRFEnum.SR3420_UNIT1_RF1 :
+                        DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.InstrumentRFEnum.SR3420_UNIT1_RF2))
+                    Set5500CarrierFrequency(0, (int)RFMapping, DLFrequency);
+            }
+            dlsReturn = DLSResultEnum.DLS_SUCCESS;
+            return dlsReturn;
+        }
+
 
         #region GSM Link Budget Stuff
 

@@ -223,6 +223,50 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
     }
 
     /// <summary>
+    /// Sends the RF channel only when it is dirty: the SR3420 DBB's RF channel to cell map (B series
+    /// with the 3420 DBB), the cell's path loss at the new downlink frequency, then the SR5500
+    /// carriers when its fader takes the SR3420's RF1.
+    /// </summary>
+    /// <returns>DLSResultEnum</returns>
+    public override DLSResultEnum Commit()
+    {
+      DLSResultEnum result = DLSResultEnum.DLS_ERROR;
+      try
+      {
+        if (m_RFChannelParams_IsDirty)
+        {
+          // Cleared before the instrument calls, so a failed Commit is not retried unless a value
+          // is set again.
+          m_RFChannelParams_IsDirty = false;
+          DLSMain dlsRef = CellRef.WCDMARef.UMTSRef.DLSRef;
+          bool validation = dlsRef.ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE;
+
+          // One NodeB for each configured WCDMA cell, as SetCellPower counts them.
+          if (!validation && dlsRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES && ((C8100_BSeries)dlsRef.SelectedPlaform).Is3420DBBPresent)
+            SetRFCellMapDBB(((C8100_BSeries)dlsRef.SelectedPlaform).GetConfiguredWcdmaCellCount());
+
+          SetPathLossAttenuation();
+
+          // Both channels of SR5500 unit 0 follow a cell of the first NodeB; a cell of the other
+          // NodeB takes channel 1 only, as TxRxPower splits the fader channels.
+          if (!validation && dlsRef.SS.ChannelEmulator.Channel[(int)ChannelDownlink.ChannelMapEnum.Chan_SR5500_Fader0_RF_A1].InstrumentRFMapping == Channel.InstrumentRFEnum.SR3420_UNIT1_RF1)
+          {
+            if (CellRef.GetAANodeBIndex() == (int)C8100.AANodeBMappingEnum.NODEB_TYPE3)
+              Set5500CarrierFrequency(0, TxRxPower.SR5500_CHANNEL_1, DLFrequency);
+            else
+              Set5500CarrierFrequency(DLFrequency);
+          }
+        }
+        result = DLSResultEnum.DLS_SUCCESS;
+      }
+      catch (Exception ex)
+      {
+        throw new DLSException(ex);
+      }
+      return result;
+    }
+
+    /// <summary>
     /// Sets the path loss attenuation
     /// </summary>
     internal void SetPathLossAttenuation()

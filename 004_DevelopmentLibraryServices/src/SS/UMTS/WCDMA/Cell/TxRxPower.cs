@@ -272,9 +272,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         internal void SetCellPower(double DLLoss)
         {
 
-            // A platform type with integer value 0 is read as B-series. Any other value casts
-            // SelectedPlaform to Q-series, and that cast throws if the platform is neither.
-            int ConfiguredCellCount = (int)CellRef.WCDMARef.UMTSRef.DLSRef.m_PlatformType == 0 ? ((C8100_BSeries)CellRef.WCDMARef.UMTSRef.DLSRef.SelectedPlaform).GetConfiguredWcdmaCellCount() : ((C8100_QSeries)CellRef.WCDMARef.UMTSRef.DLSRef.SelectedPlaform).GetConfiguredWcdmaCellCount();
+            // Any platform but the B series casts SelectedPlaform to Q-series, and that cast throws
+            // if the platform is neither.
+            int ConfiguredCellCount = CellRef.WCDMARef.UMTSRef.DLSRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES ? ((C8100_BSeries)CellRef.WCDMARef.UMTSRef.DLSRef.SelectedPlaform).GetConfiguredWcdmaCellCount() : ((C8100_QSeries)CellRef.WCDMARef.UMTSRef.DLSRef.SelectedPlaform).GetConfiguredWcdmaCellCount();
 
             if (ConfiguredCellCount == 1)
             {
