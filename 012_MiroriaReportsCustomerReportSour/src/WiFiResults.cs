@@ -136,6 +136,7 @@ namespace Miroria.Reports.CustomerReportSourceData
 
                 _maxTxRatePairs = 0;
                 _resultIndex = 0;
+                _testType = WiFiUtils.TestType.Unknown;
 
                 string dataSource = resultsFolderPath + @"\Results.mdb";
 
@@ -169,8 +170,7 @@ namespace Miroria.Reports.CustomerReportSourceData
 
                         // The first match wins, so the order matters. "Thr_BiD" is tested before
                         // "GartaTra Thr-" so that a description containing both is read as
-                        // bidirectional. If nothing matches, _testType keeps whatever value it
-                        // already had, because SetupDLL never resets it.
+                        // bidirectional. If nothing matches, _testType stays Unknown.
                         if (_testDescription.Contains("GartaTra TvR-"))
                             _testType = WiFiUtils.TestType.ThroughputVsRange;
                         else if (_testDescription.Contains("Thr_BiD"))

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace DevelopmentLibrary.Tests
 {
-    public class ReportsTests : IDisposable
+    public partial class ReportsTests : IDisposable
     {
         private readonly string m_folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
