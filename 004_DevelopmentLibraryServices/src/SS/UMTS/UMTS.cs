@@ -65,6 +65,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
         private StartTransmission m_StartTransmission;
         private StopTransmission m_StopTransmission;
         private ConfigureUEDefaultCapability m_ConfigureUEDefaultCapability;
+        private ConfigureGGSN m_ConfigureGGSN;
         private GetCallState m_GetCallState;
         private GetActiveSet m_GetActiveSet;
         private InitiateClearUERegistration m_InitiateClearUERegistration;
@@ -86,6 +87,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
             m_StartTransmission = new StartTransmission(DLSRef);
             m_StopTransmission = new StopTransmission(DLSRef);
             m_ConfigureUEDefaultCapability = new ConfigureUEDefaultCapability(DLSRef);
+            m_ConfigureGGSN = new ConfigureGGSN(DLSRef);
             m_GetCallState = new GetCallState(this);
             m_GetActiveSet = new GetActiveSet(this);
             m_InitiateClearUERegistration = new InitiateClearUERegistration(DLSRef);
@@ -109,6 +111,8 @@ namespace DevelopmentLibraryServices.SS.UMTS
 
 
         public ConfigureUEDefaultCapability ConfigureUEDefaultCapability { get { return m_ConfigureUEDefaultCapability; } }
+
+        public ConfigureGGSN ConfigureGGSN { get { return m_ConfigureGGSN; } }
 
         public GetCallState GetCallState { get { return m_GetCallState; } }
         public CallState CallState { get { return m_GetCallState; } }

@@ -18,6 +18,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         private NASQueue m_NASQueue;
         private GetNASMessageDecodeDetails m_GetNASMessageDecodeDetails;
         private InitiateInsertSMSTextMessage m_InitiateInsertSMSTextMessage;
+        private InitiateOpenIPMultimediaMGW m_InitiateOpenIPMultimediaMGW;
+        private GetIPMultimediaMGWInformation m_GetIPMultimediaMGWInformation;
 
         public NAS(UMTS instance)
         {
@@ -31,6 +33,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
             m_NASQueue = new NASQueue(UMTSRef.DLSRef);
             m_GetNASMessageDecodeDetails = new GetNASMessageDecodeDetails(this);
             m_InitiateInsertSMSTextMessage = new InitiateInsertSMSTextMessage(this);
+            m_InitiateOpenIPMultimediaMGW = new InitiateOpenIPMultimediaMGW(this);
+            m_GetIPMultimediaMGWInformation = new GetIPMultimediaMGWInformation(this);
         }
 
         public GetEmergencySMSDetails GetEmergencySMSDetails { get { return m_GetEmergencySMSDetails; } }
@@ -44,5 +48,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         /// <summary>The downlink SMS step, the one NAS message the network inserts (under both names).</summary>
         public InitiateInsertSMSTextMessage InsertSMSMessage { get { return m_InitiateInsertSMSTextMessage; } }
         public InitiateInsertSMSTextMessage InsertNASMessage { get { return m_InitiateInsertSMSTextMessage; } }
+
+        public InitiateOpenIPMultimediaMGW InitiateOpenIPMultimediaMGW { get { return m_InitiateOpenIPMultimediaMGW; } }
+
+        public GetIPMultimediaMGWInformation GetIPMultimediaMGWInformation { get { return m_GetIPMultimediaMGWInformation; } }
     }
 }
