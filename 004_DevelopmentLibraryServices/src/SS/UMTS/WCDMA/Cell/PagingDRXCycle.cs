@@ -1,35 +1,24 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using AirAccessHSLib;
 
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {
     /// <summary>
-    /// The cell's PagingDRXCycle step (RRC.PagingDRXCycle). Written from its callers, RRC and
-    /// DLSUtilities' RRC object getter, which build it, hand it out and commit it; none of them
-    /// sets a parameter of it, so it holds none and its Commit has nothing to send.
+    /// The cell's PagingDRXCycle step (RRC.PagingDRXCycle): the paging DRX cycle is the CN domain
+    /// DRX cycle length coefficient, broadcast in SIB1's CN domain information. WCDMA's
+    /// ConfigureCNDRXCycleLength holds no parameter, so this step writes it as a SIB1 information
+    /// element (SIBField, FieldValue, Occurrence), as SIB3 and SIB4 write theirs.
     /// </summary>
     [Serializable]
     [EditorBrowsable(EditorBrowsableState.Never)]
     [Browsable(false)]
-    public class PagingDRXCycle : BaseConfigurationStep
+    public class PagingDRXCycle : SIBInformationElement
     {
-        [NonSerialized]
-        internal Cell CellRef = null;
-
         public PagingDRXCycle(Cell instance)
+            : base(instance, AAHS_SIB_TYPE.SIB1)
         {
-            CellRef = instance;
-            InitializeVars();
-        }
-
-        protected override void InitializeVars()
-        {
-        }
-
-        public override DLSResultEnum Commit()
-        {
-            return DLSResultEnum.DLS_SUCCESS;
         }
     }
 

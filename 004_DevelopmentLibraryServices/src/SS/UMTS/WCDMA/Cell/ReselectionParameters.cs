@@ -5,31 +5,17 @@ using System.Runtime.InteropServices;
 namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {
     /// <summary>
-    /// The cell's ReselectionParameters step (RRC.ReselectionParameters). Written from its callers, RRC and
-    /// DLSUtilities' RRC object getter, which build it, hand it out and commit it; none of them
-    /// sets a parameter of it, so it holds none and its Commit has nothing to send.
+    /// The cell's ReselectionParameters step (RRC.ReselectionParameters): the cell selection and
+    /// reselection information elements of SIB3, written one per commit as SIB3 writes them.
     /// </summary>
     [Serializable]
     [EditorBrowsable(EditorBrowsableState.Never)]
     [Browsable(false)]
-    public class ReselectionParameters : BaseConfigurationStep
+    public class ReselectionParameters : SIB3
     {
-        [NonSerialized]
-        internal Cell CellRef = null;
-
         public ReselectionParameters(Cell instance)
+            : base(instance)
         {
-            CellRef = instance;
-            InitializeVars();
-        }
-
-        protected override void InitializeVars()
-        {
-        }
-
-        public override DLSResultEnum Commit()
-        {
-            return DLSResultEnum.DLS_SUCCESS;
         }
     }
 

@@ -7,8 +7,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 {
     /// <summary>
     /// Configuration step that writes one information element of one SIB of one emulated cell
-    /// (RRC.SIB3, RRC.SIB4). Written from its callers: BarredState commits fields such as
-    /// cellBarredChoice through Commit(field, value, occurrence); the field goes out as SIB1's does.
+    /// (RRC.SIB3, RRC.SIB4, RRC.ReselectionParameters; RRC.PagingDRXCycle for SIB1). Written from
+    /// its callers: BarredState commits fields such as cellBarredChoice through Commit(field,
+    /// value, occurrence); the field goes out as SIB1's does.
     /// </summary>
     [Serializable]
     [EditorBrowsable(EditorBrowsableState.Never)]
