@@ -10,7 +10,7 @@ namespace DevelopmentLibraryServices
         DLSResultEnum Query();
 
         /// <summary>
-        /// In VSNCPDetails this stays true until a Query completes.
+        /// In VSNCPDetails this stays true until a Query finds a VSNCP negotiation.
         /// </summary>
         bool Error
         {

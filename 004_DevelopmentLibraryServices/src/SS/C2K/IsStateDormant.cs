@@ -69,6 +69,7 @@ namespace DevelopmentLibraryServices.SS.C2K
         public override DLSResultEnum Query()
         {
             DLSResultEnum b_Result = DLSResultEnum.DLS_ERROR;
+            aw = false;
             try
             {
                 PDSNState PDSN_state_obj = null;

@@ -364,8 +364,8 @@ namespace DevelopmentLibraryServices.SS.C2K
         //do not remove
         public override System.Boolean Error
         {
-            // Returns the inverse of aw. It is true from InitializeVars until a Query reaches the
-            // output mapping, which always leaves it false.
+            // Returns the inverse of aw: true from InitializeVars until a Query finds a VSNCP
+            // negotiation (a read at the current position keeps the last search's outcome).
             get
             {
                 if (this.aw == true)
@@ -403,7 +403,7 @@ namespace DevelopmentLibraryServices.SS.C2K
             // ex: APIUtil1.MI.Enum("A.Subscriber.Bsc[1].Call.QueryCallDetails.QueryType") =  "FindNext"
             // or: Call.SetParamValue("QueryType","FindNext")
             get { return m_QueryType; }
-            set { m_QueryType = value; }
+            set { m_QueryType = value; m_QueryType_dirtybit = true; }
         }
         /// <summary>
         /// <para>Get/set the query position of the result Queue</para>
@@ -425,7 +425,7 @@ namespace DevelopmentLibraryServices.SS.C2K
             // To retrieve the query's output, just a call to
             // ex: Command.ParamValue will return the output value.
             get { return m_ResultQPosition; }
-            set { m_ResultQPosition = value; }
+            set { m_ResultQPosition = value; m_ResultQPosition_dirtybit = true; }
         }
         #endregion
         #region Private Variables
@@ -630,7 +630,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                     string ResQVSNCPAttachType = "";
 
                     DLSMain.InstrumentAPITrace("ResultQ.GetVSNCPNegotiationDetailsFromQ");
-                    LTEEventQueue.GetVSNCPNegotiationDetailsFromQ(m_ResQSubscriber, ref ResQVSNCPPDNType,
+                    this.aw = LTEEventQueue.GetVSNCPNegotiationDetailsFromQ(m_ResQSubscriber, ref ResQVSNCPPDNType,
                         ref ResQVSNCPPDNId, ref ResQVSNCPAttachType, ref dp);
                     // The queue returns text. Enum.Parse accepts a member name or a number, and
                     // any other text throws, which the catch rewraps.
@@ -642,9 +642,6 @@ namespace DevelopmentLibraryServices.SS.C2K
                     db = Convert.ToInt32(MsInfo);                   
                     dc = (Miroria.AirAccessLib30.AAAttachTypeEnum)Enum.Parse(typeof(Miroria.AirAccessLib30.AAAttachTypeEnum), ResQVSNCPAttachType.ToString());
                 }
-                // Set on both paths once the read section is passed, so Error reads false after
-                // every completed Query.
-                this.aw = true;
                 // Plain numeric casts between the library enums and this class's enums. The values
                 // must stay aligned.
                 m_PDNType = (PDNTypeEnum)da;

@@ -110,9 +110,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         /// <returns>DLS_SUCCESS or DLS_ERROR status</returns>
         public DLSResultEnum Commit(Int32 SessionBinding)
         {
-            // Writing the field directly skips the property setter and does not set the dirty
-            // flag, so this value reaches the emulator only if the flag is already set.
-            m_sessionbinding = SessionBinding;
+            this.SessionBinding = SessionBinding;
             return (Commit());
         }
         #endregion

@@ -222,6 +222,8 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 {
                     m_ServingCellIDSet[i++] = target;
                 }
+                if (m_QueryResultSet)
+                    retRes = DLSResultEnum.DLS_SUCCESS;
             }
             catch (DLSException err)
             {

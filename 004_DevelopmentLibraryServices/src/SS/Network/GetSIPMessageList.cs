@@ -60,8 +60,8 @@ namespace DevelopmentLibraryServices.SS.Network
         [Category("Misc")]
         public override bool Error
         {
-            // Error is just the inverse of m_Pass, which Query sets true on both outcomes, so it
-            // only shows whether Query has run since InitializeVars.
+            // Error is the inverse of m_Pass, which Query sets true only when a message of the
+            // list is found.
             get { return !m_Pass; }
         }
 
@@ -291,9 +291,8 @@ namespace DevelopmentLibraryServices.SS.Network
             else
             {
                 DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "Cannot find any SIP message of SIPMessageList");
-                m_Pass = true;
-                // Returns the search result, which is DLS_ERROR on timeout, while Error still
-                // reads false.
+                m_Pass = false;
+                // Returns the search result, which is DLS_ERROR on timeout.
                 return m_ExistSIPMseeage;
             }
         }

@@ -102,8 +102,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         #endregion
         #region DLS API Definition
         /// <summary>
-        /// Returns DLS_SUCCESS or throws DLSException. On the loop paths a match returns at once,
-        /// while on the protocol-tester path a non-matching event is reported only through Error.
+        /// Returns DLS_SUCCESS or throws DLSException. On the loop paths a match returns at once;
+        /// on every path a queue without the IE is reported only through Error.
         /// </summary>
         public override DLSResultEnum Query()
         {
@@ -141,8 +141,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         }
 
                         // Reads FIRST once and then NEXT until the queue returns false, so if
-                        // nothing matches, every event is scanned and the method ends with
-                        // DLS_SUCCESS while m_Passed holds the last event's value.
+                        // nothing matches, every event is scanned and the miss is reported below.
                         while (bresult)
                         {
                             int m_bIndex = 0;
@@ -233,7 +232,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
                         }
                     }
-
+                    // No event carried the IE (a match returned above).
+                    m_Passed = false;
                 }
                 else
                 {

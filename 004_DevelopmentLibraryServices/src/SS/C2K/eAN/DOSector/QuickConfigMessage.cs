@@ -113,9 +113,9 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN.DOSector
                         // Reads the current QuickConfig message first so that SetField changes one
                         // field and the rest of the message is written back as it was.
                         msg = ((IAADOSector)((IAADOSectorCollection)((IAN)((IANCollection)((IAirAccessAPI)eAAObject).AN)[(DOSectorRef.eANRef.eANIndex + 1)]).DOSector)[(DOSectorRef.DOSectorIndex + 1)]).GetOverheadMessage(AADOOverheadMsgEnum.AADOOverheadMsg_QuickConfig);
-                        // Only OtherRATAvailable is written; OtherRATTxCycle and OtherRATSignature
-                        // mark the message dirty but their values are not placed in it.
                         msg.SetField(this.m_OtherRATAvailable, "OtherRATAvailable", 1, 1, 1, 1);
+                        msg.SetField(this.m_OtherRATTxCycle, "OtherRATTxCycle", 1, 1, 1, 1);
+                        msg.SetField(this.m_OtherRATSignature, "OtherRATSignature", 1, 1, 1, 1);
                         DLSMain.InstrumentAPITrace("Set::eAA.CDMA.eAN[" + (DOSectorRef.eANRef.eANIndex + 1) + "].DOSector[" + (DOSectorRef.DOSectorIndex + 1) + "].OtherRATAvailable",
                             this.m_OtherRATAvailable);
                         ((IAADOSector)((IAADOSectorCollection)((IAN)((IANCollection)((IAirAccessAPI)eAAObject).AN)[(DOSectorRef.eANRef.eANIndex + 1)]).DOSector)[(DOSectorRef.DOSectorIndex + 1)]).SetOverheadMessage(AADOOverheadMsgEnum.AADOOverheadMsg_QuickConfig, msg);
@@ -127,6 +127,8 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN.DOSector
                         // added 1 on each index.
                         msg = ((IAADOSector)((IAADOSectorCollection)((IAN)eAA.CDMA.eAN[(DOSectorRef.eANRef.eANIndex + 1)]).DOSector)[(DOSectorRef.DOSectorIndex + 1)]).GetOverheadMessage(Miroria.AirAccessLib30.AADOOverheadMsgEnum.AADOOverheadMsg_QuickConfig);
                         msg.SetField(this.m_OtherRATAvailable, "OtherRATAvailable",1,1,1,1);
+                        msg.SetField(this.m_OtherRATTxCycle, "OtherRATTxCycle",1,1,1,1);
+                        msg.SetField(this.m_OtherRATSignature, "OtherRATSignature",1,1,1,1);
                         DLSMain.InstrumentAPITrace("Set::eAA.CDMA.eAN[" + (DOSectorRef.eANRef.eANIndex + 1) + "].DOSector[" +(DOSectorRef.DOSectorIndex+1)+ "].OtherRATAvailable",
                             this.m_OtherRATAvailable);
                         ((IAADOSector)((IAADOSectorCollection)((IAN)eAA.CDMA.eAN[(DOSectorRef.eANRef.eANIndex + 1)]).DOSector)[(DOSectorRef.DOSectorIndex + 1)]).SetOverheadMessage(Miroria.AirAccessLib30.AADOOverheadMsgEnum.AADOOverheadMsg_QuickConfig, msg);
@@ -152,10 +154,6 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN.DOSector
             return Commit();
         }
 
-        /// <summary>
-        /// The three values are stored, but as Commit stands only OtherRATAvailable reaches the
-        /// instrument.
-        /// </summary>
         public DLSResultEnum Commit(int OtherRATAvailable, int OtherRATTxCycle, int OtherRATSignature)
         {
             this.OtherRATAvailable = OtherRATAvailable;
