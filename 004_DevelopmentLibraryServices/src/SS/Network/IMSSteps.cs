@@ -51,13 +51,24 @@ namespace DevelopmentLibraryServices.SS.Network
     }
 
     /// <summary>
-    /// Exposed by IMS.GetSIPTransportSizeDetails; nothing reads members from it.
+    /// Exposed by IMS.GetSIPTransportSizeDetails: the E2010's result of the SIP message transport
+    /// checking InitiateSIPMessageTransportChecking starts (FindFirst, then FindNext on each query).
+    /// The E2010's own results queue gives only the result's pass flag and time stamp (the code
+    /// names no reader of its details there); the LTE common queue gives the details too.
     /// </summary>
     [Serializable]
     public class GetSIPTransportCheckingDetails : BaseQueryStep
     {
         [NonSerialized]
         internal Network NetworkRef;
+
+        private string m_TimeStamp = null;
+        private bool m_ResultPassed = false;
+        private string m_TransportType = "";
+        private string m_MTUSize = "";
+        private string m_SIPContent = "";
+        private uint m_ResultQPosition = 0;
+        private string m_ResQSubscriber = DevelopmentLibraryServices.SS.LTE.LTEDefinition.ResQSubscriber;
 
         public GetSIPTransportCheckingDetails(Network instance)
         {
@@ -68,6 +79,71 @@ namespace DevelopmentLibraryServices.SS.Network
         public override bool Error
         {
             get { return !aw; }
+        }
+
+        public override DateTime TimeStamp { get { return DateTime.Parse(m_TimeStamp); } }
+        public override string TimeStampAsString { get { return m_TimeStamp; } }
+        public bool ResultPassed { get { return m_ResultPassed; } }
+        public string TransportType { get { return m_TransportType; } }
+        public string MTUSize { get { return m_MTUSize; } }
+        public string SIPContent { get { return m_SIPContent; } }
+        public string ResQSubscriber { get { return m_ResQSubscriber; } set { m_ResQSubscriber = value; } }
+
+        public override DLSResultEnum Query()
+        {
+            bool found = false;
+            string description;
+            Instruments.CeAirAccess.eAAResultEnum eAAResultEnum_TransSize = Instruments.CeAirAccess.eAAResultEnum.eAAResult_IPTransportSizeCheckingResult;
+            this.aw = false;
+            DLSResultEnum Result = DLSResultEnum.DLS_ERROR;
+            DLSMain.InstrumentAPITrace("GetSIPTransportCheckingDetails.Query()");
+            try
+            {
+                Instruments.CeAirAccess eAADLSObject = (Instruments.CeAirAccess)NetworkRef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+                if (!eAADLSObject.IsLTECommonQueueStarted)
+                {
+                    if (m_ResultQPosition == 0)
+                    {
+                        DLSLogging.Trace("eAADLSObject.FindFirstResultFromQ:", eAAResultEnum_TransSize);
+                        found = eAADLSObject.FindFirstResultFromQ(eAAResultEnum_TransSize, out this.m_ResultQPosition);
+                    }
+                    else
+                    {
+                        DLSLogging.Trace("eAADLSObject.FindNextResultFromQ:", eAAResultEnum_TransSize, m_ResultQPosition);
+                        found = eAADLSObject.FindNextResultFromQ(eAAResultEnum_TransSize, ref this.m_ResultQPosition);
+                    }
+                    if (found)
+                        eAADLSObject.GetTestResultFromQ(eAAResultEnum_TransSize, out m_TimeStamp, out description, out m_ResultPassed);
+                }
+                else
+                {
+                    Instruments.CLTEEventResultQueue queueResult = eAADLSObject.LTEEventQueue;
+                    if (!queueResult.ResultTypeConfiged(m_ResQSubscriber, Instruments.ResultEnum.Result_IPTransportSizeCheckingResult))
+                    {
+                        DLSLogging.Trace("Warning:Not configure GetSIPTransportCheckingDetails result type in the queue");
+                        return Result;
+                    }
+                    if (m_ResultQPosition == 0)
+                        found = queueResult.FindFirstResultFromQ(m_ResQSubscriber, Instruments.ResultEnum.Result_IPTransportSizeCheckingResult, out m_ResultQPosition);
+                    else
+                        found = queueResult.FindNextResultFromQ(m_ResQSubscriber, Instruments.ResultEnum.Result_IPTransportSizeCheckingResult, ref m_ResultQPosition);
+                    if (found)
+                        queueResult.GetSIPTransSizeCheckingResultDetailsFromQ(m_ResQSubscriber, out m_ResultPassed, out m_TransportType, out m_MTUSize, out m_SIPContent);
+                }
+                if (found)
+                {
+                    DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetSIPTransportCheckingDetails.ResultPassed: ", m_ResultPassed);
+                    DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetSIPTransportCheckingDetails.TransportType: ", m_TransportType);
+                    DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetSIPTransportCheckingDetails.MTUSize: ", m_MTUSize);
+                    this.aw = true;
+                    Result = DLSResultEnum.DLS_SUCCESS;
+                }
+            }
+            catch (Exception e)
+            {
+                throw new DLSException(e);
+            }
+            return Result;
         }
     }
 
