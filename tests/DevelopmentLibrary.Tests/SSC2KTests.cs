@@ -23,7 +23,7 @@ namespace DevelopmentLibrary.Tests
         }
 
         /// <summary>A Q-series bench with the SR3452 present.</summary>
-        static AirAccessAPI SR3452(out DLSMain dls)
+        internal static AirAccessAPI SR3452(out DLSMain dls)
         {
             dls = new DLSMain();
             dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_QSERIES;
