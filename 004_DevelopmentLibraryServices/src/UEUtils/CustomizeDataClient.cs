@@ -144,17 +144,21 @@ namespace DevelopmentLibraryServices.UEUtils
                 if (DC == null)
                     return DLSResultEnum.DLS_SUCCESS;
 
+                // The addresses go first: the client address only takes effect when the data client
+                // connects (nothing writes it to a connected client), and the server setter only
+                // keeps the address for a reconnect; SetServerIPAddress writes it to the live client.
+                if (m_Address_IsDirty)
+                {
+                    m_Address_IsDirty = false;
+                    DC.ClientIPAddress = m_ClientIPAddress;
+                    DC.ServerIPAddress = m_ServerIPAddress;
+                    DC.SetIPAddressType(m_IPAddressType);
+                    DC.SetServerIPAddress(m_ServerIPAddress);
+                }
                 if (m_ConnectionMode_IsDirty)
                 {
                     m_ConnectionMode_IsDirty = false;
                     DC.SetConnectionMode(m_ConnectionMode);
-                }
-                if (m_Address_IsDirty)
-                {
-                    m_Address_IsDirty = false;
-                    DC.SetIPAddressType(m_IPAddressType);
-                    DC.ServerIPAddress = m_ServerIPAddress;
-                    DC.ClientIPAddress = m_ClientIPAddress;
                 }
                 if (m_InterfaceIdentification_IsDirty)
                 {
