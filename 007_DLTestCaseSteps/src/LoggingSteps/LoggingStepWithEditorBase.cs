@@ -47,6 +47,12 @@ namespace DLTestCaseSteps.LoggingSteps
         [XmlIgnore]
         [Browsable(false)]
         new public int SamplingPeriod { get { return base.SamplingPeriod; } set { base.SamplingPeriod = value; } }
+        /// <summary>
+        /// Hidden because Mono's grid files the steps' "Options" category under this property of
+        /// the same name, where LoggingEnabled and Timeout are never shown.
+        /// </summary>
+        [Browsable(false)]
+        public override System.Collections.Hashtable Options { get { return base.Options; } set { base.Options = value; } }
 
         /// <summary>
         /// This property gives the grid a row whose StepTypeEditor opens the step's editor. Its
