@@ -52,5 +52,32 @@ namespace DevelopmentLibrary.Tests
                 Assert.Contains("<Timeout>10</Timeout>", editor.XmlContent);
             });
         }
+
+        // 2. Layer-3 logging started and stopped by the steps the editor saves: the stop step waits
+        // 5 s, then for the logger's collection pass (every 5 s), which the SyncTimeOut set in the
+        // grid allows (the engine ends a step at SyncTimeOut + 2 s).
+        [Fact]
+        public void Layer3MessageLogging_TheStepsTheEditorSavesStartAndStopTheLogging()
+        {
+            var saved = new List<string>();
+            EditLogging("Layer3MessageLogging", (editor, step, items) =>
+            {
+                Edit<DLTestCaseSteps.LoggingSteps.LoggingEditorForm>(step, step.LoggingEditor, f =>
+                    ((Button)f.Controls.Find("btOK", true)[0]).PerformClick());
+                items.Single(g => g.Label == "LoggingEnabled").PropertyDescriptor.SetValue(step, true);
+                editor.Save();
+                saved.Add(editor.XmlContent);
+                items.Single(g => g.Label == "LoggingEnabled").PropertyDescriptor.SetValue(step, false);
+                items.Single(g => g.Label == "SyncTimeOut").PropertyDescriptor.SetValue(step, 12);
+                editor.Save();
+                saved.Add(editor.XmlContent);
+            });
+            string envelope = Step("Logging", "LoggingSteps.", "Layer3MessageLogging", "");
+            envelope = envelope.Substring(0, envelope.IndexOf("<Content>") + "<Content>".Length);
+
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, Run(string.Concat(saved.Select(x => envelope + x + "</Content></Step>"))));
+
+            Assert.True(Posted("Stopping Layer 3 Message Logging..."));
+        }
     }
 }

@@ -39,6 +39,17 @@ namespace DLTestCaseSteps.LoggingSteps
             set { loggingEnabled = value; }
         }
 
+        /// <summary>
+        /// Shown so that it can be set: stopping waits 5 s, and the engine ends a step at
+        /// SyncTimeOut + 2 s.
+        /// </summary>
+        [Browsable(true)]
+        public override int SyncTimeOut
+        {
+            get { return base.SyncTimeOut; }
+            set { base.SyncTimeOut = value; }
+        }
+
         public override DLTestCaseSteps.Interfaces.IEditorForm CreateEditorForm()
         {
             IEditorForm editorForm = new LoggingEditorForm();
