@@ -92,28 +92,6 @@ namespace DevelopmentLibrary.Tests
             finally { dls.Disconnect(); File.Delete(file); }
         }
 
-        // 4. The VR5 of the bench answers the platform's VR5 channel emulator, which ends each line with CR only.
-        [Fact]
-        public void VR5_TheChannelEmulatorOfTheBenchGetsItsAnswer()
-        {
-            var emu = new VR5Emulator.VR5Emulator(0) { Identity = "VR5 stand-in,VR5,21,1.0" };
-            emu.Start();
-            try
-            {
-                var dls = Select("8100-B Series", BSeriesFileWith(
-                    "<VR5_x0020__x0023_1_x0020_Enabled>False", "<VR5_x0020__x0023_1_x0020_Enabled>True",
-                    "<SR5500_x0020__x0023_1_x0020_Enabled>False", "<SR5500_x0020__x0023_1_x0020_Enabled>True",
-                    "<VR5_x0020__x0023_1_x0020_Communication_x0020_Port>5025<", "<VR5_x0020__x0023_1_x0020_Communication_x0020_Port>" + emu.Port + "<"));
-                dls.Connect();
-                var vr5 = (VR5ChannelEmulator)dls.getSelectedPlatform().Instruments[DLSMain.SupportedInstruments.INSTRUMENT_VR5_HD_SPATIAL_CHANNEL_EMULATOR];
-                string idn;
-                vr5.SendQuery("*IDN?", out idn);
-                Assert.Equal("VR5 stand-in,VR5,21,1.0", idn);
-                dls.Disconnect();
-            }
-            finally { emu.Stop(); }
-        }
-
         // 5. A started scenario counts as running until the bench is made idle, and the GNSS
         // insertion loss is added to the level each satellite channel has.
         [Fact]

@@ -157,10 +157,11 @@ namespace DevelopmentLibrary.Tests
             File.Delete(file);
         }
 
+        // The VR5 channel emulator ends each line with CR only: the VR5 of the bench answers it (issue 21, item 4).
         [Fact]
         public void VR5_ABenchWithTheSR5500ItFeeds_ConnectsTheVR5OverTelnet()
         {
-            var emu = new VR5Emulator.VR5Emulator(0);
+            var emu = new VR5Emulator.VR5Emulator(0) { Identity = "VR5 stand-in,VR5,21,1.0" };
             emu.Start();
             try
             {
@@ -171,6 +172,9 @@ namespace DevelopmentLibrary.Tests
                 var vr5 = (VR5ChannelEmulator)dls.getSelectedPlatform().Instruments[DLSMain.SupportedInstruments.INSTRUMENT_VR5_HD_SPATIAL_CHANNEL_EMULATOR];
                 dls.Connect();
                 Assert.True(vr5.IsConnected);
+                string idn;
+                vr5.SendQuery("*IDN?", out idn);
+                Assert.Equal("VR5 stand-in,VR5,21,1.0", idn);
                 dls.Disconnect();
             }
             finally { emu.Stop(); }
