@@ -31,8 +31,10 @@ namespace DevelopmentLibraryServices
             // not change it.
             DLSResultEnum nRet  = DLSResultEnum.DLS_SUCCESS;
 
-            // Elements is rebuilt by GetAttributedElements on every read, so it is read once here.
-            object[] oElements = this.Elements;        
+            // Only the members marked [Element] are committed, read once here: the step properties
+            // that Elements also lists (for the editor's tree) hold steps that would send their
+            // defaults.
+            object[] oElements = GetAttributedElements(this, false);        
            
             foreach (object element in oElements) 
             {               

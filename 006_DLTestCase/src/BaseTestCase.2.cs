@@ -290,15 +290,16 @@ namespace DLTestCase
                         PropertyInfo[] properties = obj.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.GetProperty);
                         foreach (PropertyInfo property in properties)
                         {
-                            attrs = property.GetCustomAttributes(typeof(BrowsableAttribute), false);
-                            if ((attrs != null && attrs.Length > 0) ? !((BrowsableAttribute)attrs[0]).Browsable : false) continue;
-                            attrs = property.PropertyType.GetCustomAttributes(typeof(BrowsableAttribute), false);
-                            if ((attrs != null && attrs.Length > 0) ? !((BrowsableAttribute)attrs[0]).Browsable : false) continue;
                             // The name shown is the parent property that holds this step directly,
                             // or an array of steps; falling back to the type name when none
-                            // matches or any level is hidden.
+                            // matches or any level is hidden. The attributes are read only for a
+                            // property that holds it (a node holds many steps).
                             if (property.CanRead && (property.PropertyType.GetInterface("IStep") != null || (property.PropertyType.GetElementType() != null && property.PropertyType.GetElementType().GetInterface("IStep") != null)) && property.GetValue(obj, null) == elem)
                             {
+                                attrs = property.GetCustomAttributes(typeof(BrowsableAttribute), false);
+                                if ((attrs != null && attrs.Length > 0) ? !((BrowsableAttribute)attrs[0]).Browsable : false) continue;
+                                attrs = property.PropertyType.GetCustomAttributes(typeof(BrowsableAttribute), false);
+                                if ((attrs != null && attrs.Length > 0) ? !((BrowsableAttribute)attrs[0]).Browsable : false) continue;
                                 strCollectionName = property.Name;
                                 break;
                             }
@@ -309,11 +310,14 @@ namespace DLTestCase
             return strCollectionName;
         }
 
+        // The steps on the path being walked: a member that leads back to one of them is left out.
+        private readonly List<object> m_WalkPath = new List<object>();
+
         private int GetAllSteps(Object element, Type t, ref TreeNode node, object obj = null)
         {
             int nodeCount = 0;
             TreeNode arrNode = null;
-            if (element == null) return nodeCount;
+            if (element == null || m_WalkPath.Contains(element)) return nodeCount;
             AttributeCollection attributes = TypeDescriptor.GetAttributes(element);
             BrowsableAttribute browsableAttribute = (BrowsableAttribute)attributes[typeof(BrowsableAttribute)];
             // A step hidden by Browsable(false) is dropped along with its whole subtree.
@@ -331,12 +335,14 @@ namespace DLTestCase
                 if (element is IElement)
                     try
                     {
+                        m_WalkPath.Add(element);
                         Object[] array_Objects = ((IElement)element).Elements;
                         for (int i = 0; i < array_Objects.Length; i++)
-                            if (Array.IndexOf(array_Objects, array_Objects[i], 0, i) <= -1) // Checks if the current element has already been to avoid infinite recursion
+                            if (Array.IndexOf(array_Objects, array_Objects[i], 0, i) <= -1) // Checks if the current element has already been listed (m_WalkPath stops infinite recursion)
                                 nodeCount += GetAllSteps(array_Objects[i], t, ref arrNode, element);
                     }
                     catch (Exception ex) { Trace.WriteLine(ex); }
+                    finally { m_WalkPath.Remove(element); }
             }
             if (element is System.Array)
             {

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DevelopmentLibraryServices;
+using DevelopmentLibraryServices.SS.LTE.eNodeB;
+using DLTestCase;
+using eAirAccess.API;
+using Xunit;
+
+namespace DevelopmentLibrary.Tests
+{
+    // Issue 27: the editor's tree holds the steps that DLSMain's nodes hold as public properties
+    // (not only their [Element] members), and a step picked from it saves and runs.
+    public partial class TestCaseTests
+    {
+        [Fact]
+        public void EditorTree_ListsTheStepsTheNodesHoldOnceUnderEachParent()
+        {
+            DLSMain dls = new DLSMain();
+            object[] picked = { dls.SS.LTE.eNodeB[1].RRC.ConfigureIdentifiers, dls.SS.LTE.NAS.ConfigureAttachRequestResponse, dls.SS.CoreNetwork.PDN[0].ConfigureIMSAddresses,
+                dls.SS.C2K.BSC[0].BTS[0].PHY.PowerLevel, dls.SS.UMTS.WCDMA.Cell[0].RRC.SIB3, dls.SS.Location.GNSS.ConfigureSetLocation, dls.UEUtils.StartPing };
+            var listed = new List<TreeNode>();
+            foreach (StepType type in new[] { StepType.Configuration, StepType.Action, StepType.Query, StepType.Logging })
+            {
+                BaseDLTestCase editor = new BaseDLTestCase(dls, "");
+                editor.StepType = type;
+                using (Form form = new Form())
+                {
+                    form.Controls.Add(editor);
+                    form.Show();
+                    listed.AddRange(TreeNodes(editor.treeView1.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Tag == dls)));
+                }
+            }
+            foreach (object step in picked)
+                Assert.Contains(listed, n => n.Tag == step);
+            // Properties that alias one step (RRC's ConfigureSIB1 and SIB1, ...) give one node.
+            foreach (TreeNode node in listed)
+                Assert.Equal(node.Nodes.Count, node.Nodes.Cast<TreeNode>().Select(n => n.Tag).Distinct().Count());
+        }
+
+        [Fact]
+        public void EditorTree_AnENodeBRRCStepTheEditorSavesRunsOnTheBSeries()
+        {
+            DLSMain design = new DLSMain();
+            BaseDLTestCase editor = new BaseDLTestCase(design, "");
+            editor.StepType = StepType.Configuration;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(editor);
+                form.Show();
+                ConfigureIdentifiers picked = design.SS.LTE.eNodeB[0].RRC.ConfigureIdentifiers;
+                editor.treeView1.SelectedNode = TreeNodes(editor.treeView1.Nodes[0]).First(n => n.Tag == picked);
+                picked.CRNTI = 4321;
+                editor.Save();
+            }
+            const string xpath = "DLSMain.SS.LTE.eNodeB[0].RRC.ConfigureIdentifiers";
+            Assert.StartsWith("<ConfigureIdentifiers z:XPath=\"" + xpath + "\"", editor.XmlContent);
+
+            DLSMain dls;
+            eAirAccessAPI eAA = SSCoreNetworkTests.E2010(out dls);
+            eAA.Connect();
+            string step = TreeStep("Configuration", xpath, typeof(ConfigureIdentifiers), "");
+            BaseDLTestCase tc = ctx.Load(folder, Par(step.Substring(0, step.IndexOf("<Content>") + "<Content>".Length) + editor.XmlContent + "</Content></Step>"), dls);
+
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+            Assert.Equal(4321, eAA.LTE.eNodeB[0].C_RNTI);
+        }
+    }
+}
