@@ -1,9 +1,13 @@
-// Stands in for the VR5 channel emulator (011 VR5Controller): a raw TCP text server on 127.0.0.1.
-// It sends a short banner on accept, reads commands ended by CR, LF or CRLF and answers each in one write:
-// "\r\n", the reply line if the command is a query, then the prompt "VR5>". It keeps the
-// topology (CON:LIB), channel models (CHMn:), links (RLINK:), per-port settings (PORT:p:),
-// the play state (EMUL:) and a SCPI error queue (ERR?, *CLS). Any stored setting is read back by
-// the same header followed by '?'; PORT:p:MEAS:ILEV? reports the port's input level (INP).
+// Stands in for the VR5 channel emulator (011 VR5Controller, 004 VR5ChannelEmulator, 007 DEELogging): a raw
+// TCP text server on 127.0.0.1. It sends a short banner on accept, reads lines ended by CR, LF or CRLF, runs
+// each ';'-separated command of a line and answers the line in one write: "\r\n", the replies of its queries
+// (joined by ';') if it has any, then the prompt "VR5>". A header may start with SYSTem: and its keywords may
+// be long or short (SYSTem:CONnection:LIBrary is CON:LIB). It keeps the topology (CON:LIB, 011's and 004's
+// setups), channel models (CHMn:), links (RLINK:), per-port settings (PORT:p:, A1-A8 and B1-B8), DEE:STAT,
+// the play state (EMUL:) and a SCPI error queue (ERR? or SYST:ERR?, answered "<code>, <message>"; *CLS).
+// *RST restores the defaults; *OPT? reports RFChannels as "Number of RF Channels=8". Any stored setting is
+// read back, as set, by the same header followed by '?'; PORT:p:MEAS:ILEV? reports an A port's input level
+// (INP) and a B port's output level (OUTP), PORT:p:MEAS:OLEV? the port's output level.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,28 +30,39 @@ namespace VR5Emulator
         {
             { "2x1_BI_TDDe", new[] { "A1", "A2", "B1" } },
             { "2X2_BI_TDDe", new[] { "A1", "A2", "B1", "B2" } },
+            { "QUAD_SISO_UNI", new[] { "A1", "A2", "A3", "A4", "B1", "B2", "B3", "B4" } },
+            { "DUAL_2X2_UNI", new[] { "A1", "A2", "A3", "A4", "B1", "B2", "B3", "B4" } },
+            { "OCTAL_SISO_UNI", new[] { "A1", "A2", "A3", "A4", "A5", "A6", "A7", "A8", "B1", "B2", "B3", "B4", "B5", "B6", "B7", "B8" } },
+            { "QUAD_2X2_UNI", new[] { "A1", "A2", "A3", "A4", "A5", "A6", "A7", "A8", "B1", "B2", "B3", "B4", "B5", "B6", "B7", "B8" } },
         };
 
-        // header pattern (PORT: headers match after the port) and the values it takes
+        // short forms of the long keywords 004 and 007 send: a keyword that starts with one is read as it
+        private const string Keywords = "SYST|CON|LIB|EMUL|PAUS|STAT|INP|OUTP|INFREQ|OUTFREQ|INT|RBW|MEAS|IAVG|ILEV|OLEV|BAUT|TCPE";
+
+        // header pattern (PORT: headers match after the port) and the values it takes ("": none)
         private static readonly string[][] Headers =
         {
-            new[] { @"RPI:TCPECHO", "TRUE|FALSE" },
+            new[] { @"RPI:TCPE", "TRUE|FALSE" },
+            new[] { @"DEE:STAT", "ON|OFF" },
             new[] { @"CON:DBIC", "TRUE|FALSE" },
             new[] { @"CHM[1-8]:LIB", "*" },
             new[] { @"CHM[1-8]:BYPTYPE", "SISO|BUTLER" },
             new[] { @"CHM[1-8]:(BYPAB|BYPBA|BYPASS)", "ON|OFF" },
-            new[] { @"RLINK:(AB|BA)[12][12]", "ON|OFF" },
-            new[] { @"PORT:(INFREQ|ICBL|CFAC|INP|MEAS:TTHR|OCBL|OUTP|INT:NBW|INT:RBW|INT:CTON)", "#" },
+            new[] { @"RLINK:(AB|BA)[1-8][1-8](:STAT)?", "ON|OFF" },
+            new[] { @"PORT:(INFREQ|OUTFREQ|ICBL|CFAC|INP|MEAS:TTHR|MEAS:IAVG|OCBL|OUTP|INT:NBW|INT:RBW|INT:CTON)", "#" },
             new[] { @"PORT:INBWM", "40MHZ|100MHZ" },
             new[] { @"PORT:MEAS:ITYPE", "TRIG|CONT" },
             new[] { @"PORT:INT:UNITS", "CTON" },
             new[] { @"PORT:INT:MODE", "ON|OFF" },
-            new[] { @"EMUL:(PLAY|PAUSE|STOP)", "" },
+            new[] { @"PORT:BAUT", "" },
+            new[] { @"EMUL:(PLAY|PAUS|STOP)", "" },
         };
 
         public string Topology = "2X2_BI_TDDe";
         public string PlayState = "STOP";
         public string Identity = "VR5 stand-in,VR5,0,0";
+        /// <summary>RF channels *OPT? reports (004 connects a 2 eNodeB + 2 UTRAN bench only with 8).</summary>
+        public int RFChannels = 8;
         /// <summary>Every stored setting by its upper-case header, e.g. "PORT:A1:OUTP" or "CHM1:LIB".</summary>
         public Dictionary<string, string> Settings = new Dictionary<string, string>();
         public Queue<string> Errors = new Queue<string>();
@@ -107,7 +122,14 @@ namespace VR5Emulator
                         last = b;
                         if (b != '\r' && b != '\n') { line.Append((char)b); continue; }
 
-                        string reply = Execute(line.ToString().Trim());
+                        List<string> replies = new List<string>();
+                        foreach (string command in line.ToString().Split(';'))
+                        {
+                            string answer = Execute(command.Trim());
+                            if (answer != null)
+                                replies.Add(answer);
+                        }
+                        string reply = replies.Count == 0 ? null : string.Join(";", replies);
                         byte[] data = Encoding.ASCII.GetBytes("\r\n" + (reply == null ? "" : reply + "\r\n") + PROMPT);
                         stream.Write(data, 0, data.Length);
                         line.Length = 0;
@@ -129,14 +151,24 @@ namespace VR5Emulator
                 int space = command.IndexOf(' ');
                 string header = (space < 0 ? command : command.Substring(0, space)).ToUpperInvariant();
                 string value = space < 0 ? "" : command.Substring(space + 1).Trim();
+                header = Regex.Replace(header, @"(?<=^|:)(" + Keywords + ")[A-Z]*", "$1");
+                if (header.StartsWith("SYST:"))
+                    header = header.Substring(5);
 
                 switch (header)
                 {
                     case "ERR?":
-                        return Errors.Count > 0 ? Errors.Dequeue() : "0,\"No error\"";
+                        return Errors.Count > 0 ? Errors.Dequeue() : "0, No error";
                     case "*CLS":
                         Errors.Clear();
                         return null;
+                    case "*RST":
+                        Topology = "2X2_BI_TDDe";
+                        PlayState = "STOP";
+                        Settings.Clear();
+                        return null;
+                    case "*OPT?":
+                        return "Number of RF Channels=" + RFChannels.ToString(CultureInfo.InvariantCulture);
                     case "*IDN?":
                         return Identity;
                     case "CON:LIB?":
@@ -152,7 +184,7 @@ namespace VR5Emulator
 
                 // PORT:p:... headers are checked without the port, which must be in the topology
                 string pattern = header.TrimEnd('?');
-                Match port = Regex.Match(pattern, @"^PORT:([AB][12]):");
+                Match port = Regex.Match(pattern, @"^PORT:([AB][1-8]):");
                 if (port.Success)
                 {
                     if (Array.IndexOf(Topologies[Topology], port.Groups[1].Value) < 0)
@@ -163,8 +195,8 @@ namespace VR5Emulator
                 if (header.EndsWith("?"))
                 {
                     string key = header.TrimEnd('?');
-                    if (port.Success && pattern == "PORT:MEAS:ILEV")
-                        key = "PORT:" + port.Groups[1].Value + ":INP";
+                    if (port.Success && (pattern == "PORT:MEAS:ILEV" || pattern == "PORT:MEAS:OLEV"))
+                        key = "PORT:" + port.Groups[1].Value + (pattern == "PORT:MEAS:ILEV" && port.Groups[1].Value[0] == 'A' ? ":INP" : ":OUTP");
                     string stored;
                     if (Settings.TryGetValue(key, out stored))
                         return stored;
@@ -179,7 +211,8 @@ namespace VR5Emulator
                     {
                         if (value.Length > 0)
                             return Error(-108, "Parameter not allowed");
-                        PlayState = header.Substring(5);
+                        if (pattern.StartsWith("EMUL:"))
+                            PlayState = pattern.Substring(5);
                         return null;
                     }
                     double number;
@@ -197,7 +230,7 @@ namespace VR5Emulator
 
         private string Error(int code, string message)
         {
-            Errors.Enqueue(code.ToString(CultureInfo.InvariantCulture) + ",\"" + message + "\"");
+            Errors.Enqueue(code.ToString(CultureInfo.InvariantCulture) + ", " + message);
             return null;
         }
 
