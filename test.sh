@@ -14,13 +14,15 @@ t=DevelopmentLibrary.Tests
 # Most of the suite's time is the product's own waits (instrument connects, the VR5's 400 ms per command, step
 # delays), so the classes run in shards side by side: each shard is its own runner process with its own X server
 # and temp folder, and runs its tests one at a time as before. A class not named here runs in the shard of the -noclass list; StepsTests, which grew, is split by method
-# (its layer-3 logging run, ~12 s, beside InTestCaseTests).
+# (its layer-3 logging run, ~12 s, beside InTestCaseTests); the VR5 driver's run (~47 s, its own waits) has a shard
+# of its own.
 steps="$t.StepsTests.Registration_* $t.StepsTests.PowerRamp_* $t.StepsTests.RRState_* $t.StepsTests.CellReselection_* $t.StepsTests.IPContinuity_* $t.StepsTests.Transfer_* $t.StepsTests.ActiveSet_*"
 shards=(
   "-class $t.ControllersTests"
   "-method $t.DLSCoreTests.PlatformFile_* -method $t.DLSCoreTests.Connect_* -class $t.AccessPointTests"
   "-noclass $t.ControllersTests -noclass $t.DLSCoreTests -noclass $t.AccessPointTests -noclass $t.StepsDeeTests -noclass $t.InTestCaseTests -noclass $t.AthenaTests -noclass $t.StepsTests"
-  "-class $t.DLSCoreTests -nomethod $t.DLSCoreTests.PlatformFile_* -nomethod $t.DLSCoreTests.Connect_*"
+  "-class $t.DLSCoreTests -nomethod $t.DLSCoreTests.PlatformFile_* -nomethod $t.DLSCoreTests.Connect_* -nomethod $t.DLSCoreTests.VR5_TheDriver*"
+  "-method $t.DLSCoreTests.VR5_TheDriver*"
   "-class $t.InTestCaseTests -class $t.AthenaTests -method $t.StepsTests.Layer3MessageLogging_*"
   "-class $t.StepsTests -nomethod ${steps// / -nomethod } -nomethod $t.StepsTests.Layer3MessageLogging_*"
   "-method ${steps// / -method } -class $t.StepsDeeTests"
