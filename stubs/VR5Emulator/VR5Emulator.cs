@@ -5,9 +5,14 @@
 // be long or short (SYSTem:CONnection:LIBrary is CON:LIB). It keeps the topology (CON:LIB, 011's and 004's
 // setups), channel models (CHMn:), links (RLINK:), per-port settings (PORT:p:, A1-A8 and B1-B8), DEE:STAT,
 // the play state (EMUL:) and a SCPI error queue (ERR? or SYST:ERR?, answered "<code>, <message>"; *CLS).
-// *RST restores the defaults; *OPT? reports RFChannels as "Number of RF Channels=8". Any stored setting is
-// read back, as set, by the same header followed by '?'; PORT:p:MEAS:ILEV? reports an A port's input level
-// (INP) and a B port's output level (OUTP), PORT:p:MEAS:OLEV? the port's output level.
+// Each setting has a power-on value, read back until it is set and restored by *RST: topology 2X2_BI_TDDe,
+// play state STOP, RPI:TCPE FALSE, DEE:STAT OFF, CON:DBIC FALSE, CHMn:LIB Default, CHMn:BYPTYPE SISO,
+// CHMn:BYPAB/BYPBA/BYPASS OFF, RLINK ON, and per port INFREQ/OUTFREQ 2000, ICBL/OCBL 0, CFAC 10, INP -10,
+// OUTP -50, MEAS:TTHR -20, MEAS:IAVG 10, INT:NBW/INT:RBW 10, INT:CTON 0, INBWM 40MHZ, MEAS:ITYPE CONT,
+// INT:UNITS CTON, INT:MODE OFF. *OPT? reports RFChannels as "Number of RF Channels=8". A setting is read
+// back, as set, by the same header followed by '?'; PORT:p:MEAS:ILEV? reports an A port's input level
+// (INP) and a B port's output level (OUTP), PORT:p:MEAS:OLEV? the port's output level, both with three
+// decimals (-50.000).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,21 +44,26 @@ namespace VR5Emulator
         // short forms of the long keywords 004 and 007 send: a keyword that starts with one is read as it
         private const string Keywords = "SYST|CON|LIB|EMUL|PAUS|STAT|INP|OUTP|INFREQ|OUTFREQ|INT|RBW|MEAS|IAVG|ILEV|OLEV|BAUT|TCPE";
 
-        // header pattern (PORT: headers match after the port) and the values it takes ("": none)
+        // header pattern (PORT: headers match after the port), the values it takes ("": none) and its power-on value
         private static readonly string[][] Headers =
         {
-            new[] { @"RPI:TCPE", "TRUE|FALSE" },
-            new[] { @"DEE:STAT", "ON|OFF" },
-            new[] { @"CON:DBIC", "TRUE|FALSE" },
-            new[] { @"CHM[1-8]:LIB", "*" },
-            new[] { @"CHM[1-8]:BYPTYPE", "SISO|BUTLER" },
-            new[] { @"CHM[1-8]:(BYPAB|BYPBA|BYPASS)", "ON|OFF" },
-            new[] { @"RLINK:(AB|BA)[1-8][1-8](:STAT)?", "ON|OFF" },
-            new[] { @"PORT:(INFREQ|OUTFREQ|ICBL|CFAC|INP|MEAS:TTHR|MEAS:IAVG|OCBL|OUTP|INT:NBW|INT:RBW|INT:CTON)", "#" },
-            new[] { @"PORT:INBWM", "40MHZ|100MHZ" },
-            new[] { @"PORT:MEAS:ITYPE", "TRIG|CONT" },
-            new[] { @"PORT:INT:UNITS", "CTON" },
-            new[] { @"PORT:INT:MODE", "ON|OFF" },
+            new[] { @"RPI:TCPE", "TRUE|FALSE", "FALSE" },
+            new[] { @"DEE:STAT", "ON|OFF", "OFF" },
+            new[] { @"CON:DBIC", "TRUE|FALSE", "FALSE" },
+            new[] { @"CHM[1-8]:LIB", "*", "Default" },
+            new[] { @"CHM[1-8]:BYPTYPE", "SISO|BUTLER", "SISO" },
+            new[] { @"CHM[1-8]:(BYPAB|BYPBA|BYPASS)", "ON|OFF", "OFF" },
+            new[] { @"RLINK:(AB|BA)[1-8][1-8](:STAT)?", "ON|OFF", "ON" },
+            new[] { @"PORT:(INFREQ|OUTFREQ)", "#", "2000" },
+            new[] { @"PORT:(ICBL|OCBL|INT:CTON)", "#", "0" },
+            new[] { @"PORT:(CFAC|MEAS:IAVG|INT:NBW|INT:RBW)", "#", "10" },
+            new[] { @"PORT:INP", "#", "-10" },
+            new[] { @"PORT:OUTP", "#", "-50" },
+            new[] { @"PORT:MEAS:TTHR", "#", "-20" },
+            new[] { @"PORT:INBWM", "40MHZ|100MHZ", "40MHZ" },
+            new[] { @"PORT:MEAS:ITYPE", "TRIG|CONT", "CONT" },
+            new[] { @"PORT:INT:UNITS", "CTON", "CTON" },
+            new[] { @"PORT:INT:MODE", "ON|OFF", "OFF" },
             new[] { @"PORT:BAUT", "" },
             new[] { @"EMUL:(PLAY|PAUS|STOP)", "" },
         };
@@ -195,12 +205,18 @@ namespace VR5Emulator
                 if (header.EndsWith("?"))
                 {
                     string key = header.TrimEnd('?');
-                    if (port.Success && (pattern == "PORT:MEAS:ILEV" || pattern == "PORT:MEAS:OLEV"))
-                        key = "PORT:" + port.Groups[1].Value + (pattern == "PORT:MEAS:ILEV" && port.Groups[1].Value[0] == 'A' ? ":INP" : ":OUTP");
+                    bool measure = port.Success && (pattern == "PORT:MEAS:ILEV" || pattern == "PORT:MEAS:OLEV");
+                    if (measure)
+                    {
+                        pattern = pattern == "PORT:MEAS:ILEV" && port.Groups[1].Value[0] == 'A' ? "PORT:INP" : "PORT:OUTP";
+                        key = "PORT:" + port.Groups[1].Value + pattern.Substring(4);
+                    }
                     string stored;
-                    if (Settings.TryGetValue(key, out stored))
-                        return stored;
-                    return Error(-230, "Data corrupt or stale");
+                    if (!Settings.TryGetValue(key, out stored))
+                        stored = Array.Find(Headers, h => h.Length > 2 && Regex.IsMatch(pattern, "^" + h[0] + "$"))?[2];
+                    if (stored == null)
+                        return Error(-113, "Undefined header");
+                    return measure ? double.Parse(stored, NumberStyles.Float, CultureInfo.InvariantCulture).ToString("F3", CultureInfo.InvariantCulture) : stored;
                 }
 
                 foreach (string[] h in Headers)

@@ -244,11 +244,12 @@ namespace DevelopmentLibrary.Tests
             try
             {
                 emu.Execute("PORT:A1:INP -23.5");
+                emu.Execute("CON:LIB 2x1_BI_TDDe");
                 using (var vr5 = new VR5Control(VR5Settings.IP, VR5Settings.Port))
                 {
                     Assert.Equal(-23.5, vr5.MeasInputPower(VR5Controller.Port.A1).MeasPower);
-                    // no input level on A2: the reply has no value line and the reading stays
-                    Assert.Equal(-23.5, vr5.MeasInputPower(VR5Controller.Port.A2).MeasPower);
+                    // no B2 in this setup: the reply has no value line and the reading stays
+                    Assert.Equal(-23.5, vr5.MeasInputPower(VR5Controller.Port.B2).MeasPower);
                     Assert.True(vr5.GetERROR().HasError);
                 }
             }

@@ -56,6 +56,9 @@ namespace DevelopmentLibrary.Tests
                 vr5.AutoSetVR5InputPort(0, VR5ChannelEmulator.VR5PortEnum.PortB1, ref b1);
                 Assert.Equal(new[] { -30.25, -40.5 }, new[] { a1, b1 });
 
+                // WCDMA TxRxPower's Fixed_Noise ramp reads the C/N ratio before anything sets it (issue 31)
+                Assert.Equal(0, vr5.GetVR5CNRatio(0, VR5ChannelEmulator.VR5PortEnum.PortB1));
+                Assert.Empty(emu.Errors);
                 vr5.SetVR5CNRatio(0, VR5ChannelEmulator.VR5PortEnum.PortB1, 12.5);
                 Assert.Equal(12.5, vr5.GetVR5CNRatio(0, VR5ChannelEmulator.VR5PortEnum.PortB1));
 
