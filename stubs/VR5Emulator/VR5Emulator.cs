@@ -213,35 +213,41 @@ namespace VR5Emulator
                     }
                     string stored;
                     if (!Settings.TryGetValue(key, out stored))
-                        stored = Array.Find(Headers, h => h.Length > 2 && Regex.IsMatch(pattern, "^" + h[0] + "$"))?[2];
+                    {
+                        string[] row = Row(pattern);
+                        stored = row != null && row.Length > 2 ? row[2] : null;
+                    }
                     if (stored == null)
                         return Error(-113, "Undefined header");
                     return measure ? double.Parse(stored, NumberStyles.Float, CultureInfo.InvariantCulture).ToString("F3", CultureInfo.InvariantCulture) : stored;
                 }
 
-                foreach (string[] h in Headers)
+                string[] h = Row(pattern);
+                if (h == null)
+                    return Error(-113, "Undefined header");
+                if (h[1] == "")
                 {
-                    if (!Regex.IsMatch(pattern, "^" + h[0] + "$"))
-                        continue;
-                    if (h[1] == "")
-                    {
-                        if (value.Length > 0)
-                            return Error(-108, "Parameter not allowed");
-                        if (pattern.StartsWith("EMUL:"))
-                            PlayState = pattern.Substring(5);
-                        return null;
-                    }
-                    double number;
-                    bool ok = h[1] == "*" ? value.Length > 0
-                        : h[1] == "#" ? double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number)
-                        : Array.IndexOf(h[1].Split('|'), value.ToUpperInvariant()) >= 0;
-                    if (!ok)
-                        return Error(-224, "Illegal parameter value");
-                    Settings[header] = value;
+                    if (value.Length > 0)
+                        return Error(-108, "Parameter not allowed");
+                    if (pattern.StartsWith("EMUL:"))
+                        PlayState = pattern.Substring(5);
                     return null;
                 }
-                return Error(-113, "Undefined header");
+                double number;
+                bool ok = h[1] == "*" ? value.Length > 0
+                    : h[1] == "#" ? double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number)
+                    : Array.IndexOf(h[1].Split('|'), value.ToUpperInvariant()) >= 0;
+                if (!ok)
+                    return Error(-224, "Illegal parameter value");
+                Settings[header] = value;
+                return null;
             }
+        }
+
+        /// <summary>The Headers row whose pattern the header matches, or null.</summary>
+        private static string[] Row(string pattern)
+        {
+            return Array.Find(Headers, h => Regex.IsMatch(pattern, "^" + h[0] + "$"));
         }
 
         private string Error(int code, string message)
