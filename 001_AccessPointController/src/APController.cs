@@ -1018,8 +1018,11 @@ namespace AccessPointController {
 
                 mConnectionDone.WaitOne();
 
+                // Wait for the initial User: prompt before any exchange is replaced.
+                mCmdExchangDone.WaitOne();
+
                 // Login sends the username and then the password, each waiting for the next
-                // prompt: User:, then Password:, then the CLI prompt.
+                // prompt: Password:, then the CLI prompt.
                 Login();
             } catch (Exception ex) {            
                 Debug.WriteException(ex, "APController - Initizliaze");

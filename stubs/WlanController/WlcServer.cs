@@ -1,6 +1,6 @@
 // Stands in for the Cisco wireless LAN controller ("(Cisco Controller) >" CLI) that
 // 001 AccessPointController's APController drives over telnet: a TCP server on 127.0.0.1 that
-// logs in, pages long replies, asks (y/n) for the commands that ask, and answers every show
+// asks User: on connect and logs in, pages long replies, asks (y/n) for the commands that ask, and answers every show
 // command from its own state (radios, rates, MCS, slots, WLANs, the APs and clients it is given).
 using System;
 using System.Collections.Generic;
@@ -123,6 +123,7 @@ namespace WlanController
             var reader = new LineReader(s);
             try
             {
+                Write(s, "User:");
                 string user = reader.ReadLine();
                 if (user == null) return;
                 Write(s, "Password:");
