@@ -42,9 +42,9 @@ namespace AccessPointController {
                 LoadSettings();
                 return _settings._clientMAC;
             }
-            // Setters do not load first. If no getter has run yet, this saves the defaults with
-            // only this field changed, replacing whatever the file held.
+            // Setters load first, so a save keeps whatever else the file held.
             set {
+                LoadSettings();
                 _settings._clientMAC = value;
                 SaveSettings();
             }
@@ -56,6 +56,7 @@ namespace AccessPointController {
                 return _settings._clientIP;
             }
             set {
+                LoadSettings();
                 _settings._clientIP = value;
                 SaveSettings();
             }
@@ -67,6 +68,7 @@ namespace AccessPointController {
                 return _settings.Model;
             }
             set {
+                LoadSettings();
                 _settings.Model = value;
                 SaveSettings();
             }
@@ -78,6 +80,7 @@ namespace AccessPointController {
                 return _settings.Name;
             }
             set {
+                LoadSettings();
                 _settings.Name = value;
                 SaveSettings();
             }
@@ -89,6 +92,7 @@ namespace AccessPointController {
                 return _settings.IP_Address;
             }
             set {
+                LoadSettings();
                 _settings.IP_Address = value;
                 SaveSettings();
             }
@@ -100,6 +104,7 @@ namespace AccessPointController {
                 return _settings.SubnetMask;
             }
             set {
+                LoadSettings();
                 _settings.SubnetMask = value;
                 SaveSettings();
             }
@@ -111,6 +116,7 @@ namespace AccessPointController {
                 return _settings.IP_Port;
             }
             set {
+                LoadSettings();
                 _settings.IP_Port = value;
                 SaveSettings();
             }
@@ -122,6 +128,7 @@ namespace AccessPointController {
                 return _settings.Username;
             }
             set {
+                LoadSettings();
                 _settings.Username = value;
                 SaveSettings();
             }
@@ -133,6 +140,7 @@ namespace AccessPointController {
                 return _settings.Password;
             }
             set {
+                LoadSettings();
                 _settings.Password = value;
                 SaveSettings();
             }
@@ -144,6 +152,7 @@ namespace AccessPointController {
                 return _settings.TxLevel5_0GHz;
             }
             set {
+                LoadSettings();
                 _settings.TxLevel5_0GHz = value;
                 SaveSettings();
             }
@@ -155,6 +164,7 @@ namespace AccessPointController {
                 return _settings.TxLevel2_4GHz;
             }
             set {
+                LoadSettings();
                 _settings.TxLevel2_4GHz = value;
                 SaveSettings();
             }
