@@ -111,7 +111,7 @@ namespace AccessPointController
                 {
                     _channelWidth = ChannelWidthType._20MHz;
                 }
-                else if ((_rfTech != AP_RF_Technology.WiFi_802_11ac) || (_channelWidth == ChannelWidthType._80MHz))
+                else if ((_rfTech != AP_RF_Technology.WiFi_802_11ac) && (_channelWidth == ChannelWidthType._80MHz))
                 {
                     _channelWidth = ChannelWidthType._20MHz;
                 }
