@@ -226,9 +226,8 @@ namespace AccessPointController
                         if (clientInfo.MacAddr == clientMAC)
                         {
                             clientFound = true;
-                            // The detail values are read from static fields on
-                            // ResponseClientDetail. A field missing from the output keeps a value
-                            // left over from an earlier client.
+                            // The detail values are this reply's own. A field missing from the
+                            // output keeps its default.
                             ResponseClientDetail rd = wlanAPCont.GetClientDetail(clientMAC);
                             _macAddress = clientInfo.MacAddr;
                             _protocol = clientInfo.Protocol;

@@ -216,8 +216,8 @@ Service Name       Peer State             Up Time(secs)       Peer IP         Pe
 namespace AccessPointController
 {
 	/// <summary>
-	/// Parses "show client detail" output. Every value is held in a static field and shared across
-	/// instances.
+	/// Parses "show client detail" output. Every value is held in a field of the instance returned
+	/// by Extract.
 	/// </summary>
 	public class ResponseClientDetail
 	{
@@ -238,14 +238,14 @@ namespace AccessPointController
 		private const int TRIM_LENGTH = 50;
 		#region Definitions
 		/// <summary>
-		/// These fields keep their values from earlier calls, because a value is overwritten only
-		/// when its label appears in the new output.
+		/// Each instance holds its own values. A value is set only when its label appears in the
+		/// output.
 		/// </summary>
-		private static float _rssi = 0;
-		private static float _snr = 0;
-        private static string _currentRate = "";
-        private static string _wmmSuport = "";
-        private static string _ipAddress = "";
+		private float _rssi = 0;
+		private float _snr = 0;
+        private string _currentRate = "";
+        private string _wmmSuport = "";
+        private string _ipAddress = "";
 		#endregion
 
 		#region Properties
@@ -336,13 +336,13 @@ namespace AccessPointController
                         {
                             // TrimEnd only strips the unit letters and CR/LF. For "-44 dBm",
                             // trimming leaves "-44 " and Convert parses that as -44.
-                            _rssi = Convert.ToSingle(rssiString.TrimEnd(new char[] { 'd', 'B', 'm', '\r', '\n' }));
+                            rd._rssi = Convert.ToSingle(rssiString.TrimEnd(new char[] { 'd', 'B', 'm', '\r', '\n' }));
                         }
                         else
                         {
                             // -999 is the sentinel for a reading the controller reports as
                             // "Unavailable".
-                            _rssi = -999;
+                            rd._rssi = -999;
                         }
                     }
                     if (responseString.Contains(SNR_STRING))
@@ -353,11 +353,11 @@ namespace AccessPointController
                         {
                             // The SNR unit is "dB", and 'm' in the trim set is simply unused for
                             // it. "62 dB" parses as 62.
-                            _snr = Convert.ToSingle(snrString.TrimEnd(new char[] { 'd', 'B', 'm', '\r', '\n' }));
+                            rd._snr = Convert.ToSingle(snrString.TrimEnd(new char[] { 'd', 'B', 'm', '\r', '\n' }));
                         }
                         else
                         {
-                            _snr = -999;
+                            rd._snr = -999;
                         }
                     }
                     // Both "Current Rate" and later lines that contain it, such as "Average Data
@@ -366,17 +366,17 @@ namespace AccessPointController
                     if (responseString.Contains(CURRENT_RATE))
                     {
                         Debug.WriteDebug("Current Rate string: " + responseString);
-                        _currentRate = ExtractParameter(responseString);
+                        rd._currentRate = ExtractParameter(responseString);
                     }
                     if (responseString.Contains(WMM_SUPPORT))
                     {
                         Debug.WriteDebug("WMM string: " + responseString);
-                        _wmmSuport = ExtractParameter(responseString);
+                        rd._wmmSuport = ExtractParameter(responseString);
                     }
                     if (responseString.Contains(IP_ADDRESS))
                     {
                         Debug.WriteDebug("IP string: " + responseString);
-                        _ipAddress = ExtractParameter(responseString);
+                        rd._ipAddress = ExtractParameter(responseString);
                     }
                 }
             }
@@ -385,7 +385,7 @@ namespace AccessPointController
                 Debug.WriteException(ex, "ResponseClientDetail - Extract()");
                 throw;
             }
-            // The returned instance carries no data of its own. Its properties read the static
+            // The returned instance carries its own data. Its properties read the instance
             // fields set above.
             return rd;
         } // Extract
