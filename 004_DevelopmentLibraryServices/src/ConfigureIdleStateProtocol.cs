@@ -234,9 +234,9 @@ namespace DevelopmentLibraryServices
                                 ConfigureIdleStateProtocol_IsDirty = false;
 
                                 // New logic for configure idle state protocol
-                                AA_IdleStateAttributeEnum[] IdleStateProtocolName = { AA_IdleStateAttributeEnum.AA_IdleState_AccessHashingClassMask, AA_IdleStateAttributeEnum.AA_IdleState_SmallSlotCycleAllowed, AA_IdleStateAttributeEnum.AA_IdleState_SlotCycle1, 
+                                AA_IdleStateAttributeEnum[] IdleStateProtocolName = { AA_IdleStateAttributeEnum.AA_IdleState_SmallSlotCycleAllowed, AA_IdleStateAttributeEnum.AA_IdleState_SlotCycle1, 
 																					AA_IdleStateAttributeEnum.AA_IdleState_SlotCycle2, AA_IdleStateAttributeEnum.AA_IdleState_SlotCycle3, AA_IdleStateAttributeEnum.AA_IdleState_WakeCount1,
-                                                                                    AA_IdleStateAttributeEnum.AA_IdleState_WakeCount2};
+                                                                                    AA_IdleStateAttributeEnum.AA_IdleState_WakeCount2, AA_IdleStateAttributeEnum.AA_IdleState_AccessHashingClassMask};
 
                                 // DLS 5.9.1 This block added for Supporting MultiMode
                                 if (DLSMain.SupportedPlatforms.PLATFORM_8100_QSERIES == eANRef.C2KRef.DLSRef.m_PlatformType)
