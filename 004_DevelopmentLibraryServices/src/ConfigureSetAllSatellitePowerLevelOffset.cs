@@ -73,6 +73,15 @@ namespace DevelopmentLibraryServices
                                 float SatPowerLevelFloat = 0;
                                 double SatelliteOffsetPowerLevel = 0;
                                 GnssHandle = (GPSSimulator)DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_GNSS6700_SIMGEN);
+                                // Every shifted level is checked before any channel is changed.
+                                for (short ChannelNumber = 1; ChannelNumber < 25; ChannelNumber++)
+                                {
+                                    GnssHandle.GetPowerLevelByChannel(SIMGENDRVLib.VehicleType.GPS, ChannelNumber, ref SatPowerLevelFloat, ref IsChannelActive);
+                                    if (IsSatelliteOFF(SatPowerLevelFloat) == false && RangeCheckPowerLevel(SatPowerLevelFloat + m_PowerLevelOffset - 130) == false)
+                                    {
+                                        throw new DLSException("Power should be between -175 and -75");
+                                    }
+                                }
                                 // Covers channels 1 through 24 inclusive.
                                 for (short ChannelNumber = 1; ChannelNumber < 25; ChannelNumber++)
                                 {
@@ -94,9 +103,8 @@ namespace DevelopmentLibraryServices
                                         }
                                         else
                                         {
-                                            // Channels earlier in the loop have already been
-                                            // changed, and the dirty flag stays raised, so a retry
-                                            // applies the offset again to those channels.
+                                            // All channels were range checked above before any
+                                            // change was made.
                                             throw new DLSException("Power should be between -175 and -75");
                                         }
                                     }
