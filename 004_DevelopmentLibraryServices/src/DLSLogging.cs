@@ -297,8 +297,11 @@ namespace DevelopmentLibraryServices
         {
             // Adds NOP, so public callers' arguments always land in the info section and the line
             // never looks like an API call with parameters.
-            String name = GetMethodName(1, false);
-            WriteLine(msgtype, name, NOP, args);
+            lock (m_DLSLogging_Lock)
+            {
+                String name = GetMethodName(1, false);
+                WriteLine(msgtype, name, NOP, args);
+            }
         }
 
         #endregion
