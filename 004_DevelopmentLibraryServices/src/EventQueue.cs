@@ -28,8 +28,8 @@ namespace DevelopmentLibraryServices
          }
       }
       /// <summary>
-      /// The Hashtable itself is not locked; subscribing or unsubscribing while the callback
-      /// enumerates it in Enqueue can throw.
+      /// The Hashtable is locked through its SyncRoot only while subscribers are added or removed
+      /// and while Enqueue or ClearQueueForAllSubscribers enumerates it.
       /// </summary>
       Hashtable m_Queues = new Hashtable();
       protected EventQueue()
@@ -64,12 +64,18 @@ namespace DevelopmentLibraryServices
          }
          QueueData qdata = new QueueData();
          qdata.isEnabled = true;
-         m_Queues.Add(Subscriber, qdata);
+         lock (m_Queues.SyncRoot)
+         {
+            m_Queues.Add(Subscriber, qdata);
+         }
       }
       public virtual void Disable(string Subscriber)
       {
          // Removing a name that is not registered is a no-op.
-         m_Queues.Remove(Subscriber);
+         lock (m_Queues.SyncRoot)
+         {
+            m_Queues.Remove(Subscriber);
+         }
       }
 
       internal bool SubscriberExists(string Subscriber)
@@ -132,11 +138,14 @@ namespace DevelopmentLibraryServices
       {
          // The semaphore is not released if Clear throws, which would leave later callers on that
          // key blocked.
-         foreach (string key in m_Queues.Keys)
+         lock (m_Queues.SyncRoot)
          {
-            ((QueueData)m_Queues[key]).qSem.WaitOne();
-            ((QueueData)m_Queues[key]).queueInstance.Clear();
-            ((QueueData)m_Queues[key]).qSem.Release();
+            foreach (string key in m_Queues.Keys)
+            {
+               ((QueueData)m_Queues[key]).qSem.WaitOne();
+               ((QueueData)m_Queues[key]).queueInstance.Clear();
+               ((QueueData)m_Queues[key]).qSem.Release();
+            }
          }
       }
 
@@ -185,13 +194,16 @@ namespace DevelopmentLibraryServices
       {
          // Skips stopped subscribers, so events that arrive between StopLogging and Disable are
          // not queued.
-         foreach (string key in m_Queues.Keys)
+         lock (m_Queues.SyncRoot)
          {
-            if (((QueueData)m_Queues[key]).isEnabled)
+            foreach (string key in m_Queues.Keys)
             {
-               ((QueueData)m_Queues[key]).qSem.WaitOne();
-               ((QueueData)m_Queues[key]).queueInstance.Enqueue(data);
-               ((QueueData)m_Queues[key]).qSem.Release();
+               if (((QueueData)m_Queues[key]).isEnabled)
+               {
+                  ((QueueData)m_Queues[key]).qSem.WaitOne();
+                  ((QueueData)m_Queues[key]).queueInstance.Enqueue(data);
+                  ((QueueData)m_Queues[key]).qSem.Release();
+               }
             }
          }
       }
