@@ -329,12 +329,12 @@ namespace DevelopmentLibraryServices.Instruments
                                     DLSMain.InstrumentAPITrace("ATSerialControlClient.Response", Response, timeATSendToUE );
                                     if (Response.Contains("OK"))
                                     {
-                                        OKResponseRecd = true;
+                                        bOK = true;
                                         break;
                                     }
                                     else if (Response.Contains("ERROR"))
                                     {
-                                        ErrorResponseRecd = true;
+                                        bError = true;
                                         break;
                                     }
                                 }
