@@ -106,7 +106,7 @@ namespace DevelopmentLibraryServices.Instruments {
         public override void Connect() {
             try {
                 DLSMain.InstrumentAPITrace("ADB CONNECT");
-                if (DLSRef.m_ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
+                if (DLSRef != null && DLSRef.m_ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
                  return;
             }
             catch (Exception ex) {
