@@ -885,9 +885,14 @@ namespace DevelopmentLibraryServices.Instruments
             catch (System.Exception exc)
             {
                 DLSLogging.Trace(new object[] { "There is an exception when we parse the configuration file", exc.ToString() });
-                // On failure the lists may already hold partial entries. The default cell is
-                // appended after them and not put in their place, so list positions can drift from
-                // the cell indices.
+                // On failure any partial entries are discarded, so the lists hold only the default
+                // cell and stay aligned with the cell indices.
+                lstCellEnabled.Clear();
+                lstCellFreqBand.Clear();
+                lstCellFreqNum.Clear();
+                lstCellDLRFNum.Clear();
+                lstCellULRFNum.Clear();
+                lstIsFullCell.Clear();
                 lstCellEnabled.Add(true);
                 lstCellFreqBand.Add("1");
                 lstCellFreqNum.Add(10700);
