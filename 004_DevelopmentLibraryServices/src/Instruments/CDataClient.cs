@@ -291,11 +291,17 @@ namespace DevelopmentLibraryServices.Instruments
         /// </summary>
         ~CDataClient()
         {
-            // The finalizer runs on the finalizer thread and calls Disconnect, which can throw a
-            // DLSException from there when EndDataCall or DestroyDataClient fail.
+            // The finalizer runs on the finalizer thread and calls Disconnect. A DLSException
+            // raised there when EndDataCall or DestroyDataClient fail is caught and not rethrown.
             if ((m_DataClient != null) || (m_DataClientManager != null))
             {
-                Disconnect();
+                try
+                {
+                    Disconnect();
+                }
+                catch (Exception)
+                {
+                }
             }
 
             m_DataClient = null;
@@ -621,7 +627,8 @@ namespace DevelopmentLibraryServices.Instruments
 				// DLSException but the connection is kept and is not rebuilt on the next call.
 				m_IsConnected = true;
 
-                DLSRef.UEUtils.CustomizeDataClient.Commit();
+                if (DLSRef != null)
+                    DLSRef.UEUtils.CustomizeDataClient.Commit();
             }
 
             catch (Exception ex)
