@@ -1712,9 +1712,9 @@ namespace DevelopmentLibraryServices.Instruments
                     GetXMLElementValue(resultData.sXmlstring, "NameNum", xmlPos, out strElementValue1);
                     if (Convert.ToInt32(strElementValue1) != 0)
                     {
-                        // The loop stops at count - 1, so with NameNum 3 only pairs 0 and 1 are
+                        // The loop copies every pair, so with NameNum 3 pairs 0, 1 and 2 are
                         // copied.
-                        for (int j = 0; j < Convert.ToInt32(strElementValue1) - 1; j++)
+                        for (int j = 0; j < Convert.ToInt32(strElementValue1); j++)
                         {
                             GetXMLElementValue(resultData.sXmlstring, "Name", j, out m_NameList[j]);
                             GetXMLElementValue(resultData.sXmlstring, "Value", j, out m_ValueList[j]);
@@ -2261,9 +2261,9 @@ namespace DevelopmentLibraryServices.Instruments
                 string elementValue = null;
                 for (int i = 0; i < elementCount; i++)
                 {
-                    // ToString on an XElement gives its markup, not its text, so Convert.ToInt32
-                    // only succeeds if that text is numeric.
-                    elementValue = elementList.ElementAt(i).ToString();
+                    // The element's text is used, so Convert.ToInt32 only succeeds if that text
+                    // is numeric.
+                    elementValue = elementList.ElementAt(i).Value;
                     elementValueList[i] = Convert.ToInt32(elementValue);
                 }
 
@@ -2379,11 +2379,11 @@ namespace DevelopmentLibraryServices.Instruments
                                 for (int i = 0; i < measReportEventData.NumNeighbor; i++)
                                 {
                                     XElement IntraCellInfoXML = resultfileElementXML.Elements("measResultEUTRA").ElementAt(i);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "physCellId", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "physCellId", 0, out strElementValue);
                                     measReportEventData.PhyCellIds[i] = Convert.ToInt32(strElementValue);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "rsrpResult", i + 1, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "rsrpResult", 0, out strElementValue);
                                     measReportEventData.RSRP[i] = Convert.ToInt32(strElementValue);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "rsrqResult", i + 1, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "rsrqResult", 0, out strElementValue);
                                     measReportEventData.RSRQ[i] = Convert.ToInt32(strElementValue);
                                 }
                             }
@@ -2396,11 +2396,11 @@ namespace DevelopmentLibraryServices.Instruments
                                 for (int i = 0; i < measReportEventData.NumNeighbor; i++)
                                 {
                                     XElement IntraCellInfoXML = resultfileElementXML.Elements("measResultUTRA").ElementAt(i);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "physCellId", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "physCellId", 0, out strElementValue);
                                     measReportEventData.PhyCellIds[i] = Convert.ToInt32(strElementValue);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "utra-RSCP", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "utra-RSCP", 0, out strElementValue);
                                     measReportEventData.UMTS_RSCP[i] = Convert.ToInt32(strElementValue);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "utra-EcN0", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "utra-EcN0", 0, out strElementValue);
                                     measReportEventData.UMTS_EcN0[i] = Convert.ToInt32(strElementValue);
                                 }
                             }
@@ -2417,17 +2417,17 @@ namespace DevelopmentLibraryServices.Instruments
                             measReportEventData.NumNeighbor = resultfileElementXML.Elements("MeasResultCDMA2000").Count();
                             if (measReportEventData.NumNeighbor > 0)
                             {
-                                GetXMLElementValue(resultfileElementXML.Elements("MeasResultCDMA2000").ToString(), "preRegistrationStatusHRPD", 0, out strElementValue);
+                                GetXMLElementValue(resultfileElementXML.Parent.ToString(), "preRegistrationStatusHRPD", 0, out strElementValue);
                                 measReportEventData.CDMA_PreRegHRPD = Convert.ToBoolean(strElementValue);
 
                                 for (int i = 0; i < measReportEventData.NumNeighbor; i++)
                                 {
                                     XElement IntraCellInfoXML = resultfileElementXML.Elements("MeasResultCDMA2000").ElementAt(i);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "physCellId", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "physCellId", 0, out strElementValue);
                                     measReportEventData.PhyCellIds[i] = Convert.ToInt32(strElementValue);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "pilotPnPhase", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "pilotPnPhase", 0, out strElementValue);
                                     measReportEventData.CDMA_PilotPnPhase[i] = Convert.ToInt32(strElementValue);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "pilotStrength", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "pilotStrength", 0, out strElementValue);
                                     measReportEventData.CDMA_PilotStrength[i] = Convert.ToInt32(strElementValue);
                                 }
                             }
@@ -2447,15 +2447,15 @@ namespace DevelopmentLibraryServices.Instruments
                                 for (int i = 0; i < measReportEventData.NumNeighbor; i++)
                                 {
                                     XElement IntraCellInfoXML = resultfileElementXML.Elements("measResultGERAN").ElementAt(i);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "arfcn", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "arfcn", 0, out strElementValue);
                                     measReportEventData.GSM_Arfcn[i] = Convert.ToInt32(strElementValue);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "bandIndicator", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "bandIndicator", 0, out strElementValue);
                                     measReportEventData.GSM_BandIndicator[i] = strElementValue;
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "networkColourCode", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "networkColourCode", 0, out strElementValue);
                                     measReportEventData.GSM_NetworkColourCode[i] = Convert.ToInt32(strElementValue);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "baseStationColourCode", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "baseStationColourCode", 0, out strElementValue);
                                     measReportEventData.GSM_BaseStationColourCode[i] = Convert.ToInt32(strElementValue);
-                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "rssi", i, out strElementValue);
+                                    GetXMLElementValue(IntraCellInfoXML.ToString(), "rssi", 0, out strElementValue);
                                     measReportEventData.GSM_RSSI[i] = Convert.ToInt32(strElementValue);
                                 }
                             }
