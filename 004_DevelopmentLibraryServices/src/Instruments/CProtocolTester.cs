@@ -1413,15 +1413,15 @@ namespace DevelopmentLibraryServices.Instruments
                 }
 
                 // Channels 1–2 use the first E2010 and channels 3–4 use the second. The RF object
-                // is created only when it is null, so the unit picked on the first call is reused
-                // for every later channel.
+                // is created on each call for the unit that serves the channel.
+                if (iRF != null) iRF.Dispose();
                 if (channel_index > MAX_NUM_ENB_PER_E2010)
                 {
-                    if (iRF == null) iRF = new RF(E2010B_IPADDR);
+                    iRF = new RF(E2010B_IPADDR);
                 }
                 else
                 {
-                    if (iRF == null) iRF = new RF(E2010A_IPADDR);
+                    iRF = new RF(E2010A_IPADDR);
                 }
 
                 Connector Tx1Connector, Tx2Connector, RxConnector;
@@ -2396,7 +2396,7 @@ namespace DevelopmentLibraryServices.Instruments
                         if (this.m_MessageQ.Count() == MAX_MSGQ_SIZE)
                         {
                             this.m_MessageQ.RemoveAt(0);
-                            if (this.m_CurrentPosition != 0)
+                            if (this.m_CurrentPosition > 0)
                                 this.m_CurrentPosition--;
                         }
                         this.m_MessageQ.Add(Message);
