@@ -315,17 +315,16 @@ namespace DevelopmentLibraryServices.Instruments
 
         ~CUEScriptInterface()
         {
-            // The proxy field is static, so this clears it for every instance, including ones
-            // still in use.
+            // Clears this instance's proxy.
             m_ScriptCommandControl = null;
         }
 
 
         /// <summary>
-        /// Shared by all instances; the first address and port used to create it stay in effect
+        /// Held per instance; the address and port used to create it stay in effect
         /// until Disconnect clears it.
         /// </summary>
-        private static IMiroriaScriptCommandControlInterface m_ScriptCommandControl = null;
+        private IMiroriaScriptCommandControlInterface m_ScriptCommandControl = null;
 
         private IMiroriaScriptCommandControlInterface GetScriptCommandService(string serviceIPAddress, int servicePort)
         {
