@@ -723,14 +723,14 @@ namespace DevelopmentLibraryServices.Instruments
                     string imsi = match.Value.Remove(0, 9);
                     to_imsi = imsi.Trim(new char[] { '@' });
                 }
-                regular = new Regex("t: <sip:.*@");
+                regular = new Regex("^t: <sip:.*@", RegexOptions.Multiline);
                 match = regular.Match(_sipMessage_);
                 if (match.Success)
                 {
                     string imsi = match.Value.Remove(0, 8);
                     to_imsi = imsi.Trim(new char[] { '@' });
                 }
-                if (_sipMessage_.Contains("t: \"Anonymous\"") || _sipMessage_.Contains("To: \"Anonymous\""))
+                if (Regex.IsMatch(_sipMessage_, "^t: \"Anonymous\"", RegexOptions.Multiline) || _sipMessage_.Contains("To: \"Anonymous\""))
                 {
                     to_imsi = "anonymous";
                 }
