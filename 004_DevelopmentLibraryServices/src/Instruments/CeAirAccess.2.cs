@@ -262,7 +262,7 @@ namespace DevelopmentLibraryServices.Instruments
                         // data left over from the previous one.
                         this.m_eAAObj.MessageQ.Clear();
                         this.m_eAAObj.ResultsQ.Clear();
-                        for (int i = 1; i < this.m_eAAObj.CoreNetwork.PGW[0].PDN.Count; i++)
+                        for (int i = this.m_eAAObj.CoreNetwork.PGW[0].PDN.Count; i > 1; i--)
                             this.m_eAAObj.CoreNetwork.PGW[0].RemovePDN();
                     }
                 }
