@@ -468,12 +468,24 @@ namespace DevelopmentLibraryServices.Instruments
                         DLSMain.InstrumentAPITrace("E_BUSY_Exception detected from eAirAccess, Sleeping for 2 minutes ... please wait");
                         // The loop runs 480 times at 250 ms each, which gives a 120 second wait.
                         // DoEvents keeps the Windows Forms message loop running so the UI does not
-                        // freeze. After the wait the method returns without retrying, so the
-                        // caller gets no exception and no connection from this call.
+                        // freeze. After the wait the same call is made once more, and any failure
+                        // of that second attempt is wrapped in a DLSException.
                         for (int i = 0; i < 480; i++)
                         {
                             System.Windows.Forms.Application.DoEvents();
                             System.Threading.Thread.Sleep(250);
+                        }
+                        try
+                        {
+                            if (!String.IsNullOrEmpty(TCFPath))
+                                m_eAAObj.InitializeWithTestConfigurationFile(TCFPath);
+                            else
+                                m_eAAObj.Connect();
+                            WaitUntileAAConnects();
+                        }
+                        catch (System.Exception retryEx)
+                        {
+                            throw new DLSException(retryEx);
                         }
                     }
                     else
