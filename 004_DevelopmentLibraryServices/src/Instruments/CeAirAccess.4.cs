@@ -578,8 +578,8 @@ namespace DevelopmentLibraryServices.Instruments
             {
                 maxIter = 0;
             }
-            // The loop sleeps only when no entry is found. When entries exist but none passed, the
-            // next try follows at once.
+            // The loop sleeps between tries whether or not an entry is found, as long as a
+            // positive timeout is given.
             for (int i = 0; i < maxIter; i++)
             {
                 DLSMain.InstrumentAPITrace("eAA.ResultsQ.FindFirst", resultEnum.ToString());
@@ -597,6 +597,10 @@ namespace DevelopmentLibraryServices.Instruments
                         m_eAAObj.ResultsQ.GetTestResult(resultEnum, ref timeStamp, ref description, ref passed);
                         if (passed) 
                             return;
+                    }
+                    if (timeout > 0)
+                    {
+                        Thread.Sleep(500);
                     }
                 }
                 else
@@ -657,6 +661,10 @@ namespace DevelopmentLibraryServices.Instruments
                     m_eAAObj.ResultsQ.GetTestResult(resultEnum, ref timeStamp, ref description, ref passed);
                     if (passed)
                         return;
+                    if (timeout > 0)
+                    {
+                        Thread.Sleep(500);
+                    }
                 }
                 else
                 {
