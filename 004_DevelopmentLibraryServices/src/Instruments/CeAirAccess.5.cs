@@ -459,7 +459,7 @@ namespace DevelopmentLibraryServices.Instruments
             }
             catch (Exception ex)
             {
-                DLSMain.InstrumentAPITrace("Result Queue empty, could not get GetSIPMessageDetails");
+                throw new DLSException(ex);
             }
         }
 
@@ -501,7 +501,7 @@ namespace DevelopmentLibraryServices.Instruments
             }
             catch (Exception ex)
             {
-                DLSMain.InstrumentAPITrace("Result Queue empty, could not get GetSIPMessageDetails");
+                throw new DLSException(ex);
             }
         }
 
@@ -529,7 +529,7 @@ namespace DevelopmentLibraryServices.Instruments
             }
             catch (Exception ex)
             {
-                DLSMain.InstrumentAPITrace("Result Queue empty, could not get GetSIPMessageDetails");
+                throw new DLSException(ex);
             }
         }
 
@@ -563,7 +563,7 @@ namespace DevelopmentLibraryServices.Instruments
             }
             catch (Exception ex)
             {
-                DLSMain.InstrumentAPITrace("Result Queue empty, could not get GetSIPMessageDetails");
+                throw new DLSException(ex);
             }
         }
 
@@ -604,7 +604,7 @@ namespace DevelopmentLibraryServices.Instruments
             }
             catch (Exception ex)
             {
-                DLSMain.InstrumentAPITrace("Result Queue empty, could not get GetSIPMessageDetails");
+                throw new DLSException(ex);
             }
         }
 
@@ -645,7 +645,7 @@ namespace DevelopmentLibraryServices.Instruments
             }
             catch (Exception ex)
             {
-                DLSMain.InstrumentAPITrace("Result Queue empty, could not get GetSIPMessageDetails");
+                throw new DLSException(ex);
             }
         }
 
