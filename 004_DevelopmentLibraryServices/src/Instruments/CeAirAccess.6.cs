@@ -819,10 +819,13 @@ namespace DevelopmentLibraryServices.Instruments
             try
             {
                 DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetEPSDedicatedBearerActivateDetail");
-                // This overload reads the default-bearer detail call, not the dedicated one, even
-                // though it traces GetEPSDedicatedBearerActivateDetail. The four-argument overload
-                // below is the one that calls GetEPSDedicatedBearerActivateDetail.
-                m_eAAObj.ResultsQ.GetEPSDefaultBearerActivateDetail(out DedicatedBearerID, out UplinkTEID, out DownlinkTEID);
+                // This overload calls GetEPSDedicatedBearerActivateDetail and does not return the
+                // linked bearer ID. The four-argument overload below also returns that ID.
+                string LinkedDedicatedBearerID;
+                m_eAAObj.ResultsQ.GetEPSDedicatedBearerActivateDetail(out DedicatedBearerID,
+                                                                      out LinkedDedicatedBearerID,
+                                                                      out UplinkTEID,
+                                                                      out DownlinkTEID);
 
             }
             catch (Exception exception)
