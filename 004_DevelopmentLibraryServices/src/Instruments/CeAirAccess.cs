@@ -536,6 +536,7 @@ namespace DevelopmentLibraryServices.Instruments {
         }
 
         // Enable for AMS Comms
+        m_eAAObj.OnSIPMessageAvailable -= new eAirAccessInterfaces.SIPMessageAvailableEventHandler(HandleSIPMessageAvailable);
         m_eAAObj.OnSIPMessageAvailable += new eAirAccessInterfaces.SIPMessageAvailableEventHandler(HandleSIPMessageAvailable);
 
         // If this is a simgen 3eNB or 4eNB, and E2010 status, indicate reset not required for next try
