@@ -382,7 +382,9 @@ namespace DevelopmentLibraryServices.Instruments
                 // until StartLogging supplies the result types.
                 ResultQueue newResultQueue = new ResultQueue();
                 newResultQueue.isEnabled = true;
+                qSem.WaitOne();
                 m_Queues.Add(Subscriber, newResultQueue);
+                qSem.Release();
             }
         }
 
@@ -395,7 +397,9 @@ namespace DevelopmentLibraryServices.Instruments
             if (SubscriberExists(Subscriber))
             {
                 DLSMain.InstrumentAPITrace("CommonResultQueue (Disable): Disable Subscriber: " + Subscriber);
+                qSem.WaitOne();
                 m_Queues.Remove(Subscriber);
+                qSem.Release();
             }
             else
             {
@@ -490,11 +494,13 @@ namespace DevelopmentLibraryServices.Instruments
         {
             ResultQueueData returnData = null;
             // Removes the front entry. iCurrentPosition is left as it is.
+            qSem.WaitOne();
             if (Count(Subscriber) > 0)
             {
                 returnData = ((ResultQueue)m_Queues[Subscriber]).queueInstance.ElementAt(0);
                 ((ResultQueue)m_Queues[Subscriber]).queueInstance.RemoveAt(0);
             }
+            qSem.Release();
             return returnData;
         }
 
@@ -525,6 +531,7 @@ namespace DevelopmentLibraryServices.Instruments
         {
             // Every subscriber gets the same ResultQueueData instance, not a copy. A result lands
             // only in queues that are enabled and have its type configured.
+            qSem.WaitOne();
             foreach (string subscriber in m_Queues.Keys)
             {
                 if (!SubscriberExistAndEnable(subscriber))
@@ -549,6 +556,7 @@ namespace DevelopmentLibraryServices.Instruments
                 {
                     DLSMain.InstrumentAPITrace("CommonResultQueue (Enqueue): Clear half number of data");
                     ((ResultQueue)m_Queues[subscriber]).queueInstance.RemoveRange(0, MAX_QUEUE_SIZE / 2);
+                    ((ResultQueue)m_Queues[subscriber]).iCurrentPosition = Math.Max(-1, ((ResultQueue)m_Queues[subscriber]).iCurrentPosition - MAX_QUEUE_SIZE / 2);
                 }
 
                 ((ResultQueue)m_Queues[subscriber]).queueInstance.Add(inputdata);
@@ -562,6 +570,7 @@ namespace DevelopmentLibraryServices.Instruments
                 }
 
             }
+            qSem.Release();
         }
 
         internal void CopyToArray(string Subscriber, out object[] dataArray)
@@ -604,7 +613,12 @@ namespace DevelopmentLibraryServices.Instruments
                 DLSMain.InstrumentAPITrace("CommonResultQueue (SetCurrentPostionInResultQ): ResultQ is empty ");
                 return false;
             }
-            // iCurrentPosition is cast straight to uint, whatever value it holds.
+            if (((ResultQueue)m_Queues[Subscriber]).iCurrentPosition < 0)
+            {
+                DLSMain.InstrumentAPITrace("CommonResultQueue (GetCurrentPostionInResultQ): Position is not set ");
+                return false;
+            }
+            // iCurrentPosition is cast to uint once it is known to be set.
             PosInQueue = (uint)((ResultQueue)m_Queues[Subscriber]).iCurrentPosition;
 
             return true;
@@ -927,6 +941,11 @@ namespace DevelopmentLibraryServices.Instruments
                 return false;
             }
             
+            if (curPos < 0 || curPos >= ((ResultQueue)m_Queues[Subscriber]).queueInstance.Count)
+            {
+                DLSMain.InstrumentAPITrace( "CommonResultQueue (GetTestResult): Error. Current position is out of range");
+                return false;
+            }
             // Reads the entry at the current position without moving it. The position comes from
             // SetCurrentPositionInResultQ or one of the Find methods.
             outputData = ((ResultQueue)m_Queues[Subscriber]).queueInstance.ElementAt(curPos);
