@@ -540,10 +540,16 @@ namespace DevelopmentLibraryServices.Instruments
                                 m_CESuiteObj.get_Unit(UnitNo).get_Channel(1).get_Path(0).IsEnabled = true;
 
                                 // Clears cached levels, offsets, carrier frequencies and
-                                // bandwidths, and sets m_NumberOfUnits back to 1. After this,
+                                // bandwidths, keeping the unit count and IP addresses. After this,
                                 // SetChannelConfiguration has no cached frequency or bandwidth to
                                 // replay.
+                                var savedNumberOfUnits = m_NumberOfUnits;
+                                var savedIPAddress = m_IPAddress;
+                                var savedIPAddress2 = m_IPAddress_2;
                                 InitializeVars();
+                                m_NumberOfUnits = savedNumberOfUnits;
+                                m_IPAddress = savedIPAddress;
+                                m_IPAddress_2 = savedIPAddress2;
                             }
                             else
                             {
@@ -759,12 +765,12 @@ namespace DevelopmentLibraryServices.Instruments
             {
                 // Autoset runs only once per flag entry. Connect, Disconnect and EnsureIdle clear
                 // the flags, so the next call after one of them runs it again. The flag array is
-                // indexed by iChannel here, not by UnitNo * 2 + iChannel.
-                if (m_AutosetPerformedAlready[iChannel] == false)
+                // indexed by UnitNo * 2 + iChannel.
+                if (m_AutosetPerformedAlready[UnitNo * 2 + iChannel] == false)
                 {
                     DLSLogging.InstrumentTrace("SR5500Suite.get_Unit(" + UnitNo.ToString() + ").get_Channel(" + iChannel.ToString() + ").AutoSet", UnitNo);
                     m_CESuiteObj.get_Unit(UnitNo).get_Channel(iChannel).AutoSet();
-                    m_AutosetPerformedAlready[iChannel] = true;
+                    m_AutosetPerformedAlready[UnitNo * 2 + iChannel] = true;
                 }
                 else
                 {
@@ -1277,14 +1283,15 @@ namespace DevelopmentLibraryServices.Instruments
                     // channel 0 is index 2.
                     m_DLPathLosses[UnitNo * 2 + iChannel] = cableloss;
                     // The limit is on the magnitude of cable loss plus power offset. Any sum
-                    // beyond ±20 is written as +20, whatever its sign. For example, 15 + 8 = 23
-                    // gives 20, and -25 + 0 = -25 also gives +20. A sum of 12 + 3 = 15 is written
+                    // beyond ±20 is written as ±20, keeping its sign. For example, 15 + 8 = 23
+                    // gives 20, and -25 + 0 = -25 gives -20. A sum of 12 + 3 = 15 is written
                     // as 15.
                     if (Math.Abs(m_DLPathLosses[UnitNo * 2 + iChannel] + m_ChannelPowerOffsets[UnitNo * 2 + iChannel]) > 20.0)
                     {
-                        DLSLogging.Trace(new object[] { "5500 Channel offset loss exceeds -20 dB so coercing value to -20 dB" });
-                        DLSLogging.InstrumentTrace("set::SR5500Suite.get_Unit(UnitNo).Channel.OutputLevelOffset", UnitNo, iChannel, 20);
-                        m_CESuiteObj.get_Unit(UnitNo).get_Channel(iChannel).OutputLevelOffset = 20.0;
+                        double clampedOffset = (m_DLPathLosses[UnitNo * 2 + iChannel] + m_ChannelPowerOffsets[UnitNo * 2 + iChannel]) > 0.0 ? 20.0 : -20.0;
+                        DLSLogging.Trace(new object[] { "5500 Channel offset loss exceeds 20 dB in magnitude so coercing value to " + clampedOffset.ToString() + " dB" });
+                        DLSLogging.InstrumentTrace("set::SR5500Suite.get_Unit(UnitNo).Channel.OutputLevelOffset", UnitNo, iChannel, clampedOffset);
+                        m_CESuiteObj.get_Unit(UnitNo).get_Channel(iChannel).OutputLevelOffset = clampedOffset;
                     }
                     else
                     {
@@ -1462,6 +1469,7 @@ namespace DevelopmentLibraryServices.Instruments
                 try
                 {
                     m_strAutoSetStatus = "";
+                    m_dAutoSetStatus = 0;
                     m_bAddAutoSetEvent = true;
                     // Progress events update m_strAutoSetStatus and m_dAutoSetStatus.
                     // BeginAutoSetStatus and DoWaitForBeginAutoSetComplete read these.
