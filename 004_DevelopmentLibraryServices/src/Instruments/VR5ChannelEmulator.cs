@@ -326,9 +326,16 @@ namespace DevelopmentLibraryServices.Instruments
                 {
                     DLSLogging.Trace("Disable DEE...");
                     // One line disables DEE, stops emulation, clears the status queue and turns
-                    // TCP echo off. If the link is not open, the write throws and the catch sets
-                    // the reset flag.
-                    SendCommand("SYSTem:DEE:STATe OFF;SYSTem:EMULation:STOP;*CLS;SYSTem:RPI:TCPEcho False");
+                    // TCP echo off. If the link is not open, the write throws and the reset flag
+                    // is set so the reconnect below runs.
+                    try
+                    {
+                        SendCommand("SYSTem:DEE:STATe OFF;SYSTem:EMULation:STOP;*CLS;SYSTem:RPI:TCPEcho False");
+                    }
+                    catch (Exception)
+                    {
+                        m_ResetInEnsureIdle = true;
+                    }
 
                     for (int i = 0; i < m_AutosetStatus.Length; i++)
                     {
@@ -344,10 +351,18 @@ namespace DevelopmentLibraryServices.Instruments
                 {
                     DLSLogging.Trace("Resetting VR5 , proceeding to disconnect + reconnect");
 
-                    // Cleared before Disconnect and Connect, so a failure in either sets it again
-                    // through the catch, while success leaves it false.
+                    // Cleared before Disconnect and Connect. A failing Disconnect on a dead link
+                    // is ignored, a failing Connect sets it again through the catch, while
+                    // success leaves it false.
                     m_ResetInEnsureIdle = false; //clear the reset flag.
-                    Disconnect();
+                    try
+                    {
+                        Disconnect();
+                    }
+                    catch (Exception)
+                    {
+                        m_ResetInEnsureIdle = false;
+                    }
                     Connect();
                 }
                 else
@@ -608,7 +623,7 @@ namespace DevelopmentLibraryServices.Instruments
         /// Sets VR5 Connection setup by sending the VR5ConnectionSetup and waiting for it to be applied
         public void SetVR5ConnectionSetup(int UnitNo, VR5ConnectionSetupEnum VR5ConnectionSetup,BasePlatform.NetworkConfigurationEnum NetworkConfiguration = BasePlatform.NetworkConfigurationEnum.NetworkConfig_2eNB)
         {
-            SetVR5ConnectionSetup(UnitNo, VR5ConnectionSetup, 20000, 60000,NetworkConfiguration);
+            SetVR5ConnectionSetup(UnitNo, VR5ConnectionSetup, 20, 60,NetworkConfiguration);
         }
         public void SetVR5ConnectionSetup(int UnitNo, VR5ConnectionSetupEnum VR5ConnectionSetup, int TimeByConn, int TimeForConn, BasePlatform.NetworkConfigurationEnum NetworkConfiguration = BasePlatform.NetworkConfigurationEnum.NetworkConfig_2eNB)
         {            
