@@ -235,13 +235,15 @@ namespace DevelopmentLibraryServices.Platforms
                 DLSReference.SelectedPlatform = m_BSeriesObject;
 
                 // If the B series fails, the Q series is never attempted. The original exception
-                // is dropped, and DLSReference is left on the B-series settings.
+                // is dropped, and DLSReference is restored to the combined settings.
                 m_BSeriesObject.Connect();
 
             }
 
             catch (Exception Excep)
             {
+                DLSReference.m_PlatformType = DevelopmentLibraryServices.DLSMain.SupportedPlatforms.PLATFORM_8100_COMBINED;
+                DLSReference.SelectedPlatform = PlatformRef;
                 throw new DLSException("C8100_BSeries Platform Connect Error");
 
             }
@@ -264,12 +266,14 @@ namespace DevelopmentLibraryServices.Platforms
             catch (Exception Excep)
             {
 
+                DLSReference.m_PlatformType = DevelopmentLibraryServices.DLSMain.SupportedPlatforms.PLATFORM_8100_COMBINED;
+                DLSReference.SelectedPlatform = PlatformRef;
                 throw new DLSException("C8100_QSeries Platform Connect Error");
 
             }
 
-            // The combined type and the saved platform are restored only when both series
-            // connected without throwing.
+            // The combined type and the saved platform are restored here after both series
+            // connected; the catch blocks restore them when either series throws.
             DLSReference.m_PlatformType = DevelopmentLibraryServices.DLSMain.SupportedPlatforms.PLATFORM_8100_COMBINED;
             DLSReference.SelectedPlatform = PlatformRef;
 
@@ -356,6 +360,8 @@ namespace DevelopmentLibraryServices.Platforms
             catch (Exception Excep)
             {
 
+                DLSReference.m_PlatformType = DevelopmentLibraryServices.DLSMain.SupportedPlatforms.PLATFORM_8100_COMBINED;
+                DLSReference.SelectedPlatform = PlatformRef;
                 throw new DLSException("C8100_QSeries Platform DisConnect Error : " + Excep.ToString() );
 
             }
@@ -374,11 +380,13 @@ namespace DevelopmentLibraryServices.Platforms
 
             catch (Exception Excep)
             {
+                DLSReference.m_PlatformType = DevelopmentLibraryServices.DLSMain.SupportedPlatforms.PLATFORM_8100_COMBINED;
+                DLSReference.SelectedPlatform = PlatformRef;
                 throw new DLSException("C8100_BSeries Platform DisConnect Error : " + Excep.ToString());
 
             }
 
-             // As in Connect, the combined state is restored only when both disconnects succeeded.
+             // As in Connect, the combined state is restored here and in the catch blocks.
              DLSReference.m_PlatformType = DevelopmentLibraryServices.DLSMain.SupportedPlatforms.PLATFORM_8100_COMBINED;
              DLSReference.SelectedPlatform = PlatformRef;
         }
