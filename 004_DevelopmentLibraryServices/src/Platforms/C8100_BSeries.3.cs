@@ -91,6 +91,7 @@ namespace DevelopmentLibraryServices.Platforms
                 case NetworkConfigurationEnum.NetworkConfig_2eNB:
                 case NetworkConfigurationEnum.NetworkConfig_3eNB:
                 case NetworkConfigurationEnum.NetworkConfig_4eNB:
+                case NetworkConfigurationEnum.NetworkConfig_2eNB_1BSC_1eAN:
                     wcdmaCellCount = 0;
                     break;
                 case NetworkConfigurationEnum.NetworkConfig_1eNB_2BSC_1UTRAN:
@@ -149,6 +150,7 @@ namespace DevelopmentLibraryServices.Platforms
                 case NetworkConfigurationEnum.NetworkConfig_2eNB:
                 case NetworkConfigurationEnum.NetworkConfig_3eNB:
                 case NetworkConfigurationEnum.NetworkConfig_4eNB:
+                case NetworkConfigurationEnum.NetworkConfig_2eNB_1BSC_1eAN:
                     wcdmaFullCellCount = 0;
                     break;
                 case NetworkConfigurationEnum.NetworkConfig_1eNB_2BSC_1UTRAN:
