@@ -243,7 +243,9 @@ namespace DevelopmentLibraryServices.Platforms
                 {
                     if (IncludeNominal)
                         IsCalDataAvailable = true;
-                    else if (m_CalStepsNominal != null)
+                    else if (m_CalStepsNominal == null)
+                        IsCalDataAvailable = true;
+                    else
                     {
                         System.Collections.ArrayList NominalStepData = (System.Collections.ArrayList)m_CalStepsNominal[CalStepID];
                         if (NominalStepData == null || NominalStepData.Count == 0)
