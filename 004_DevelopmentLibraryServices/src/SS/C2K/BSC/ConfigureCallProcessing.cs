@@ -603,7 +603,6 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                         else
                         {
                             DLSMain.InstrumentAPITrace("ConfigureCallProcessing: UseCostomizeCallProcessing");
-                            this.m_CDMAMessageType = CDMAMessageEnum.CDMAMessage_AlertWithInformation;
 
                             // Each array holds a single element, so one call carries exactly one
                             // event, response and message. The arrays go by ref because the
@@ -661,7 +660,7 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                                 {
                                     if (f.NameOfField != "")
                                     {
-                                        if (f.IndexOfFeild != 0)
+                                        if (f.IndexOfFeild == 0)
                                         {
                                             CdmaMsg[0].SetField(f.NumberOfField, f.NameOfField);
                                         }
@@ -726,7 +725,6 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
             else
             {
                 DLSMain.InstrumentAPITrace("ConfigureCallProcessing: UseCostomizeCallProcessing");
-                this.m_CDMAMessageType = CDMAMessageEnum.CDMAMessage_AlertWithInformation;
 
                 AACPevent = new Miroria.AirAccessLib30.AACallProcessingEventEnum[1];
                 AACustomRspEvent = new Miroria.AirAccessLib30.AACustomResponseEnum[1];
@@ -771,7 +769,7 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                     {
                         if (f.NameOfField != "")
                         {
-                            if (f.IndexOfFeild != 0)
+                            if (f.IndexOfFeild == 0)
                             {
                                 CdmaMsg[0].SetField(f.NumberOfField, f.NameOfField);
                             }
