@@ -53,12 +53,12 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
         public enum SCHMuxOptionEnum    //LHS Name = pInstrument->Params()->ccMuxOption_0x3
         {
             /// <summary>
-            /// Numeric values are the decimal form of the hex in each name, except 0x909 which is
-            /// stored as 2013 while 0x909 is 2313; the value is cast straight to the library enum,
+            /// Numeric values are the decimal form of the hex in each name; the value is cast
+            /// straight to the library enum,
             /// so the number, not the name, reaches the instrument.
             /// </summary>
             MuxOption_0x3 = 3,							// RS 1,2 (9.6, 14.4 kbps), Mux PDU #0
-            MuxOption_0x909 = 2013,						// RS 1,2 (9.6, 14.4 kbps), Mux PDU #0, LLAC (no SCR), no FCS
+            MuxOption_0x909 = 2313,						// RS 1,2 (9.6, 14.4 kbps), Mux PDU #0, LLAC (no SCR), no FCS
             MuxOption_0x809 = 2057,						// RS 1,2 (9.6, 14.4 kbps), Mux PDU #0, LLAC (50%  SCR)
             MuxOption_0x811 = 2065,						// RS 1,2 (9.6, 14.4 kbps), Mux PDU #0, LLAC (60%  SCR)
             MuxOption_0x821 = 2081,						// RS 1,2 (9.6, 14.4 kbps), Mux PDU #0, LLAC (90%  SCR)
