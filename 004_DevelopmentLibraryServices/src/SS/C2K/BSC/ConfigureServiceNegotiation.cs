@@ -172,8 +172,8 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
             m_EnableServiceConfig = false;
             m_SvcConfig = ServiceConfigEnum.ServiceConfig_Primary;
             m_SvcOption = ServiceOptionEnum.ServiceOption_3;
-            // The flag is raised after the defaults are set, so the first enabled Commit sends the
-            // whole set.
+            // The flag is raised after the defaults are set, so the first Commit sends the whole
+            // set.
             SetDirtyBits(true);
         }
 
@@ -212,9 +212,9 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                     throw new Exception("Could not get valid Instrument Handle ");
 
 
-                // While Enable is false nothing is sent and the flag stays set, so enabling later
-                // sends every value changed in the meantime.
-                if (m_CfgServiceOptions_IsDirty && m_EnableServiceConfig)
+                // The whole set, including the Enable value, is sent whenever the flag is set, so
+                // disabling after an enabled Commit reaches the instrument too.
+                if (m_CfgServiceOptions_IsDirty)
                 {
                     m_CfgServiceOptions_IsDirty = false;
                     // The FCH frame size is always 20. No property changes it.
@@ -279,8 +279,8 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
         /// <returns></returns>
         public DLSResultEnum Commit(ServiceConfigEnum ServiceConfiguration, bool EnableServiceConfiguration, ServiceOptionEnum ServiceOption, int FFCHRadioConfiguration, int RFCHRadioConfiguration)
         {
-            // Every setter raises the shared dirty flag, so Commit sends all five values whenever
-            // the Enable argument is true.
+            // Every setter raises the shared dirty flag, so Commit sends all five values on every
+            // call.
             ServiceConfigurationType = ServiceConfiguration;
             ServiceOptionType = ServiceOption;
             Enable = EnableServiceConfiguration;
