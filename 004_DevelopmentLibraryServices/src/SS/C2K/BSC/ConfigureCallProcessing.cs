@@ -620,6 +620,8 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                             CdmaMsg[0] = ((Miroria.AirAccessLib30.AirAccessAPI)inObj).CreateCDMAMessage((Miroria.AirAccessLib30.AACDMAMessageEnum)this.m_CDMAMessageType,
                             (Miroria.AirAccessLib30._AAProtocolEnum)this.m_ProtocolType,
                             (Miroria.AirAccessLib30._AALogicalChannelEnum)this.m_LogicalChannelType);
+                            // The message is new, so every array is applied to it.
+                            this.m_RecordTypes_IsDirty = this.m_Records_IsDirty = this.m_Fields_IsDirty = true;
 
                             // Record types are applied first, then record counts, then fields, all
                             // on the same message. Keep this order in both branches.
@@ -738,6 +740,7 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                 CdmaMsg[0] = eAirAccessObj.CDMA.CreateCDMAMessage((Miroria.AirAccessLib30.AACDMAMessageEnum)this.m_CDMAMessageType,
                 (Miroria.AirAccessLib30._AAProtocolEnum)this.m_ProtocolType,
                 (Miroria.AirAccessLib30._AALogicalChannelEnum)this.m_LogicalChannelType);
+                this.m_RecordTypes_IsDirty = this.m_Records_IsDirty = this.m_Fields_IsDirty = true;
 
                 // Same apply order and empty-name skipping as in Commit, and dirty flags are
                 // cleared only after each loop finishes.

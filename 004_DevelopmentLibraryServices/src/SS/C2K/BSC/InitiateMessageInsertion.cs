@@ -111,10 +111,8 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
             m_RecordTypes_IsDirty = DirtyBitState;
         }
         /// <summary>
-        /// Builds a new message on every call, but applies only the arrays assigned since the last
-        /// successful pass over them. On a second Invoke with nothing reassigned, the new message
-        /// carries no field, record or record-type settings. Returns DLS_SUCCESS or throws;
-        /// DLS_ERROR is never returned.
+        /// Builds a new message on every call and applies all three arrays to it. Returns
+        /// DLS_SUCCESS or throws; DLS_ERROR is never returned.
         /// </summary>
         public override DLSResultEnum Invoke()
         {
@@ -148,6 +146,9 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                 eMessage = eAAInstrumentObject.CDMA.CreateCDMAMessage(m_CDMAMessageType,
                                                                         m_ProtocolType,
                                                                         m_LogicalChannelType);
+
+                // Each call builds a new message, so every array is applied to it.
+                SetDirtyBits(true);
 
                 // The order is kept: record types first, then occurrence counts, then fields. Each
                 // flag is cleared only after its whole loop has finished, so an exception partway
