@@ -710,6 +710,7 @@ namespace DevelopmentLibraryServices.SS.C2K
             this.m_DOSessionInit = this.isDOSessionInitiated;
             this.m_MSOriginatedCall = this.isMSCallOriginationCompleted;
             this.m_HSGWState = this.getHSGWState;
+            this.m_UEState = this.getUEState;
             this.m_PDSNState = this.getPDSNState;
             this.m_VSNCPDetails = this.getVSNCPDetails;
             this.m_AttachToPDNDetails = this.getAttachToPDNDetails;
@@ -764,12 +765,13 @@ namespace DevelopmentLibraryServices.SS.C2K
         /// <summary>
         /// Pushes the settings of every base station controller and access node to the attached
         /// network emulator, then commits the 3GPP, HSGW, PDSN and AAA authentication settings. The
-        /// result is overwritten on each step and ends as success once the final group of commits
-        /// runs, so a failing BSC or AN commit is not reflected in the return value.
+        /// result is the last error returned by a BSC or AN commit, or success when none of them
+        /// fails.
         /// </summary>
         public override DLSResultEnum Commit()
         {
             DLSResultEnum rtn = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum failure = DLSResultEnum.DLS_SUCCESS;
 
             int I;
             
@@ -788,6 +790,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                         for (I = 0; I < ((Miroria.AirAccessLib30.IAABSCCollection)((Miroria.AirAccessLib30.IAirAccessAPI)(Miroria.AirAccessLib30.AirAccessAPI)iAA).BSC).Count; I++)
                         {
                            rtn = this.m_BSC[I].Commit();
+                           if (rtn != DLSResultEnum.DLS_SUCCESS) failure = rtn;
                         }
                    }
 
@@ -799,6 +802,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                         for (I = 0; I < ((Miroria.AirAccessLib30.IANCollection)((Miroria.AirAccessLib30.IAirAccessAPI)(Miroria.AirAccessLib30.AirAccessAPI)iAA).AN).Count; I++)
                         {
                             rtn = this.m_eAN[I].Commit();
+                            if (rtn != DLSResultEnum.DLS_SUCCESS) failure = rtn;
                         }
                     }
                 }
@@ -819,6 +823,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                         for (I = 0; I < airAccessInst.m_eAAObj.CDMA.BSC.Count; I++)
                         {
                             rtn = this.m_BSC[I].Commit();
+                            if (rtn != DLSResultEnum.DLS_SUCCESS) failure = rtn;
                         }
                     }
 
@@ -827,6 +832,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                         for (I = 0; I < airAccessInst.m_eAAObj.CDMA.eAN.Count; I++)
                         {
                             rtn = this.m_eAN[I].Commit();
+                            if (rtn != DLSResultEnum.DLS_SUCCESS) failure = rtn;
                         }
                     }
                 }
@@ -840,7 +846,7 @@ namespace DevelopmentLibraryServices.SS.C2K
             this.m_ConfigureAAA_MN_AAA_Authentication.Commit();
             this.m_ConfigureAAA_MN_HA_Authentication.Commit();
             this.m_ConfigureAAA_Um_PPP_Authentication.Commit();
-            rtn = DLSResultEnum.DLS_SUCCESS;
+            rtn = failure;
             return rtn;
         }
 
