@@ -119,6 +119,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 			DLSResultEnum RetValue = DLSResultEnum.DLS_ERROR;
 			try
 			{
+				aw = false;
 				// This local copies the field, so the rest of the method uses the same instance.
 				DLSMain							DLSRef = this.DLSRef ;
 				VSNCPDetails					VSNCPDetail = DLSRef.SS.C2K.VSNCPDetails;
