@@ -124,9 +124,8 @@ namespace DevelopmentLibraryServices.SS.C2K
         {
             get
             {
-                // Error is the inverse of aw, which only the eAirAccess path updates; after a
-                // query on the LTE queue path it still reflects the last eAirAccess query or the
-                // initial false, so it reads true there.
+                // Error is the inverse of aw, which both the eAirAccess path and the LTE queue
+                // path update.
                 if (aw)
                     return false;
                 else
@@ -244,6 +243,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                 {
                     DLSLogging.Trace("DLS Result Queue: GetResults", Instruments.ResultEnum.Result_SMSDANResult.ToString());
                     CLTEEventResultQueue oLTEResultQ = eAAWrapper.LTEEventQueue;
+                    aw = false;
                     //Warning when the result type has not been configured
                     if (!oLTEResultQ.ResultTypeConfiged(m_ResQSubscriber, ResultEnum.Result_SMSDANResult))
                     {
@@ -285,6 +285,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                             DLSLogging.Trace("Get detail from DAN SMS content: sDomainStatus is " + m_sDomainStatus);
                             DLSLogging.Trace("Get detail from DAN SMS content: sDstAddress is " + m_sDstAddress);
                             DLSLogging.Trace("Get detail from DAN SMS content: sUserData is " + m_sUserData);
+                            aw = true;
 
                             ReturnVal = DLSResultEnum.DLS_SUCCESS;
                         }
