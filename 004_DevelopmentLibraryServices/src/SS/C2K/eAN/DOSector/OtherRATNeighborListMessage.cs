@@ -45,8 +45,8 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN.DOSector
         public OtherRATNeighborListMessage(DOSector instance)
         {
             DOSectorRef = instance;
-            // InitializeVars marks both field groups dirty, so the first Commit writes all six
-            // fields and then the XPath field.
+            // InitializeVars marks the six-field group dirty, so the first Commit writes all six
+            // fields.
             InitializeVars();
         }
         #endregion
@@ -62,14 +62,15 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN.DOSector
             m_ThreshServing = 0;
             m_MaxReselectionTimer = 0;
             
-            // The default XPath target is the EARFCN path with the EARFCN default as its value, so
-            // the first Commit writes that field twice with the same value.
+            // The default XPath target is the EARFCN path with the EARFCN default as its value; it
+            // is not written until an XPath property is set.
             m_XPathField = "OtherRAT/EUTRAFrequency/EARFCN";
             m_XPathFieldValue = this.m_EARFCN;
 
-            // Both groups start dirty so a step committed without any property set still pushes
-            // the full default message.
-            SetDirtyBits(true);
+            // The six-field group starts dirty so a step committed without any property set still
+            // pushes the full default message.
+            m_OtherRATParameters_IsDirty = true;
+            m_XPathField_IsDirty = false;
         }
         /// <summary>
         /// Sets or clears both pending-change flags at once. Passing false drops pending changes
