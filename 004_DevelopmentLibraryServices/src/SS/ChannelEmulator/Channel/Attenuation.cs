@@ -230,7 +230,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                             // is written, and it gets the primary value.
                             SS.SetChannelCableLoss(1, 1, m_PrimaryRFAttenuation);
                         }
-                        else if ((m_eNodeBIndex == 1) && (DLSRef.SS.ChannelEmulator.Channel[4].InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT1_CELL2_RF1))
+                        else if ((m_eNodeBIndex == 1) && (DLSRef.SS.ChannelEmulator.Channel[3].InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT1_CELL2_RF1))
                         {
                             SS.SetChannelCableLoss(1, 0, m_PrimaryRFAttenuation);
                             SS.SetChannelCableLoss(1, 1, m_DiversityRFAttenuation);
