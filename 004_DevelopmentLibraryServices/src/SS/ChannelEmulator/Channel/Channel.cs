@@ -398,10 +398,10 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                     else
                         throw new Exception(".wce File "+m_ChannelSettingsFilePath +" not found");
                 }
-                if (m_FadingProfile_IsDirty)
+                if (m_FadingProfile_IsDirty || m_FadingDoppVelocity_IsDirty || m_FadingPaths_IsDirty)
                 {
                     SetFadingProfiles();
-                    m_FadingProfile_IsDirty = false;
+                    m_FadingDoppVelocity_IsDirty = m_FadingPaths_IsDirty = m_FadingProfile_IsDirty = false;
                 }
                 if (m_LTECorrMode_IsDirty)
                 {
@@ -584,7 +584,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                     {
                         AT4wireless.E2010Driver.StandardFadingProfile eStdFP;
                         
-                        ce8100.GetStandardFadeModel((AT4wireless.E2010Driver.HWSet)m_ChannelIndex,out eStdFP,m_UnitIndex);
+                        ce8100.GetStandardFadeModel((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex,out eStdFP,m_UnitIndex);
                         // The E2010 standard profile value plus 50 gives the matching
                         // FadingProfileEnum member, because the LTE members from DISABLED = 50
                         // upward are numbered to line up with the E2010 enum. For example, an
@@ -596,13 +596,13 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
 
                         // Get LTE Corr Mode
                         AT4wireless.E2010Driver.CorrelationMode corrMode;
-                        ce8100.GetCorrelationMode((AT4wireless.E2010Driver.HWSet)m_ChannelIndex,out  corrMode, m_UnitIndex);
+                        ce8100.GetCorrelationMode((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex,out  corrMode, m_UnitIndex);
                         m_LTECorrMode = (LTEMIMOCorrelationEnum)corrMode;
                         m_LTECorrMode_IsDirty = false;
 
                         // Get MIMO Configuration Scenario
                         AT4wireless.E2010Driver.ConnectionScenario ScenarioEnum;
-                        ce8100.GetConnectionState((AT4wireless.E2010Driver.HWSet)m_ChannelIndex, out ScenarioEnum, m_UnitIndex);
+                        ce8100.GetConnectionState((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex, out ScenarioEnum, m_UnitIndex);
                         m_MIMOConfiguration = (MIMOConfigurationEnum)ScenarioEnum;
                         m_MIMOConfiguration_IsDirty = false;
 
@@ -661,7 +661,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                         switch (PropertyToQuery)
                         {
                             case ChannelPropertyEnum.PROP_FADE_PROFILE:
-                                ce8100.GetStandardFadeModel((AT4wireless.E2010Driver.HWSet)m_ChannelIndex, out eStdFP, m_UnitIndex);
+                                ce8100.GetStandardFadeModel((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex, out eStdFP, m_UnitIndex);
                                 m_FadingProfile = (FadingProfileEnum)(eStdFP + 50);                                
                                 m_FadingProfile_IsDirty = false;
                                 break;
@@ -669,7 +669,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                             case ChannelPropertyEnum.PROP_LTE_CORR_MODE:
                                 // Get LTE Corr Mode
                                 AT4wireless.E2010Driver.CorrelationMode corrMode;
-                                ce8100.GetCorrelationMode((AT4wireless.E2010Driver.HWSet)m_ChannelIndex, out  corrMode, m_UnitIndex);
+                                ce8100.GetCorrelationMode((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex, out  corrMode, m_UnitIndex);
                                 m_LTECorrMode = (LTEMIMOCorrelationEnum)corrMode;
                                 m_LTECorrMode_IsDirty = false;
                                 break;
@@ -677,7 +677,7 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                             case ChannelPropertyEnum.PROP_MIMO_CONFIGURATION:
                                 // Get MIMO Configuration Scenario
                                 AT4wireless.E2010Driver.ConnectionScenario ScenarioEnum;
-                                ce8100.GetConnectionState((AT4wireless.E2010Driver.HWSet)m_ChannelIndex, out ScenarioEnum, m_UnitIndex);
+                                ce8100.GetConnectionState((AT4wireless.E2010Driver.HWSet)m_InstrumentChannelIndex, out ScenarioEnum, m_UnitIndex);
                                 m_MIMOConfiguration = (MIMOConfigurationEnum)ScenarioEnum;
                                 m_MIMOConfiguration_IsDirty = false;
                                 break;
@@ -773,8 +773,8 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                 if (m_FadingProfile_IsDirty || m_FadingDoppVelocity_IsDirty)
                 {
                     // Both flags are cleared here, which means a Doppler-only change is also
-                    // applied through this call. In Commit, though, this method runs only when the
-                    // profile flag is set.
+                    // applied through this call. In Commit, this method runs when any of the
+                    // fading flags is set.
                     m_FadingDoppVelocity_IsDirty = m_FadingProfile_IsDirty = false;
 
                     FadingModel = SR5500ChannelEmulator.FadingModels.NONE;
@@ -1064,8 +1064,10 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
 
                 // Clearing the dirty bits keeps the state read from the file from being pushed
                 // back to the instrument by the next Commit.
-                DLSRef.SS.ChannelEmulator.Channel[2].SetDirtyBits(false);
-                DLSRef.SS.ChannelEmulator.Channel[3].SetDirtyBits(false);
+                if (DLSRef.SS.ChannelEmulator.Channel[2] != this) DLSRef.SS.ChannelEmulator.Channel[2].SetDirtyBits(false);
+                else m_MIMOChannelPowerRatio_IsDirty = false;
+                if (DLSRef.SS.ChannelEmulator.Channel[3] != this) DLSRef.SS.ChannelEmulator.Channel[3].SetDirtyBits(false);
+                else m_MIMOChannelPowerRatio_IsDirty = false;
 
 
                 // The bandwidth is committed again only when it has no pending change of its own.
