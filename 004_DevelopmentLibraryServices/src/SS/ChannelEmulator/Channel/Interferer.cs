@@ -153,10 +153,10 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
         #region Factory and Init
 
         /// <summary>
-        /// Resolves the E2010 connector used for read-back only. Index 0 gives TX2_A for duplex and
-        /// TX1_A otherwise; index 1 always gives TX_RX_A; any other index keeps the TX2_A default.
-        /// Non-B-Series platforms throw. Only A-side connectors come from here, so queries on
-        /// B-side channels still read the A side.
+        /// Resolves the E2010 connector used for read-back only. Index 0 gives TX2 for duplex and
+        /// TX1 otherwise; index 1 always gives TX_RX; any other index keeps the TX2_A default.
+        /// Non-B-Series platforms throw. The A or B side follows the channel's RF mapping, as in
+        /// SetPSD.
         /// </summary>
         private AT4wireless.E2010Driver.Connector E2010Connector
         {
@@ -166,6 +166,10 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                 if (DLSRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)
                 {
                     Instruments.CeAirAccess.LTEDuplexOptionsEnum DuplexOption = ((Platforms.C8100_BSeries)DLSRef.SelectedPlaform).LTEDuplexMode;
+                    Boolean SideA = (ChannelRef.InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF1 ||
+                                     ChannelRef.InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF2 ||
+                                     ChannelRef.InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT2_CELL1_RF1 ||
+                                     ChannelRef.InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT2_CELL1_RF2);
 
                     // The switch is keyed on the instrument channel index, not m_ChannelIndex, so
                     // two DLS channels that share an instrument index read the same connector.
@@ -173,15 +177,15 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                     {
                         case 0:
                             if (DuplexOption == Instruments.CeAirAccess.LTEDuplexOptionsEnum.DUPLEX)
-                                CEConnector = AT4wireless.E2010Driver.Connector.TX2_A;
+                                CEConnector = SideA ? AT4wireless.E2010Driver.Connector.TX2_A : AT4wireless.E2010Driver.Connector.TX2_B;
                             else
-                                CEConnector = AT4wireless.E2010Driver.Connector.TX1_A;
+                                CEConnector = SideA ? AT4wireless.E2010Driver.Connector.TX1_A : AT4wireless.E2010Driver.Connector.TX1_B;
                             break;
                         case 1:
                             if (DuplexOption == Instruments.CeAirAccess.LTEDuplexOptionsEnum.DUPLEX)
-                                CEConnector = AT4wireless.E2010Driver.Connector.TX_RX_A;
+                                CEConnector = SideA ? AT4wireless.E2010Driver.Connector.TX_RX_A : AT4wireless.E2010Driver.Connector.TX_RX_B;
                             else
-                                CEConnector = AT4wireless.E2010Driver.Connector.TX_RX_A;
+                                CEConnector = SideA ? AT4wireless.E2010Driver.Connector.TX_RX_A : AT4wireless.E2010Driver.Connector.TX_RX_B;
                             break;
                     }
                 }
@@ -405,10 +409,10 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                         break;
 
                     case Channel.CEInstrumentType.SR5500_CHANNEL_EMULATOR:
-                        // The SR5500 read-back sets m_Passed but leaves rv at DLS_ERROR, so this
-                        // branch returns an error code even on success; it also does not clear the
-                        // dirty flags of the values it overwrites.
+                        // The SR5500 read-back sets m_Passed and this branch then reports success;
+                        // it does not clear the dirty flags of the values it overwrites.
                         ConfigureAWGN();
+                        rv = DLSResultEnum.DLS_SUCCESS;
                         break;
                 }
             }
@@ -914,11 +918,11 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator.Channel
                                     DLSRef.SS.LTE.eNodeB[0].PHY.Bandwidth.DownlinkBandWidth.ToString());
                         Instruments.CeAirAccess.LTEDuplexOptionsEnum DuplexOption;
                         DuplexOption = ((Platforms.C8100_BSeries)DLSRef.SelectedPlaform).LTEDuplexMode;
-                        // This bandwidth check tests only the two unit 1 cell 1 mappings, while
-                        // SetPSD and SetAWGNMode also treat unit 2 cell 1 as the A side; unit 2
-                        // cell 1 channels therefore get their bandwidth on the B connectors.
+                        // As in SetPSD and SetAWGNMode, the four cell 1 mappings use the A side.
                         if (ChannelRef.InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF1 ||
-                            ChannelRef.InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF2)
+                            ChannelRef.InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF2 ||
+                            ChannelRef.InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT2_CELL1_RF1 ||
+                            ChannelRef.InstrumentRFMapping == Channel.InstrumentRFEnum.E2010_UNIT2_CELL1_RF2)
                         {
                             if (DuplexOption == Instruments.CeAirAccess.LTEDuplexOptionsEnum.DUPLEX)
                             {
