@@ -200,20 +200,22 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator
         {
             DLSResultEnum status = DLSResultEnum.DLS_SUCCESS;
 
-            // SR5500 mode and trigger level are global settings, so each dirty flag is cleared
-            // after the first SR5500 channel sends it; later SR5500 channels do not resend it.
+            // SR5500 mode and trigger level are sent to the unit of every SR5500 channel; each
+            // dirty flag is cleared once the setting has been sent.
+            bool bSendMeasMode = m_bMeasMode_IsDirty;
+            bool bSendTriggerLevel = m_bTriggerLevel_IsDirty;
             for (int count=0; count < ChannelCount; count++)
             {
                 if (this.Channel[count].InstrumentType == DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.CEInstrumentType.SR5500_CHANNEL_EMULATOR)
                 {
                     // set SR5500 Measurement mode
-                    if (m_bMeasMode_IsDirty)
+                    if (bSendMeasMode)
                     {
                         SetMeasurementMode(this.Channel[count].UnitIndex, this.Channel[count].InstrumentType);
                         m_bMeasMode_IsDirty = false;
                     }
                     // set SR5500 Trigger Level
-                    if (m_bTriggerLevel_IsDirty)
+                    if (bSendTriggerLevel)
                     {
                         SetTriggerLevel(this.Channel[count].UnitIndex, this.Channel[count].InstrumentType);
                         m_bTriggerLevel_IsDirty = false;
