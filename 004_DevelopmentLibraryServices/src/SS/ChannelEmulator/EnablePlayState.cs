@@ -284,8 +284,11 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator
                     }
                     // The last two arguments are accepted by loadDEEFile but its body never reads
                     // them; playback mode is set separately below.
-                    loadDEEFile((SR5500Suite)m_SR5500SuiteObj, deeFile, "192.168.0.5",
-                        false, 1);
+                    if (!loadDEEFile((SR5500Suite)m_SR5500SuiteObj, deeFile, "192.168.0.5",
+                        false, 1))
+                    {
+                        throw new DLSException("DEE file compile failed.");
+                    }
                     
                     // PlayOnce and WrapAround send no mode command, so the suite keeps whatever
                     // play mode it already had.
