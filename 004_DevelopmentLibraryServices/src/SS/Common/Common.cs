@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 
 namespace DevelopmentLibraryServices.SS.Common
 {
@@ -16,10 +17,10 @@ namespace DevelopmentLibraryServices.SS.Common
         };
 
         /// <summary>
-        /// Not serialized, so a deserialized step holds the enum default START while the dirty flag
-        /// is restored.
+        /// Serialized together with the dirty flag; data saved without this field restores the
+        /// enum default START.
         /// </summary>
-        [NonSerialized]
+        [OptionalField]
         private CallProcesssingAction m_CallProcessingAction;
         private bool m_CallProcessingAction_IsDirty;
         internal DLSMain DLSRef;
