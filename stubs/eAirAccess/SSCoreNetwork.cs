@@ -132,6 +132,7 @@ namespace eAirAccess.API
     {
         public eAACallLog Calls = new eAACallLog();
         public Enum IKEv2AuthMethod { get; set; }
+        public string IKEv2PresharedKey { get; set; }
         public Enum IKEv2Integrity { get; set; }
         public Enum IKEv2Encryption { get; set; }
         public Enum IKEv2DHGroup { get; set; }

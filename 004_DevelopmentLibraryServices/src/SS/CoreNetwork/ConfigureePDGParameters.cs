@@ -83,7 +83,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             // Properties : Strings - start
             set
             {
-                // Marks the key dirty like the other setters. Commit only traces it, and the trace
+                // Marks the key dirty like the other setters. Commit writes it, and the trace
                 // masks the value.
                 m_iKEv2PresharedKey = value;
                 m_iKEv2PresharedKey_IsDirty = true;
@@ -548,6 +548,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     m_iKEv2PresharedKey_IsDirty = false;
                     // The trace masks the key so it never appears in the log.
                     DLSLogging.Trace("eAAObject.CoreNetwork.ePDG[0].Ikev2PresharedKey=", "********");
+                    eAAObject.CoreNetwork.ePDG[0].IKEv2PresharedKey = m_iKEv2PresharedKey;
                 }
 
                 if (m_iKEv2Integrity_IsDirty)
