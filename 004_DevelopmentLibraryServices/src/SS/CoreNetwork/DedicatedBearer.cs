@@ -167,10 +167,9 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 if (m_MediaType == MediaTypeEnum.MediaType_Audio)
                 {
                     DLSLogging.Trace("Coercing QCI to 1 (only valid value) ");
-                    // This writes the field directly rather than going through QCI, so
-                    // m_QCI_IsDirty keeps its previous state. The value 1 reaches the instrument
-                    // only on a commit where the QCI flag is already set.
-                    m_QCI = 1;
+                    // This goes through QCI, so a change to 1 marks QCI dirty and the value 1
+                    // reaches the instrument on the next commit.
+                    QCI = 1;
                 }
             }
         }
@@ -405,7 +404,8 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             }
 
             /// <summary>
-            /// Sets neither PacketFilterIndex nor the local ports, which keep 0 and null.
+            /// Sets PacketFilterIndex to 1 as the default constructor does. The local ports are not
+            /// set and keep null.
             /// </summary>
             public PacketFilter(string iDirection, bool iIsRemotePortEnabled,
                 string iPrecedence, PocketFilterProtocol iProtocol,
@@ -419,6 +419,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 this.RemoteIPAddress = iRemoteIPAddress;
                 this.RemotePortHigh = iRemotePortHigh;
                 this.RemotePortLow = iRemotePortLow;
+                m_PacketFilterIndex = 1;
             }
         }
         public enum ActivationOptionEnum
