@@ -272,6 +272,11 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         // DLS_ERROR, unlike the actual-queue path.
                         objResult = DLSResultEnum.DLS_SUCCESS;
                     }
+                    else
+                    {
+                        DLSLogging.Trace("Didn't find eAAResult_EPSConnectedPDNList Result");
+                        m_Passed = false;
+                    }
                     
                 }
             }
