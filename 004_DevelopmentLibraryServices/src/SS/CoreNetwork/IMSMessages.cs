@@ -232,8 +232,8 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             bool sipExists = false;
             string sipMessage = "";
             string sipMessageTx = "";
-            // The full 65536-character buffer becomes the message string, so each stored message
-            // is as long as the buffer whatever sipMessageSize is.
+            // Messages read from the instrument's own queue take only the first sipMessageSize
+            // characters of this 65536-character buffer.
             char[] sipData = new char[65536];
             int sipMessageSize = 0; 
 
@@ -268,7 +268,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         // transmitted ones are picked up by the second pass.
                         if ((sipMessageSize > 0) && (m_direction == 0))
                         {
-                            sipMessage = new String(sipData);
+                            sipMessage = new String(sipData, 0, sipMessageSize);
                             messages.Add(new IMSMessageInfo(timeStamp, description, sipMessage));
                         }
 
@@ -289,7 +289,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
                         if ((sipMessageSize > 0) && (m_direction != 0))
                         {
-                            sipMessageTx = new String(sipData);
+                            sipMessageTx = new String(sipData, 0, sipMessageSize);
                             messagesTx.Add(new IMSMessageInfo(sipTime, sipDesc, sipMessageTx));
                         }
 

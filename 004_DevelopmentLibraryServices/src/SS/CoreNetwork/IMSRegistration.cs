@@ -149,8 +149,8 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         {
             string info = "";
             DLSResultEnum querResult = DLSResultEnum.DLS_ERROR;
-            // The buffer is converted whole with new string(...), so the resulting text keeps its
-            // full length, including any characters past msgLength.
+            // In the shared-queue path the buffer is converted whole with new string(...), so the
+            // resulting text keeps its full length, including any characters past msgLength.
             char[] msgContent = new char[65536];
             int msgLength = 0;
           
@@ -176,7 +176,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         while (!findRegisterMsg)
                         {
                             e2010Sim.GetSIPMessageDetails(ref msgLength, ref m_direction, ref msgContent);
-                            info = new string(msgContent);
+                            info = new string(msgContent, 0, msgLength);
                             
                             // The first 8 characters are compared with "REGISTER", so only a
                             // message whose request line starts with that method matches; a
@@ -233,7 +233,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                     if (DateTime.Parse(tmpStamp) >= DateTime.Parse(m_TimeStamp))
                                     {
                                         e2010Sim.GetSIPMessageDetails(ref msgLength, ref m_direction, ref msgContent);
-                                        info = new string(msgContent);
+                                        info = new string(msgContent, 0, msgLength);
 
                                         // A 200 OK is accepted only when its CSeq line names
                                         // REGISTER and the direction is non-zero, the opposite of
