@@ -275,8 +275,8 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         {
             //DevStudio - DLS Coding Rule Begin
             DLSResultEnum ReturnCode = DLSResultEnum.DLS_ERROR;
-            // Every message is read into this 65536-char buffer, and new string(buffer) takes the
-            // whole array, so msgContent is always 65536 chars and any unused tail stays in it.
+            // Every message is read into this 65536-char buffer. The AirAccess path takes only
+            // bufferSize chars, while new string(buffer) elsewhere takes the whole array.
             char[] buffer = new char[65536];
             int bufferSize = 0;
             bool bMobileTerminated = false;
@@ -326,7 +326,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                             {
                                 TheAirAccess.GetSIPMessageDetails(ref bufferSize, ref this.m_direction, ref buffer);
 
-                                string msgContent = new string(buffer);
+                                string msgContent = new string(buffer, 0, bufferSize);
                                 // Matching is on the request line alone. The text must start with
                                 // exactly "MESSAGE", and direction 0 means mobile originated.
                                 if ((String.Compare(msgContent.Substring(0, 7), this.m_SIPSMS) == 0)
@@ -382,7 +382,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 										{
 											// Find 200 OK in respond to MESSAGE
 											TheAirAccess.GetSIPMessageDetails(ref bufferSize, ref this.m_direction, ref buffer);
-											string msgContent = new string(buffer);
+											string msgContent = new string(buffer, 0, bufferSize);
 											// In case E2010 reply 202 Accepted to MESSAGE
 
 											if ((msgContent.Contains(m_SIP200OK) || msgContent.Contains(m_SIP202Accepted))
