@@ -459,7 +459,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             else
             {               
                     //I believe this part is for the DLS common Queue.
-                    uint iResQPosition = 0;
+                    uint iResQPosition = m_ResultQPosition;
                     eAAHandoverTypeEnum tmpHOType = eAAHandoverTypeEnum.eAAHO_LTEtoLTE;
                     ResultEnum resultIs;
                     resultIs = DevelopmentLibraryServices.Instruments.ResultEnum.Result_HandoverResult;
@@ -483,8 +483,8 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                         case LTEDefinition.QueryTypeEnum.FindNextResult:
                             DLSLogging.Trace("ResultQ.FindNextResultFromQ:", DevelopmentLibraryServices.Instruments.CeAirAccess.eAAResultEnum.eAAResult_HandoverResult, m_ResultQPosition);
-                            // iResQPosition starts at 0 on this path, not at m_ResultQPosition, so
-                            // next and previous searches are passed 0 and not the stored position.
+                            // iResQPosition starts at m_ResultQPosition, so next and previous
+                            // searches start from the stored position.
                             rt = DLSCommonQ.FindNextResultFromQ(m_ResQSubscriber,resultIs, ref iResQPosition);
                             break;
 
@@ -558,6 +558,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                         if (tStatus == "true")
                         {
                             m_Result = LTEDefinition.Result.Pass;
+                            m_IsPassed = true;
 						base.aw = true;
                         }
                         else
