@@ -447,8 +447,8 @@ namespace DevelopmentLibraryServices.SS.LTE
                             "m_HandoverType = " + m_HandoverTyp);
 
                         // The C# compiler requires a ref argument to be definitely assigned, so it
-                        // is set to 0 before the Next and Previous lookups.
-                        uint QPosition = 0; //Must be initialized
+                        // is seeded from the stored position before the Next and Previous lookups.
+                        uint QPosition = m_ResultQPosition; //Must be initialized
 
                         switch (m_ResultType)
                         {
