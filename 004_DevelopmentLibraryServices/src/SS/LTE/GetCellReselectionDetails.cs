@@ -313,10 +313,10 @@ namespace DevelopmentLibraryServices.SS.LTE
                         else
                         {
                             m_IsPassed = false;
-                            // A failed reselection still returns DLS_SUCCESS, because the query
-                            // itself worked, but Error stays true, because m_bResult is only set
-                            // when the reselection passed.
+                            // A failed reselection still returns DLS_SUCCESS and Error stays false,
+                            // because the query itself worked.
                             m_Result = LTEDefinition.Result.Fail;
+                            this.m_bResult = true;
                         }
                         result = DLSResultEnum.DLS_SUCCESS;
                     }
@@ -334,9 +334,9 @@ namespace DevelopmentLibraryServices.SS.LTE
                         return result;
                     }
 
-                    // The queue search always starts from 0. The stored m_ResultQPosition is not
-                    // used as a starting point here, unlike the direct-instrument path.
-                    uint position = 0;
+                    // The stored m_ResultQPosition is used as the starting point for FindNext and
+                    // FindPrevious, as in the direct-instrument path.
+                    uint position = m_ResultQPosition;
 
                     switch (m_ResultType)
                     {
