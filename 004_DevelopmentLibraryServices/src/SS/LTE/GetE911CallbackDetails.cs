@@ -101,6 +101,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                     if (tDetailInfo.Contains("Emergency Call Starts Notification ") || tDetailInfo.Contains("Emergency Call Stops Notification "))
                     {
                         gValid = true;
+                        lResult = DLSResultEnum.DLS_SUCCESS;
                     }
                 }
                 else
@@ -125,8 +126,8 @@ namespace DevelopmentLibraryServices.SS.LTE
                         {
                             DLSLogging.Trace("GetE911CallbackDetails: find success");
                             gValid = true;
-                            // Only this path returns success; the direct path sets gValid but
-                            // still returns DLS_ERROR.
+                            // This path returns success directly; the direct path returns it
+                            // through lResult.
                             return DLSResultEnum.DLS_SUCCESS;
                         }
                     }
