@@ -247,10 +247,9 @@ namespace DevelopmentLibraryServices.SS.LTE
                                         m_AllowedTypeFound = true;
                                         DLSLogging.Trace("Decode successfully found the target Container ID in this RRC message");
                                         m_MessageLength = m_decodedValue.length;
-                                        // Output is the container's character contents as a
-                                        // string; DecodedIELength is the length reported by the
-                                        // decoder, which may not match the string length.
-                                        m_MessageContents = new string(m_decodedValue.contents);
+                                        // Output is the container's character contents up to
+                                        // the length reported by the decoder.
+                                        m_MessageContents = new string(m_decodedValue.contents, 0, Math.Min(m_decodedValue.length, m_decodedValue.contents.Length));
                                     }
                                 }
                             }

@@ -208,9 +208,8 @@ namespace DevelopmentLibraryServices.SS.LTE
                                 DLSLogging.Trace(new object[] { dbg_msg });
 
                                 m_MessageLength = lstruct.length;
-                                // The text is built from the whole contents array, so it may be
-                                // longer than the length field reports.
-                                m_MessageContents = new string(lstruct.contents);
+                                // The text is built from the contents array up to the length field.
+                                m_MessageContents = new string(lstruct.contents, 0, Math.Min(lstruct.length, lstruct.contents.Length));
                             }
                             else
                             {
