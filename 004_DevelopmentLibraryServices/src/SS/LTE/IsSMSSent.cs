@@ -260,6 +260,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                                 }
                             }//end of if - find 
                         } //end of while (bFind)
+                        aw = false;
                     }//end of finding the result from result Q
                 }
                 else
