@@ -269,8 +269,8 @@ namespace DevelopmentLibraryServices.SS.LTE
             		{
                 		m_ResultQPosition = 0;
             		}
-            		// With no cursor yet, FindNext and FindLast also fall back to a first search.
-            		if (m_ResultQPosition == 0 || m_Search == SearchCriterionEnum.FindFirst)
+            		// With no cursor yet, FindNext also falls back to a first search.
+            		if ((m_ResultQPosition == 0 && m_Search != SearchCriterionEnum.FindLast) || m_Search == SearchCriterionEnum.FindFirst)
             		{
                 		DLSLogging.Trace("eAADLSObject.FindFirstResultFromQ:",eAAResult);
                 		bResult = eAAObj.FindFirstResultFromQ(eAAResult, out m_ResultQPosition);

@@ -266,9 +266,9 @@ namespace DevelopmentLibraryServices.SS.Network
                     }
                     if (!eAADLSObject.IsLTECommonQueueStarted)
                     {
-                        // Position 0 means nothing has been found yet, so FindNext and FindLast
-                        // fall back to FindFirst here.
-                        if (this.m_ResultQPosition == 0 || this.m_Search == SearchCriterionEnum.FindFirst)
+                        // Position 0 means nothing has been found yet, so FindNext falls back to
+                        // FindFirst here.
+                        if ((this.m_ResultQPosition == 0 && this.m_Search != SearchCriterionEnum.FindLast) || this.m_Search == SearchCriterionEnum.FindFirst)
                         {
                             DLSLogging.Trace("eAADLSObject.FindFirstResultFromQ:", eAAResultQueryObject);
                             SearchResult = eAADLSObject.FindFirstResultFromQ(eAAResultQueryObject, out m_ResultQPosition);
@@ -327,7 +327,7 @@ namespace DevelopmentLibraryServices.SS.Network
                         {
                             m_ResultQPosition = 0;
                         }
-                        if (this.m_ResultQPosition == 0 || this.m_Search == SearchCriterionEnum.FindFirst)
+                        if ((this.m_ResultQPosition == 0 && this.m_Search != SearchCriterionEnum.FindLast) || this.m_Search == SearchCriterionEnum.FindFirst)
                         {
                             SearchResult = queueResult.FindFirstResultFromQ(this.m_resQSubscriber, Instruments.ResultEnum.Result_IMSMsgFlowUserEvent, out m_ResultQPosition);
                         }
