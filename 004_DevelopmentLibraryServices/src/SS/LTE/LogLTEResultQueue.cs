@@ -596,7 +596,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                     }
 
                     //logging queue with the configured subscriber name.
-                    StartLogging(LogSubscriber);
+                    retVal = StartLogging(LogSubscriber);
                 }
                 else if (loggingState.StopLogging == m_loggingstate)
                 {
@@ -660,14 +660,17 @@ namespace DevelopmentLibraryServices.SS.LTE
             DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             bool resultStatus = false;
             C8100_BSeries objPlatform = (C8100_BSeries)DLSRef.SelectedPlaform;
-            CeAirAccess m_eAAInstr = ((CeAirAccess)DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]);
+            CeAirAccess m_eAAInstr = objPlatform.IsProtocolTesterAvailable ? null : ((CeAirAccess)DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]);
             m_Passed = false;
             CLTEEventResultQueue evtResultQ;
             int repeatCount;
             DLSLogging.Trace("Inside LogLTEResultQ.Query():" + LogSubscriber);
             try
             {
-                evtResultQ = m_eAAInstr.LTEEventQueue;
+                if (objPlatform.IsProtocolTesterAvailable && null == objPlatform.PTObject)
+                    throw new Exception("PT object is null.");
+
+                evtResultQ = objPlatform.IsProtocolTesterAvailable ? objPlatform.PTObject.LTEResultQ : m_eAAInstr.LTEEventQueue;
 
                 // check if the result type was configed.
                 if (evtResultQ.ResultTypeConfiged(m_Subscriber, m_findingMessageType) == false)
