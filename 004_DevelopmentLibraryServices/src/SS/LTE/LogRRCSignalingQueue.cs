@@ -859,7 +859,11 @@ namespace DevelopmentLibraryServices.SS.LTE
                 try
                 {
                     // Initialize OTA on start
-                    if (((LTEMessages)m_LTEMessages).OTAInit())
+                    if (m_LTEMessages == null)
+                    {
+                        DLSLogging.Trace("[RRCSignalingProtocolEventQueue] LTE messaging not available, OTA initialization skipped");
+                    }
+                    else if (((LTEMessages)m_LTEMessages).OTAInit())
                     {
                         DLSLogging.Trace("[RRCSignalingProtocolEventQueue] OTA initialization success");
                     }
@@ -885,7 +889,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             public override void StopLogging(String Subscriber)
             {
                 // The OTA library is destroyed when any subscriber stops, not only the last one.
-                if (((LTEMessages)m_LTEMessages).OTADestroy())
+                if (m_LTEMessages != null && ((LTEMessages)m_LTEMessages).OTADestroy())
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] OTA destroy success");
                 }
@@ -1855,7 +1859,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         private loggingState m_loggingstate;
         /// <summary>
         /// The list is static, so all step instances share one routing table. Every constructor
-        /// call runs InitializeVars, which replaces it with an empty list for all of them.
+        /// call runs InitializeVars, which creates it only when it does not exist yet.
         /// </summary>
         private static List<PropertiesMapToSubscriber> PropertiesMapToSubscriberList;
         private string m_RRCSubscriber = "";
@@ -2021,7 +2025,8 @@ namespace DevelopmentLibraryServices.SS.LTE
             m_srbID = 0;
             m_loggingstate = LogRRCSignalingQueue.loggingState.StartLogging; 
             m_TimeOut = 0;
-            PropertiesMapToSubscriberList = new List<PropertiesMapToSubscriber>();
+            if (PropertiesMapToSubscriberList == null)
+                PropertiesMapToSubscriberList = new List<PropertiesMapToSubscriber>();
         }
 
         /// <summary>
@@ -2338,10 +2343,10 @@ namespace DevelopmentLibraryServices.SS.LTE
                     m_datetime = m_datetime.AddSeconds(tempValue.messageTimeSecond);
                     m_datetime = m_datetime.AddMilliseconds(tempValue.messageTimeMillisecond);
 
-                    // The stored station number is cast onto the enum without subtracting 1, and
+                    // The stored station number is cast onto the enum after subtracting 1, and
                     // it replaces the step's eNodeBID property. A later Query filters with that
                     // value.
-                    m_eNodeBID = (LogRRCSignalingQueue.eNodeBIDEnum)tempValue.eNodeBId;
+                    m_eNodeBID = (LogRRCSignalingQueue.eNodeBIDEnum)(tempValue.eNodeBId - 1);
                     m_framenumber = tempValue.frameNumber;
                     m_srbID = tempValue.srbId;
 
