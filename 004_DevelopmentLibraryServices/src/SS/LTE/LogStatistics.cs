@@ -331,14 +331,14 @@ namespace DevelopmentLibraryServices.SS.LTE
         /// <returns>DLSResultEnum.DLS_SUCCESS/DLSResultEnum.Error</returns>
         public DLSResultEnum Commit()
         {
-            DLSResultEnum lResult = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum lResult = DLSResultEnum.DLS_SUCCESS;
 
             //Execute start/stop logging
             if (m_StartLogging_IsDirty)
             {
-                // Commit replays only a request that was deferred; the returned value stays
-                // DLS_ERROR whether or not a call was made.
-                if (m_StartLogging) StartLogging(); else StopLogging();
+                // Commit replays only a request that was deferred; the returned value is the
+                // result of that replayed call.
+                if (m_StartLogging) lResult = StartLogging(); else lResult = StopLogging();
             }
 
             return lResult;
