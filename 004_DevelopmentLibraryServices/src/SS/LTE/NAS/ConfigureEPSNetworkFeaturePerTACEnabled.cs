@@ -87,7 +87,11 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
         public CNetworkFeaturePerTAC[] NetworkFeaturePerTAC
         {
             get { return m_CNetworkFeaturePerTACArray; }
-            set { m_CNetworkFeaturePerTACArray = value; }
+            set
+            {
+                m_CNetworkFeaturePerTACArray = value;
+                m_bNetworkFeatureSupportedPerTAC_IsDirty = true;
+            }
         }
         /// <summary>
         /// Construction of ConfigureEPSNetworkFeaturePerTACEnabled.
