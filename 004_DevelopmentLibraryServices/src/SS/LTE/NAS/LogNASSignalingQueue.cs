@@ -263,7 +263,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
 
 		/// <summary>
 		/// Resets the step's parameters to defaults and creates a fresh queue; the shared filter
-		/// list is replaced too.
+		/// list is created only if it does not exist yet.
 		/// </summary>
 		protected override void InitializeVars()
 		{
@@ -278,7 +278,8 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
 			m_srbID								= 0;
 
             m_loggingstate = loggingState.StartLogging;
-			PropertiesMapToSubscriberList = new List<PropertiesMapToSubscriber>();
+			if (PropertiesMapToSubscriberList == null)
+				PropertiesMapToSubscriberList = new List<PropertiesMapToSubscriber>();
 			}
 		#endregion  
 		
@@ -549,10 +550,10 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
 					m_datetime = m_datetime.AddSeconds(ota_CeNASMessage.messageTimeSecond);
 					m_datetime = m_datetime.AddMilliseconds(ota_CeNASMessage.messageTimeMillisecond);
 					
-					// The stored eNodeBId is cast back to the enum, so after a query eNodeBID
+					// The stored one-based eNodeBId is converted back to the zero-based enum, so after a query eNodeBID
 					// holds the value from the message and later starts, stops or queries filter
 					// with it.
-					m_eNodeBID = (eNodeBIDEnum)ota_CeNASMessage.eNodeBId;
+					m_eNodeBID = (eNodeBIDEnum)ota_CeNASMessage.eNodeBId - 1;
 					m_framenumber = ota_CeNASMessage.frameNumber;
 					m_srbID = ota_CeNASMessage.srbId;
 					DLSLogging.Trace("Timestamp = "+m_timestamp+", m_eNodeBID = "+m_eNodeBID+", m_framenumber = "+m_framenumber+", srbId = " +m_srbID+ ", Message = "+ota_CeNASMessage.messageData.GetLength(0)+ota_CeNASMessage.messageData.ToString());
@@ -1321,8 +1322,8 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
         /// </summary>
         private static object messagelookup = new object();
 		/// <summary>
-		/// The filter list is static, so every step instance shares it, and InitializeVars replaces
-		/// it with an empty list, dropping filters of all instances.
+		/// The filter list is static, so every step instance shares it, and InitializeVars creates
+		/// it only when it does not exist yet.
 		/// </summary>
 		private static List<PropertiesMapToSubscriber> PropertiesMapToSubscriberList = null;//Map to LTE Subscriber
 		#endregion
