@@ -93,11 +93,11 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     }
                     strTBSize = trafficTypeTBSet.TBSize.ToString();
                     strTB2Size = trafficTypeTBSet.TBSizeCodeword2.ToString();
-                    strStartRB = trafficTypeTBSet.TBSize.ToString();
+                    strStartRB = trafficTypeTBSet.StartRB.ToString();
                     strNumRB = trafficTypeTBSet.NumRB.ToString();
-                    // Example for index 0, TB size 1000, 10 RBs, two codewords, CW2 size 800:
+                    // Example for index 0, TB size 1000, start RB 0, 10 RBs, two codewords, CW2 size 800:
                     // "cell 1:ConfigureStaticScheduler:direction DL; TBSizeCW1 1000; StartRB
-                    // 1000;NumRB 10; numberOfCWs 2; TBSizeCW2 800".
+                    // 0;NumRB 10; numberOfCWs 2; TBSizeCW2 800".
                     string m_SCPIString = "cell " + eNodeBInfexPlusOne.ToString() + ":ConfigureStaticScheduler:direction DL; TBSizeCW1 " + strTBSize + "; StartRB " + strStartRB + 
                                           ";NumRB " + strNumRB + "; numberOfCWs " + strDLStaticCodeWord2Enabled + "; TBSizeCW2 " + strTB2Size;
                     
