@@ -3561,6 +3561,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 // property. It is not parsed here.
                 this.m_PERString = eAAObject.LTE.eNodeB[m_eNodeBIndex].MeasurementReport.PERString;
                 DLSLogging.Trace("get::eAA.LTE.eNodeB[" + m_eNodeBIndex.ToString() + "].MeasurementReport.PERString = ", m_PERString);
+                ret = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception ex)
             {
