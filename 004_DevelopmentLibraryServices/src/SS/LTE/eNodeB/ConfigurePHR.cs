@@ -123,11 +123,11 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 if (m_PhrResultDisplayEnabled_IsDirty)
                 {
                     m_PhrResultDisplayEnabled_IsDirty = false;
-                    DLSLogging.Trace("Set::eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex + "].PHRReportL1MACEnabled = true");
-                    DLSLogging.Trace("Set::eAA.LTE.EnablePHRReport = true");
-                    eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].PHRReportL1MACEnabled = true;//Seems to be needed to display results in UDM and to set them.
+                    DLSLogging.Trace("Set::eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex + "].PHRReportL1MACEnabled = " + PhrResultDisplayEnabled);
+                    DLSLogging.Trace("Set::eAA.LTE.EnablePHRReport = " + PhrResultDisplayEnabled);
+                    eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].PHRReportL1MACEnabled = PhrResultDisplayEnabled;//Seems to be needed to display results in UDM and to set them.
                     //Only display results, but no additional configurations done on eAA, same as checkbox "enable PHR result display" in UDM
-                    eAAObj.LTE.EnablePHRReport = true;
+                    eAAObj.LTE.EnablePHRReport = PhrResultDisplayEnabled;
                 }
                 // The timers and the pathloss threshold are sent only when PHR is enabled, or when
                 // the enable flag itself changed. Timer edits made while PHR is disabled stay
