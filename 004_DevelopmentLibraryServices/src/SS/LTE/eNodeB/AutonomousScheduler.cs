@@ -303,6 +303,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         #endregion
 
         #region TrafficTypeSet (Class)
+        [Serializable]
         public class TrafficTypeSet
         {
             private TrafficTypeEnum m_TrafficType;

@@ -30,6 +30,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// One entry per LTE subframe, 0 to 9, giving the downlink allocation used by the explicit
         /// scheduler.
         /// </summary>
+        [Serializable]
         public class ExplicitSchedulerSubframeList
         {
             public SubFrameNumberEnum m_SFN;

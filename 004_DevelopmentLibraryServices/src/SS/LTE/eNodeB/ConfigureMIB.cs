@@ -28,6 +28,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         };
         /// <summary> MIB configuration class
         /// </summary>
+        [Serializable]
         public class MIBFieldSet
         {
             ///<summary>Private variable which holds the MIB field</summary>

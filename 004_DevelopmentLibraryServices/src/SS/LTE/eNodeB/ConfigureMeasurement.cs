@@ -447,6 +447,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         ///     ApplyMeasurementConfig() calls SetMeasReportTriggerEUTRA() or SetMeasReportTriggerIRAT(), based on the TriggerType
         ///     then call SetReportParam().
         ///     SetReportParam() accept a ReportParamType and value; dispatch the task based on Rat type and triggerindex 
+        [Serializable]
         public class ReportConfig
         {
             #region Labes and Enums
@@ -647,6 +648,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// This class is a place holder for report configuration in event trigger type. 
         /// </summary>
+        [Serializable]
         public class ReportConfigEvent : ReportConfig
         {
             #region Fields
@@ -706,6 +708,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// 
         /// Commit() will configure eNodeB's Configure on A1/A2. 
         /// </summary>
+        [Serializable]
         public class ReportConfigA : ReportConfigEvent
         {
             #region Fields
@@ -863,6 +866,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// Configuration structure for EUTRA Event A3/A6
         /// </summary>   
+        [Serializable]
         public class ReportConfigA3_A6 : ReportConfigEvent
         {
             #region Fields            
@@ -973,6 +977,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// Configuration structure for EUTRA Event A5
         /// </summary>
+        [Serializable]
         public class ReportConfigA5 : ReportConfigEvent
         {
             #region Fields
@@ -1134,6 +1139,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// Configuration structure for Event B1.
         /// </summary>
+        [Serializable]
         public class ReportConfigB1 : ReportConfigEvent
         {
             #region Fields
@@ -1297,6 +1303,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// Configuration structure for Event B2.
         /// </summary>
+        [Serializable]
         public class ReportConfigB2 : ReportConfigEvent
         {
             #region Fields
@@ -1527,6 +1534,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// Configuration structure for periodical report, when purpose is reportstrongestcells
         /// </summary>
+        [Serializable]
         public class ReportConfigEUTRAPeriodical : ReportConfig
         {
             #region Fields
@@ -1595,6 +1603,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// Configuration structure for periodical report, when purpose is reportstrongestcells
         /// </summary>
+        [Serializable]
         public class ReportConfigIRATPeriodical : ReportConfig
         {
             #region Fields
@@ -1663,6 +1672,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// if another measurement object re-configures neighbors, for example, MeasurementObject1
         /// re-configures neighbors, the neighbors for MeasurementOjbect0 are lost.
         /// </summary>
+        [Serializable]
         public class MeasurementObject
         {
             /// <summary>
@@ -1768,6 +1778,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         ///     
         ///     carrierfrequency for the last committed neighbor stored as the serving cell carrier frequency.
         /// </summary>
+        [Serializable]
         public class EUTRAMeasurementObject : MeasurementObject
         {
             private AllowedMeasBandwidthEnum m_allowedMeasBandwidth;
@@ -2009,6 +2020,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// Data struucture which wraps E2010 API calls of measurement object configuration
         /// </summary>        
+        [Serializable]
         public class UTRAMeasurementObject : MeasurementObject
         {
             // eAAMeasObjUTRA_carrierFreq:carrierFreq: upper 8bit: frequency band, lowest 16 bits: ARFCN
@@ -2143,6 +2155,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// by NEM., thi class only provides the structure and interfaces to GERAN measurement 
         /// object setting/reading/verifying.
         /// </summary>
+        [Serializable]
         public class GERAMeasurementObject : MeasurementObject
         {
             private int m_startingAFRCN;
@@ -2321,6 +2334,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             #endregion //CommitQuery
         }
 
+        [Serializable]
         public class CDMAMeasurementObject : MeasurementObject
         {
             /// <summary>
@@ -2550,6 +2564,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// Commit is enabled, once user calls SetMeasurementQuantityConfig on eNodeB.MeasurementReport; Otherwise, 
         /// measurement report is configured using default values.
         /// </summary>
+        [Serializable]
         public class QuantityConfigEUTRA
         {
             #region Label and enums

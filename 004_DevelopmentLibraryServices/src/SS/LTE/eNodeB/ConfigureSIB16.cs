@@ -209,6 +209,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         }
 
         /// <summary>Define the available SIB16 set parameters.</summary>
+        [Serializable]
         public class SIB16FieldSet
         {
             private SIB16FieldEnum m_SIBField;

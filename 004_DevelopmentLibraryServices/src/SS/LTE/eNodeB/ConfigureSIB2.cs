@@ -113,6 +113,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             s512
         }
 
+        [Serializable]
         public class SIB2PagingCycle
         {
             public bool bDirtyFlag;
@@ -127,6 +128,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
         }
 
+        [Serializable]
         public class SIB2FieldSet
         {
             SIB2FieldEnum m_SIBField;

@@ -345,6 +345,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// SIB4 InfoElement used to set SIB4 parameters.
         /// See SIB4FieldEnum enumerations for excat definition of SIB4 parameters.
         /// </summary>
+        [Serializable]
         public class SIB4FieldSet
         {
             private SIB4FieldEnum m_SIBField; //SIB4 field to alter

@@ -433,6 +433,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// One field write: field, value as a string, and occurrence. The default entry
         /// (CellPhysicalCellId, "1", occurrence 0) is what Copy treats as a placeholder to remap.
         /// </summary>
+        [Serializable]
         public class SIB5FieldSet
         {
             private SIB5FieldEnum m_SIBField;

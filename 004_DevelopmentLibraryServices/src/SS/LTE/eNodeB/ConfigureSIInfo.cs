@@ -12,6 +12,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// SIB InfoElement used to get/set SIB  parameters.
         /// </summary>
+        [Serializable]
         public class SIScheduling
         {
             /// <summary>

@@ -139,6 +139,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// This class holds the scheduler subframe configuration list for uplink.
         /// </summary>
+        [Serializable]
         public class ExplicitULSchedulerSubframeList
         {
             #region Class members

@@ -83,6 +83,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// dictionary key in ConvertArrayToList, so two entries with the same frequency make that
         /// conversion throw.
         /// </summary>
+        [Serializable]
         public class FreqPriorityInfo
         {
             private string m_Freq;

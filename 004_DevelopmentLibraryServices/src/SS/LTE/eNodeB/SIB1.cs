@@ -21,6 +21,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             MNC
         }
 
+        [Serializable]
         public class SIB1FieldSet
         {
             public SIB1FieldEnum SIBField { get; set; }

@@ -374,6 +374,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// Wraps the sim SIB3Field and respective value with the desired 
         /// occurance to send to the eAA.
         /// </summary>
+        [Serializable]
         public class SIB3FieldSet
         {
             private SIB3.SIB3FieldEnum m_SIBField;

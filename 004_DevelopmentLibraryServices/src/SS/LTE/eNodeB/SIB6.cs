@@ -343,6 +343,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
         }
 
+        [Serializable]
         public class SIB6FieldSet
         {
             private SIB6FieldEnum m_SIBField;

@@ -124,6 +124,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// <summary>
         /// This class contains grouping of Field names and their values.
         /// </summary>
+        [Serializable]
         public class SIB7FieldSet
         {
             private SIB7FieldEnum m_SIBField;

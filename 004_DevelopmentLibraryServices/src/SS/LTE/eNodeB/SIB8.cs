@@ -18,6 +18,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// One field, value and occurrence entry in an array commit; an occurrence of 0 is sent as
         /// 1.
         /// </summary>
+        [Serializable]
         public class SIB8FieldSet
         {
             private SIB8FieldEnum m_SIBField;

@@ -38,6 +38,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             SchedulingMode_Explicit
         }
 
+        [Serializable]
         public class TrafficTypeSet
         {
             private SchedulerMode.TrafficTypeEnum m_TrafficType;

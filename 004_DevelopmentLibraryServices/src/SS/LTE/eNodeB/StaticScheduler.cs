@@ -515,6 +515,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// One fixed-scheduling entry without TB size control: traffic type, codeword 1 modulation,
         /// and the resource-block range.
         /// </summary>
+        [Serializable]
         public class TrafficTypeSet
         {
             private TrafficTypeEnum m_TrafficType;
@@ -568,6 +569,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// One fixed-scheduling entry with TB size control. It holds both codewords' modulation and
         /// TB size along with the resource-block range.
         /// </summary>
+        [Serializable]
         public class TrafficTypeTBSet
         {
             private TrafficTypeEnum m_TrafficType;
