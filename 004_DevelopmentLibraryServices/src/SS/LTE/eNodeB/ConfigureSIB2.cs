@@ -252,7 +252,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     if (null != eAAObj)
                     {
                         DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].GetSIBFieldAsString", m_SIBField);
-                        fieldValue = eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].GetSIBFieldAsString((int)m_SIBField, 1);
+                        fieldValue = eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].GetSIBFieldAsString((int)m_SIBField, m_Occurrence == 0 ? (short)1 : m_Occurrence);
                     }
                     else
                         //Might or might not be available using PT, return the user set/stored value till now.

@@ -109,8 +109,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     if (m_eAAObj != null)
                     {
                         DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].GetSIBFieldAsString", m_SIBField);
-                        // Always reads occurrence 1, whatever Occurrence is set to.
-                        result = m_eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].GetSIBFieldAsString(m_SIBField, 1);
+                        // Reads the occurrence set in Occurrence, taking 0 as 1 like Commit does.
+                        result = m_eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].GetSIBFieldAsString(m_SIBField, m_Occurrence == 0 ? (short)1 : m_Occurrence);
                     }
                     else
                     {

@@ -170,9 +170,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     if (m_eAirAccessAPI != null)
                     {
                         DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].GetSIBFieldAsString", m_SIBField);
-                        // The read always uses occurrence 1, whatever Occurrence is set to, so
-                        // later occurrences of a field cannot be read back here.
-                        sValue = m_eAirAccessAPI.LTE.eNodeB[(this.eNodeBRef.eNodeBIndex)].GetSIBFieldAsString(m_SIBField, 1);
+                        // The read uses the selected Occurrence, with 0 treated as 1 as in Commit.
+                        sValue = m_eAirAccessAPI.LTE.eNodeB[(this.eNodeBRef.eNodeBIndex)].GetSIBFieldAsString(m_SIBField, m_Occurrence == 0 ? (short)1 : m_Occurrence);
                     }
                     else
                         return this.m_FieldValue;

@@ -216,7 +216,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     {
                         DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "].GetSIBFieldAsString", m_SIBField);
 
-                        RetVal = eAAObj.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].GetSIBFieldAsString(m_SIBField);
+                        RetVal = eAAObj.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].GetSIBFieldAsString(m_SIBField, m_Occurrence == 0 ? (short)1 : m_Occurrence);
                     }
                     else
                         return this.m_FieldValue;
