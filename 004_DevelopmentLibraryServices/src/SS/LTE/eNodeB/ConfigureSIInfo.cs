@@ -207,9 +207,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         //Sets the eNodeB location of SIB scheduling Info (m_SIScheduling[0..NumSIs].SIBTypes, m_SIScheduling[0..NumSIs].Periodicity, and m_SIScheduling[0..NumSIs].SubframeOffset).
         protected void SetSIInfo()
         {
-            // The array length must equal NumSIs exactly. The default array of 11 with NumSIs 1
-            // fails here until one of them is changed.
-            if (m_SIShedulingInfo.Length != m_NumSIs)
+            // The array must hold at least NumSIs entries; entries beyond NumSIs are not used.
+            if (m_SIShedulingInfo.Length < m_NumSIs)
                 throw new Exception("The array size does NOT match the value of NumSIs!");
             if (m_NumSIs > MAX_SI_NUMS)
                 throw new Exception("The value of NumSIs is out of range!");
