@@ -116,13 +116,14 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 // The dirty bit is cleared before the emulator call, so a failed call is not
                 // retried on the next Commit.
                 m_SubframeConfigurationArray_IsDirty = false;
-                // The emulator array is sized from the current list, so a shorter list sends fewer
-                // subframe entries.
-                eAirAccessInterfaces.CExtExplicitScheudlerSubframeConfig[] lst = new eAirAccessInterfaces.CExtExplicitScheudlerSubframeConfig[m_SubframeConfigurationArray.Length];
+                // The emulator array is sized from the current list without its null entries, so a
+                // shorter list sends fewer subframe entries.
+                ExplicitSchedulerSubframeList[] lists = Array.FindAll(m_SubframeConfigurationArray, x => x != null);
+                eAirAccessInterfaces.CExtExplicitScheudlerSubframeConfig[] lst = new eAirAccessInterfaces.CExtExplicitScheudlerSubframeConfig[lists.Length];
                 for (int i = 0; i < lst.Length; i++)//Initialize every element of array to a new CExtExplicitScheudlerSubframeConfig object
                     lst[i] = new eAirAccessInterfaces.CExtExplicitScheudlerSubframeConfig();
                 int nCount = 0;
-                foreach(ExplicitSchedulerSubframeList d in m_SubframeConfigurationArray)
+                foreach(ExplicitSchedulerSubframeList d in lists)
                 {
                     lst[nCount].SFN = (short)d.SFN;
                     lst[nCount].Modulation = d.ModulationType;

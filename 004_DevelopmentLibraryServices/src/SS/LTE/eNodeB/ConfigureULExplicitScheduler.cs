@@ -423,6 +423,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 int i = 0;
                 foreach (ExplicitULSchedulerSubframeList SchedulerInstance in m_ULSubframeConfigurationArray)
                 {
+                    if (SchedulerInstance == null)
+                        continue;
                     extSchedSubframeConfig.SFN = (short)SchedulerInstance.SFN;
                     extSchedSubframeConfig.Modulation = SchedulerInstance.ModulationType;
                     extSchedSubframeConfig.NumofRB = SchedulerInstance.NumRB;
@@ -431,7 +433,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     extSchedSubframeConfig.TransferEnabled = SchedulerInstance.TransferEnabled;
                     DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].ConfigureUL_ExtExplicitSchedulerAtOneSubFrame");
                     // Entries are sent one subframe at a time in array order, one instrument call
-                    // per element.
+                    // per non-null element.
                     instrumentHandle.LTE.eNodeB[eNodeBRef.eNodeBIndex].ConfigureUL_ExtExplicitSchedulerAtOneSubFrame(extSchedSubframeConfig);
                     i++;
                 }
