@@ -33,6 +33,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 		/// Settings for one RRC connection reject response. Each setter throws DLSException when
 		/// its value is out of range and keeps the old value.
 		/// </summary>
+		[Serializable]
 		public class RRCConnectionResponsePerCfg
 		{
 			private int m_ConnRespPreDelay;
