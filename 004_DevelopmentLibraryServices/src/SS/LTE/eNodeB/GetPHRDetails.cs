@@ -74,7 +74,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         {
             get
             {
-                // Error is simply the inverse of aw; ResetVars sets aw to true at the start of
+                // Error is simply the inverse of aw; ResetVars sets aw to false at the start of
                 // every Query.
                 if (aw == true)
                     return false;
@@ -195,7 +195,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         protected void ResetVars()
         {
 
-            aw = true;
+            aw = false;
             m_TimeStamp = "01/01/1970 00:00:00"; //Set the timestamp to the default value
 
 
@@ -269,6 +269,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         DLSLogging.Trace("GetPhrDetails. GetPhrDetailsFromQ. m_ResultQPosition is ", m_ResultQPosition);
                         LTEResultQueue.GetPhrDetailsFromQ(m_ResQSubscriber,ref m_Phr,ref m_SystemFramNo,ref m_SubFrameNo);//Get data from Queue
                         aw = true;//Indicate get info from result queue successful
+                        m_TimeStamp = DateTime.Now.ToString();
                         result = DLSResultEnum.DLS_SUCCESS;
                     }
                 }
