@@ -63,7 +63,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
         [Description("Result TimeStamp as DateTime")]
         [Category("Query Return (Read-only) Properties")]
-        public override DateTime TimeStamp { get { return DateTime.Parse(m_TimeStamp); } }
+        public override DateTime TimeStamp { get { return string.IsNullOrEmpty(m_TimeStamp) ? DateTime.MinValue : DateTime.Parse(m_TimeStamp); } }
 
         [Description("Result TimeStamp as String")]
         [Category("Query Return (Read-only) Properties")]

@@ -128,14 +128,14 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         }
 
         /// <summary>
-        /// Throws FormatException if the stored timestamp is not parseable, and
-        /// ArgumentNullException before any successful read, since it stays null until then.
+        /// Throws FormatException if the stored timestamp is not parseable; before any successful
+        /// read, while it is still null, DateTime.MinValue is returned.
         /// </summary>
         public override DateTime TimeStamp
         {
             get
             {
-                return DateTime.Parse(this.m_TimeStamp);
+                return string.IsNullOrEmpty(this.m_TimeStamp) ? DateTime.MinValue : DateTime.Parse(this.m_TimeStamp);
             }
         }
 

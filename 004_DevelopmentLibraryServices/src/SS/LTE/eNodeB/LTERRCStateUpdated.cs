@@ -114,12 +114,12 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         }
 
         /// <summary>
-        /// Throws when m_TimeStamp is null, which it is before any successful query, and also when
-        /// it is empty, which it is after a result for another cell is discarded.
+        /// Returns DateTime.MinValue when m_TimeStamp is null, which it is before any successful
+        /// query, and also when it is empty, which it is after a result for another cell is discarded.
         /// </summary>
         public override DateTime TimeStamp
         {
-            get { return DateTime.Parse(m_TimeStamp); }
+            get { return string.IsNullOrEmpty(m_TimeStamp) ? DateTime.MinValue : DateTime.Parse(m_TimeStamp); }
         }
     
         public override string TimeStampAsString
