@@ -104,8 +104,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         }
 
         /// <summary>
-        /// Error is true until a search succeeds on the instrument-queue path; the event-queue path
-        /// never sets the success flag, so it still reports an error after a successful read there.
+        /// Error is true until a search succeeds on either the instrument-queue path or the
+        /// event-queue path.
         /// </summary>
         public override bool Error
         {
@@ -225,9 +225,11 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         string strTimeStamp = "";
                         string strDescription = "";
                         bool isSuccess = false;
-                        // Retrieves the timestamp and description of the found result for the
-                        // trace only; they are not stored in m_TimeStamp or m_Description.
+                        // Retrieves the timestamp and description of the found result and stores
+                        // them in m_TimeStamp and m_Description.
                         access.m_eAAObj.ResultsQ.GetTestResult(eAAResultEnum.eAAResult_UlNasGenericTransportMsg, ref strTimeStamp, ref strDescription, ref isSuccess);
+                        this.m_TimeStamp = strTimeStamp;
+                        this.m_Description = strDescription;
                         DLSLogging.Trace(new object[] { "GetULNASGenericTransportMessageDetails Detail Information  {  ====================" });
                         DLSLogging.Trace(new object[] { "Msg Type eAAResult_UlNasGenericTransportMsg" });
                         DLSLogging.Trace(new object[] { "TimeStamp : " + strTimeStamp });
@@ -295,6 +297,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                             return dLS_ERROR;
                         }
                         DLSLogging.Trace(new object[] { "GetUlNasGenericTransportMsgDetailsFromQ success" });
+                        base.aw = true;
                         dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
                     }
                 }
