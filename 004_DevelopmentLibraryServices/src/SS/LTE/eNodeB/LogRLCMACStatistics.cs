@@ -374,9 +374,16 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     }
                    
                 }
-                // An immediate Query after starting gives a first reading right after Stats.Reset.
+                // An immediate Query after starting gives a first reading right after Stats.Reset,
+                // unless the protocol tester path has no stats logger to read from yet.
                 // On the emulator path it also starts the poll thread when ContinuousQuery is set.
-                if (m_loggingstate == loggingState.StartLogging) result = Query();
+                if (m_loggingstate == loggingState.StartLogging)
+                {
+                    if (m_RLCMACStats == null && m_eNBRef.LTERef.DLSRef.SelectedPlaform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.Protocol_Tester])
+                        result = DLSResultEnum.DLS_SUCCESS;
+                    else
+                        result = Query();
+                }
 
                 
             }
