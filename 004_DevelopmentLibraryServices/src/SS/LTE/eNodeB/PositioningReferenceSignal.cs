@@ -201,22 +201,21 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         }
         /// <summary>
         /// Translates the dirty fields into instrument enum values, then sends the bandwidth and
-        /// PRS settings. Fields that are not dirty keep the defaults from the start of this method
-        /// (one frame, one antenna, no muting) instead of the stored values, so a ConfigurePRS call
-        /// sent without re-setting them resets those fields on the instrument.
+        /// PRS settings. Whenever ConfigurePRS is sent, frames, antennas and muting are translated
+        /// from their stored values, so fields set earlier are kept on the instrument.
         /// </summary>
         public override DLSResultEnum Commit()
         {
             DLSResultEnum status = DLSResultEnum.DLS_ERROR;
             eAirAccess.API.eAirAccessAPI eAADev = ((CeAirAccess)PHYRef.eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
 
-            // Fallback values used when the matching field is not dirty; they correspond to SF1,
-            // one antenna and no muting.
+            // Fallback values used when neither the matching field nor the PRS flag is dirty; they
+            // correspond to SF1, one antenna and no muting.
             eAirAccessInterfaces.eAA_N_PRSEnum eAANumPRSFrames = ((eAirAccessInterfaces.eAA_N_PRSEnum)(0));
             eAirAccessInterfaces.eAANumAntennasEnum eAANumAntennas = ((eAirAccessInterfaces.eAANumAntennasEnum)(1));
             eAirAccessInterfaces.eAAPRSMutingConfigEnum eAAMutingConfig = ((eAirAccessInterfaces.eAAPRSMutingConfigEnum)(0));
 
-            if (m_NumOFAntennas_IsDirty == true)
+            if (m_NumOFAntennas_IsDirty == true || m_IsPRSEnabled_IsDirty == true)
             {
                 switch (this.m_NumOFAntennas)
                 {
@@ -233,7 +232,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         throw new DLSException("Invalid Number of Antennas selected", m_NumOFAntennas);
                 }
             }
-            if (m_NumPRSFrame_IsDirty == true)
+            if (m_NumPRSFrame_IsDirty == true || m_IsPRSEnabled_IsDirty == true)
             {
                 // Local order SF1, SF2, SF4, SF6 maps to instrument values 0 to 3.
                 switch (this.m_NumPRSFrame)
@@ -254,7 +253,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         throw new DLSException("Invalid Number of Frames selected", m_NumPRSFrame);
                 }
             }
-            if (m_MutingConfig_IsDirty == true)
+            if (m_MutingConfig_IsDirty == true || m_IsPRSEnabled_IsDirty == true)
             {
                 switch (this.m_MutingConfig)
                 {
@@ -313,12 +312,13 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         }
 
         /// <summary>
-        /// I_PRS is accepted but never assigned, so the stored I_PRS is what gets sent. Assigning
+        /// I_PRS is stored before committing, so the given I_PRS is what gets sent. Assigning
         /// IsPRSEnabled marks the PRS flag dirty, so this overload always resends ConfigurePRS.
         /// </summary>
         public DLSResultEnum Commit(Boolean IsPRSEnabled, int I_PRS, NumPRSFramesEnum NumFrames, NumAntennasEnum NumAntennas, MutingConfigEnum MutingConfig)
         {
             this.IsPRSEnabled = IsPRSEnabled;
+            this.I_PRS = I_PRS;
             this.NumPRSFrames = NumFrames;
             this.NumAntennas = NumAntennas;
             this.MutingConfig = MutingConfig;
@@ -328,6 +328,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         public DLSResultEnum Commit(Boolean IsPRSEnabled, int I_PRS, NumPRSFramesEnum NumFrames, NumAntennasEnum NumAntennas, MutingConfigEnum MutingConfig, String MutingSequence)
         {
             this.IsPRSEnabled = IsPRSEnabled;
+            this.I_PRS = I_PRS;
             this.NumPRSFrames = NumFrames;
             this.NumAntennas = NumAntennas;
             this.MutingConfig = MutingConfig;
