@@ -1520,8 +1520,8 @@ public class PowerLevel : BaseConfigurationStep
 
         bool foundPower = false;
 
-        // The first success returns true. E_BUSY sleeps PowerSetRetryDelay ms and tries again. Any
-        // other exception returns false at once. If every attempt is busy, false is returned. With
+        // The first success returns true. E_BUSY sleeps PowerSetRetryDelay ms and tries again.
+        // E_INVALIDARG and E_FAIL are rethrown, and any other exception returns false at once. If every attempt is busy, false is returned. With
         // zero attempts nothing is sent and false is returned.
         for (int i = 0; i < m_iPowerSetRetryAttempts; i++)
         {
@@ -1572,11 +1572,11 @@ public class PowerLevel : BaseConfigurationStep
                 }
                 else if (x is eAirAccess.API.E_INVALIDARG_Exception)
                 {
-                    return false;
+                    throw;
                 }
                 else if (x is eAirAccess.API.E_FAIL_Exception)
                 {
-                    return false;
+                    throw;
                 }
                 else
                 {
