@@ -194,6 +194,7 @@ using DevelopmentLibraryServices.Platforms;
     public int ULeARFCN {
       get {return m_ulEARFCN;}
       set {
+        m_ulEARFCN = value;
         m_RFChannel_IsDirty = true;
       }
     }
@@ -264,9 +265,8 @@ using DevelopmentLibraryServices.Platforms;
       try {
         // Commit only if data is dirty
         if (m_RFChannel_IsDirty) {
-          // Cleared before any instrument call. If a call below throws, the step still reads as
-          // clean, and the next Commit will not resend unless a parameter changes or
-          // SetDirtyBits(true) is called.
+          // Cleared before any instrument call. If a call below throws, the catch marks the step
+          // dirty again, so the next Commit resends.
           m_RFChannel_IsDirty = false; 
           
           // The network emulator or protocol tester is configured first. The path losses and fader
@@ -341,6 +341,7 @@ using DevelopmentLibraryServices.Platforms;
       } // try
 
       catch (Exception ex) {
+        m_RFChannel_IsDirty = true;
         throw new DLSException(ex);
       } // catch
     } // public override DLSResultEnum Commit()
