@@ -99,9 +99,9 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     if (api != null)
                     {
                         DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex + "].GetSIBFieldAsString", m_SIBField);
-                        // Reads back occurrence 1 only, whatever Occurrence is set to; the local
+                        // Reads back the selected occurrence (0 is read as 1, as in Commit); the local
                         // value is returned only when no API object exists.
-                        ReturnVal = api.LTE.eNodeB[eNodeBRef.eNodeBIndex].GetSIBFieldAsString(m_SIBField, 1);
+                        ReturnVal = api.LTE.eNodeB[eNodeBRef.eNodeBIndex].GetSIBFieldAsString(m_SIBField, m_Occurrence == 0 ? (short)1 : m_Occurrence);
                     }
                     else
                         ReturnVal = this.m_FieldValue;
