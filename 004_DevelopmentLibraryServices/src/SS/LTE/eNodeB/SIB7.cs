@@ -319,10 +319,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     {
                         //Trace command to be invoked
                         DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex + "].GetSIBFieldAsString", m_SIBField);
-                        // The read always uses occurrence 1, whatever Occurrence is set to, so for
-                        // dynamic fields the getter may show a different entry from the one being
-                        // set.
-                        returnValue = instrumentHandle.LTE.eNodeB[eNodeBRef.eNodeBIndex].GetSIBFieldAsString(m_SIBField, 1);
+                        // The read uses the selected Occurrence, with 0 treated as 1 as in Commit.
+                        returnValue = instrumentHandle.LTE.eNodeB[eNodeBRef.eNodeBIndex].GetSIBFieldAsString(m_SIBField, m_Occurrence == 0 ? (short)1 : m_Occurrence);
                     }
                 }
                 catch (Exception e)
