@@ -336,8 +336,10 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                                         eNodeBRef.MAC.AutonomousScheduler.TrafficTypeSets[1].StartRB;
                                     eNodeBRef.MAC.ConfigureAutonomousScheduler.TrafficTypeSets[1].NumRB =
                                         eNodeBRef.MAC.AutonomousScheduler.TrafficTypeSets[1].NumRB;
+                                    eNodeBRef.MAC.ConfigureAutonomousScheduler.TrafficTypeSets[0].IMCS =
+                                        eNodeBRef.MAC.AutonomousScheduler.TrafficTypeSets[0].IMCS;
                                     eNodeBRef.MAC.ConfigureAutonomousScheduler.TrafficTypeSets[1].IMCS =
-                                        eNodeBRef.MAC.ConfigureAutonomousScheduler.TrafficTypeSets[1].IMCS;
+                                        eNodeBRef.MAC.AutonomousScheduler.TrafficTypeSets[1].IMCS;
                                     eNodeBRef.MAC.ConfigureAutonomousScheduler.Commit();
                                     break;
                                 // Dynamic and explicit modes are taken only for downlink; an
@@ -418,15 +420,24 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 {
                     m_TrafficTypeSets_IsDirty = false;
                     bCommitArraySettings = true;
+                    DLSResultEnum arrayResult = DLSResultEnum.DLS_SUCCESS;
                     foreach (TrafficTypeSet childSet in m_TrafficTypeSets)
                     {
-                        // Only the last set's result is kept, and it is replaced by DLS_SUCCESS
-                        // after the loop anyway; failures show up only as exceptions.
+                        // Any set that does not succeed makes the whole array commit report its
+                        // result once all sets have been tried.
                         funcResult = Commit(childSet.TrafficType, childSet.SchedulerMode);
+                        if (funcResult != DLSResultEnum.DLS_SUCCESS)
+                        {
+                            arrayResult = funcResult;
+                        }
                     }
                     // If a nested commit throws, this line never runs and the flag stays true
                     // until the next array commit resets it.
                     bCommitArraySettings = false;
+                    if (arrayResult != DLSResultEnum.DLS_SUCCESS)
+                    {
+                        return arrayResult;
+                    }
                 }
             }
             catch (System.Exception TraceException)
