@@ -171,11 +171,14 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS.Channel
             m_SatType = SatelliteSystemTypeEnum.GPS;
             m_ChannelParams_IsDirty = false;
 
-            // Building any Channel resets all 25 shared entries, which discards what other
-            // channels committed earlier. Create every channel before committing any of them.
+            // Building a Channel creates any of the 25 shared entries that do not exist yet;
+            // entries already present, including committed ones, are kept.
             for (Int16 n = 0; n < 25; n++)
             {
-                GNSSChannelData[n] = new _GNSSChannelData(n);
+                if (GNSSChannelData[n] == null)
+                {
+                    GNSSChannelData[n] = new _GNSSChannelData(n);
+                }
             }
         }
 
