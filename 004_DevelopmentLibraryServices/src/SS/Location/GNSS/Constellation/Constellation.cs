@@ -33,13 +33,13 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS.Constellation
 
         /// <summary>
         /// On a test-drive system the getter re-reads power from the simulator and overwrites the
-        /// cached value.
+        /// cached value, unless a set value is still waiting for Commit.
         /// </summary>
         public double Powerlevel
         {
             get 
             {
-                if (this.GNSSRef.DLSRef.IsTestDriveSystem())
+                if (this.GNSSRef.DLSRef.IsTestDriveSystem() && !m_ConstellationParamsPowerLevel_IsDirty)
                 {
                     m_PowerLevel = GetPowerLevel();
                 }
