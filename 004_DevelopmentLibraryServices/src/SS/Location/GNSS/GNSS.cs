@@ -433,10 +433,8 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
             {
                 get
                 {
-                    // Count reads the shared satellite counter, not the length of the channel
-                    // array; all three dictionaries read and write this one field, so setting
-                    // Count on one changes Count on the others.
-                    return m_GNSSChannel.m_satellitecount;
+                    // Count is the length of the channel array.
+                    return m_GNSSChannel.m_Channel.Length;
                 }
                 set
                 {
@@ -483,13 +481,12 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
             {
                 get
                 {
-                    // Same shared counter as the channel and GLONASS dictionaries, so it is not
-                    // tied to NUM_GPS_SAT.
-                    return m_GNSSGPSConstellation.m_satellitecount;
+                    // Count is the length of the GPS array.
+                    return m_GNSSGPSConstellation.m_GPS.Length;
                 }
                 set
                 {
-                    // Changes Count on all three dictionaries at once.
+                    // Writes the counter shared with the channel and GLONASS dictionaries.
                     m_GNSSGPSConstellation.m_satellitecount = value;
                 }
             }
@@ -531,13 +528,12 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
             {
                 get
                 {
-                    // Same shared counter as the channel and GPS dictionaries, so it is not tied
-                    // to NUM_GLONASS_SAT.
-                    return m_GNSSGLONASSConstellation.m_satellitecount;
+                    // Count is the length of the GLONASS array.
+                    return m_GNSSGLONASSConstellation.m_GLONASS.Length;
                 }
                 set
                 {
-                    // Changes Count on all three dictionaries at once.
+                    // Writes the counter shared with the channel and GPS dictionaries.
                     m_GNSSGLONASSConstellation.m_satellitecount = value;
                 }
             }
