@@ -60,9 +60,9 @@ namespace DevelopmentLibraryServices.SS.Network
                     }
                     else
                     {
-                        // A cached queue is updated when ResQSubscriber changes; the cast assumes
-                        // the cache is a SIPQueryResult.
-                        if (m_network.DLSRef.IsEventResultQueueUsed)
+                        // A cached queue is updated when ResQSubscriber changes; only a
+                        // SIPQueryResult cache takes the subscriber.
+                        if (m_network.DLSRef.IsEventResultQueueUsed && m_msgQueue is SIPQueryResult)
                             ((SIPQueryResult)m_msgQueue).CurrentSubscriber = m_CurSubscriber;
                     }
                 }
