@@ -147,8 +147,7 @@ namespace DevelopmentLibraryServices.SS.Network
             get { return m_Timeout; }
             set
             {
-                // TimeOut and SyncTimeOut share m_Timeout and the dirty flag. Setting either one
-                // enables the scan loop in Query.
+                // TimeOut and SyncTimeOut share m_Timeout and the dirty flag.
                 m_Timeout = value;
                 m_timeOut_IsDirty = true;
             }
@@ -181,8 +180,8 @@ namespace DevelopmentLibraryServices.SS.Network
         #region METHODS
         protected override void InitializeVars()
         {
-            // This clears m_timeOut_IsDirty. Until TimeOut or SyncTimeOut is assigned, Query reads
-            // at most the first message, never enters the loop, and reports a count of 0.
+            // This clears m_timeOut_IsDirty. Query scans the queue whether or not TimeOut or
+            // SyncTimeOut is assigned.
             this.SetDirtyBits(false);
             aw = false;
             // The 60 seconds serve both as the wait passed to FindSIPMessage and as the wall-clock
@@ -263,7 +262,7 @@ namespace DevelopmentLibraryServices.SS.Network
                 // The scan ends when no further message is found or when TimeOut seconds have
                 // passed since Query began. With 60, a long queue is cut off after one minute, and
                 // only the messages seen so far are counted.
-                while (isFind == true && m_timeOut_IsDirty == true && (DateTime.Now - start_time) < TimeSpan.FromSeconds(TimeOut))
+                while (isFind == true && (DateTime.Now - start_time) < TimeSpan.FromSeconds(TimeOut))
                 {
                     // TempMethod carries the direction code: 0 is uplink and anything else is
                     // downlink.
