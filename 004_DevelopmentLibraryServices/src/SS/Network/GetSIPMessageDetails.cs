@@ -292,6 +292,7 @@ namespace DevelopmentLibraryServices.SS.Network
             string smSipClientPort = m_SIPClientPort.ToString();
             CeAirAccess.eAAResultEnum eAAResultEnum_SIPMsg = CeAirAccess.eAAResultEnum.eAAResult_SIPMessageAvailable;
             this.aw = false;
+            m_ResultPassed = false;
             DLSResultEnum Result = DLSResultEnum.DLS_ERROR;
             String smMsgType = "";
             // 64 KB buffer for the message text; only its first characters are compared against
@@ -390,6 +391,7 @@ namespace DevelopmentLibraryServices.SS.Network
                             DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetSIPMessageDetails.ClientPort:", m_SIPClientPort);
 
                             this.aw = true;
+                            m_ResultPassed = true;
                             // Read the position back so the next FindNext query continues after
                             // this match instead of finding it again.
                             eAADLSObject.GetCurrentPositionInResultQ(out this.m_ResultQPosition);
