@@ -194,6 +194,7 @@ namespace DevelopmentLibraryServices.SS.Network
         public override DLSResultEnum Query()
         {
             DLSResultEnum dlsResult = DLSResultEnum.DLS_ERROR;
+            m_TimeStamp = DateTime.Now.ToString();
             try
             {
                 // Port and IP are checked again because their initial values never passed the
