@@ -61,10 +61,11 @@ namespace DevelopmentLibraryServices.SS.Network
 
             try
             {
-                // Each start adds another handler without removing an earlier one, so starting
-                // twice without stopping delivers each event twice.
+                // Each start removes an earlier handler before adding one, so starting
+                // twice without stopping delivers each event once.
                 if (loggingState.StartLogging == m_loggingstate)
                 {
+                    UnsubscribeProLabResult();
                     //if user triggers startlogging directly without stoplogging
                     //initialise m_ProLabQueue
                     m_ProLabQueue = Miroria.ProLabServices.Queues.Queues.ProLabSIPQueue.Instance();
