@@ -714,7 +714,8 @@ namespace DevelopmentLibraryServices.SS.Network
 
         /// <summary>
         /// The mapped text is used as a case-insensitive regex that can match anywhere in the first
-        /// line. "ACK" also matches inside "PRACK", so that case is ruled out below. An unmapped
+        /// line; a response code must follow the SIP version at the start of the line. "ACK" also
+        /// matches inside "PRACK", so that case is ruled out below. An unmapped
         /// method logs and throws KeyNotFoundException.
         /// </summary>
         internal bool check_method(SIPMessageDefinition.Method method, string methodLine)
@@ -723,7 +724,10 @@ namespace DevelopmentLibraryServices.SS.Network
             try
             {
                 result = false;
-                result = is_value_in_line(methodDict[method], methodLine);
+                string pattern = methodDict[method];
+                if (method.ToString().StartsWith("RESPONSE_"))
+                    pattern = @"^SIP/\d+\.\d+\s+" + pattern + @"\b";
+                result = is_value_in_line(pattern, methodLine);
                 if (method == SIPMessageDefinition.Method.ACK && methodLine.ToLower().Contains("prack"))
                 {
                     DLSLogging.Trace(DLSLogging.DLSFilter.USR_DBG, "Return false when looking for ACK in PRACK");
@@ -1169,7 +1173,7 @@ namespace DevelopmentLibraryServices.SS.Network
             Regex contentRegexp = new Regex(@"^Content-Type:\s*([^\s;]+)(?:.*\bboundary\s*=\s*""?([^"";]*)""?)?", RegexOptions.IgnoreCase);
             string boundary = string.Empty;
             int pos = 1;
-            int len = lines.Length;
+            int len = 0;
 
             int found = -1;
             // A negative entityIndex is clamped to 0, so -1 and 0 both select the first matching
@@ -1206,7 +1210,7 @@ namespace DevelopmentLibraryServices.SS.Network
                         // lines.
                         while (++i < lines.Length)
                         {
-                            if (lines[i].StartsWith(boundary))
+                            if (boundary.Length > 0 && lines[i].StartsWith(boundary))
                             {
                                 pos = i + 1;
                                 break;
@@ -1267,8 +1271,7 @@ namespace DevelopmentLibraryServices.SS.Network
                 len = i - pos;
             }
 
-            // Take stops at the end of the array, so len set to the full line count still gives
-            // everything from pos on.
+            // When the entity was not found, len stays 0 and nothing is returned.
             result = lines.Skip(pos).Take(len).ToArray();
 
             return result;
@@ -1423,13 +1426,14 @@ namespace DevelopmentLibraryServices.SS.Network
                                         }
                                     }
 
-                                    SS = SS.Trim();
+                                    SS = SS.Trim().Split(' ')[0];
                                     MediaPayloadType = Convert.ToInt32(SS);
 
                                     return true;
                                 }
                                 i++;
                             }
+                            i--;
                             continue;
                     }
                 }
@@ -1765,10 +1769,10 @@ namespace DevelopmentLibraryServices.SS.Network
             StringBuilder dataStr = new StringBuilder();
 
             using (Stream s1 = new MemoryStream())
-            using (Stream s2 = new GZipStream(s1, CompressionMode.Compress))
+            using (Stream s2 = new GZipStream(s1, CompressionMode.Compress, true))
             {
                 s2.Write(dataBytes, 0, dataBytes.Length);
-                s2.Flush();
+                s2.Close();
 
                 byte[] buf = new byte[4096];
                 int len;

@@ -146,13 +146,15 @@ namespace DevelopmentLibraryServices.SS.Network
         }
 
         /// <summary>
-        /// Matches the method or status code followed by whitespace anywhere on the first line, so
-        /// "200" also matches a request line that holds "200 ".
+        /// Matches the method or status code followed by whitespace on the first line; a status
+        /// code must follow the HTTP version at the start of the line.
         /// </summary>
         internal bool CheckMethod(string[] lines, GetXCAPMessage.enumHTTPMethod method)
         {
             string httpResLine = lines[0];
             string fromat = methodDict[method]+@"\s";
+            if (method.ToString().StartsWith("RESPONSE_"))
+                fromat = @"^HTTP/\d+\.\d+\s+" + fromat;
             return is_value_in_line(fromat, httpResLine);
         }
 
