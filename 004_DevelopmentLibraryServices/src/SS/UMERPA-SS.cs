@@ -137,22 +137,19 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC.BTS
                         DLSMain m_Interface = BTSRef.BSCRef.C2KRef.DLSRef;
                         try
                         {
-                            // This handle is fetched and checked on both platforms. Commit
-                            // therefore throws when the SR3452 handle is null, even on the 8100
-                            // path, which does not use it.
+                            // This handle is fetched on both platforms but checked only off the
+                            // 8100 path, which is the only path that uses it.
                             object myInstrument = m_Interface.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR);
                             //If the instrument returns a null handle
-                            if (myInstrument == null)
+                            if (myInstrument == null && m_Interface.m_PlatformType != DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)
                                 throw new Exception("Could not get valid Instrument Handle ");
 
                             // One flag covers all four fields, so changing any single property
                             // resends all four values to the emulator.
                             if (m_AccessParameters_IsDirty == true)       //Do not make any API calls if the value configured is not changed
                             {
-                                // The flag is cleared before any instrument call. If a later call
-                                // throws, the values are not resent on the next Commit unless a
-                                // property is set again or SetDirtyBits(true) is called.
-                                m_AccessParameters_IsDirty = false;     //the value is no longer dirty
+                                // The flag is cleared only after all instrument calls succeed. If a
+                                // call throws, the values are resent on the next Commit.
                                 if (m_Interface.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)  //If ASE3k
                                 { this.SetAccessParametersViaEairAccessWrapper(); }
                                 else   //If ASE4K
@@ -171,6 +168,7 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC.BTS
                                     //Update the Overhead message list with the above changed property values for the system
                                     ((AirAccessAPI)myInstrument).BSC[1 + BTSRef.BSCRef.BSCIndex].BTS[1 + BTSRef.BTSIndex].SetOverheadMessage(AAOverheadMsgEnum.ACCESS_PARAMETERS, eAAOLPC);
                                 }
+                                m_AccessParameters_IsDirty = false;     //the value is no longer dirty
                             }
                             myApiResult = DLSResultEnum.DLS_SUCCESS;
 
