@@ -115,7 +115,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
         #region Internal Method
         internal DLSResultEnum Commit()
         {
-            DLSResultEnum status = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum status = DLSResultEnum.DLS_SUCCESS;
             try
             {
                 AAHSWrapper WrapperObj = (AAHSWrapper)UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
@@ -135,8 +135,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
                         // must keep the same bit values per cell.
                         AAHSAPI.SetInterferenceCellsStates((AirAccessHSLib.AAHS_CELL_ID_BITMAP_ENUM)m_BarredCellList);
                         m_BarredCellList_IsDirty = false;
-                        // When nothing is dirty, status stays DLS_ERROR even though nothing
-                        // failed.
+                        // When nothing is dirty, nothing is sent and status stays DLS_SUCCESS.
                         status = DLSResultEnum.DLS_SUCCESS;
                     }
                 }
@@ -154,7 +153,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
             this.BarredCellList = barredCells;
 
             // Because the setter ignores an unchanged value, committing the current bitmap again
-            // sends nothing and returns DLS_ERROR.
+            // sends nothing and returns DLS_SUCCESS.
             return this.Commit();
         }
         #endregion

@@ -71,13 +71,12 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
         /// </summary>
         public override DLSResultEnum Commit()
         {
-            DLSResultEnum retCode = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum retCode = DLSResultEnum.DLS_SUCCESS;
 
 
             try
             {
-                // Nothing is sent when no change is pending, and retCode then stays DLS_ERROR, not
-                // success.
+                // Nothing is sent when no change is pending, and retCode then stays DLS_SUCCESS.
                 if (m_cellBarred_IsDirty != false)
                 {
                     // Update the barred cell bit map of the parent UMTS instance

@@ -518,7 +518,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         #endregion
 		public override DLSResultEnum Commit()
 		{
-			DLSResultEnum Result = DLSResultEnum.DLS_ERROR;
+			DLSResultEnum Result = DLSResultEnum.DLS_SUCCESS;
 
 			try
 			{
@@ -566,7 +566,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 				throw(new DLSError(@"Error occurred during UMTS.WCDMA.Cell.RRC.BarredState" + e.Message));
 			}
 
-			// A clean object returns DLS_ERROR, not success, because nothing was committed.
+			// A clean object returns DLS_SUCCESS; nothing needed committing.
 			return Result;
 		}
 		public DLSResultEnum Commit(bool cellBarred)

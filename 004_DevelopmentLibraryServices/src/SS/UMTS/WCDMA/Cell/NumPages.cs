@@ -60,15 +60,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
         public override DLSResultEnum Commit()
         {
-            DLSResultEnum retVal = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum retVal = DLSResultEnum.DLS_SUCCESS;
             try
             {
                 object instrumenthandle = CellRef.WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
                 AAHSWrapper aahsObj = (AAHSWrapper)instrumenthandle;
                 AirAccessHSLib.AirAccessHSRNCAPI m_RNCObj = (AirAccessHSLib.AirAccessHSRNCAPI)aahsObj.RNC;
 
-                // When nothing is dirty, no call is made and Commit returns DLS_ERROR rather than
-                // success.
+                // When nothing is dirty, no call is made and Commit returns DLS_SUCCESS.
                 if (m_numPages_IsDirty)
                 {
                     DLSMain.InstrumentAPITrace("AAHS.CN.RNC[1].NumPages", (int)m_numPages);
