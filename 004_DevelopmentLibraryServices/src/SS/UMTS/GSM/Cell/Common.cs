@@ -371,8 +371,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
                   new FrequencyInfo((int) PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_750,747.2,438,30),
                   new FrequencyInfo((int)PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_850,824.2,128,45),
                   new FrequencyInfo((int)PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_900,890,0,45),
-                  new FrequencyInfo((int)PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_900_EXTENDED, 890, 955, 45),
-                  new FrequencyInfo((int) PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_900_RAILWAYS,890,975,45),
+                  new FrequencyInfo((int)PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_900_EXTENDED, 876.2, 955, 45),
+                  new FrequencyInfo((int) PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_900_RAILWAYS,880.2,975,45),
                   new FrequencyInfo((int) PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_1800,1710.2,512,95),
                   new FrequencyInfo((int)PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_1900,1850.2,512,80),
               };
