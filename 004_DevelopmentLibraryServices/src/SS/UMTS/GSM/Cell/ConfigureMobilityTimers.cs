@@ -24,12 +24,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             }
             set
             {
-                // The value is stored before the range check. A rejected value stays in the field,
-                // is returned by the getter, and is sent on the next commit if the flag was
-                // already dirty.
-                m_GPRSAttachTimer = value;
+                // The value is stored only after the range check passes, so a rejected value
+                // never reaches the field or the next commit.
                 if ((value < 0) || (value > 255))
-                    throw new DLSError("Invalid GPRS Attach Timer value (Value should be in the range 0 - 255 minutes). Current value is " + m_GPRSAttachTimer.ToString());
+                    throw new DLSError("Invalid GPRS Attach Timer value (Value should be in the range 0 - 255 minutes). Current value is " + value.ToString());
+                m_GPRSAttachTimer = value;
                 m_GPRSAttachTimer_IsDirty = true;
             }
         }
@@ -41,12 +40,12 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             }
             set
             {
-                m_LocationAreaUpdateTimer = value;
                 // The value must be a multiple of 6 within 0–255, so 252 is the largest accepted
                 // value. For example, 30 passes, while 31 and 258 are rejected. As with the setter
-                // above, a rejected value is still stored.
+                // above, a rejected value is not stored.
                 if ((value < 0) || (value > 255) || ((value % 6) != 0))
-                    throw new DLSError("Invalid Location Area Update Timer value (Value should be in the range 0 - 255 minutes and in the order of 6 minutes). Current value is " + m_LocationAreaUpdateTimer.ToString());
+                    throw new DLSError("Invalid Location Area Update Timer value (Value should be in the range 0 - 255 minutes and in the order of 6 minutes). Current value is " + value.ToString());
+                m_LocationAreaUpdateTimer = value;
                 m_LocationAreaUpdateTimer_IsDirty = true;
             }
         }
@@ -58,9 +57,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             }
             set
             {
-                m_RoutingAreaUpdateTimer = value;
                 if ((value < 0) || (value > 255) || ((value % 6) != 0))
-                    throw new DLSError("Invalid Routing Area Update Timer value (Value should be in the range 0 - 255 minutes and in the order of 6 minutes). Current value is " + m_RoutingAreaUpdateTimer.ToString());
+                    throw new DLSError("Invalid Routing Area Update Timer value (Value should be in the range 0 - 255 minutes and in the order of 6 minutes). Current value is " + value.ToString());
+                m_RoutingAreaUpdateTimer = value;
                 m_RoutingAreaUpdateTimer_IsDirty = true;
             }
         }
