@@ -90,9 +90,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 
                     // The BTS collection is addressed one based, so BTSIndex 0 selects BTS[1] in
                     // both the trace and the call.
-                    DLSMain.InstrumentAPITrace("AAHS.GERANNE.BSC.BTS[" + (BTSRef.BTSIndex + 1).ToString() + "].InsertSibFieldValue", GERAN_SIB_TYPE.GERAN_SIB_1, m_SI1Field, m_FieldValue);
+                    DLSMain.InstrumentAPITrace("AAHS.GERANNE.BSC.BTS[" + (BTSRef.BTSIndex + 1).ToString() + "].InsertSibFieldValue", AirAccessHSLib.GERAN_SIB_TYPE.GERAN_SIB_1, m_SI1Field, m_FieldValue);
 
-                    ((AirAccessHSLib.IGERANNEBTS)((AirAccessHSLib.IGERANNEBTSCollection)TempBSCHandle.BTS)[BTSRef.BTSIndex + 1]).InsertSibFieldValue(GERAN_SIB_TYPE.GERAN_SIB_1, m_SI1Field, m_FieldValue);
+                    ((AirAccessHSLib.IGERANNEBTS)((AirAccessHSLib.IGERANNEBTSCollection)TempBSCHandle.BTS)[BTSRef.BTSIndex + 1]).InsertSibFieldValue(AirAccessHSLib.GERAN_SIB_TYPE.GERAN_SIB_1, m_SI1Field, m_FieldValue);
 
                     // Only one field and value pair is held; each setter replaces it, so only the
                     // last pair before Commit is sent.
