@@ -126,6 +126,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
 
                 InternalPathLoss = platform.GetPathLoss(DevelopmentLibraryServices.Platforms.BasePlatform.PlatformTechnologyModeEnum.TECHNOLOGY_UMTS_WCDMA, Frequency, false, false, false);
                 BTSRef.PHY.ConfigurePowerLevel.UplinkLoss = InternalPathLoss; m_UplinkLoss = InternalPathLoss;
+                bool ceBoundPowerSet = false;
                
                 // CE-bound power is only adjusted when the emulator channel is wired to the
                 // expected SR3420 RF port for this network configuration, and never in validation
@@ -135,7 +136,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
                     if (platform.NetworkConfiguration == C8100_BSeries.NetworkConfigurationEnum.NetworkConfig_1eNB_1GERAN)
                     {
                         if (BTSRef.GSMRef.UMTSRef.DLSRef.ControlMode != DLSMain.DLSControlModeEnum.VALIDATION_MODE)    //affects some tests
+                        {
                             SetCEBoundPower(0, 0);
+                            ceBoundPowerSet = true;
+                        }
                     }
                 }
 
@@ -145,14 +149,17 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
                         platform.NetworkConfiguration == C8100_BSeries.NetworkConfigurationEnum.NetworkConfig_2eNB_1UTRAN_1GERAN)
                     {
                         if (BTSRef.GSMRef.UMTSRef.DLSRef.ControlMode != DLSMain.DLSControlModeEnum.VALIDATION_MODE)//affects some tests
+                        {
                             SetCEBoundPower(0, 1);
+                            ceBoundPowerSet = true;
+                        }
                     }
                 }
 
-                // Runs after SetCEBoundPower, which first sets the BTS to the ceiling and adds
-                // fader input loss into m_DownlinkLoss, so this call sends the adjusted downlink
-                // loss.
-                GeranNEBSC.BTS[BTSRef.BTSIndex + 1].SetPowerLevelParams(m_PowerLevel, m_DownlinkLoss, m_UplinkLoss);
+                // Only runs when SetCEBoundPower did not, since that already sets the BTS to the
+                // ceiling and produces the cell level on the SR5500.
+                if (!ceBoundPowerSet)
+                    GeranNEBSC.BTS[BTSRef.BTSIndex + 1].SetPowerLevelParams(m_PowerLevel, m_DownlinkLoss, m_UplinkLoss);
             }
 
             dlsReturn = DLSResultEnum.DLS_SUCCESS;
@@ -306,8 +313,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
                 VR5.SetVR5DLChannelPower(0, (VR5ChannelEmulator.VR5PortEnum)Channel, (MaxGSMPowerlever - VR5.DLCableLoss[Channel - 1]), true, false);
 
                 //adjust for non-CE specific levels like antenna patterns that weaken the gain effect on CE
-                double CFDelta = 15 - BTSRef.GSMRef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[Channel].CrestFactor;
-                double CFMax = 15 - BTSRef.GSMRef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[Channel].CrestFactor;
+                int CFChannel = VR5.GetVR5MappedChannelIndex((VR5ChannelEmulator.VR5PortEnum)Channel);
+                double CFDelta = 15 - BTSRef.GSMRef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[CFChannel].CrestFactor;
+                double CFMax = 15 - BTSRef.GSMRef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[CFChannel].CrestFactor;
                 if (MappedPower > MaxGSMPowerlever + CFDelta)
                 {
                     MappedPower = MaxGSMPowerlever + CFMax;//in case the cell gain is too coarse, we cap our power at MAX

@@ -638,13 +638,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                     VR5CE.SetVR5DLChannelPower(DevelopmentLibraryServices.Instruments.VR5ChannelEmulator.VR5_CHANNEL_0, (VR5ChannelEmulator.VR5PortEnum)Channel, UMTSMaxPowerLevel - VR5CE.DLCableLoss[Channel - 1], true, false);
 
 
+                    int IndMappedChannel = VR5CE.GetVR5MappedChannelIndex((VR5ChannelEmulator.VR5PortEnum)Channel);
                     if (VRThPowerLevelPortA > 
-                        -20.0 + GetCrestFactorAdjustment(Channel, false) )
+                        -20.0 + GetCrestFactorAdjustment(IndMappedChannel, false) )
                     {
-                        VRThPowerLevelPortA = -20.0 + GetCrestFactorAdjustment(Channel, true);  // VR5 CF is a static 15 dB Parameter
+                        VRThPowerLevelPortA = -20.0 + GetCrestFactorAdjustment(IndMappedChannel, true);  // VR5 CF is a static 15 dB Parameter
 
                         DLSLogging.Trace("*************************************WARNING ****************************************************");
-                        DLSLogging.Trace("Cell Power was too high for this configuration so it was coerced to max value (max VR5 Output = -20 + CrestFactor Delta : Cell Power, DL Loss, CFDelta", m_CellPowerLevel, m_DownlinkLoss, GetCrestFactorAdjustment(Channel, false));
+                        DLSLogging.Trace("Cell Power was too high for this configuration so it was coerced to max value (max VR5 Output = -20 + CrestFactor Delta : Cell Power, DL Loss, CFDelta", m_CellPowerLevel, m_DownlinkLoss, GetCrestFactorAdjustment(IndMappedChannel, false));
                         DLSLogging.Trace("************************************************************************************************");
                     }
                     // Instrument B Channel 2//Up to 2 Channels
@@ -657,17 +658,16 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                     //Up to 2 Channels
                     VR5CE.SetVR5DLChannelPower(UnitNo, (VR5ChannelEmulator.VR5PortEnum)Chan_b, VRCalPowerLevelPortA, true, false);
 
-                    int IndMappedChannel = VR5CE.GetVR5MappedChannelIndex((VR5ChannelEmulator.VR5PortEnum)Channel);
                     if (DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.MIMOConfigurationEnum.MIMO_1x2 ==
                          CellRef.WCDMARef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[(int)IndMappedChannel].MIMOConfiguration)
                     {
                         if (VRThPowerLevelPortB >
-                             -20.0 + GetCrestFactorAdjustment(Channel,false))
+                             -20.0 + GetCrestFactorAdjustment(IndMappedChannel,false))
                         {
-                            VRThPowerLevelPortB = -20.0 + GetCrestFactorAdjustment(Channel, false); // VR5 CF is a static 15 dB Parameter
+                            VRThPowerLevelPortB = -20.0 + GetCrestFactorAdjustment(IndMappedChannel, false); // VR5 CF is a static 15 dB Parameter
 
                             DLSLogging.Trace("*************************************WARNING ****************************************************");
-                            DLSLogging.Trace("Diversity Cell Power was too high for this configuration so it was coerced to max value  (max VR5 Output = -20 + CrestFactor Delta : Cell Power, DL diversity Loss, CFDelta", m_CellPowerLevel, m_DownlinkDiversityLoss, GetCrestFactorAdjustment(Channel, false));
+                            DLSLogging.Trace("Diversity Cell Power was too high for this configuration so it was coerced to max value  (max VR5 Output = -20 + CrestFactor Delta : Cell Power, DL diversity Loss, CFDelta", m_CellPowerLevel, m_DownlinkDiversityLoss, GetCrestFactorAdjustment(IndMappedChannel, false));
                             DLSLogging.Trace("************************************************************************************************");
                         }
 
