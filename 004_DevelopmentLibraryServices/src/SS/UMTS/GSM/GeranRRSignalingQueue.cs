@@ -365,10 +365,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
 
                     // Obtain the parameters
                     geranrrSignalingProtocolEventQueueData.messageType             = (int)((object[])(RrData))[0];
-                    // This value is overwritten by item 7 below, so the stored frameNumber always
-                    // comes from item 7. messageDirection is never set here, so it keeps its
-                    // default, DIRECTION_UPLINK.
-                    geranrrSignalingProtocolEventQueueData.frameNumber             = (int)((object[])(RrData))[1];
+                    // Item 1 carries the message direction; the frame number comes from item 7.
+                    geranrrSignalingProtocolEventQueueData.messageDirection        = (MessageDirection)(int)((object[])(RrData))[1];
                     geranrrSignalingProtocolEventQueueData.bscId                   = (int)((object[])(RrData))[2];
                     geranrrSignalingProtocolEventQueueData.btsId                   = (int)((object[])(RrData))[3];
                     geranrrSignalingProtocolEventQueueData.transportChannel        = (int)((object[])(RrData))[4];
