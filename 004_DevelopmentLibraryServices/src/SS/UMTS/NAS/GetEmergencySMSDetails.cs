@@ -28,8 +28,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
         [System.ComponentModel.Description("Indicates if the query returns error after it is over.")]
         public override bool Error
         {
-            // Returns the inverse of m_Abort. Query sets m_Abort to true at its start, so after
-            // any Query this reports false.
+            // Returns the inverse of m_Abort. Query sets m_Abort to true only when an SMS is
+            // received, so after a failed Query this reports true.
             get
             {
                 if (m_Abort == true)
@@ -79,8 +79,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
             AirAccessHSLib.AAHS_STRUCT_SMS_MSG SMSMsg = new AirAccessHSLib.AAHS_STRUCT_SMS_MSG();
             AirAccessHSLib.AAHS_BOOL SMSReceived = AirAccessHSLib.AAHS_BOOL.AAHS_FALSE;
 
-            // Set before the try block, so Error reads false even when the instrument call throws.
-            m_Abort = true;
+            // Cleared before the try block, so Error reads true when no SMS is received or the
+            // instrument call throws.
+            m_Abort = false;
 
             try
             {
@@ -104,6 +105,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
                     m_MsgContent = Encoder.GetString(SMSMsg.byTxt);
                     m_ContentLength = SMSMsg.nTxtLen;
                     result = DLSResultEnum.DLS_SUCCESS;
+                    m_Abort = true;
                 }
                 else
                 {
