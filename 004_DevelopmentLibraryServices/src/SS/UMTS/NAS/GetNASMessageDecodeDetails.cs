@@ -384,9 +384,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
                         else
                             msgOnly[2] = 0;
 
-                        // The stored message is replaced with the prefixed copy. Running
-                        // UseCurrent again prefixes another 3 bytes each time.
-                        m_LastFoundNASMsg.messageData = msgOnly;
+                        // The prefixed copy is decoded; the stored message keeps its original bytes.
 
                         m_TimeStamp = m_LastFoundNASMsg.messageTimeHour.ToString() + ":" +
                             m_LastFoundNASMsg.messageTimeMinute.ToString() + ":" +
@@ -396,20 +394,21 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
                         // Dotted paths become slash paths, so "a.b.c" is passed as "a/b/c".
                         NASRef.LogNASQueue.GetIEByPath( ref m_DecodedIE, 
                                                         m_GenericSearchField.Replace(".", "/"),
-                                                        m_LastFoundNASMsg.messageData, 
+                                                        msgOnly, 
                                                         false, 
                                                         m_GenericSearchOccurrence, 
                                                         ref StrReturnedIE);
 
-                        // Skips conversion for strings longer than int.MaxValue's 10 digits. A
-                        // 10-digit value can still overflow, and non-numeric text makes
-                        // Convert.ToInt32 throw.
+                        // Skips conversion for strings longer than int.MaxValue's 10 digits.
+                        // Values that do not parse as a decimal int take the failure path.
+                        int decodedValue;
                         if (StrReturnedIE != null &&
                             StrReturnedIE != string.Empty &&
-                            StrReturnedIE.Length <= Convert.ToString(int.MaxValue).Length)
+                            StrReturnedIE.Length <= Convert.ToString(int.MaxValue).Length &&
+                            int.TryParse(StrReturnedIE, out decodedValue))
                         {
                             DLSLogging.Trace("Decoded value is" + StrReturnedIE);
-                            m_DecodedIEHEX = Convert.ToInt32(StrReturnedIE);
+                            m_DecodedIEHEX = decodedValue;
                         }
                         else
                         {
