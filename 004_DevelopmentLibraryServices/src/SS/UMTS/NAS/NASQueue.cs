@@ -1586,13 +1586,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
 
                     NASSignalingProtocolEventQueueData q = new NASSignalingProtocolEventQueueData();
 
-                    // FindNext scans from the front exactly like FindFirst; the StartFromIndex
-                    // argument is not read anywhere in this method, so a repeated FindNext returns
-                    // the same first match.
+                    // FindFirst scans from the front; FindNext starts at StartFromIndex.
                     if (SearchCriterion == SearchCriterionEnum.FindFirst || SearchCriterion == SearchCriterionEnum.FindNext)
                     {
                         DLSLogging.Trace("FindMessage:FindFirst|FindNext :");
-                        for (i = 0; i < arrayToSearch.GetLength(0); i++)
+                        for (i = (SearchCriterion == SearchCriterionEnum.FindNext) ? StartFromIndex : 0; i < arrayToSearch.GetLength(0); i++)
                         {
                             q = (NASSignalingProtocolEventQueueData)arrayToSearch[i];
 
