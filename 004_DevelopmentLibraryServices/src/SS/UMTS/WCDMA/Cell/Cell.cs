@@ -20,7 +20,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 		#region Member variables
         /// <summary>
         /// Upper bound for NumHSSCCHCodes and the size of the HS-SCCH code array; Commit sends
-        /// elements 0 and 1 of that array, so the array needs at least two entries.
+        /// element 0 of that array, and element 1 when the array has a second entry.
         /// </summary>
         private const uint MAX_HS_SCCH_CODES = 2;
         /// <summary>
@@ -329,7 +329,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 					if( m_numHSSCCHCodes_IsDirty )
 					{
 						// Only the third and fourth entries reach the instrument; the first two
-						// come from m_HSSCCHCodeNumbers. The trace still logs 2 and 3, so the
+						// come from m_HSSCCHCodeNumbers, the second only when that array has two
+						// entries. The trace still logs 2 and 3, so the
 						// logged values can differ from what is sent.
 						int[] SCCHCodeNumberSet = { 2, 3, 6, 7 };
 
@@ -342,7 +343,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 						);
 
 						API.NodeB[(object)(NodeBIndex)].Cell[(object)(CellIndex)].SetHSSCCHChannelParams((int)m_numHSSCCHCodes, (int)this.m_HSSCCHCodeNumbers[0], 
-																												   (int)this.m_HSSCCHCodeNumbers[1], 
+																												   (this.m_HSSCCHCodeNumbers.Length > 1) ? (int)this.m_HSSCCHCodeNumbers[1] : SCCHCodeNumberSet[1], 
 																												   SCCHCodeNumberSet[2], 
 																												   SCCHCodeNumberSet[3]);
 						m_numHSSCCHCodes_IsDirty = false;
