@@ -123,8 +123,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 		static readonly FrequencyInfo[] UMTSFrequencyTable = new FrequencyInfo[] {
 			new FrequencyInfo(1, 2112.4, 10562,10838,		1922.4, 9612, 0, 0),
 			new FrequencyInfo(2, 1932.4, 9662, 9938,		1852.4, 9262, 0, 0),
-			new FrequencyInfo(3, 1807.4, 1162, 1513,		1712.4, 937, 1525, 1575),
-			new FrequencyInfo(4, 2112.4, 1537, 1738,		1712.4, 1312, 1450, 1805),
+			new FrequencyInfo(3, 1807.4, 1162, 1513,		1712.4, 937, 1575, 1525),
+			new FrequencyInfo(4, 2112.4, 1537, 1738,		1712.4, 1312, 1805, 1450),
 			new FrequencyInfo(5, 871.4, 4357, 4458,			826.4, 4132, 0, 0)
 		};
 
