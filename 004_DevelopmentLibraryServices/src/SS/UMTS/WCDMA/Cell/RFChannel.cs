@@ -528,9 +528,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 break;
             };
 
-            // The left fader loss is added here and again after the if/else. For NodeB 1 layouts
-            // it therefore enters dPathLoss twice, while DownlinkLoss holds it once.
-            dPathLoss = dPathLoss + AntennaPathLossInputLeftPort;
+            // The left fader loss enters dPathLoss once, after the if/else.
 
             // Port B5's receiver bandwidth is set to the WCDMA chip rate in MHz, 3.84, whatever
             // the connection setup.
@@ -829,10 +827,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
           new FrequencyInfo(4, 2112.4,  1537, 1738,  1712.4,    1312, 1805, 1450),
           new FrequencyInfo(5,  871.4,  4357, 4458,   826.4,    4132, 0, 0),
           new FrequencyInfo(6,  877.4,  1037, 4413,   832.4,     812, 0, 0),
-          new FrequencyInfo(7, 2622.4, 2237, 2563,  2502.4,    2012, 0, 0),
-          new FrequencyInfo(8,  927.4, 2937, 3088,   882.4,    2712, 0, 0),
+          new FrequencyInfo(7, 2622.4, 2237, 2563,  2502.4,    2012, 2175, 2100),
+          new FrequencyInfo(8,  927.4, 2937, 3088,   882.4,    2712, 340, 340),
           new FrequencyInfo(9, 1847.4, 9237, 9387,  1752.3,    8762, 0, 0),
-          new FrequencyInfo(11, 1478.4, 3712, 3787,  1730.3,    3487, 0, 0),
+          new FrequencyInfo(11, 1478.4, 3712, 3787,  1730.3,    3487, 736, 733),
       };
 
       /// <summary>
