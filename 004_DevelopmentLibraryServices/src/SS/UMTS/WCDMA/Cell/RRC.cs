@@ -500,35 +500,39 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 		/// </summary>
 		public override DLSResultEnum Commit()
 		{
-			// The result stays DLS_ERROR whatever the children return, so callers cannot use the
-			// return value to see success.
-			DLSResultEnum res = DLSResultEnum.DLS_ERROR;
+			// The result is the first child's result, and becomes DLS_ERROR if any later child
+			// returns DLS_ERROR.
+			DLSResultEnum res = m_CustRRCConnect.Commit();
 
-			m_CustRRCConnect.Commit();
-			m_SIB1.Commit();
-			m_SIB3.Commit();
-			m_SIB4.Commit();
-			m_SIB19.Commit();
-			m_psRABParams.Commit();
-			m_numPages.Commit();
+			res = MergeResult(res, m_SIB1.Commit());
+			res = MergeResult(res, m_SIB3.Commit());
+			res = MergeResult(res, m_SIB4.Commit());
+			res = MergeResult(res, m_SIB19.Commit());
+			res = MergeResult(res, m_psRABParams.Commit());
+			res = MergeResult(res, m_numPages.Commit());
 			// Only the test-mode bearer that matches the current RB mode is committed; with any
 			// other mode neither FRC nor RMC settings are sent.
 			if (CellRef.WCDMARef.RadioBearerTestMode.RBMode == RadioBearerTestMode.RBModeEnum.TEST_MODE_FRC)
-				m_testModeFRCConfiguration.Commit();
+				res = MergeResult(res, m_testModeFRCConfiguration.Commit());
 			else if (CellRef.WCDMARef.RadioBearerTestMode.RBMode == RadioBearerTestMode.RBModeEnum.TEST_MODE_RMC)
-				m_testModeRMCConfiguration.Commit();
-			m_srbParameters.Commit();
-			m_ReselectionParameters.Commit();
-			m_PagingDRXCycle.Commit();
-			m_BarredState.Commit();
-			m_csRABParams.Commit();
+				res = MergeResult(res, m_testModeRMCConfiguration.Commit());
+			res = MergeResult(res, m_srbParameters.Commit());
+			res = MergeResult(res, m_ReselectionParameters.Commit());
+			res = MergeResult(res, m_PagingDRXCycle.Commit());
+			res = MergeResult(res, m_BarredState.Commit());
+			res = MergeResult(res, m_csRABParams.Commit());
 			// The objects that have no public alias field (SIB contents, AICH test mode, RRC
 			// timer) are committed through their Configure fields directly.
-			m_ConfigureSIBContents.Commit();
-			m_ConfigureAICHTestModeParams.Commit();
-			m_ConfigureRRCTimer.Commit();
+			res = MergeResult(res, m_ConfigureSIBContents.Commit());
+			res = MergeResult(res, m_ConfigureAICHTestModeParams.Commit());
+			res = MergeResult(res, m_ConfigureRRCTimer.Commit());
 
 			return res;
+		}
+
+		private static DLSResultEnum MergeResult(DLSResultEnum res, DLSResultEnum next)
+		{
+			return next == DLSResultEnum.DLS_ERROR ? next : res;
 		}
 		#endregion
 	}
