@@ -277,7 +277,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                    // With LoggingState set to StopLogging, this call stops logging instead of
                    // starting it. If logging is not running, StopLogging's warning is caught below
                    // and rethrown as a DLSError.
-                   StopLogging();
+                   result = StopLogging();
                 }
             }
             catch (Exception e)
