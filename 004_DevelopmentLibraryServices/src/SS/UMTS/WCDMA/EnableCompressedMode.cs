@@ -632,7 +632,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         ah.SetTGPSParams(tgpsIndex, m_compDirection, AAHS_COMP_TGMP_ENUM.AAHS_COMP_TGMP_MEASURE_GSM_BSIC, cmParams.tgpsParams.repetitionCount, (WCDMA_COMP_MODE_TGSN_ENUM)cmParams.tgpsParams.tgsn, (WCDMA_COMP_MODE_TGL_ENUM)cmParams.tgpsParams.tgl1, (WCDMA_COMP_MODE_TGL_ENUM)cmParams.tgpsParams.tgl2, cmParams.tgpsParams.tgd, cmParams.tgpsParams.tgpl1);
                         DLSLogging.Trace(DLSLogging.DLSFilter.DLS_FUNC, "AAHS: SetTGPSPowerControlParams", tgpsIndex, cmParams.tgpsPowerControlParams.frameType, cmParams.tgpsPowerControlParams.deltaSIR1, cmParams.tgpsPowerControlParams.deltaSIRAfter1, cmParams.tgpsPowerControlParams.deltaSIR2, cmParams.tgpsPowerControlParams.deltaSIRAfter2, cmParams.tgpsPowerControlParams.rppType, cmParams.tgpsPowerControlParams.itpType);
                         ah.SetTGPSPowerControlParams(tgpsIndex, (WCDMA_COMP_MODE_FRAME_TYPE_ENUM)cmParams.tgpsPowerControlParams.frameType, cmParams.tgpsPowerControlParams.deltaSIR1, cmParams.tgpsPowerControlParams.deltaSIRAfter1, cmParams.tgpsPowerControlParams.deltaSIR2, cmParams.tgpsPowerControlParams.deltaSIRAfter2, (WCDMA_COMP_MODE_RPP_TYPE_ENUM)cmParams.tgpsPowerControlParams.rppType, (WCDMA_COMP_MODE_ITP_TYPE_ENUM)cmParams.tgpsPowerControlParams.itpType);
-                        AdvanceTgpsIndex(ref tgpsIndex);
+                        if (tgpsIndex != AAHS_TGPS_TYPE_ENUM.AAHS_TGPS_3) AdvanceTgpsIndex(ref tgpsIndex);
                     }
 
                     if (m_EUTRA_Enable == true)
@@ -642,7 +642,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         ah.SetTGPSParams(tgpsIndex, m_compDirection, AAHS_COMP_TGMP_ENUM.AAHS_COMP_TGMP_MEASURE_EUTRA, cmParams.tgpsParams.repetitionCount, (WCDMA_COMP_MODE_TGSN_ENUM)cmParams.tgpsParams.tgsn, (WCDMA_COMP_MODE_TGL_ENUM)cmParams.tgpsParams.tgl1, (WCDMA_COMP_MODE_TGL_ENUM)cmParams.tgpsParams.tgl2, cmParams.tgpsParams.tgd, cmParams.tgpsParams.tgpl1);
                         DLSLogging.Trace(DLSLogging.DLSFilter.DLS_FUNC, "AAHS: SetTGPSPowerControlParams", tgpsIndex, cmParams.tgpsPowerControlParams.frameType, cmParams.tgpsPowerControlParams.deltaSIR1, cmParams.tgpsPowerControlParams.deltaSIRAfter1, cmParams.tgpsPowerControlParams.deltaSIR2, cmParams.tgpsPowerControlParams.deltaSIRAfter2, cmParams.tgpsPowerControlParams.rppType, cmParams.tgpsPowerControlParams.itpType);
                         ah.SetTGPSPowerControlParams(tgpsIndex, (WCDMA_COMP_MODE_FRAME_TYPE_ENUM)cmParams.tgpsPowerControlParams.frameType, cmParams.tgpsPowerControlParams.deltaSIR1, cmParams.tgpsPowerControlParams.deltaSIRAfter1, cmParams.tgpsPowerControlParams.deltaSIR2, cmParams.tgpsPowerControlParams.deltaSIRAfter2, (WCDMA_COMP_MODE_RPP_TYPE_ENUM)cmParams.tgpsPowerControlParams.rppType, (WCDMA_COMP_MODE_ITP_TYPE_ENUM)cmParams.tgpsPowerControlParams.itpType);
-                        AdvanceTgpsIndex(ref tgpsIndex);
+                        if (tgpsIndex != AAHS_TGPS_TYPE_ENUM.AAHS_TGPS_3) AdvanceTgpsIndex(ref tgpsIndex);
                     }
                     // Call Request Compressed Mode
                     DLSLogging.Trace(DLSLogging.DLSFilter.DLS_FUNC, "AAHS: SetNumTGPS", (AAHS_ENABLE_TGPS_ENUM)(numTGPS - 1));
@@ -746,6 +746,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                     // settings are left unchanged.
                     throw new DLSError("Unable to commit compressed mode values: only FDD, GSM, GSM BSIC, and EUTRA are supported configurations!");
             }
+            retVal = DLSResultEnum.DLS_SUCCESS;
             return retVal;
         }
 
