@@ -36,10 +36,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         {
             get
             {
-                // In validation mode the value always reads 0, even after a simulated query set it
-                // to 1.
+                // In validation mode the value is the one the simulated query set.
                 if (WCDMARef.UMTSRef.DLSRef.m_ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
-                    return 0;
+                    return m_ActiveSet;
                 else
                 {
                     return m_ActiveSet;
