@@ -1323,11 +1323,10 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 bool res;
 
-                // A missing stored message is only traced. The decoder is still called with null,
-                // and its return value decides the result.
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetIEByPath: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 res = false;
@@ -1361,6 +1360,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetRRCConnectionRequest_establishmentCause: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 res = false;
@@ -1414,6 +1414,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetFeatureGroupIndicator_eutra: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 res = false;
@@ -1460,6 +1461,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetUECapabilityInformation_BandInfo_eutra: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 res = false;
@@ -1503,6 +1505,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetUECapabilityInformation_SupportedBandListUtra_FDD_eutra: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 res = false;
@@ -1540,6 +1543,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetDedicatedEPSBearerContextRequest_bearerIdentity: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 res = false;
@@ -1575,6 +1579,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetUECapabilityInformation_SupportedBandListCDMA200_eutra: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 res = false;
@@ -1619,6 +1624,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetUECapabilityInformation_InterRATNeedForGaps_CDMA: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 res = false;
@@ -1671,6 +1677,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetPDNConnectivityRequest_PCO_AdditionalParameter: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 res = false;

@@ -1200,11 +1200,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
                 int Occurrence,
                 ref string valueHEX)
             {
-                // This only logs; execution continues and passes a null message to the native
-                // decoder.
                 if ((object)OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[NASSignalingProtocolEventQueue] GetIEByPath: lastMessage not initialized, exit ...");
+                    return false;
                 }
 
                 bool error = false;

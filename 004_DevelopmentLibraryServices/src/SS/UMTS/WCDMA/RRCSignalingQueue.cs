@@ -1843,6 +1843,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                 if (OTAdatabase.lastMessage == null)
                 {
                     DLSLogging.Trace("[RRCSignalingProtocolEventQueue] GetIEByPath: lastMessage not initialized, exit ..."); 
+                    return false;
                 }
                 bool retval = false;
 
