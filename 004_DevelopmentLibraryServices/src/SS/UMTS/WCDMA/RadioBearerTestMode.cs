@@ -72,7 +72,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         }
         public override DLSResultEnum Commit()
         {
-            DLSResultEnum result = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum result = DLSResultEnum.DLS_SUCCESS;
             try
             {
                 AAHSWrapper aaHSWrapper = (AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
