@@ -369,7 +369,7 @@ namespace DevelopmentLibraryServices.UEUtils
                                 // Two semicolons after the closing braces are needed to set
                                 // bDisconnect here, while the delayed form below needs only one.
                                 endpos2 = s.IndexOf(';', endpos2 + 1);
-                                int endpos3 = s.IndexOf(';', endpos2 + 1);
+                                int endpos3 = endpos2 == -1 ? -1 : s.IndexOf(';', endpos2 + 1);
                                 if (endpos3 != -1)
                                 {
                                     cmdinfo.bDisconnect = true;
