@@ -221,9 +221,8 @@ namespace DevelopmentLibraryServices.UEUtils
             catch (Exception ex)
             {
                 DLSLogging.Trace(new object[] { DLSLogging.DLSFilter.USR_DBG, ex.ToString() });
-                // This throws on the worker thread, where no caller catches it, so the trace line
-                // above is the main record of the failure.
-                throw new DLSException(ex);
+                // No caller catches on the worker thread, so the trace line above is the main
+                // record of the failure, and the thread ends.
             }
         }
 
