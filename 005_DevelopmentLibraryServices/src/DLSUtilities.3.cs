@@ -530,13 +530,15 @@ namespace DevelopmentLibraryServices {
         /// <summary>
         /// This builds the TCU path from the enabled instruments and the CDMA duplex flag, using
         /// m_AntennaMappingData. It throws when no TCU configuration matches that combination.
-        /// SelectedPlaform is cast directly to C8100_BSeries here.
+        /// The B series object is taken from SelectedPlaform as in ConfigureDLSForBSeries.
         /// </summary>
         private void EnableAntennaMappingDataPresent(bool E2010S_NE_Enabled, bool E2010S_CE_Enabled, bool SR8078_Enabled, bool SR3452_1_Enabled, 
             bool SR3452_2_Enabled, bool SR3462_Enabled, bool SR3420_Enabled, bool SR5500_1_Enabled, bool SR5500_2_Enabled, bool bDuplex_Mode)
         {
             Platforms.C8100_BSeries BSeriesObject = 
-                                    (Platforms.C8100_BSeries)m_DLSRef.SelectedPlaform;
+                                    (m_DLSRef.m_PlatformType == DLSMain.SupportedPlatforms.BandQSeries)
+                                    ? ((Platforms.C8100_BAndQSeries)m_DLSRef.SelectedPlaform).GetBSeriesObject
+                                    : (Platforms.C8100_BSeries)m_DLSRef.SelectedPlaform;
             Miroria.SP8100_BSeries.AntennaMapUtility.UEAntennaConfig.eTCUAntennaMapping mapped_tcu_config = 
                                     Miroria.SP8100_BSeries.AntennaMapUtility.UEAntennaConfig.eTCUAntennaMapping.NONE;
             //Read equipment antenna details from MTF               
