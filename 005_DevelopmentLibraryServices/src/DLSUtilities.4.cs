@@ -360,9 +360,9 @@ namespace DevelopmentLibraryServices
                 else if (UE_MiroriaDataClient.FTP_Options.FTP_Mode == UE_MiroriaDataClient.FTPOptionsType.FTPModeType.Passive)
                     m_DLSRef.UEUtils.CustomizeDataClient.FTPMode = UEUtils.CustomizeDataClient.FTPModeType.Passive;
             }
-            catch
+            catch (Exception ex)
             {
-
+                DLSLogging.Trace("Error with Parsing : Section = ", "Miroria Data Client", ex.Message, ex.StackTrace);
             }
         }
 
