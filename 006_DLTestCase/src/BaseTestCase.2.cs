@@ -408,7 +408,9 @@ namespace DLTestCase
 
         private int GetAnySteps(Assembly asm, Type t)
         {
-            Type[] types = asm.GetTypes();
+            Type[] types;
+            try { types = asm.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types; }
             foreach (Type type in types)
                 try
                 {
@@ -427,9 +429,9 @@ namespace DLTestCase
         private void treeView1_AfterExpand(object sender, TreeViewEventArgs e)
         {
             del_voidTreeNode _del = new del_voidTreeNode(MarkChangedSteps);
-            // Marking runs asynchronously so that expanding a node does not wait for the default
-            // comparisons.
-            _del.BeginInvoke(e.Node, null, null);
+            // Marking is posted to the UI thread so that expanding a node does not wait for the
+            // default comparisons.
+            this.BeginInvoke(_del, e.Node);
         }
 
         private void treeView1_BeforeSelect(object sender, TreeViewCancelEventArgs e)
@@ -464,6 +466,7 @@ namespace DLTestCase
                             string strDLL = strEditorName.Substring(0, strEditorName.IndexOf(".")) + ".dll";
 
                             UserControl customEditorControl = (UserControl)DynamicEditor(strDLL, strEditorName, obj);
+                            splitContainer1.Panel2.Controls.RemoveByKey("userControl1");
                             splitContainer1.Panel2.Controls.Remove(this.propertyGrid1);
                             customEditorControl.Dock = DockStyle.Fill;
                             customEditorControl.Location = new System.Drawing.Point(0, 0);
@@ -481,6 +484,7 @@ namespace DLTestCase
                         if (treeView1.SelectedNode.Tag is UserControl)
                         {
                             UserControl customEditorControl = (UserControl)treeView1.SelectedNode.Tag;
+                            splitContainer1.Panel2.Controls.RemoveByKey("userControl1");
                             splitContainer1.Panel2.Controls.Remove(this.propertyGrid1);
                             customEditorControl.Dock = DockStyle.Fill;
                             customEditorControl.Location = new System.Drawing.Point(0, 0);
@@ -564,9 +568,8 @@ namespace DLTestCase
                             object value = prop.GetValue(obj);
                             if (value != null)
                             {
-                                // An array property decides the result at once, whether or not it
-                                // matches, so later properties are not checked.
-                                if (value is System.Array) return !ArraysEqual((System.Array)value, (System.Array)attrDefault.Value);
+                                // An array property is compared by content against its default.
+                                if (value is System.Array) { if (!ArraysEqual((System.Array)value, (System.Array)attrDefault.Value)) return true; }
                                 else if (!value.Equals(attrDefault.Value)) return true;
                             }
                         }
