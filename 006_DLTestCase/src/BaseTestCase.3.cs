@@ -603,7 +603,10 @@ namespace DLTestCase
                 }
                 InitializeTreeViewPropertyGrid();
                 UpdateGUI();
-                ((Form)this.Parent).FormClosing += new FormClosingEventHandler(BaseTestCase_FormClosing);
+                if (this.Parent is Form)
+                {
+                    ((Form)this.Parent).FormClosing += new FormClosingEventHandler(BaseTestCase_FormClosing);
+                }
             }
             else
             {
@@ -648,25 +651,25 @@ namespace DLTestCase
                 {
                     gridItem.PropertyDescriptor.SetValue(treeView1.SelectedNode.Tag, gridItem.Value);
                 }
-                // Marking changed steps, updating checkboxes and refreshing the grid all run
-                // asynchronously on delegate threads, not on the UI thread.
+                // Marking changed steps, updating checkboxes and refreshing the grid are all
+                // posted asynchronously to the UI thread.
                 del_voidTreeNode marci_dlgt = new del_voidTreeNode(MarkChangedSteps);
-                marci_dlgt.BeginInvoke(treeView1.SelectedNode, null, null);
+                this.BeginInvoke(marci_dlgt, treeView1.SelectedNode);
 
                 del_voidString uch_dlgt = new del_voidString(UpdateCheckBoxes3);
                 // Labels starting with "[" are array elements; the owning array property's label
                 // is used instead.
                 if (e.ChangedItem.Label.StartsWith("["))
                 {
-                    uch_dlgt.BeginInvoke(e.ChangedItem.Parent.Label, null, null);
+                    this.BeginInvoke(uch_dlgt, e.ChangedItem.Parent.Label);
                 }
                 else
                 {
-                    uch_dlgt.BeginInvoke(e.ChangedItem.Label, null, null);
+                    this.BeginInvoke(uch_dlgt, e.ChangedItem.Label);
                 }
 
                 del_voidVoid pgr_dlgt = new del_voidVoid(PropertyGridRefresh);
-                pgr_dlgt.BeginInvoke(null, null);
+                this.BeginInvoke(pgr_dlgt);
 
             }
             catch (Exception ex)
@@ -680,7 +683,7 @@ namespace DLTestCase
             // On a newly selected item, its current value is serialized to XML as the old value;
             // reselecting the same descriptor keeps the earlier snapshot.
             bool bflg = oldGridItem != null && e.NewSelection.PropertyDescriptor == oldGridItem.PropertyDescriptor;// if we actually "changed" the item, not just select again
-            if (!bflg)
+            if (!bflg && e.NewSelection.PropertyDescriptor != null)
             {
                 oldGridItem = e.NewSelection;
                 oldPropElem = new XmlDocument().CreateElement(e.NewSelection.PropertyDescriptor.Name);
