@@ -184,9 +184,9 @@ namespace DLTestCase
                     {
                         if (curNode.Name == "SS")
                         {
-                            XmlNodeList ContentList = m_XmlElemTCArray[0].OwnerDocument.GetElementsByTagName("Content");
-                            XmlNodeList FileList = m_XmlElemTCArray[0].OwnerDocument.GetElementsByTagName("File");
-                            if (ContentList.Count >= 1 && FileList.Count >= 1 && FileList[0].InnerText != "")
+                            XmlNodeList ContentList = m_XmlElemTCArray != null ? m_XmlElemTCArray[0].OwnerDocument.GetElementsByTagName("Content") : null;
+                            XmlNodeList FileList = m_XmlElemTCArray != null ? m_XmlElemTCArray[0].OwnerDocument.GetElementsByTagName("File") : null;
+                            if (ContentList != null && FileList != null && ContentList.Count >= 1 && FileList.Count >= 1 && FileList[0].InnerText != "")
                             {
                                 try
                                 {
@@ -531,11 +531,13 @@ namespace DLTestCase
                     else
                         break;
                 }
-                // Leaves nav2 on the element after the sets and moves nav1 one sibling on, so the
-                // outer lockstep walk resumes in step.
+                // Leaves both navigators on the last element inside the sets block, so the outer
+                // lockstep walk resumes in step at the element that follows it.
                 nav2.MoveToParent();
-                nav2.MoveToNext(XPathNodeType.Element);
-                nav1.MoveToNext(XPathNodeType.Element);
+                while (nav2.MoveToChild(XPathNodeType.Element))
+                    while (nav2.MoveToNext(XPathNodeType.Element)) { }
+                while (nav1.MoveToChild(XPathNodeType.Element))
+                    while (nav1.MoveToNext(XPathNodeType.Element)) { }
             }
             else // For normal xml node
             {
