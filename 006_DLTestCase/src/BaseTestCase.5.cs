@@ -427,9 +427,9 @@ namespace DLTestCase
                             newElem.InnerText = o2.ToString();
                         }
                         rootElem.AppendChild(newElem);
-                        // String text is put between quotes without escaping, so a value that
-                        // contains a quote or a newline produces invalid generated code.
-                        propPath += " = \"" + newElem.InnerText + "\";\n";
+                        // String text is put between quotes, with backslashes, quotes and line
+                        // breaks escaped.
+                        propPath += " = \"" + newElem.InnerText.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "\\r").Replace("\n", "\\n") + "\";\n";
                     }
                     else if (propType.IsValueType)
                     {
@@ -439,7 +439,7 @@ namespace DLTestCase
                         }
                         rootElem.AppendChild(newElem);
 
-                        propPath += " = " + newElem.InnerText + ";\n";
+                        propPath += " = " + ToCodeLiteral(o2, newElem.InnerText) + ";\n";
                     }
                     else if (propType.IsArray)
                     {
@@ -452,14 +452,15 @@ namespace DLTestCase
                                 // All other elements take the property name, which matches what
                                 // GetArraySize3 recognises.
                                 string elemName = (elemType.IsValueType || elemType == typeof(string)) ? elemType.Name : prop.Name;
-                                // The generated resize uses the element name instead of the
-                                // property name. For non-primitive elements the two are the same.
-                                propPath = "Array.Resize(ref " + parentPath + "." + elemName + ", " + ((Array)o2).Length + ");\n";
+                                // The generated resize works on a local copy of the array, since a
+                                // property cannot be passed by ref, and assigns it back.
+                                string arrPath = parentPath + "." + prop.Name;
+                                propPath = "{ " + elemType.FullName.Replace('+', '.') + "[] arrTmp = " + arrPath + "; Array.Resize(ref arrTmp, " + ((Array)o2).Length + "); " + arrPath + " = arrTmp; }\n";
                                 int idx = 0;
                                 foreach (var item in (o2 as Array))
                                 {
                                     XmlElement newElem1 = doc.CreateElement(elemName);
-                                    propPath += SerializeObject(item, newElem1, parentPath + "." + elemName + "[" + idx++ + "]");
+                                    propPath += SerializeObject(item, newElem1, arrPath + "[" + idx++ + "]");
                                     newElem.AppendChild(newElem1);
                                 }
                             }
@@ -571,6 +572,23 @@ namespace DLTestCase
 
             }
             return m_CodeContent == null ? "" : code;
+        }
+
+        /// <summary>
+        /// Returns the value as C# source text for generated code, or the given text when no
+        /// special literal form is needed.
+        /// </summary>
+        private static string ToCodeLiteral(object value, string text)
+        {
+            if (value is bool)
+                return (bool)value ? "true" : "false";
+            if (value is Enum)
+                return "((" + value.GetType().FullName.Replace('+', '.') + ")(" + Convert.ToString(Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType())), System.Globalization.CultureInfo.InvariantCulture) + "))";
+            if (value is float)
+                return "float.Parse(\"" + ((float)value).ToString("R", System.Globalization.CultureInfo.InvariantCulture) + "\", System.Globalization.CultureInfo.InvariantCulture)";
+            if (value is double)
+                return "double.Parse(\"" + ((double)value).ToString("R", System.Globalization.CultureInfo.InvariantCulture) + "\", System.Globalization.CultureInfo.InvariantCulture)";
+            return text;
         }
 
         /// <summary>
