@@ -418,8 +418,12 @@ namespace DLTestCase
             (steps[m_EndIndx] as End).m_NextIndx = OwnIndx;
             // Break resumes after the End. Continue returns to this For, which advances to the
             // next iteration.
-            if (breakIndx >= 0) (steps[breakIndx] as Break).m_NextIndx = m_EndIndx + 1;
-            if (continueIndx >= 0) (steps[continueIndx] as Continue).m_NextIndx = m_OwnIndx;
+            if (breakIndx >= 0)
+                for (int i = OwnIndx + 1; i < m_EndIndx; ++i)
+                    if (steps[i] is Break) (steps[i] as Break).m_NextIndx = m_EndIndx + 1;
+            if (continueIndx >= 0)
+                for (int i = OwnIndx + 1; i < m_EndIndx; ++i)
+                    if (steps[i] is Continue) (steps[i] as Continue).m_NextIndx = m_OwnIndx;
 
             if (bPassFail)
             {
