@@ -132,15 +132,15 @@ namespace DLTestCase
                     string path = s.Name;
                     int dotIdx = path.LastIndexOf(".");
                     // Support Containment.
-                    if (dotIdx >= 0)
+                    while (dotIdx >= 0)
                     {
                         object o = GetPublicProperty(path);
                         if (o != null && o is INotifyPropertyChanged)
                         {
                             s.sender = o;
                             ((INotifyPropertyChanged)o).PropertyChanged += new PropertyChangedEventHandler(sender_PropertyChanged);
-                            // break leaves the whole annotation loop, so later annotation entries
-                            // are neither subscribed nor given a starting value.
+                            // break leaves the containment search only; later annotation entries
+                            // are still processed.
                             break;
                         }
                         path = path.Substring(0, dotIdx);
@@ -182,8 +182,9 @@ namespace DLTestCase
             if (pinfo != null)
             {
                 // When the sender has a property with that name, the annotation text is its
-                // current value; otherwise it is the property name. A null value throws here.
-                x = pinfo.GetValue(sender, null).ToString();
+                // current value; otherwise, or when the value is null, it is the property name.
+                object v = pinfo.GetValue(sender, null);
+                if (v != null) x = v.ToString();
             }
 
             foreach (DataSeries s in MessageAnnotations)
