@@ -40,11 +40,10 @@ namespace DLTestCase
 			#region Child elements
 
 			/// <summary>
-			/// XmlSerializer omits this element when the value equals the default, but nothing here
-			/// assigns it, so a new instance still holds null.
+			/// Starts at the default that XML written from it leaves out.
 			/// </summary>
 			[DefaultValue("CS8 Development Library UI Test")]
-			public string Description;
+			public string Description = "CS8 Development Library UI Test";
 
 			#endregion Child elements
 		}
@@ -76,11 +75,10 @@ namespace DLTestCase
 			[DefaultValue(ErrorHandlingType.Fail)]
 			public ErrorHandlingType ErrorHandling;
 			/// <summary>
-			/// Blocking has no initializer, so a new Step starts false even though XML written from
-			/// it treats true as the default.
+			/// Blocking starts true, matching the default that XML written from it leaves out.
 			/// </summary>
 			[DefaultValue(true)]
-			public bool Blocking;
+			public bool Blocking = true;
 			[DefaultValue("")]
 			public string Content;
 
