@@ -83,7 +83,16 @@ namespace DLTestCaseSteps.ConfigurationSteps
                 sh.AddServiceEndpoint(typeof(IMetadataExchange), MetadataExchangeBindings.CreateMexHttpBinding(), "WSDL");
 
                 // Open the ServiceHost to accept incoming calls.
-                sh.Open();
+                try
+                {
+                    sh.Open();
+                }
+                catch
+                {
+                    sh.Abort();
+                    sh = null;
+                    throw;
+                }
             }
         }
 
