@@ -26,9 +26,9 @@ namespace DLTestCaseSteps.ConfigurationSteps
         /// </summary>
         private List<InternalMessage> lastMessageList = null;
         private List<string> techList = new List<string>();
-        private Dictionary<string, string> techColorMap = new Dictionary<string, string>();
-        private Dictionary<string, string> techPositionMap = new Dictionary<string, string>();
-        private Dictionary<string, double> techValueMap = new Dictionary<string, double>();
+        private Dictionary<string, string> techColorMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, string> techPositionMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private Dictionary<string, double> techValueMap = new Dictionary<string, double>(StringComparer.OrdinalIgnoreCase);
 
         public ConfigureLayer3MessageTimelineChart()
         {
@@ -84,8 +84,8 @@ namespace DLTestCaseSteps.ConfigurationSteps
 
             }
 
-            // InitializeData uses Dictionary.Add, so a second Commit on the same instance throws
-            // on the duplicate keys.
+            // InitializeData clears the maps before Dictionary.Add, so a second Commit on the same
+            // instance rebuilds them.
             InitializeData();
 
             // Only one handler for this event type stays registered, which stops the same batch
@@ -121,6 +121,9 @@ namespace DLTestCaseSteps.ConfigurationSteps
         /// </summary>
         private void InitializeData()
         {
+            techColorMap.Clear();
+            techPositionMap.Clear();
+            techValueMap.Clear();
             techColorMap.Add("LTE", "enumColor_Green");
             techColorMap.Add("UMTS", "enumColor_Blue");
             techColorMap.Add("GSM", "enumColor_Red");
