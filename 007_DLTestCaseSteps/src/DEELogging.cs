@@ -41,6 +41,8 @@ namespace DLTestCaseSteps
 
 
         private bool loggingEnabled = true;
+        [NonSerialized]
+        private volatile bool m_StopVR5Query = false;
 
         #region constructors
         protected DEELogging() { ;}
@@ -93,9 +95,10 @@ namespace DLTestCaseSteps
             DEELogging d = ( DEELogging )o;
                 
             // Refuses a second start while a poll thread reference is still held; the reference is
-            // cleared only when the loop exits on Abort.
+            // cleared only when the loop exits on Abort or stop.
             if ( m_QueryDataFromVR5Thread == null )
             {
+                d.m_StopVR5Query = false;
                 m_QueryDataFromVR5Thread = new BaseDLTestCase.CustomThread(new System.Threading.ParameterizedThreadStart(QueryDataFromVR5),
                                         "Start Querying Data From VR5", d);
                 m_QueryDataFromVR5Thread.Start();
@@ -146,9 +149,8 @@ namespace DLTestCaseSteps
                             file1[i / 2] = double.Parse(answer);
                         }
                     }
-                    // The loop stops only when Tag is the string "Abort"; setting Done does not
-                    // end it.
-                    if (d.Tag != null && (string)d.Tag == "Abort") break;
+                    // The loop stops when Tag is the string "Abort" or when logging is stopped.
+                    if ((d.Tag != null && (string)d.Tag == "Abort") || d.m_StopVR5Query) break;
 
                 }
 
@@ -161,7 +163,7 @@ namespace DLTestCaseSteps
                     BaseTestCase.CustomSleep(d.DEEQueryTimeInterval - diff.TotalSeconds);
                 }
 
-                if (d.Tag != null && (string)d.Tag == "Abort") break;
+                if ((d.Tag != null && (string)d.Tag == "Abort") || d.m_StopVR5Query) break;
                 
             }
             m_QueryDataFromVR5Thread = null;
@@ -269,6 +271,7 @@ namespace DLTestCaseSteps
                 if ((m_QueryDataFromVR5Thread != null) && (m_QueryDataFromVR5Thread.o != null))
                 {
                      DEELogging d = ( DEELogging )m_QueryDataFromVR5Thread.o;
+                     d.m_StopVR5Query = true;
                      d.Done = true;
                 }
             }
