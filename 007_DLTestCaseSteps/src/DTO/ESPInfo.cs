@@ -40,7 +40,7 @@ namespace DLTestCaseSteps.DTO
             get { return spi != 0 ? "0x" + spi.ToString("x8") : ""; }
             // Every "0x" is removed before hex parsing. "ffffffff" parses to -1 and prints back
             // the same, so the full 32-bit range round-trips.
-            set { spi = int.Parse(value.Replace("0x", ""), System.Globalization.NumberStyles.HexNumber); }
+            set { spi = value.Length == 0 ? 0 : int.Parse(value.Replace("0x", ""), System.Globalization.NumberStyles.HexNumber); }
         }
 
         public ulong ESPSequenceNumber
