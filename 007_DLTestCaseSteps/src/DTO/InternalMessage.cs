@@ -72,8 +72,8 @@ namespace DLTestCaseSteps.DTO
 
         /// <summary>
         /// Orders by parsed timestamp. If this message's timestamp cannot be parsed it sorts first
-        /// (-1), and that check comes before the other message is parsed. Otherwise an unparsable
-        /// other sorts first (1).
+        /// (-1), unless the other message's cannot be parsed either, in which case they are equal (0).
+        /// Otherwise an unparsable other sorts first (1).
         /// </summary>
         int IComparable<InternalMessage>.CompareTo(InternalMessage other)
         {
@@ -86,7 +86,7 @@ namespace DLTestCaseSteps.DTO
             }
             catch (Exception)
             {
-                return -1;
+                return DateTime.TryParse(other.Timestamp, out y) ? -1 : 0;
             }
 
             try
