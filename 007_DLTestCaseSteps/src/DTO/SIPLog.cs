@@ -106,8 +106,9 @@ namespace DLTestCaseSteps.DTO
         }
 
         /// <summary>
-        /// All GetMessage overloads index the list directly, so the cursor must lie between 0 and
-        /// Count - 1 or the indexer throws.
+        /// The GetMessage overloads index the list directly, so the cursor must lie between 0 and
+        /// Count - 1 or the indexer throws; the timestamp/description/passed overload also accepts
+        /// a cursor past the end and reports it through passed.
         /// </summary>
         public void GetMessage(out string message, out int direction)
         {
@@ -127,7 +128,7 @@ namespace DLTestCaseSteps.DTO
 
         public void GetMessage(out string timestamp, out string description, out bool passed)
         {
-            timestamp = activeList[currentIndex].TimeStamp.ToString();
+            timestamp = EndOfData ? String.Empty : activeList[currentIndex].TimeStamp.ToString();
             description = String.Empty;
             passed = !EndOfData;
         }
