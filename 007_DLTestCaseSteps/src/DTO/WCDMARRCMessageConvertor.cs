@@ -82,7 +82,7 @@ namespace DLTestCaseSteps.DTO
             BCH_SIB_SystemInfoType9 = (9 * CONVERSION_FACTOR + 137),
 
             DL_CCCH_CellUpdateConfirm_CCCH = (3 * CONVERSION_FACTOR + 0),
-            DL_CCCH_RRCConnectionReject = (3 * CONVERSION_FACTOR + 0),
+            DL_CCCH_RRCConnectionReject = (3 * CONVERSION_FACTOR + 1),
             DL_CCCH_RRCConnectionRelease_CCCH = (3 * CONVERSION_FACTOR + 2),
             DL_CCCH_RRCConnectionSetup = (3 * CONVERSION_FACTOR + 3),
             DL_CCCH_URAUpdateConfirm_CCCH = (3 * CONVERSION_FACTOR + 4),
