@@ -249,6 +249,7 @@ namespace DLTestCaseSteps.LoggingSteps
                     tbIP.Text = LoggingConfig.RemoteConfig.RemoteIP;
                     tbPort.Text = LoggingConfig.RemoteConfig.RemotePort;
                     InitializeRemote();
+                    cbIP.Text = LoggingConfig.IPAddress;
                 }
 
                 chbPromiscuous.Checked = LoggingConfig.IsPromiscuousMode;
@@ -285,6 +286,10 @@ namespace DLTestCaseSteps.LoggingSteps
             LoggingConfig.IsPromiscuousMode = chbPromiscuous.Checked;
 
             Content = Util.XmlSerializerService.Service.Serialize(LoggingConfig);
+            if (testStarted)
+            {
+                StopTest();
+            }
             this.Close();
         }
 
