@@ -21,6 +21,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // 37 is about half the 75-pixel button width, which centres the button.
                 this.button1.Location = new Point(this.Width / 2 - 37, this.button1.Location.Y);
                 this.DialogResult = DialogResult.Cancel;
+                m_bOkLayout = true;
             }
 
             this.Text = header;
@@ -96,6 +97,7 @@ namespace DLTestCaseSteps.QuerySteps
         }
         #endregion
 
+        bool m_bOkLayout = false;
         RadioButton[] m_rdoButton = null;
         Label m_lbl = null;
         string m_strLabel = "";
@@ -136,10 +138,27 @@ namespace DLTestCaseSteps.QuerySteps
 
         /// <summary>
         /// This rebuilds the radio buttons and the label from m_strItems and m_strLabel, and
-        /// ignores its own parameters. Buttons and the label from an earlier call stay in Controls.
+        /// ignores its own parameters. Buttons and the label from an earlier call are removed first;
+        /// the checked item stays checked.
         /// </summary>
         private void ConfigureRDOLabel(string[] sa, string strLabel)
         {
+            int iChecked = -1;
+            if (m_rdoButton != null)
+            {
+                foreach (RadioButton rdo in m_rdoButton)
+                {
+                    if (rdo.Checked) iChecked = Array.IndexOf(m_rdoButton, rdo);
+                    this.Controls.Remove(rdo);
+                    rdo.Dispose();
+                }
+            }
+            if (m_lbl != null)
+            {
+                this.Controls.Remove(m_lbl);
+                m_lbl.Dispose();
+                m_lbl = null;
+            }
             m_rdoButton = null;
             m_rdoButton = new RadioButton[m_strItems.GetLength(0)];
 
@@ -153,6 +172,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // Rows are 23 pixels apart starting at 12, and the label goes under the last row.
                 m_rdoButton[i].Location = new System.Drawing.Point(12, i * 23 + 12);
                 m_rdoButton[i].UseVisualStyleBackColor = true;
+                m_rdoButton[i].Checked = (i == iChecked);
                 this.Controls.Add(m_rdoButton[i]);
                 ++i;
             }
@@ -226,9 +246,8 @@ namespace DLTestCaseSteps.QuerySteps
         #region Event Handling
         private void button1_Click(object sender, System.EventArgs e)
         {
-            // A Cancel result set in the constructor for the OK layout turns into OK. Any other
-            // result turns into Yes.
-            DialogResult = (DialogResult == DialogResult.Cancel) ? DialogResult.OK : DialogResult.Yes;
+            // The OK layout gives OK. Any other layout gives Yes.
+            DialogResult = m_bOkLayout ? DialogResult.OK : DialogResult.Yes;
             Close();
         }
 
@@ -241,7 +260,7 @@ namespace DLTestCaseSteps.QuerySteps
         {
             // The tick only sets DialogResult, and the interval runs once because the timer is
             // then disabled. Setting DialogResult on a form shown with ShowDialog closes it.
-            DialogResult = (DialogResult == DialogResult.Cancel) ? DialogResult.OK : DialogResult.Yes;
+            DialogResult = m_bOkLayout ? DialogResult.OK : DialogResult.Yes;
             timer1.Enabled = false;
         }
         #endregion
