@@ -309,7 +309,7 @@ namespace DLTestCaseSteps.QuerySteps
                 LoggingMessageList = XmlSerializerService.Service.DeserializeFromFile<List<DTO.InternalMessage>>(TCRef.ResultFolder + "\\MessageQLoggerResult.xml");
             }
 
-            if (LoggingMessageList == null)
+            if (LoggingMessageList == null || (MessagePatternRowList != null && LoggingMessageList.Count == 0))
             {
                 error = true;
                 done = true;
