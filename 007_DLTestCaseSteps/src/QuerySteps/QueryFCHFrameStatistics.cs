@@ -139,7 +139,7 @@ namespace DLTestCaseSteps.QuerySteps
                     }
 
                     // Worked example: counts {5, 0, 0, 0} pass Inactive only, while {0, 3, 0, 0}
-                    // pass both Active and Disconnected.
+                    // pass Active only.
                     switch (CallState)
                     {
                         case CallStateEnum.Active:
@@ -150,7 +150,7 @@ namespace DLTestCaseSteps.QuerySteps
                             break;
                         case CallStateEnum.Disconnected:
                             // Assume FER is 1.0 for Full and Half FCH
-                            if (rxCounts[0] == 0)
+                            if (rxCounts[0] == 0 && rxCounts[1] == 0)
                             {
                                 pass = true;
                             }
