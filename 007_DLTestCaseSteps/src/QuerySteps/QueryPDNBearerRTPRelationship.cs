@@ -205,6 +205,8 @@ namespace DLTestCaseSteps.QuerySteps
         	CeAirAccess ceAirAccess = (CeAirAccess)( TCRef.DLSRef.SelectedPlaform.Instruments[ DLSMain.SupportedInstruments.DLSAS ]);
         	if( ceAirAccess != null )
         	{
+        		currentUplinkTEID = 0;
+        		currentDownlinkTEID = 0;
         		string ueIPv4Address = "";
         		string ueIPv6Address = "";
         		string PDNType = "";
