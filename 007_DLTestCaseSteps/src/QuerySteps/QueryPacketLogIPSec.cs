@@ -29,9 +29,9 @@ namespace DLTestCaseSteps.QuerySteps
         try
         {
           // Only a lowercase "0x" prefix is stripped; int.Parse with HexNumber rejects "0X" and
-          // any other prefix, and an empty value also fails to parse.
+          // any other prefix, and an empty value clears the filter.
           if (m_spi.StartsWith("0x")) m_spi = m_spi.Substring(2);
-          m_ispi = int.Parse(m_spi, NumberStyles.HexNumber);
+          m_ispi = m_spi.Length == 0 ? 0 : int.Parse(m_spi, NumberStyles.HexNumber);
         }
         catch (Exception ex)
         {
