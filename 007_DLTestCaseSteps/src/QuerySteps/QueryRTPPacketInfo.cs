@@ -679,9 +679,9 @@ namespace DLTestCaseSteps.QuerySteps
                         if (prev != null)
                         {
                             // Each packet must carry exactly the previous sequence number plus
-                            // one, in capture order. For example, 100, 101, 102 passes, while 100,
+                            // one (modulo 65536), in capture order. For example, 100, 101, 102 passes, while 100,
                             // 102 fails at 102.
-                            if (info.SequenceNumber != prev.SequenceNumber + 1)
+                            if (info.SequenceNumber != ((prev.SequenceNumber + 1) & 0xFFFF))
                             {
                                 TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.INFORMATION, "Sequence number " + info.SequenceNumber + " is not incremented by 1 from the previous packet (" + prev.SequenceNumber + ")");
                                 return false;

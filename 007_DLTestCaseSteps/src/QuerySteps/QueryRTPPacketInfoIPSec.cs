@@ -208,10 +208,9 @@ namespace DLTestCaseSteps.QuerySteps
                     {
                         if (rtpPrev != null)
                         {
-                            // The comparison does no wrap at 65535, so a stream crossing the
-                            // 16-bit boundary (65535 then 0) fails here; a lost or reordered
-                            // packet also fails, e.g. 10 then 12.
-                            if (rtp.RTPSequenceNumber != rtpPrev.RTPSequenceNumber + 1)
+                            // The comparison wraps at 65535 (65535 then 0 passes); a lost or
+                            // reordered packet fails, e.g. 10 then 12.
+                            if (rtp.RTPSequenceNumber != ((rtpPrev.RTPSequenceNumber + 1) & 0xFFFF))
                             {
                                 ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "Sequence number " + rtp.RTPSequenceNumber + " is not incremented by 1 from the previous packet (" + rtpPrev.RTPSequenceNumber + ")");
                                 return false;
