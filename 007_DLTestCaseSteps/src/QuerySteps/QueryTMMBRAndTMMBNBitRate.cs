@@ -521,7 +521,7 @@ namespace DLTestCaseSteps.QuerySteps
                 }
             }
 
-            if (((TransferDirection)Direction).Equals(TransferDirection.DownLink))
+            if (!((TransferDirection)Direction).Equals(TransferDirection.Uplink))
             {
                 // This follows the same pairing rules as the uplink branch, applied to the
                 // downlink lists.
