@@ -53,6 +53,12 @@ namespace DLTestCaseSteps.QuerySteps
 
         private VoiceLog voiceLog = null;
 
+        // Indexes of stored speech frames that follow a silent frame which was not stored.
+        private HashSet<int> uplinkRunStarts = new HashSet<int>();
+        private HashSet<int> downlinkRunStarts = new HashSet<int>();
+        private bool uplinkSilenceSeen = false;
+        private bool downlinkSilenceSeen = false;
+
         /// <summary>
         /// The frame type is used as the index, so FT 0 maps to the first entry. Only indexes below
         /// the table length are looked up.
@@ -242,6 +248,10 @@ namespace DLTestCaseSteps.QuerySteps
             if (!EthernetPacketLogFilename.Equals(""))
             {
                 voiceLog = new VoiceLog();
+                uplinkRunStarts.Clear();
+                downlinkRunStarts.Clear();
+                uplinkSilenceSeen = false;
+                downlinkSilenceSeen = false;
                 // The capture must be read completely before the device is stopped. The voice log
                 // is saved before verification, so it is written whether the checks pass or fail.
                 ICaptureDevice device = PcapService.Service.StartToReadCaptureFile(EthernetPacketLogFilename, null);
@@ -563,6 +573,11 @@ namespace DLTestCaseSteps.QuerySteps
                         if (isUplink)
                         {
                             List<VoiceInfo> list = voiceLog.UplinkPacketList;
+                            if (uplinkSilenceSeen)
+                            {
+                                uplinkRunStarts.Add(list.Count);
+                                uplinkSilenceSeen = false;
+                            }
                             VoiceInfo vi = new VoiceInfo();
                             vi.TimeStamp = packet.Timeval.Date;
                             vi.IsNonSilent = isNonSilent;
@@ -578,6 +593,11 @@ namespace DLTestCaseSteps.QuerySteps
                         else
                         {
                             List<VoiceInfo> list = voiceLog.DownlinkPacketList;
+                            if (downlinkSilenceSeen)
+                            {
+                                downlinkRunStarts.Add(list.Count);
+                                downlinkSilenceSeen = false;
+                            }
                             VoiceInfo vi = new VoiceInfo();
                             vi.TimeStamp = packet.Timeval.Date;
                             vi.IsNonSilent = isNonSilent;
@@ -587,6 +607,17 @@ namespace DLTestCaseSteps.QuerySteps
                             vi.FrameType = amr.FrameType;
                             vi.FrameField = amr.Fbit;
                             list.Add(vi);
+                        }
+                    }
+                    else if (packetType.Equals(AudioPacketType.Silent))
+                    {
+                        if (isUplink)
+                        {
+                            uplinkSilenceSeen = true;
+                        }
+                        else
+                        {
+                            downlinkSilenceSeen = true;
                         }
                     }
                 }
@@ -765,11 +796,12 @@ namespace DLTestCaseSteps.QuerySteps
                     TimeSpan shortestNonSilentInterval = new TimeSpan(1000);
                     TimeSpan longestNonSilentInterval = new TimeSpan(0);
                     int countNonSilentInterval = 0;
+                    HashSet<int> runStarts = ReferenceEquals(packetList, voiceLog.UplinkPacketList) ? uplinkRunStarts : downlinkRunStarts;
                     for (int i = 0; i < packetList.Count; i++)
                     {
                         if (packetList[i].IsNonSilent)
                         {
-                            if (lastNonSilentTimestamp > DateTime.MinValue)
+                            if (lastNonSilentTimestamp > DateTime.MinValue && !runStarts.Contains(i))
                             {
                                 TimeSpan currNonSilentInterval = (packetList[i].TimeStamp - lastNonSilentTimestamp);
                                 accumuNonSilentInterval += currNonSilentInterval;
