@@ -94,12 +94,12 @@ namespace DLTestCaseSteps.TansportLayer
         }
 
         /// <summary>
-        /// Defaults to extended sequence numbers, so four bytes before the ICV are read as the
-        /// high-order sequence half.
+        /// Defaults to no extended sequence numbers, since the high-order sequence half is not
+        /// sent on the wire.
         /// </summary>
         public static ESPPacket parse(byte[] rawData, IPSec.EncryptionType encAlg, string encKey, IPSec.AuthenticationType authAlg, string authKey)
         {
-            bool esn = true;
+            bool esn = false;
 
             return parse(rawData, esn, encAlg, encKey, authAlg, authKey);
         }
