@@ -107,8 +107,9 @@ namespace DLTestCaseSteps.TansportLayer
             if (packet.Version != 2)
                 return null;
             currentPosition += 1;
-            // Read into a local only; packet.PayloadType keeps its default of 8.
+            // Read the packet type byte into PayloadType.
             int payloadType = Convert.ToInt32(rawData[currentPosition]);
+            packet.payloadType = payloadType;
             // Moves from byte 1 to byte 4, past the type byte and the two length bytes.
             currentPosition += 3; //skip the payload type and length bytes
             // Bytes 4 to 7 are read big-endian into Timestamp.
