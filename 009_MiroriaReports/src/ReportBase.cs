@@ -586,7 +586,7 @@ namespace Miroria.Reports
                     {
                         recordset.MoveNext();
                     }
-                    return recordset.EOF;
+                    return recordset == null || recordset.EOF;
                 }
             }
 
@@ -605,8 +605,8 @@ namespace Miroria.Reports
             {
                 get
                 {
-                    // With no recordset, this reports "not at end" (false), so the accessors above
-                    // go on to use a null recordset.
+                    // With no recordset, this reports "at end" (true), so the accessors above
+                    // do not use a null recordset.
                     if (this.recordset != null)
                     {
                         // A recordset positioned before the first row is moved to the first row,
@@ -617,7 +617,7 @@ namespace Miroria.Reports
                         }
                         return recordset.EOF;
                     }
-                    return false;
+                    return true;
                 }
             }
 
