@@ -28,7 +28,7 @@ namespace AccessPointController
         private Thread _rxThread = null;
 
         /// <summary> Received data from the server. </summary>
-        private static String _response = String.Empty;
+        private String _response = String.Empty;
 
         /// <summary> Flag to indicate if the client is connected. </summary>
         private bool _connected = false;
@@ -171,8 +171,8 @@ namespace AccessPointController
         {
             //	Reset critical events
             _connectDone.Reset();
-            // The connect and send events and _response are static, so every TelnetClient shares
-            // them. Any constructor resets them for all instances.
+            // The connect and send events are static, so every TelnetClient shares them. Any
+            // constructor resets them for all instances.
             _sendDone.Reset();
             _receiveDone.Reset();
             _response = String.Empty;
@@ -274,6 +274,11 @@ namespace AccessPointController
                 // This waits with no timeout until ConnectCallback sets the event after EndConnect
                 // returns.
                 _connectDone.WaitOne();
+                if (!_client.Connected)
+                {
+                    _client.Close();
+                    throw new Exception("Unable to connect to " + _ipAddress);
+                }
 
                 // An earlier Disconnect of this client leaves _shutdown true. It must be cleared
                 // before the receive thread starts, or the loop exits at once.
@@ -458,6 +463,7 @@ namespace AccessPointController
             catch(Exception ex)
             {
                 Debug.WriteException(ex, "TelnetClient - ConnectCallback()");
+                _connectDone.Set();
             }
         }
 
@@ -486,8 +492,7 @@ namespace AccessPointController
 				//  Determine the number of bytes received
 				int bytesRead = handler.EndReceive(ar);
 
-				// A zero-byte read, when the peer closes, leaves _receiveDone unset.
-				// ProcessReceive keeps waiting and no event is posted.
+				// A zero-byte read means the peer closed; the receive loop ends.
 				if (bytesRead > 0)
 				{
 					StringBuilder sb = new StringBuilder();
@@ -497,12 +502,14 @@ namespace AccessPointController
 
 					for (int i = 0; i < bytesRead; i++)
 					{
-						// Only bytes after the last IAC are kept, and each Telnet command is taken
-						// as three bytes (IAC, verb, option). With 20 bytes read and the last IAC
-						// at index 9, bytes 12 to 19 are decoded and everything before them is
-						// dropped.
+						// Each Telnet command is taken as three bytes (IAC, verb, option) and
+						// dropped; the text around it is kept.
 						if (state.buffer[i] == IAC)
 						{
+							if (i > skipOffset)
+							{
+								sb.Append(Encoding.ASCII.GetString(state.buffer, skipOffset, i - skipOffset));
+							}
 							//  Remove the Telnet command bytes from the received buffer
 							skipOffset = i + 3;
 						}
@@ -522,10 +529,18 @@ namespace AccessPointController
 					//	Signal for Async wait
 					_receiveDone.Set();
 				}
+				else
+				{
+					_shutdown = true;
+					_receiveDone.Set();
+				}
 			}
 			catch (Exception ex)
 			{
 				Debug.WriteException(ex, "TelnetClient - ReceiveCallback()");
+				_shutdown = true;
+				_receiveDone.Set();
+				PostDisconnectedEvent(this);
 			}
 		}
 

@@ -59,9 +59,9 @@ namespace UEMuxController
         private static ManualResetEvent _receiveDone = new ManualResetEvent(false);
         
         /// <summary>
-        /// Holds the text of the latest read by any instance.
+        /// Holds the text of this instance's latest read.
         /// </summary>
-        private static string _response = String.Empty;
+        private string _response = String.Empty;
         private Socket _client;
         
         private string _ipAddress = "127.0.0.1";
@@ -71,9 +71,9 @@ namespace UEMuxController
 
         private bool _connected;
         /// <summary>
-        /// This is static, so Disconnect on one instance also ends the receive loop of every other.
+        /// Set by Disconnect to end this instance's receive loop.
         /// </summary>
-        private static bool _shutdown = false;
+        private bool _shutdown = false;
                 
         #region Telnet Negotiation Constants
 
@@ -150,8 +150,8 @@ namespace UEMuxController
         #region Public Methods
 
         /// <summary>
-        /// Every constructor resets the shared signals and _response, which also affects other live
-        /// instances.
+        /// Every constructor resets the shared signals, which also affects other live instances, and
+        /// clears _response.
         /// </summary>
         public TelnetClient()
         {
@@ -257,8 +257,13 @@ namespace UEMuxController
                
                 _client.BeginConnect(endPoint, new AsyncCallback(ConnectCallback), _client);
                 _connectDone.WaitOne();
+                if (!_client.Connected)
+                {
+                    _client.Close();
+                    throw new Exception("Unable to connect to " + _ipAddress);
+                }
 
-                // _shutdown is static and may still be true from an earlier Disconnect. It must be
+                // _shutdown may still be true from an earlier Disconnect. It must be
                 // cleared before the thread starts or the loop exits at once.
                 _shutdown = false;
                 // Set before reading starts, since ReceiveCallback ignores completions while this
@@ -385,7 +390,7 @@ namespace UEMuxController
         /// <returns>returns the string received.</returns>
         public string Receive()
         {
-            // On failure, the previous _response, possibly from another instance, is returned.
+            // On failure, the previous _response is returned.
             try
             {
                 Debug.WriteTrace("TelnetClient - Receive()");
@@ -473,6 +478,7 @@ namespace UEMuxController
             catch ( Exception ex)
             {
                 Debug.WriteException(ex, "TelnetClient - ConnectCallback()");
+                _connectDone.Set();
             }
         }
 
@@ -501,8 +507,8 @@ namespace UEMuxController
 
                 if (bytesRead > 0)
                 {
-                    // Everything up to three bytes past the last IAC is dropped. For example, FF
-                    // FB 01 'O' 'K' keeps "OK", while 'O' 'K' FF FB 01 keeps nothing.
+                    // Each IAC and the two bytes after it are dropped. For example, FF FB 01 'O'
+                    // 'K' and 'O' 'K' FF FB 01 both keep "OK".
                     int startPos = 0;
 
                     //Loop through the received string.
@@ -510,6 +516,11 @@ namespace UEMuxController
                     {
                         if(state.buffer[i] == 255)
                         {
+                            // Keep the text before this command
+                            if (i > startPos)
+                            {
+                                state.sb.Append(Encoding.ASCII.GetString(state.buffer, startPos, i - startPos));
+                            }
                             //Move cursor 3 bytes, beyond IAC and options
                             startPos = i+3;
                         }
@@ -531,10 +542,19 @@ namespace UEMuxController
                     // Signal to main thread we are complete
                     _receiveDone.Set();
                 }
+                else
+                {
+                    // The server closed the connection; end the receive loop.
+                    _shutdown = true;
+                    _receiveDone.Set();
+                }
             }
             catch (Exception ex)
             {
                 Debug.WriteException(ex, "TelnetClient - ReceiveCallback()");
+                _shutdown = true;
+                _receiveDone.Set();
+                PostDisconnectedEvent(this);
             }
         }
 

@@ -43,7 +43,7 @@ namespace UEMuxController
             mClient.DataReceived += new TelnetClient.DataReceivedHandler(_client_DataReceived);
             mClient.Connected += new TelnetClient.ConnectedHandler(_client_Connected);
             mClient.Connect();
-            mConnectionDone.WaitOne();
+            if (!mConnectionDone.WaitOne(0)) throw new Exception("Unable to connect to " + mAddress);
         }
 
         private void _client_Connected(object sender)

@@ -36,7 +36,7 @@ namespace VR5Controller
         private static ManualResetEvent _connectDone = new ManualResetEvent(false);
         private static ManualResetEvent _sendDone = new ManualResetEvent(false);
         private static ManualResetEvent _receiveDone = new ManualResetEvent(false);
-        static String _response = String.Empty;
+        String _response = String.Empty;
         private Socket _client;
         private Thread _rxThread;
         private bool _connected = false;
@@ -210,6 +210,11 @@ namespace VR5Controller
                 _client.ReceiveTimeout = 500;
                 _client.BeginConnect(endpoint, new AsyncCallback(ConnectCallback), _client);
                 _connectDone.WaitOne();
+                if (!_client.Connected)
+                {
+                    _client.Close();
+                    throw new Exception("Unable to connect to " + _ipAddress);
+                }
 
                 // These flags are set only after ConnectCallback has signalled, so Address and
                 // Port lock from this point.
@@ -269,7 +274,7 @@ namespace VR5Controller
         }
 
         /// <summary>
-        /// Synchronous read of up to 1024 bytes. It updates the shared _response and raises
+        /// Synchronous read of up to 1024 bytes. It updates this client's _response and raises
         /// DataReceived. If the read throws, it returns the previous _response unchanged.
         /// </summary>
         public String Receive()
@@ -385,6 +390,7 @@ namespace VR5Controller
             catch (Exception e)
             {
                 Debug.WriteException(e, "TelnetClient - ConnectCallback()");
+                _connectDone.Set();
             }
         }
 
@@ -407,19 +413,20 @@ namespace VR5Controller
                 StateObject state = (StateObject)ar.AsyncState;
 
                 int numBytes = state.workSocket.EndReceive(ar);
-                // A zero-byte read does not set _receiveDone, so ProcessReceive keeps waiting on
-                // it.
+                // A zero-byte read means the peer closed; the receive loop ends.
                 if (numBytes > 0)
                 {
                     int responseIndex = 0;
 
-                    // The text starts three bytes past the last IAC, which skips one IAC command
-                    // option triple. For example, IAC at index 5 in a 20-byte read leaves 12 text
-                    // bytes starting at index 8.
+                    // Each IAC command option triple is skipped; the text around it is kept.
                     for (int i = 0; i < numBytes; i++)
                     {
                         if (state.buffer[i] == IAC)
                         {
+                            if (i > responseIndex)
+                            {
+                                state.sb.Append(Encoding.ASCII.GetString(state.buffer, responseIndex, i - responseIndex));
+                            }
                             responseIndex = i + 3;
                         }
                     }
@@ -440,10 +447,18 @@ namespace VR5Controller
 
                     _receiveDone.Set();
                 }
+                else
+                {
+                    _shutdown = true;
+                    _receiveDone.Set();
+                }
             }
             catch (Exception e)
             {
                 Debug.WriteException(e, "TelnetClient - ReceiveCallback()");
+                _shutdown = true;
+                _receiveDone.Set();
+                PostDisconnectedEvent(this);
             }
         }
 
