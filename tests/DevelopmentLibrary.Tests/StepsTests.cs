@@ -286,6 +286,14 @@ namespace DevelopmentLibrary.Tests
                 "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort><VerifySequenceNumber>true</VerifySequenceNumber>"));
         }
 
+        [Fact]
+        public void RtpPacketInfo_TheSequenceWrapPasses()
+        {
+            Capture(20, Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(65534))), Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(65535))), Gtp(Udp(Ue, Peer, 7000, 7001, Rtp(0))));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, Query("QueryRTPPacketInfo",
+                "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort><VerifySequenceNumber>true</VerifySequenceNumber>"));
+        }
+
         [Theory]
         [InlineData(20, true)]
         [InlineData(30, false)]
