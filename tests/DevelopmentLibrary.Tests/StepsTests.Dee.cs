@@ -88,5 +88,15 @@ namespace DevelopmentLibrary.Tests
                 Run(Step("Query", "DLTestCaseSteps.QuerySteps.QueryFCHFrameStatistics", "<CallState>Active</CallState>"), main));
             Assert.Contains("INFORMATION: RX Count[1]:" + rxCounts[1], ctx.Messages);
         }
+
+        [Fact]
+        public void FchFrameStatistics_HalfRateFramesAreNotDisconnected()
+        {
+            DLSMain main = B2010();
+            var e2010 = (DevelopmentLibraryServices.Instruments.CeAirAccess)main.SelectedPlatform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            e2010.m_eAAObj.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_FCHFrameStatistics, "2026-12-14 10:00:00", "FCH frame statistics", true);
+            e2010.m_eAAObj.CDMA.FCHFrameRXCounts[0] = new[] { 0, 3, 0, 0 };
+            Assert.Equal(DLSResultEnum.dlsFAILED, Run(Step("Query", "DLTestCaseSteps.QuerySteps.QueryFCHFrameStatistics", "<CallState>Disconnected</CallState>"), main));
+        }
     }
 }
