@@ -261,6 +261,16 @@ namespace DevelopmentLibrary.Tests
             }
         }
         [Fact]
+        public void ProtocolTester_InsertionLossOfChannels3And4GoesToTheSecondE2010()
+        {
+            var pt = new CProtocolTester(CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, new DLSMain());
+            pt.ConfigureRFInsertionLoss(1, 1, 2, 3);
+            pt.ConfigureRFInsertionLoss(3, 4, 5, 6);
+            var second = AT4wireless.E2010Driver.E2010Unit.At(CProtocolTester.E2010B_IPADDR);
+            Assert.Equal(6, second.RxAttenuation[AT4wireless.E2010Driver.Connector.TxRx_A]);
+            Assert.Equal(3, AT4wireless.E2010Driver.E2010Unit.At(CProtocolTester.E2010A_IPADDR).RxAttenuation[AT4wireless.E2010Driver.Connector.TxRx_A]);
+        }
+        [Fact]
         public void LTEEventResultQueue_KeepsTheEventsOfEachSubscriber_AndParsesTheirDetails()
         {
             var dls = new DLSMain { TestCaseFolder = Path.GetTempPath() };
@@ -280,6 +290,27 @@ namespace DevelopmentLibrary.Tests
             q.GetResultFromQ(ResultEnum.Result_EPSAttach, 0, out ts, out description, out passed);
             Assert.True(passed);
             Assert.Equal("attach", description);
+            q.StopLogging();
+        }
+        [Fact]
+        public void LTEEventResultQueue_MeasurementReport_GivesEachEUTRANeighbourItsOwnLevels()
+        {
+            var q = new CLTEEventResultQueue(new DLSMain { TestCaseFolder = Path.GetTempPath() });
+            q.StartLogging();
+            q.Enable("step");
+            q.StartLogging("step", new List<ResultEnum> { ResultEnum.Result_MeasurementReport });
+            q.InsertLTEResultQEvent(ResultEnum.Result_MeasurementReport, "<r><measId>1</measId><TriggerType>eAATriggerTypeEUTRA_EventA3</TriggerType>" +
+                "<measResultServCell><rsrpResult>50</rsrpResult><rsrqResult>20</rsrqResult></measResultServCell><measResultNeighCells><measResultListEUTRA>" +
+                "<measResultEUTRA><physCellId>11</physCellId><measResult><rsrpResult>40</rsrpResult><rsrqResult>15</rsrqResult></measResult></measResultEUTRA>" +
+                "<measResultEUTRA><physCellId>12</physCellId><measResult><rsrpResult>30</rsrpResult><rsrqResult>10</rsrqResult></measResult></measResultEUTRA>" +
+                "</measResultListEUTRA></measResultNeighCells></r>");
+            Assert.True(q.FindFirstResultFromQ("step", ResultEnum.Result_MeasurementReport));
+            CeAirAccess.MeasReportEventData report;
+            q.GetEUTRAMeasurementReportDetails("step", out report);
+            Assert.Equal(2, report.NumNeighbor);
+            Assert.Equal(new[] { 11, 12 }, new[] { report.PhyCellIds[0], report.PhyCellIds[1] });
+            Assert.Equal(new[] { 40, 30 }, new[] { report.RSRP[0], report.RSRP[1] });
+            Assert.Equal(new[] { 15, 10 }, new[] { report.RSRQ[0], report.RSRQ[1] });
             q.StopLogging();
         }
     }
