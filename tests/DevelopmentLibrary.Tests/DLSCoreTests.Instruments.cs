@@ -120,5 +120,23 @@ namespace DevelopmentLibrary.Tests
             }
             finally { dls.Disconnect(); }
         }
+
+        // 6. An offset that takes one satellite channel out of range shifts none of them.
+        [Fact]
+        public void GNSS_AnOffsetOutOfRangeOnOneChannelShiftsNoChannel()
+        {
+            var dls = Select("8100-B Series", BSeriesFileWith("<GNSS_x0020_Simulator_x0020_Enabled>False", "<GNSS_x0020_Simulator_x0020_Enabled>True"));
+            dls.Connect();
+            var sim = (GPSSimulator)dls.getSelectedPlatform().Instruments[DLSMain.SupportedInstruments.INSTRUMENT_GNSS6700_SIMGEN].InstrumentInstance;
+            try
+            {
+                for (short channel = 1; channel < 25; channel++)
+                    sim.SetPowerLevelByChannel(VehicleType.GPS, channel, channel == 5 ? -80 : -120);
+                sim.Calls.Clear();
+                Assert.Throws<DLSException>(() => dls.getSysObject().Location.GNSS.ConfigureSetAllSatellitePowerLevelOffset.Commit(10));
+                Assert.DoesNotContain(sim.Calls, c => c.StartsWith("SetPowerLevelByChannel("));
+            }
+            finally { dls.Disconnect(); }
+        }
     }
 }
