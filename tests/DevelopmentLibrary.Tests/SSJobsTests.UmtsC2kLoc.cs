@@ -140,6 +140,14 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void UEUtilities_ASemicolonInsideTheATCommandDoesNotDisconnect()
+        {
+            var cmds = new DLSMain().UEUtils.ExecuteATCommand.ATStringConverter("{{ATD5551234;}}");
+            Assert.Equal("ATD5551234;", cmds[0].ATString);
+            Assert.False(cmds[0].bDisconnect);
+        }
+
+        [Fact]
         public void UEUtilities_AnFTPDownloadOfTheChosenSizeStartsOnTheDataClient()
         {
             var dls = new DLSMain();
