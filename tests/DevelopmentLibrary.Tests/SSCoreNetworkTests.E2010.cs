@@ -165,6 +165,11 @@ namespace DevelopmentLibrary.Tests
             query.QueryPosition = 3;
             Assert.Equal(DLSResultEnum.DLS_ERROR, query.Query());
             Assert.True(query.Error);
+
+            // a request that holds "200" is no 200 OK
+            SIPArrives(eAA, "2026-12-14 10:00:05", 1, "NOTIFY sip:+15552001@ims.example SIP/2.0\r\n\r\n");
+            query.QueryPosition = 3;
+            Assert.Equal(DLSResultEnum.DLS_ERROR, query.Query());
         }
 
         [Fact]
