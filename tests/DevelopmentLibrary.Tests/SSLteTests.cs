@@ -134,6 +134,10 @@ namespace DevelopmentLibrary.Tests
                 (int)LogRRCSignalingQueue.RRCMessageTypes.eAAMessageType_LTERRC_CounterCheck, LogRRCSignalingQueue.MessageDirection.DIRECTION_DOWNLINK, 0, 1, 1, 1,
                 LogRRCSignalingQueue.TransportChannel.TRCH_TYPE_BCH, LogRRCSignalingQueue.LogicalChannel.LOG_CHAN_ULDCCH, 20, 2, new byte[] { 0x0A, 0x0B } });
             Assert.Equal(1, queue.Count("steps"));
+            // the message came from station 1
+            queue.Subscriber = "steps";
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.Query());
+            Assert.Equal(LogRRCSignalingQueue.eNodeBIDEnum.eNodeB_1, queue.eNodeBID);
             queue.StopLogging("steps");
         }
 
