@@ -51,6 +51,9 @@ namespace DevelopmentLibrary.Tests
             eAirAccessAPI eaa = E2010(out dls);
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.LTE.eNodeB[0].RRC.ConfigureSIInfo.Commit(2, new short[] { 3, 16, 0, 4, 32, 1 }));
             Assert.StartsWith("SetSIInfo(2,3/16/0/4/32/1/", eaa.LTE.eNodeB[0].Calls[0]);
+            dls.SS.LTE.eNodeB[0].RRC.ConfigureSIInfo.NumSIs = 1;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.LTE.eNodeB[0].RRC.ConfigureSIInfo.Commit());
+            Assert.StartsWith("SetSIInfo(1,3/16/0/", eaa.LTE.eNodeB[0].Calls[1]);
         }
 
         // 3. eNodeB layer 1
