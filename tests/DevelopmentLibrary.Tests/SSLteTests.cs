@@ -56,6 +56,16 @@ namespace DevelopmentLibrary.Tests
             Assert.StartsWith("SetSIInfo(1,3/16/0/", eaa.LTE.eNodeB[0].Calls[1]);
         }
 
+        [Fact]
+        public void SIB4_ReadsBackTheOccurrenceThatWasSet()
+        {
+            DLSMain dls;
+            E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].RRC.ConfigureSIB4;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit(ConfigureSIB4.SIB4FieldEnum.eAASIB4Field_q_OffsetCell, 2, "dB3"));
+            Assert.Equal("dB3", step.Value);
+        }
+
         // 3. eNodeB layer 1
         [Fact]
         public void CFI_CommitsTheControlFormatIndicator()
