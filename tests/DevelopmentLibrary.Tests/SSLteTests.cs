@@ -198,5 +198,15 @@ namespace DevelopmentLibrary.Tests
             Assert.False(step.Error);
             Assert.Equal("0C0D", step.MsgContainer);
         }
+
+        [Fact]
+        public void PHRQuery_WithoutTheResultQueueIsAnError()
+        {
+            DLSMain dls;
+            E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].GetPHRDetails;
+            Assert.Equal(DLSResultEnum.DLS_ERROR, step.Query());
+            Assert.True(step.Error);
+        }
     }
 }
