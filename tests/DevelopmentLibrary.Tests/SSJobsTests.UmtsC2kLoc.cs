@@ -60,10 +60,16 @@ namespace DevelopmentLibrary.Tests
             cp.Mode = CallProcessing.CallProcessing.Customized_Mode;
             cp.CallProcessingEvent = CallProcessing.CallProcessingEventEnum.CallProcessingEvent_OnOrigination;
             cp.CustomResponse = CallProcessing.CustomResponseEnum.CustomResponse_Layer2AckOnly;
+            cp.CDMAMessageType = CallProcessing.CDMAMessageEnum.CDMAMessage_Registration;
+            cp.FieldSets = new[] { new CallProcessing.FieldSet(5, "REG_TYPE", 2) };
 
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, cp.Commit());
             // the AirAccess enums hold the step's values: OnOrigination 0, Layer2AckOnly 1
             Assert.Equal(new[] { "CustomizeCallProcessing(0,1)" }, aa.BSC[1].Calls.ToArray());
+            // the message is of the type asked for, and the field is set at its index
+            var message = (CDMAMessage)aa.BSC[1].Customization.Messages.GetValue(0);
+            Assert.Equal((int)CallProcessing.CDMAMessageEnum.CDMAMessage_Registration, Convert.ToInt32(message.MessageType));
+            Assert.Equal(5, message.Fields["REG_TYPE[2]"]);
 
             // B series: the E2010's CDMA side, an access network's customised call processing
             var e2010 = SSCoreNetworkTests.E2010(out dls);
