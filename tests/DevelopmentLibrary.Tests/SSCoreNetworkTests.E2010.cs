@@ -107,8 +107,10 @@ namespace DevelopmentLibrary.Tests
             ConfigureePDGParameters epdg = dls.SS.CoreNetwork.ConfigureePDGParameters;
             epdg.IKEv2AuthMethod = ConfigureePDGParameters.IKEv2AuthMethodEnum.IKEv2AuthMethod_PreSharedKeys;
             epdg.IpSecIntegrity = ConfigureePDGParameters.IPSecIntegrityEnum.IPSecIntegrity_HMAC_SHA2_256_128;
+            epdg.IKEv2PresharedKey = "ePDGkey";
 
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, epdg.Commit());
+            Assert.Equal("ePDGkey", eAA.CoreNetwork.ePDG[0].IKEv2PresharedKey);
             Assert.Equal(ConfigureePDGParameters.IKEv2AuthMethodEnum.IKEv2AuthMethod_PreSharedKeys, eAA.CoreNetwork.ePDG[0].IKEv2AuthMethod);
             Assert.Equal(ConfigureePDGParameters.IPSecIntegrityEnum.IPSecIntegrity_HMAC_SHA2_256_128, eAA.CoreNetwork.ePDG[0].IPSecIntegrity);
         }
