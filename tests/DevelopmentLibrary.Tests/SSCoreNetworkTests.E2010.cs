@@ -456,6 +456,10 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, bearer.Commit());
             Assert.Equal(1, pdn.DedicatedBearer[1].QCI);
             Assert.Equal(0, pdn.DedicatedBearer[1].ULMBR);
+
+            bearer.PacketFilters = new[] { new DedicatedBearer.PacketFilter("1", true, "2", DedicatedBearer.PocketFilterProtocol.UDP, "10.0.0.1", "6000", "6000") };
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, bearer.Commit());
+            Assert.Equal("10.0.0.1", pdn.DedicatedBearer[1].PacketFilter[0].RemoteIPAddress);
         }
     }
 }
