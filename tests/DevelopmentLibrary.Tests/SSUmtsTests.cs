@@ -343,6 +343,21 @@ namespace DevelopmentLibrary.Tests
             Assert.Empty(((AirAccessHSRNCAPI)sr3420.CN.RNC[1]).Calls);
         }
 
+        [Fact]
+        public void CompressedMode_ThreePurposesFillTheThreePatternSlots()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var cm = dls.SS.UMTS.WCDMA.InitiateEnableCompressedMode;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cm.Commit(CM.WCDMA_COMP_MODE_MEASUREMENT_PURPOSE_ENUM.GSM_BSIC, new CM.EnableCompressedModeParams()));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cm.Invoke(true, true, true));
+
+            var calls = ((AirAccessHSRNCAPI)sr3420.CN.RNC[1]).Calls;
+            Assert.StartsWith("SetTGPSParams(AAHS_TGPS_3,0,AAHS_COMP_TGMP_MEASURE_GSM_BSIC,", calls[4]);
+            Assert.Equal(new[] { "SetNumTGPS(2)", "SetTGPSState(AAHS_BOOL_ON_OFF_TRUE)" }, calls.GetRange(6, 2));
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
