@@ -157,6 +157,15 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "else", "For (Step 6) iteration index 0", "loop", "in F", "end" }, Info());
         }
 
+        [Fact]
+        public void FlowControl_AnEarlierBreakAlsoLeavesTheFor()
+        {
+            BaseDLTestCase tc = Load(Par(
+                Flow("For", "<Iterations>3</Iterations>") + Flow("Break") + Trace("\"never\"") + Flow("Break") + Flow("End") + Trace("\"after\"")));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
+            Assert.Equal(new[] { "For (Step 1) iteration index 0", "after" }, Info());
+        }
+
         [Theory]
         [InlineData("Fail", false, DLSResultEnum.dlsFAILED)]
         [InlineData("Continue", true, DLSResultEnum.dlsSUCCESS)]
