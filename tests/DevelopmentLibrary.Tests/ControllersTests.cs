@@ -43,6 +43,24 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void QueryInfo_FailsWhenTheMuxIsNotListening()
+        {
+            var server = new UEMuxServer.UEMuxServer(0);
+            server.Start();
+            int port = server.Port;
+            server.Stop();
+            global::UEMuxController.UEMuxController.Address = "127.0.0.1";
+            global::UEMuxController.UEMuxController.Port = port;
+            var step = new QueryInfo();
+            DLSResultEnum result = DLSResultEnum.DLS_SUCCESS;
+            var run = new System.Threading.Thread(() => result = ((IQueryStep)step).Query()) { IsBackground = true };
+            run.Start();
+            Assert.True(run.Join(5000));
+            Assert.NotEqual(DLSResultEnum.DLS_SUCCESS, result);
+            Assert.True(step.Error);
+        }
+
+        [Fact]
         public void ResponseInfo_TakesOnlyAFourLineReply()
         {
             ResponseInfo.Extract(new List<string> { "INFO?", "Manufacturer,Model,Version,Serial", "A,B,C,D", "UEMUX>" });
