@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using eAirAccess.API;
 using DevelopmentLibraryServices.Instruments;
 
@@ -46,10 +47,10 @@ namespace DevelopmentLibraryServices.SS.Network
 
         #region Parameters
         /// <summary>
-        /// Marked NonSerialized, so a deserialized SIPMessage comes back with TargetType at the
-        /// enum's first member, METHOD_WITHIN_MSG, not the value that was set.
+        /// Serialized with the message; data saved without this field comes back with TargetType at
+        /// the enum's first member, METHOD_WITHIN_MSG.
         /// </summary>
-        [NonSerialized]
+        [OptionalField]
         private tagTargetType m_TargetType;
 
         private SIPMessageDefinition.Method m_Method;
