@@ -723,12 +723,7 @@ namespace DevelopmentLibraryServices.Instruments
              };
              string[] RFNum = new string[] { "RF 1", "RF 2" };
             
-            lstCellEnabled.Clear();
-            lstCellFreqBand.Clear();
-            lstCellFreqNum.Clear();
-            lstCellDLRFNum.Clear();
-            lstCellULRFNum.Clear();
-            lstIsFullCell.Clear(); 
+            ClearCellLists();
 
             try
             {
@@ -887,12 +882,7 @@ namespace DevelopmentLibraryServices.Instruments
                 DLSLogging.Trace(new object[] { "There is an exception when we parse the configuration file", exc.ToString() });
                 // On failure any partial entries are discarded, so the lists hold only the default
                 // cell and stay aligned with the cell indices.
-                lstCellEnabled.Clear();
-                lstCellFreqBand.Clear();
-                lstCellFreqNum.Clear();
-                lstCellDLRFNum.Clear();
-                lstCellULRFNum.Clear();
-                lstIsFullCell.Clear();
+                ClearCellLists();
                 lstCellEnabled.Add(true);
                 lstCellFreqBand.Add("1");
                 lstCellFreqNum.Add(10700);
@@ -902,6 +892,16 @@ namespace DevelopmentLibraryServices.Instruments
                 m_nWCDMACellCount = 1;
                 m_nWCDMAFullCellCount = 1;
             }
+        }
+
+        private void ClearCellLists()
+        {
+            lstCellEnabled.Clear();
+            lstCellFreqBand.Clear();
+            lstCellFreqNum.Clear();
+            lstCellDLRFNum.Clear();
+            lstCellULRFNum.Clear();
+            lstIsFullCell.Clear();
         }
 
         /// <summary>
