@@ -111,24 +111,9 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "SetPowerLevelParams(-50,10,10)" }, e2010.GERAN.BSC.BTS[1].Calls);
             Assert.Equal(1822.8e6, suite.get_Unit(0).get_Channel(1).CarrierFrequency, 0);
             Assert.Equal(0, suite.get_Unit(0).get_Channel(0).CarrierFrequency);
-        }
 
-        // The extended 900 band's lowest ARFCN, 955, is 876.2 MHz uplink, so 921.2 MHz downlink.
-        [Fact]
-        public void GSMRFChannel_TheExtended900BandsLowestARFCNSetsItsCarrier()
-        {
-            eAirAccessAPI e2010; IAirAccessHSAPI sr3420;
-            DLSMain dls = SSUmtsNasTests.Connect(true, out e2010, out sr3420);
-            ((C8100_BSeries)dls.SelectedPlatform).IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.SR3420] = true;
-            ((C8100_BSeries)dls.SelectedPlatform).NetworkConfiguration = BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1UTRAN_1GERAN;
-            dls.SS.UMTS.GSM.CellCount = 1;
-            SR5500Suite suite = SR5500(dls, Fader.NONE);
-            dls.SS.ChannelEmulator.Channel[3].SetInstrumentRFMapping = Fader.SR3420_UNIT1_RF2;
-            Calibrate(dls);
-            var rf = (GCell.Common)new DLSUtilities(dls).GetSys_UMTS_GSM_Cell_PHY_API_Object(1, DLSUtilities.UMTSGSMCELLPHYAPIObjectEnum.COMMON);
-
+            // The extended 900 band's lowest ARFCN, 955, is 876.2 MHz uplink, so 921.2 MHz downlink.
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, rf.Commit(GCell.PHY.UMTS_GSM_FREQUENCY_BAND_ENUM.GERAN_FREQUENCY_BAND_900_EXTENDED, GCell.PHY.UMTS_GSM_RF_CHANNEL_ENUM.GERAN_RF_CHANNEL_1, 955, 955));
-
             Assert.Equal(921.2e6, suite.get_Unit(0).get_Channel(1).CarrierFrequency, 0);
         }
 
