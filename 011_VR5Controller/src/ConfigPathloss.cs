@@ -19,8 +19,8 @@ namespace VR5Controller
         #region ATTRIBUTES
 
         /// <summary>
-        /// Static, so every ConfigPathloss instance shares one connection setup. Setting Antennas
-        /// on any instance changes what every other instance commits.
+        /// Static, so every ConfigPathloss instance shares one connection setup. Commit recomputes
+        /// it from this instance's antenna count before sending it.
         /// </summary>
         private static ConnectionSetupModel _connSetup  = ConnectionSetupModel.CS_2X2_BI_TDDe;
         /// <summary>
@@ -346,6 +346,7 @@ namespace VR5Controller
                     // Written to the global settings before any hardware command, so everything
                     // else reading VR5Settings sees this instance's antenna count.
                     VR5Settings.NumberOfAntennas = _numberOfAntennas;
+                    UpdateTopologyForAntennaCount();
                     // Clears errors left from earlier commands, so the check after the hold only
                     // reports errors raised by this commit.
                     apic.ClearErrorBuffer();
