@@ -403,6 +403,7 @@ namespace Miroria.Reports.CustomerReportSourceData
         {
             try
             {
+                _displayProfiles.Clear();
                 int oldIndex = 0;
                 int index = 0;
                 // i is advanced inside the loop by DataRowCount, so the list must already be
