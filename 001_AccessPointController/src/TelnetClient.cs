@@ -15,10 +15,10 @@ namespace AccessPointController
 		private Socket _client = null;
 
         /// <summary> Mutex to block on asynchronous connect call. </summary>
-        private static ManualResetEvent _connectDone = new ManualResetEvent(false);
+        private ManualResetEvent _connectDone = new ManualResetEvent(false);
 
         /// <summary> Mutex to block on asynchronous send call. </summary>
-        private static ManualResetEvent _sendDone = new ManualResetEvent(false);
+        private ManualResetEvent _sendDone = new ManualResetEvent(false);
 
         /// <summary> Mutex to block on asynchronous receive call. Each client has its own, so a
         /// receive thread still closing after Disconnect never takes the next client's data. </summary>
@@ -171,8 +171,6 @@ namespace AccessPointController
         {
             //	Reset critical events
             _connectDone.Reset();
-            // The connect and send events are static, so every TelnetClient shares them. Any
-            // constructor resets them for all instances.
             _sendDone.Reset();
             _receiveDone.Reset();
             _response = String.Empty;
@@ -532,6 +530,9 @@ namespace AccessPointController
 				else
 				{
 					_shutdown = true;
+					_connected = false;
+					handler.Close();
+					PostDisconnectedEvent(this);
 					_receiveDone.Set();
 				}
 			}

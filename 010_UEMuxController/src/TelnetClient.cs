@@ -52,11 +52,11 @@ namespace UEMuxController
 	#region Fields
         
 	/// <summary>
-	/// These are static, so constructing any TelnetClient resets them for every instance.
+	/// These belong to each TelnetClient instance.
 	/// </summary>
-	private static ManualResetEvent _connectDone = new ManualResetEvent(false);
-        private static ManualResetEvent _sendDone = new ManualResetEvent(false);
-        private static ManualResetEvent _receiveDone = new ManualResetEvent(false);
+	private ManualResetEvent _connectDone = new ManualResetEvent(false);
+        private ManualResetEvent _sendDone = new ManualResetEvent(false);
+        private ManualResetEvent _receiveDone = new ManualResetEvent(false);
         
         /// <summary>
         /// Holds the text of this instance's latest read.
@@ -546,6 +546,9 @@ namespace UEMuxController
                 {
                     // The server closed the connection; end the receive loop.
                     _shutdown = true;
+                    _connected = false;
+                    state.workSocket.Close();
+                    PostDisconnectedEvent(this);
                     _receiveDone.Set();
                 }
             }

@@ -30,12 +30,12 @@ namespace VR5Controller
         public delegate void DisconnectedHandler(object sender);
 
         /// <summary>
-        /// These events are static, so all TelnetClient instances share them. Every constructor
+        /// These events belong to each TelnetClient instance. Every constructor
         /// resets them.
         /// </summary>
-        private static ManualResetEvent _connectDone = new ManualResetEvent(false);
-        private static ManualResetEvent _sendDone = new ManualResetEvent(false);
-        private static ManualResetEvent _receiveDone = new ManualResetEvent(false);
+        private ManualResetEvent _connectDone = new ManualResetEvent(false);
+        private ManualResetEvent _sendDone = new ManualResetEvent(false);
+        private ManualResetEvent _receiveDone = new ManualResetEvent(false);
         String _response = String.Empty;
         private Socket _client;
         private Thread _rxThread;
@@ -225,9 +225,16 @@ namespace VR5Controller
 
                 // Remove the Login Prompt Response from Receive Buffer
                 byte[] buffer = new byte[1024];
-                // Reads the login prompt before the receive thread starts, so the prompt is never
-                // raised through DataReceived.
-                _client.Receive(buffer);
+                // Reads the login prompt, if it arrives within the 500 ms timeout, before the
+                // receive thread starts, so the prompt is not raised through DataReceived.
+                try
+                {
+                    _client.Receive(buffer);
+                }
+                catch (SocketException e)
+                {
+                    Debug.WriteException(e, "TelnetClient - Connect()");
+                }
 
                 _rxThread = new Thread(new ThreadStart(ProcessReceive));
                 _rxThread.Start();
@@ -450,6 +457,9 @@ namespace VR5Controller
                 else
                 {
                     _shutdown = true;
+                    _connected = false;
+                    state.workSocket.Close();
+                    PostDisconnectedEvent(this);
                     _receiveDone.Set();
                 }
             }
