@@ -127,6 +127,12 @@ namespace DevelopmentLibrary.Tests
             // Only the first test case of the suite carries the summary.
             report.SetupDLL(m_folder, TestCaseFolder("2 SNR"), "SNR", false);
             Assert.Empty(report.GetRowDataWithFormating(new Hashtable()));
+
+            // the next suite's first test case lays its own rows out
+            File.Delete(Path.Combine(m_folder, "Results.mdb"));
+            WriteResults(new string[0], R("Summary", 1, "Fail", "3.3.1 - GartaTra ThrSNR-1 802.11b"));
+            report.SetupDLL(m_folder, TestCaseFolder("1 SNR"), "SNR", true);
+            Assert.Equal(new[] { "Throughput with varied SNR Results" }, Values(Rows(report.GetRowDataWithFormating)[3]));
         }
 
         [Fact]
