@@ -143,6 +143,7 @@ namespace DevelopmentLibrary.Tests
                 AccessPointSettings.ClientMAC = "00:11:22:33:44:55";
 
                 var step = new ConfigPathloss { Antennas = 2, Frequency = 5500, DownlinkPathloss = 30, UplinkPathloss = 80 };
+                new ConfigPathloss { Antennas = 1 }; // a later step of one antenna does not change this one's topology
                 var result = ((ICommitStep)step).Commit();
                 Assert.Equal("NO ERROR", step.ErrorDescription);
                 Assert.Equal(DLSResultEnum.DLS_SUCCESS, result);
