@@ -71,6 +71,7 @@ namespace VR5Emulator
         public string Topology = "2X2_BI_TDDe";
         public string PlayState = "STOP";
         public string Identity = "VR5 stand-in,VR5,0,0";
+        public string Banner = "VR5 Channel Emulator\r\n";
         /// <summary>RF channels *OPT? reports (004 connects a 2 eNodeB + 2 UTRAN bench only with 8).</summary>
         public int RFChannels = 8;
         /// <summary>Every stored setting by its upper-case header, e.g. "PORT:A1:OUTP" or "CHM1:LIB".</summary>
@@ -107,7 +108,7 @@ namespace VR5Emulator
                     TcpClient client = _listener.AcceptTcpClient();
                     client.NoDelay = true;
                     // the client drains this banner right after connecting
-                    byte[] banner = Encoding.ASCII.GetBytes("VR5 Channel Emulator\r\n");
+                    byte[] banner = Encoding.ASCII.GetBytes(Banner);
                     client.GetStream().Write(banner, 0, banner.Length);
                     new Thread(() => Serve(client)) { IsBackground = true }.Start();
                 }

@@ -94,6 +94,12 @@ namespace DevelopmentLibrary.Tests
                 Assert.Equal(emu.Port, VR5Settings.Port);
                 using (var vr5 = new VR5Control())
                     Assert.Equal("VR5 stand-in,VR5,77,1.0", vr5.GetIDN().Identity);
+
+                // an emulator that sends no login banner still answers
+                emu.Banner = "";
+                var identity = System.Threading.Tasks.Task.Run(() => { using (var vr5 = new VR5Control()) return vr5.GetIDN().Identity; });
+                Assert.True(identity.Wait(5000));
+                Assert.Equal("VR5 stand-in,VR5,77,1.0", identity.Result);
             }
             finally { emu.Stop(); }
         }
