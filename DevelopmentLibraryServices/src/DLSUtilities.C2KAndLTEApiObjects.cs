@@ -10,7 +10,7 @@ namespace DevelopmentLibraryServices
 {
     public partial class DLSUtilities : Miroria.TestManager.IInstrument
     {
-        // The API object enums (IMSAPIObjectEnum ... LTENASAPIObjectEnum) are declared once, in DLSUtilities.10.cs.
+        // The API object enums (IMSAPIObjectEnum ... LTENASAPIObjectEnum) are declared once, in DLSUtilities.ConfigTypes.cs.
 
         //
         //  SS(stateSecure) Network
