@@ -1,5 +1,5 @@
 // The parts of the chart's typed DataSet that the two generated pieces beside this file
-// (CoolGraphDataSet.Designer.cs, CoolGraphDataSet.2.Designer.cs) use and do not hold: the DataSet
+// (CoolGraphDataSet.Designer.cs, CoolGraphDataSet.Rows.Designer.cs) use and do not hold: the DataSet
 // body with its tables and relations, the tables, and the row-change delegates and event types.
 using System;
 using System.Collections;
