@@ -10,7 +10,7 @@ using SIMGENDRVLib;
 
 namespace DevelopmentLibrary.Tests
 {
-    // Issue 21: the instruments of a bench the test manager set up from a platform file and
+    // The instruments of a bench the test manager set up from a platform file and
     // connected, as a test case and the steps reach them.
     public partial class DLSCoreTests
     {

@@ -189,7 +189,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal("1/7", got);
             dls.Disconnect();
         }
-        // The instruments of issue 4 as the platform file brings them onto the bench: the platform
+        // The instruments as the platform file brings them onto the bench: the platform
         // builds the wrapper, Connect connects it with the bench and Disconnect releases it.
         [Theory]
         [InlineData("8100-B Series", "E2010S_x0020_CE", DLSMain.SupportedInstruments.INSTRUMENT_E2010_CHANNEL_EMULATOR, typeof(CE2010ChannelEmulator))]

@@ -157,7 +157,7 @@ namespace DevelopmentLibrary.Tests
             File.Delete(file);
         }
 
-        // The VR5 channel emulator ends each line with CR only: the VR5 of the bench answers it (issue 21, item 4).
+        // The VR5 channel emulator ends each line with CR only: the VR5 of the bench answers it.
         [Fact]
         public void VR5_ABenchWithTheSR5500ItFeeds_ConnectsTheVR5OverTelnet()
         {

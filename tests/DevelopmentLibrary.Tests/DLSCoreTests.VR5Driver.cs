@@ -8,7 +8,7 @@ using DevelopmentLibraryServices.Platforms;
 
 namespace DevelopmentLibrary.Tests
 {
-    // 004's VR5 driver against the VR5 stand-in, as the B-series platform connects it (issue 28).
+    // 004's VR5 driver against the VR5 stand-in, as the B-series platform connects it.
     public partial class DLSCoreTests
     {
         // About 47 s, all in 004's own pauses: connecting this bench sends the E2010's path loss to VR5 B1/B2 twice
@@ -56,7 +56,7 @@ namespace DevelopmentLibrary.Tests
                 vr5.AutoSetVR5InputPort(0, VR5ChannelEmulator.VR5PortEnum.PortB1, ref b1);
                 Assert.Equal(new[] { -30.25, -40.5 }, new[] { a1, b1 });
 
-                // WCDMA TxRxPower's Fixed_Noise ramp reads the C/N ratio before anything sets it (issue 31)
+                // WCDMA TxRxPower's Fixed_Noise ramp reads the C/N ratio before anything sets it
                 Assert.Equal(0, vr5.GetVR5CNRatio(0, VR5ChannelEmulator.VR5PortEnum.PortB1));
                 Assert.Empty(emu.Errors);
                 vr5.SetVR5CNRatio(0, VR5ChannelEmulator.VR5PortEnum.PortB1, 12.5);

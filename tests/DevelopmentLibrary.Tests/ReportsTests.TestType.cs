@@ -7,7 +7,7 @@ namespace DevelopmentLibrary.Tests
 {
     public partial class ReportsTests
     {
-        // Issue 22, item 6: the report module sets the one report up for each test case folder in
+        // The report module sets the one report up for each test case folder in
         // turn (start.sh --report); a folder with no record is not reported under the type of the
         // test case before it.
         [Fact]

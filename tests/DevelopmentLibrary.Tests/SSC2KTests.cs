@@ -11,8 +11,7 @@ namespace DevelopmentLibrary.Tests
 {
     /// <summary>
     /// The C2K steps as a test case drives them (DLSMain.SS.C2K) on both platform paths: the SR3452
-    /// stand-in on the Q series, the E2010 stand-in on the B series. They wait, left out of the
-    /// build, until CeAirAccess and the platforms are in it.
+    /// stand-in on the Q series, the E2010 stand-in on the B series.
     /// </summary>
     public class SSC2KTests
     {

@@ -16,8 +16,7 @@ namespace DevelopmentLibrary.Tests
 {
     /// <summary>
     /// The core network and IMS network steps as a test case drives them (DLSMain.SS.CoreNetwork /
-    /// .Network) against the E2010 stand-in. They wait, left out of the build, until CeAirAccess,
-    /// C8100_BSeries and the UMTS WCDMA container (GetActiveSet) are in it.
+    /// .Network) against the E2010 stand-in.
     /// </summary>
     public partial class SSCoreNetworkTests
     {

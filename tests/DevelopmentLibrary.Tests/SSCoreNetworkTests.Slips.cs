@@ -12,7 +12,7 @@ namespace DevelopmentLibrary.Tests
     /// <summary>The core network and IMS jobs of issue 23 that reported the wrong outcome.</summary>
     public partial class SSCoreNetworkTests
     {
-        // Item 4: a serving cell found is a success.
+        // A serving cell found is a success.
         [Fact]
         public void ServingCellID_AConnectedENodeBIsFoundAndNoneIsAnError()
         {
@@ -29,7 +29,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { DevelopmentLibraryServices.SS.LTE.LTEDefinition.HandoverTargetIdEnum.Target_LTE_eNodeB1 }, query.ServingCellIDSet);
         }
 
-        // Item 5: the binding given to Commit is sent.
+        // The binding given to Commit is sent.
         [Fact]
         public void StaticSessionBinding_TheValueGivenToCommitReachesThePGW()
         {
@@ -43,7 +43,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(0, eAA.CoreNetwork.PGW[0].ConfigureStaticSessionBinding);
         }
 
-        // Item 6: nothing of the list in the queue is an error.
+        // Nothing of the list in the queue is an error.
         [Fact]
         public void SIPMessageList_AMessageOfTheListIsFoundAndNoneIsAnError()
         {
@@ -63,7 +63,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal("REGISTER", list.MethodResult);
         }
 
-        // Item 11: the transport checking result, from the E2010's queue and from the LTE common queue.
+        // The transport checking result, from the E2010's queue and from the LTE common queue.
         [Fact]
         public void SIPTransportCheckingDetails_ReadsTheCheckingResultAndReportsAMissingOne()
         {

@@ -19,7 +19,7 @@ using Fader = DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.Inst
 namespace DevelopmentLibrary.Tests
 {
     /// <summary>
-    /// Issue 22: the configuration steps whose settings never reached the instrument (WCDMA and
+    /// The configuration steps whose settings never reached the instrument (WCDMA and
     /// GSM cell RF channel, EV-DO sector RF parameters) or that reported failure after a good send
     /// (LTE connected-mode DRX, C2K call processing back to default), taken as the test manager
     /// reaches them: DLSUtilities' GetSys_* getters and DLSMain.SS, against the stand-ins.
@@ -51,7 +51,7 @@ namespace DevelopmentLibrary.Tests
             File.Delete(path);
         }
 
-        // Item 1: region 2, UARFCN 9800 (UL 9400, 1960 MHz) on the B series' 3420 DBB.
+        // Region 2, UARFCN 9800 (UL 9400, 1960 MHz) on the B series' 3420 DBB.
         [Fact]
         public void WCDMARFChannel_TheNewUARFCNReachesTheDBBCellMapAndTheSR5500Carriers()
         {
@@ -92,7 +92,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "SetPowerLevelParams(-60,0)" }, sr3420.CN.RNC[1].NodeB[1].Cell[1].Calls);
         }
 
-        // Item 2: band 1800, ARFCN 600 (1822.8 MHz) on GERAN RF2, the one-GERAN layout's output.
+        // Band 1800, ARFCN 600 (1822.8 MHz) on GERAN RF2, the one-GERAN layout's output.
         [Fact]
         public void GSMRFChannel_TheNewARFCNSetsTheBTSPathLossAndTheCarrierOfItsSR5500Channel()
         {
@@ -117,7 +117,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(921.2e6, suite.get_Unit(0).get_Channel(1).CarrierFrequency, 0);
         }
 
-        // Item 3: the sector's band class, channel and power reach the emulator of the platform.
+        // The sector's band class, channel and power reach the emulator of the platform.
         [Fact]
         public void EVDOSectorRF_BandClassAndChannelReachTheSR3452Sector()
         {
@@ -133,8 +133,8 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(-70.0, sector.SectorPower);
         }
 
-        // Item 3 on the B series: the E2010 through its wrapper, whatever the SR3452 handle is there
-        // (issue 21 makes it the E2010's CDMA node).
+        // On the B series: the E2010 through its wrapper, whatever the SR3452 handle is there
+        // (the E2010's CDMA node).
         [Fact]
         public void EVDOSectorRF_OnTheBSeriesTheE2010SectorAndTheSR5500PairedWithItFollow()
         {
@@ -153,7 +153,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(1960e6, suite.get_Unit(0).get_Channel(0).CarrierFrequency);
         }
 
-        // Item 4: the E2010 path reports success when DRX is only switched off or on.
+        // The E2010 path reports success when DRX is only switched off or on.
         [Fact]
         public void ConnectedModeDRX_SwitchingDRXOffOrOnAloneReportsSuccess()
         {
@@ -175,7 +175,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Single(e2010.LTE.eNodeB[0].Calls, c => c.StartsWith("SetDRXTimers("));
         }
 
-        // Item 5: back to default call processing on the SR3452 reports success.
+        // Back to default call processing on the SR3452 reports success.
         [Fact]
         public void C2KCallProcessing_BackToDefaultReportsSuccess()
         {

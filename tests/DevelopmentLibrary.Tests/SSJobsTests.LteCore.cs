@@ -41,7 +41,7 @@ namespace DevelopmentLibrary.Tests
             return utilities;
         }
 
-        // Issue 5, groups 7 and 8: the attach the E2010 reports reaches the step's event queue.
+        // The attach the E2010 reports reaches the step's event queue.
         [Fact]
         public void LteAttach_TheTestManagerReadsTheAttachTheE2010ReportsToTheEventQueue()
         {
@@ -75,7 +75,7 @@ namespace DevelopmentLibrary.Tests
             finally { utilities.Disconnect(); }
         }
 
-        // Issue 5, group 8: a field of a NAS message the decoder reported, read from the NAS queue.
+        // A field of a NAS message the decoder reported, read from the NAS queue.
         [Fact]
         public void NASDecode_ReadsAFieldOfTheLoggedAttachRequest()
         {
@@ -110,7 +110,7 @@ namespace DevelopmentLibrary.Tests
             finally { log.StopLogging("LTENASSubscriber"); }
         }
 
-        // Issue 5, group 4, on a bench with the protocol tester: TTI bundling goes to it as an SCPI command.
+        // On a bench with the protocol tester: TTI bundling goes to it as an SCPI command.
         [Fact]
         public void TTIBundling_GoesToTheProtocolTesterWhenTheBenchHasOne()
         {
@@ -158,7 +158,7 @@ namespace DevelopmentLibrary.Tests
             }
         }
 
-        // Issue 5, group 6: the MME answers the next attach request with the reject the test case asks for.
+        // The MME answers the next attach request with the reject the test case asks for.
         [Fact]
         public void AttachRequestResponse_TheMMERejectsTheAttachWithTheCauseAsked()
         {
@@ -174,7 +174,7 @@ namespace DevelopmentLibrary.Tests
                          e2010.CoreNetwork.MME[0].Calls.ToArray());
         }
 
-        // Issue 6, group 5: the IMS SMS the UE sent and the network's 200 OK, from the E2010's queue.
+        // The IMS SMS the UE sent and the network's 200 OK, from the E2010's queue.
         [Fact]
         public void IMSSMS_TheTestManagerFindsTheMessageTheUESentAndItsAnswer()
         {
@@ -197,7 +197,7 @@ namespace DevelopmentLibrary.Tests
             finally { utilities.Disconnect(); }
         }
 
-        // Issue 6, group 6: ProLab's SIP and XCAP results go into the event result queue.
+        // ProLab's SIP and XCAP results go into the event result queue.
         [Fact]
         public void ProlabResults_QueueTheSIPAndXCAPMessagesProLabReports()
         {
@@ -238,7 +238,7 @@ namespace DevelopmentLibrary.Tests
                 message.Length, direction, message.ToCharArray(), time, 0, 1);
         }
 
-        // Issue 6, group 7: UMERPA-SS.cs's access parameters reach the BTS's overhead message.
+        // UMERPA-SS.cs's access parameters reach the BTS's overhead message.
         [Fact]
         public void C2KAccessParameters_SetTheFieldsOfTheBTSAccessParametersMessage()
         {

@@ -15,7 +15,7 @@ namespace DevelopmentLibrary.Tests
     /// </summary>
     public class SSJobsTestsSlips
     {
-        // Item 1: the UMTS node hands out ConfigureGGSN.
+        // The UMTS node hands out ConfigureGGSN.
         [Fact]
         public void GGSN_TheUMTSNodesStepSendsTheUEAddressAndDNSToTheGGSN()
         {
@@ -30,7 +30,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal("10.1.2.2", ip[AAHS_IP_ADDRESS_ENUM.AAHS_IPV4_UE_DNS_SEC]);
         }
 
-        // Item 2: the NAS node hands out the IMS media gateway steps.
+        // The NAS node hands out the IMS media gateway steps.
         [Fact]
         public void IPMultimediaMGW_TheNASNodeOpensTheGatewayAndReadsWhereItReceives()
         {
@@ -49,7 +49,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal("10.0.0.7", nas.GetIPMultimediaMGWInformation.IpV4Addr);
         }
 
-        // Item 3: the paging DRX cycle goes out as a SIB1 element, the reselection parameters as SIB3 elements.
+        // The paging DRX cycle goes out as a SIB1 element, the reselection parameters as SIB3 elements.
         [Fact]
         public void PagingDRXCycleAndReselection_WhatTheUserSetsReachesTheCellsSystemInformation()
         {
@@ -73,7 +73,7 @@ namespace DevelopmentLibrary.Tests
                 sr3420.CN.RNC[1].NodeB[1].Cell[2].Calls);
         }
 
-        // Item 7: a UE found dormant once is not reported dormant when it is active.
+        // A UE found dormant once is not reported dormant when it is active.
         [Fact]
         public void IsStateDormant_AnActiveUEIsAnErrorAfterADormantAnswer()
         {
@@ -91,7 +91,7 @@ namespace DevelopmentLibrary.Tests
             Assert.True(dormant.Error);
         }
 
-        // Item 8: QueryType starts a search of the results queue; with no negotiation there, Error says so.
+        // QueryType starts a search of the results queue; with no negotiation there, Error says so.
         [Fact]
         public void VSNCPDetails_FindFirstReadsTheNegotiationAndReportsAnEmptyQueue()
         {
@@ -116,7 +116,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(C2K.VSNCPDetails.PDNTypeEnum.IPv4v6, vsncp.PDNType);
         }
 
-        // Item 9: the transmit cycle and signature go into the QuickConfig message with OtherRATAvailable.
+        // The transmit cycle and signature go into the QuickConfig message with OtherRATAvailable.
         [Fact]
         public void QuickConfig_AllThreeOtherRATFieldsReachTheSectorOnBothPlatforms()
         {
@@ -134,7 +134,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new object[] { 1, 6, 3 }, new[] { fields["OtherRATAvailable[1,1,1,1]"], fields["OtherRATTxCycle[1,1,1,1]"], fields["OtherRATSignature[1,1,1,1]"] });
         }
 
-        // Item 10: a queue whose events lack the IE is a miss, however the events passed.
+        // A queue whose events lack the IE is a miss, however the events passed.
         [Fact]
         public void QoSIndicationIE_APassedEventWithoutTheIEIsAMiss()
         {

@@ -16,7 +16,7 @@ using PlayState = DevelopmentLibraryServices.SS.ChannelEmulator.EnablePlayState;
 namespace DevelopmentLibrary.Tests
 {
     /// <summary>
-    /// The job groups of the UMTS (issue 7), C2K (issue 8) and location, channel emulation and UE utility (issue 9)
+    /// The job groups of the UMTS, C2K and location, channel emulation and UE utility
     /// trees that no other test runs, taken as the test manager reaches them: through DLSUtilities'
     /// GetSys_* getters, DLSMain.SS and DLSMain.UEUtils, against the stand-ins.
     /// </summary>

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace DevelopmentLibrary.Tests
 {
-    // The logging steps as the test-case editor shows and saves them (issue 24).
+    // The logging steps as the test-case editor shows and saves them.
     public partial class StepsTests
     {
         // The editor for logging steps, showing the step of the class named; its grid's items.

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace DevelopmentLibrary.Tests
 {
-    // Issue 27: the editor's tree holds the steps that DLSMain's nodes hold as public properties
+    // The editor's tree holds the steps that DLSMain's nodes hold as public properties
     // (not only their [Element] members), and a step picked from it saves and runs.
     public partial class TestCaseTests
     {

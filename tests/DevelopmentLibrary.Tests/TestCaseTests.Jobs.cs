@@ -12,7 +12,7 @@ using Xunit;
 
 namespace DevelopmentLibrary.Tests
 {
-    // Issue 10's jobs not yet run by TestCaseTests.cs: run modes, the per-step watchdog, abort,
+    // The jobs TestCaseTests.cs does not run: run modes, the per-step watchdog, abort,
     // the flow-control steps left (Continue, Wait, WaitForStepComplete, AbortStep), chart
     // annotations, and the editor: the DevelopmentLibraryServices steps and those of the step
     // assemblies in its folder, a configuration step saved, Execute, expand, search, help, undo.

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace DevelopmentLibrary.Tests
 {
-    // Issue 20: the steps of DLSMain's tree (SS, UEUtils), saved by the editor under their path
+    // The steps of DLSMain's tree (SS, UEUtils), saved by the editor under their path
     // (z:XPath), run from a .par on the live objects of the test case's DLSMain.
     public partial class TestCaseTests
     {
@@ -48,8 +48,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal("ims", eAA.CoreNetwork.PGW[0].PDN[0].APNNetworkIdentifier);
             Assert.Equal(2.5, ((C8100_BSeries)dls.SelectedPlaform).UEMainInsertionLoss);
             // The engine starts call processing before the test steps and stops it after them; the
-            // step starts it in between. Passes once CeAirAccess knows the E2010's technologies
-            // (issue 21, item 1).
+            // step starts it in between (CeAirAccess knows the E2010's technologies).
             Assert.Equal(new[] { "StartCallProcessing()", "StartCallProcessing()", "StopCallProcessing()" }, eAA.Calls.Where(c => c.Contains("CallProcessing")));
         }
 

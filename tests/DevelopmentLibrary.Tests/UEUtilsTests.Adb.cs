@@ -6,7 +6,7 @@ using Xunit;
 namespace DevelopmentLibrary.Tests
 {
     /// <summary>
-    /// The UE utilities' ADB route (issue 9) as the test manager reaches it through DLSMain.UEUtils:
+    /// The UE utilities' ADB route as the test manager reaches it through DLSMain.UEUtils:
     /// CADBInterface types into the shell stand-in (stubs/cmd, found on the PATH), which opens the
     /// winrs session to the phone PC and runs adb there.
     /// </summary>

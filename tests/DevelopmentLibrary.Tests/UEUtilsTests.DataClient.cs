@@ -5,7 +5,7 @@ using Xunit;
 namespace DevelopmentLibrary.Tests
 {
     /// <summary>
-    /// The data client's settings (issue 24) as the test manager commits them through DLSMain.UEUtils.
+    /// The data client's settings as the test manager commits them through DLSMain.UEUtils.
     /// </summary>
     public class UEUtilsTestsDataClient
     {
