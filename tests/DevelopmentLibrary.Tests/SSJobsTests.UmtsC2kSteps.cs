@@ -9,11 +9,11 @@ using WCell = DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell;
 namespace DevelopmentLibrary.Tests
 {
     /// <summary>
-    /// The UMTS and C2K jobs of issue 23 as the test manager reaches them (DLSMain.SS, DLSUtilities'
+    /// The UMTS and C2K jobs as the test manager reaches them (DLSMain.SS, DLSUtilities'
     /// getters): steps nothing created or left empty, and queries and settings that reported the
     /// wrong outcome, against the E2010, SR3420 and SR3452 stand-ins.
     /// </summary>
-    public class SSJobsTestsSlips
+    public class SSJobsTestsUmtsC2kSteps
     {
         // The UMTS node hands out ConfigureGGSN.
         [Fact]

@@ -15,7 +15,7 @@ using DevelopmentLibraryServices.UEUtils;
 
 namespace DevelopmentLibrary.Tests
 {
-    // The jobs left over from the first checks, through the platform as DLSUtilities and DLSMain join them.
+    // A connected bench: its instruments and the steps that reach them, through the platform as DLSUtilities and DLSMain join them.
     public partial class DLSCoreTests
     {
         [Fact]

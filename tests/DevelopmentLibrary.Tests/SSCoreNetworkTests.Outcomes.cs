@@ -9,7 +9,7 @@ using SIP = DevelopmentLibraryServices.SS.Network.SIPMessageDefinition;
 
 namespace DevelopmentLibrary.Tests
 {
-    /// <summary>The core network and IMS jobs of issue 23 that reported the wrong outcome.</summary>
+    /// <summary>The outcomes the core network and IMS jobs report.</summary>
     public partial class SSCoreNetworkTests
     {
         // A serving cell found is a success.
