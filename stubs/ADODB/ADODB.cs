@@ -1,5 +1,5 @@
 // Stands in for the ADODB COM interop (ADO 2.x over the Jet 4.0 provider), which is Windows-only.
-// Only the members the reports (009 ReportBase, 012 WiFiUtils) call. The "Data Source" of the
+// Only the members the reports (Miroria.Reports' ReportBase, Miroria.Reports.CustomerReportSourceData's WiFiUtils) call. The "Data Source" of the
 // connection string names a SQLite file; queries run through Mono.Data.Sqlite.
 using System;
 using System.Collections;

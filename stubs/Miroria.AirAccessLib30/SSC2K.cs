@@ -1,5 +1,5 @@
 // Stand-in for the SR3452 network emulator's .NET API (Miroria.AirAccessLib30): the members the
-// C2K steps (004 src/SS/C2K) use of it; the E2010's CDMA node (eAirAccess.API) holds the same node
+// C2K steps (DevelopmentLibraryServices/src/SS/C2K) use of it; the E2010's CDMA node (eAirAccess.API) holds the same node
 // types. Nodes keep what is written; actions record themselves in Calls; overhead messages are
 // kept per node and handed back as they were set.
 using System;

@@ -1,4 +1,4 @@
-// Stands in for the UE FLEX Mux Controller (010 UEMuxController): a telnet-style command server on
+// Stands in for the UE FLEX Mux Controller (UEMuxController): a telnet-style command server on
 // 127.0.0.1. It ignores telnet negotiation, reads CRLF-ended commands and answers each with the
 // echoed command, the reply lines and the prompt "UEMUX>". INFO? reports the manufacturer, model,
 // version and serial number it holds.

@@ -1,8 +1,8 @@
-// Stands in for the VR5 channel emulator (011 VR5Controller, 004 VR5ChannelEmulator, 007 DEELogging): a raw
+// Stands in for the VR5 channel emulator (VR5Controller, DevelopmentLibraryServices' VR5ChannelEmulator, DLTestCaseSteps' DEELogging): a raw
 // TCP text server on 127.0.0.1. It sends a short banner on accept, reads lines ended by CR, LF or CRLF, runs
 // each ';'-separated command of a line and answers the line in one write: "\r\n", the replies of its queries
 // (joined by ';') if it has any, then the prompt "VR5>". A header may start with SYSTem: and its keywords may
-// be long or short (SYSTem:CONnection:LIBrary is CON:LIB). It keeps the topology (CON:LIB, 011's and 004's
+// be long or short (SYSTem:CONnection:LIBrary is CON:LIB). It keeps the topology (CON:LIB, VR5Controller's and DevelopmentLibraryServices'
 // setups), channel models (CHMn:), links (RLINK:), per-port settings (PORT:p:, A1-A8 and B1-B8), DEE:STAT,
 // the play state (EMUL:) and a SCPI error queue (ERR? or SYST:ERR?, answered "<code>, <message>"; *CLS).
 // Each setting has a power-on value, read back until it is set and restored by *RST: topology 2X2_BI_TDDe,
@@ -41,7 +41,7 @@ namespace VR5Emulator
             { "QUAD_2X2_UNI", new[] { "A1", "A2", "A3", "A4", "A5", "A6", "A7", "A8", "B1", "B2", "B3", "B4", "B5", "B6", "B7", "B8" } },
         };
 
-        // short forms of the long keywords 004 and 007 send: a keyword that starts with one is read as it
+        // short forms of the long keywords DevelopmentLibraryServices and DLTestCaseSteps send: a keyword that starts with one is read as it
         private const string Keywords = "SYST|CON|LIB|EMUL|PAUS|STAT|INP|OUTP|INFREQ|OUTFREQ|INT|RBW|MEAS|IAVG|ILEV|OLEV|BAUT|TCPE";
 
         // header pattern (PORT: headers match after the port), the values it takes ("": none) and its power-on value
@@ -72,7 +72,7 @@ namespace VR5Emulator
         public string PlayState = "STOP";
         public string Identity = "VR5 stand-in,VR5,0,0";
         public string Banner = "VR5 Channel Emulator\r\n";
-        /// <summary>RF channels *OPT? reports (004 connects a 2 eNodeB + 2 UTRAN bench only with 8).</summary>
+        /// <summary>RF channels *OPT? reports (DevelopmentLibraryServices connects a 2 eNodeB + 2 UTRAN bench only with 8).</summary>
         public int RFChannels = 8;
         /// <summary>Every stored setting by its upper-case header, e.g. "PORT:A1:OUTP" or "CHM1:LIB".</summary>
         public Dictionary<string, string> Settings = new Dictionary<string, string>();

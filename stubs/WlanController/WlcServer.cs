@@ -1,5 +1,5 @@
 // Stands in for the Cisco wireless LAN controller ("(Cisco Controller) >" CLI) that
-// 001 AccessPointController's APController drives over telnet: a TCP server on 127.0.0.1 that
+// AccessPointController's APController drives over telnet: a TCP server on 127.0.0.1 that
 // asks User: on connect and logs in, pages long replies, asks (y/n) for the commands that ask, and answers every show
 // command from its own state (radios, rates, MCS, slots, WLANs, the APs and clients it is given).
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the Windows command shell (cmd.exe) that CADBInterface (004) starts hidden and types
+// Stand-in for the Windows command shell (cmd.exe) that CADBInterface (DevelopmentLibraryServices) starts hidden and types
 // into, with a winrs remote session to the phone PC and adb on that PC. Found on the PATH (Mono has no
 // system directory, so the code's Path.Combine(Environment.SystemDirectory, "cmd.exe") is a bare
 // "cmd.exe"). It reads the typed lines and answers from its own state:

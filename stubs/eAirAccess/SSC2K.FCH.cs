@@ -1,5 +1,5 @@
 // Stand-in for the E2010 network emulator's CDMA2000 side (eAirAccess.API): the FCH received frame
-// counts per frame rate, as GetFCHFrameStatisticsDetail (004 src/SS/C2K) reads them for
+// counts per frame rate, as GetFCHFrameStatisticsDetail (DevelopmentLibraryServices/src/SS/C2K) reads them for
 // QueryFCHFrameStatistics. The counts hold only what a test gives.
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 // Stand-in for the E2010 network emulator's CDMA2000 side (eAirAccess.API): the BSCs/BTSs, eANs/DO
 // sectors, EV-DO personalities, PDSN, MSC and call actions of its CDMA node, the HSGW, AAA and HA of
-// its core network, and the CDMA result readers, as the C2K steps (004 src/SS/C2K) use them. The
+// its core network, and the CDMA result readers, as the C2K steps (DevelopmentLibraryServices/src/SS/C2K) use them. The
 // nodes are the SR3452 stand-in's node types. Settings keep what is written; actions record
 // themselves in Calls; result details hold only what a test gives.
 using System;

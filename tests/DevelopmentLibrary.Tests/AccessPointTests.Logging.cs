@@ -10,7 +10,7 @@ using Xunit;
 
 namespace DevelopmentLibrary.Tests
 {
-    // 001's logging steps (BaseStepEx) as a test case runs them: a .par holding the steps, loaded
+    // AccessPointController's logging steps (BaseStepEx) as a test case runs them: a .par holding the steps, loaded
     // through the test manager's context and run by the engine behind the licence check (BUILD.md).
     public class AccessPointLoggingTests : IDisposable
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace DevelopmentLibrary.Tests
 {
     /// <summary>
-    /// 001's steps against the WLAN controller stand-in (stubs/WlanController) on a free 127.0.0.1
+    /// AccessPointController's steps against the WLAN controller stand-in (stubs/WlanController) on a free 127.0.0.1
     /// port, reached through ConfigInterface as a test case configures it.
     /// </summary>
     public class AccessPointTests : IDisposable

@@ -10,7 +10,7 @@ using Xunit;
 namespace DevelopmentLibrary.Tests
 {
     /// <summary>
-    /// 010 UEMuxController and 011 VR5Controller steps against their stand-ins (stubs/UEMuxServer,
+    /// UEMuxController and VR5Controller steps against their stand-ins (stubs/UEMuxServer,
     /// stubs/VR5Emulator), each started on a free 127.0.0.1 port.
     /// </summary>
     public class ControllersTests
@@ -21,7 +21,7 @@ namespace DevelopmentLibrary.Tests
             UIString.ApplicationFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ControllersTests-" + System.Diagnostics.Process.GetCurrentProcess().Id) + System.IO.Path.DirectorySeparatorChar;
         }
 
-        // ---- 010 UE mux ----
+        // ---- UEMuxController ----
 
         [Fact]
         public void QueryInfo_ReadsTheMuxInformation()
@@ -67,7 +67,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Throws<Exception>(() => ResponseInfo.Extract(new List<string> { "INFO?", "X,Y,Z,W", "UEMUX>" }));
         }
 
-        // ---- 011 VR5 ----
+        // ---- VR5Controller ----
 
         static VR5Emulator.VR5Emulator StartVR5()
         {

@@ -8,10 +8,10 @@ using DevelopmentLibraryServices.Platforms;
 
 namespace DevelopmentLibrary.Tests
 {
-    // 004's VR5 driver against the VR5 stand-in, as the B-series platform connects it.
+    // DevelopmentLibraryServices' VR5 driver against the VR5 stand-in, as the B-series platform connects it.
     public partial class DLSCoreTests
     {
-        // About 47 s, all in 004's own pauses: connecting this bench sends the E2010's path loss to VR5 B1/B2 twice
+        // About 47 s, all in DevelopmentLibraryServices' own pauses: connecting this bench sends the E2010's path loss to VR5 B1/B2 twice
         // (14 s, with a 5 s pause each time), the connection setup waits 20 s after it is sent, each command 1 s.
         [Fact]
         public void VR5_TheDriverOfA2eNodeB2UTRANBench_SetsAndReadsBackTheVR5_WithNoErrorQueued()

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace DevelopmentLibrary.Tests
 {
-    // The controller steps of 001, 010/011 and 003 as a test case runs them: a .par holding the
+    // The controller steps of AccessPointController, UEMuxController/VR5Controller and AthenaController as a test case runs them: a .par holding the
     // steps, their settings pointing at the stand-ins on free 127.0.0.1 ports, loaded through the
     // test manager's context and run by the engine behind the licence check (BUILD.md); and the
     // editor listing them from the step assemblies in its folder and saving one.

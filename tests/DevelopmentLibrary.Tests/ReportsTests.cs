@@ -201,7 +201,7 @@ namespace DevelopmentLibrary.Tests
             Assert.ThrowsAny<Exception>(() => new WiFiResults().SetupDLL(m_folder, TestCaseFolder("12 Max Throughput"), "Max Throughput", true));
         }
 
-        // A report built on ReportBase, as 012's are; it shows what ReportBase keeps.
+        // A report built on ReportBase, as Miroria.Reports.CustomerReportSourceData's are; it shows what ReportBase keeps.
         private class Report : ReportBase
         {
             public int Row { get { return RowIndex; } }

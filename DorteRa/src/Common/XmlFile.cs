@@ -7,7 +7,7 @@ namespace DorteRa.Common
 {
 	/// <summary>
 	/// XML helpers of the DorteRa common library. ToString gives an object's XmlSerializer form,
-	/// as 003 logs it; the file helpers are in DorteRa.XmlUtilities.XmlFileHandler.
+	/// as AthenaController logs it; the file helpers are in DorteRa.XmlUtilities.XmlFileHandler.
 	/// </summary>
 	public class XmlFile
 	{

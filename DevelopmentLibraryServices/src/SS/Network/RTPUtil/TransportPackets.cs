@@ -6,7 +6,7 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
     /// The transport-layer packets the RTP queries read from a capture: GTPv1-U (3GPP TS 29.281)
     /// carrying the UE's IP packet, and RTP (RFC 3550) carrying the voice frames. Only what the
     /// queries read is decoded. (DLTestCaseSteps keeps its own TansportLayer copies; the layers
-    /// cannot share them, 004 being below 007.)
+    /// cannot share them, DevelopmentLibraryServices being below DLTestCaseSteps.)
     /// </summary>
     internal class GTPPacket
     {
