@@ -6,7 +6,7 @@ namespace DevelopmentLibraryServices
 {
     /// <summary>
     /// The members of DLSMain that build or hand out the platform objects and the LTE event
-    /// result queue; they join the build with the platforms (the peripherals are in
+    /// result queue (the peripherals are in
     /// UEUtils/DLSMain.UEUtils.cs).
     /// </summary>
     public partial class DLSMain
