@@ -12,10 +12,10 @@ namespace CoolGraphDLS {
             ///</summary>
             public event GraphInfoRowChangeEventHandler GraphInfoRowDeleting {
                 add {
-                    this.ai += value;
+                    this.graphInfoRowDeleting += value;
                 }
                 remove {
-                    this.ai -= value;
+                    this.graphInfoRowDeleting -= value;
                 }
             }
             
@@ -24,10 +24,10 @@ namespace CoolGraphDLS {
             ///</summary>
             public event GraphInfoRowChangeEventHandler GraphInfoRowDeleted {
                 add {
-                    this.aj += value;
+                    this.graphInfoRowDeleted += value;
                 }
                 remove {
-                    this.aj -= value;
+                    this.graphInfoRowDeleted -= value;
                 }
             }
             
@@ -114,32 +114,32 @@ namespace CoolGraphDLS {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             protected override void OnRowChanged(global::System.Data.DataRowChangeEventArgs e) {
                 base.OnRowChanged(e);
-                if ((this.ah != null)) {
-                    this.ah(this, new GraphInfoRowChangeEvent(((GraphInfoRow)(e.Row)), e.Action));
+                if ((this.graphInfoRowChanged != null)) {
+                    this.graphInfoRowChanged(this, new GraphInfoRowChangeEvent(((GraphInfoRow)(e.Row)), e.Action));
                 }
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             protected override void OnRowChanging(global::System.Data.DataRowChangeEventArgs e) {
                 base.OnRowChanging(e);
-                if ((this.ag != null)) {
-                    this.ag(this, new GraphInfoRowChangeEvent(((GraphInfoRow)(e.Row)), e.Action));
+                if ((this.graphInfoRowChanging != null)) {
+                    this.graphInfoRowChanging(this, new GraphInfoRowChangeEvent(((GraphInfoRow)(e.Row)), e.Action));
                 }
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             protected override void OnRowDeleted(global::System.Data.DataRowChangeEventArgs e) {
                 base.OnRowDeleted(e);
-                if ((this.aj != null)) {
-                    this.aj(this, new GraphInfoRowChangeEvent(((GraphInfoRow)(e.Row)), e.Action));
+                if ((this.graphInfoRowDeleted != null)) {
+                    this.graphInfoRowDeleted(this, new GraphInfoRowChangeEvent(((GraphInfoRow)(e.Row)), e.Action));
                 }
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             protected override void OnRowDeleting(global::System.Data.DataRowChangeEventArgs e) {
                 base.OnRowDeleting(e);
-                if ((this.ai != null)) {
-                    this.ai(this, new GraphInfoRowChangeEvent(((GraphInfoRow)(e.Row)), e.Action));
+                if ((this.graphInfoRowDeleting != null)) {
+                    this.graphInfoRowDeleting(this, new GraphInfoRowChangeEvent(((GraphInfoRow)(e.Row)), e.Action));
                 }
             }
             

@@ -697,10 +697,10 @@ namespace CoolGraphDLS {
             private DataColumn columnGraph_Info_ID;
             private DataColumn columnGraph_Title;
             private DataColumn columnGraph_ID;
-            private GraphInfoRowChangeEventHandler ag, ah, ai, aj;
+            private GraphInfoRowChangeEventHandler graphInfoRowChanging, graphInfoRowChanged, graphInfoRowDeleting, graphInfoRowDeleted;
 
-            public event GraphInfoRowChangeEventHandler GraphInfoRowChanging { add { this.ag += value; } remove { this.ag -= value; } }
-            public event GraphInfoRowChangeEventHandler GraphInfoRowChanged { add { this.ah += value; } remove { this.ah -= value; } }
+            public event GraphInfoRowChangeEventHandler GraphInfoRowChanging { add { this.graphInfoRowChanging += value; } remove { this.graphInfoRowChanging -= value; } }
+            public event GraphInfoRowChangeEventHandler GraphInfoRowChanged { add { this.graphInfoRowChanged += value; } remove { this.graphInfoRowChanged -= value; } }
 
             public GraphInfoDataTable() {
                 this.TableName = "GraphInfo";
