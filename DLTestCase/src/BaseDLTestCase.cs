@@ -801,7 +801,7 @@ namespace DLTestCase
                     }
                     catch (Exception ex)
                     {
-                        ((BaseDLTestCase)((BaseStepEx)o).m_TC).PostMessage(BaseTestCase.eEvents.ERROR, "Failed to start thread \"" + m_thread.Name + "\". Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
+                        ((BaseStepEx)o).m_TC.PostMessage(BaseTestCase.eEvents.ERROR, "Failed to start thread \"" + m_thread.Name + "\". Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
                     }
                 }
             }
@@ -819,7 +819,7 @@ namespace DLTestCase
                     }
                     catch (Exception ex)
                     {
-                        ((BaseDLTestCase)((BaseStepEx)o).m_TC).PostMessage(BaseTestCase.eEvents.ERROR, "Failed to abort thread \"" + m_thread.Name + "\". Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
+                        ((BaseStepEx)o).m_TC.PostMessage(BaseTestCase.eEvents.ERROR, "Failed to abort thread \"" + m_thread.Name + "\". Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
                         m_thread = null;
                     }
                 }
@@ -837,7 +837,7 @@ namespace DLTestCase
                     }
                     catch (Exception ex)
                     {
-                        ((BaseDLTestCase)((BaseStepEx)o).m_TC).PostMessage(BaseTestCase.eEvents.ERROR, "Failed to wait until thread \"" + m_thread.Name + "\" done. Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
+                        ((BaseStepEx)o).m_TC.PostMessage(BaseTestCase.eEvents.ERROR, "Failed to wait until thread \"" + m_thread.Name + "\" done. Error: " + ex.Message + ", StackTrace: " + ex.StackTrace);
                     }
                 }
             }

@@ -180,7 +180,7 @@ namespace DLTestCase
                         try
                         {
                             newval = vals.GetValue(i);
-                            el = (XmlNode)nodes.Item(i);
+                            el = nodes.Item(i);
                             el2 = BaseStep.SelectSingleNode(el, "Content").FirstChild;
 
                             if (el2 != null)

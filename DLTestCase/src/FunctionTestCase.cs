@@ -768,7 +768,7 @@ namespace DLTestCase
             // gives Failure.
             if (RunMode == RunModeType.Break) {
                 var msgBox = new MessageBoxEx("Specify the return value.", Description, System.Windows.Forms.MessageBoxButtons.YesNo);
-                m_ReturnValue = (int)(msgBox.ShowDialog() == System.Windows.Forms.DialogResult.Yes ? 1 : 0) != 0;
+                m_ReturnValue = (msgBox.ShowDialog() == System.Windows.Forms.DialogResult.Yes ? 1 : 0) != 0;
             }
             return (!m_ReturnValue) ? DLSResultEnum.Failure : DLSResultEnum.Success; 
         }

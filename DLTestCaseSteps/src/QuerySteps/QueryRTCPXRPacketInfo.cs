@@ -316,7 +316,7 @@ namespace DLTestCaseSteps.QuerySteps
             if (!ret)
             {
                 error = true;
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination Port Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
 
@@ -325,11 +325,11 @@ namespace DLTestCaseSteps.QuerySteps
             if (!ret)
             {
                 error = true;
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Destination IP Setting is Invalid");
                 return DLSResultEnum.Fail;
             }
 
-            resultfolder = string.Concat(((BaseDLTestCase)TCRef).ResultFolder, "\\", resultdirectoryName);
+            resultfolder = string.Concat(TCRef.ResultFolder, "\\", resultdirectoryName);
 
             // An empty string means no capture file was found under the result folder.
             ethernetpcap = VoLTEUtility.Service.FindLatestEthernetPacketLog(resultfolder, resultfileName);
@@ -338,7 +338,7 @@ namespace DLTestCaseSteps.QuerySteps
 
             if (!ret)
             {
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
+                TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Fail;
             }
 
@@ -388,7 +388,7 @@ namespace DLTestCaseSteps.QuerySteps
 
             int index;
 
-            TempFolder = string.Concat(((BaseDLTestCase)TCRef).ResultFolder, "\\", RTCPXRLogDirectoryName);
+            TempFolder = string.Concat(TCRef.ResultFolder, "\\", RTCPXRLogDirectoryName);
 
             if (!Directory.Exists(TempFolder))
             {
@@ -481,8 +481,8 @@ namespace DLTestCaseSteps.QuerySteps
 
                                                 if (payload is UdpPacket)
                                                 {
-                                                    int src_port = ((UdpPacket)(payload as UdpPacket)).SourcePort;
-                                                    int dest_port = ((UdpPacket)(payload as UdpPacket)).DestinationPort;
+                                                    int src_port = (payload as UdpPacket).SourcePort;
+                                                    int dest_port = (payload as UdpPacket).DestinationPort;
 
                                                     // "7000-7010" splits into two parts and is matched
                                                     // inclusively. A plain "7001" stays as one part and
@@ -522,8 +522,8 @@ namespace DLTestCaseSteps.QuerySteps
 
                                                 if (payload is UdpPacket)
                                                 {
-                                                    int src_port = ((UdpPacket)(payload as UdpPacket)).SourcePort;
-                                                    int dest_port = ((UdpPacket)(payload as UdpPacket)).DestinationPort;
+                                                    int src_port = (payload as UdpPacket).SourcePort;
+                                                    int dest_port = (payload as UdpPacket).DestinationPort;
 
                                                     string[] range = referenceport.Split('-');
 
@@ -583,8 +583,8 @@ namespace DLTestCaseSteps.QuerySteps
 
                                                 if (payload is UdpPacket)
                                                 {
-                                                    int src_port = ((UdpPacket)(payload as UdpPacket)).SourcePort;
-                                                    int dest_port = ((UdpPacket)(payload as UdpPacket)).DestinationPort;
+                                                    int src_port = (payload as UdpPacket).SourcePort;
+                                                    int dest_port = (payload as UdpPacket).DestinationPort;
 
                                                     string[] range = referenceport.Split('-');
 
@@ -621,8 +621,8 @@ namespace DLTestCaseSteps.QuerySteps
 
                                                 if (payload is UdpPacket)
                                                 {
-                                                    int src_port = ((UdpPacket)(payload as UdpPacket)).SourcePort;
-                                                    int dest_port = ((UdpPacket)(payload as UdpPacket)).DestinationPort;
+                                                    int src_port = (payload as UdpPacket).SourcePort;
+                                                    int dest_port = (payload as UdpPacket).DestinationPort;
 
                                                     // The port text is split and range-checked again for
                                                     // every packet. In this branch it is matched against
@@ -714,12 +714,12 @@ namespace DLTestCaseSteps.QuerySteps
                 // step.
                 if ((rtp.voipmetricblock) && (rtp.summarrystatblock) && (207 == rtp.payloadType))
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "RTCP-XR Packet found with Payload type: " + rtp.payloadType + " Includes 'Statistics Summary Report Block' and 'VoIP Metrics Report Block' ");
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.INFORMATION, "RTCP-XRs Statistics Summary Report Block has fields: lost_packets=" + rtp.lostpkts + ", dup_packets=" + rtp.duppkts + ", min_jitter=" + rtp.minjitter + ", max_jitter=" + rtp.maxjitter + ", mean_jitter=" + rtp.meanjitter + ", min_ttl_or_hl=" + rtp.minttlorhl + ", max_ttl_or_hl=" + rtp.maxttlorhl + ", mean_ttl_or_hl=" + rtp.meanttlorhl + " and dev_ttl_or_hl " + rtp.devttlorhl);
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "RTCP-XR Packet found with Payload type: " + rtp.payloadType + " Includes 'Statistics Summary Report Block' and 'VoIP Metrics Report Block' ");
+                    TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "RTCP-XRs Statistics Summary Report Block has fields: lost_packets=" + rtp.lostpkts + ", dup_packets=" + rtp.duppkts + ", min_jitter=" + rtp.minjitter + ", max_jitter=" + rtp.maxjitter + ", mean_jitter=" + rtp.meanjitter + ", min_ttl_or_hl=" + rtp.minttlorhl + ", max_ttl_or_hl=" + rtp.maxttlorhl + ", mean_ttl_or_hl=" + rtp.meanttlorhl + " and dev_ttl_or_hl " + rtp.devttlorhl);
                 }
                 else if (207 != rtp.payloadType)
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, "RTCP-XR Packet found with incorrect Payload type: " + rtp.payloadType);
+                    TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "RTCP-XR Packet found with incorrect Payload type: " + rtp.payloadType);
                 }
             }
 
@@ -764,12 +764,12 @@ namespace DLTestCaseSteps.QuerySteps
         {
             if (packetList.Count == 0)
             {
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "No matching " + direction.ToString() + " RTCPXR packets found (not expected)");
+                TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "No matching " + direction.ToString() + " RTCPXR packets found (not expected)");
                 return false;
             }
             else if (packetList.Count == 1)
             {
-                ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "Only 1 matching " + direction.ToString() + " RTCPXR packet found (not expected)");
+                TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Only 1 matching " + direction.ToString() + " RTCPXR packet found (not expected)");
                 return false;
             }
 
@@ -792,7 +792,7 @@ namespace DLTestCaseSteps.QuerySteps
                 // counts as 2200.
                 if (Math.Abs((int)ts.TotalMilliseconds - Interval) > IntervalTolerance)
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "RTCPXR packet interval " + (int)ts.TotalMilliseconds + " msecs exceeds " + IntervalTolerance + " msecs (not expected)");
+                    TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "RTCPXR packet interval " + (int)ts.TotalMilliseconds + " msecs exceeds " + IntervalTolerance + " msecs (not expected)");
                     return false;
                 }
 
@@ -801,7 +801,7 @@ namespace DLTestCaseSteps.QuerySteps
                 previousTimeStamp = info.TimeStamp;
             }
 
-            ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "All RTCPXR packet intervals are within " + IntervalTolerance + " msecs (expected)");
+            TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "All RTCPXR packet intervals are within " + IntervalTolerance + " msecs (expected)");
             return true;
         }
 
@@ -819,11 +819,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionXRPacketInfo(rtcpxrLog.UplinkPacketList, PDirection))
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "Successfully Verified, the RTCPXR Info (Uplink) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Successfully Verified, the RTCPXR Info (Uplink) is Expected");
                 }
                 else
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Uplink) is not Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Uplink) is not Expected, Verification Failed");
                     return false;
                 }
             }
@@ -831,11 +831,11 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 if (VerifySingleDirectionXRPacketInfo(rtcpxrLog.DownlinkPacketList, PDirection))
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "Successfully Verified, the RTCPXR Info (Downlink) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Successfully Verified, the RTCPXR Info (Downlink) is Expected");
                 }
                 else
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Downlink) is not Expected, Verification Failed");
+                    TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Downlink) is not Expected, Verification Failed");
                     return false;
                 }
             }
@@ -848,22 +848,22 @@ namespace DLTestCaseSteps.QuerySteps
 
                 if (UplinkVerified && DownlinkVerified)
                 {
-                    ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "Successfully Verified, the RTCPXR Info (Bidirectional) is Expected");
+                    TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "Successfully Verified, the RTCPXR Info (Bidirectional) is Expected");
                 }
                 else
                 {
                     if (!UplinkVerified && !DownlinkVerified)
                     {
-                        ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Bidirectional) is not Expected, Verification Failed");
+                        TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Bidirectional) is not Expected, Verification Failed");
                     }
                     else
                         if (!UplinkVerified)
                         {
-                            ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Uplink) is not Expected, Verification Failed");
+                            TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Uplink) is not Expected, Verification Failed");
                         }
                         else if (!DownlinkVerified)
                         {
-                            ((BaseDLTestCase)TCRef).PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Downlink) is not Expected, Verification Failed");
+                            TCRef.PostMessage(BaseTestCase.eEvents.DEBUG, "The RTCPXR Info (Downlink) is not Expected, Verification Failed");
                         }
 
                     return false;

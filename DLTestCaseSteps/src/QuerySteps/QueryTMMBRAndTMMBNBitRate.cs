@@ -395,7 +395,7 @@ namespace DLTestCaseSteps.QuerySteps
             {
                 // Every setting other than Uplink, including Bidirectional, records into the
                 // downlink lists.
-                if (((TransferDirection)Direction).Equals(TransferDirection.Uplink))
+                if (Direction.Equals(TransferDirection.Uplink))
                 {
                     // FMT 3 is a TMMBR. On the uplink it is kept only when sent to the reference
                     // peer, that is, when the device asks the peer to limit its rate.
@@ -486,7 +486,7 @@ namespace DLTestCaseSteps.QuerySteps
         /// </summary>
         private bool GetTMMBRAndTMMBNBitRate()
         {
-            if (((TransferDirection)Direction).Equals(TransferDirection.Uplink))
+            if (Direction.Equals(TransferDirection.Uplink))
             {
                 // Both lists must be non-empty. A TMMBR that has no TMMBN is still reported, with
                 // a notification rate of 0.
@@ -521,7 +521,7 @@ namespace DLTestCaseSteps.QuerySteps
                 }
             }
 
-            if (!((TransferDirection)Direction).Equals(TransferDirection.Uplink))
+            if (!Direction.Equals(TransferDirection.Uplink))
             {
                 // This follows the same pairing rules as the uplink branch, applied to the
                 // downlink lists.

@@ -329,7 +329,7 @@ namespace DLTestCaseSteps.QuerySteps
                                 // DestinationIP are examined, so an IPv6 DestinationIP never
                                 // matches IPv4 traffic and the reverse.
                                 int version = BigEndianBitsConverter.BigEndianBitsToUInt4(gtpPacket.Payload, 0);
-                                if (IsIPv6 == true && version == (int)6)
+                                if (IsIPv6 == true && version == 6)
                                 {
                                     IPv6Packet ueip = null;
                                     // An inner payload that cannot be parsed as IP leaves ueip
@@ -420,7 +420,7 @@ namespace DLTestCaseSteps.QuerySteps
                                         }
                                     }
                                 }
-                                else if (IsIPv6 == false && version == (int)4)
+                                else if (IsIPv6 == false && version == 4)
                                 {
                                     IPv4Packet ueip = null;
                                     try
@@ -523,9 +523,9 @@ namespace DLTestCaseSteps.QuerySteps
                     // payload, is classed as Silent.
                     if (Codec.Equals(CodecType.AMR_WB))
                     {
-                        if (amr.FrameType < (int)9)
+                        if (amr.FrameType < 9)
                         {
-                            if (amr.PayloadData.Length > 0 && amr.PayloadData[0] != (int)0)
+                            if (amr.PayloadData.Length > 0 && amr.PayloadData[0] != 0)
                             {
                                 packetType = AudioPacketType.NonSilent;
                                 if (amr.FrameType >= 0 && amr.FrameType < codecWBMap.Length)
@@ -544,9 +544,9 @@ namespace DLTestCaseSteps.QuerySteps
                     }
                     else
                     {
-                        if (amr.FrameType < (int)8)
+                        if (amr.FrameType < 8)
                         {
-                            if (amr.PayloadData.Length > 0 && amr.PayloadData[0] != (int)0)
+                            if (amr.PayloadData.Length > 0 && amr.PayloadData[0] != 0)
                             {
                                 packetType = AudioPacketType.NonSilent;
                                 if (amr.FrameType >= 0 && amr.FrameType < codecNBMap.Length)

@@ -71,7 +71,7 @@ namespace DLTestCaseSteps.TansportLayer
         /// Joins the high-order half above bit 32 with the low half; e.g. high 1 and low 5 give
         /// 4294967301.
         /// </summary>
-        [XmlIgnore] public UInt64 SequenceNumber { get { return (UInt64)(((UInt64)seqnumHOB << 32) | seqnumLow); } }
+        [XmlIgnore] public UInt64 SequenceNumber { get { return ((UInt64)seqnumHOB << 32) | seqnumLow; } }
 
         [XmlIgnore] public byte[] ICVPadding { get { return icvPadding; } set { icvPadding = value; } }
         [XmlIgnore] public byte[] IntegrityCheckValue { get { return integrityCheckValue; } set { integrityCheckValue = value; } }
