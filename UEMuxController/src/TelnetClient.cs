@@ -514,7 +514,7 @@ namespace UEMuxController
                     //Loop through the received string.
                     for (int i = 0; i < bytesRead; i++)
                     {
-                        if(state.buffer[i] == 255)
+                        if(state.buffer[i] == IAC)
                         {
                             // Keep the text before this command
                             if (i > startPos)
