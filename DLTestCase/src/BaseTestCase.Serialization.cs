@@ -696,7 +696,7 @@ namespace DLTestCase
 
                 memorystr.Seek(0, System.IO.SeekOrigin.Begin);
                 BinaryFormatter binaryfm = new BinaryFormatter();
-                object obj2 = binaryfm.Deserialize(memorystr);
+                object deserialized = binaryfm.Deserialize(memorystr);
 
                 memorystr.Seek(0, System.IO.SeekOrigin.Begin);
                 sResult = "<![CDATA[";
