@@ -203,14 +203,14 @@ namespace AccessPointController
 						// variant suffix fails.
 						if ( _apSummaryInfo.Model == "AIR-CAP3702E-A-K9" )
 						{
-							aw = true;
+							Synced = true;
 							_errorDescription = "NO ERROR";
 							_error = false;
 							result = DLSResultEnum.Pass;
 						}
 						else
 						{
-							aw = false;
+							Synced = false;
 							_errorDescription = "ACCESS POINT MODEL DOES NOT MATCH - EXPECTED: AIR-CAP3702E-A-K9, DETECTED: " + _apSummaryInfo.Model;
 							_error = true;
 							result = DLSResultEnum.Fail;
@@ -219,7 +219,7 @@ namespace AccessPointController
                     else
                     {
                         // This branch also runs when zero access points are reported, and it
-                        // leaves aw, the query-passed flag, unchanged.
+                        // leaves Synced, the query-passed flag, unchanged.
                         _errorDescription = "MULTIPLE ACCESS POINTS WERE DETECTED : " + _numberOfAPs;
                         _error = true;
                         result = DLSResultEnum.Fail;

@@ -251,7 +251,7 @@ namespace AccessPointController
                             Debug.WriteDebug("Current Rate : " + _currentRate);
                             Debug.WriteDebug("IP Address Client : " + _ipAddressClient);
 
-                            aw = true;
+                            Synced = true;
                             _error = false;
                             _errorDescription = "NO ERROR";
                             result = DLSResultEnum.Pass;

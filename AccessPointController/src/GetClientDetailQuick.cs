@@ -169,14 +169,14 @@ namespace AccessPointController
 
                     // Pass state and the cleared error are set only after every field has been
                     // read.
-                    this.aw = true;
+                    this.Synced = true;
                     _error = false;
                     _errorDescription = "NO ERROR";
                     result = DLSResultEnum.Pass;
                 }
                 catch (Exception e)
                 {
-                    // aw (the query-passed flag) is not reset on failure and keeps its earlier value.
+                    // Synced (the query-passed flag) is not reset on failure and keeps its earlier value.
                     Debug.WriteException(e, "GetClientDetail - ProcessCisco3702e()");
                     _errorDescription = "EXCEPTION: " + e.Message;
                     _error = true;

@@ -112,7 +112,7 @@ namespace AccessPointController
 
 				// The pass flags are set after the using block, so they are only reached once the
 				// connection has been disposed without an exception.
-				aw = true;
+				Synced = true;
 				_errorDescription = "NO ERROR";
 				_error = false;
 				result = DLSResultEnum.Pass;

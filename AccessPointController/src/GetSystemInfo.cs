@@ -183,7 +183,7 @@ namespace AccessPointController
 
 					// The error fields are reset on success so that a reused step does not report
 					// an earlier failure.
-					aw = true;
+					Synced = true;
 					_errorDescription = "NO ERROR";
 					_error = false;
 					result = DLSResultEnum.Pass;

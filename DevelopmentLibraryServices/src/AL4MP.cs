@@ -27,9 +27,9 @@ namespace DevelopmentLibraryServices
                 {
                     get
                     {
-                        // Error is the inverse of aw. It reports false only after a query has seen
+                        // Error is the inverse of Synced. It reports false only after a query has seen
                         // the bearer as activated.
-                        if (aw == true)
+                        if (Synced == true)
                             return false;
 
                         return true;
@@ -48,7 +48,7 @@ namespace DevelopmentLibraryServices
                 /// </summary>
                 protected override void InitializeVars()
                 {
-                    aw = false;
+                    Synced = false;
                     m_SyncTimeOut = 0;
                 }
 
@@ -67,11 +67,11 @@ namespace DevelopmentLibraryServices
                         DLSMain.InstrumentAPITrace("Get::eAAObj.CoreNetwork.PGW[0].PDN[" + DedBearerRef.PDNRef.PDNIndex.ToString() + "].DedicatedBearer[" + DedBearerRef.DedicatedBearerIndex.ToString() + "].IsActivated"); // ACETRACE
                         // Only PGW[0] is ever read here. The PDN and bearer indices come from the
                         // owning objects, not from this step.
-                        aw = eAAObj.CoreNetwork.PGW[0].PDN[DedBearerRef.PDNRef.PDNIndex].DedicatedBearer[DedBearerRef.DedicatedBearerIndex].IsActivated;
+                        Synced = eAAObj.CoreNetwork.PGW[0].PDN[DedBearerRef.PDNRef.PDNIndex].DedicatedBearer[DedBearerRef.DedicatedBearerIndex].IsActivated;
 
                         // An inactive bearer is not an exception. Query returns DLS_ERROR, and
-                        // Error stays true because aw remains false.
-                        if (aw == true)
+                        // Error stays true because Synced remains false.
+                        if (Synced == true)
                             ret = DLSResultEnum.DLS_SUCCESS;
                     }
                     catch

@@ -39,9 +39,9 @@ namespace DevelopmentLibraryServices
 
                 protected override void InitializeVars()
                 {
-                    // aw starts false, so Error is true and State holds its default
+                    // Synced starts false, so Error is true and State holds its default
                     // (PDSNState_Null) until the first successful query.
-                    aw = false;
+                    Synced = false;
                     m_SyncTimeOut = 0;
                 }
 
@@ -49,7 +49,7 @@ namespace DevelopmentLibraryServices
                 {
                     get
                     {
-                        if (aw == true)
+                        if (Synced == true)
                             return false;
 
                         return true;
@@ -94,9 +94,9 @@ namespace DevelopmentLibraryServices
                             Miroria.AirAccessLib30.IAirAccessAPI _AirAccessAPI = (Miroria.AirAccessLib30.IAirAccessAPI)hndlr;
                             m_State = (PDSNStateEnum)_AirAccessAPI.PDSN[1].State;
                         }
-                        // aw is set only after the read succeeds, so Error turns false only when
+                        // Synced is set only after the read succeeds, so Error turns false only when
                         // State holds a value read from the instrument.
-                        aw = true;
+                        Synced = true;
                         ret = DLSResultEnum.DLS_SUCCESS;
                     }
                     catch

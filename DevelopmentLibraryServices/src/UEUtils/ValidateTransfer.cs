@@ -90,11 +90,11 @@ namespace DevelopmentLibraryServices.UEUtils
                 if (m_OnQuery == false)
                     throw new Exception("Cannot access Error property without Query");
                 
-                // Error is the inverse of aw: true when the transfer did not validate or nothing
+                // Error is the inverse of Synced: true when the transfer did not validate or nothing
                 // was done.
-                if (aw == true)
+                if (Synced == true)
                 {
-                    //can pass error assignment test or send error if nothing was done - aw=FALSE
+                    //can pass error assignment test or send error if nothing was done - Synced=FALSE
                     return false;
                 }else
                     return true;
@@ -131,8 +131,8 @@ namespace DevelopmentLibraryServices.UEUtils
 
                 // Throughput fields are only refreshed on a validated transfer; on failure they
                 // keep whatever an earlier Query left.
-                aw = DC.ValidateLastTransfer();
-                if (aw == true)
+                Synced = DC.ValidateLastTransfer();
+                if (Synced == true)
                 {
                     Int64 mDLFirst = 0;
                     Int64 mDLSecond = 0;
@@ -170,7 +170,7 @@ namespace DevelopmentLibraryServices.UEUtils
                 throw new Exception("Error occurred during ValidateTransfer Query");
             }
 
-            if (aw == true)
+            if (Synced == true)
                 dlsReturn = DLSResultEnum.DLS_SUCCESS;
             return dlsReturn;
         }

@@ -57,9 +57,9 @@ namespace DevelopmentLibraryServices.SS.C2K
         {
             get
             {
-                // Error is true until a Query has reached the instrument and set aw, so a failed
+                // Error is true until a Query has reached the instrument and set Synced, so a failed
                 // or never-run query reports an error.
-                if (aw == true)
+                if (Synced == true)
                     return false;
                 return true;
             }
@@ -74,7 +74,7 @@ namespace DevelopmentLibraryServices.SS.C2K
         protected override void InitializeVars()
         {
             m_NumPDNs = 0;
-            aw = false;
+            Synced = false;
             m_ResQSubscriber = LTE.LTEDefinition.ResQSubscriber;
         }
 
@@ -102,9 +102,9 @@ namespace DevelopmentLibraryServices.SS.C2K
                     // The trace text names a different call than the one made; the trace is only a
                     // log label.
                     eAA.ResultsQ.GetUEAttachedToPDNDetails(ref tNumPDNs, ref PDNTypeArray, ref PDNIdArray, ref MSIPAddrArray);
-                    // aw is set before the count check, so Error turns false even when the count
+                    // Synced is set before the count check, so Error turns false even when the count
                     // check then throws.
-                    aw = true;
+                    Synced = true;
                     m_NumPDNs = tNumPDNs;
                     // Zero or a negative count is an error, so callers never see empty arrays from
                     // a successful query.
@@ -133,7 +133,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                     // PDNTypeEnum or a non-numeric identifier throws and is rewrapped.
                     lteResultQueue.GetUEAttachedToPDNDetailsFromQ(m_ResQSubscriber, out tNumPDNs, ref ResultPDNTypeArray, ref ResultPDNIdArray, ref MSIPAddrArray);
                     DLSLogging.Trace("ResultQ.GetUEAttachedToPDNDetailsFromQ, tNumPDNs=", tNumPDNs);
-                    aw = true;
+                    Synced = true;
                     m_NumPDNs = tNumPDNs;
                     if (m_NumPDNs <= 0)
                         throw new DLSException("Invalid Num PDNs returned");

@@ -41,7 +41,7 @@ namespace DevelopmentLibraryServices.SS.C2K
         protected override void InitializeVars()
         {
             // A new query reports Error as true until a query finds an open session.
-            aw = false;
+            Synced = false;
             // A zero timeout is kept for the base query step; this query reads the session state
             // directly and does not wait.
             m_SyncTimeOut = 0;
@@ -58,7 +58,7 @@ namespace DevelopmentLibraryServices.SS.C2K
             {
                 // Error is just the inverse of the last result, so a query that ran and found no
                 // open session also reads as an error.
-                if (aw == true)
+                if (Synced == true)
                     return false;
                 else
                     return true;
@@ -85,16 +85,16 @@ namespace DevelopmentLibraryServices.SS.C2K
                     CeAirAccess m_CE = (CeAirAccess)DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
                     eAirAccessAPI eAA = m_CE.m_eAAObj;
                     // Only access network 1 is checked; the API indexes access networks from 1.
-                    aw = (eAA.CDMA.eAN[1].SessionState == AAANSessionStateEnum.AAAN_SS_OPEN);
+                    Synced = (eAA.CDMA.eAN[1].SessionState == AAANSessionStateEnum.AAAN_SS_OPEN);
                 }
                 else
                 {
                     AirAccessAPI eAA = (AirAccessAPI)this.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3452_NETWORK_EMULATOR);
-                    aw = (eAA.AN[1].SessionState == AAANSessionStateEnum.AAAN_SS_OPEN);
+                    Synced = (eAA.AN[1].SessionState == AAANSessionStateEnum.AAAN_SS_OPEN);
                 }
                 // DLS_ERROR is returned both for a closed session and for any state other than
                 // open; only an open session gives success.
-                if (aw == true)
+                if (Synced == true)
                 {
                     rc = DLSResultEnum.DLS_SUCCESS;
                 }
@@ -163,7 +163,7 @@ namespace DevelopmentLibraryServices.SS.C2K
         {
             get
             {
-                if (aw == true)
+                if (Synced == true)
                     return false;
                 else
                     return true;
@@ -182,7 +182,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_TimeStamp = null;
             m_Description = null;
             m_SyncTimeOut = 0;
@@ -248,7 +248,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                 // results.
                 if (!(m_CE.IsLTECommonQueueStarted))
                 {
-                    m_CE.GetResults(eAAResultEnum.AAResult_Origination, m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref aw);
+                    m_CE.GetResults(eAAResultEnum.AAResult_Origination, m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref Synced);
                 }
                 else
                 {
@@ -263,9 +263,9 @@ namespace DevelopmentLibraryServices.SS.C2K
                     }
                     // Waits up to m_SyncTimeOut for an origination result and fills the time
                     // stamp, description and flag.
-                    qResult.GetResults(m_ResQSubscriber, ResultEnum.Result_MSOrigination, m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref aw);
+                    qResult.GetResults(m_ResQSubscriber, ResultEnum.Result_MSOrigination, m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref Synced);
                 }
-                if (aw == true)
+                if (Synced == true)
                 {
                     DLSMain.InstrumentAPITrace("MS Originated call occurred");
                     rc = DLSResultEnum.DLS_SUCCESS;

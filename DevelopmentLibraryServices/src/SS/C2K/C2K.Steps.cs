@@ -211,7 +211,7 @@ namespace DevelopmentLibraryServices.SS.C2K
         /// <summary>The received frame counts per frame rate, as the instrument reports them.</summary>
         public int[] RXCounts { get { return m_RXCounts; } }
 
-        public override bool Error { get { return !aw; } }
+        public override bool Error { get { return !Synced; } }
 
         public GetFCHFrameStatisticsDetail(DLSMain instance)
         {
@@ -221,7 +221,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_BSCID = 0;
             m_TotalFrames = 0;
             m_ErrorFrames = 0;
@@ -230,14 +230,14 @@ namespace DevelopmentLibraryServices.SS.C2K
 
         public override DLSResultEnum Query()
         {
-            aw = false;
+            Synced = false;
             if (DLSRef.m_PlatformType != DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)
                 return DLSResultEnum.DLS_ERROR;
             DLSMain.InstrumentAPITrace("eAA.CDMA.GetFCHFrameStatistics", m_BSCID);
             eAirAccess.API.eAirAccessAPI eAA = ((CeAirAccess)DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
             eAA.CDMA.GetFCHFrameStatistics(m_BSCID, ref m_TotalFrames, ref m_ErrorFrames);
             eAA.CDMA.GetFCHFrameStatistics(m_BSCID, ref m_RXCounts);
-            aw = true;
+            Synced = true;
             return DLSResultEnum.DLS_SUCCESS;
         }
     }

@@ -99,7 +99,7 @@ namespace DevelopmentLibraryServices.SS.C2K
             // The subscriber defaults to the one defined for the LTE result queue and can be
             // overridden through ResQSubscriber.
             m_ResQSubscriber = LTE.LTEDefinition.ResQSubscriber;
-            aw = false;
+            Synced = false;
 		}
 		
 		
@@ -108,7 +108,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 			get
 			{
 				// Error stays true until a Query has completed every check.
-				if (aw) return false;
+				if (Synced) return false;
 				else
 					return true;
          }
@@ -119,7 +119,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 			DLSResultEnum RetValue = DLSResultEnum.DLS_ERROR;
 			try
 			{
-				aw = false;
+				Synced = false;
 				// This local copies the field, so the rest of the method uses the same instance.
 				DLSMain							DLSRef = this.DLSRef ;
 				VSNCPDetails					VSNCPDetail = DLSRef.SS.C2K.VSNCPDetails;
@@ -414,9 +414,9 @@ namespace DevelopmentLibraryServices.SS.C2K
 				DLSLogging.WriteLine(DLSLogging.DLSFilter.INSTRUMENT, "VSNCP Negotiation With " + APNName + " Successfully");
 				DLSLogging.Trace(DLSLogging.DLSFilter.USR_EVENT, "eventVSNCPConfigReq Pass Annotation");
 				RetValue = DLSResultEnum.DLS_SUCCESS;
-				// aw is set only after every comparison has passed, so Error reports true after
+				// Synced is set only after every comparison has passed, so Error reports true after
 				// any failed or unfinished query.
-				aw = true;
+				Synced = true;
 			}
 			catch(DLSException DLSe)
 			{
@@ -487,7 +487,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 
 		protected override void InitializeVars()
 		{
-			aw = false;
+			Synced = false;
             m_SyncTimeOut = 0;
 		}
 
@@ -495,7 +495,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 		{
 			get
 			{
-				if (aw) return false;
+				if (Synced) return false;
 				else
 					return true;
 			}
@@ -513,14 +513,14 @@ namespace DevelopmentLibraryServices.SS.C2K
 				// interface.
 				m_State = (AACallStateEnum)eAAObj.CDMA.BSC[1].CallState;
 				DLSMain.InstrumentAPITrace("State returned by the AAc2k"+ m_State);				
-				aw = true;
+				Synced = true;
 				RetValue = DLSResultEnum.DLS_SUCCESS;
 			}
 			catch(Exception Err)
 			{
-				// On failure aw is cleared, so Error reports true even if an earlier query
+				// On failure Synced is cleared, so Error reports true even if an earlier query
 				// succeeded.
-				aw = false;
+				Synced = false;
 				DLSMain.InstrumentAPITrace("Exception in UE State Query", Err.Message);
 				throw( new Exception("Error occurred during UE State query"+Err.Message));
 			}

@@ -37,7 +37,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 		/// </returns>
 		protected override void InitializeVars()
 		{
-			aw = false;
+			Synced = false;
 			m_TimeStamp = null;
 			m_Description = null;
 			// With zero, Query skips the blocking wait and only checks the results queue.
@@ -52,7 +52,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 		{
 			get
 			{
-				if(aw==true)
+				if(Synced==true)
 				{
 					return false;
 				}
@@ -113,16 +113,16 @@ namespace DevelopmentLibraryServices.SS.C2K
                     DLSMain.InstrumentAPITrace("eAAInstrumentObject.CDMA.WaitUntilCallSetupDone" , new Object[]{m_SyncTimeOut});
 					// Blocks for up to m_SyncTimeOut on the instrument, which receives the value
 					// cast to int.
-					aw = eAAObjr0.CDMA.WaitUntilCallSetupDone((int)m_SyncTimeOut);
-					if(aw == true)
+					Synced = eAAObjr0.CDMA.WaitUntilCallSetupDone((int)m_SyncTimeOut);
+					if(Synced == true)
 					{	
 						DLSMain.InstrumentAPITrace("Call Setup Completed");
 						returnVal = DLSResultEnum.DLS_SUCCESS;
 					}
 				}
 				//Check the result Q to get the call setup completed result
-				Instrument.GetResults((eAAResultEnum)eAAResultEnum.eAAResult_CallSetupCompleted, m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref aw);
-				if(aw == true)
+				Instrument.GetResults((eAAResultEnum)eAAResultEnum.eAAResult_CallSetupCompleted, m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref Synced);
+				if(Synced == true)
 				{	
 					DLSMain.InstrumentAPITrace("Call Setup Completed");
 					returnVal = DLSResultEnum.DLS_SUCCESS;

@@ -43,7 +43,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 		/// </returns>
 		protected override void InitializeVars()
 		{
-			aw = false;
+			Synced = false;
 			m_TimeStamp = null;
 			m_Description = null;
 
@@ -61,7 +61,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 		{
 			get
 			{
-				if(aw==true)
+				if(Synced==true)
 				{
 					return false;
 				}
@@ -134,7 +134,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 
 				bool QueryResult = false;
 				// Cleared so Error is true unless this query finds and reads a passing result.
-				aw = false;
+				Synced = false;
 				
 				switch (m_ResultType)
 				{
@@ -163,20 +163,20 @@ namespace DevelopmentLibraryServices.SS.C2K
 				if(true == QueryResult)
 				{
 					DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult" , new Object[]{(String)eAAObjr0.ToString()});
-					// aw receives the pass flag of the result itself, so a result that was found
+					// Synced receives the pass flag of the result itself, so a result that was found
 					// but did not pass still leaves Error true.
-					eAAObjr0.ResultsQ.GetTestResult((eAAResultEnum)eAAResultEnum.eAAResult_CallTerminated , ref m_TimeStamp , ref m_Description , ref aw);
+					eAAObjr0.ResultsQ.GetTestResult((eAAResultEnum)eAAResultEnum.eAAResult_CallTerminated , ref m_TimeStamp , ref m_Description , ref Synced);
 
-					DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult: GetTestResult return value: TimeStamp is " + m_TimeStamp + "; Description is " + m_Description + "Passed is " + aw);
+					DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult: GetTestResult return value: TimeStamp is " + m_TimeStamp + "; Description is " + m_Description + "Passed is " + Synced);
 
-					if(aw == true)
+					if(Synced == true)
 					{	
 						DLSMain.InstrumentAPITrace("Call Terminated");
 						returnVal = DLSResultEnum.DLS_SUCCESS;	
 					}
 					else
 					{
-						DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult: can not GetTestResult correctly: TimeStamp is " + m_TimeStamp + "; Description is " + m_Description + "Passed is " + aw);
+						DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult: can not GetTestResult correctly: TimeStamp is " + m_TimeStamp + "; Description is " + m_Description + "Passed is " + Synced);
 						returnVal = DLSResultEnum.DLS_ERROR;	
 					}
 				}

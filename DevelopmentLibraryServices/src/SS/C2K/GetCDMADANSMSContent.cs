@@ -124,9 +124,9 @@ namespace DevelopmentLibraryServices.SS.C2K
         {
             get
             {
-                // Error is the inverse of aw, which both the eAirAccess path and the LTE queue
+                // Error is the inverse of Synced, which both the eAirAccess path and the LTE queue
                 // path update.
-                if (aw)
+                if (Synced)
                     return false;
                 else
                     return true;
@@ -150,7 +150,7 @@ namespace DevelopmentLibraryServices.SS.C2K
         /// </summary>
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_sTeleserviceID = null;
             m_sDomainStatus = null;
             m_sDstAddress = null;
@@ -225,16 +225,16 @@ namespace DevelopmentLibraryServices.SS.C2K
                         DLSMain.InstrumentAPITrace("Get detail from DAN SMS content: sDomainStatus is " + m_sDomainStatus);
                         DLSMain.InstrumentAPITrace("Get detail from DAN SMS content: sDstAddress is " + m_sDstAddress);
                         DLSMain.InstrumentAPITrace("Get detail from DAN SMS content: sUserData is " + m_sUserData);
-                        aw = true;
+                        Synced = true;
                     }
                     else
                     {
                         DLSMain.InstrumentAPITrace("Cann't find out message eAAResult_SMSDANResult.");
-                        aw = false;
+                        Synced = false;
                     }
 
                     //If successful, return SUCCESS
-                    if (aw)
+                    if (Synced)
                     {
                         ReturnVal = DLSResultEnum.DLS_SUCCESS;
                     }
@@ -243,7 +243,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                 {
                     DLSLogging.Trace("DLS Result Queue: GetResults", Instruments.ResultEnum.Result_SMSDANResult.ToString());
                     CLTEEventResultQueue oLTEResultQ = eAAWrapper.LTEEventQueue;
-                    aw = false;
+                    Synced = false;
                     //Warning when the result type has not been configured
                     if (!oLTEResultQ.ResultTypeConfiged(m_ResQSubscriber, ResultEnum.Result_SMSDANResult))
                     {
@@ -285,7 +285,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                             DLSLogging.Trace("Get detail from DAN SMS content: sDomainStatus is " + m_sDomainStatus);
                             DLSLogging.Trace("Get detail from DAN SMS content: sDstAddress is " + m_sDstAddress);
                             DLSLogging.Trace("Get detail from DAN SMS content: sUserData is " + m_sUserData);
-                            aw = true;
+                            Synced = true;
 
                             ReturnVal = DLSResultEnum.DLS_SUCCESS;
                         }

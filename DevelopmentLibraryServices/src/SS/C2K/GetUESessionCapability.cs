@@ -43,7 +43,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 		{
 			get
 			{
-				if(aw ==false)
+				if(Synced ==false)
 				{
 					return true;
 				}
@@ -73,7 +73,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 		{
 			m_QueryResultType = CeAirAccess.eAAResultEnum.eAAResult_SessionConfigured;
 			m_NegotiationResult = "";
-			aw=false; 
+			Synced=false; 
 		}
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 			DLSResultEnum returnVal = DLSResultEnum.DLS_ERROR;
 			// Cleared first so a result from an earlier Query does not remain valid when this one
 			// fails.
-			aw=false; 
+			Synced=false; 
 			try
 			{
                 if (DLSRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)
@@ -116,14 +116,14 @@ namespace DevelopmentLibraryServices.SS.C2K
 
 				if(returnVal == DLSResultEnum.DLS_SUCCESS)
 				{
-					aw=true; 
+					Synced=true; 
 				}
 				return returnVal;
 			}
 			catch (System.Exception ex)
 			{
 				DLSMain.InstrumentAPITrace("Exception = ",new Object[]	{(String)ex.Message});
-				// Rethrown as a plain Exception carrying only the message text; aw stays false.
+				// Rethrown as a plain Exception carrying only the message text; Synced stays false.
 				throw(new Exception("Error occurred during GetUESessionCapability() query" + ex.Message));
 			}
 		}

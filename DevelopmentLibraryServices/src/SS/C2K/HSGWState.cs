@@ -43,9 +43,9 @@ namespace DevelopmentLibraryServices.SS.C2K
 		/// </returns>
 		protected override void InitializeVars()
 		{
-			// aw is the success flag read by Error; it starts false so Error is true until a query
+			// Synced is the success flag read by Error; it starts false so Error is true until a query
 			// succeeds.
-			aw = false;
+			Synced = false;
 			m_SyncTimeOut = 0;
 		}
 
@@ -56,7 +56,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 		{
 			get
 			{
-				if(aw == false)
+				if(Synced == false)
 				{
 					return true;
 				}
@@ -99,7 +99,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                 }
 				// Only set after a successful read. It is not cleared at the start of Query, but a
 				// failing query throws anyway.
-				aw = true;
+				Synced = true;
 				returnVal = DLSResultEnum.DLS_SUCCESS;
 			}
 			catch(Exception ex)

@@ -51,15 +51,15 @@ namespace DevelopmentLibraryServices.SS.C2K
 
         protected override void InitializeVars()
         {
-            // Resetting aw makes Error report true until a dormant state is seen.
-            aw = false;
+            // Resetting Synced makes Error report true until a dormant state is seen.
+            Synced = false;
         }
 
         public override bool Error
         {
             get
             {
-                if (aw == true)
+                if (Synced == true)
                     return false;
                 else
                     return true;
@@ -69,7 +69,7 @@ namespace DevelopmentLibraryServices.SS.C2K
         public override DLSResultEnum Query()
         {
             DLSResultEnum b_Result = DLSResultEnum.DLS_ERROR;
-            aw = false;
+            Synced = false;
             try
             {
                 PDSNState PDSN_state_obj = null;
@@ -100,7 +100,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                             if (HSGW_state_ojb.State == HSGWState.HSGWStateEnum.HSGWState_Dormant)
                             {
                                 b_Result = DLSResultEnum.DLS_SUCCESS;
-                                aw = true;
+                                Synced = true;
 
                                 DLSLogging.WriteLine(DLSLogging.DLSFilter.INFO_3, "HSGW State is Dormant");
                                 DLSLogging.Trace(DLSLogging.DLSFilter.USR_EVENT, "eventEHRPDDormant Pass Annotation");
@@ -116,7 +116,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                             if (PDSN_state_obj.State == PDSNState.PDSNStateEnum.PDSNState_Dormant)
                             {
                                 b_Result = DLSResultEnum.DLS_SUCCESS;
-                                aw = true;
+                                Synced = true;
 
                                 DLSLogging.WriteLine(DLSLogging.DLSFilter.INFO_3, "PDSN State is Dormant");
                                 DLSLogging.Trace(DLSLogging.DLSFilter.USR_EVENT, "eventHRPDDormant Pass Annotation");
@@ -148,7 +148,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                 throw new DLSException("Exception During Dormant State Query" + e.Message);
             }
 
-            // On timeout the result stays DLS_ERROR and aw stays false, so Error reports true.
+            // On timeout the result stays DLS_ERROR and Synced stays false, so Error reports true.
             return b_Result;
         }
 

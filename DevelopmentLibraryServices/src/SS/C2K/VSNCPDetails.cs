@@ -364,11 +364,11 @@ namespace DevelopmentLibraryServices.SS.C2K
         //do not remove
         public override System.Boolean Error
         {
-            // Returns the inverse of aw: true from InitializeVars until a Query finds a VSNCP
+            // Returns the inverse of Synced: true from InitializeVars until a Query finds a VSNCP
             // negotiation (a read at the current position keeps the last search's outcome).
             get
             {
-                if (this.aw == true)
+                if (this.Synced == true)
                 {
                     return false;
                 }
@@ -484,7 +484,7 @@ namespace DevelopmentLibraryServices.SS.C2K
         #region QueryStepShortcuts Initialization Functions
 
         /// <summary>
-        /// Only the outputs, aw, m_SyncTimeOut and the subscriber are reset. QueryType,
+        /// Only the outputs, Synced, m_SyncTimeOut and the subscriber are reset. QueryType,
         /// QueryPosition and the dirty bits keep their values across a reset.
         /// </summary>
         protected override void InitializeVars()
@@ -517,7 +517,7 @@ namespace DevelopmentLibraryServices.SS.C2K
             this.m_DNSIPv6_Secondary = null;
 
             //MI handles
-            this.aw = false;
+            this.Synced = false;
 
             //Track for stale results
             this.m_SyncTimeOut = 0;
@@ -593,7 +593,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                         if (m_result == true)
                         {
                             DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetVSNCPNegotiationDetails");
-                            this.aw = true;
+                            this.Synced = true;
                             // Now toggle the result queue, and set the new result queue' value
                             // Set the current position in the event  queue
                             bool rt = true;
@@ -608,7 +608,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                         }
                         else
                         {
-                            this.aw = false;
+                            this.Synced = false;
                         }
                         result = DLSResultEnum.DLS_SUCCESS;
                     }
@@ -630,7 +630,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                     string ResQVSNCPAttachType = "";
 
                     DLSMain.InstrumentAPITrace("ResultQ.GetVSNCPNegotiationDetailsFromQ");
-                    this.aw = LTEEventQueue.GetVSNCPNegotiationDetailsFromQ(m_ResQSubscriber, ref ResQVSNCPPDNType,
+                    this.Synced = LTEEventQueue.GetVSNCPNegotiationDetailsFromQ(m_ResQSubscriber, ref ResQVSNCPPDNType,
                         ref ResQVSNCPPDNId, ref ResQVSNCPAttachType, ref dp);
                     // The queue returns text. Enum.Parse accepts a member name or a number, and
                     // any other text throws, which the catch rewraps.

@@ -100,7 +100,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_SyncTimeOut = 0;
             m_IRATHOToePDG = "";
             m_Subscriber = LTEDefinition.ResQSubscriber;
@@ -108,7 +108,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
         public override bool Error
         {
-            get { return !aw; }
+            get { return !Synced; }
         }
 
         [System.ComponentModel.Category("Query Read-Only Properties")]
@@ -135,7 +135,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     DLSLogging.Trace("Warning:Not configure GetePDGPDNDisconnectDetails result type in the queue");
                     return DLSResultEnum.DLS_ERROR;
                 }
-                aw = cLTEEventResultQ.GetEPDGPDNDisconnectDetailFromQ(m_Subscriber, out m_IRATHOToePDG);
+                Synced = cLTEEventResultQ.GetEPDGPDNDisconnectDetailFromQ(m_Subscriber, out m_IRATHOToePDG);
                 return DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception ex)
@@ -167,14 +167,14 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_SyncTimeOut = 0;
             m_Subscriber = LTEDefinition.ResQSubscriber;
         }
 
         public override bool Error
         {
-            get { return !aw; }
+            get { return !Synced; }
         }
 
         public string Subscriber { get { return m_Subscriber; } set { m_Subscriber = value; } }
@@ -209,7 +209,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     DLSLogging.Trace("Warning:Not configure GetIPSecWiresharkKeysDetail result type in the queue");
                     return DLSResultEnum.DLS_ERROR;
                 }
-                aw = cLTEEventResultQ.GetIPSecWiresharkKeysDetailFromQ(m_Subscriber, out m_ApnName, out m_IKE_spi_I, out m_IKE_spi_R,
+                Synced = cLTEEventResultQ.GetIPSecWiresharkKeysDetailFromQ(m_Subscriber, out m_ApnName, out m_IKE_spi_I, out m_IKE_spi_R,
                     out m_IKE_EncAlgo, out m_IKE_skE_I, out m_IKE_skE_R, out m_IKE_IntAlgo, out m_IKE_skAi, out m_IKE_skAr,
                     out m_ESP_EncAlgo_I, out m_ESP_EncKey_I, out m_ESP_AuthAlgo_I, out m_ESP_AuthKey_I, out m_ESP_spi_I, out m_ESP_spi_R,
                     out m_ESP_EncAlgo_R, out m_ESP_EncKey_R, out m_ESP_AuthAlgo_R, out m_ESP_AuthKey_R);

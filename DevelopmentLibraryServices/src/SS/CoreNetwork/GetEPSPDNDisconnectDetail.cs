@@ -50,11 +50,11 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         [CategoryAttribute("Common")]
         public override bool Error
         {
-            // True when the last Query found no disconnect result; it starts true because aw is
+            // True when the last Query found no disconnect result; it starts true because Synced is
             // false after init.
             get
             {
-                return !(aw);
+                return !(Synced);
             }
         }
 
@@ -134,7 +134,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         protected override void InitializeVars()
         {
             // Starting state: no result yet, empty details, FindFirstResult order.
-            aw = false;
+            Synced = false;
             m_EPSBearerID = "";
             m_TechnologyType = "";
             m_Description = "";
@@ -154,7 +154,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             C8100_BSeries oBSeries = (C8100_BSeries)CNRef.DLSRef.SelectedPlaform;
             DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, " Enter GetEPSPDNDisconnectDetail");
             // Reset on every call so a stale hit from an earlier query is never reported.
-            aw = false;
+            Synced = false;
             bool success = false;//Whether get result from queue ,0 false, 1-  true.
 
             try
@@ -184,7 +184,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         if (bGetResult)
                         {
                             DLSLogging.Trace("Found eAAResult_EPSPDNConnect Result");
-                            aw = true;
+                            Synced = true;
                             // This path fills only the bearer ID; TechnologyType keeps its earlier
                             // value.
                             oEA.ResultsQ.GetEPSPDNDisconnectDetail(ref m_EPSBearerID);
@@ -192,7 +192,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         }
                         else
                         {
-                            aw = false;
+                            Synced = false;
                         }
                         Result = DLSResultEnum.DLS_SUCCESS;
                     }
@@ -225,16 +225,16 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                     break;
                                 case QueryTypeEnum.UseCurrent:
                                     // UseCurrent reads the current entry without moving the search
-                                    // position and sets aw itself; on a hit it is then forced
+                                    // position and sets Synced itself; on a hit it is then forced
                                     // true.
-                                    bGetResult =LTEResultQ.GetTestResult(m_resQSubscriber, ResultEnum.Result_EPSPDNDisonnect, out m_TimeStamp, out m_Description, out aw);
+                                    bGetResult =LTEResultQ.GetTestResult(m_resQSubscriber, ResultEnum.Result_EPSPDNDisonnect, out m_TimeStamp, out m_Description, out Synced);
                                     break;
                             }
 
                             if (bGetResult)
                             {
                                 DLSLogging.Trace("Found Result_EPSPDNDisonnect");
-                                aw = true;
+                                Synced = true;
                                 // Details are taken from the entry just located, so this has to
                                 // follow the search call.
                                 LTEResultQ.GetEPSPDNDisConnectDetailsFromQ(m_resQSubscriber,out m_EPSBearerID,out m_TechnologyType);
@@ -242,7 +242,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                             }
                             else
                             {
-                                aw = false;
+                                Synced = false;
                                 DLSLogging.Trace("GetEPSPDNDisconnectDetail, not find Result_EPSPDNDisonnect");
                             }
                             // Success here whether found or not, unlike the tester path, which
@@ -289,19 +289,19 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                 DLSLogging.Trace("Get::ResultsQ::" + m_QueryType + "," + ResultEnum.Result_EPSPDNDisonnect);
                                 // The cast to SearchOrderEnum relies on the first four members of
                                 // QueryTypeEnum keeping their order and values.
-                                bGetResult = LTEResultQ.GetResultFromQ(m_resQSubscriber, ResultEnum.Result_EPSPDNDisonnect, order_search, out m_TimeStamp,out m_Description, out aw, (SearchOrderEnum)m_QueryType);
+                                bGetResult = LTEResultQ.GetResultFromQ(m_resQSubscriber, ResultEnum.Result_EPSPDNDisonnect, order_search, out m_TimeStamp,out m_Description, out Synced, (SearchOrderEnum)m_QueryType);
                             }
                             break;
                         case QueryTypeEnum.UseCurrent:
                             DLSLogging.Trace("Get::ResultsQ.UseCurrent:" +
                                 ResultEnum.Result_EPSPDNDisonnect);
-                            bGetResult =  LTEResultQ.GetTestResult(m_resQSubscriber, ResultEnum.Result_EPSPDNDisonnect, out m_TimeStamp, out m_Description, out aw);
+                            bGetResult =  LTEResultQ.GetTestResult(m_resQSubscriber, ResultEnum.Result_EPSPDNDisonnect, out m_TimeStamp, out m_Description, out Synced);
                             break;
                     }
 
                     if (bGetResult)
                     {
-                        DLSLogging.Trace("Have found result:" + aw + ":: Get the details");
+                        DLSLogging.Trace("Have found result:" + Synced + ":: Get the details");
 
                         // Result stays DLS_ERROR unless a result is found and its details are
                         // read.

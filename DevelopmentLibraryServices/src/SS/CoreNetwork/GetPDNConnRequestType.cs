@@ -80,7 +80,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             // The default subscriber comes from the LTE definitions; it selects which result-queue
             // subscription is read.
             m_ResQSubscriber = LTE.LTEDefinition.ResQSubscriber;
@@ -88,8 +88,8 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
         public override bool Error
         {
-            // Error is the inverse of aw, so it stays true until a Query finds a match.
-            get { if (aw)return false; else return true; }
+            // Error is the inverse of Synced, so it stays true until a Query finds a match.
+            get { if (Synced)return false; else return true; }
         }
 
         public override DLSResultEnum Query()
@@ -121,7 +121,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     // different types sharing values.
                     if ((int)pdnConnReqType == (int)this.PDNConnectonType)
                     {
-                        this.aw = true;
+                        this.Synced = true;
                         DLSLogging.WriteLine(DLSLogging.DLSFilter.DLS, "Attach Type Match");
 
                         DLSLogging.Trace(DLSLogging.DLSFilter.USR_EVENT, "eventHandover Pass Annotation");
@@ -157,7 +157,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     }
                     DLSLogging.Trace("Have found the result:Pass");
                     gotRequiredEvent = lteEventQueue.GetAttachResultDetailsFromQ(m_ResQSubscriber, out ue_attach_timestamp, out timeStamp, out description, out queueAttachType, out queueRequestType, out extraInfo, out extraDetails);
-                    // If no attach event is found, retVal stays DLS_ERROR and aw stays false; no
+                    // If no attach event is found, retVal stays DLS_ERROR and Synced stays false; no
                     // exception is raised.
                     if (gotRequiredEvent)
                     {
@@ -166,7 +166,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         DLSLogging.Trace("PDNConnectonType ?= RequestType", (int)queueRequestType == (int)this.PDNConnectonType);
                         if ((int)queueRequestType == (int)this.PDNConnectonType)
                         {
-                            this.aw = true;
+                            this.Synced = true;
                             DLSLogging.WriteLine(DLSLogging.DLSFilter.DLS, "Attach Type Match");
                             DLSLogging.Trace("PDN request Type Match");
                             retVal = DLSResultEnum.DLS_SUCCESS;
@@ -209,7 +209,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         [Category("Query Result")]
         public override bool Error
         {
-            get { if (aw)return false; else return true; }
+            get { if (Synced)return false; else return true; }
         }
 
         public GetPNDConnectState(CoreNetwork instance, PDN PDNRef)
@@ -233,7 +233,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             // Both flags start false, so a failed Query leaves them reading as not connected.
             m_isConnectedOnLTE = false;
             m_isConnectedOnePDG = false;
@@ -255,7 +255,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 m_isConnectedOnLTE = eAARef.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].IsConnectedOnLTE;
                 
                 //if returned with out hit any errors, consider operation success
-                this.aw = true;
+                this.Synced = true;
 
                 DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, " Enter GetPNDConnectState, m_isConnectedOnePDG=" + m_isConnectedOnePDG
                     + ", m_isConnectedOnLTE=" + m_isConnectedOnLTE);

@@ -81,9 +81,9 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 			get
 			{
 				// This reports only whether the last Query found a result. Query returns
-				// DLS_SUCCESS on an empty search but sets aw false, so Error is true then. It is
-				// also true before any Query, since InitializeVars sets aw false.
-				if (aw)
+				// DLS_SUCCESS on an empty search but sets Synced false, so Error is true then. It is
+				// also true before any Query, since InitializeVars sets Synced false.
+				if (Synced)
 				{
 					return false;
 				}
@@ -108,7 +108,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 		protected override void InitializeVars()
 		{
 
-			aw = false;
+			Synced = false;
 			m_SyncTimeOut = 0;
 			// Common Information
 			m_QueryType = GetPDNConnectDetails.QueryTypeEnum.FindFirstResult;
@@ -294,7 +294,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 					if (SearchQResult)
                     {
                         object[] instr2 = new object[] { "Found eAAResult_EPSPDNConnect Result" };
-						aw = true;
+						Synced = true;
                         DLSLogging.Trace(instr2);
 						//' Get the result and make sure the ResultsQ position is correct
 						tPDNConnRequestTypeC = CeAirAccess.PDNConnRequestTypeEnum.eAAPDNConnectionRequestType_Undefined;
@@ -303,7 +303,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 						// The detail read takes the entry at the queue's current position, so the
 						// position found above must be set first. If setting it fails, nothing is
 						// read: the result fields keep their values from the previous query or
-						// from InitializeVars, while aw is still true.
+						// from InitializeVars, while Synced is still true.
 						myGetEPSPDNConnectDetailsfromQ = eAA.ResultsQ.SetCurrentPosition(m_ResultQPosition);
 						if (myGetEPSPDNConnectDetailsfromQ)
 						{
@@ -341,7 +341,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 					}
 					else
 					{
-						aw = false;
+						Synced = false;
 					}
 									
 					// Success means the queue was searched, not that a result was found; callers
@@ -361,7 +361,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 					{
                         instr2 = new object[] { "Warning:Not configure GetPDNConnectDetails result type in the queue" };
                         DLSLogging.Trace(instr2);
-						// Returns DLS_ERROR without touching aw or the result fields, so they
+						// Returns DLS_ERROR without touching Synced or the result fields, so they
 						// still hold the previous query's values. This happens when the queue was
 						// never configured for Result_EPSPDNConnect under this subscriber.
 						return Result;
@@ -381,7 +381,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 					{
                         instr2 = new object[] { "Found eAAResult_EPSPDNConnect Result" };
                         DLSLogging.Trace(instr2);
-						aw = true;
+						Synced = true;
 						tPDNConnRequestTypeC = CeAirAccess.PDNConnRequestTypeEnum.eAAPDNConnectionRequestType_Undefined;
 						// Only this path fills TechnologyType. The direct path leaves it empty, or
 						// at the value from the last common-queue read. The argument order here
@@ -416,7 +416,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 					}
 					else
 					{
-						aw = false;
+						Synced = false;
 					}
 
 					Result = DLSResultEnum.DLS_SUCCESS;

@@ -77,7 +77,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         {
             // Error starts out true, and a zero sync timeout is set. The outputs start empty with
             // an Undefined attach type, so unread fields never hold null.
-            aw = false;
+            Synced = false;
             m_SyncTimeOut = 0;
             m_QueryType = QueryTypeEnum.FindFirstResult;
             m_PDNTypeRequested = "";
@@ -102,7 +102,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             {
                 // True until a result has been found, including before the first Query and after
                 // any miss.
-                if (aw == true)
+                if (Synced == true)
                     return false;
                 else
                     return true;
@@ -238,7 +238,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
                         // Set before the details are read, so Error reports false even if the read
                         // that follows throws.
-                        aw = true;
+                        Synced = true;
                         CeAirAccess.EPDGAttachTypeEnum attachType = CeAirAccess.EPDGAttachTypeEnum.eAAEPDGAttachType_Undefined;
 
                         cAA.GetEPDGPDNConnectDetailsFromQ(m_ResultQPosition, out m_PDNTypeRequested, out m_PDNTypeAssigned, out m_IPAddress, out m_IPv6Address,
@@ -262,7 +262,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     }
                     else
                     {
-                        aw = false;
+                        Synced = false;
                     }
 
                     // Success here means only that the queue was searched. Callers must check
@@ -302,7 +302,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         DLSLogging.Trace("Found eAAResult_ePDGPDNConnect Result");
 
                         // As above, the flag is set ahead of the read and parse.
-                        aw = true;
+                        Synced = true;
                         CeAirAccess.EPDGAttachTypeEnum attachType = CeAirAccess.EPDGAttachTypeEnum.eAAEPDGAttachType_Undefined;
                         string attachtypestr = "";
 
@@ -330,7 +330,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     }
                     else
                     {
-                        aw = false;
+                        Synced = false;
                     }
                     // As on the instrument path, success does not imply a result was found. Error
                     // carries that.

@@ -53,7 +53,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             {
                 // Error reflects the availability flag set by the last result read, not whether
                 // both messages were found.
-                return !aw;
+                return !Synced;
             }
         }
 
@@ -128,7 +128,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         {
             m_TimeStamp = null;
             m_Description = null;
-            aw = false;
+            Synced = false;
             m_SyncTimeOut = 0;
             m_SIPRegister = "REGISTER";
             m_SIP200OK = "200 OK";
@@ -169,8 +169,8 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                         m_SyncTimeOut,
                                         ref m_TimeStamp,
                                         ref m_Description,
-                                        ref aw);
-                    if (aw)
+                                        ref Synced);
+                    if (Synced)
                     {
                         bool findRegisterMsg = false;
                         while (!findRegisterMsg)
@@ -199,7 +199,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                     e2010Sim.GetTestResultFromQ(CeAirAccess.eAAResultEnum.eAAResult_SIPMessageAvailable,
                                                                 out m_TimeStamp,
                                                                 out m_Description,
-                                                                out aw);
+                                                                out Synced);
                                 }
 
                             }
@@ -296,12 +296,12 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                                           resultIndex,
                                                           out m_TimeStamp,
                                                           out m_Description,
-                                                          out aw,
+                                                          out Synced,
                                                           SearchOrderEnum.FIRST
                                                          );
                    
 
-                    if (aw && resultFound)
+                    if (Synced && resultFound)
                     {
                         bool findRegisterMsg = false;
                         while (!findRegisterMsg)
@@ -340,7 +340,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                                              ResultEnum.Result_SIPMessageAvailable,
                                                              out m_TimeStamp,
                                                              out m_Description,
-                                                             out aw);
+                                                             out Synced);
                             }
                         }
 

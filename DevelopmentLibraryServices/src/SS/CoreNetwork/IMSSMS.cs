@@ -103,9 +103,9 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         [Category("Common")]
         public override bool Error
         {
-            // Error is the inverse of aw, so it reads true until a query sets aw to true;
-            // InitializeVars resets aw to false.
-            get { return aw == true ? false : true; }
+            // Error is the inverse of Synced, so it reads true until a query sets Synced to true;
+            // InitializeVars resets Synced to false.
+            get { return Synced == true ? false : true; }
         }
 
 
@@ -228,7 +228,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         {
             m_TimeStamp = null;
             m_Description = null;
-            aw = false;
+            Synced = false;
             // Default query type is mobile originated, which matches a SIP MESSAGE with direction
             // 0 and a reply with a nonzero direction.
             m_IMSSMSType = IMSSMSTypeEnum.eMobileOriginated;
@@ -309,13 +309,13 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     if (TheAirAccess.IsLTECommonQueueStarted == false)
                     {
                         // Blocks for up to m_SyncTimeOut waiting for a SIP message result, and
-                        // sets aw and the MESSAGE timestamp that the reply search compares against
+                        // sets Synced and the MESSAGE timestamp that the reply search compares against
                         // later.
                         TheAirAccess.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResult_SIPMessageAvailable, m_SyncTimeOut,
-                            ref m_TimeStamp, ref m_Description, ref this.aw);
+                            ref m_TimeStamp, ref m_Description, ref this.Synced);
                         //First, Find the SIP MESSAGE                   
 
-                        if (this.aw == true)
+                        if (this.Synced == true)
                         {
                             //Get Mobile Orginated/Terminated message by m_direction field									
                             bool bResult = false;
@@ -347,7 +347,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                     // matched MESSAGE's time.
                                     TheAirAccess.GetTestResultFromQ(CeAirAccess.eAAResultEnum
                                         .eAAResult_SIPMessageAvailable,
-                                        out m_TimeStamp, out m_Description, out this.aw);
+                                        out m_TimeStamp, out m_Description, out this.Synced);
                                 }
                             }
 
@@ -450,7 +450,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                 // SearchOrderEnum, so the two enums must keep matching values.
                                 bResultAvailable = resultQ.GetResultFromQ(this.m_resQSubscriber,
                                     ResultEnum.Result_SIPMessageAvailable, 1, out m_TimeStamp,
-                                    out m_Description, out this.aw, (Instruments.SearchOrderEnum)this.m_SearchOrder);
+                                    out m_Description, out this.Synced, (Instruments.SearchOrderEnum)this.m_SearchOrder);
 
                                 break;
                             case LTEDefinition.SearchCriterionEnum.UseCurrent:
@@ -458,11 +458,11 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                 // UseCurrent reads the subscriber's current result without moving
                                 // through the queue.
                                 bResultAvailable = resultQ.GetTestResult(this.m_resQSubscriber,
-                                    ResultEnum.Result_SIPMessageAvailable, out m_TimeStamp, out m_Description, out this.aw);
+                                    ResultEnum.Result_SIPMessageAvailable, out m_TimeStamp, out m_Description, out this.Synced);
                                 break;
                         }
 
-                        if (this.aw == true && bResultAvailable)
+                        if (this.Synced == true && bResultAvailable)
                         {
                             //Get Mobile Orginated/Terminated message by m_direction field									
                             bool bResult = false;
@@ -495,7 +495,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                         break;
                                     }
                                     resultQ.GetTestResult(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable,
-                                        out m_TimeStamp, out m_Description, out this.aw);
+                                        out m_TimeStamp, out m_Description, out this.Synced);
                                 }
                             }
 
@@ -591,22 +591,22 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                             int iSearchType = 0;
                             DLSLogging.Trace("Get::ResultQ::" + m_SearchOrder + "," + ResultEnum.Result_SIPMessageAvailable);
                             bResultAvailable = resultQ.GetResultFromQ(this.m_resQSubscriber,
-                                ResultEnum.Result_SIPMessageAvailable, iSearchType, out this.m_TimeStamp, out this.m_Description, out this.aw,
+                                ResultEnum.Result_SIPMessageAvailable, iSearchType, out this.m_TimeStamp, out this.m_Description, out this.Synced,
                                 (SearchOrderEnum)this.m_SearchOrder);
                             break;
                         case LTEDefinition.SearchCriterionEnum.UseCurrent:
                             DLSLogging.Trace("Get::ResultsQ.UseCurrent:" + ResultEnum.Result_SIPMessageAvailable);
                             bResultAvailable = resultQ.GetTestResult(this.m_resQSubscriber,
-                                ResultEnum.Result_SIPMessageAvailable, out m_TimeStamp, out m_Description, out this.aw);
+                                ResultEnum.Result_SIPMessageAvailable, out m_TimeStamp, out m_Description, out this.Synced);
                             break;
                     }
 
                     if (bResultAvailable)
                     {
                         DLSLogging.Trace("Found eAAResult_SIPMessageAvailable Result");
-                        // aw is forced true here whatever the queue call returned, because Error
-                        // is derived from aw.
-                        this.aw = true;
+                        // Synced is forced true here whatever the queue call returned, because Error
+                        // is derived from Synced.
+                        this.Synced = true;
 						
 						//Get Mobile Orginated/Terminated and m_SignalMessage by search of SIP at begin of m_SignalMessage
 						resultQ.GetSIPMessageDetails(ref bufferSize, ref this.m_direction, ref buffer);
@@ -621,7 +621,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     }
                     else
                     {
-                        this.aw = false;
+                        this.Synced = false;
                     }
                     #endregion
                 }

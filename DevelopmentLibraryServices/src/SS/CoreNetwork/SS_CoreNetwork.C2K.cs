@@ -151,7 +151,7 @@ namespace DevelopmentLibraryServices.SS.C2K
       {
           get
           {
-              if (aw == true)
+              if (Synced == true)
                   return false;
               else
                   return true;
@@ -182,7 +182,7 @@ namespace DevelopmentLibraryServices.SS.C2K
       m_TimeStamp = null;
       m_Description = null;
 
-      aw = false;
+      Synced = false;
 
       // The default wait of 60 seconds applies to both the 1xRTT result wait and the HRPD/eHRPD
       // polling loop.
@@ -195,9 +195,9 @@ namespace DevelopmentLibraryServices.SS.C2K
       public override DLSResultEnum Query()
       {
           DLSResultEnum result = DLSResultEnum.DLS_ERROR;
-          // aw is cleared at the start of each query, so a pass from an earlier call never carries
+          // Synced is cleared at the start of each query, so a pass from an earlier call never carries
           // over into this one.
-          aw = false;
+          Synced = false;
           string query_value = null;
           string query_value2 = null;
 
@@ -222,8 +222,8 @@ namespace DevelopmentLibraryServices.SS.C2K
                   // For 1xRTT, GetResults waits up to m_StepTimeOut seconds for the last CDMA
                   // registration result. The registration details are read only when that result
                   // is found.
-                  PTInstance.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResult_CDMARegistration, m_StepTimeOut, ref m_TimeStamp, ref m_Description, ref aw, CeAirAccess.SearchOrderEnum.LAST);
-                  if (aw == true)
+                  PTInstance.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResult_CDMARegistration, m_StepTimeOut, ref m_TimeStamp, ref m_Description, ref Synced, CeAirAccess.SearchOrderEnum.LAST);
+                  if (Synced == true)
                   {
                       DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetRegistrationInfo");
                       eAA.ResultsQ.GetRegistrationInfo(
@@ -265,10 +265,10 @@ namespace DevelopmentLibraryServices.SS.C2K
                       while (PTInstance.FindNextResultFromQ(m_QueryResultType) == true)
                       {
                           DLSMain.InstrumentAPITrace("LTE Result " + m_CDMAType.ToString() + m_QueryResultType.ToString() + " Found");
-                          PTInstance.GetTestResultFromQ(m_QueryResultType, out query_value, out query_value2, out aw);
+                          PTInstance.GetTestResultFromQ(m_QueryResultType, out query_value, out query_value2, out Synced);
                           // For eHRPD, a VSNCP result on its own is not enough. The APN the
                           // network proposed must also match one of the PDNs configured on PGW[0].
-                          if (aw == true && m_CDMAType == C2K.CDMATypeEnum.eHRPD)//need to check eHRPD registration under default PDN
+                          if (Synced == true && m_CDMAType == C2K.CDMATypeEnum.eHRPD)//need to check eHRPD registration under default PDN
                           {
                               // Query the VSNCP
                               DLSRef.SS.C2K.GetVSNCPDetails.Query();
@@ -283,17 +283,17 @@ namespace DevelopmentLibraryServices.SS.C2K
                                       (DLSRef.SS.C2K.GetVSNCPDetails.APNProposedByNetwork == eAA.CoreNetwork.PGW[0].PDN[iPDN].APNNetworkIdentifier.ToUpper()))
                                   {
                                       DLSMain.InstrumentAPITrace("PDN Address Assigned By Network: " + DLSRef.SS.C2K.GetVSNCPDetails.APNProposedByNetwork + "APNNetworkIdentifier:" + eAA.CoreNetwork.PGW[0].PDN[iPDN].APNNetworkIdentifier);
-                                      aw = true;
+                                      Synced = true;
                                       break;
                                   }
                                   else
-                                      aw = false;
+                                      Synced = false;
                               }
 
                               // A failed APN match stops this scan of the queue. The outer timed
                               // loop then starts another pass, so a later matching result can
-                              // still set aw to true.
-                              if (aw == false)
+                              // still set Synced to true.
+                              if (Synced == false)
                               {
                                   DLSMain.InstrumentAPITrace("PDN Address Assigned By Network: " + DLSRef.SS.C2K.GetVSNCPDetails.APNProposedByNetwork + "does not Found");
                                   break;
@@ -314,7 +314,7 @@ namespace DevelopmentLibraryServices.SS.C2K
               if (m_CDMAType == C2K.CDMATypeEnum.onexRTT)
               {
                   // If the result type was not configured for this subscriber, the step returns
-                  // DLS_ERROR at once without waiting out the timeout, and aw stays false.
+                  // DLS_ERROR at once without waiting out the timeout, and Synced stays false.
                   if (!queue.ResultTypeConfiged(m_ResQSubscriber,DevelopmentLibraryServices.Instruments.ResultEnum.Result_CDMARegistration))
                   {
                  
@@ -323,9 +323,9 @@ namespace DevelopmentLibraryServices.SS.C2K
                       return result;
                  }
                   
-                  queue.GetResultFromQ(m_ResQSubscriber,DevelopmentLibraryServices.Instruments.ResultEnum.Result_CDMARegistration, m_StepTimeOut, out m_TimeStamp, out m_Description, out aw, DevelopmentLibraryServices.Instruments.SearchOrderEnum.LAST);
+                  queue.GetResultFromQ(m_ResQSubscriber,DevelopmentLibraryServices.Instruments.ResultEnum.Result_CDMARegistration, m_StepTimeOut, out m_TimeStamp, out m_Description, out Synced, DevelopmentLibraryServices.Instruments.SearchOrderEnum.LAST);
           
-                  if (aw == true)
+                  if (Synced == true)
                   {
                       DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetRegistrationInfo");
                       queue.GetRegistrationInfoDetails(m_ResQSubscriber,
@@ -374,10 +374,10 @@ namespace DevelopmentLibraryServices.SS.C2K
                       while (queue.FindNextResultFromQ(m_ResQSubscriber,m_DLSQ_QueryResultType) == true)
                       {
                           DLSMain.InstrumentAPITrace("LTE Result " + m_CDMAType.ToString() + m_DLSQ_QueryResultType.ToString() + " Found");
-                          queue.GetTestResult(m_ResQSubscriber,m_DLSQ_QueryResultType, out query_value, out query_value2, out aw);
+                          queue.GetTestResult(m_ResQSubscriber,m_DLSQ_QueryResultType, out query_value, out query_value2, out Synced);
                           // This branch compares the APN for an exact, case-sensitive match only,
                           // unlike the three-way comparison in the eAA branch.
-                          if (aw == true && m_CDMAType == C2K.CDMATypeEnum.eHRPD)//need to check eHRPD registration under default PDN
+                          if (Synced == true && m_CDMAType == C2K.CDMATypeEnum.eHRPD)//need to check eHRPD registration under default PDN
                           {
                               //Query the VSNCP
                               DLSRef.SS.C2K.GetVSNCPDetails.ResQSubscriber = m_ResQSubscriber;
@@ -388,14 +388,14 @@ namespace DevelopmentLibraryServices.SS.C2K
                                   if (DLSRef.SS.C2K.GetVSNCPDetails.APNProposedByNetwork == eAA.CoreNetwork.PGW[0].PDN[iPDN].APNNetworkIdentifier)
                                   {
                                       DLSMain.InstrumentAPITrace("PDN Address Assigned By Network: " + DLSRef.SS.C2K.GetVSNCPDetails.APNProposedByNetwork + "APNNetworkIdentifier:" + eAA.CoreNetwork.PGW[0].PDN[iPDN].APNNetworkIdentifier);
-                                      aw = true;
+                                      Synced = true;
                                       break;
                                   }
                                   else
-                                      aw = false;
+                                      Synced = false;
                               }
 
-                              if (aw == false)
+                              if (Synced == false)
                               {
                                   DLSMain.InstrumentAPITrace("PDN Address Assigned By Network: " + DLSRef.SS.C2K.GetVSNCPDetails.APNProposedByNetwork + "does not Found");
                                   break;
@@ -408,9 +408,9 @@ namespace DevelopmentLibraryServices.SS.C2K
               else
                   DLSMain.InstrumentAPITrace("m_CDMAType = " + m_CDMAType.ToString() + "is not the avail CDMA Type");
         }
-          // Only the final value of aw decides success. For eHRPD, aw reflects the APN check of
+          // Only the final value of Synced decides success. For eHRPD, Synced reflects the APN check of
           // the last result that was examined.
-          if (aw)
+          if (Synced)
               result = DLSResultEnum.DLS_SUCCESS;
           else
               DLSMain.InstrumentAPITrace("LTE Result " + m_CDMAType.ToString() + " " + m_QueryResultType.ToString() + " does not Pass, m_PDNNum=" + m_PDNNum.ToString());

@@ -60,11 +60,11 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
     [Category("Common")]
     public override bool Error
     {
-      // aw is set to true only when a matching ePDG APN request result was found and read, so
+      // Synced is set to true only when a matching ePDG APN request result was found and read, so
       // Error is true after a failed or skipped query.
       get
       {
-        if (aw == true)
+        if (Synced == true)
           return false;
         else
           return true;
@@ -185,7 +185,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
         if (platform == null)
           throw new DLSException("platform null ");
 
-        // Results are read only when no protocol tester is available. Otherwise aw is set to false
+        // Results are read only when no protocol tester is available. Otherwise Synced is set to false
         // and the step returns DLS_ERROR.
         if (!platform.IsProtocolTesterAvailable)
         {
@@ -194,7 +194,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
           CeAirAccess PTInstance = (CeAirAccess)CNRef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
 
           // The eAA results queue is read only while the LTE common event queue is not started.
-          // Otherwise aw is false and the step returns DLS_ERROR.
+          // Otherwise Synced is false and the step returns DLS_ERROR.
           if (PTInstance.IsLTECommonQueueStarted == false)
           {
             // FindFirstResult starts a new search for the ePDG APN request result, and
@@ -212,12 +212,12 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 break;
             }
 
-            // When no matching result is found, the step still returns DLS_SUCCESS with aw false,
+            // When no matching result is found, the step still returns DLS_SUCCESS with Synced false,
             // so callers have to check Error to tell the two cases apart.
             if (resultFound)
             {
               DLSLogging.Trace("Found GetIkev2PayloadDetails Result");
-              aw = true;
+              Synced = true;
               //Get latest GetIkev2PayloadDetails
               eAA.ResultsQ.GetEPDGApnRequestDetail(ref m_nai,ref m_isIPv6PcscfReq,ref m_ipv6addrCnt,ref IPV4Address,ref IPV6Address,ref m_isIPv4PcscfReq,ref m_ipv4addrCnt);
               DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL," Enter GetIkev2PayloadDetails, m_apnName=" + m_nai);
@@ -252,15 +252,15 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
               }
             }
             else
-              aw = false;
+              Synced = false;
           
             result = DLSResultEnum.DLS_SUCCESS;
           }
           else
-            aw = false;
+            Synced = false;
         }
         else
-          aw = false;
+          Synced = false;
       }
       catch (Exception e)
       {

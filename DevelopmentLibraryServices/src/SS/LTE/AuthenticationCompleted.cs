@@ -63,7 +63,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 // Error is the inverse of the pass flag, so it is also true before any Query has
                 // run.
-                return !aw;
+                return !Synced;
             }
         }
         [System.ComponentModel.Category("Common")]
@@ -125,7 +125,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         {
             m_TimeStamp = null;
             m_Description = null;
-            aw = false;
+            Synced = false;
             m_FailureType = null;
             m_FailureReason = AuthenticationFailureEnum.eAAEPSAuthenticationFailure_None;
             m_resQSubscriber = LTEDefinition.ResQSubscriber;
@@ -139,7 +139,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             // DLSException.
             C8100_BSeries platform = (C8100_BSeries)LTERef.DLSRef.SelectedPlaform;
 
-            aw = false;
+            Synced = false;
 
             try
             {
@@ -160,9 +160,9 @@ namespace DevelopmentLibraryServices.SS.LTE
                     if (!eAAInstrument.IsLTECommonQueueStarted)
                     {
                         // The second argument, 0, is the timeout passed to GetResults.
-                        eAAInstrument.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResultEPSAuthentication, 0, ref m_TimeStamp, ref m_Description, ref aw);
+                        eAAInstrument.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResultEPSAuthentication, 0, ref m_TimeStamp, ref m_Description, ref Synced);
 
-                        if (aw) retVal = DLSResultEnum.DLS_SUCCESS;
+                        if (Synced) retVal = DLSResultEnum.DLS_SUCCESS;
                         else
                         {
                             DLSLogging.Trace("get::eAA.ResultsQ.NumEntries");
@@ -214,19 +214,19 @@ namespace DevelopmentLibraryServices.SS.LTE
                                 int nWhichOne = 0;
                                 DLSLogging.Trace("Get::ResultQ::" + m_SearchOrder + "," + ResultEnum.Result_EPSAuthentication);
                                 bHaveFoundResult = Queue.GetResultFromQ(m_resQSubscriber, ResultEnum.Result_EPSAuthentication, nWhichOne,
-                                    out m_TimeStamp, out m_Description, out aw, (SearchOrderEnum)m_SearchOrder);
+                                    out m_TimeStamp, out m_Description, out Synced, (SearchOrderEnum)m_SearchOrder);
                                 break;
 
                             case LTEDefinition.SearchCriterionEnum.UseCurrent:
 
                                 DLSLogging.Trace("Get::ResultsQ.UseCurrent:" + ResultEnum.Result_EPSAuthentication);
                                 bHaveFoundResult = Queue.GetTestResult(m_resQSubscriber, ResultEnum.Result_EPSAuthentication,
-                                    out m_TimeStamp, out m_Description, out aw);
+                                    out m_TimeStamp, out m_Description, out Synced);
                                 break;
                         }
                         if (bHaveFoundResult)
                         {
-                            if (aw)
+                            if (Synced)
                             {
                                 DLSLogging.Trace("Have found the result:Pass");
                                 retVal = DLSResultEnum.DLS_SUCCESS;

@@ -99,7 +99,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         [Description("Get Attach Result")]
         public override Boolean Error
         {
-            get { return !this.aw; }
+            get { return !this.Synced; }
         }
 
         [Category("Failure Details")]
@@ -134,7 +134,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             m_TimeStamp = null;
             m_Description = null;
             m_FailureReason = AttachFailureEnum.eAAEPSAttachFailure_None;
-            this.aw = false;
+            this.Synced = false;
             // A sync timeout of 0 is passed straight to GetResults.
             m_SyncTimeOut = 0;
             m_ResQSubscriber = LTEDefinition.ResQSubscriber;
@@ -144,7 +144,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         public override DLSResultEnum Query()
         {
             DLSResultEnum retValue = DLSResultEnum.DLS_ERROR;
-            this.aw = false;    //AT result
+            this.Synced = false;    //AT result
             
             Platforms.C8100_BSeries p = (Platforms.C8100_BSeries)LTERef.DLSRef.SelectedPlaform;            
 
@@ -162,13 +162,13 @@ namespace DevelopmentLibraryServices.SS.LTE
                     {
                         if (LTERef.eNodeB[0].PHY.PowerLevel.RSTP > this.LTERef.DLSRef.SS.UMTS.WCDMA.Cell[0].PHY.TxRxPower.PowerLevel)
                         {
-                            this.aw = true;
+                            this.Synced = true;
                         }
                         else
                         {
                             // Result query fails
                             m_FailureReason = AttachFailureEnum.eAAEPSAttachFailure_Unknown;
-                            this.aw = false;
+                            this.Synced = false;
                         }
                         return DLSResultEnum.DLS_SUCCESS;
                     }
@@ -178,8 +178,8 @@ namespace DevelopmentLibraryServices.SS.LTE
                     DLSLogging.Trace("IsLTECommonQueueStarted is :" + eAADLSObject.IsLTECommonQueueStarted);
                     if (!eAADLSObject.IsLTECommonQueueStarted)
                     {
-                        eAADLSObject.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResultEnum_EPSAttach, m_SyncTimeOut, ref this.m_TimeStamp, ref this.m_Description, ref this.aw);
-                        if (this.aw)
+                        eAADLSObject.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResultEnum_EPSAttach, m_SyncTimeOut, ref this.m_TimeStamp, ref this.m_Description, ref this.Synced);
+                        if (this.Synced)
                         {
                             retValue = DLSResultEnum.DLS_SUCCESS;
                         }
@@ -230,20 +230,20 @@ namespace DevelopmentLibraryServices.SS.LTE
                                     // values.
                                     int qPos = 0;
                                     DLSLogging.Trace("Get::ResultsQ::"+m_SearchOrder+","+ResultEnum.Result_EPSAttach);
-                                    isOk = pLTEResultQ.GetResultFromQ(m_ResQSubscriber, ResultEnum.Result_EPSAttach, qPos, out m_TimeStamp, out m_Description, out this.aw, (SearchOrderEnum)m_SearchOrder);
+                                    isOk = pLTEResultQ.GetResultFromQ(m_ResQSubscriber, ResultEnum.Result_EPSAttach, qPos, out m_TimeStamp, out m_Description, out this.Synced, (SearchOrderEnum)m_SearchOrder);
                                     break;
                                 }
 
                             case LTEDefinition.SearchCriterionEnum.UseCurrent:
                                 {
                                     DLSLogging.Trace("Get::ResultsQ.UseCurrent:" + ResultEnum.Result_EPSAttach);
-                                    isOk = pLTEResultQ.GetTestResult(m_ResQSubscriber,ResultEnum.Result_EPSAttach, out m_TimeStamp, out m_Description, out this.aw);
+                                    isOk = pLTEResultQ.GetTestResult(m_ResQSubscriber,ResultEnum.Result_EPSAttach, out m_TimeStamp, out m_Description, out this.Synced);
                                     break;
                                 }
                         }
                         if (isOk)
                         {
-                            if (this.aw)
+                            if (this.Synced)
                             {
                                 DLSLogging.Trace("Have found the result:Pass");
                                 retValue = DLSResultEnum.DLS_SUCCESS;
@@ -287,20 +287,20 @@ namespace DevelopmentLibraryServices.SS.LTE
                             {
                                 int qPos = 0;
                                 DLSLogging.Trace("Get::ResultsQ::" + m_SearchOrder + "," + ResultEnum.Result_EPSAttach);
-                                isOk = pLTEResultQ.GetResultFromQ(m_ResQSubscriber, ResultEnum.Result_EPSAttach, qPos, out m_TimeStamp, out m_Description, out this.aw, (SearchOrderEnum)m_SearchOrder);
+                                isOk = pLTEResultQ.GetResultFromQ(m_ResQSubscriber, ResultEnum.Result_EPSAttach, qPos, out m_TimeStamp, out m_Description, out this.Synced, (SearchOrderEnum)m_SearchOrder);
                                 break;
                             }
 
                         case LTEDefinition.SearchCriterionEnum.UseCurrent:
                             {
                                 DLSLogging.Trace("Get::ResultsQ.UseCurrent:" + ResultEnum.Result_EPSAttach);
-                                isOk = pLTEResultQ.GetTestResult(m_ResQSubscriber, ResultEnum.Result_EPSAttach, out m_TimeStamp, out m_Description, out this.aw);
+                                isOk = pLTEResultQ.GetTestResult(m_ResQSubscriber, ResultEnum.Result_EPSAttach, out m_TimeStamp, out m_Description, out this.Synced);
                                 break;
                             }
                     }
                     if (isOk)
                     {
-                        if (this.aw)
+                        if (this.Synced)
                         {
                             DLSLogging.Trace("Have found the result:Pass");
                             retValue = DLSResultEnum.DLS_SUCCESS;

@@ -167,9 +167,9 @@ namespace DevelopmentLibraryServices.SS.LTE
             get
             {
 
-                // Error is true whenever aw is false. Query sets aw only when a handover result is
+                // Error is true whenever Synced is false. Query sets Synced only when a handover result is
                 // found and it passed, so a found but failed handover also reports Error as true.
-                if (base.aw == true)
+                if (base.Synced == true)
                 {
                     return false;
                 }
@@ -229,9 +229,9 @@ namespace DevelopmentLibraryServices.SS.LTE
             m_IsPassed = false;
             m_Result = LTEDefinition.Result.No_Result;
             
-            // Clearing aw first means a query that throws, finds nothing or reads a failed
+            // Clearing Synced first means a query that throws, finds nothing or reads a failed
             // handover leaves Error reporting true.
-            base.aw = false;
+            base.Synced = false;
         }
         /// <summary>
         /// Execute Query
@@ -401,7 +401,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                         // ResultsQ.
                         obj.GetTestResultFromQ(DevelopmentLibraryServices.Instruments.CeAirAccess.eAAResultEnum.eAAResult_HandoverResult, m_ResultQPosition, out tmpstr, out tmpdata, out isRel);
 						// The emulator writes the pass flag straight into m_IsPassed, which then
-						// drives m_Result and aw below.
+						// drives m_Result and Synced below.
 						eAADLSObject.ResultsQ.GetResultHandOverResultDetails(ref tempSID,ref tempDID, ref m_IsPassed,ref tmpHOType,ref tmpSRVCCType);
 
                         DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetResultHandoverCommandInitiatedDetails.tempSID:" + tempSID.ToString());
@@ -445,7 +445,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                         if (m_IsPassed == true)
                         {
                             m_Result = LTEDefinition.Result.Pass;
-                        base.aw = true;
+                        base.Synced = true;
                         }
                         else
                         {
@@ -559,7 +559,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                         {
                             m_Result = LTEDefinition.Result.Pass;
                             m_IsPassed = true;
-						base.aw = true;
+						base.Synced = true;
                         }
                         else
                         {

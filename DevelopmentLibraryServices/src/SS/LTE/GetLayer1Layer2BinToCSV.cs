@@ -53,7 +53,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         [Category("Logging Parameters")]
         public eAALoggingLevelEnum LogLevel { get { return m_LogLevel; } }
         [Category("Common")]
-        public override bool Error { get { return !aw; } } //false if Query was executed without errors
+        public override bool Error { get { return !Synced; } } //false if Query was executed without errors
         #endregion
 
         #region Constructor
@@ -76,7 +76,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             // PHY and MAC is the level passed to the conversion unless the field is changed
             // elsewhere.
             m_LogLevel = eAALoggingLevelEnum.eAALoggingLevel_PHYandMAC;
-            aw = false;
+            Synced = false;
         }
         #endregion
 
@@ -90,7 +90,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 // Cleared before the call so Error reads true if this conversion fails or throws,
                 // not the result of an earlier run.
-                aw = false;
+                Synced = false;
                 // Looks up the emulator from the selected platform; the cast throws unless that
                 // entry is a CeAirAccess.
                 CeAirAccess obj = (CeAirAccess)LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
@@ -105,7 +105,7 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                     // Only a DLS_SUCCESS result marks the step as error-free; any other result
                     // leaves Error true.
-                    aw = true;
+                    Synced = true;
                 }
             }
             catch (DLSException ex)

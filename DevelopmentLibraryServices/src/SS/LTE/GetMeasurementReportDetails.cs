@@ -90,7 +90,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 // Error is true whenever this flag is false. After construction, and before any
                 // successful read sets the flag, the step reports an error.
-                if (aw == true)
+                if (Synced == true)
                     return false;
                 else
                     return true;
@@ -522,7 +522,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         {
             this.m_TimeStamp = null;
             this.m_Description = null;
-            this.aw = false;
+            this.Synced = false;
             this.m_SyncTimeOut = 0;
             // Defaults are the shared subscriber name and FindFirstResult, so an unconfigured step
             // reads the first matching report.
@@ -608,7 +608,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                                                               offset,
                                                               out m_TimeStamp,
                                                               out m_Description,
-                                                              out aw,
+                                                              out Synced,
                                                               (DevelopmentLibraryServices.Instruments.SearchOrderEnum)m_ResultType);
                             break;
                     }
@@ -703,7 +703,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 // This reads the result through the emulator with m_SyncTimeOut, which
                 // InitializeVars sets to 0.
                 e2010ne.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResult_MeasurementReport,
-                                   m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref aw);
+                                   m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref Synced);
 
                 
                 DLSMain.InstrumentAPITrace("get::eAA.ResultsQ.NumEntries");

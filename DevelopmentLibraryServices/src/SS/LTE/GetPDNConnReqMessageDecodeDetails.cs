@@ -93,9 +93,9 @@ namespace DevelopmentLibraryServices.SS.LTE
         {
             get
             {
-                // The field aw is true once the target container has been decoded, so Error
+                // The field Synced is true once the target container has been decoded, so Error
                 // reports true whenever the last Query found nothing.
-                if (aw == true)
+                if (Synced == true)
                     return false;
                 else
                     return true;
@@ -136,7 +136,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             // The default queue name assumes a single RRC subscriber.
             m_SubscriberID = "LTERRCSubscriber";    //Default assumes a single LTERRc subscriber
             
-            aw = false;
+            Synced = false;
             m_LastFoundRRCMsg = new LogRRCSignalingQueue.RRCSignalingEvent();
             m_TargetMessage = HostRRCMessageType.RRC_CONN_SETUP_COMPLETE;    //Default assumes the RRC connection setup complete message
         }
@@ -155,7 +155,7 @@ namespace DevelopmentLibraryServices.SS.LTE
              {
                  Boolean foundMessage = false;
                  int queueIndex = 0; //stores the hit index within the queue found
-                 aw = false;
+                 Synced = false;
                  int startSearchIndex = 0;
                  int messageType = 0;
                 // Any target other than connection setup complete is treated as uplink information
@@ -173,7 +173,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 // The loop walks through matching messages until the target container is decoded
                 // or the search returns -1. Each pass starts one past the last hit, for example a
                 // hit at 4 starts the next search at 5.
-                while ((queueIndex != -1) && (aw == false))
+                while ((queueIndex != -1) && (Synced == false))
                 {
                     //Search target message respective queue for the target message type, search functionality depends on target search mode
                     foundMessage = false;
@@ -203,7 +203,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                         if (m_LastFoundRRCMsg.messageData.Length > 0)
                             if (LTERef.LogRRCSignalingQueue.GetPDNConnectivityRequest_PCO_AdditionalParameter(ref lstruct, (Miroria.LTE.OTA.LTEMessages.PCO_ADDITIONAL_PARAMETERS_CONTAINER_ID)m_ContainerID, m_LastFoundRRCMsg.messageData, (Miroria.LTE.OTA.LTEMessages.HostRRCMessageType)m_TargetMessage))
                             {
-                                aw = true; //upon finding the target PCO AdditionalParameter this will exit the loop; default behaviour
+                                Synced = true; //upon finding the target PCO AdditionalParameter this will exit the loop; default behaviour
                                 dbg_msg = "Decode successfully found the target Container ID in this RRC message";
                                 DLSLogging.Trace(new object[] { dbg_msg });
 
@@ -219,12 +219,12 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                         // In UseCurrent mode there is no search to advance, so setting the index
                         // to -1 stops the loop after a single attempt.
-                        if ((m_Search == SearchCriterionEnum.UseCurrent) && (aw == false))
+                        if ((m_Search == SearchCriterionEnum.UseCurrent) && (Synced == false))
                             queueIndex = -1; //only the current message is examined
                     }
                     else
                     {
-                        aw = false;// Nothing found from the query; false flag for no more RRC messages found OR NO matching messages found
+                        Synced = false;// Nothing found from the query; false flag for no more RRC messages found OR NO matching messages found
                     }
                 }
                 result = DLSResultEnum.DLS_SUCCESS;

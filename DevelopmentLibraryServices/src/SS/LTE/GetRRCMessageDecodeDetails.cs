@@ -156,7 +156,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 // Error is the inverse of the found flag, so it is true before any query and after
                 // any query that found nothing.
-                if (aw)
+                if (Synced)
                     return false;
                 else
                     return true;
@@ -200,7 +200,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             m_ASN1SearchPath = "";
             m_Search = SearchCriterionEnum.FindFirst;
             m_SubscriberID = "LTERRCSubscriber";
-            aw = false;
+            Synced = false;
             m_LastFoundRRCMsg = new LogRRCSignalingQueue.RRCSignalingEvent();
             m_GenericSearchField = "";
             m_GenericSearchOccurrence = 1;
@@ -216,7 +216,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         public override DLSResultEnum Query()
         {
             DLSResultEnum retVal = DLSResultEnum.DLS_ERROR;
-            aw = false;
+            Synced = false;
             try
             {
                 bool foundIt = false;
@@ -258,7 +258,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 {
                     if (foundIt || m_Search == SearchCriterionEnum.UseCurrent)
                     {
-                        aw = true;
+                        Synced = true;
                         DLSLogging.Trace("Message Found, now decoding .... ");
 
                         // An empty payload throws rather than leaving the Error flag set.
@@ -279,7 +279,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                     {
                         // nothing was found
                         // Error-Flag will be Set to True
-                        aw = false;
+                        Synced = false;
                     }
                 }
                 else
@@ -288,7 +288,7 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                     if (foundIt || m_Search == SearchCriterionEnum.UseCurrent)
                     {
-                        aw = true;
+                        Synced = true;
 
                         // A plain Exception here passes straight through the DLSException handler
                         // and is not wrapped.
@@ -316,7 +316,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                     {
                         // nothing was found
                         // Error-Flag will be Set to True
-                        aw = false;
+                        Synced = false;
                     }
                 }
 

@@ -66,7 +66,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             /*! Initialize the propert value of class 
              * BaseQueryStep to default state.
              */
-            aw = false;
+            Synced = false;
             /* Set the SyncTimeOut to disable if m_SyncTimeOut > 0  */
             m_SyncTimeOut = 0;
             // Default subscriber name; ResultTypeConfiged must report Result_AAHSTestEvent as
@@ -97,9 +97,9 @@ namespace DevelopmentLibraryServices.SS.LTE
         [Category("Common")]
         public override bool Error
         {
-            // Error is the inverse of aw, so a query answered "no" (aw false) is reported as an
+            // Error is the inverse of Synced, so a query answered "no" (Synced false) is reported as an
             // error.
-            get { if (aw == true) return false; else return true; }
+            get { if (Synced == true) return false; else return true; }
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                                 DLSLogging.Trace("eAADLSObject.FindFirstResultFromQ:", testEvent);
                                 bFind = myResultQ.GetResultFromQ(m_ResQSubscriber, ResultEnum.Result_AAHSTestEvent,
                                                                     index, out m_TimeStamp, out m_Description,
-                                                                    out aw,
+                                                                    out Synced,
                                                                     Instruments.SearchOrderEnum.FIRST);
                             }
                             else
@@ -205,7 +205,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                                 DLSLogging.Trace("eAADLSObject.FindNextResultFromQ:", testEvent, m_ResultQPosition);
                                 bFind = myResultQ.GetResultFromQ(m_ResQSubscriber, ResultEnum.Result_AAHSTestEvent,
                                                                   index, out m_TimeStamp, out m_Description,
-                                                                   out aw,
+                                                                   out Synced,
                                                                    Instruments.SearchOrderEnum.NEXT);
                             }
                             // A found event that is not an SMS success sets the flag and scans on.
@@ -249,9 +249,9 @@ namespace DevelopmentLibraryServices.SS.LTE
                             }//end of if - first time verification
                             if (bFind == true)
                             {
-                                // The instrument fills the timestamp, description and aw for the
+                                // The instrument fills the timestamp, description and Synced for the
                                 // current result.
-                                instrument.GetTestResultFromQ(testEvent, out m_TimeStamp, out m_Description, out aw);
+                                instrument.GetTestResultFromQ(testEvent, out m_TimeStamp, out m_Description, out Synced);
                                 DLSLogging.Trace("Description is :" + m_Description);
                                 if ((m_Description.Contains("Send MO SMS successful")) || (m_Description.Contains("Send MT SMS successful")))
                                 {
@@ -260,7 +260,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                                 }
                             }//end of if - find 
                         } //end of while (bFind)
-                        aw = false;
+                        Synced = false;
                     }//end of finding the result from result Q
                 }
                 else
@@ -294,7 +294,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                                                                 index,
                                                                 out m_TimeStamp,
                                                                 out m_Description,
-                                                                out aw,
+                                                                out Synced,
                                                                 (SearchOrderEnum)m_SearchOrder);
                             break;
                         case LTEDefinition.SearchCriterionEnum.UseCurrent:
@@ -306,20 +306,20 @@ namespace DevelopmentLibraryServices.SS.LTE
                                                                 ResultEnum.Result_AAHSTestEvent,
                                                                 out m_TimeStamp,
                                                                 out m_Description,
-                                                                out aw);
+                                                                out Synced);
                             break;
                     }
-                    // In this branch the answer is carried only in aw (read through Error), and
-                    // the method still returns DLS_SUCCESS. When no event is found, aw keeps
+                    // In this branch the answer is carried only in Synced (read through Error), and
+                    // the method still returns DLS_SUCCESS. When no event is found, Synced keeps
                     // whatever the queue call set.
                     if (bFind)
                     {
                         if ((m_Description.Contains("Send MO SMS successful")) ||
                             (m_Description.Contains("Send MT SMS successful")))
-                            aw = true;
+                            Synced = true;
                         else
                         {
-                            aw = false;
+                            Synced = false;
                             DLSLogging.Trace("Get::ResultsQ.m_Description:" + m_Description);
                         }
                     }
@@ -330,7 +330,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 throw new DLSException(exception.ToString());
             }
             // Reaching here means no exception was thrown. The yes/no result is reported through
-            // aw, not through the return value.
+            // Synced, not through the return value.
             dlsResult = DLSResultEnum.DLS_SUCCESS;
             return dlsResult;
         }  //end of query()

@@ -44,7 +44,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         {
             m_TimeStamp = null;
             m_Description = null;
-            aw = false;
+            Synced = false;
             // The timeout starts at zero, and InitializeVars never sets one, so GetResults below
             // is called with 0.
             m_SyncTimeOut = 0;
@@ -85,7 +85,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             get
             {
                 // True whenever the last Query did not pass, including before any Query has run.
-                if (aw)
+                if (Synced)
                     return false;
 
                 else
@@ -135,9 +135,9 @@ namespace DevelopmentLibraryServices.SS.LTE
                     {
                         DLSMain.InstrumentAPITrace("Get result from eAA object queue.");
                         eAAInstrument.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResultUEContextModificationWithCSFBEnded,
-                                                                   m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref aw);
-                        DLSMain.InstrumentAPITrace("m_Passed is " + aw);
-                        if (aw)
+                                                                   m_SyncTimeOut, ref m_TimeStamp, ref m_Description, ref Synced);
+                        DLSMain.InstrumentAPITrace("m_Passed is " + Synced);
+                        if (Synced)
                             qResult = DLSResultEnum.DLS_SUCCESS;
                     }
                     else
@@ -164,19 +164,19 @@ namespace DevelopmentLibraryServices.SS.LTE
                             int nWhichOne = 0;
                             DLSLogging.Trace("Get::ResultsQ::" + m_SearchOrder + "," + ResultEnum.Result_UEContextModification);
                             bRetVal = Queue.GetResultFromQ(m_ResQSubscriber, ResultEnum.Result_UEContextModification, nWhichOne,
-                                out m_TimeStamp, out m_Description, out aw, (SearchOrderEnum)m_SearchOrder);
+                                out m_TimeStamp, out m_Description, out Synced, (SearchOrderEnum)m_SearchOrder);
                             break;
 
                         case LTEDefinition.SearchCriterionEnum.UseCurrent:
 
                             DLSLogging.Trace("Get::ResultsQ.UseCurrent:" + ResultEnum.Result_UEContextModification);
                             bRetVal = Queue.GetTestResult(m_ResQSubscriber, ResultEnum.Result_UEContextModification,
-                                out m_TimeStamp, out m_Description, out aw);
+                                out m_TimeStamp, out m_Description, out Synced);
                             break;
                     }
                     // Success needs both a found result and a passing one; a result that was found
                     // but failed still returns DLS_ERROR.
-                    if (bRetVal && aw)
+                    if (bRetVal && Synced)
                     {
                         DLSLogging.Trace("Query UEContextModificationWithCSFBCompleted success.");
                         qResult = DLSResultEnum.DLS_SUCCESS;

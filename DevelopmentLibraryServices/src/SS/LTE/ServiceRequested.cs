@@ -50,7 +50,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 // Error is simply the inverse of the last result flag; it is false only after a
                 // query that found a request.
-                if (this.aw)
+                if (this.Synced)
                 {
                     return false;
                 }
@@ -80,7 +80,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         {
             // Clears the previous query's outcome so a step that is reused starts out reporting an
             // error.
-            this.aw = false;
+            this.Synced = false;
             this.m_TimeStamp = null;
             this.m_Description = null;
             this.m_SyncTimeOut = 0;
@@ -99,8 +99,8 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 // Fills the timestamp, description and flag directly, waiting up to the sync
                 // timeout, which InitializeVars sets to zero.
-                softwareKit.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSServiceRequested, this.m_SyncTimeOut,ref this.m_TimeStamp,ref this.m_Description,ref this.aw);
-                if (this.aw)
+                softwareKit.GetResults(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSServiceRequested, this.m_SyncTimeOut,ref this.m_TimeStamp,ref this.m_Description,ref this.Synced);
+                if (this.Synced)
                 {
                     resultEnum = DLSResultEnum.DLS_SUCCESS;
                 }
@@ -119,7 +119,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 int Timeout = 0;
                 // Success needs both a result taken from the queue and a true flag; FIRST takes
                 // the earliest matching entry.
-                if (resultQueue.GetResultFromQ(this.m_ResQSubscriber, DevelopmentLibraryServices.Instruments.ResultEnum.Result_EPSServiceRequested, Timeout, out this.m_TimeStamp, out this.m_Description, out this.aw, DevelopmentLibraryServices.Instruments.SearchOrderEnum.FIRST) && this.aw)
+                if (resultQueue.GetResultFromQ(this.m_ResQSubscriber, DevelopmentLibraryServices.Instruments.ResultEnum.Result_EPSServiceRequested, Timeout, out this.m_TimeStamp, out this.m_Description, out this.Synced, DevelopmentLibraryServices.Instruments.SearchOrderEnum.FIRST) && this.Synced)
                     {
                         resultEnum = DLSResultEnum.DLS_SUCCESS;
                         DLSLogging.Trace("Get ServiceRequest success");

@@ -101,8 +101,8 @@ namespace DevelopmentLibraryServices.SS.Network
         {
             get
             {
-                // The aw flag is kept elsewhere in the class; Error is its negation.
-                return !aw;
+                // The Synced flag is kept in BaseQueryStep; Error is its negation.
+                return !Synced;
             }
         }
 

@@ -183,7 +183,7 @@ namespace DevelopmentLibraryServices.SS.Network
             // This clears m_timeOut_IsDirty. Query scans the queue whether or not TimeOut or
             // SyncTimeOut is assigned.
             this.SetDirtyBits(false);
-            aw = false;
+            Synced = false;
             // The 60 seconds serve both as the wait passed to FindSIPMessage and as the wall-clock
             // limit on the whole scan.
             m_Timeout = 60;
@@ -226,7 +226,7 @@ namespace DevelopmentLibraryServices.SS.Network
             string method_name = "";
             DateTime start_time = DateTime.Now;
 
-            aw = false;
+            Synced = false;
             try
             {
                 SIPQuery query_param = this.GetSIPQuery();
@@ -281,7 +281,7 @@ namespace DevelopmentLibraryServices.SS.Network
                                 DLSLogging.Trace("Found one target SIP message!");
                                 find_count++;
                                 isTarget = true;
-                                aw = true;
+                                Synced = true;
                             }
                             else
                             {
@@ -294,7 +294,7 @@ namespace DevelopmentLibraryServices.SS.Network
                                     DLSLogging.Trace("Found one target SIP message!");
                                     find_count++;
                                     isTarget = true;
-                                    aw = true;
+                                    Synced = true;
                                 }
                                 else
                                 {

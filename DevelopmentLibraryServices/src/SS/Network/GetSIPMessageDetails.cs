@@ -130,7 +130,7 @@ namespace DevelopmentLibraryServices.SS.Network
         {
             // Error is just the inverse of the pass flag, so it is true both when no message
             // matched and before any query has run.
-            get { return !this.aw; }
+            get { return !this.Synced; }
         }
 
         /*******************************
@@ -256,7 +256,7 @@ namespace DevelopmentLibraryServices.SS.Network
 
         protected override void InitializeVars()
         {
-            aw = false;                        //SIP Result
+            Synced = false;                        //SIP Result
             m_TimeStamp = null;
             m_ResultPassed = false;
             m_TransportType = "";
@@ -291,7 +291,7 @@ namespace DevelopmentLibraryServices.SS.Network
             string smSipServPort = m_SIPServPort.ToString();
             string smSipClientPort = m_SIPClientPort.ToString();
             CeAirAccess.eAAResultEnum eAAResultEnum_SIPMsg = CeAirAccess.eAAResultEnum.eAAResult_SIPMessageAvailable;
-            this.aw = false;
+            this.Synced = false;
             m_ResultPassed = false;
             DLSResultEnum Result = DLSResultEnum.DLS_ERROR;
             String smMsgType = "";
@@ -390,7 +390,7 @@ namespace DevelopmentLibraryServices.SS.Network
                             DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetSIPMessageDetails.Serverport:", m_SIPServPort);
                             DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetSIPMessageDetails.ClientPort:", m_SIPClientPort);
 
-                            this.aw = true;
+                            this.Synced = true;
                             m_ResultPassed = true;
                             // Read the position back so the next FindNext query continues after
                             // this match instead of finding it again.

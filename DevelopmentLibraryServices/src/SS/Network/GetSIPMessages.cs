@@ -166,7 +166,7 @@ namespace DevelopmentLibraryServices.SS.Network
         /// </summary>
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_MethodA = SIPMessageDefinition.Method.REGISTER;
             m_MethodB = SIPMessageDefinition.Method.RESPONSE_200_OK;
             m_directionA = SIPMessageDefinition.MessageDirection.DownLink;
@@ -182,7 +182,7 @@ namespace DevelopmentLibraryServices.SS.Network
         {
             // Cleared first so a thrown exception or a failed search never leaves an earlier pass
             // visible.
-            aw = false;
+            Synced = false;
             try
             {
                 SIPQuery sipQuery = GetSIPQuery();
@@ -206,9 +206,9 @@ namespace DevelopmentLibraryServices.SS.Network
                     ((SIPQueryResult)m_msgQueue).CurrentSubscriber = ResQSubscriber;
                 }
 
-                aw = sipQuery.QuerySIPMessages(m_MethodA, m_directionA, m_MethodB, m_directionB, m_serverNum, m_DelayMin, m_DelayMax, m_timeout, ref bb, ref m_instanceId);
+                Synced = sipQuery.QuerySIPMessages(m_MethodA, m_directionA, m_MethodB, m_directionB, m_serverNum, m_DelayMin, m_DelayMax, m_timeout, ref bb, ref m_instanceId);
                 
-                if (aw == true)
+                if (Synced == true)
                 {
                     DLSLogging.Trace("GetSIPMessages API found and passed the target message, get result position is  :", sipQuery.QueryPosition);
                     // Kept so a caller can read QueryPosition and assign it back to find the next

@@ -102,7 +102,7 @@ namespace DevelopmentLibraryServices.SS.Network
         /// Get the verify result: pass or fail
         /// </summary>
         [System.ComponentModel.Category("Common")]
-        public override bool Error { get { return aw == false; } }
+        public override bool Error { get { return Synced == false; } }
 		[System.ComponentModel.Category("Common")]
         [System.ComponentModel.Browsable(true)]
 		public override DateTime TimeStamp
@@ -203,7 +203,7 @@ namespace DevelopmentLibraryServices.SS.Network
         }
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_TimeStamp = null;
             m_EventIndex = 0;
             m_NumName = 0;
@@ -231,7 +231,7 @@ namespace DevelopmentLibraryServices.SS.Network
             // The result type searched for on the eAirAccess path when the LTE common queue is not
             // started.
             CeAirAccess.eAAResultEnum eAAResultQueryObject = CeAirAccess.eAAResultEnum.eAAResult_IMSMsgFlowUserEvent;
-            aw = false;
+            Synced = false;
             DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow.Query()");
             try
@@ -300,7 +300,7 @@ namespace DevelopmentLibraryServices.SS.Network
                             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow->InstanceID :", m_InstanceID);
                             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow->ServerNum  :", m_ServerNum);
                             //------- Action was OK-----------
-                            aw = true;
+                            Synced = true;
                             // Stores the queue's current position so a following FindNext starts
                             // after this event.
                             eAADLSObject.GetCurrentPositionInResultQ(out m_ResultQPosition);
@@ -315,7 +315,7 @@ namespace DevelopmentLibraryServices.SS.Network
                         Instruments.CLTEEventResultQueue queueResult = eAADLSObject.LTEEventQueue;
 
                         // An unconfigured result type for this subscriber returns DLS_ERROR at
-                        // once and leaves aw false.
+                        // once and leaves Synced false.
                         if (!queueResult.ResultTypeConfiged(this.m_resQSubscriber, Instruments.ResultEnum.Result_IMSMsgFlowUserEvent))
                         {
                             DLSLogging.Trace("Warning:Not configure GetUserEventInfoFromIMSMsgFlow result type in the queue");
@@ -356,7 +356,7 @@ namespace DevelopmentLibraryServices.SS.Network
                             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow->InstanceID :", m_InstanceID);
                             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow->ServerNum  :", m_ServerNum);
                             //------- Action was OK-----------
-                            aw = true;
+                            Synced = true;
                             // The position is read from the emulator object, not from the LTE
                             // event queue that was searched.
                             eAADLSObject.GetCurrentPositionInResultQ(out m_ResultQPosition);
@@ -397,11 +397,11 @@ namespace DevelopmentLibraryServices.SS.Network
                             // Starting position passed to the queue search; always 0 here, so the
                             // order enum alone controls where the search begins.
                             int iposition = 0;
-                            // Sets aw from the stored result's pass or fail flag, along with its
+                            // Sets Synced from the stored result's pass or fail flag, along with its
                             // timestamp and description.
                             SearchResult = queueResult.GetResultFromQ(this.m_resQSubscriber,
                                 Instruments.ResultEnum.Result_IMSMsgFlowUserEvent, iposition,
-                                out this.m_TimeStamp, out this.m_Description, out this.aw,
+                                out this.m_TimeStamp, out this.m_Description, out this.Synced,
                                 (Instruments.SearchOrderEnum)this.m_SearchOrder);
 
                             break;
@@ -411,7 +411,7 @@ namespace DevelopmentLibraryServices.SS.Network
 
                             // Reads the result at the queue's current position without moving it.
                             SearchResult = queueResult.GetTestResult(this.m_resQSubscriber, Instruments.ResultEnum.Result_IMSMsgFlowUserEvent,
-                                out this.m_TimeStamp, out this.m_Description, out this.aw);
+                                out this.m_TimeStamp, out this.m_Description, out this.Synced);
 
                             break;
                         default:
@@ -419,7 +419,7 @@ namespace DevelopmentLibraryServices.SS.Network
                     }
                     if (SearchResult)
                     {
-                        if (aw)
+                        if (Synced)
                         {
                             // Array.Initialize does nothing for string arrays, so entries left
                             // from an earlier query remain unless the call below overwrites them.
@@ -440,7 +440,7 @@ namespace DevelopmentLibraryServices.SS.Network
                             DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, "GetUserEventInfoFromIMSMsgFlow->InstanceID :", m_InstanceID);
                             DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, "GetUserEventInfoFromIMSMsgFlow->ServerNum  :", m_ServerNum);
                             //------- Action was OK-----------
-                            aw = true;
+                            Synced = true;
                             result = DLSResultEnum.DLS_SUCCESS;
                         }
                         else
@@ -457,7 +457,7 @@ namespace DevelopmentLibraryServices.SS.Network
                 throw new DLSException(e);
             }
             // Every path that reaches here returns DLS_SUCCESS, including a failed search; pass or
-            // fail is reported through Error, which reads aw.
+            // fail is reported through Error, which reads Synced.
             result = DLSResultEnum.DLS_SUCCESS;
             return result;
         }

@@ -51,7 +51,7 @@ namespace DevelopmentLibraryServices.SS.Network
             get
             {
                 // Get the error state of the validation step
-                return !aw;
+                return !Synced;
             }
         }
 
@@ -142,7 +142,7 @@ namespace DevelopmentLibraryServices.SS.Network
             m_FilePath         = "";
             m_destinationIP    = "";
             m_destinationPort  = "10002";
-            aw                 = false;
+            Synced                 = false;
             m_direction        = TransferDirection.Uplink;
             m_existence        = ExistenceType.Exist;
         }
@@ -179,7 +179,7 @@ namespace DevelopmentLibraryServices.SS.Network
                 PcapService.Service.StopReadingCaptureFile(device, null);
                 // DLS_SUCCESS means only that the query ran. The pass or fail result is held in
                 // the verdict.
-                aw = VerifyTrafficExistence(uplinkTrafficeExists, downlinkTrafficeExists);
+                Synced = VerifyTrafficExistence(uplinkTrafficeExists, downlinkTrafficeExists);
                 retCode = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception er)

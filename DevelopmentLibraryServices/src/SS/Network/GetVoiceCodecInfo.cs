@@ -129,7 +129,7 @@ namespace DevelopmentLibraryServices.SS.Network
         /// </summary>
         public override bool Error
         {
-            get { return !aw; }
+            get { return !Synced; }
         }
         public override DateTime TimeStamp
         {
@@ -181,7 +181,7 @@ namespace DevelopmentLibraryServices.SS.Network
             this.m_FilePath = "";
             this.m_destinationIP = "";
             this.m_destinationPort = "10002";
-            this.aw = false;
+            this.Synced = false;
 
             this.m_codec = CodecType.AMR;
             this.m_direction = TransferDirection.Uplink;
@@ -226,7 +226,7 @@ namespace DevelopmentLibraryServices.SS.Network
                 PcapService.Service.StopReadingCaptureFile(device, null);
                 // DLS_SUCCESS means the file was read; whether the codec matched is reported
                 // through Error.
-                aw = VerifyVoiceCodec();
+                Synced = VerifyVoiceCodec();
 
                 dlsResult = DLSResultEnum.DLS_SUCCESS;
             }

@@ -127,7 +127,7 @@ namespace DevelopmentLibraryServices.SS.Network
         /// </summary>
         [System.ComponentModel.Category("Advanced")]
         [System.ComponentModel.Description("Get the verify result: true or false")]
-        public override bool Error { get { return aw == false; } }
+        public override bool Error { get { return Synced == false; } }
 
         /// <summary>
         /// Gets XML message's timestamp as a formatted string.
@@ -289,7 +289,7 @@ namespace DevelopmentLibraryServices.SS.Network
                 {
                     // Cleared every round so a message that fails a check does not count as a
                     // pass.
-                    this.aw = false;
+                    this.Synced = false;
 
                     string[] parserdMessage;
 
@@ -331,35 +331,35 @@ namespace DevelopmentLibraryServices.SS.Network
                             switch (m_QueryType)
                             {
                                 case enumXCAPQueryType.HTTPMETHOD_WITHIN_MSG:
-                                    aw = true;
+                                    Synced = true;
                                     break;
                                 case enumXCAPQueryType.HTTPHEADER_WITHIN_MSG:
                                     trace = "Check header " + m_Header + " within message";
                                     DLSLogging.Trace(trace);
-                                    aw = xcapResultQ.CheckHeader(parserdMessage, this.m_Header);
+                                    Synced = xcapResultQ.CheckHeader(parserdMessage, this.m_Header);
                                     break;
                                 case enumXCAPQueryType.HTTPHEADER_VALUE_WITHIN_MSG:
                                     trace = "Check header " + m_Header + " with value " + m_Value + " within message";
                                     DLSLogging.Trace(trace);
-                                    aw = xcapResultQ.CheckHeaderValue(parserdMessage, this.m_Header, this.m_Value);
+                                    Synced = xcapResultQ.CheckHeaderValue(parserdMessage, this.m_Header, this.m_Value);
                                     break;
                                 case enumXCAPQueryType.VALUE_WITHIN_REQUESTURI:
                                     trace = "Check specify value " + m_RequestURIValue + " within RequestURI";
                                     DLSLogging.Trace(trace);
-                                    aw = xcapResultQ.CheckRequestURI(parserdMessage, this.m_RequestURIValue);
+                                    Synced = xcapResultQ.CheckRequestURI(parserdMessage, this.m_RequestURIValue);
                                     break;
                                 case enumXCAPQueryType.CONTENT_WITHIN_HTTPMSG:
                                     trace = "Check xml element  " + m_XPath + " has value " + m_XPathValue + " within message content";
                                     DLSLogging.Trace(trace);
-                                    aw = xcapResultQ.CheckContent(parserdMessage,this.m_XPath, this.m_XPathValue);
+                                    Synced = xcapResultQ.CheckContent(parserdMessage,this.m_XPath, this.m_XPathValue);
                                     break;
                             }
                         }
                     }
 
-                    // Reached also when no message was found; aw is still false then, so the loop
+                    // Reached also when no message was found; Synced is still false then, so the loop
                     // sleeps and retries.
-                    if (aw)
+                    if (Synced)
                     {
                         DLSLogging.Trace("Check XCAP message success");
                         return DLSResultEnum.DLS_SUCCESS;
@@ -381,7 +381,7 @@ namespace DevelopmentLibraryServices.SS.Network
                 throw new DLSException("Error occurred during GetXCAPMessage query:" + err.Message);
             }
 
-            // A time out returns DLS_ERROR with aw false, so Error also reports true.
+            // A time out returns DLS_ERROR with Synced false, so Error also reports true.
             return DLSResultEnum.DLS_ERROR;
         }
     }

@@ -78,7 +78,7 @@ namespace DevelopmentLibraryServices.SS.Network
 
         public override bool Error
         {
-            get { return !aw; }
+            get { return !Synced; }
         }
 
         public override DateTime TimeStamp { get { return DateTime.Parse(m_TimeStamp); } }
@@ -94,7 +94,7 @@ namespace DevelopmentLibraryServices.SS.Network
             bool found = false;
             string description;
             Instruments.CeAirAccess.eAAResultEnum eAAResultEnum_TransSize = Instruments.CeAirAccess.eAAResultEnum.eAAResult_IPTransportSizeCheckingResult;
-            this.aw = false;
+            this.Synced = false;
             DLSResultEnum Result = DLSResultEnum.DLS_ERROR;
             DLSMain.InstrumentAPITrace("GetSIPTransportCheckingDetails.Query()");
             try
@@ -135,7 +135,7 @@ namespace DevelopmentLibraryServices.SS.Network
                     DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetSIPTransportCheckingDetails.ResultPassed: ", m_ResultPassed);
                     DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetSIPTransportCheckingDetails.TransportType: ", m_TransportType);
                     DLSLogging.Trace(DLSLogging.DLSFilter.DLS_DBG, "GetSIPTransportCheckingDetails.MTUSize: ", m_MTUSize);
-                    this.aw = true;
+                    this.Synced = true;
                     Result = DLSResultEnum.DLS_SUCCESS;
                 }
             }
@@ -183,7 +183,7 @@ namespace DevelopmentLibraryServices.SS.Network
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_Method = SIPMessageDefinition.Method.REGISTER;
             m_Direction = SIPMessageDefinition.MessageDirection.UpLink;
             m_TargetType = SIPMessage.tagTargetType.METHOD_WITHIN_MSG;
@@ -243,7 +243,7 @@ namespace DevelopmentLibraryServices.SS.Network
 
         public override DLSResultEnum Query()
         {
-            aw = false;
+            Synced = false;
             m_MessageBuffer = "";
             try
             {
@@ -254,10 +254,10 @@ namespace DevelopmentLibraryServices.SS.Network
                     found = m_DelayMax > 0
                         ? sipQuery.QuerySIPMessage(m_Method, m_Direction, m_ServerNum, m_DelayMin, m_DelayMax, ref bb, ref m_InstanceId)
                         : sipQuery.QuerySIPMessage(m_Method, m_Direction, m_ServerNum, m_TimeOut, ref bb, ref m_InstanceId);
-                    aw = found && CheckContent(sipQuery);
+                    Synced = found && CheckContent(sipQuery);
                 }
-                while (found && !aw && m_KeepSearching && !sipQuery.EndOfData);
-                return aw ? DLSResultEnum.DLS_SUCCESS : DLSResultEnum.DLS_ERROR;
+                while (found && !Synced && m_KeepSearching && !sipQuery.EndOfData);
+                return Synced ? DLSResultEnum.DLS_SUCCESS : DLSResultEnum.DLS_ERROR;
             }
             catch (Exception ex)
             {

@@ -232,7 +232,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
 		{
             get
 			{
-				if (aw)
+				if (Synced)
 					return false;
 				else
 					return true;
@@ -254,7 +254,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
 		/// </summary>
 		protected override void InitializeVars()
 		{
-            aw = false;
+            Synced = false;
 			m_SyncTimeOut = 0;
 			m_VoiceCallActive = false;
 			m_DataCallActive = false;
@@ -281,7 +281,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
 			bool bDataCallIdle = false;					//	TRUE if no wcdma data call is in progress
 			UMTS.UMTS_TECHNOLOGIES_ENUM Technology = UMTS.UMTS_TECHNOLOGIES_ENUM.UMTS_TECHNOLOGY_NONE;
 
-			aw = false;
+			Synced = false;
 
 			if (m_SyncTimeOut == 0)
 			{
@@ -323,7 +323,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
 							}
 						}
 					}
-					aw = true;
+					Synced = true;
 				}
 				catch (Exception e)
 				{
@@ -332,7 +332,7 @@ namespace DevelopmentLibraryServices.SS.UMTS
 			}
 			// The stored state changes only after a complete query, so a thrown query leaves the
 			// previous values visible.
-			if (aw)
+			if (Synced)
 			{
 				RetVal = DLSResultEnum.DLS_SUCCESS;
 				m_Technology = Technology;

@@ -45,8 +45,8 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
 
         protected override void InitializeVars()
         {
-            aw = false;
-            // Resetting aw makes Error report true until a query succeeds.
+            Synced = false;
+            // Resetting Synced makes Error report true until a query succeeds.
             m_CallState = C2K.CallStateEnum.AACallState_Disabled;
             // This clears the timeout field, not the Timeout property, so a zero timeout here
             // means no wait is set by this step.
@@ -54,13 +54,13 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
         }
 
         /// <summary>
-        /// Error is the inverse of aw, which only a completed Query sets.
+        /// Error is the inverse of Synced, which only a completed Query sets.
         /// </summary>
         public override bool Error
         {
             get
             {
-                if (aw == true)
+                if (Synced == true)
                     return false;
                 else
                     return true;
@@ -81,8 +81,8 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                 // The instrument's BSC collection is one-based, hence the added 1.
                 IAABSC bsc = ((IAABSC)(eAA.CDMA.BSC[(BSCRef.BSCIndex + 1)]));
                 m_CallState = (C2K.CallStateEnum)bsc.CallState;
-                aw = true;
-                if (aw == true)
+                Synced = true;
+                if (Synced == true)
                 {
                     b_Result = DLSResultEnum.DLS_SUCCESS;
                 }

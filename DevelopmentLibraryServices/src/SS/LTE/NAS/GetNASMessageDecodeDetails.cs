@@ -186,7 +186,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
             // query that found nothing.
             get
             {
-                if (aw)
+                if (Synced)
                     return false;
                 else
                     return true;
@@ -236,7 +236,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
             m_ASN1SearchPath = "";
             m_Search = SearchCriterionEnum.FindFirst;
             m_SubscriberID = "LTENASSubscriber";
-            aw = false;
+            Synced = false;
             m_LastFoundNASMsg = new LogNASSignalingQueue.NASSignalingEvent();
             m_GenericSearchField = "";
             m_GenericSearchOccurrence = 1;
@@ -252,7 +252,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
         public override DLSResultEnum Query()
         {
             DLSResultEnum retVal = DLSResultEnum.DLS_ERROR;
-            aw = false;
+            Synced = false;
             try
             {
                 bool foundIt = false;
@@ -281,7 +281,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
 
                 if (foundIt || m_Search == SearchCriterionEnum.UseCurrent)
                 {
-                    aw = true;
+                    Synced = true;
                     if (m_SearchType == SearchTypeEnum.Search_By_Field && m_GenericSearchField.Length <= 0)
                         throw new Exception("Generic Search field cannot be empty!");
 
@@ -304,7 +304,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
                         DLSLogging.Trace("Could not decode IE inside target message!");
                         m_DecodedIEHEX = -1;
                         m_DecodedIE = "";
-                        aw = false;
+                        Synced = false;
                     }
                 }
 

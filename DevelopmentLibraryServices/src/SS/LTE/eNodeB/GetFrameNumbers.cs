@@ -44,7 +44,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         {
             get
             {
-                if (this.aw)
+                if (this.Synced)
                 {
                     return false;
                 }
@@ -61,7 +61,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         #region "Methods"
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             // -1 is outside the accepted ranges, so a value never overwritten by a reply shows up
             // as out of range rather than as a real frame number.
             this.m_SystemFrameNumber = -1;
@@ -82,7 +82,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                      */
                     m_SystemFrameNumber = 0;
                     m_SubFrameNumber = 0;
-                    aw = true;
+                    Synced = true;
                     return DLSResultEnum.DLS_SUCCESS;
                 }
                 DLSLogging.InstrumentTrace("eAA.LTE.eNodeB[" + PhyRef.eNodeBRef.eNodeBIndex.ToString() + "].GetCurrentSFN");
@@ -142,7 +142,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         throw new DLSException("Got wrong values of SFN:{0} or SubFN:{1} from PT.", m_SystemFrameNumber, m_SubFrameNumber);
                 }
 
-                aw = true;
+                Synced = true;
                 DlsEnumRet = DLSResultEnum.DLS_SUCCESS;
             }
             #region "catch"

@@ -74,9 +74,9 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         {
             get
             {
-                // Error is simply the inverse of aw; ResetVars sets aw to false at the start of
+                // Error is simply the inverse of Synced; ResetVars sets Synced to false at the start of
                 // every Query.
-                if (aw == true)
+                if (Synced == true)
                     return false;
                 else
                     return true;
@@ -195,7 +195,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         protected void ResetVars()
         {
 
-            aw = false;
+            Synced = false;
             m_TimeStamp = "01/01/1970 00:00:00"; //Set the timestamp to the default value
 
 
@@ -268,7 +268,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     {
                         DLSLogging.Trace("GetPhrDetails. GetPhrDetailsFromQ. m_ResultQPosition is ", m_ResultQPosition);
                         LTEResultQueue.GetPhrDetailsFromQ(m_ResQSubscriber,ref m_Phr,ref m_SystemFramNo,ref m_SubFrameNo);//Get data from Queue
-                        aw = true;//Indicate get info from result queue successful
+                        Synced = true;//Indicate get info from result queue successful
                         m_TimeStamp = DateTime.Now.ToString();
                         result = DLSResultEnum.DLS_SUCCESS;
                     }

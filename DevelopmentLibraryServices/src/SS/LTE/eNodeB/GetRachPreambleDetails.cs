@@ -56,10 +56,10 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         }
 
         /// <summary>
-        /// aw is set by Query; in the common-queue branch, GetResultFromQ writes to it.
+        /// Synced is set by Query; in the common-queue branch, GetResultFromQ writes to it.
         /// </summary>
         [Description("Returns false if Query returned successfully")]
-        public override bool Error { get { return !aw; } }
+        public override bool Error { get { return !Synced; } }
 
         [Description("Result TimeStamp as DateTime")]
         [Category("Query Return (Read-only) Properties")]
@@ -115,7 +115,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         {
             DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             bool bFind = false;
-            aw = false;
+            Synced = false;
             try
             {
                 DevelopmentLibraryServices.Instruments.CeAirAccess instObj =
@@ -188,14 +188,14 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                                 DLSLogging.Trace("eAA.LTE.GetRachPreambleDetails Query information", m_RachPreambleIndex, m_systemFrameNo, m_subFrameNo, m_TimeStamp);
                             }
 
-                            aw = true;
+                            Synced = true;
                             result = DLSResultEnum.DLS_SUCCESS;
                         }
                     }
                     else
                     {
                         DLSLogging.Trace("eNodeBRef.RRC.ConfigureRachRspEnabled.RachRspEnabled has been setting to true, can not query GetRachPreambleDetails in this condition.");
-                        aw = false;
+                        Synced = false;
                         result = DLSResultEnum.DLS_ERROR;
                     }
                 }
@@ -221,7 +221,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                             DLSLogging.Trace("Get::ResultsQ::" + m_Search + "," + DevelopmentLibraryServices.Instruments.ResultEnum.Result_RachPreamble);
                             // The SearchCriterion value is cast to the library's search order,
                             // which relies on the two enums having matching values.
-                            bFind = eaaResultQ.GetResultFromQ(m_ResQSubscriber, DevelopmentLibraryServices.Instruments.ResultEnum.Result_RachPreamble, iIndex, out   m_TimeStamp, out m_Description, out aw, (DevelopmentLibraryServices.Instruments.SearchOrderEnum) m_Search);
+                            bFind = eaaResultQ.GetResultFromQ(m_ResQSubscriber, DevelopmentLibraryServices.Instruments.ResultEnum.Result_RachPreamble, iIndex, out   m_TimeStamp, out m_Description, out Synced, (DevelopmentLibraryServices.Instruments.SearchOrderEnum) m_Search);
                             break;
                         default:
                             break;

@@ -111,7 +111,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         {
             get
             {
-                if (base.aw)
+                if (base.Synced)
                 {
                     return false;
                 }
@@ -180,7 +180,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             // ContainerTypeEnum by value, so the enum order must match the instrument's numbering.
             int tContainerType = 0;
             bool flag = false;
-            base.aw = false;
+            base.Synced = false;
             CeAirAccess.eAAResultEnum msgType = CeAirAccess.eAAResultEnum.eAAResult_UlNasGenericTransportMsg;
             try
             {
@@ -240,7 +240,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         m_eAAObj.ResultsQ.GetUlNasGenericTransportMsgDetails(ref this.m_SystemFrameNo, ref this.m_SubFrameNo, ref tContainerType, ref this.m_MsgContainer, ref this.m_AdditionalInfo);
                         this.m_ContainerType = (ContainerTypeEnum)tContainerType;
                         DLSLogging.Trace(new object[] { "eAA.LTE.GetULNASGenericTransportMessageDetails Query information", this.m_SystemFrameNo, this.m_SubFrameNo, this.m_ContainerType, this.m_MsgContainer, this.m_AdditionalInfo });
-                        base.aw = true;
+                        base.Synced = true;
                         this.m_Reset = false;
                         dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
                     }
@@ -297,7 +297,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                             return dLS_ERROR;
                         }
                         DLSLogging.Trace(new object[] { "GetUlNasGenericTransportMsgDetailsFromQ success" });
-                        base.aw = true;
+                        base.Synced = true;
                         dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
                     }
                 }

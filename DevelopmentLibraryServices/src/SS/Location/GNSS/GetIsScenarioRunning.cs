@@ -41,14 +41,14 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
         }
 
         /// <summary>
-        /// Error is the opposite of aw, which is set only after a query finishes, so Error stays
+        /// Error is the opposite of Synced, which is set only after a query finishes, so Error stays
         /// true until one Query completes without throwing.
         /// </summary>
         public override bool Error
         {
             get
             {
-                if (aw == true)
+                if (Synced == true)
                 {
                     return false;
                 }
@@ -75,8 +75,8 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
         protected override void InitializeVars()
         {
             m_result = false;
-            // Resetting aw makes Error report true until the next completed query.
-            aw = false;
+            // Resetting Synced makes Error report true until the next completed query.
+            Synced = false;
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
 
                 // Set after the result and trace, so Error turns false only when the whole query
                 // succeeded.
-                aw = true;
+                Synced = true;
                 dlsResult = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception e)

@@ -37,7 +37,7 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
         {
             get
             {
-                if (this.aw == true)
+                if (this.Synced == true)
                     return false;
                 else
                     return true;
@@ -54,7 +54,7 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
             // 1 is only a starting value; it is logged before the query and is replaced by the
             // value the simulator returns.
             m_VehicleSpeed = 1;
-            this.aw = false;
+            this.Synced = false;
         }
         public override DLSResultEnum Query()
         {
@@ -69,7 +69,7 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
                //Get the speed of the mobile station vehicle
                scriptFile.GetVehicleSpeed(SIMGENDRVLib.VehicleType.VEHICLE_MOBILE_STATION, ref m_VehicleSpeed);
                //Set the flag so that the downstream commands can use this information
-               aw = true;
+               Synced = true;
 
             }
             catch (Exception e)

@@ -27,7 +27,7 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
 
         public override bool Error
         {
-            get { return aw ? false : true; }
+            get { return Synced ? false : true; }
         }
 
         public GetDirectoryFiles(DLSMain instance)
@@ -39,7 +39,7 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
         protected override void InitializeVars()
         {
             m_Files = new String[0];
-            aw = false;
+            Synced = false;
         }
 
         public override DLSResultEnum Query()
@@ -52,7 +52,7 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
                     files[i] = Path.GetFileName(files[i]);
                 Array.Sort(files);
                 m_Files = files;
-                aw = true;
+                Synced = true;
             }
             catch (Exception ex)
             {

@@ -61,7 +61,7 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
         {
             get
             {
-                return aw ? false : true;
+                return Synced ? false : true;
             }
         }
         
@@ -81,7 +81,7 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
             // before any query always gives false.
             m_result = false;
 
-            aw = false; // Not Warmed up
+            Synced = false; // Not Warmed up
         }
 
         /// <summary>
@@ -109,9 +109,9 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
                 // is currently selected.
                 m_result = instrumentHandle.IsFileExists(m_FileName, m_DirectoryName, DLSRef.SS.Location.GSSRPSEngine.GSSRPSType.ToString());
                
-                // aw is set only after the driver call returns; if IsFileExists throws, aw keeps
+                // Synced is set only after the driver call returns; if IsFileExists throws, Synced keeps
                 // its previous value.
-                aw = true;  // Mark as warmed up post first query
+                Synced = true;  // Mark as warmed up post first query
                 retResult = DLSResultEnum.DLS_SUCCESS;
                 
             }

@@ -44,7 +44,7 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
             get
             {
                 
-                if (aw == true)                  // Assigning value from the DLS Query 
+                if (Synced == true)                  // Assigning value from the DLS Query 
                 {                               
                     return false;
                 }                              
@@ -73,7 +73,7 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
         protected override void InitializeVars()
         {
            m_Status = GSSRPSStatusEnum.STOPPED ; 
-           aw = false;
+           Synced = false;
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace DevelopmentLibraryServices.SS.Location.GSSRPS
                 gssrpsDriverAPIObj = (GSSRPSDriver.GSSRPSDriverAPI)DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_GSSRPS);
                 DLSMain.InstrumentAPITrace("GSSRPS.GetStatus");
                 m_Status = (GSSRPSStatusEnum)(gssrpsDriverAPIObj.GetStatus());
-                aw = true;
+                Synced = true;
                 eRes = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception e)

@@ -77,9 +77,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         {
             get
             {
-                // Error stays true until a Query completes. Query clears aw first, so a failed
+                // Error stays true until a Query completes. Query clears Synced first, so a failed
                 // Query also leaves Error true.
-                return aw == true ? false : true;
+                return Synced == true ? false : true;
             }
         }
         #endregion properties
@@ -88,7 +88,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             // Query only contacts the instrument while m_SyncTimeOut is 0. Any other value makes
             // Query return DLS_ERROR at once.
             m_SyncTimeOut = 0;
@@ -106,7 +106,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
         {
             DLSResultEnum _stat = DLSResultEnum.DLS_ERROR;
             // Cleared up front so that an exception anywhere below leaves Error reporting true.
-            aw = false;
+            Synced = false;
             GSM.GERAN_CELLID_ENUM CellId = GSM.GERAN_CELLID_ENUM.GERAN_NULL_CELL_ID;
             if (m_SyncTimeOut == 0)
             {
@@ -126,7 +126,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
                     // The instrument's cell id is turned into the bitmap form exposed through
                     // CurrentActiveSet.
                     m_ActiveSet = GSMRef.ConvertCellIdToBitmapInteger(CellId);
-                    aw = true;
+                    Synced = true;
                     _stat = DLSResultEnum.DLS_SUCCESS;
                 }//End try
                 catch (Exception ex)

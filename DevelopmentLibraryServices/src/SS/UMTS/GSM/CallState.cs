@@ -33,7 +33,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_SyncTimeOut = 0;
             m_GSMCallState = GSM_CALL_STATE_ENUM.NO_ACTIVE_CALLS;
         }
@@ -48,17 +48,17 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
 
         public bool DataCallInactive { get { return !DataCallActive; } }
 
-        public override bool Error { get { return !aw; } }
+        public override bool Error { get { return !Synced; } }
 
         public override DLSResultEnum Query()
         {
-            aw = false;
+            Synced = false;
             if (m_SyncTimeOut != 0)
                 return DLSResultEnum.DLS_ERROR;
             if (GSMRef.UMTSRef.DLSRef.m_ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
             {
                 m_GSMCallState = GSM_CALL_STATE_ENUM.NO_ACTIVE_CALLS;
-                aw = true;
+                Synced = true;
                 return DLSResultEnum.DLS_SUCCESS;
             }
             try
@@ -75,7 +75,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM
                     m_GSMCallState = GSM_CALL_STATE_ENUM.DATA_CALL_ACTIVE;
                 else
                     m_GSMCallState = GSM_CALL_STATE_ENUM.NO_ACTIVE_CALLS;
-                aw = true;
+                Synced = true;
             }
             catch (Exception ex)
             {

@@ -81,7 +81,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         {
             get
             {
-                if (aw)
+                if (Synced)
                 {
                     return false;
                 }
@@ -101,7 +101,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_SyncTimeOut = 0;
             m_ActiveSet = 0;
             m_TargetCell = TARGETCELL_ENUM.Cell1;
@@ -112,7 +112,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         public override DLSResultEnum Query()
         {
             DLSResultEnum ReturnValue = DLSResultEnum.DLS_ERROR;
-            this.aw = false;
+            this.Synced = false;
             try
             {
                 // Validation mode simulates the result: cell 1 is reported in the active set only
@@ -123,7 +123,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                 {
                     /* Validation mode simplified results */
                     m_ActiveSet = 0;
-                    this.aw = false;
+                    this.Synced = false;
 
                     // Compare the WCDMA cell power level with the LTE reference signal power
                     if (WCDMARef.Cell[0].PHY.TxRxPower.PowerLevel > WCDMARef.UMTSRef.DLSRef.SS.LTE.eNodeB[0].PHY.PowerLevel.RSTP)
@@ -136,7 +136,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                                     WCDMARef.UMTSRef.DLSRef.SS.LTE.eNodeB[0].RRC.ReleaseRRCConnection.TargetId == DevelopmentLibraryServices.SS.LTE.eNodeB.ReleaseRRCConnection.HandoverTargetIdEnum.HandoverTarget_UTRAN_NodeB1_Cell1)
                                 {
                                     m_ActiveSet = 1;
-                                    this.aw = true;
+                                    this.Synced = true;
                                 }
                     }
                     // The armed target check is not evaluated or cleared here, so
@@ -172,7 +172,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                     }
                     m_CheckForTargetCellInActiveSet = false;
                 }
-                this.aw = true;
+                this.Synced = true;
                 ReturnValue = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception e)

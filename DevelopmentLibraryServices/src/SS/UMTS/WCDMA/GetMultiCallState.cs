@@ -58,11 +58,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         /// <returns>DLS_SUCCESS if query completed successfully and DLS_ERROR if query failed</returns>
         public override DLSResultEnum Query()
         {
-            // Result stays DLS_ERROR unless aw is set, which only happens inside the synchronous
+            // Result stays DLS_ERROR unless Synced is set, which only happens inside the synchronous
             // branch; with a non-zero m_SyncTimeOut the method returns DLS_ERROR and leaves the
             // stored state untouched.
             DLSResultEnum Result = DLSResultEnum.DLS_ERROR;
-            aw = false; // default is false
+            Synced = false; // default is false
 
             // The five flags are gathered in locals and copied to the members only after a
             // complete pass, so a thrown exception never leaves a half-updated state behind.
@@ -184,7 +184,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         VoiceCallInactive = true;
                         DataCallInactive = true;
                     }
-                    aw = true;
+                    Synced = true;
                     
                 
                 }
@@ -198,7 +198,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
             // Members are only overwritten after a successful query; on failure the previous
             // values remain readable.
-            if (aw)
+            if (Synced)
             {
                 Result = DLSResultEnum.DLS_SUCCESS;
 

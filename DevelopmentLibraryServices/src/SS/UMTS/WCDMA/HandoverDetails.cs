@@ -112,12 +112,12 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         /// </summary>
         public override bool Error
         {
-            // Error mirrors aw, which only a successful active-set match sets, so a reported
+            // Error mirrors Synced, which only a successful active-set match sets, so a reported
             // failure or no-result outcome also reads as an error even though Query returned
             // DLS_SUCCESS.
             get
             {
-                if (aw) 
+                if (Synced) 
                     return false;
                 else
                     return true;
@@ -211,7 +211,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         /// </summary>
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_HOResult = HOResult.HOResult_NoResult;
             m_ActiveSetCells = new WCDMA_Cells[0];
             m_handoverResultsQueueName = "HandoverResultsQueue";
@@ -241,7 +241,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             DLSMain.InstrumentAPITrace("HandoverDetails: Query() Enter");
 
             DLSResultEnum Result = DLSResultEnum.DLS_ERROR;
-            aw = false; // default is false
+            Synced = false; // default is false
             // Reset on every call so a previous Success or Failure is never reported for this run.
             m_HOResult = HOResult.HOResult_NoResult;
 
@@ -398,7 +398,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                             wcdmaCellMask |= WCDMA_CELL_6_MASK;
                             break;
                         default:
-                            aw = false;
+                            Synced = false;
                             throw new DLSException("Unsupported target cell" + cell.ToString());
                     }
                 }
@@ -431,7 +431,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                             DLSMain.InstrumentAPITrace("Handover Result = Success!");
                             m_ErrMsg = "Handover successfull";
                             m_HOResult = HOResult.HOResult_Success;
-                            aw = true;
+                            Synced = true;
                             Result = DLSResultEnum.DLS_SUCCESS;
                             return Result;
                         }

@@ -28,7 +28,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_HsdpaActiveCell = UMTS.UMTS_CELL_ID_BITMAP_ENUM.NO_CELL;
             m_HsupaActiveCell = UMTS.UMTS_CELL_ID_BITMAP_ENUM.NO_CELL;
         }
@@ -36,11 +36,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         public UMTS.UMTS_CELL_ID_BITMAP_ENUM HsdpaActiveCell { get { return m_HsdpaActiveCell; } }
         public UMTS.UMTS_CELL_ID_BITMAP_ENUM HsupaActiveCell { get { return m_HsupaActiveCell; } }
 
-        public override bool Error { get { return !aw; } }
+        public override bool Error { get { return !Synced; } }
 
         public override DLSResultEnum Query()
         {
-            aw = false;
+            Synced = false;
             try
             {
                 AAHSWrapper wrap = (AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
@@ -50,7 +50,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                 ue.GetHspaActiveCells(ref hsdpa, ref hsupa);
                 m_HsdpaActiveCell = (UMTS.UMTS_CELL_ID_BITMAP_ENUM)hsdpa;
                 m_HsupaActiveCell = (UMTS.UMTS_CELL_ID_BITMAP_ENUM)hsupa;
-                aw = true;
+                Synced = true;
             }
             catch (Exception ex)
             {

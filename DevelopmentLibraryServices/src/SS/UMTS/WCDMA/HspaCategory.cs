@@ -28,7 +28,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         protected override void InitializeVars()
         {
-            aw = false;
+            Synced = false;
             m_HsdpaCategory = 0;
             m_HsupaCategory = 0;
         }
@@ -36,11 +36,11 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         public int HsdpaCategory { get { return m_HsdpaCategory; } }
         public int HsupaCategory { get { return m_HsupaCategory; } }
 
-        public override bool Error { get { return !aw; } }
+        public override bool Error { get { return !Synced; } }
 
         public override DLSResultEnum Query()
         {
-            aw = false;
+            Synced = false;
             try
             {
                 AAHSWrapper wrap = (AAHSWrapper)WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
@@ -48,7 +48,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                 DLSMain.InstrumentAPITrace("AAHS.UE.GetDefaultCapability", UECategory.HSDSCH_CATEGORY, UECategory.EDCH_CATEGORY);
                 m_HsdpaCategory = ue.GetDefaultCapability(UECategory.HSDSCH_CATEGORY);
                 m_HsupaCategory = ue.GetDefaultCapability(UECategory.EDCH_CATEGORY);
-                aw = true;
+                Synced = true;
             }
             catch (Exception ex)
             {

@@ -226,7 +226,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         /// </para>
         /// </summary>
         /// <value><see cref="Boolean"/> indicating whether an error occurred.</value>
-        public override bool Error { get { return aw ? false : true; } }
+        public override bool Error { get { return Synced ? false : true; } }
 
         // Externally accessible state
         internal bool m_VoiceCallActive = false;
@@ -250,8 +250,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
         protected override void InitializeVars()
         {
-            // aw false means Error reports true until a Query completes successfully.
-            this.aw = false;
+            // Synced false means Error reports true until a Query completes successfully.
+            this.Synced = false;
             this.m_SyncTimeOut = 0;
 
             this.m_VoiceCallActive = false;
@@ -288,7 +288,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             CallState.WCDMA_CALL_TYPE_ENUM l_CallType = WCDMA_CALL_TYPE_ENUM.NO_ACTIVE_OR_IDLE_CALLS;
 
             // Clear if a retry
-            this.aw = false;
+            this.Synced = false;
 
             // q: Sync criteria not met?
             if (m_SyncTimeOut == 0)
@@ -413,7 +413,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                                 break;
                             default:
                                 // Any value outside the enum ends up here. The DLSError thrown by
-                                // the catch means aw stays false and the stored state from the
+                                // the catch means Synced stays false and the stored state from the
                                 // last successful query is kept.
                                 throw new Exception("Invalid WCDMA call type detected: " + l_CallType.ToString());
                         }
@@ -424,9 +424,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         VoiceCallInactive = true;
                     }
 
-                    // aw is set only after the whole mapping finishes without throwing, so a
+                    // Synced is set only after the whole mapping finishes without throwing, so a
                     // partial result is never copied into the stored fields.
-                    this.aw = true;
+                    this.Synced = true;
                 }
                 catch (Exception ex)
                 {
@@ -437,9 +437,9 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
             }
 
             // The stored fields change only on success. If m_SyncTimeOut is nonzero, the block
-            // above is skipped, aw stays false, the stored values remain, and DLS_ERROR is
+            // above is skipped, Synced stays false, the stored values remain, and DLS_ERROR is
             // returned.
-            if (aw)
+            if (Synced)
             {
                 // The public getters return these fields, so a getter reflects the most recent
                 // successful Query (or the defaults from InitializeVars) and never queries the

@@ -626,7 +626,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             {
                 // Error is simply the inverse of the success flag, so it reads true until a Query
                 // completes.
-                return (!(aw));
+                return (!(Synced));
             }
         }
 
@@ -648,7 +648,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         protected override void InitializeVars()
         {
             m_Timeout = 0;
-            aw = false;
+            Synced = false;
         }
 
         /// <summary>
@@ -664,7 +664,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         public override DLSResultEnum Query()
         {
             DLSResultEnum RetVal = DLSResultEnum.DLS_ERROR;
-            aw = false;
+            Synced = false;
             try
             {
                 AAHSWrapper AAInstrument = (AAHSWrapper)((DevelopmentLibraryServices.SS.UMTS.UMTS)CellRef.WCDMARef.UMTSRef).DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
@@ -675,7 +675,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 // RRCState is overwritten only when the instrument call returns. A failed query
                 // keeps the previous value.
                 m_RRCState = (RRC_STATE_ENUM)RNCPtr.GetRRCState();
-                aw = true;
+                Synced = true;
                 RetVal = DLSResultEnum.DLS_SUCCESS;
 
 
