@@ -115,7 +115,7 @@ namespace DevelopmentLibraryServices.SS.Network
             {
                 // With no timestamp text, the current time is returned instead; text that does not
                 // parse throws.
-                return !string.IsNullOrEmpty(bb) ? DateTime.Parse(bb) : DateTime.Now;
+                return !string.IsNullOrEmpty(m_MessageTimeStamp) ? DateTime.Parse(m_MessageTimeStamp) : DateTime.Now;
             }
         }
 
@@ -126,7 +126,7 @@ namespace DevelopmentLibraryServices.SS.Network
         {
             get
             {
-                return bb;
+                return m_MessageTimeStamp;
             }
         }
 
@@ -147,7 +147,7 @@ namespace DevelopmentLibraryServices.SS.Network
         #endregion
 
         #region Protected and Private
-        protected string bb = null;
+        protected string m_MessageTimeStamp = null;
 
         /// <summary>
         /// Every constructor replaces this value with the library's legacy subscriber name.

@@ -206,7 +206,7 @@ namespace DevelopmentLibraryServices.SS.Network
                     ((SIPQueryResult)m_msgQueue).CurrentSubscriber = ResQSubscriber;
                 }
 
-                Synced = sipQuery.QuerySIPMessages(m_MethodA, m_directionA, m_MethodB, m_directionB, m_serverNum, m_DelayMin, m_DelayMax, m_timeout, ref bb, ref m_instanceId);
+                Synced = sipQuery.QuerySIPMessages(m_MethodA, m_directionA, m_MethodB, m_directionB, m_serverNum, m_DelayMin, m_DelayMax, m_timeout, ref m_MessageTimeStamp, ref m_instanceId);
                 
                 if (Synced == true)
                 {

@@ -252,8 +252,8 @@ namespace DevelopmentLibraryServices.SS.Network
                 do
                 {
                     found = m_DelayMax > 0
-                        ? sipQuery.QuerySIPMessage(m_Method, m_Direction, m_ServerNum, m_DelayMin, m_DelayMax, ref bb, ref m_InstanceId)
-                        : sipQuery.QuerySIPMessage(m_Method, m_Direction, m_ServerNum, m_TimeOut, ref bb, ref m_InstanceId);
+                        ? sipQuery.QuerySIPMessage(m_Method, m_Direction, m_ServerNum, m_DelayMin, m_DelayMax, ref m_MessageTimeStamp, ref m_InstanceId)
+                        : sipQuery.QuerySIPMessage(m_Method, m_Direction, m_ServerNum, m_TimeOut, ref m_MessageTimeStamp, ref m_InstanceId);
                     Synced = found && CheckContent(sipQuery);
                 }
                 while (found && !Synced && m_KeepSearching && !sipQuery.EndOfData);
