@@ -493,7 +493,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         /// </summary>
         private class RRCSignalingProtocolEventQueue : EventQueue
         {
-            private LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler bk;
+            private LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler m_RRCOTAEvent;
 
             /// <summary>
             /// Fired every time an OTA event is received from the LTE messaging interface
@@ -506,13 +506,13 @@ namespace DevelopmentLibraryServices.SS.LTE
                 // retries with that newer list.
                 add
                 {
-                    LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler a = bk;
+                    LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler a = m_RRCOTAEvent;
                     LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler b;
                     do
                     {
                         b = a;
                         LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler c = (LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler)(object)System.Delegate.Combine((System.Delegate)b, (System.Delegate)value);
-                        a = System.Threading.Interlocked.CompareExchange<LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler>(ref bk, c, b);
+                        a = System.Threading.Interlocked.CompareExchange<LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler>(ref m_RRCOTAEvent, c, b);
                     }
                     while (!((object)a == (object)b));
                 }
@@ -520,13 +520,13 @@ namespace DevelopmentLibraryServices.SS.LTE
                 // only succeeds if the list was not changed in the meantime.
                 remove
                 {
-                    LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler a = bk;
+                    LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler a = m_RRCOTAEvent;
                     LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler b;
                     do
                     {
                         b = a;
                         LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler c = (LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler)(object)System.Delegate.Remove((System.Delegate)b, (System.Delegate)value);
-                        a = System.Threading.Interlocked.CompareExchange<LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler>(ref bk, c, b);
+                        a = System.Threading.Interlocked.CompareExchange<LogRRCSignalingQueue.RRCSignalingProtocolEventQueue.LTEOTAEventHandler>(ref m_RRCOTAEvent, c, b);
                     }
                     while (!((object)a == (object)b));
                 }
@@ -685,8 +685,8 @@ namespace DevelopmentLibraryServices.SS.LTE
                     DLSLogging.Trace("Enqueue RRC message:m_eNodeB:", data.eNodeBId);
 
                     // Internal signalling of OTA event, if anyone is waiting for it
-                    if (bk != null)
-                        bk(data.messageType, data.messageData);
+                    if (m_RRCOTAEvent != null)
+                        m_RRCOTAEvent(data.messageType, data.messageData);
 
 
                     // Station numbers in the event start at 1 while the enum starts at 0, so 1 is
