@@ -331,10 +331,8 @@ namespace DevelopmentLibraryServices.Instruments
                             rxSym = 1;
 
                             DLSMain.InstrumentAPITrace("SetBSCParameter: AAC2K.BSC[1].ConfigureServiceConfiguration()");
-                            // This casts the literal 3, while service option 33 is cast from
-                            // intValue. Both rely on the enum value matching the number.
                             m_AAObj.BSC[1].ConfigureServiceConfiguration(AAServiceConfigEnum.AAServiceConfig_Traffic, bFwdConfigFromEvaluationFile,
-                                                                        (AAServiceOptionEnum)3, txNominalRate, txSym, rxSym);
+                                                                        AAServiceOptionEnum.AAServiceOption_3, txNominalRate, txSym, rxSym);
                             rc = DLSResultEnum.DLS_SUCCESS;
                         }
                         else
