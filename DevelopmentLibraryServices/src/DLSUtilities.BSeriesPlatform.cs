@@ -54,8 +54,7 @@ namespace DevelopmentLibraryServices {
             // Earlier override losses are cleared on every call, so a file without the override
             // leaves none behind.
             BSeriesObject.IgnoreCalFileValues.Clear();
-            object[] loggingParameters = {"bIgnoreCalFile set to"+m_bIgnoreCalFile.ToString()};
-            DLSLogging.Trace(loggingParameters);
+            DLSLogging.Trace("bIgnoreCalFile set to"+m_bIgnoreCalFile.ToString());
             BSeriesObject.IgnoreCalFile = m_bIgnoreCalFile;
             useLastWord = "IgnoreCalFile";
             XmlNodeList PathLossNode;
@@ -117,8 +116,7 @@ namespace DevelopmentLibraryServices {
             //Set the Tester Advanced Options
             if (TesterMode.Contains("Protocol Tester"))
             {
-                object[] loggingParameters2 = { "Enabling Protocol Test and Disable E2010NE " };
-                DLSLogging.Trace(loggingParameters2);
+                DLSLogging.Trace("Enabling Protocol Test and Disable E2010NE ");
                 BSeriesObject.IsProtocolTesterAvailable = true;
                 // The protocol tester comes from the selected platform's instrument table. The
                 // cast fails if that entry is not a CProtocolTester.
@@ -134,8 +132,7 @@ namespace DevelopmentLibraryServices {
                 try
                 {
                     string PPC_NONPPC_Mode = returnDataOfXPath(doc, "E2010S Broadband Wireless Test Set.Carrier Aggregation Mode", RequiredDir, manager);
-                    object[] loggingParameters3 = { "Set Carrier Aggregation Mode to ", PPC_NONPPC_Mode };
-                    DLSLogging.Trace(loggingParameters3);
+                    DLSLogging.Trace("Set Carrier Aggregation Mode to ", PPC_NONPPC_Mode);
                     // In protocol-tester mode only the exact "No-Carrier Aggregation Mode" selects
                     // NONCA. Every other value, including the combined modes, selects CA.
                     if (PPC_NONPPC_Mode == "No-Carrier Aggregation Mode")
@@ -149,8 +146,7 @@ namespace DevelopmentLibraryServices {
                 }
                 catch (Exception e)
                 {
-                    object[] loggingParameters4 = { "There is no PPC Mode setting in Platform file." };
-                    DLSLogging.Trace(loggingParameters4);
+                    DLSLogging.Trace("There is no PPC Mode setting in Platform file.");
                 }
                 //Protocol Tester has the same dll with Comparser NE , and No different of interface. so seperate it here.
                 BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.Protocol_Tester] = true;
@@ -161,8 +157,7 @@ namespace DevelopmentLibraryServices {
             }
             else
             {
-                object[] loggingParameters4 = { "Enabling Protocol Test and Disable E2010NE " };
-                DLSLogging.Trace(loggingParameters4);
+                DLSLogging.Trace("Enabling Protocol Test and Disable E2010NE ");
                 BSeriesObject.ProtocolTesterDuplexScheme = Platforms.C8100_BSeries.ProtocolTesterDuplexSchemeEnum.FDD;
                 //Both Protocol Tester and Comparser NE have the same dll file.
                 BSeriesObject.IsInstrumentPresentEx[Platforms.BasePlatform.AvailableInstrumentEnum.Protocol_Tester] = false;
@@ -174,8 +169,7 @@ namespace DevelopmentLibraryServices {
                 try
                 {
                     string PPC_NONPPC_Mode = returnDataOfXPath(doc, "E2010S Broadband Wireless Test Set.Carrier Aggregation Mode", RequiredDir, manager);
-                    object[] loggingParameters3 = { "Set Carrier Aggregation Mode to ", PPC_NONPPC_Mode };
-                    DLSLogging.Trace(loggingParameters3);
+                    DLSLogging.Trace("Set Carrier Aggregation Mode to ", PPC_NONPPC_Mode);
                     // Outside protocol-tester mode an unrecognised or empty CA mode string falls
                     // through to COMBO_REV, not to NONCA.
                     if (PPC_NONPPC_Mode == "No-Carrier Aggregation Mode")
@@ -197,8 +191,7 @@ namespace DevelopmentLibraryServices {
                 }
                 catch (Exception e)
                 {
-                    object[] loggingParameters5 = { "There is no CA Mode setting in Platform file." };
-                    DLSLogging.Trace(loggingParameters5);
+                    DLSLogging.Trace("There is no CA Mode setting in Platform file.");
                 }
 
             }
@@ -223,26 +216,22 @@ namespace DevelopmentLibraryServices {
                 switch (bGNSS_ModeType)
                 {
                     case "0 - GSS6560/GSS6700/GSS8000":
-                        object[] loggingParameters5 = { "0 - GSS6560/GSS6700/GSS8000 is selected, " + bGNSS_ModeType };
-                        DLSLogging.Trace(loggingParameters5);
+                        DLSLogging.Trace("0 - GSS6560/GSS6700/GSS8000 is selected, " + bGNSS_ModeType);
                         BSeriesObject.GNSSModeType = Platforms.C8100_BSeries.GNSSModeTypeEnum.GNSSMode_6700;
                         break;
                     case "1 - GSS6300":
-                        object[] loggingParameters6 = { "1 - GSS6300 is selected, " + bGNSS_ModeType };
-                        DLSLogging.Trace(loggingParameters6);
+                        DLSLogging.Trace("1 - GSS6300 is selected, " + bGNSS_ModeType);
                         BSeriesObject.GNSSModeType = Platforms.C8100_BSeries.GNSSModeTypeEnum.GNSSMode_6300;
                         break;
                     default:
-                        object[] loggingParameters7 = { "default value for GNSS Mode Type, " + bGNSS_ModeType };
-                        DLSLogging.Trace(loggingParameters7);
+                        DLSLogging.Trace("default value for GNSS Mode Type, " + bGNSS_ModeType);
                         BSeriesObject.GNSSModeType = Platforms.C8100_BSeries.GNSSModeTypeEnum.GNSSMode_6700;
                         break;
                 }
             }
             catch
             {
-                object[] loggingParameters8 = { "Didn't find out GNSS_ModeType string in Platform file!" };
-                DLSLogging.Trace(loggingParameters8);
+                DLSLogging.Trace("Didn't find out GNSS_ModeType string in Platform file!");
             }
 
             //monitor the new instruments added for HLTS
@@ -393,8 +382,7 @@ namespace DevelopmentLibraryServices {
 
             if (SR8078_Enabled)
             { 
-                object[] loggingParameters9 = { "Now Setting UE Antenna Mapping Capabilities ... " };
-                DLSLogging.Trace(loggingParameters9);
+                DLSLogging.Trace("Now Setting UE Antenna Mapping Capabilities ... ");
             
                 // This must run before m_bEnableAntennaMapping is tested just below, because that
                 // flag decides which branch sets the TCU path.
@@ -454,8 +442,7 @@ namespace DevelopmentLibraryServices {
                             break;
 
                     }//switch
-                    object[] loggingParameters1 = { "m_bEnableAntennaMapping is False:TCUPath:" + BSeriesObject.TCUPath.ToString() };
-                    DLSLogging.Trace(loggingParameters1);
+                    DLSLogging.Trace("m_bEnableAntennaMapping is False:TCUPath:" + BSeriesObject.TCUPath.ToString());
                 }
                 else
                 {
@@ -506,8 +493,7 @@ namespace DevelopmentLibraryServices {
                 // failure is rethrown as a DLSException naming an unsupported platform
                 // configuration.
                 platformConfiguration = returnDataOfXPath(doc, "Platform Configuration.Platform Configuration", RequiredDir, manager);
-                object[] loggingParameters2 = { "platformConfiguration : ", platformConfiguration};
-                DLSLogging.Trace(loggingParameters2);
+                DLSLogging.Trace("platformConfiguration : ", platformConfiguration);
 
                 // Only this exact text selects the external/internal fader platform. Any other
                 // value, including an empty one, gives DEFAULT.
@@ -551,21 +537,18 @@ namespace DevelopmentLibraryServices {
                                         SR3420_Enabled, SR5500_1_Enabled, SR5500_2_Enabled, 
                                         bDuplex_Mode, m_AntennaMappingData, ref mapped_tcu_config);
 
-            object[] loggingParameters = { "m_bEnableAntennaMapping is True:SeqFileHelper Status:" + ret.ToString()};
-            DLSLogging.Trace(loggingParameters);
+            DLSLogging.Trace("m_bEnableAntennaMapping is True:SeqFileHelper Status:" + ret.ToString());
             if (ret)
             {
                 // The map utility's enum value is cast straight into TCUPathConfigEnum, so this
                 // relies on both enums using the same numeric values for each path. Reordering or
                 // inserting members in either enum changes which path a given mapping selects.
                 BSeriesObject.TCUPath = (Platforms.C8100_BSeries.TCUPathConfigEnum)(mapped_tcu_config);
-                object[] loggingParameters2 = { "m_bEnableAntennaMapping is True:BSeries.TCUPath:" + BSeriesObject.TCUPath.ToString() };
-                DLSLogging.Trace(loggingParameters2);
+                DLSLogging.Trace("m_bEnableAntennaMapping is True:BSeries.TCUPath:" + BSeriesObject.TCUPath.ToString());
             }
             else
             {
-                object[] loggingParameters1 = { "m_bEnableAntennaMapping is True:TCUPath No Matching TCU Config" };
-                DLSLogging.Trace(loggingParameters1);
+                DLSLogging.Trace("m_bEnableAntennaMapping is True:TCUPath No Matching TCU Config");
                 // A false result from SeqFileHelper is treated as fatal. No TCU path is assigned,
                 // so the platform never keeps the path from a previous configuration silently when
                 // the instrument set cannot be matched.

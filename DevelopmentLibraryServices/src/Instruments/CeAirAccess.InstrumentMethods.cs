@@ -536,7 +536,7 @@ namespace DevelopmentLibraryServices.Instruments
         {
             // Dirty bits are cleared before the configuration is loaded.
             DLSRef.SetDirtyBits(false);
-            return new CeAirAccess.delLoadTestConfigurationFile(this.impLoadTestConfigurationFile)(TestConfigurationFile);
+            return this.impLoadTestConfigurationFile(TestConfigurationFile);
         }
 
         public void Enable3420DBBMode()
