@@ -78,7 +78,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     if (eAAObject.CoreNetwork.PGW.Count < 1)
                         return DLSResultEnum.DLS_SUCCESS;
 
-                    DLSLogging.Trace(new object[] { "eAAObject.CoreNetwork.ConfigureAPNAcceptanceBehavior", m_eAcceptBehavior });
+                    DLSLogging.Trace("eAAObject.CoreNetwork.ConfigureAPNAcceptanceBehavior", m_eAcceptBehavior);
                     if (m_eAcceptBehavior == AcceptBehavior_enum.AcceptBehavior_Normal)
                         eAAObject.CoreNetwork.PGW[0].APNBlindAcceptEnabled = false;
                     else
@@ -88,7 +88,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             }
             catch (Exception ex)
             {
-                throw new DLSException(ex, new object[] { });
+                throw new DLSException(ex);
             }
 
             return nRes;

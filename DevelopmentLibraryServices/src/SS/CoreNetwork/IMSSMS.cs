@@ -424,7 +424,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         // Common-queue path. It reads through the shared DLSResultQueue using this
                         // step's subscriber, so other subscribers keep their own queue positions.
                         bool bResultAvailable = false;
-                        DLSLogging.Trace(new object[] { "DLS Result Queue: GetResults", ResultEnum.Result_SIPMessageAvailable.ToString()});
+                        DLSLogging.Trace("DLS Result Queue: GetResults", ResultEnum.Result_SIPMessageAvailable.ToString());
                         CLTEEventResultQueue resultQ = TheAirAccess.LTEEventQueue;
                         // check the resultQ configed
                             if (!(resultQ.ResultTypeConfiged(this.m_resQSubscriber,

@@ -62,14 +62,14 @@ namespace DevelopmentLibraryServices.SS.LTE
         public override DLSResultEnum Commit()
         {
             DLSResultEnum er = DLSResultEnum.DLS_ERROR;
-            DLSMain.InstrumentAPITrace("Entering ConfigureCAEnable", new object[] { });
+            DLSMain.InstrumentAPITrace("Entering ConfigureCAEnable");
             try
             {
 				// If no protocol tester is present, the flag is still cleared and success is
 				// returned without anything being sent.
 				if (m_CAEnable_IsDirty == true)
                 {
-                    DLSMain.InstrumentAPITrace("Set::ConfigureCAEnable", new object[] { });
+                    DLSMain.InstrumentAPITrace("Set::ConfigureCAEnable");
                     // The cast assumes the selected platform is C8100_BSeries; any other platform
                     // throws here, and the error is wrapped in a DLSException.
                     if (((DevelopmentLibraryServices.Platforms.C8100_BSeries)LTERef.DLSRef.SelectedPlaform).IsInstrumentPresent[DevelopmentLibraryServices.Platforms.BasePlatform.AvailableInstrumentEnum.Protocol_Tester])

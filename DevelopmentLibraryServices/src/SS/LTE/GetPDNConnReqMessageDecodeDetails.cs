@@ -185,7 +185,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                         m_LastFoundRRCMsg = (LTERef.LogRRCSignalingQueue.FindMessage(m_SubscriberID, messageType, LogRRCSignalingQueue.LogicalChannel.Log_CHAN_ANY, -1, out queueIndex, (LogRRCSignalingQueue.SearchCriterionEnum)m_Search, startSearchIndex));
                         startSearchIndex = queueIndex + 1; //increase start index for next search
                         dbg_msg = "Retrieved Queue Index for " + m_TargetMessage.ToString() + " was found to be " + queueIndex.ToString();
-                        DLSLogging.Trace(new object[] { dbg_msg });
+                        DLSLogging.Trace(dbg_msg);
                         if (queueIndex != -1)
                             foundMessage = true;
                     }
@@ -194,10 +194,10 @@ namespace DevelopmentLibraryServices.SS.LTE
                     {
                         //A new RRC message was identified, now to decode it !
                         dbg_msg = "Message Found, now decoding .... ";
-                        DLSLogging.Trace(new object[] { dbg_msg });
+                        DLSLogging.Trace(dbg_msg);
                         string messageContents = System.Text.Encoding.ASCII.GetString(m_LastFoundRRCMsg.messageData);
                         dbg_msg = "Message String =" + messageContents;
-                        DLSLogging.Trace(new object[] { dbg_msg });
+                        DLSLogging.Trace(dbg_msg);
 
                         //Now attempt to decode the data buffer for the message length and contents;  
                         if (m_LastFoundRRCMsg.messageData.Length > 0)
@@ -205,7 +205,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                             {
                                 Synced = true; //upon finding the target PCO AdditionalParameter this will exit the loop; default behaviour
                                 dbg_msg = "Decode successfully found the target Container ID in this RRC message";
-                                DLSLogging.Trace(new object[] { dbg_msg });
+                                DLSLogging.Trace(dbg_msg);
 
                                 m_MessageLength = lstruct.length;
                                 // The text is built from the contents array up to the length field.
@@ -214,7 +214,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                             else
                             {
                                 dbg_msg = "GetPDNConnectivityRequest_PCO_AdditionalParameter Decode failed to find in this RRC message";
-                                DLSLogging.Trace(new object[] { dbg_msg });
+                                DLSLogging.Trace(dbg_msg);
                             }
 
                         // In UseCurrent mode there is no search to advance, so setting the index

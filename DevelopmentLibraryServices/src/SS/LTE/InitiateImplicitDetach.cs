@@ -38,7 +38,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 CeAirAccess access = (CeAirAccess)this.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
                 eAirAccessAPI m_eAAObj = access.m_eAAObj;
-                DLSMain.InstrumentAPITrace("eAA.CoreNetwork.MME[0].InitiateImplicitDetach", new object[0]);
+                DLSMain.InstrumentAPITrace("eAA.CoreNetwork.MME[0].InitiateImplicitDetach");
                 // Always targets the first MME; a setup without an MME at index 0 fails here.
                 m_eAAObj.CoreNetwork.MME[0].InitiateImplicitDetach();
                 dLS_ERROR = DLSResultEnum.DLS_SUCCESS;

@@ -66,7 +66,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 CeAirAccess access = (CeAirAccess)this.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
                 eAirAccessAPI m_eAAObj = access.m_eAAObj;
-                DLSLogging.Trace(new object[] { "Add SCell::SCellNum:" + this.SCellNum + "::SCellIdx:", this.SCellIdx });
+                DLSLogging.Trace("Add SCell::SCellNum:" + this.SCellNum + "::SCellIdx:", this.SCellIdx);
                 // The count and the index array are passed separately; they must agree, which
                 // holds only while m_SCellNum equals the array length.
                 m_eAAObj.LTE.AddSCell(this.m_SCellNum, this.m_SCellIdx);
@@ -74,7 +74,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             }
             catch (Exception exception)
             {
-                throw new DLSException("Error occurred during InitiateSCellAddition: " + exception.ToString(), new object[0]);
+                throw new DLSException("Error occurred during InitiateSCellAddition: " + exception.ToString());
             }
             return dLS_ERROR;
         }

@@ -359,7 +359,7 @@ namespace DevelopmentLibraryServices.SS.LTE
 			 	}
 			 	catch (Exception e)
 			 	{
-			 		throw new DLSException(e, new object[0]);
+			 		throw new DLSException(e);
 			 	}
 
                 // DLS_SUCCESS is returned whenever nothing threw, even when no SMS was found.

@@ -670,7 +670,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                     this.m_RLCDRBStats[iIndex].DL_RETX_PDUs_sent = l_eAAObj.LTE.eNodeB[0].Stats.RLC.DRB[iIndex].DL_RETX_PDUs_sent;
                     this.m_RLCDRBStats[iIndex].DL_SDUs_dropped = l_eAAObj.LTE.eNodeB[0].Stats.RLC.DRB[iIndex].DL_SDUs_dropped;
                     this.m_RLCDRBStats[iIndex].DL_SDUs_sent = l_eAAObj.LTE.eNodeB[0].Stats.RLC.DRB[iIndex].DL_SDUs_sent;
-                    DLSLogging.Trace(new object[] { "DL SDU Sent value rec'd by Query : m_RLCDRBStats[" + iIndex.ToString() + "].DL_SDUs_sent : " + this.m_RLCDRBStats[iIndex].DL_SDUs_sent });
+                    DLSLogging.Trace("DL SDU Sent value rec'd by Query : m_RLCDRBStats[" + iIndex.ToString() + "].DL_SDUs_sent : " + this.m_RLCDRBStats[iIndex].DL_SDUs_sent);
                     this.m_RLCDRBStats[iIndex].DL_STATUS_PDUs_sent = l_eAAObj.LTE.eNodeB[0].Stats.RLC.DRB[iIndex].DL_STATUS_PDUs_sent;
                     this.m_RLCDRBStats[iIndex].ID = l_eAAObj.LTE.eNodeB[0].Stats.RLC.DRB[iIndex].ID;
                     this.m_RLCDRBStats[iIndex].UL_ControlHeaderBytes_received = l_eAAObj.LTE.eNodeB[0].Stats.RLC.DRB[iIndex].UL_ControlHeaderBytes_received;

@@ -103,13 +103,13 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
         {
             DLSResultEnum result = DLSResultEnum.DLS_ERROR;
 
-            DLSMain.InstrumentAPITrace("UMTS_ONLY: Checking E2010S_NE presence", new object[0]);
+            DLSMain.InstrumentAPITrace("UMTS_ONLY: Checking E2010S_NE presence");
             // When the network emulator is missing, the step reports success without touching the
             // dirty flag, so pending changes stay queued for a later Commit.
             if (!((C8100_BSeries)NASRef.LTERef.DLSRef.SelectedPlaform).IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.E2010S_NE])
             {
                 // Not Applicable.
-                DLSMain.InstrumentAPITrace("UMTS_ONLY: Warning - Unable to configure NAS Security, Instrument not present", new object[0]);
+                DLSMain.InstrumentAPITrace("UMTS_ONLY: Warning - Unable to configure NAS Security, Instrument not present");
                 return DLSResultEnum.DLS_SUCCESS;
             }
 

@@ -81,12 +81,12 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             try
             {
-				DLSMain.InstrumentAPITrace("UMTS_ONLY: Checking E2010S_NE presence", new object[0]) ;
+				DLSMain.InstrumentAPITrace("UMTS_ONLY: Checking E2010S_NE presence") ;
 				// Assumes the selected platform is a C8100_BSeries. Any other platform type throws
 				// here and surfaces through the catch below.
 				if ( ( ( (Platforms.C8100_BSeries)this.eNodeBRef.LTERef.DLSRef.SelectedPlaform ).IsInstrumentPresent[Platforms.BasePlatform.AvailableInstrumentEnum.E2010S_NE] ) == false )
                 {
-					DLSMain.InstrumentAPITrace( "UMTS_ONLY: Warning - Unable to configure " + "ASSecurity" + ", Instrument not present", new object[0] );
+					DLSMain.InstrumentAPITrace( "UMTS_ONLY: Warning - Unable to configure " + "ASSecurity" + ", Instrument not present" );
                     // A missing instrument still reports success, so callers cannot tell that
                     // nothing was configured.
                     return DLSResultEnum.DLS_SUCCESS;
@@ -96,7 +96,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
                 // The trace is written before the call, so it is logged even when the instrument
                 // call throws.
-                DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "]." + "ConfigureASSecurity", new object[] { m_Enabled, m_CipheringAlgorithm, m_IntegrityAlgorithm});
+                DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "]." + "ConfigureASSecurity", m_Enabled, m_CipheringAlgorithm, m_IntegrityAlgorithm);
                 eAAInstance.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].ConfigureASSecurity(m_Enabled, (eAirAccess.API.ePDCP_LTEASSecurityAlgorithmEnum)m_CipheringAlgorithm, (eAirAccess.API.ePDCP_LTEASSecurityAlgorithmEnum)m_IntegrityAlgorithm);
                 result = DLSResultEnum.DLS_SUCCESS;
             }

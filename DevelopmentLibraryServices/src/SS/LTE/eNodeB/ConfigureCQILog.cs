@@ -52,16 +52,16 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     this.m_ConfigureCQILogDirtyBit = false;
                     // Path is written before the enable flag so logging starts with the new path
                     // already in place.
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "].CQI_Log.FilePath:,", new object[] { this.m_FilePath });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "].CQI_Log.FilePath:,", this.m_FilePath);
                     m_eAAObj.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].CQI_Log.FilePath = this.m_FilePath;
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "].CQI_Log.Enabled:,", new object[] { this.m_Enable });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "].CQI_Log.Enabled:,", this.m_Enable);
                     m_eAAObj.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].CQI_Log.Enabled = this.m_Enable;
                 }
                 dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception exception)
             {
-                DLSMain.InstrumentAPITrace("Exception in LTE.eNodeB.ConfigureL3LogCtrl.SetPktAccumulationCount, " + exception.Message, new object[0]);
+                DLSMain.InstrumentAPITrace("Exception in LTE.eNodeB.ConfigureL3LogCtrl.SetPktAccumulationCount, " + exception.Message);
                 throw new Exception(exception.Message);
             }
             return dLS_ERROR;
@@ -84,7 +84,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 }
                 else
                 {
-                    throw new DLSException("User should modify Enabled accessor to false at first.", new object[0]);
+                    throw new DLSException("User should modify Enabled accessor to false at first.");
                 }
             }
         }

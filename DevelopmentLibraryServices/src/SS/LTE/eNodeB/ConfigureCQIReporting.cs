@@ -309,13 +309,13 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 			        // The trace records "True" or "False" as text, but the eNodeB property
 			        // receives the bool itself.
 			        string CQIEnable = this.m_CQIReportEnabled == true ? "True" : "False";
-                    DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].CQIEnabled", new object[] { CQIEnable });
+                    DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].CQIEnabled", CQIEnable);
 					eAAObj.LTE.eNodeB[PHYRef.eNodeBRef.eNodeBIndex].CQIEnabled = this.m_CQIReportEnabled;
 					m_CQIReportEnabled_IsDirty = false;
 				}
 				if (( this.m_CQIReportingType_IsDirty))
 				{
-                    DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].CQIReportingType", new object[] { m_CQIReportingType });
+                    DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].CQIReportingType", m_CQIReportingType);
 					eAAObj.LTE.eNodeB[PHYRef.eNodeBRef.eNodeBIndex].CQIReportingType = this.m_CQIReportingType;
 					m_CQIReportingType_IsDirty = false;
 				}
@@ -327,14 +327,14 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 {
                     if (m_CQIPeriodicReportType_IsDirty)
                     {
-                        DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].CQIPeriodicReportType", new object[] { m_CQIPeriodicReportType });
+                        DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].CQIPeriodicReportType", m_CQIPeriodicReportType);
                         eAAObj.LTE.eNodeB[PHYRef.eNodeBRef.eNodeBIndex].CQIPeriodicReportType = this.m_CQIPeriodicReportType;
                         m_CQIPeriodicReportType_IsDirty = false;
                     }
                     if (m_PerConfigIndex_IsDirty)
                     {
                         DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].SetPeriodicCQIParameterAsString",
-                        new object[] { eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_IndexI, 1, m_PerConfigIndex.ToString() });
+                        eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_IndexI, 1, m_PerConfigIndex.ToString());
                         // Every periodic parameter is sent as a string with the fixed second
                         // argument 1. For example, a PeriodicConfigIndex of 25 goes out as "25".
                         eAAObj.LTE.eNodeB[PHYRef.eNodeBRef.eNodeBIndex].SetPeriodicCQIParameterAsString(eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_IndexI,
@@ -345,7 +345,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     {
                         string SimulANCstr = m_PerSimulANC == true ? "True" : "False";
                         DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].SetPeriodicCQIParameterAsString",
-                        new object[] { eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_SimulAckNackCQI, 1, SimulANCstr });
+                        eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_SimulAckNackCQI, 1, SimulANCstr);
                         eAAObj.LTE.eNodeB[PHYRef.eNodeBRef.eNodeBIndex].SetPeriodicCQIParameterAsString(eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_SimulAckNackCQI,
                             (short)1, SimulANCstr);
                         m_PerSimulANC_IsDirty = false;
@@ -354,7 +354,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     {
                         string RIEnabled = m_PeriodRIEnabled == true ? "True" : "False";
                         DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].SetPeriodicCQIParameterAsString",
-                        new object[] { eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_RIEnabled, 1, RIEnabled });
+                        eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_RIEnabled, 1, RIEnabled);
                         eAAObj.LTE.eNodeB[PHYRef.eNodeBRef.eNodeBIndex].SetPeriodicCQIParameterAsString(eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_RIEnabled,
                             (short)1, RIEnabled);
                         m_PeriodRIEnabled_IsDirty = false;
@@ -362,7 +362,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     if (m_PeriodRIconfIndex_IsDirty)
                     {
                         DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].SetPeriodicCQIParameterAsString",
-                        new object[] { eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_RIIndexConfig, 1, m_PeriodRIconfIndex.ToString() });
+                        eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_RIIndexConfig, 1, m_PeriodRIconfIndex.ToString());
                         eAAObj.LTE.eNodeB[PHYRef.eNodeBRef.eNodeBIndex].SetPeriodicCQIParameterAsString(eAirAccessInterfaces.eAAPeriodicCQIParamEnum.ePeriodicCQI_RIIndexConfig,
                             (short)1, m_PeriodRIconfIndex.ToString());
                         m_PeriodRIconfIndex_IsDirty = false;
@@ -375,7 +375,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                      m_CQIReportingType == CQIReportingTypeEnum.CQIReportingType_Both))
                 {
                     m_CQIAperiodicReportType_IsDirty = false;
-                    DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].CQIAperiodicReportType", new object[] { m_CQIAperiodicReportType });
+                    DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].CQIAperiodicReportType", m_CQIAperiodicReportType);
                     eAAObj.LTE.eNodeB[PHYRef.eNodeBRef.eNodeBIndex].CQIAperiodicReportType = this.m_CQIAperiodicReportType;
                     m_CQIAperiodicReportType_IsDirty = false;
                 }

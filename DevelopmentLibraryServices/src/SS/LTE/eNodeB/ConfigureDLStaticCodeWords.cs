@@ -60,7 +60,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     if (this.m_DLStaticCodeWords_IsDirty)
                     {
                         this.m_DLStaticCodeWords_IsDirty = false;
-                        DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "].DLStaticCodeWord1Enabled: " + this.m_DLStaticCodeWord1Enabled + ", DLStaticCodeWord2Enabled: " + this.m_DLStaticCodeWord2Enabled, new object[0]);
+                        DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "].DLStaticCodeWord1Enabled: " + this.m_DLStaticCodeWord1Enabled + ", DLStaticCodeWord2Enabled: " + this.m_DLStaticCodeWord2Enabled);
                         m_eAAObj.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].DLStaticCodeWord1Enabled = this.m_DLStaticCodeWord1Enabled;
                         m_eAAObj.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].DLStaticCodeWord2Enabled = this.m_DLStaticCodeWord2Enabled;
                         dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
@@ -111,7 +111,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // aborts the remaining sets.
                     if (resVal == "0")
                     {
-                        DLSLogging.Trace(new object[] { "ConfigureStaticScheduler Command sent successfully!" });
+                        DLSLogging.Trace("ConfigureStaticScheduler Command sent successfully!");
                     }
                     else
                     {
@@ -121,7 +121,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
             catch (Exception exception)
             {
-                throw new DLSException(exception, new object[0]);
+                throw new DLSException(exception);
             }
             // Reached with no traffic-type sets as well, so an empty list reports success without
             // sending anything.
@@ -163,7 +163,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 }
                 else
                 {
-                    throw new DLSException("Error, DLStaticCodeWord2Enabled can be set only DownLinkTransmissionMode in OLSpatialMUX or MultiLayerCLSpatialMUX state!", new object[0]);
+                    throw new DLSException("Error, DLStaticCodeWord2Enabled can be set only DownLinkTransmissionMode in OLSpatialMUX or MultiLayerCLSpatialMUX state!");
                 }
             }
         }

@@ -216,7 +216,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     else
                         value = "False";
 
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", new object[] { eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmSRS_Enable, value });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmSRS_Enable, value);
 
                     eAA.LTE.eNodeB[eNodeBRef.eNodeBIndex].setSRSDedicatedConfigure(eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmSRS_Enable, value);
                     m_SRSEnabled_IsDirty = false;
@@ -234,7 +234,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     else
                         value = "setup";
 
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", new object[] { eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmSetup, value });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmSetup, value);
                     eAA.LTE.eNodeB[eNodeBRef.eNodeBIndex].setSRSDedicatedConfigure(eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmSetup, value);
                     m_DedSRSConfigurationChoice_IsDirty = false;
 
@@ -254,7 +254,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         case DedicatedSRS_BandwidthEnum.bw3: value = "bw3"; break;
                     }
 
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", new object[] { eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmBandwidth, value });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmBandwidth, value);
                     eAA.LTE.eNodeB[eNodeBRef.eNodeBIndex].setSRSDedicatedConfigure(eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmBandwidth, value);
                     m_Bandwidth_IsDirty = false;
                 }
@@ -271,7 +271,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         case DedicatedSRS_HopBandwidthEnum.hbw3: value = "hbw3"; break;
                     }
 
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", new object[] { eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmHoppingBandwidth, value });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmHoppingBandwidth, value);
                     eAA.LTE.eNodeB[eNodeBRef.eNodeBIndex].setSRSDedicatedConfigure(eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmHoppingBandwidth, value);
                     m_HopBandwidth_IsDirty = false;
 
@@ -284,7 +284,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
                     value = m_ConfigIndex.ToString();
 
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", new object[] { eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmConfigrationIndex, value });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmConfigrationIndex, value);
                     eAA.LTE.eNodeB[eNodeBRef.eNodeBIndex].setSRSDedicatedConfigure(eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmConfigrationIndex, value);
                     m_ConfigIndex_IsDirty = false;
 
@@ -298,7 +298,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // Enum ToString gives the member name, so cs3 is sent as "cs3", not "3".
                     value = m_CyclicShift.ToString();
 
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", new object[] { eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmCyclictShift, value });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmCyclictShift, value);
                     eAA.LTE.eNodeB[eNodeBRef.eNodeBIndex].setSRSDedicatedConfigure(eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmCyclictShift, value);
                     m_CyclicShift_IsDirty = false;
                 }
@@ -311,7 +311,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // Sent as plain decimal text, for example 5 becomes "5".
                     value = m_FreqDomPos.ToString();
 
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", new object[] { eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmFreqDomainPos, value });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmFreqDomainPos, value);
                     eAA.LTE.eNodeB[eNodeBRef.eNodeBIndex].setSRSDedicatedConfigure(eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmFreqDomainPos, value);
                     m_FreqDomPos_IsDirty = false;
 
@@ -326,7 +326,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     else
                         value = "False";
 
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", new object[] { eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmDuration, value });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmDuration, value);
                     eAA.LTE.eNodeB[eNodeBRef.eNodeBIndex].setSRSDedicatedConfigure(eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmDuration, value);
                     m_SRSDuration_IsDirty = false;
                 }
@@ -341,7 +341,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     else
                         value = "1";
 
-                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", new object[] { eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmTransmissionComb, value });
+                    DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].setSRSDedicatedConfigure", eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmTransmissionComb, value);
                     eAA.LTE.eNodeB[eNodeBRef.eNodeBIndex].setSRSDedicatedConfigure(eAirAccessInterfaces.eAASRSDedicatedFieldEnum.RmTransmissionComb, value);
                     m_TransComb_IsDirty = false;
                 }

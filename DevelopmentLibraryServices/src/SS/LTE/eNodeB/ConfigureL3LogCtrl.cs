@@ -53,7 +53,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 					// The flag is cleared before the call, so a failed write is not retried on the
 					// next Commit.
 					this.pkt_accumulation_count_DirtyBit = false;
-					DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].SetPktAccumulationCount,", new object[]{this.pkt_accumulation_count});
+					DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].SetPktAccumulationCount,", this.pkt_accumulation_count);
 					eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].SetPktAccumulationCount(this.pkt_accumulation_count);
 
 				}
@@ -61,7 +61,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 			}
 			catch (System.Exception exp)
 			{
-				DLSMain.InstrumentAPITrace("Exception in LTE.eNodeB.ConfigureL3LogCtrl.SetPktAccumulationCount, "+exp.Message, new object[]{});
+				DLSMain.InstrumentAPITrace("Exception in LTE.eNodeB.ConfigureL3LogCtrl.SetPktAccumulationCount, "+exp.Message);
 				// Unlike the other steps, this rethrows a plain Exception that carries only the
 				// message, after tracing it.
 				throw new System.Exception(exp.Message);

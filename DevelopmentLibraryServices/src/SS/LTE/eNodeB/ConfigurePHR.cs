@@ -146,7 +146,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     if (PhrEnabled)
                     {
                         DLSLogging.Trace("PHR enable. Set::eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex + "].SetPHRParameters");
-                        DLSLogging.Trace("PhrPeriodicTimer = ,PhrProhibitTimer = ,DlPathlossChange = ", new object[] { PhrPeriodicTimer, PhrProhibitTimer, DlPathlossChange });
+                        DLSLogging.Trace("PhrPeriodicTimer = ,PhrProhibitTimer = ,DlPathlossChange = ", PhrPeriodicTimer, PhrProhibitTimer, DlPathlossChange);
                         eAAObj.LTE.eNodeB[eNodeBRef.eNodeBIndex].SetPHRParameters(PhrPeriodicTimer, PhrProhibitTimer, DlPathlossChange);
                     }
                 }

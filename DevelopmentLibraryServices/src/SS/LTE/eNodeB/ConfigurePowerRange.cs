@@ -138,7 +138,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 				{
                      
 					DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "] Power Range from ",
-                                                      new object[]{ this.m_MaxPower, " to ", this.m_MinPower, " FRIO Mode: ", this.m_eAARFIOConfig });
+                                                      this.m_MaxPower, " to ", this.m_MinPower, " FRIO Mode: ", this.m_eAARFIOConfig);
 					
                     // The flags are cleared before validation. A rejected range is therefore not
                     // retried; the caller has to set all three properties again.
@@ -151,7 +151,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 					// is only traced and returns DLS_ERROR, with no exception thrown.
 					if (this.m_MaxPower > -20 || this.m_MinPower < -112 || this.m_MaxPower < this.m_MinPower)
 					{
-						DLSMain.InstrumentAPITrace("Invalid input value of the power range(-20 to -112) the input value: MaxPower: ", new object[]{ this.m_MaxPower, " MinPower: ", this.m_MinPower });
+						DLSMain.InstrumentAPITrace("Invalid input value of the power range(-20 to -112) the input value: MaxPower: ", this.m_MaxPower, " MinPower: ", this.m_MinPower);
 					}
 					else
 					{

@@ -79,7 +79,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
             catch (Exception exception)
             {
-                throw new DLSException(exception, new object[0]);
+                throw new DLSException(exception);
             }
         }
 

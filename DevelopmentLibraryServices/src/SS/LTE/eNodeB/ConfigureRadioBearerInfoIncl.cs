@@ -82,7 +82,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // The dirty flag is cleared before the call, so if the call throws a
                     // non-missing-member exception the values are not resent on the next Commit.
                     this.m_SRBIncl_IsDirty = false;
-                    DLSLogging.Trace(new object[] { "eAAObject.LTE.eNodeB[m_eNodeBIndex].ConfigureReestBitCtrl" });
+                    DLSLogging.Trace("eAAObject.LTE.eNodeB[m_eNodeBIndex].ConfigureReestBitCtrl");
                     // Both flags go in one call; changing either one resends the pair.
                     m_eAAObj.LTE.eNodeB[this.m_eNodeBIndex].ConfigureReestBitCtrl(this.m_SRB1Incl, this.m_SRB2DRBIncl);
                 }
@@ -94,12 +94,12 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 // success so the step still passes there.
                 if (((exception is MissingFieldException)) || ((exception is MissingMemberException)) || ((exception is MissingMethodException)))
                 {
-                    DLSLogging.Trace(new object[] { "API not supported in this CS8IT version, ignoring exception" });
+                    DLSLogging.Trace("API not supported in this CS8IT version, ignoring exception");
                     result = DLSResultEnum.DLS_SUCCESS;
                 }
                 else
                 {
-                    throw new DLSException(exception, new object[0]);
+                    throw new DLSException(exception);
                 }
             }
             return result;

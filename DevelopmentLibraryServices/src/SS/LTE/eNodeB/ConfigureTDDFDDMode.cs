@@ -80,7 +80,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 // succeeds even when no emulator is present.
                 if (m_RATConfig_IsDirty)
                 {
-                    DLSMain.InstrumentAPITrace("ConfigureTDDFDDMode() TDDFDDMode =" + m_RATConfig.ToString() + ", And Set eNB ", new object[] { m_eNBRef.eNodeBIndex });
+                    DLSMain.InstrumentAPITrace("ConfigureTDDFDDMode() TDDFDDMode =" + m_RATConfig.ToString() + ", And Set eNB ", m_eNBRef.eNodeBIndex);
                     eAirAccess.API.eAirAccessAPI eAAObj = ((DevelopmentLibraryServices.Instruments.CeAirAccess)m_eNBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
                     eAAObj.LTE.eNodeB[m_eNBRef.eNodeBIndex].RatConfig = m_RATConfig;
                     m_RATConfig_IsDirty = false;

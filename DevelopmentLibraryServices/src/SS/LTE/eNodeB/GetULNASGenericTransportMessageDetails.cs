@@ -195,8 +195,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // end; restart from the first match instead of searching from a stale index.
                     if (this.m_ResultQPosition > access.GetResultQLength())
                     {
-                        DLSLogging.Trace(new object[] { "Current Position: " + this.m_ResultQPosition + ";ResultQLength" + access.GetResultQLength() });
-                        DLSLogging.Trace(new object[] { "The result position has been reset" });
+                        DLSLogging.Trace("Current Position: " + this.m_ResultQPosition + ";ResultQLength" + access.GetResultQLength());
+                        DLSLogging.Trace("The result position has been reset");
                         this.m_ResultQPosition = 0;
                         this.m_Reset = true;
                     }
@@ -230,16 +230,16 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         access.m_eAAObj.ResultsQ.GetTestResult(eAAResultEnum.eAAResult_UlNasGenericTransportMsg, ref strTimeStamp, ref strDescription, ref isSuccess);
                         this.m_TimeStamp = strTimeStamp;
                         this.m_Description = strDescription;
-                        DLSLogging.Trace(new object[] { "GetULNASGenericTransportMessageDetails Detail Information  {  ====================" });
-                        DLSLogging.Trace(new object[] { "Msg Type eAAResult_UlNasGenericTransportMsg" });
-                        DLSLogging.Trace(new object[] { "TimeStamp : " + strTimeStamp });
-                        DLSLogging.Trace(new object[] { "Description : " + strDescription });
-                        DLSLogging.Trace(new object[] { "GetULNASGenericTransportMessageDetails Detail Information  }  ====================" });
-                        DLSLogging.Trace(new object[] { "Search the message with the criterion: " + this.m_Search });
-                        DLSLogging.Trace(new object[] { "get::eAA.ResultsQ.GetULNASGenericTransportMessageDetails: Position-" + this.m_ResultQPosition });
+                        DLSLogging.Trace("GetULNASGenericTransportMessageDetails Detail Information  {  ====================");
+                        DLSLogging.Trace("Msg Type eAAResult_UlNasGenericTransportMsg");
+                        DLSLogging.Trace("TimeStamp : " + strTimeStamp);
+                        DLSLogging.Trace("Description : " + strDescription);
+                        DLSLogging.Trace("GetULNASGenericTransportMessageDetails Detail Information  }  ====================");
+                        DLSLogging.Trace("Search the message with the criterion: " + this.m_Search);
+                        DLSLogging.Trace("get::eAA.ResultsQ.GetULNASGenericTransportMessageDetails: Position-" + this.m_ResultQPosition);
                         m_eAAObj.ResultsQ.GetUlNasGenericTransportMsgDetails(ref this.m_SystemFrameNo, ref this.m_SubFrameNo, ref tContainerType, ref this.m_MsgContainer, ref this.m_AdditionalInfo);
                         this.m_ContainerType = (ContainerTypeEnum)tContainerType;
-                        DLSLogging.Trace(new object[] { "eAA.LTE.GetULNASGenericTransportMessageDetails Query information", this.m_SystemFrameNo, this.m_SubFrameNo, this.m_ContainerType, this.m_MsgContainer, this.m_AdditionalInfo });
+                        DLSLogging.Trace("eAA.LTE.GetULNASGenericTransportMessageDetails Query information", this.m_SystemFrameNo, this.m_SubFrameNo, this.m_ContainerType, this.m_MsgContainer, this.m_AdditionalInfo);
                         base.Synced = true;
                         this.m_Reset = false;
                         dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
@@ -247,19 +247,19 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 }
                 else
                 {
-                    DLSLogging.Trace(new object[] { "DLS Result Queue: GetResults", "Result_UlNasGenericTransportMsg" });
+                    DLSLogging.Trace("DLS Result Queue: GetResults", "Result_UlNasGenericTransportMsg");
                     CLTEEventResultQueue rq = access.LTEEventQueue;
                     // The subscriber must have registered this result type; otherwise the query
                     // fails at once without touching the position.
                     if (!rq.ResultTypeConfiged(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg))
                     {
-                        DLSLogging.Trace(new object[] { "Warning:Not configure ResultEnum.Result_UlNasGenericTransportMsg result type in the queue" });
+                        DLSLogging.Trace("Warning:Not configure ResultEnum.Result_UlNasGenericTransportMsg result type in the queue");
                         return DLSResultEnum.DLS_ERROR;
                     }
                     if (this.m_ResultQPosition > access.GetResultQLength())
                     {
-                        DLSLogging.Trace(new object[] { "Current Position: " + this.m_ResultQPosition + ";ResultQLength" + access.GetResultQLength() });
-                        DLSLogging.Trace(new object[] { "The result position has been reset" });
+                        DLSLogging.Trace("Current Position: " + this.m_ResultQPosition + ";ResultQLength" + access.GetResultQLength());
+                        DLSLogging.Trace("The result position has been reset");
                         this.m_ResultQPosition = 0;
                         this.m_Reset = true;
                     }
@@ -288,15 +288,15 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         // ContainerTypeEnum; this happens before the success check, so a failed
                         // read can still throw here.
                         this.m_ContainerType = (ContainerTypeEnum)Enum.Parse(typeof(ContainerTypeEnum), strContainerType);
-                        DLSLogging.Trace(new object[] { "GetUlNasGenericTransportMsgDetailsFromQ tContainerType", strContainerType, "m_ContainerType", this.m_ContainerType });
+                        DLSLogging.Trace("GetUlNasGenericTransportMsgDetailsFromQ tContainerType", strContainerType, "m_ContainerType", this.m_ContainerType);
                         // On failure the frame numbers and container text may already hold partial
                         // values from the out parameters.
                         if (!isSuccess)
                         {
-                            DLSLogging.Trace(new object[] { "GetUlNasGenericTransportMsgDetailsFromQ fail" });
+                            DLSLogging.Trace("GetUlNasGenericTransportMsgDetailsFromQ fail");
                             return dLS_ERROR;
                         }
-                        DLSLogging.Trace(new object[] { "GetUlNasGenericTransportMsgDetailsFromQ success" });
+                        DLSLogging.Trace("GetUlNasGenericTransportMsgDetailsFromQ success");
                         base.Synced = true;
                         dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
                     }
@@ -306,7 +306,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             {
                 // Every failure, including a missing instrument or a bad cast, is rethrown as
                 // DLSException; a plain no-match is not an exception.
-                throw new DLSException(exception, new object[0]);
+                throw new DLSException(exception);
             }
             return dLS_ERROR;
         }

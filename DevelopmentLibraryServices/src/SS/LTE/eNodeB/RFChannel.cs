@@ -114,7 +114,7 @@ using DevelopmentLibraryServices.Platforms;
           public static double CalculateDLFrequency(int FrequencyBand, int DLeARFCN) {
             FrequencyInfo Info = GetFreqencyInfo(FrequencyBand);
             double freq = Info.DLStartFrequency + 0.1 * (DLeARFCN - Info.DLeARFCNlower);
-            DLSMain.InstrumentAPITrace("DL Frequency computed to be " + freq.ToString() + " from FreqBand = " + FrequencyBand.ToString() + " and DLeARFCN = " + DLeARFCN.ToString(),new object[0]);
+            DLSMain.InstrumentAPITrace("DL Frequency computed to be " + freq.ToString() + " from FreqBand = " + FrequencyBand.ToString() + " and DLeARFCN = " + DLeARFCN.ToString());
             return freq;
           }
           
@@ -125,7 +125,7 @@ using DevelopmentLibraryServices.Platforms;
           public static double CalculateULFrequency(int FrequencyBand, int ULeARFCN) {
             FrequencyInfo Info = GetFreqencyInfo(FrequencyBand);
             double freq = Info.ULStartFrequency + 0.1 * (ULeARFCN - Info.ULeARFCNlower);
-            DLSMain.InstrumentAPITrace("UL Frequency computed to be " + freq.ToString() + " from FreqBand = " + FrequencyBand.ToString() + " and ULeARFCN = " + ULeARFCN.ToString(), new object[0]);
+            DLSMain.InstrumentAPITrace("UL Frequency computed to be " + freq.ToString() + " from FreqBand = " + FrequencyBand.ToString() + " and ULeARFCN = " + ULeARFCN.ToString());
             return freq;
           }
     }
@@ -381,7 +381,7 @@ using DevelopmentLibraryServices.Platforms;
     /// CALIBRATION_PATHLOSS mode; otherwise the method does nothing.
     /// </summary>
     internal void SetPathLossAttenuation(int eNodeBIndex) {
-        DLSMain.InstrumentAPITrace("SetPathLossAttenuation:"+eNodeBIndex.ToString(), new object[] { });
+        DLSMain.InstrumentAPITrace("SetPathLossAttenuation:"+eNodeBIndex.ToString());
         CE2010ChannelEmulator CEObject = (CE2010ChannelEmulator)PHYRef.eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_CHANNEL_EMULATOR];
         C8100_BSeries C8100 = (C8100_BSeries)PHYRef.eNodeBRef.LTERef.DLSRef.SelectedPlaform;
         global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel curChannel = null;
@@ -411,7 +411,7 @@ using DevelopmentLibraryServices.Platforms;
         // Tells the platform which technology and cell the next path-loss lookups belong to, so it
         // must be set before any GetPathLoss call.
         C8100.CellIndexforPathLoss = new C8100_BSeries.CellIdxforPathLoss(C8100_BSeries.PlatformTechnologyModeEnum.TECHNOLOGY_LTE, eNodeBIndex);         // for the PathLoss
-        DLSMain.InstrumentAPITrace("Calling DLS Internal SetPathLossAttenuation Helper API:" + (curChannel.MIMOConfiguration).ToString()+":  eNodeBIndex:"+ PHYRef.eNodeBRef.eNodeBIndex.ToString(), new object[] { }); 
+        DLSMain.InstrumentAPITrace("Calling DLS Internal SetPathLossAttenuation Helper API:" + (curChannel.MIMOConfiguration).ToString()+":  eNodeBIndex:"+ PHYRef.eNodeBRef.eNodeBIndex.ToString()); 
         global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum PC1Mapping;
         // check if calibration path loss mode is set for the attenuation
         if (curChannel.Attenuation.RFAttenuationMode == global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.RFAttenuationModeEnum.CALIBRATION_PATHLOSS) {
@@ -428,17 +428,17 @@ using DevelopmentLibraryServices.Platforms;
                     // other mode commits primary and diversity losses as a pair.
                     case global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.MIMOConfigurationEnum.DISABLED:
                         if (PHYRef.DownLinkTransmissionMode.DLTransmissionMode == DownLinkTransmissionMode.DownLinkTransmissionModeEnum.DownlinkTransmissionMode_SISO) {
-                            DLSMain.InstrumentAPITrace("DL Transmission Mode set as SISO",new object[] { });
+                            DLSMain.InstrumentAPITrace("DL Transmission Mode set as SISO");
                             PC1Mapping = global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum.PRIMARY;
 
                             carrierFrequency = Convert.ToInt32(PHYRef.eNodeBRef.LTERef.DLSRef.SS.LTE.eNodeB[eNodeBIndex].PHY.RFChannel.DLFrequency);
                             if (eNodeBIndex == 0) {
-                                DLSMain.InstrumentAPITrace("Get Primary antenna path loss",new object[] { });
+                                DLSMain.InstrumentAPITrace("Get Primary antenna path loss");
                                 // The last GetPathLoss argument selects cell 0's column when true
                                 // and the other cell's column when false. The third argument
                                 // selects the diversity antenna when true.
                                 pathLoss = C8100.GetPathLoss(PathLossMode, LTEDlFreq, false, true);
-                                DLSMain.InstrumentAPITrace("eNodeB 0 PathLoss:"+pathLoss.ToString(), new object[] { });
+                                DLSMain.InstrumentAPITrace("eNodeB 0 PathLoss:"+pathLoss.ToString());
                                 // Fader input loss is added only when one of cell 0's E2010 paths
                                 // goes through a fader slot. Without a fader, the cable path loss
                                 // is used alone.
@@ -449,44 +449,44 @@ using DevelopmentLibraryServices.Platforms;
                                         FaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, false, true, true); 
                                     else
                                         FaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, false, true);
-                                    DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:" + FaderLoss.ToString(), new object[] { });
+                                    DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:" + FaderLoss.ToString());
                                     pathLoss += FaderLoss;
                                 }
                             }
                             else {
                                 // Every index other than 0 reads the second cell's calibration.
                                 pathLoss = C8100.GetPathLoss(PathLossMode, LTEDlFreq, false, false);
-                                DLSMain.InstrumentAPITrace("eNodeB 1 PathLoss:" + pathLoss.ToString(), new object[] { });
+                                DLSMain.InstrumentAPITrace("eNodeB 1 PathLoss:" + pathLoss.ToString());
                                 if ((PHYRef.eNodeBRef.LTERef.DLSRef.SS.ChannelEmulator.Channel[3].InstrumentRFMapping == ChannelEmulator.Channel.Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF2) || (PHYRef.eNodeBRef.LTERef.DLSRef.SS.ChannelEmulator.Channel[5].InstrumentRFMapping == ChannelEmulator.Channel.Channel.InstrumentRFEnum.E2010_UNIT1_CELL2_RF2) || (PHYRef.eNodeBRef.LTERef.DLSRef.SS.ChannelEmulator.Channel[5].InstrumentRFMapping == ChannelEmulator.Channel.Channel.InstrumentRFEnum.E2010_UNIT1_CELL2_RF1) || (PHYRef.eNodeBRef.LTERef.DLSRef.SS.ChannelEmulator.Channel[10].InstrumentRFMapping == ChannelEmulator.Channel.Channel.InstrumentRFEnum.E2010_UNIT1_CELL2_RF1)) {                                   
                                     if (isC8100)
                                         FaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, false, false, true);
                                     else
                                         FaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, false, false);
-                                    DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:" + FaderLoss.ToString(), new object[] { });
+                                    DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:" + FaderLoss.ToString());
                                     pathLoss += FaderLoss;
                                 }
                             }
-                            DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB["+PHYRef.eNodeBRef.eNodeBIndex.ToString()+"].SetPathLossAttenuation", new object[] { PC1Mapping, pathLoss });
+                            DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB["+PHYRef.eNodeBRef.eNodeBIndex.ToString()+"].SetPathLossAttenuation", PC1Mapping, pathLoss);
 
                             // In validation mode everything is computed and traced, but nothing is
                             // sent to the attenuators.
                             if (PHYRef.eNodeBRef.LTERef.DLSRef.ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
                             {
-                                DLSMain.InstrumentAPITrace("Hardware Present flag set to false, skipping SetPathLossAttenuation()", new object[] { });
+                                DLSMain.InstrumentAPITrace("Hardware Present flag set to false, skipping SetPathLossAttenuation()");
                                 return;
                             }
 
                             curChannel.Attenuation.Commit(PC1Mapping, pathLoss, eNodeBIndex);
                             
                         } else {
-                            DLSMain.InstrumentAPITrace("nonSISO SetPathLossAttenuation:"+ eNodeBIndex.ToString(), new object[] { });
-                            DLSMain.InstrumentAPITrace("DL Transmission Mode set to non-SISO",new object[] { });
-                            DLSMain.InstrumentAPITrace("Get Primary antenna path loss",new object[] { });
+                            DLSMain.InstrumentAPITrace("nonSISO SetPathLossAttenuation:"+ eNodeBIndex.ToString());
+                            DLSMain.InstrumentAPITrace("DL Transmission Mode set to non-SISO");
+                            DLSMain.InstrumentAPITrace("Get Primary antenna path loss");
                             if (eNodeBIndex == 0)
                                 pathLoss = C8100.GetPathLoss(PathLossMode, LTEDlFreq, false, true);
                             else
                                 pathLoss = C8100.GetPathLoss(PathLossMode, LTEDlFreq, false, false);
-                            DLSMain.InstrumentAPITrace("Get Diversity antenna path loss",new object[] { });
+                            DLSMain.InstrumentAPITrace("Get Diversity antenna path loss");
                             if (eNodeBIndex == 0)
                                 divPathLoss = C8100.GetPathLoss(PathLossMode, LTEDlFreq, true, true);
                             else
@@ -504,8 +504,8 @@ using DevelopmentLibraryServices.Platforms;
                                         DivFaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, true, true, true);
                                     else
                                         DivFaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, true, true);
-                                    DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:0:" + FaderLoss.ToString(), new object[] { });
-                                    DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString(), new object[] { });
+                                    DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:0:" + FaderLoss.ToString());
+                                    DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString());
                                     pathLoss += FaderLoss;
                                     divPathLoss += DivFaderLoss;
                                 }
@@ -520,17 +520,17 @@ using DevelopmentLibraryServices.Platforms;
                                         DivFaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, true, false, true);
                                     else
                                         DivFaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, true, false);
-                                    DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:0:" + FaderLoss.ToString(), new object[] { });
-                                    DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString(), new object[] { });
+                                    DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:0:" + FaderLoss.ToString());
+                                    DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString());
                                     pathLoss += FaderLoss;
                                     divPathLoss += DivFaderLoss;
                                 }
                             }
-                            DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB["+PHYRef.eNodeBRef.eNodeBIndex.ToString()+"].SetPathLossAttenuation", new object[] { pathLoss, divPathLoss });
+                            DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB["+PHYRef.eNodeBRef.eNodeBIndex.ToString()+"].SetPathLossAttenuation", pathLoss, divPathLoss);
 
                             if (PHYRef.eNodeBRef.LTERef.DLSRef.ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
                             {
-                                DLSMain.InstrumentAPITrace("Hardware Present flag set to false, skipping SetPathLossAttenuation()", new object[] { });
+                                DLSMain.InstrumentAPITrace("Hardware Present flag set to false, skipping SetPathLossAttenuation()");
                                 return;
                             }
 
@@ -542,12 +542,12 @@ using DevelopmentLibraryServices.Platforms;
                     // Any MIMO setting other than DISABLED commits both primary and diversity
                     // losses, whatever the transmission mode.
                     default:
-                        DLSMain.InstrumentAPITrace("Get Primary antenna path loss",new object[] { });
+                        DLSMain.InstrumentAPITrace("Get Primary antenna path loss");
                         if (eNodeBIndex == 0)
                             pathLoss = C8100.GetPathLoss(PathLossMode, LTEDlFreq, false, true);
                         else
                             pathLoss = C8100.GetPathLoss(PathLossMode, LTEDlFreq, false, false);
-                        DLSMain.InstrumentAPITrace("Get Diversity antenna path loss",new object[] { });
+                        DLSMain.InstrumentAPITrace("Get Diversity antenna path loss");
                         if (eNodeBIndex == 0)
                             divPathLoss = C8100.GetPathLoss(PathLossMode, LTEDlFreq, true, true);
                         else
@@ -563,8 +563,8 @@ using DevelopmentLibraryServices.Platforms;
                                     DivFaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, true, true, true);
                                 else
                                     DivFaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, true, true);
-                                DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:0:" + FaderLoss.ToString(), new object[] { });
-                                DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString(), new object[] { });
+                                DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:0:" + FaderLoss.ToString());
+                                DLSMain.InstrumentAPITrace("eNodeB 0 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString());
                                 // Assigned for tracing parity with the SISO branch. The pair
                                 // Commit below does not take a connector.
                                 PC1Mapping = global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum.PRIMARY;
@@ -582,18 +582,18 @@ using DevelopmentLibraryServices.Platforms;
                                     DivFaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, true, false, true);
                                 else
                                     DivFaderLoss = C8100.GetFaderInputPathLoss(PathLossMode, carrierFrequency, true, false);
-                                DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:0:" + FaderLoss.ToString(), new object[] { });
-                                DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString(), new object[] { });
+                                DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:0:" + FaderLoss.ToString());
+                                DLSMain.InstrumentAPITrace("eNodeB 1 Attenuation:FaderLoss:1:" + DivFaderLoss.ToString());
                                 PC1Mapping = global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Attenuation.ConnectorEnum.DIVERSITY;
                                 pathLoss += FaderLoss;
                                 divPathLoss += DivFaderLoss;
                             }
                         }
-                        DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB["+PHYRef.eNodeBRef.eNodeBIndex.ToString()+"].SetPathLossAttenuation", new object[] { pathLoss, divPathLoss });
+                        DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB["+PHYRef.eNodeBRef.eNodeBIndex.ToString()+"].SetPathLossAttenuation", pathLoss, divPathLoss);
 
                         if (PHYRef.eNodeBRef.LTERef.DLSRef.ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
                         {
-                            DLSMain.InstrumentAPITrace("Hardware Present flag set to false, skipping SetPathLossAttenuation()", new object[] { });
+                            DLSMain.InstrumentAPITrace("Hardware Present flag set to false, skipping SetPathLossAttenuation()");
                             return;
                         }
 
@@ -621,7 +621,7 @@ using DevelopmentLibraryServices.Platforms;
         global::DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel curChannel = PHYRef.eNodeBRef.LTERef.DLSRef.SS.ChannelEmulator.Channel[PHYRef.eNodeBRef.eNodeBIndex];
         try
         {
-            DLSMain.InstrumentAPITrace("PlatformConfiguration=" + C8100.PlatformConfiguration.ToString(), new object[] { });
+            DLSMain.InstrumentAPITrace("PlatformConfiguration=" + C8100.PlatformConfiguration.ToString());
             switch (C8100.PlatformConfiguration)
             {
                 case C8100_BSeries.PlatformConfigurationTypeEnum.GartaTra_CA_DT_External_Internal_Setup:
@@ -649,7 +649,7 @@ using DevelopmentLibraryServices.Platforms;
                         // values, so the loss is not applied twice.
                         GartaTraSr5500.SetChannelCableLoss(0, 0, txLoss);
                         GartaTraSr5500.SetChannelCableLoss(0, 1, tx2Loss);
-                        DLSMain.InstrumentAPITrace("Cell1 with SR5500 SetChannelCableLoss(), Tx1Pathloss=" + txLoss.ToString() + ", Tx2Pathloss=" + tx2Loss.ToString() + ", UEMainInsertionLoss="+ C8100.UEMainInsertionLoss.ToString()+", UEDiversityInsertionLoss="+ C8100.UEDiversityInsertionLoss.ToString(), new object[] { });
+                        DLSMain.InstrumentAPITrace("Cell1 with SR5500 SetChannelCableLoss(), Tx1Pathloss=" + txLoss.ToString() + ", Tx2Pathloss=" + tx2Loss.ToString() + ", UEMainInsertionLoss="+ C8100.UEMainInsertionLoss.ToString()+", UEDiversityInsertionLoss="+ C8100.UEDiversityInsertionLoss.ToString());
 
                         // Set UL Path Loss
                         curChannel.Attenuation.SetRFInsertionLossByConnectionMode(eNodeBIndex + 1, 0, 0, ulLoss);               
@@ -670,18 +670,18 @@ using DevelopmentLibraryServices.Platforms;
                         
                         // Set the Insertion Loss from calibration file
                         // Set DL Path Loss & UL Path Loss
-                        DLSMain.InstrumentAPITrace("Cell2 without SR5500, just set E2010 InsertionLoss, UEMainInsertionLoss=" + C8100.UEMainInsertionLoss.ToString() + ", UEDiversityInsertionLoss=" + C8100.UEDiversityInsertionLoss.ToString(), new object[] { });
+                        DLSMain.InstrumentAPITrace("Cell2 without SR5500, just set E2010 InsertionLoss, UEMainInsertionLoss=" + C8100.UEMainInsertionLoss.ToString() + ", UEDiversityInsertionLoss=" + C8100.UEDiversityInsertionLoss.ToString());
                         curChannel.Attenuation.SetRFInsertionLossByConnectionMode(eNodeBIndex + 1, txLoss, tx2Loss, ulLoss);
 
                     }
                     else
                     {
-                        DLSMain.InstrumentAPITrace("error, GartaTra_CA_DT_External_Internal_Setup don't support the eNodeBIndex =" + eNodeBIndex.ToString(), new object[] { });
+                        DLSMain.InstrumentAPITrace("error, GartaTra_CA_DT_External_Internal_Setup don't support the eNodeBIndex =" + eNodeBIndex.ToString());
                     }
                     
                     break;
                 default:
-                    DLSMain.InstrumentAPITrace("[SetPathLossByConnectionMode] error, Don't support the SetupConnectionMode = " + C8100.PlatformConfiguration.ToString(), new object[] { });
+                    DLSMain.InstrumentAPITrace("[SetPathLossByConnectionMode] error, Don't support the SetupConnectionMode = " + C8100.PlatformConfiguration.ToString());
                     break;
             }
 
@@ -703,12 +703,12 @@ using DevelopmentLibraryServices.Platforms;
             eAirAccess.API.eAirAccessAPI iAPI = ((CeAirAccess)PHYRef.eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
             // The eARFCN wrappers only change how the trace shows the values, adding the MHz. The
             // API call itself receives the raw numbers.
-            DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].ConfigureRFChannel", new object[] { m_FrequencyBand, new eARFCN(m_dlEARFCN), new eARFCN(m_ulEARFCN) });
+            DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "].ConfigureRFChannel", m_FrequencyBand, new eARFCN(m_dlEARFCN), new eARFCN(m_ulEARFCN));
             iAPI.LTE.eNodeB[PHYRef.eNodeBRef.eNodeBIndex].ConfigureRFChannel(m_FrequencyBand, m_dlEARFCN, m_ulEARFCN);
         }
         else
         {
-            DLSMain.InstrumentAPITrace("Sets eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "] RFChannel via E2010Driver ", new object[] { m_FrequencyBand, new eARFCN(m_dlEARFCN), new eARFCN(m_ulEARFCN) }); 
+            DLSMain.InstrumentAPITrace("Sets eNodeB[" + PHYRef.eNodeBRef.eNodeBIndex.ToString() + "] RFChannel via E2010Driver ", m_FrequencyBand, new eARFCN(m_dlEARFCN), new eARFCN(m_ulEARFCN)); 
             CProtocolTester ptsDriver = (CProtocolTester)PHYRef.eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_LTE_PROTOCOL_TESTER];
             ptsDriver.ConfigureRFChannel(PHYRef.eNodeBRef.eNodeBIndex + 1, m_FrequencyBand, m_dlEARFCN, m_ulEARFCN);
         }
