@@ -33,15 +33,15 @@ namespace DevelopmentLibraryServices.SS.LTE
 
         public override DLSResultEnum Invoke()
         {
-            DLSResultEnum dLS_ERROR = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             try
             {
-                CeAirAccess access = (CeAirAccess)this.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-                eAirAccessAPI m_eAAObj = access.m_eAAObj;
+                CeAirAccess ceAirAccess = (CeAirAccess)this.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+                eAirAccessAPI m_eAAObj = ceAirAccess.m_eAAObj;
                 DLSMain.InstrumentAPITrace("eAA.CoreNetwork.MME[0].InitiateImplicitDetach");
                 // Always targets the first MME; a setup without an MME at index 0 fails here.
                 m_eAAObj.CoreNetwork.MME[0].InitiateImplicitDetach();
-                dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
+                result = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception exception)
             {
@@ -49,7 +49,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 // stack are lost to callers.
                 throw new Exception("Error occurred during InitiateDetach : " + exception.Message);
             }
-            return dLS_ERROR;
+            return result;
         }
     }
 }

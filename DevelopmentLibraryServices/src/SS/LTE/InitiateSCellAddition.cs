@@ -61,22 +61,22 @@ namespace DevelopmentLibraryServices.SS.LTE
 
         public override DLSResultEnum Invoke()
         {
-            DLSResultEnum dLS_ERROR = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             try
             {
-                CeAirAccess access = (CeAirAccess)this.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-                eAirAccessAPI m_eAAObj = access.m_eAAObj;
+                CeAirAccess ceAirAccess = (CeAirAccess)this.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+                eAirAccessAPI m_eAAObj = ceAirAccess.m_eAAObj;
                 DLSLogging.Trace("Add SCell::SCellNum:" + this.SCellNum + "::SCellIdx:", this.SCellIdx);
                 // The count and the index array are passed separately; they must agree, which
                 // holds only while m_SCellNum equals the array length.
                 m_eAAObj.LTE.AddSCell(this.m_SCellNum, this.m_SCellIdx);
-                dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
+                result = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception exception)
             {
                 throw new DLSException("Error occurred during InitiateSCellAddition: " + exception.ToString());
             }
-            return dLS_ERROR;
+            return result;
         }
     }
 }

@@ -41,7 +41,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
         public override DLSResultEnum Commit()
         {
-            DLSResultEnum dLS_ERROR = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             try
             {
                 eAirAccessAPI m_eAAObj = ((CeAirAccess)this.eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
@@ -57,14 +57,14 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "].CQI_Log.Enabled:,", this.m_Enable);
                     m_eAAObj.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].CQI_Log.Enabled = this.m_Enable;
                 }
-                dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
+                result = DLSResultEnum.DLS_SUCCESS;
             }
             catch (Exception exception)
             {
                 DLSMain.InstrumentAPITrace("Exception in LTE.eNodeB.ConfigureL3LogCtrl.SetPktAccumulationCount, " + exception.Message);
                 throw new Exception(exception.Message);
             }
-            return dLS_ERROR;
+            return result;
         }
 
         public string FilePath

@@ -50,7 +50,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
         public override DLSResultEnum Commit()
         {
-            DLSResultEnum dLS_ERROR = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             try
             {
                 C8100_BSeries selectedPlaform = (C8100_BSeries)this.eNodeBRef.LTERef.DLSRef.SelectedPlaform;
@@ -63,7 +63,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + this.eNodeBRef.eNodeBIndex.ToString() + "].DLStaticCodeWord1Enabled: " + this.m_DLStaticCodeWord1Enabled + ", DLStaticCodeWord2Enabled: " + this.m_DLStaticCodeWord2Enabled);
                         m_eAAObj.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].DLStaticCodeWord1Enabled = this.m_DLStaticCodeWord1Enabled;
                         m_eAAObj.LTE.eNodeB[this.eNodeBRef.eNodeBIndex].DLStaticCodeWord2Enabled = this.m_DLStaticCodeWord2Enabled;
-                        dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
+                        result = DLSResultEnum.DLS_SUCCESS;
                     }
                     // Returns success even when nothing was dirty on this path.
                     return DLSResultEnum.DLS_SUCCESS;
@@ -115,7 +115,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     }
                     else
                     {
-                        throw new Exception("ConfigureStaticScheduler Command HL API's return value:" + dLS_ERROR + ",Descrpition:" + resDespription);
+                        throw new Exception("ConfigureStaticScheduler Command HL API's return value:" + result + ",Descrpition:" + resDespription);
                     }
                 }
             }
@@ -125,8 +125,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
             // Reached with no traffic-type sets as well, so an empty list reports success without
             // sending anything.
-            dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
-            return dLS_ERROR;
+            result = DLSResultEnum.DLS_SUCCESS;
+            return result;
         }
 
         /// <summary>

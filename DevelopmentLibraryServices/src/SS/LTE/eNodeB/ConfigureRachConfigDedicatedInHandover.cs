@@ -57,7 +57,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
         public override DLSResultEnum Commit()
         {
-            DLSResultEnum dLS_ERROR = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             try
             {
                 eAirAccessAPI m_eAAObj = ((CeAirAccess)this.eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
@@ -70,12 +70,12 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // instrument always gets a consistent pair.
                     m_eAAObj.LTE.eNodeB[this.m_eNodeBIndex].ConfigureRachDedicated(this.RachDedicatedIncluded, this.RaPreambleIndex, this.RaPrachMaskIndex);
                     // Returns DLS_ERROR when nothing needed to be sent, not success.
-                    dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
+                    result = DLSResultEnum.DLS_SUCCESS;
                     // Dirty bits are cleared only after both writes succeed, so a failed Commit is
                     // retried in full next time.
                     this.setDirtyBit(false);
                 }
-                return dLS_ERROR;
+                return result;
             }
             catch (Exception exception)
             {

@@ -175,27 +175,27 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
         public override DLSResultEnum Query()
         {
-            DLSResultEnum dLS_ERROR = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum result = DLSResultEnum.DLS_ERROR;
             // The instrument queue reports the container type as an integer, converted to
             // ContainerTypeEnum by value, so the enum order must match the instrument's numbering.
             int tContainerType = 0;
-            bool flag = false;
+            bool found = false;
             base.Synced = false;
             CeAirAccess.eAAResultEnum msgType = CeAirAccess.eAAResultEnum.eAAResult_UlNasGenericTransportMsg;
             try
             {
-                CeAirAccess access = (CeAirAccess)this.eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-                eAirAccessAPI m_eAAObj = access.m_eAAObj;
+                CeAirAccess ceAirAccess = (CeAirAccess)this.eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+                eAirAccessAPI m_eAAObj = ceAirAccess.m_eAAObj;
                 // Two sources: when the shared LTE event queue is not started, results come
                 // straight from the instrument queue; otherwise from the subscriber's view of the
                 // event queue.
-                if (!access.IsLTECommonQueueStarted)
+                if (!ceAirAccess.IsLTECommonQueueStarted)
                 {
                     // A queue that was cleared or shrank leaves the stored position beyond its
                     // end; restart from the first match instead of searching from a stale index.
-                    if (this.m_ResultQPosition > access.GetResultQLength())
+                    if (this.m_ResultQPosition > ceAirAccess.GetResultQLength())
                     {
-                        DLSLogging.Trace("Current Position: " + this.m_ResultQPosition + ";ResultQLength" + access.GetResultQLength());
+                        DLSLogging.Trace("Current Position: " + this.m_ResultQPosition + ";ResultQLength" + ceAirAccess.GetResultQLength());
                         DLSLogging.Trace("The result position has been reset");
                         this.m_ResultQPosition = 0;
                         this.m_Reset = true;
@@ -204,30 +204,30 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // FindLast was requested, so a cleared queue is read from its start.
                     if ((this.m_ResultQPosition == 0) && this.m_Reset)
                     {
-                        flag = access.FindFirstResultFromQ(msgType, out this.m_ResultQPosition);
+                        found = ceAirAccess.FindFirstResultFromQ(msgType, out this.m_ResultQPosition);
                     }
                     else if (this.m_Search == SearchCriterionEnum.FindFirst)
                     {
-                        flag = access.FindFirstResultFromQ(msgType, out this.m_ResultQPosition);
+                        found = ceAirAccess.FindFirstResultFromQ(msgType, out this.m_ResultQPosition);
                     }
                     else if (this.m_Search == SearchCriterionEnum.FindNext)
                     {
-                        flag = access.FindNextResultFromQ(msgType, ref this.m_ResultQPosition);
+                        found = ceAirAccess.FindNextResultFromQ(msgType, ref this.m_ResultQPosition);
                     }
                     else if (this.m_Search == SearchCriterionEnum.FindLast)
                     {
-                        flag = access.FindLastResultFromQ(msgType, out this.m_ResultQPosition);
+                        found = ceAirAccess.FindLastResultFromQ(msgType, out this.m_ResultQPosition);
                     }
                     // No match leaves the result at DLS_ERROR and the output properties unchanged
                     // from the previous query.
-                    if (flag)
+                    if (found)
                     {
                         string strTimeStamp = "";
                         string strDescription = "";
                         bool isSuccess = false;
                         // Retrieves the timestamp and description of the found result and stores
                         // them in m_TimeStamp and m_Description.
-                        access.m_eAAObj.ResultsQ.GetTestResult(eAAResultEnum.eAAResult_UlNasGenericTransportMsg, ref strTimeStamp, ref strDescription, ref isSuccess);
+                        ceAirAccess.m_eAAObj.ResultsQ.GetTestResult(eAAResultEnum.eAAResult_UlNasGenericTransportMsg, ref strTimeStamp, ref strDescription, ref isSuccess);
                         this.m_TimeStamp = strTimeStamp;
                         this.m_Description = strDescription;
                         DLSLogging.Trace("GetULNASGenericTransportMessageDetails Detail Information  {  ====================");
@@ -242,13 +242,13 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         DLSLogging.Trace("eAA.LTE.GetULNASGenericTransportMessageDetails Query information", this.m_SystemFrameNo, this.m_SubFrameNo, this.m_ContainerType, this.m_MsgContainer, this.m_AdditionalInfo);
                         base.Synced = true;
                         this.m_Reset = false;
-                        dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
+                        result = DLSResultEnum.DLS_SUCCESS;
                     }
                 }
                 else
                 {
                     DLSLogging.Trace("DLS Result Queue: GetResults", "Result_UlNasGenericTransportMsg");
-                    CLTEEventResultQueue rq = access.LTEEventQueue;
+                    CLTEEventResultQueue rq = ceAirAccess.LTEEventQueue;
                     // The subscriber must have registered this result type; otherwise the query
                     // fails at once without touching the position.
                     if (!rq.ResultTypeConfiged(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg))
@@ -256,30 +256,30 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         DLSLogging.Trace("Warning:Not configure ResultEnum.Result_UlNasGenericTransportMsg result type in the queue");
                         return DLSResultEnum.DLS_ERROR;
                     }
-                    if (this.m_ResultQPosition > access.GetResultQLength())
+                    if (this.m_ResultQPosition > ceAirAccess.GetResultQLength())
                     {
-                        DLSLogging.Trace("Current Position: " + this.m_ResultQPosition + ";ResultQLength" + access.GetResultQLength());
+                        DLSLogging.Trace("Current Position: " + this.m_ResultQPosition + ";ResultQLength" + ceAirAccess.GetResultQLength());
                         DLSLogging.Trace("The result position has been reset");
                         this.m_ResultQPosition = 0;
                         this.m_Reset = true;
                     }
                     if ((this.m_ResultQPosition == 0) && this.m_Reset)
                     {
-                        flag = rq.FindFirstResultFromQ(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg, out this.m_ResultQPosition);
+                        found = rq.FindFirstResultFromQ(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg, out this.m_ResultQPosition);
                     }
                     else if (this.m_Search == SearchCriterionEnum.FindFirst)
                     {
-                        flag = rq.FindFirstResultFromQ(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg, out this.m_ResultQPosition);
+                        found = rq.FindFirstResultFromQ(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg, out this.m_ResultQPosition);
                     }
                     else if (this.m_Search == SearchCriterionEnum.FindNext)
                     {
-                        flag = rq.FindNextResultFromQ(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg, ref this.m_ResultQPosition);
+                        found = rq.FindNextResultFromQ(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg, ref this.m_ResultQPosition);
                     }
                     else if (this.m_Search == SearchCriterionEnum.FindLast)
                     {
-                        flag = rq.FindLastResultFromQ(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg, out this.m_ResultQPosition);
+                        found = rq.FindLastResultFromQ(this.m_ResQSubscriber, ResultEnum.Result_UlNasGenericTransportMsg, out this.m_ResultQPosition);
                     }
-                    if (flag)
+                    if (found)
                     {
                         bool isSuccess = true;
                         string strContainerType;
@@ -294,11 +294,11 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         if (!isSuccess)
                         {
                             DLSLogging.Trace("GetUlNasGenericTransportMsgDetailsFromQ fail");
-                            return dLS_ERROR;
+                            return result;
                         }
                         DLSLogging.Trace("GetUlNasGenericTransportMsgDetailsFromQ success");
                         base.Synced = true;
-                        dLS_ERROR = DLSResultEnum.DLS_SUCCESS;
+                        result = DLSResultEnum.DLS_SUCCESS;
                     }
                 }
             }
@@ -308,7 +308,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 // DLSException; a plain no-match is not an exception.
                 throw new DLSException(exception);
             }
-            return dLS_ERROR;
+            return result;
         }
 
         public enum ContainerTypeEnum
