@@ -16,7 +16,7 @@ namespace DevelopmentLibraryServices.SS.LTE
     public class InitiateImplicitDetach : BaseActionStep
     {
         [NonSerialized]
-        private DevelopmentLibraryServices.SS.LTE.LTE LTERef;
+        private LTE LTERef;
 
         /// <summary>
         /// No state to reset; the step carries no parameters.
@@ -25,7 +25,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         {
         }
 
-        public InitiateImplicitDetach(DevelopmentLibraryServices.SS.LTE.LTE instance)
+        public InitiateImplicitDetach(LTE instance)
         {
             this.LTERef = instance;
             this.InitializeVars();

@@ -58,7 +58,7 @@ namespace DevelopmentLibraryServices.SS.LTE
         /// Constructor accepting LTE as instance
         /// </summary>
         /// <param name="instance"></param>
-        public InitiateResetUEPositioningStoredInfoMessage(DevelopmentLibraryServices.SS.LTE.LTE instance)
+        public InitiateResetUEPositioningStoredInfoMessage(LTE instance)
         {
             this.LTERef = instance;
             InitializeVars();

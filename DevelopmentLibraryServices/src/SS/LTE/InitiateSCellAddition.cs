@@ -20,10 +20,10 @@ namespace DevelopmentLibraryServices.SS.LTE
         /// </summary>
         protected int MAX_SUPPORTED_SCELL_NUMBER = 1;
         [NonSerialized]
-        private DevelopmentLibraryServices.SS.LTE.LTE LTERef = null;
+        private LTE LTERef = null;
         private int[] m_SCellIdx = null;
 
-        public InitiateSCellAddition(DevelopmentLibraryServices.SS.LTE.LTE instance)
+        public InitiateSCellAddition(LTE instance)
         {
             this.LTERef = instance;
             this.InitializeVars();

@@ -337,7 +337,7 @@ namespace DevelopmentLibraryServices.SS.LTE
 
         /// <summary>Constructor</summary>
         /// <param name="instance">LTE object instance</param>
-        public LogStatsCounters(DevelopmentLibraryServices.SS.LTE.LTE instance)
+        public LogStatsCounters(LTE instance)
         {
             this.LTERef = instance;
             this.InitializeVars();
@@ -711,7 +711,7 @@ namespace DevelopmentLibraryServices.SS.LTE
     {
         /// <summary>Constructor</summary>
         /// <param name="instance">LTE object instance</param>
-        public LogLayer2Statistics(DevelopmentLibraryServices.SS.LTE.LTE instance)
+        public LogLayer2Statistics(LTE instance)
             : base(instance)
         {
 
