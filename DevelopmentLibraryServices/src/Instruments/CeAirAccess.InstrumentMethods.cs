@@ -336,7 +336,7 @@ namespace DevelopmentLibraryServices.Instruments
                     DLSMain.InstrumentAPITrace("CeAirAccess Ensure Idle : Set Reset flag to FULL_RESET");
                 }
             }
-            bool flag = false;
+            bool resetFailed = false;
             try
             {
                 if (m_eAAObj != null)
@@ -361,11 +361,11 @@ namespace DevelopmentLibraryServices.Instruments
             {
                 DLSMain.InstrumentAPITrace("CeAirAccess Ensure Idle : Reset failed", new object[] { ex.Message });
                 // A failed reset of either kind is retried once below as a full reset.
-                flag = true;
+                resetFailed = true;
             }
             try
             {
-                if (flag)
+                if (resetFailed)
                 {
                     DLSMain.InstrumentAPITrace("attempting Ensure Idle : Retry with Full Reset ");
                     ResetE2010(true);

@@ -242,19 +242,19 @@ namespace DevelopmentLibraryServices.Platforms
         /// </summary>
         private bool Enable5700()
         {
-            bool flag = false;
+            bool enabled = false;
             try
             {
                 DLSMain.InstrumentAPITrace("Adding GNS5700 to B-Series Platform instrument configuration", new object[0]);
                 Instruments.WiFiInstument objWiFiInstrument = new Instruments.WiFiInstument(this.m_DLSRef);
                 base.m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR, objWiFiInstrument);
-                flag = true;
+                enabled = true;
             }
             catch (Exception e)
             {
                 throw new DLSException(e, new object[0]);
             }
-            return flag;
+            return enabled;
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace DevelopmentLibraryServices.Platforms
         /// </summary>
         private bool EnableSimGEN()
         {
-            bool flag = false;
+            bool enabled = false;
             try
             {
                 DLSMain.InstrumentAPITrace("Adding GSS6700 to B-Series Platform instrument configuration", new object[0]);
@@ -298,13 +298,13 @@ namespace DevelopmentLibraryServices.Platforms
                     this.GNSS = new GNSSInstrument(this.m_DLSRef);
                 }
                 base.m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_GNSS6700_SIMGEN, this.GNSS);
-                flag = true;
+                enabled = true;
             }
             catch (Exception e)
             {
                 throw new DLSException(e, new object[0]);
             }
-            return flag;
+            return enabled;
         }
 
         private void DisableSimGEN()
@@ -326,19 +326,19 @@ namespace DevelopmentLibraryServices.Platforms
         /// </summary>
         private bool EnablePOSSERVER()
         {
-            bool flag = false;
+            bool enabled = false;
             try
             {
                 DLSMain.InstrumentAPITrace("Adding Position Server to B-Series Platform instrument configuration", new object[0]);
                 PositionServerInstrument objPOSSERVInstrument = new SSEPositionServer(this.m_DLSRef);
                 base.m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_POSITION_SERVER, objPOSSERVInstrument);
-                flag = true;
+                enabled = true;
             }
             catch (Exception e)
             {
                 throw new DLSException(e, new object[0]);
             }
-            return flag;
+            return enabled;
         }
 
         private void DisablePOSSERVER()
@@ -359,19 +359,19 @@ namespace DevelopmentLibraryServices.Platforms
         /// </summary>
         private bool EnableRPS()
         {
-            bool flag = false;
+            bool enabled = false;
             try
             {
                 DLSMain.InstrumentAPITrace("Adding GSSRPS to B-Series Platform instrument configuration", new object[0]);
                 GSSRPSInstrument objGSSRPSInstrument = new GSSRPSInstrument(this.m_DLSRef);
                 base.m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_GSSRPS, objGSSRPSInstrument);
-                flag = true;
+                enabled = true;
             }
             catch (Exception e)
             {
                 throw new DLSException(e, new object[0]);
             }
-            return flag;
+            return enabled;
         }
 
         /// <summary>

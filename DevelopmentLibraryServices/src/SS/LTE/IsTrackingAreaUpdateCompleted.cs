@@ -178,7 +178,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                 {
 
                     CLTEEventResultQueue resq = Instrument.LTEEventQueue;
-                    bool flag = false;
+                    bool found = false;
                     int position;
                        
                     // The search is only made once the subscriber has registered for the EPS
@@ -204,7 +204,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                             // keep the same underlying values.
                             position = 0;
                             DLSLogging.Trace("Get::ResultQ::"+this.m_SearchOrder+","+ResultEnum.Result_EPSTrackingAreaUpdate);
-                            flag= resq.GetResultFromQ(this.m_ResQSubscriber,
+                            found= resq.GetResultFromQ(this.m_ResQSubscriber,
                                 ResultEnum.Result_EPSTrackingAreaUpdate,
                                 position, out m_TimeStamp, out m_Description, out m_bResult,(SearchOrderEnum)m_SearchOrder );
                             break;
@@ -214,7 +214,7 @@ namespace DevelopmentLibraryServices.SS.LTE
                         {
 
                             DLSLogging.Trace("Get::ResultsQ.UseCurrent:" + ResultEnum.Result_EPSTrackingAreaUpdate);
-                            flag = resq.GetTestResult(this.m_ResQSubscriber,
+                            found = resq.GetTestResult(this.m_ResQSubscriber,
                                 ResultEnum.Result_EPSTrackingAreaUpdate,
                                 out m_TimeStamp, out m_Description, out m_bResult);
                             break;
@@ -223,7 +223,7 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                     // The query passes only when a result was found and that result reports
                     // success. A missing entry and a failed TAU both return DLS_ERROR.
-                    if (flag && m_bResult)
+                    if (found && m_bResult)
                     {
                         DLSLogging.Trace("TAU completed");
                         result = DLSResultEnum.DLS_SUCCESS;
