@@ -185,7 +185,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         /// </summary>
         public DLSResultEnum AddInterFrequencyNeighborCell(uint dlChannelNumber, uint primaryScramblingCode)
         {
-            DLSResultEnum dLS_ERROR = DLSResultEnum.DLS_ERROR;
             MessageCreator rrcAsn1Encoder = this.WCDMARef.RrcAsn1EncoderDecoder.RrcAsn1Encoder;
             rrcAsn1Encoder.AddNewInterFreqCell(dlChannelNumber, primaryScramblingCode);
             return DLSResultEnum.DLS_SUCCESS;
@@ -197,7 +196,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         /// </summary>
         public override DLSResultEnum Invoke()
         {
-            DLSResultEnum dLS_ERROR = DLSResultEnum.DLS_ERROR;
             DLSMain.InstrumentAPITrace("Enter", new object[0]);
             if (base.MessageType == MeasurementControlBase.measurementControlMessageType.MEASCTRL_START)
             {
