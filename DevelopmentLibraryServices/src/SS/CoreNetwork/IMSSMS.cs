@@ -283,7 +283,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
             // Only eMobileTerminated changes the matching. Any other value, including an undefined
             // enum value, is treated as mobile originated.
-            if (eIMSSMSType == DevelopmentLibraryServices.SS.CoreNetwork.IMSSMS.IMSSMSTypeEnum.eMobileTerminated)
+            if (eIMSSMSType == IMSSMSTypeEnum.eMobileTerminated)
                 bMobileTerminated = true;
 
             //Check if Ims is supported by the E2010 loaded on the current platform
@@ -568,9 +568,9 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     #region PT Support SIP
                     // Protocol-tester path. It reads only the first SIP result and logs its
                     // contents; it does no MESSAGE or reply matching.
-                    DevelopmentLibraryServices.Instruments.CLTEEventResultQueue resultQ = objPlatFormE2010LTE.PTObject.LTEResultQ;
+                    CLTEEventResultQueue resultQ = objPlatFormE2010LTE.PTObject.LTEResultQ;
                     //Get test Result
-                    DevelopmentLibraryServices.Instruments.CProtocolTester PTObject = objPlatFormE2010LTE.PTObject;
+                    CProtocolTester PTObject = objPlatFormE2010LTE.PTObject;
                     bool bResultAvailable = false;
                     // check the resultQ configed
                         if (!(resultQ.ResultTypeConfiged(this.m_resQSubscriber,

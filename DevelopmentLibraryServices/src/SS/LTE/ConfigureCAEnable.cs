@@ -11,7 +11,7 @@ namespace DevelopmentLibraryServices.SS.LTE
     [Browsable(false)]
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Always)]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.AutoDual)]
-    public class ConfigureCAEnable : DevelopmentLibraryServices.BaseConfigurationStep
+    public class ConfigureCAEnable : BaseConfigurationStep
     {
         [NonSerialized]
         internal LTE LTERef;

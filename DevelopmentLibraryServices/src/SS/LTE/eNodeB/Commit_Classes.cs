@@ -39,12 +39,12 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// Ref to the Enodeb object. The reference is passed as an argument to the constructor.
         /// </summary>
         [NonSerialized()]
-        internal DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB eNodeBRef = null;
+        internal eNodeB eNodeBRef = null;
 
 
         /// <summary>Constructor.</summary>
         /// <param name="instance">Enodeb object</param>
-        public Identifiers(DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB instance)
+        public Identifiers(eNodeB instance)
         {
             this.eNodeBRef = instance;
             this.InitializeVars();
@@ -125,7 +125,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     [Browsable(false)]
     [EditorBrowsable(EditorBrowsableState.Never)]
     [Serializable()]
-    public class CellIdentity : DevelopmentLibraryServices.BaseConfigurationStep
+    public class CellIdentity : BaseConfigurationStep
     {
         /// <summary>New ConfigureCellIdentity,push model:Dirty bits</summary>
         private short m_PhyCellId;
@@ -148,7 +148,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// Ref to the PHY object. The reference is passed as an argument to the constructor.
         /// </summary>
         [NonSerialized()]
-        internal DevelopmentLibraryServices.SS.LTE.eNodeB.PHY PHYRef = null;
+        internal PHY PHYRef = null;
 
         /// <summary>
         /// One flag covers PhyCellId. It is raised by the setter and by SetDirtyBits, and cleared
@@ -159,7 +159,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
         /// <summary>Constructor.</summary>
         /// <param name="instance">PHY object</param>
-        public CellIdentity(DevelopmentLibraryServices.SS.LTE.eNodeB.PHY instance)
+        public CellIdentity(PHY instance)
         {
             this.PHYRef = instance;
             this.InitializeVars();
@@ -277,11 +277,11 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     [Browsable(true)]
     [EditorBrowsable(EditorBrowsableState.Always)] //Want configure sequencing panel to show this class
     [Serializable()]
-    public class ConfigureCellIdentity : DevelopmentLibraryServices.SS.LTE.eNodeB.CellIdentity
+    public class ConfigureCellIdentity : CellIdentity
     {
         /// <summary>Overloaded constructor with reference to PHY as an argument.</summary>
         /// <param name="instance">PHY object</param>
-        public ConfigureCellIdentity(DevelopmentLibraryServices.SS.LTE.eNodeB.PHY instance)
+        public ConfigureCellIdentity(PHY instance)
             : base(instance)
         {
             // The base constructor has already stored instance in PHYRef and run InitializeVars.
@@ -336,11 +336,11 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// Ref to the NAS object. The reference is passed as an argument to the constructor.
         /// </summary>
         [NonSerialized()]
-        private DevelopmentLibraryServices.SS.LTE.eNodeB.NAS NASRef = null;
+        private NAS NASRef = null;
 
         /// <summary>Constructor.</summary>
         /// <param name="instance">NAS object</param>
-        public MobilityManagement(DevelopmentLibraryServices.SS.LTE.eNodeB.NAS instance)
+        public MobilityManagement(NAS instance)
         {
             this.NASRef = instance;
             this.InitializeVars();

@@ -17,9 +17,9 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         private bool m_Enable;
         private bool m_ConfigureCQILogDirtyBit;
         [NonSerialized]
-        private DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB eNodeBRef = null;
+        private eNodeB eNodeBRef = null;
 
-        public ConfigureCQILog(DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB instance)
+        public ConfigureCQILog(eNodeB instance)
         {
             this.eNodeBRef = instance;
             this.InitializeVars();

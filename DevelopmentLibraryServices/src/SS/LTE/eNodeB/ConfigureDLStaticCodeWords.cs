@@ -20,7 +20,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     public class ConfigureDLStaticCodeWords : BaseConfigurationStep
     {
         [NonSerialized]
-        internal DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB eNodeBRef = null;
+        internal eNodeB eNodeBRef = null;
         private bool m_DLStaticCodeWords_IsDirty = false;
         /// <summary>
         /// Codeword 1 is always enabled: it has no setter and the overload's first argument is
@@ -29,7 +29,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         private bool m_DLStaticCodeWord1Enabled = true;
         private bool m_DLStaticCodeWord2Enabled = false;
 
-        public ConfigureDLStaticCodeWords(DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB instance)
+        public ConfigureDLStaticCodeWords(eNodeB instance)
         {
             this.eNodeBRef = instance;
             this.InitializeVars();

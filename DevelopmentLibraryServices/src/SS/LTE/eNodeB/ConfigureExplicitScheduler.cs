@@ -3,7 +3,7 @@ using System;
 namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 {
     [Serializable]
-    public class ConfigureExplicitScheduler : DevelopmentLibraryServices.BaseConfigurationStep
+    public class ConfigureExplicitScheduler : BaseConfigurationStep
     {
         public enum ModulationTypeEnum
         {

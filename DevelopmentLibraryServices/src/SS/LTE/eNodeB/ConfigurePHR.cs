@@ -7,7 +7,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     [Serializable]
     [System.ComponentModel.Browsable(true)]
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Always)]
-    public class ConfigurePHR : DevelopmentLibraryServices.BaseConfigurationStep
+    public class ConfigurePHR : BaseConfigurationStep
     {
         public enum PHRPeriodicTimerEnum
         {

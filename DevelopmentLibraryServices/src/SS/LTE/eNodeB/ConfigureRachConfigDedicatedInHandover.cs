@@ -20,7 +20,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         public const int RA_PREAMBLE_INDEX_DEFAULT_VALUE = 0x3f;
         public const int RA_PRACH_MASK_INDEX_DEFAULT_VALUE = 0;
         [NonSerialized]
-        internal DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB eNodeBRef;
+        internal eNodeB eNodeBRef;
         private int m_eNodeBIndex;
         private bool m_RachDedicatedIncluded;
         private short m_RaPreambleIndex;
@@ -29,7 +29,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         private bool m_RaPreambleIndex_IsDirty;
         private bool m_RaPrachMaskIndex_IsDirty;
 
-        public ConfigureRachConfigDedicatedInHandover(DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB instance)
+        public ConfigureRachConfigDedicatedInHandover(eNodeB instance)
         {
             this.eNodeBRef = instance;
             this.m_eNodeBIndex = instance.eNodeBIndex;

@@ -16,13 +16,13 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     public class ConfigureRadioBearerInfoIncl : BaseConfigurationStep
     {
         [NonSerialized]
-        internal DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB eNodeBRef;
+        internal eNodeB eNodeBRef;
         private int m_eNodeBIndex;
         private bool m_SRB1Incl;
         private bool m_SRB2DRBIncl;
         private bool m_SRBIncl_IsDirty;
 
-        public ConfigureRadioBearerInfoIncl(DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB instance)
+        public ConfigureRadioBearerInfoIncl(eNodeB instance)
         {
             this.eNodeBRef = instance;
             // The eNodeB index is copied once; a later change of the instance's index is not seen

@@ -17,7 +17,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         /// Constructor accepting eNodeB as instance
         /// </summary>
         /// <param name="instance"></param>
-        public InitiatePeriodicCQIReporting(DevelopmentLibraryServices.SS.LTE.eNodeB.eNodeB instance)
+        public InitiatePeriodicCQIReporting(eNodeB instance)
         {
             this.eNodeBRef = instance;           
         }

@@ -463,7 +463,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     [System.ComponentModel.Browsable(true)]
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Always)]
-    public class ConfigureSIB3 : DevelopmentLibraryServices.SS.LTE.eNodeB.SIB3
+    public class ConfigureSIB3 : SIB3
     {
         /// <summary>
         /// Constructor for ConfigureSIB3 class.

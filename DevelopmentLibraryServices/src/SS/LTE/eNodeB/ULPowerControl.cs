@@ -208,7 +208,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
     [System.ComponentModel.Browsable(true)]
     [System.Runtime.InteropServices.ComVisible(true)]
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Always)]
-    public class ConfigureULPowerControl : DevelopmentLibraryServices.SS.LTE.eNodeB.ULPowerControl
+    public class ConfigureULPowerControl : ULPowerControl
     {
         /// <summary>
         /// Constructor for ConfigureULPowerControl class.
