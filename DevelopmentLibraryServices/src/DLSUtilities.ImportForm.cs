@@ -381,7 +381,7 @@ namespace DevelopmentLibraryServices
                                 // its length is this count.
                                 while (nd1 != null && nd1.Name == node.Name)
                                 {
-                                    DLSLogging.Trace(new object[] { "nd1.Name, node.Name", nd1.Name, node.Name });
+                                    DLSLogging.Trace("nd1.Name, node.Name", nd1.Name, node.Name);
                                     nd1 = nd1.NextSibling;
                                     nSibiling++;
                                 }

@@ -29,13 +29,13 @@ namespace DevelopmentLibraryServices.Instruments
                     {
                         if (eAADisconnect())
                         {
-                            DLSMain.InstrumentAPITrace("Close eAA Application Flag:", new object[] { m_closeeAAApplication });
+                            DLSMain.InstrumentAPITrace("Close eAA Application Flag:", m_closeeAAApplication);
                             if (m_closeeAAApplication)
                             {
-                                DLSMain.InstrumentAPITrace("Set::eAA.NetworkConfiguration", new object[] { eAANetworkConfigEnum.eAANetworkConfigEnum_UNKNOWN });
+                                DLSMain.InstrumentAPITrace("Set::eAA.NetworkConfiguration", eAANetworkConfigEnum.eAANetworkConfigEnum_UNKNOWN);
                                 this.m_eAAObj.NetworkConfiguration = eAANetworkConfigEnum.eAANetworkConfigEnum_UNKNOWN;
                             }
-                            DLSMain.InstrumentAPITrace("Get::eAA.Initialized", new object[0]);
+                            DLSMain.InstrumentAPITrace("Get::eAA.Initialized");
                             // This polls every 500 ms until eAA reports it is no longer
                             // initialized. The wait has no upper bound.
                             while (this.m_eAAObj.Initialized)
@@ -51,7 +51,7 @@ namespace DevelopmentLibraryServices.Instruments
                         if (!m_closeeAAApplication)
                         {
                             DLSRef.m_PlatformConnectedFlag = false;
-                            DLSMain.InstrumentAPITrace("DLS Control Mode:", new object[] { DLSRef.ControlMode });
+                            DLSMain.InstrumentAPITrace("DLS Control Mode:", DLSRef.ControlMode);
                             if (this.m_LTEOTAUtilities != null)
                             {
                                 DLSMain.InstrumentAPITrace("OTAUtilities is destroyed");
@@ -168,13 +168,13 @@ namespace DevelopmentLibraryServices.Instruments
                 // fast.
                 if (IsFullReset)
                 {
-                    DLSMain.InstrumentAPITrace("Set::eAA.Instruments.E2010S.ForceFullReboot", new object[] { true });
+                    DLSMain.InstrumentAPITrace("Set::eAA.Instruments.E2010S.ForceFullReboot", true);
                     this.m_eAAObj.Instruments.E2010S.ForceFullReboot = true;
                 }
                 this.eAATechnologySwitch();
                 if (IsFullReset)
                 {
-                    DLSMain.InstrumentAPITrace("Set::eAA.Instruments.E2010S.ForceFullReboot", new object[] { false });
+                    DLSMain.InstrumentAPITrace("Set::eAA.Instruments.E2010S.ForceFullReboot", false);
                     this.m_eAAObj.Instruments.E2010S.ForceFullReboot = false;
                 }
                 DLSMain.InstrumentAPITrace("get::eAA.Initialized");
@@ -269,7 +269,7 @@ namespace DevelopmentLibraryServices.Instruments
                 catch (Exception ex)
                 {
                     // A cleanup failure is not fatal. It only escalates to a full reset.
-                    DLSMain.InstrumentAPITrace("CeAirAccess Ensure Idle : failed", new object[] { ex.Message });
+                    DLSMain.InstrumentAPITrace("CeAirAccess Ensure Idle : failed", ex.Message);
                     m_ResetInEnsureIdle = CeAirAccess.ResetOptionsInEnsureIdleEnum.FULL_RESET;
                     DLSMain.InstrumentAPITrace("CeAirAccess Ensure Idle : Set Reset flag to FULL_RESET");
                 }
@@ -359,7 +359,7 @@ namespace DevelopmentLibraryServices.Instruments
             }
             catch (Exception ex)
             {
-                DLSMain.InstrumentAPITrace("CeAirAccess Ensure Idle : Reset failed", new object[] { ex.Message });
+                DLSMain.InstrumentAPITrace("CeAirAccess Ensure Idle : Reset failed", ex.Message);
                 // A failed reset of either kind is retried once below as a full reset.
                 resetFailed = true;
             }
@@ -376,7 +376,7 @@ namespace DevelopmentLibraryServices.Instruments
             {
                 // A failure of the retry is only logged. The initialization check below decides
                 // whether eAA is rebuilt.
-                DLSMain.InstrumentAPITrace("CeAirAccess Ensure Idle : Retry with Full Reset failed ", new object[] { ex.Message });
+                DLSMain.InstrumentAPITrace("CeAirAccess Ensure Idle : Retry with Full Reset failed ", ex.Message);
             }
             try
             {

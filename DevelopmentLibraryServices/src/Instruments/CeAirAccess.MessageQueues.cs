@@ -422,7 +422,7 @@ namespace DevelopmentLibraryServices.Instruments
                 LogicalChannel = (eAALogicalChannelEnum)TmpLogicalChannel;
                 // This second trace records the decoded fields, while the trace before the call
                 // records only that GetMessage was called. RRCPDU and NASPDU are not traced.
-                DLSMain.InstrumentAPITrace("eAA.MessageQ.GetMessage" + ",eAAMessageType,Timestamp,Description,eAALogicalChannel,SF,SFN", new object[] { TmpMsgType, Timestamp, Description, TmpLogicalChannel, SF, SFN });
+                DLSMain.InstrumentAPITrace("eAA.MessageQ.GetMessage" + ",eAAMessageType,Timestamp,Description,eAALogicalChannel,SF,SFN", TmpMsgType, Timestamp, Description, TmpLogicalChannel, SF, SFN);
             }
             catch (Exception exception)
             {

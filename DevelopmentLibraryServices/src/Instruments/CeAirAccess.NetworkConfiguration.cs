@@ -352,7 +352,7 @@ namespace DevelopmentLibraryServices.Instruments
                     if ((int)m_eAAObj.NetworkConfiguration == (int)m_NetworkConfigMode && !DLSRef.m_bAddeNodeBPending &&
                         !DLSRef.m_bAddNodeBHSPending && DLSRef.SS.LTE.eNodeBCount == m_eAAObj.LTE.eNodeB.Count)
                     {
-                        DLSLogging.Trace(new object[] { "No need to reset Network configuration, eAA and DLS match" });
+                        DLSLogging.Trace("No need to reset Network configuration, eAA and DLS match");
                     }
                     else
                     {

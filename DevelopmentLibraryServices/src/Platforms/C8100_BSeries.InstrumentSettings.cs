@@ -18,7 +18,7 @@ namespace DevelopmentLibraryServices.Platforms
         {
             // Every branch is wrapped so callers only ever see DLSError. This includes the "not
             // created yet" failures and the error for an instrument that has no IP address setter.
-            DLSLogging.FunctionTrace(new object[] { Instrument, IPAddress });
+            DLSLogging.FunctionTrace(Instrument, IPAddress);
             try
             {
                 switch (Instrument)
@@ -197,7 +197,7 @@ namespace DevelopmentLibraryServices.Platforms
         /// </summary>
         public void SetCommunicationPort(AvailableInstrumentEnum Instrument, string CommPort)
         {
-            DLSLogging.FunctionTrace(new object[] { Instrument, CommPort });
+            DLSLogging.FunctionTrace(Instrument, CommPort);
             try
             {
                 switch (Instrument)
@@ -383,7 +383,7 @@ namespace DevelopmentLibraryServices.Platforms
             if ((m_AvailableInstrumentsPresent[AvailableInstrumentEnum.SR5500_1] == false) && (m_AvailableInstrumentsPresent[AvailableInstrumentEnum.SR5500_2] == false))
                 return;
 
-            DLSLogging.Trace(new object[] { "ConfigureSR5500:" + _NetworkConfig.ToString() });
+            DLSLogging.Trace("ConfigureSR5500:" + _NetworkConfig.ToString());
 
             // The base routing chosen here depends on which network emulator is present: SR3420
             // first, then SR3462, then E2010. The switch below can then override it for the given
@@ -406,7 +406,7 @@ namespace DevelopmentLibraryServices.Platforms
                     m_DLSRef.SS.ChannelEmulator.Channel[2].SetInstrumentRFMapping = SS.ChannelEmulator.Channel.Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF1;
                     m_DLSRef.SS.ChannelEmulator.Channel[3].SetInstrumentRFMapping = SS.ChannelEmulator.Channel.Channel.InstrumentRFEnum.E2010_UNIT1_CELL1_RF2;
                 }
-                DLSLogging.Trace(new object[] { "ConfigureSR5500:First 5500 Enabled" });
+                DLSLogging.Trace("ConfigureSR5500:First 5500 Enabled");
                 // The switch runs after the base routing and overwrites it. In the UTRAN
                 // configurations channels 2 and 3 go to the SR3420 even when no SR3420 was found
                 // above.
@@ -466,12 +466,12 @@ namespace DevelopmentLibraryServices.Platforms
             }
             // These traces run whether or not the first unit is present, so with only the second
             // SR5500 they log NONE for channels 2 and 3.
-            DLSLogging.Trace(new object[] { "ConfigureSR5500:SR5500 1 Channel A Config:" + m_DLSRef.SS.ChannelEmulator.Channel[2].InstrumentRFMapping.ToString() });
-            DLSLogging.Trace(new object[] { "ConfigureSR5500:SR5500 1 Channel B Config:" + m_DLSRef.SS.ChannelEmulator.Channel[3].InstrumentRFMapping.ToString() });
+            DLSLogging.Trace("ConfigureSR5500:SR5500 1 Channel A Config:" + m_DLSRef.SS.ChannelEmulator.Channel[2].InstrumentRFMapping.ToString());
+            DLSLogging.Trace("ConfigureSR5500:SR5500 1 Channel B Config:" + m_DLSRef.SS.ChannelEmulator.Channel[3].InstrumentRFMapping.ToString());
 
             if (m_AvailableInstrumentsPresent[AvailableInstrumentEnum.SR5500_2])
             {
-                DLSLogging.Trace(new object[] { "ConfigureSR5500:Second 5500 Enabled" });
+                DLSLogging.Trace("ConfigureSR5500:Second 5500 Enabled");
                 // Without a default, any configuration not listed leaves channels 4 and 5 at NONE
                 // from the reset at the top.
                 switch (_NetworkConfig)
@@ -502,8 +502,8 @@ namespace DevelopmentLibraryServices.Platforms
                         break;
                 }
             }
-            DLSLogging.Trace(new object[] { "ConfigureSR5500:SR5500 2 Channel A Config:" + m_DLSRef.SS.ChannelEmulator.Channel[4].InstrumentRFMapping.ToString() });
-            DLSLogging.Trace(new object[] { "ConfigureSR5500:SR5500 2 Channel B Config:" + m_DLSRef.SS.ChannelEmulator.Channel[5].InstrumentRFMapping.ToString() });
+            DLSLogging.Trace("ConfigureSR5500:SR5500 2 Channel A Config:" + m_DLSRef.SS.ChannelEmulator.Channel[4].InstrumentRFMapping.ToString());
+            DLSLogging.Trace("ConfigureSR5500:SR5500 2 Channel B Config:" + m_DLSRef.SS.ChannelEmulator.Channel[5].InstrumentRFMapping.ToString());
         }
         #endregion
     }

@@ -13,7 +13,7 @@ namespace DevelopmentLibraryServices.Platforms
         internal double LookupUMTSRxDiversityLoss(int iNodeBRef, double Frequency)
         {
             double dLoss = 0.0;
-            DLSMain.InstrumentAPITrace("LookupUMTSRxDiversityLoss:iNodeBRef Frequenncy IgnoreCalFile:", new object[] { iNodeBRef, Frequency, this.m_bIgnoreCalFile });
+            DLSMain.InstrumentAPITrace("LookupUMTSRxDiversityLoss:iNodeBRef Frequenncy IgnoreCalFile:", iNodeBRef, Frequency, this.m_bIgnoreCalFile);
             if (this.m_bIgnoreCalFile)
             {
                 // Only node B references 1 and 2 have override keys (8 and 13). Any other
@@ -29,14 +29,14 @@ namespace DevelopmentLibraryServices.Platforms
                 // Override values and table entries are stored as positive losses. Callers receive
                 // them negated, so an override of 3.5 is returned as -3.5.
                 dLoss = -dLoss;
-                DLSLogging.Trace(new object[] { "UMTS Rx Diversity path loss : frequency", SR8078CalibrationStepsEnum.CS8_WCDMA_DIVERSITY_5500_DL_CH2, Frequency });
+                DLSLogging.Trace("UMTS Rx Diversity path loss : frequency", SR8078CalibrationStepsEnum.CS8_WCDMA_DIVERSITY_5500_DL_CH2, Frequency);
                 return dLoss;
             }
             // The frequency is cast to int before the lookup, so fractional parts are dropped
             // rather than rounded.
             dLoss = this.m_CalStore.GetLossFromTable(0x2e, (int) Frequency);
             dLoss = -dLoss;
-            DLSLogging.Trace(new object[] { "UMTS Rx Diversity path loss : frequency", SR8078CalibrationStepsEnum.CS8_WCDMA_DIVERSITY_5500_DL_CH2, Frequency });
+            DLSLogging.Trace("UMTS Rx Diversity path loss : frequency", SR8078CalibrationStepsEnum.CS8_WCDMA_DIVERSITY_5500_DL_CH2, Frequency);
             return dLoss;
         }
 
@@ -63,8 +63,8 @@ namespace DevelopmentLibraryServices.Platforms
             {
                 iNumberOfVR5++;
             }
-            DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:m_bIgnoreCalFile:" + this.m_bIgnoreCalFile.ToString(), new object[0]);
-            DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:SR5500Count:" + iNumberOfSR5500.ToString(), new object[0]);
+            DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:m_bIgnoreCalFile:" + this.m_bIgnoreCalFile.ToString());
+            DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:SR5500Count:" + iNumberOfSR5500.ToString());
             if (this.m_bIgnoreCalFile)
             {
                 // Overrides apply in only two set-ups: no SR5500 with an RF interconnect panel, or
@@ -77,8 +77,8 @@ namespace DevelopmentLibraryServices.Platforms
                 // Override values are returned as stored, without the sign change applied to table
                 // lookups.
                 double Loss = 0.0;
-                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:IsPrimaryCell:" + IsPrimaryCell.ToString(), new object[0]);
-                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:IsDiversity:" + IsDiversity.ToString(), new object[0]);
+                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:IsPrimaryCell:" + IsPrimaryCell.ToString());
+                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:IsDiversity:" + IsDiversity.ToString());
                 // The four primary/diversity combinations are mutually exclusive, so at most one
                 // key is read. Key 7 is primary, 8 primary diversity, 12 secondary and 13
                 // secondary diversity. A missing key gives 0.
@@ -98,7 +98,7 @@ namespace DevelopmentLibraryServices.Platforms
                 {
                     Loss = (double) this.m_htIgnoreCalFileValues[13];
                 }
-                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:dLoss:" + Loss.ToString(), new object[0]);
+                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:dLoss:" + Loss.ToString());
                 return Loss;
             }
             if (this.Is3420DBBPresent)
@@ -116,21 +116,21 @@ namespace DevelopmentLibraryServices.Platforms
                 }
                 if (CS8_Step == SR8078CalibrationStepsEnum.Spare32)
                 {
-                    DLSMain.InstrumentAPITrace("GetLossFromTable", new object[] { 0, CS8_Step, Frequency });
+                    DLSMain.InstrumentAPITrace("GetLossFromTable", 0, CS8_Step, Frequency);
                     return 0.0;
                 }
-                DLSMain.InstrumentAPITrace("GetLossFromTable", new object[] { CS8_Step, Frequency });
+                DLSMain.InstrumentAPITrace("GetLossFromTable", CS8_Step, Frequency);
                 dLoss = this.m_CalStore.GetLossFromTable((int) CS8_Step, (int) Frequency);
                 dLoss = -dLoss;
-                DLSMain.InstrumentAPITrace("Path Loss found to be ", new object[] { dLoss });
+                DLSMain.InstrumentAPITrace("Path Loss found to be ", dLoss);
                 return dLoss;
             }
             if (this.IsInstrumentPresent[AvailableInstrumentEnum.RF_Interconnect_Panel])
             {
                 bool LoopCondition;
                 SR8078CalibrationStepsEnum CS8_Step = SR8078CalibrationStepsEnum.Spare32;
-                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:RF_Interconnect_Panel", new object[0]);
-                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:RF_Interconnect_Panel:NetworkConfig:" + this.NetworkConfiguration.ToString(), new object[0]);
+                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:RF_Interconnect_Panel");
+                DLSMain.InstrumentAPITrace("LookupUMTSDownlinkLoss:RF_Interconnect_Panel:NetworkConfig:" + this.NetworkConfiguration.ToString());
                 // A table lookup happens only when there is no SR5500 and no VR5. With one or two
                 // SR5500s, or with a VR5 fitted, the panel path loss is taken as 0.
                 switch (iNumberOfSR5500)
@@ -161,11 +161,11 @@ namespace DevelopmentLibraryServices.Platforms
                     {
                         CS8_Step = SR8078CalibrationStepsEnum.CS8_RFIP_P3_P1;
                     }
-                    DLSMain.InstrumentAPITrace("Fading Input Loss : GetLossFromTable", new object[] { CS8_Step, Frequency });
+                    DLSMain.InstrumentAPITrace("Fading Input Loss : GetLossFromTable", CS8_Step, Frequency);
                     dLoss = this.m_CalStore.GetLossFromTable((int) CS8_Step, (int) Frequency);
                     dLoss = -dLoss;
                 }
-                DLSMain.InstrumentAPITrace("Path Loss found to be ", new object[] { dLoss });
+                DLSMain.InstrumentAPITrace("Path Loss found to be ", dLoss);
                 return dLoss;
             }
             // This point is reached only when calibration data is in use and there is neither a
@@ -196,17 +196,17 @@ namespace DevelopmentLibraryServices.Platforms
                     break;
 
                 case TCUPathConfigEnum.SR8078_SVDO_CONFIG_1:
-                    DLSMain.InstrumentAPITrace("GetLossFromTable", new object[] { SR8078CalibrationStepsEnum.CDMA_1xRTT_NON_DUPLEX_DIVERSITY_P3_P11, Frequency });
+                    DLSMain.InstrumentAPITrace("GetLossFromTable", SR8078CalibrationStepsEnum.CDMA_1xRTT_NON_DUPLEX_DIVERSITY_P3_P11, Frequency);
                     dLoss = this.m_CalStore.GetLossFromTable(0x11, (int) Frequency);
                     break;
 
                 // Only the TCU paths listed above are valid here, and any other path raises an
                 // error.
                 default:
-                    throw new DLSException("Invalid UMTS TCU Path:", new object[] { this.m_TCUPath });
+                    throw new DLSException("Invalid UMTS TCU Path:", this.m_TCUPath);
             }
             dLoss = -dLoss;
-            DLSMain.InstrumentAPITrace("Path Loss found to be ", new object[] { dLoss, this.m_TCUPath, Frequency });
+            DLSMain.InstrumentAPITrace("Path Loss found to be ", dLoss, this.m_TCUPath, Frequency);
             return dLoss;
         }
 
@@ -222,7 +222,7 @@ namespace DevelopmentLibraryServices.Platforms
                 case TCUPathConfigEnum.STANDALONE_MODE:
                 case TCUPathConfigEnum.SR8078_LTE_DEDICATED_MODE:
                 case TCUPathConfigEnum.SR8078_LTE_COMBINED_MODE:
-                    throw new DLSException("GPS Loss not supported for the SR8078 Paths", new object[0]);
+                    throw new DLSException("GPS Loss not supported for the SR8078 Paths");
 
                 case TCUPathConfigEnum.SR8068_B500C_LTE_WITHOUT_FILTER:
                     // This value is returned as read from step 30, with no sign change.
@@ -230,9 +230,9 @@ namespace DevelopmentLibraryServices.Platforms
                     break;
 
                 default:
-                    throw new DLSException("Errror in LookupGPSLoss: Invalid TCU Path:", new object[] { this.m_TCUPath });
+                    throw new DLSException("Errror in LookupGPSLoss: Invalid TCU Path:", this.m_TCUPath);
             }
-            DLSMain.InstrumentAPITrace("Path Loss found to be ", new object[] { dLoss });
+            DLSMain.InstrumentAPITrace("Path Loss found to be ", dLoss);
             return dLoss;
         }
 
@@ -245,14 +245,14 @@ namespace DevelopmentLibraryServices.Platforms
             bool enabled = false;
             try
             {
-                DLSMain.InstrumentAPITrace("Adding GNS5700 to B-Series Platform instrument configuration", new object[0]);
+                DLSMain.InstrumentAPITrace("Adding GNS5700 to B-Series Platform instrument configuration");
                 Instruments.WiFiInstument objWiFiInstrument = new Instruments.WiFiInstument(this.m_DLSRef);
                 base.m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR, objWiFiInstrument);
                 enabled = true;
             }
             catch (Exception e)
             {
-                throw new DLSException(e, new object[0]);
+                throw new DLSException(e);
             }
             return enabled;
         }
@@ -265,12 +265,12 @@ namespace DevelopmentLibraryServices.Platforms
         {
             try
             {
-                DLSMain.InstrumentAPITrace("Deleting GNS5700 from B-Series Platform instrument configuration", new object[0]);
+                DLSMain.InstrumentAPITrace("Deleting GNS5700 from B-Series Platform instrument configuration");
                 base.m_Instruments.Remove(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
             }
             catch (Exception e)
             {
-                throw new DLSException(e, new object[0]);
+                throw new DLSException(e);
             }
         }
 
@@ -283,12 +283,12 @@ namespace DevelopmentLibraryServices.Platforms
             bool enabled = false;
             try
             {
-                DLSMain.InstrumentAPITrace("Adding GSS6700 to B-Series Platform instrument configuration", new object[0]);
+                DLSMain.InstrumentAPITrace("Adding GSS6700 to B-Series Platform instrument configuration");
                 // Validation mode runs without the instrument software, so no simulator object is
                 // created.
                 if (this.m_DLSRef.ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
                 {
-                    DLSLogging.Trace(new object[] { "Not instantiating any HLTS objects if instrument software not present" });
+                    DLSLogging.Trace("Not instantiating any HLTS objects if instrument software not present");
                     return false;
                 }
                 // The GNSS object is created once and then reused, so a disable followed by an
@@ -302,7 +302,7 @@ namespace DevelopmentLibraryServices.Platforms
             }
             catch (Exception e)
             {
-                throw new DLSException(e, new object[0]);
+                throw new DLSException(e);
             }
             return enabled;
         }
@@ -311,12 +311,12 @@ namespace DevelopmentLibraryServices.Platforms
         {
             try
             {
-                DLSMain.InstrumentAPITrace("Deleting GSS6700 from B-Series Platform instrument configuration", new object[0]);
+                DLSMain.InstrumentAPITrace("Deleting GSS6700 from B-Series Platform instrument configuration");
                 base.m_Instruments.Remove(DLSMain.SupportedInstruments.INSTRUMENT_GNSS6700_SIMGEN);
             }
             catch (Exception e)
             {
-                throw new DLSException(e, new object[0]);
+                throw new DLSException(e);
             }
         }
 
@@ -329,14 +329,14 @@ namespace DevelopmentLibraryServices.Platforms
             bool enabled = false;
             try
             {
-                DLSMain.InstrumentAPITrace("Adding Position Server to B-Series Platform instrument configuration", new object[0]);
+                DLSMain.InstrumentAPITrace("Adding Position Server to B-Series Platform instrument configuration");
                 PositionServerInstrument objPOSSERVInstrument = new SSEPositionServer(this.m_DLSRef);
                 base.m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_POSITION_SERVER, objPOSSERVInstrument);
                 enabled = true;
             }
             catch (Exception e)
             {
-                throw new DLSException(e, new object[0]);
+                throw new DLSException(e);
             }
             return enabled;
         }
@@ -345,12 +345,12 @@ namespace DevelopmentLibraryServices.Platforms
         {
             try
             {
-                DLSMain.InstrumentAPITrace("Deleting Position Server from B-Series Platform instrument configuration", new object[0]);
+                DLSMain.InstrumentAPITrace("Deleting Position Server from B-Series Platform instrument configuration");
                 base.m_Instruments.Remove(DLSMain.SupportedInstruments.INSTRUMENT_POSITION_SERVER);
             }
             catch (Exception e)
             {
-                throw new DLSException(e, new object[0]);
+                throw new DLSException(e);
             }
         }
 
@@ -362,14 +362,14 @@ namespace DevelopmentLibraryServices.Platforms
             bool enabled = false;
             try
             {
-                DLSMain.InstrumentAPITrace("Adding GSSRPS to B-Series Platform instrument configuration", new object[0]);
+                DLSMain.InstrumentAPITrace("Adding GSSRPS to B-Series Platform instrument configuration");
                 GSSRPSInstrument objGSSRPSInstrument = new GSSRPSInstrument(this.m_DLSRef);
                 base.m_Instruments.Add(DLSMain.SupportedInstruments.INSTRUMENT_GSSRPS, objGSSRPSInstrument);
                 enabled = true;
             }
             catch (Exception e)
             {
-                throw new DLSException(e, new object[0]);
+                throw new DLSException(e);
             }
             return enabled;
         }
@@ -382,12 +382,12 @@ namespace DevelopmentLibraryServices.Platforms
         {
             try
             {
-                DLSMain.InstrumentAPITrace("Deleting GNS5700 from B-Series Platform instrument configuration", new object[0]);
+                DLSMain.InstrumentAPITrace("Deleting GNS5700 from B-Series Platform instrument configuration");
                 base.m_Instruments.Remove(DLSMain.SupportedInstruments.INSTRUMENT_GSSRPS);
             }
             catch (Exception e)
             {
-                throw new DLSException(e, new object[0]);
+                throw new DLSException(e);
             }
         }
 
@@ -398,7 +398,7 @@ namespace DevelopmentLibraryServices.Platforms
         public bool ConfigureCN_PCSCFAddresses(string PCSCF_IPv6Addr_1, string PCSCF_IPv6Addr_2, string PCSCF_IPv6Addr_3)
         {
             bool bResult = false;
-            DLSMain.InstrumentAPITrace("UMTS_ONLY: Checking E2010S_NE presence", new object[0]);
+            DLSMain.InstrumentAPITrace("UMTS_ONLY: Checking E2010S_NE presence");
             // The selected platform is cast to the class that matches the platform type, because
             // the presence table is read from that object. Platform types other than these two go
             // straight on to the emulator lookup.
@@ -407,7 +407,7 @@ namespace DevelopmentLibraryServices.Platforms
                 || ((this.m_DLSRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_COMBINED)
                     && !((C8100_BAndQSeries)this.m_DLSRef.SelectedPlaform).IsInstrumentPresent[AvailableInstrumentEnum.E2010S_NE])))
             {
-                DLSMain.InstrumentAPITrace("UMTS_ONLY: Warning - Unable to configure PCSCF Addresses, Instrument not present", new object[0]);
+                DLSMain.InstrumentAPITrace("UMTS_ONLY: Warning - Unable to configure PCSCF Addresses, Instrument not present");
                 // A missing emulator is reported as success with a warning, so callers on set-ups
                 // without it do not fail.
                 return true;

@@ -109,13 +109,13 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         /// </summary>
         public virtual DLSResultEnum Commit()
         {
-            DLSMain.InstrumentAPITrace("Enter", new object[0]);
+            DLSMain.InstrumentAPITrace("Enter");
             MessageCreator rrcAsn1Encoder = this.WCDMARef.RrcAsn1EncoderDecoder.RrcAsn1Encoder;
             if (this.m_Event2X_IsDirty)
             {
-                DLSMain.InstrumentAPITrace("Call to ConfigureEvent2XParams", new object[0]);
-                DLSMain.InstrumentAPITrace("m_meas_type = " + this.m_meas_type, new object[0]);
-                DLSMain.InstrumentAPITrace("UtranFilterCoeff = " + this.UtranFilterCoeff, new object[0]);
+                DLSMain.InstrumentAPITrace("Call to ConfigureEvent2XParams");
+                DLSMain.InstrumentAPITrace("m_meas_type = " + this.m_meas_type);
+                DLSMain.InstrumentAPITrace("UtranFilterCoeff = " + this.UtranFilterCoeff);
                 rrcAsn1Encoder.ConfigureEvent2XParams(this.m_meas_type, this.m_UtranFilterCoeff);
                 // The periodic and event-triggered branches are checked separately. With any other
                 // mode, only the general 2x parameters are sent.
@@ -130,46 +130,46 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                     // is not removed from the encoder by this method.
                     if (this.E2B_Enabled)
                     {
-                        DLSMain.InstrumentAPITrace("Call to ConfigureEvent2bParams", new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2b_thresholdUsed = " + this.m_e2b_thresholdUsed, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2b_wUsed = " + this.m_e2b_wUsed, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2b_hysteresis = " + this.m_e2b_hysteresis, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2b_time_to_trigger = " + this.m_e2b_time_to_trigger, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2b_thresholdNonUsed = " + this.m_e2b_thresholdNonUsed, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2b_wNonUsed = " + this.m_e2b_wNonUsed, new object[0]);
+                        DLSMain.InstrumentAPITrace("Call to ConfigureEvent2bParams");
+                        DLSMain.InstrumentAPITrace("m_e2b_thresholdUsed = " + this.m_e2b_thresholdUsed);
+                        DLSMain.InstrumentAPITrace("m_e2b_wUsed = " + this.m_e2b_wUsed);
+                        DLSMain.InstrumentAPITrace("m_e2b_hysteresis = " + this.m_e2b_hysteresis);
+                        DLSMain.InstrumentAPITrace("m_e2b_time_to_trigger = " + this.m_e2b_time_to_trigger);
+                        DLSMain.InstrumentAPITrace("m_e2b_thresholdNonUsed = " + this.m_e2b_thresholdNonUsed);
+                        DLSMain.InstrumentAPITrace("m_e2b_wNonUsed = " + this.m_e2b_wNonUsed);
                         // The trigger time enum is passed as its underlying integer. Changing that
                         // enum's values changes what reaches the encoder.
                         rrcAsn1Encoder.ConfigureEvent2bParams(this.m_e2b_thresholdUsed, this.m_e2b_wUsed, this.m_e2b_hysteresis, (int) this.m_e2b_time_to_trigger, this.m_e2b_thresholdNonUsed, this.m_e2b_wNonUsed);
                     }
                     else
                     {
-                        DLSMain.InstrumentAPITrace("E2B_Enabled == false", new object[0]);
+                        DLSMain.InstrumentAPITrace("E2B_Enabled == false");
                     }
                     if (this.E2D_Enabled)
                     {
-                        DLSMain.InstrumentAPITrace("Call to ConfigureEvent2dParams", new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2d_thresholdUsed = " + this.m_e2d_thresholdUsed, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2d_wUsed = " + this.m_e2d_wUsed, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2d_hysteresis = " + this.m_e2d_hysteresis, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2d_time_to_trigger = " + this.m_e2d_time_to_trigger, new object[0]);
+                        DLSMain.InstrumentAPITrace("Call to ConfigureEvent2dParams");
+                        DLSMain.InstrumentAPITrace("m_e2d_thresholdUsed = " + this.m_e2d_thresholdUsed);
+                        DLSMain.InstrumentAPITrace("m_e2d_wUsed = " + this.m_e2d_wUsed);
+                        DLSMain.InstrumentAPITrace("m_e2d_hysteresis = " + this.m_e2d_hysteresis);
+                        DLSMain.InstrumentAPITrace("m_e2d_time_to_trigger = " + this.m_e2d_time_to_trigger);
                         rrcAsn1Encoder.ConfigureEvent2dParams(this.m_e2d_thresholdUsed, this.m_e2d_wUsed, this.m_e2d_hysteresis, (int) this.m_e2d_time_to_trigger);
                     }
                     else
                     {
-                        DLSMain.InstrumentAPITrace("E2D_Enabled == false", new object[0]);
+                        DLSMain.InstrumentAPITrace("E2D_Enabled == false");
                     }
                     if (this.E2F_Enabled)
                     {
-                        DLSMain.InstrumentAPITrace("Call to ConfigureEvent2fParams", new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2f_thresholdUsed = " + this.m_e2f_thresholdUsed, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2f_wUsed = " + this.m_e2f_wUsed, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2f_hysteresis = " + this.m_e2f_hysteresis, new object[0]);
-                        DLSMain.InstrumentAPITrace("m_e2f_time_to_trigger = " + this.m_e2f_time_to_trigger, new object[0]);
+                        DLSMain.InstrumentAPITrace("Call to ConfigureEvent2fParams");
+                        DLSMain.InstrumentAPITrace("m_e2f_thresholdUsed = " + this.m_e2f_thresholdUsed);
+                        DLSMain.InstrumentAPITrace("m_e2f_wUsed = " + this.m_e2f_wUsed);
+                        DLSMain.InstrumentAPITrace("m_e2f_hysteresis = " + this.m_e2f_hysteresis);
+                        DLSMain.InstrumentAPITrace("m_e2f_time_to_trigger = " + this.m_e2f_time_to_trigger);
                         rrcAsn1Encoder.ConfigureEvent2fParams(this.m_e2f_thresholdUsed, this.m_e2f_wUsed, this.m_e2f_hysteresis, (int) this.m_e2f_time_to_trigger);
                     }
                     else
                     {
-                        DLSMain.InstrumentAPITrace("E2F_Enabled == false", new object[0]);
+                        DLSMain.InstrumentAPITrace("E2F_Enabled == false");
                     }
                 }
                 // Cleared only after every encoder call has returned. If one of them throws, the
@@ -196,7 +196,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         /// </summary>
         public override DLSResultEnum Invoke()
         {
-            DLSMain.InstrumentAPITrace("Enter", new object[0]);
+            DLSMain.InstrumentAPITrace("Enter");
             if (base.MessageType == MeasurementControlBase.measurementControlMessageType.MEASCTRL_START)
             {
                 this.Commit();
