@@ -382,7 +382,7 @@ namespace DevelopmentLibraryServices
                 // it.
                 if (IsUEControlModeManual())
                 {
-                    DLSLogging.Trace((object) "UE Control Mode is Manual");
+                    DLSLogging.Trace("UE Control Mode is Manual");
                     return;
                 }
                 
@@ -440,7 +440,7 @@ namespace DevelopmentLibraryServices
             {
                 if (m_DLSRef.UEUtils.CustomizeScriptInterface.ScriptOverride == false)
                 {
-                    DLSLogging.Trace((object)"ConfigureUEScriptInterface: UE Control Method is not script");
+                    DLSLogging.Trace("ConfigureUEScriptInterface: UE Control Method is not script");
                     return;
                 }
 
@@ -481,7 +481,7 @@ namespace DevelopmentLibraryServices
                 string strCFolder = m_DLSRef.ResultsFolder;
                 if (IsUEControlModeManual())
                 {
-                    DLSLogging.Trace((object) "UE Control Mode is Manual");
+                    DLSLogging.Trace("UE Control Mode is Manual");
                     return;
                 }
 
@@ -577,7 +577,7 @@ namespace DevelopmentLibraryServices
             XmlNamespaceManager schemaManager = DLSUtilities.ExtractSchemas(testDocument);
             string strPath = "Platforms.8100-B Series.Platform";
             //Get the PCSCF addresses to be configured.
-            DLSLogging.Trace((object)"Get PCSCF list of Addressess:");
+            DLSLogging.Trace("Get PCSCF list of Addressess:");
             XmlNodeList nodePCSCFAddresses = testDocument.SelectNodes("//" + DLSUtilities.AdjustXPath("Core Network.PDN Gateway.PCSCF Addresses.PCSCF Address", strPath), schemaManager);
             DLSLogging.Trace((object)("Get PCSCF list of Addressess:Count:" + nodePCSCFAddresses.Count.ToString()));
             // With no address nodes nothing is changed, and the platform and core network settings

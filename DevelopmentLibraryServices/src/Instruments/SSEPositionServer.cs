@@ -46,8 +46,8 @@ namespace DevelopmentLibraryServices.Instruments
             // Latitude and longitude are in degrees and altitude is used as given.
             // SetRefReceiverAntennaPosition converts the angles to radians, while AddBSAlmanac
             // passes them in degrees and truncates the altitude to int.
-            m_BTSLatitude = (double)33.7500052833;                 
-            m_BTSLongitude = (double)-84.3835166667;
+            m_BTSLatitude = 33.7500052833;                 
+            m_BTSLongitude = -84.3835166667;
             m_BTSAltitude = (double)300;   
  
             m_PSHorAccuracy = 19;

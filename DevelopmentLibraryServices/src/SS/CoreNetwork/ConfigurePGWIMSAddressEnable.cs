@@ -79,7 +79,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                     // Per PGW maps to true and per PDN to false.
                     myConfigureLTEAuthenticationType = m_AddrMode ==
                     PCSCFAddressingOptionsEnum.ENABLE_PCSCF_ADDRESSES_PER_PGW;
-                    DLSLogging.Trace((object)"eAAObject.CoreNetwork.PGW[0].PGWBasedPCSPCFAddressEnabled", myConfigureLTEAuthenticationType);
+                    DLSLogging.Trace("eAAObject.CoreNetwork.PGW[0].PGWBasedPCSPCFAddressEnabled", myConfigureLTEAuthenticationType);
                     // Only the first PGW is configured.
                     eAAObject.CoreNetwork.PGW[0].PGWBasedPCSPCFAddressEnabled = myConfigureLTEAuthenticationType;
                 }
