@@ -30,39 +30,39 @@ namespace DevelopmentLibraryServices
                     // these branches is passed over without a trace.
                     if (strPathLoss == "1st eNodeB Main")
                     {
-                        DLSLogging.Trace((object)("Found 1st eNodeB at Loss:" + loss.ToString() + "index:" + index.ToString()));
+                        DLSLogging.Trace("Found 1st eNodeB at Loss:" + loss.ToString() + "index:" + index.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_eNodeB_Main, loss);
                     }
 
                     if (strPathLoss == "1st eNodeB Div")
                     {
-                        DLSLogging.Trace((object)("Found 1st eNodeB  Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
+                        DLSLogging.Trace("Found 1st eNodeB  Div at Loss:" + loss.ToString() + "index:" + index.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_eNodeB_Div, loss);
 
                     }
 
                     if (strPathLoss == "1st eNodeB Uplink")
                     {
-                        DLSLogging.Trace((object)("Found 1st eNodeB Uplink at Loss:" + loss.ToString()));
+                        DLSLogging.Trace("Found 1st eNodeB Uplink at Loss:" + loss.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_eNodeB_Uplink, loss);
                     }
 
 
                     if (strPathLoss == "2nd eNodeB Main")
                     {
-                        DLSLogging.Trace((object)("Found 2nd eNodeB at Loss:" + loss.ToString() + "index:" + index.ToString()));
+                        DLSLogging.Trace("Found 2nd eNodeB at Loss:" + loss.ToString() + "index:" + index.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_eNodeB_Main, loss);
                     }
 
                     if (strPathLoss == "2nd eNodeB Uplink")
                     {
-                        DLSLogging.Trace((object)("Found 2nd eNodeB Uplink at Loss:" + loss.ToString()));
+                        DLSLogging.Trace("Found 2nd eNodeB Uplink at Loss:" + loss.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_eNodeB_Uplink, loss);
                     }
 
                     if (strPathLoss == "2nd eNodeB Div")
                     {
-                        DLSLogging.Trace((object)("Found 2nd eNodeB  Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
+                        DLSLogging.Trace("Found 2nd eNodeB  Div at Loss:" + loss.ToString() + "index:" + index.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_eNodeB_Div, loss);
 
                     }
@@ -70,70 +70,70 @@ namespace DevelopmentLibraryServices
 
                     if (strPathLoss == "eNodeB Uplink")
                     {
-                        DLSLogging.Trace((object)("Found eNodeB Uplink at Loss:" + loss.ToString()));
+                        DLSLogging.Trace("Found eNodeB Uplink at Loss:" + loss.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.eNodeB_Uplink, loss);
                     }
 
                     if (strPathLoss == "1st 1x BTS")
                     {
-                        DLSLogging.Trace((object)("Found 1st BTS at Loss:" + loss.ToString()));
+                        DLSLogging.Trace("Found 1st BTS at Loss:" + loss.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_BTS, loss);
                     }
 
                     if (strPathLoss == "1st EVDO Sector")
                     {
-                        DLSLogging.Trace((object)("Found 1st DO Sector at Loss:" + loss.ToString()));
+                        DLSLogging.Trace("Found 1st DO Sector at Loss:" + loss.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_DOSector, loss);
                     }
 
                     if (strPathLoss == "1st EVDO Uplink")
                     {
-                        DLSLogging.Trace((object)("Found 1st DO Uplink at Loss:" + loss.ToString()));
+                        DLSLogging.Trace("Found 1st DO Uplink at Loss:" + loss.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_DOUplink, loss);
                     }
 
                     if (strPathLoss == "1st CDMA Uplink")
                     {
-                        DLSLogging.Trace((object)("Found 1st CDMA Uplink at Loss:" + loss.ToString()));
+                        DLSLogging.Trace("Found 1st CDMA Uplink at Loss:" + loss.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_CDMAUplink, loss);
                     }
 
 
                     if (strPathLoss == "1st UTRAN")
                     {
-                        DLSLogging.Trace((object)("Found 1st UTRAN at Loss:" + loss.ToString() + "index:" + index.ToString()));
+                        DLSLogging.Trace("Found 1st UTRAN at Loss:" + loss.ToString() + "index:" + index.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_UMTS, loss);
 
                     }
 
                     if (strPathLoss == "1st UTRAN Div")
                     {
-                        DLSLogging.Trace((object)("Found 1st UTRAN Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
+                        DLSLogging.Trace("Found 1st UTRAN Div at Loss:" + loss.ToString() + "index:" + index.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.First_UMTS_Div, loss);
                     }
 
                     if (strPathLoss == "2nd UTRAN")
                     {
-                        DLSLogging.Trace((object)("Found 2nd UTRAN at Loss:" + loss.ToString() + "index:" + index.ToString()));
+                        DLSLogging.Trace("Found 2nd UTRAN at Loss:" + loss.ToString() + "index:" + index.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_UMTS, loss);
 
                     }
 
                     if (strPathLoss == "2nd UTRAN Div")
                     {
-                        DLSLogging.Trace((object)("Found 2nd UTRAN Div at Loss:" + loss.ToString() + "index:" + index.ToString()));
+                        DLSLogging.Trace("Found 2nd UTRAN Div at Loss:" + loss.ToString() + "index:" + index.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_UMTS_Div, loss);
                     }
 
                     if (strPathLoss == "UTRAN Uplink")
                     {
-                        DLSLogging.Trace((object)("Found UTRAN Uplink at Loss:" + loss.ToString()));
+                        DLSLogging.Trace("Found UTRAN Uplink at Loss:" + loss.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.UMTS_Uplink, loss);
                     }
 
                     if (strPathLoss == "2nd GERAN")
                     {
-                        DLSLogging.Trace((object)("Found 2nd GERAN at Loss:" + loss.ToString()));
+                        DLSLogging.Trace("Found 2nd GERAN at Loss:" + loss.ToString());
                         Bseries.IgnoreCalFileValues.Add((int)DevelopmentLibraryServices.Platforms.C8100_BSeries.IgnoreCalFileEntries.Second_GERAN, loss);
                     }
                 }
@@ -154,7 +154,7 @@ namespace DevelopmentLibraryServices
         {
             try
             {
-                DLSLogging.Trace((object)("Peripherals.Miroria Data Client:"));
+                DLSLogging.Trace("Peripherals.Miroria Data Client:");
                 string strCFolder = m_DLSRef.ResultsFolder;
                 String ParamFile = strCFolder + @"\Session Context\Peripheral Parameter Sections\Miroria Data Client.xml";
                 FileInfo fInfo = new FileInfo(ParamFile);
@@ -177,12 +177,12 @@ namespace DevelopmentLibraryServices
                         // names still match.
                         if (strKey.Contains("Client_x0020_IP_x0020_Address"))
                         {
-                            DLSLogging.Trace((object)("Found Client IP Address:" + strValue));
+                            DLSLogging.Trace("Found Client IP Address:" + strValue);
                             m_DLSRef.UEUtils.CustomizeDataClient.ClientIPAddress = strValue;
                         }
                         if (strKey.Contains("Server_x0020_IP_x0020_Address"))
                         {
-                            DLSLogging.Trace((object)("Found Server IP Address:" + strValue));
+                            DLSLogging.Trace("Found Server IP Address:" + strValue);
                             m_DLSRef.UEUtils.CustomizeDataClient.ServerIPAddress = strValue;
                         }
 
@@ -228,14 +228,14 @@ namespace DevelopmentLibraryServices
                         // DLSException.
                         if (strKey.Contains("EnableAntennaMapping"))
                         {
-                            DLSLogging.Trace((object)("Found EnableAntennaMapping:" + strValue));
+                            DLSLogging.Trace("Found EnableAntennaMapping:" + strValue);
                             m_bEnableAntennaMapping = Convert.ToBoolean(strValue);
                         }
                         if (m_bEnableAntennaMapping)
                         {
                             if (strKey.Contains("AntennaMappingData"))
                             {
-                                DLSLogging.Trace((object)("Found: AntennaMappingData:" + strValue));
+                                DLSLogging.Trace("Found: AntennaMappingData:" + strValue);
                                 // The stored text holds the markup as entity text. It is turned
                                 // back into angle brackets before it is kept.
                                 strValue = strValue.Replace("&gt", ">");
@@ -391,7 +391,7 @@ namespace DevelopmentLibraryServices
                 DLSUtilities.UE_UEATInterface UE_UEATInterface = new DLSUtilities.UE_UEATInterface();
                 form.ImportValues("UE.UE AT Interface", "Locals", UE_UEATInterface);
 
-                DLSLogging.Trace((object) ("configure ueATInterface" + "UE.UE_AT_Interface.Client_IP_Address;" + UE_UEATInterface.UE_AT_Interface.Client_IP_Address));
+                DLSLogging.Trace("configure ueATInterface" + "UE.UE_AT_Interface.Client_IP_Address;" + UE_UEATInterface.UE_AT_Interface.Client_IP_Address);
 
                 m_DLSRef.UEUtils.CustomizeATInterface.ClientIPAddress = UE_UEATInterface.UE_AT_Interface.Client_IP_Address;
 
@@ -579,7 +579,7 @@ namespace DevelopmentLibraryServices
             //Get the PCSCF addresses to be configured.
             DLSLogging.Trace("Get PCSCF list of Addressess:");
             XmlNodeList nodePCSCFAddresses = testDocument.SelectNodes("//" + DLSUtilities.AdjustXPath("Core Network.PDN Gateway.PCSCF Addresses.PCSCF Address", strPath), schemaManager);
-            DLSLogging.Trace((object)("Get PCSCF list of Addressess:Count:" + nodePCSCFAddresses.Count.ToString()));
+            DLSLogging.Trace("Get PCSCF list of Addressess:Count:" + nodePCSCFAddresses.Count.ToString());
             // With no address nodes nothing is changed, and the platform and core network settings
             // stay as they were.
             if (nodePCSCFAddresses.Count > 0)
@@ -595,7 +595,7 @@ namespace DevelopmentLibraryServices
                 for (int nPCSCFIndex = 0; nPCSCFIndex < Math.Min(3, nodePCSCFAddresses.Count); nPCSCFIndex++)
                 {
                     PCSCFArrayList[nPCSCFIndex] = nodePCSCFAddresses[nPCSCFIndex].SelectNodes("//" + DLSUtilities.AdjustXPath("PCSCF Address.IPv6 Address", strPath), schemaManager)[nPCSCFIndex].InnerText.Trim();
-                    DLSLogging.Trace((object)("PCSCF Address:IPV6:" + (string)PCSCFArrayList[nPCSCFIndex]));
+                    DLSLogging.Trace("PCSCF Address:IPV6:" + (string)PCSCFArrayList[nPCSCFIndex]);
                 }
                 // The UMTS proxy platform gets no platform call, but the core network flags below
                 // are still set.

@@ -232,21 +232,21 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 if (m_PC0_Included_IsDirty == true)
                 {
                     m_PC0_Included_IsDirty = false;
-                    DLSLogging.Trace((object)("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].PCO_INCLUDED"), m_PCO_Included);
+                    DLSLogging.Trace("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].PCO_INCLUDED", m_PCO_Included);
                     eAAObj.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].IsPCOIncluded= m_PCO_Included;
                 }
 
                 if (ContainerID_1_IsDirty == true)
                 {
                     ContainerID_1_IsDirty = false ;
-                    DLSLogging.Trace((object)("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].ContainerID_1_IsDirty"), m_ContainerID_1);
+                    DLSLogging.Trace("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].ContainerID_1_IsDirty", m_ContainerID_1);
                     eAAObj.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].ContainerId_1 = m_ContainerID_1;
                 }
 
                 if (ContainerID_2_IsDirty == true)
                 {
                     ContainerID_2_IsDirty = false;
-                    DLSLogging.Trace((object)("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].ContainerID_2_IsDirty"), m_ContainerID_2);
+                    DLSLogging.Trace("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].ContainerID_2_IsDirty", m_ContainerID_2);
                     eAAObj.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].ContainerId_2 = m_ContainerID_2;
                     
                 }
@@ -254,7 +254,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 if (ContainerID_3_IsDirty == true)
                 {
                     ContainerID_3_IsDirty = false;
-                    DLSLogging.Trace((object)("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].ContainerID_3_IsDirty"), m_ContainerID_3);
+                    DLSLogging.Trace("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].ContainerID_3_IsDirty", m_ContainerID_3);
                     eAAObj.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].ContainerId_3 = m_ContainerID_3;
                     
                 }
@@ -263,21 +263,21 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 if (ContainerContent_1_IsDirty == true)
                 {
                     ContainerContent_1_IsDirty = false;
-                    DLSLogging.Trace((object)("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].Container_1_Content"), m_ContainerContent_1);
+                    DLSLogging.Trace("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].Container_1_Content", m_ContainerContent_1);
                     eAAObj.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].ContainerContent_1 = m_ContainerContent_1;
                 }
 
                 if (ContainerContent_2_IsDirty == true)
                 {
                     ContainerContent_2_IsDirty = false;
-                    DLSLogging.Trace((object)("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].Container_2_Content"), m_ContainerContent_2);
+                    DLSLogging.Trace("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].Container_2_Content", m_ContainerContent_2);
                     eAAObj.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].ContainerContent_2 = m_ContainerContent_2;
                 }
 
                 if (ContainerContent_3_IsDirty == true)
                 {
                     ContainerContent_3_IsDirty = false;
-                    DLSLogging.Trace((object)("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].Container_3_Content"), m_ContainerContent_3);
+                    DLSLogging.Trace("eAAObj.CoreNetwork.PGW[0].PDN[" + PDNRef.PDNIndex + "].Container_3_Content", m_ContainerContent_3);
                     eAAObj.CoreNetwork.PGW[0].PDN[PDNRef.PDNIndex].ContainerContent_3 = m_ContainerContent_3;
                 }
                 ret = DLSResultEnum.DLS_SUCCESS;
