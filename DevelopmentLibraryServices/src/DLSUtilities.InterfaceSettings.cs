@@ -332,7 +332,7 @@ namespace DevelopmentLibraryServices
                 m_DLSRef.UEUtils.CustomizeDataClient.ClientIPAddress = Peripheral_MiroriaDataClient.Miroria_Data_Client.Client_IP_Address;
 
                 //Updated Data CLient
-                this.m_DLSRef.UEUtils.CustomizeDataClient.ConnectionMode = (CDataClient.ConnectionModes)tempConnectionMode;
+                this.m_DLSRef.UEUtils.CustomizeDataClient.ConnectionMode = tempConnectionMode;
 
                 // Now set the body of data to the selected connection type
                 if (tempConnectionMode == CDataClient.ConnectionModes.NETWORK_INTERFACE_CARD)

@@ -171,7 +171,7 @@ namespace DevelopmentLibraryServices.Platforms
 
             public int Count
             {
-                get { return ((int)m_IsPresentArray.Length); }
+                get { return m_IsPresentArray.Length; }
             }
 
             public IEnumerator GetEnumerator()
@@ -312,7 +312,7 @@ namespace DevelopmentLibraryServices.Platforms
 
 		public virtual int Count
 		{
-			get { return ((int)(m_Instruments.Count)); }
+			get { return m_Instruments.Count; }
 		}
 
         /// <summary>The hypervisor's address, as the platform file gives it ("Hypervisor IP Address").</summary>

@@ -85,7 +85,7 @@ namespace DevelopmentLibraryServices.UEUtils
                 {
                     ADBC = (CADBInterface)DLSRef.GetInstrumentHandle.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_ADB_INTERFACE];
                     // The password is not written to the trace.
-                    DLSLogging.Trace("CustomizeADBInterface   Commit: IPAddress= " + (string)this.m_ClientIPAddress + "  UserName: " + (string)this.m_UserName);
+                    DLSLogging.Trace("CustomizeADBInterface   Commit: IPAddress= " + this.m_ClientIPAddress + "  UserName: " + this.m_UserName);
                 }
                 ADBC.IPAddress = this.m_ClientIPAddress;
                 ADBC.UserName = this.m_UserName;

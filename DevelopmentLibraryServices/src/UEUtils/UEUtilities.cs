@@ -14,7 +14,7 @@ namespace DevelopmentLibraryServices.UEUtils
         /// </summary>
         internal void InstantiateDCIfNeeded(DLSMain DLSRef)
         {
-            CPeripherals peripherals = (CPeripherals)DLSRef.GetInstrumentHandle;
+            CPeripherals peripherals = DLSRef.GetInstrumentHandle;
             if (peripherals[DLSMain.SupportedInstruments.INSTRUMENT_DATA_CLIENT] == null)
                 peripherals.AddDataClientToPeripheralInstrumentList();
             CDataClient dataClient = (CDataClient)peripherals[DLSMain.SupportedInstruments.INSTRUMENT_DATA_CLIENT];

@@ -162,10 +162,10 @@ namespace DevelopmentLibraryServices.SS.C2K
 				
 				if(true == QueryResult)
 				{
-					DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult" , new Object[]{(String)eAAObjr0.ToString()});
+					DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult" , new Object[]{eAAObjr0.ToString()});
 					// Synced receives the pass flag of the result itself, so a result that was found
 					// but did not pass still leaves Error true.
-					eAAObjr0.ResultsQ.GetTestResult((eAAResultEnum)eAAResultEnum.eAAResult_CallTerminated , ref m_TimeStamp , ref m_Description , ref Synced);
+					eAAObjr0.ResultsQ.GetTestResult(eAAResultEnum.eAAResult_CallTerminated , ref m_TimeStamp , ref m_Description , ref Synced);
 
 					DLSMain.InstrumentAPITrace("eAA.ResultsQ.GetTestResult: GetTestResult return value: TimeStamp is " + m_TimeStamp + "; Description is " + m_Description + "Passed is " + Synced);
 

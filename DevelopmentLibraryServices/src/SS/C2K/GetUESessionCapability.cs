@@ -122,7 +122,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 			}
 			catch (System.Exception ex)
 			{
-				DLSMain.InstrumentAPITrace("Exception = ",new Object[]	{(String)ex.Message});
+				DLSMain.InstrumentAPITrace("Exception = ",new Object[]	{ex.Message});
 				// Rethrown as a plain Exception carrying only the message text; Synced stays false.
 				throw(new Exception("Error occurred during GetUESessionCapability() query" + ex.Message));
 			}

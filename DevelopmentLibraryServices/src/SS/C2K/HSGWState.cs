@@ -104,7 +104,7 @@ namespace DevelopmentLibraryServices.SS.C2K
 			}
 			catch(Exception ex)
 			{
-				DLSMain.InstrumentAPITrace("Exception in HSGW State Query", new Object[]	{(String)ex.Message});
+				DLSMain.InstrumentAPITrace("Exception in HSGW State Query", new Object[]	{ex.Message});
 				// Rethrown as a plain Exception carrying only the message text, not the inner
 				// exception.
 				throw(new Exception("Error occurred during HSGW State query"  + ex.Message));

@@ -332,7 +332,7 @@ namespace DevelopmentLibraryServices.SS.LTE
             {
                 // The emulator object is looked up on each call, so the selected platform must
                 // have the network emulator present when Commit runs.
-                eAirAccessAPI eAAInstance = (eAirAccessAPI)((CeAirAccess)(this.LTERef.DLSRef.SelectedPlaform).Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
+                eAirAccessAPI eAAInstance = ((CeAirAccess)(this.LTERef.DLSRef.SelectedPlaform).Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
                 // Configure enable/disable.
                 if (this.m_MeasurementEnabled_IsDirty)
                 {
@@ -474,7 +474,7 @@ namespace DevelopmentLibraryServices.SS.LTE
 
             try
             {
-                eAirAccessAPI eAAInstance = (eAirAccessAPI)((CeAirAccess)(this.LTERef.DLSRef.SelectedPlaform).Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
+                eAirAccessAPI eAAInstance = ((CeAirAccess)(this.LTERef.DLSRef.SelectedPlaform).Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
 
                 DLSLogging.Trace("get::eAA.LTE.eNodeB[0].MeasurementReport.PERString");
                 // Only a Query refreshes the string; Commit does not, so PERString keeps the

@@ -228,7 +228,7 @@ namespace DevelopmentLibraryServices.SS.Network
             if (m_PasteBuffers[i] != Nullvalue && m_PasteBuf_IDX.Length >= count && m_PasteBuffers[i] != null)
             {
                m_PasteBuf_IDX[count] = i;
-               m_PasteBuf[count] = (String)(m_PasteBuffers[i]);
+               m_PasteBuf[count] = m_PasteBuffers[i];
                count = count + 1;
             }
          }

@@ -2279,7 +2279,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 this.m_bandIndicator = 0;
                 this.m_startingAFRCN = 520;
                 // The offset is stored as 0, written as 15 - 15 in the code.
-                this.m_offsetFreq = (int)(15 - 15);
+                this.m_offsetFreq = 15 - 15;
                 // The default NCC-permitted value is 255.
                 this.m_nccPermitted = 255;
                 this.m_networkColourCode = 0;

@@ -174,8 +174,8 @@ namespace DevelopmentLibraryServices.SS.C2K.eAN.DOSector
 			DLSResultEnum returnVal = DLSResultEnum.DLS_ERROR;
 			try
 			{
-				DLSMain dlsRef = (DLSMain)DOSectorRef.eANRef.C2KRef.DLSRef ;
-				eAirAccessAPI eAAObjr0 = ((eAirAccess.API.eAirAccessAPI)((Instruments.CeAirAccess)dlsRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj);
+				DLSMain dlsRef = DOSectorRef.eANRef.C2KRef.DLSRef ;
+				eAirAccessAPI eAAObjr0 = ((Instruments.CeAirAccess)dlsRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
 				// A null handle is turned into an exception, which the catch below wraps again.
 				if (eAAObjr0 != null)
 				{

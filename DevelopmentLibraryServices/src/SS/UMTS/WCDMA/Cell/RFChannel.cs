@@ -955,7 +955,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
           DLSMain.InstrumentAPITrace("entering into add frequncy table changes ");
           FrequencyInfo info = GetFrequencyInfoADD(FrequencyBand);
           {
-            double fDLFreq = (double)info.DLStartFrequency;
+            double fDLFreq = info.DLStartFrequency;
             DLSMain.InstrumentAPITrace("(double)info.DLOffset" + (double)info.DLOffset);
             DLSMain.InstrumentAPITrace("DL Frequency computed to be " + fDLFreq + " from FreqBand = " + FrequencyBand + " and DLARFCN = " + DLARFCN);
             return fDLFreq;
@@ -994,7 +994,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
         {
           DLSMain.InstrumentAPITrace("entering into add frequncy table changes ");
           FrequencyInfo info = GetFrequencyInfoADD(FrequencyBand);
-          double fULFreq = (double)info.ULStartFrequency;
+          double fULFreq = info.ULStartFrequency;
           DLSMain.InstrumentAPITrace("UL Frequency computed to be " + fULFreq + " from FreqBand = " + FrequencyBand + " and ULARFCN = " + ULARFCN);
           return fULFreq;
         }

@@ -659,7 +659,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                     VR5CE.SetVR5DLChannelPower(UnitNo, (VR5ChannelEmulator.VR5PortEnum)Chan_b, VRCalPowerLevelPortA, true, false);
 
                     if (DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.MIMOConfigurationEnum.MIMO_1x2 ==
-                         CellRef.WCDMARef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[(int)IndMappedChannel].MIMOConfiguration)
+                         CellRef.WCDMARef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[IndMappedChannel].MIMOConfiguration)
                     {
                         if (VRThPowerLevelPortB >
                              -20.0 + GetCrestFactorAdjustment(IndMappedChannel,false))
@@ -718,7 +718,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                         }
                         VR5CE.SetVR5CNRatio(VR5ChannelEmulator.VR5_CHANNEL_0, (VR5ChannelEmulator.VR5PortEnum)Chan_b, shiftedCNRatio, true, false);
                         this.CellRef.WCDMARef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[IndMappedChannel].Interferer.CNRatio = shiftedCNRatio;
-                        if (DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.MIMOConfigurationEnum.MIMO_1x2 == this.CellRef.WCDMARef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[(int)IndMappedChannel].MIMOConfiguration)
+                        if (DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.MIMOConfigurationEnum.MIMO_1x2 == this.CellRef.WCDMARef.UMTSRef.DLSRef.SS.ChannelEmulator.Channel[IndMappedChannel].MIMOConfiguration)
                         {
                             // The diversity branch of a 1x2 channel is the entry right after the
                             // mapped one.

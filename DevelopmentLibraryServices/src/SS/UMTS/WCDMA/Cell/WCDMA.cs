@@ -511,7 +511,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
                 // The instrument handle and RNC are fetched before the dirty and validation
                 // checks, so a failure here throws even when nothing would be sent.
-                AAHSWrapper AAInstrument = (AAHSWrapper)((DevelopmentLibraryServices.SS.UMTS.UMTS)CellRef.WCDMARef.UMTSRef).DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
+                AAHSWrapper AAInstrument = (AAHSWrapper)CellRef.WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
 
                 AirAccessHSLib.AirAccessHSRNCAPI RNCPtr = (AirAccessHSLib.AirAccessHSRNCAPI)AAInstrument.RNC;
 
@@ -521,7 +521,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 {
                     // In validation mode the call reports success and clears the flag without
                     // driving the instrument.
-                    if (((UMTS)(CellRef.WCDMARef.UMTSRef)).DLSRef.m_ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
+                    if (CellRef.WCDMARef.UMTSRef.DLSRef.m_ControlMode == DLSMain.DLSControlModeEnum.VALIDATION_MODE)
                     {
                         m_InitiateSetRRCState_IsDirty = false;
                         return DLSResultEnum.DLS_SUCCESS;
@@ -667,7 +667,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             Synced = false;
             try
             {
-                AAHSWrapper AAInstrument = (AAHSWrapper)((DevelopmentLibraryServices.SS.UMTS.UMTS)CellRef.WCDMARef.UMTSRef).DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
+                AAHSWrapper AAInstrument = (AAHSWrapper)CellRef.WCDMARef.UMTSRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR);
 
                 AirAccessHSLib.AirAccessHSRNCAPI RNCPtr = (AirAccessHSLib.AirAccessHSRNCAPI)AAInstrument.RNC;
 
