@@ -54,7 +54,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                         {
                             // The inner message is appended with no separator; this exception is
                             // then caught by the outer handler and rewrapped as DLSError.
-                            throw new DLSException("Failed to release test mode call" + ex.Message, new object[0]);
+                            throw new DLSException("Failed to release test mode call" + ex.Message);
                         }
                     }
                     else if (WCDMARef.RadioBearerTestMode.RBMode == RadioBearerTestMode.RBModeEnum.TEST_MODE_RMC)
@@ -71,7 +71,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
                         catch (Exception ex)
                         {
-                            throw new DLSException("Failed to release test mode call" + ex.Message, new object[0]);
+                            throw new DLSException("Failed to release test mode call" + ex.Message);
                         }
 
                     }

@@ -118,8 +118,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 // A target cell on a NodeB with fewer than two cells, or beyond the NodeB count,
                 // fails here and is reported as a handover error.
                 xCell = (AirAccessHSCellAPIClass) xhNodeB.Cell[(m_TargetCell%2) + 1];
-                object[] objTrace = new object[] { "AirAccessHSLib.AirAccessHSCellAPIClass.DeleteCellFromHandover", "HandOver type is " + m_HandOverType, "Target Cell is " + m_TargetCell };
-                DLSLogging.Trace(objTrace);
+                DLSLogging.Trace("AirAccessHSLib.AirAccessHSCellAPIClass.DeleteCellFromHandover", "HandOver type is " + m_HandOverType, "Target Cell is " + m_TargetCell);
                 xCell.DeleteCellFromHandover((AAHS_HANDOVER_TYPE_ENUM)m_HandOverType);
                 RetStatus = DLSResultEnum.DLS_SUCCESS;
             }
