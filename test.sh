@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Builds the solution and runs every part's tests under mono (README, ../shared/BUILD.md).
+# Builds the solution and runs every part's tests under mono (README).
 set -euo pipefail
 cd "$(dirname "$0")"
 if ! command -v mono >/dev/null || ! ldconfig -p | grep libpcap.so.0.8 >/dev/null; then

@@ -1,4 +1,4 @@
 using System.Runtime.CompilerServices;
 
-// The tests drive the engine behind the licence check (BUILD.md).
+// The tests drive the engine behind the licence check.
 [assembly: InternalsVisibleTo("DevelopmentLibrary.Tests")]

@@ -11,7 +11,7 @@ using Xunit;
 namespace DevelopmentLibrary.Tests
 {
     // AccessPointController's logging steps (BaseStepEx) as a test case runs them: a .par holding the steps, loaded
-    // through the test manager's context and run by the engine behind the licence check (BUILD.md).
+    // through the test manager's context and run by the engine behind the licence check.
     public class AccessPointLoggingTests : IDisposable
     {
         const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";

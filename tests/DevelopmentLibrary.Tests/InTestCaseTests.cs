@@ -20,7 +20,7 @@ namespace DevelopmentLibrary.Tests
 {
     // The controller steps of AccessPointController, UEMuxController/VR5Controller and AthenaController as a test case runs them: a .par holding the
     // steps, their settings pointing at the stand-ins on free 127.0.0.1 ports, loaded through the
-    // test manager's context and run by the engine behind the licence check (BUILD.md); and the
+    // test manager's context and run by the engine behind the licence check; and the
     // editor listing them from the step assemblies in its folder and saving one.
     public class InTestCaseTests : IDisposable
     {

@@ -14,7 +14,7 @@ namespace DevelopmentLibrary.Tests
 {
     // The test-case steps on the channel emulator and the CDMA2000 side of the E2010, as a test
     // case runs them: a .par holding the steps, loaded through the test manager's context and run
-    // by the engine behind the licence check (BUILD.md).
+    // by the engine behind the licence check.
     public class StepsDeeTests : IDisposable
     {
         const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";

@@ -17,7 +17,7 @@ using Xunit;
 namespace DevelopmentLibrary.Tests
 {
     // The test-case steps as a test case runs them: a .par holding the step, loaded through the
-    // test manager's context and run by the engine behind the licence check (BUILD.md). Each test
+    // test manager's context and run by the engine behind the licence check. Each test
     // writes the capture the step reads (result folder\EthernetPacketLog\EthernetPacket0.pcap)
     // with SharpPcap and PacketDotNet, as the Ethernet packet logging step would have.
     public partial class StepsTests : IDisposable

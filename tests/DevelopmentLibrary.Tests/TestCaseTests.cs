@@ -14,7 +14,7 @@ namespace DevelopmentLibrary.Tests
 {
     // The test case as the test manager drives it: given a context (the platform instrument and
     // the .par file), it loads; Validate and Main end in the licence check's refusal, and behind
-    // that check the tests run the engine (Engine.Execute), as BUILD.md says.
+    // that check the tests run the engine (Engine.Execute).
     public partial class TestCaseTests : IDisposable
     {
         const string Z = "xmlns:z=\"http://schemas.microsoft.com/2003/10/Serialization/\"";
