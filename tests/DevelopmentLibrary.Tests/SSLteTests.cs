@@ -171,6 +171,22 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(1, eaa.LTE.eNodeB[0].CFI);
         }
 
+        // A commit that fails before the E2010 is connected is resent by the next commit.
+        [Fact]
+        public void PerformanceOptimizationTarget_ACommitThatFailedIsSentByTheNextCommit()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var e2010 = (CeAirAccess)dls.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            e2010.m_eAAObj = null;
+            var step = dls.SS.LTE.ConfigurePerformanceOptimizationTarget;
+            step.Protocol = ConfigurePerformanceOptimizationTarget.ProtocolType.TCP;
+            Assert.Throws<DLSException>(() => step.Commit());
+            e2010.m_eAAObj = eaa;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit());
+            Assert.Contains("SetDelayBetweenDlPackets(60)", eaa.LTE.eNodeB[0].Calls);
+        }
+
         // Rules: in validation mode the step answers from what it holds, without an instrument.
         [Fact]
         public void ValidationMode_CellTimingDelayAnswersWithoutTheInstrument()

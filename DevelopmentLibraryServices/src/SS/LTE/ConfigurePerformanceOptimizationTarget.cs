@@ -86,9 +86,6 @@ namespace DevelopmentLibraryServices.SS.LTE
                     eAirAccess.API.eAirAccessAPI api = handle.m_eAAObj;
 
                     DLSLogging.InstrumentTrace("set::eAA.LTE.eNodeB[0].ConfigurePerformanceOptimizationTarget:", this.m_Protocol);
-                    // The flag is cleared before the hardware call, so if it fails, the next
-                    // Commit sends nothing.
-                    m_protocol_IsDirty = false;
                     if (this.m_Protocol == ProtocolType.UDP)
                     {
                           m_S1UDLPacketsDelay = 40;
@@ -99,6 +96,9 @@ namespace DevelopmentLibraryServices.SS.LTE
                     }
                     // Always eNodeB index 0, whatever eNodeB the test uses.
                     api.LTE.eNodeB[0].SetDelayBetweenDlPackets(m_S1UDLPacketsDelay);
+                    // Cleared only after the hardware call, so a failed call is resent by the
+                    // next Commit.
+                    m_protocol_IsDirty = false;
                 }
             }
             catch (Exception e)
