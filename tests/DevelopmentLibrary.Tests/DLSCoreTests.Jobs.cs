@@ -70,6 +70,20 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void Connect_TerminatesAnSR3420StillInitializedFromAnEarlierSession()
+        {
+            var dls = Select("8100-Q Series");
+            var sr3420 = (CAirAccessHS)dls.getSelectedPlatform().Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR3420_NETWORK_EMULATOR];
+            var aahs = new AirAccessHSLib.AirAccessHSAPIClass();
+            aahs.Initialize();
+            aahs.SetRadioAccessNetworkStates(AirAccessHSLib.AAHS_RAN_STATES_ENUM.AAHSTERMINALENUM_STATE_ENABLED);
+            sr3420.InstrumentInstance = aahs;
+            Assert.True(System.Threading.Tasks.Task.Run(() => dls.Connect()).Wait(TimeSpan.FromSeconds(60)));
+            Assert.Contains("Terminate", aahs.Calls);
+            dls.Disconnect();
+        }
+
+        [Fact]
         public void Reset_MakesTheNextEnsureIdleResetTheE2010()
         {
             var dls = Select("8100-B Series");

@@ -180,8 +180,8 @@ namespace DevelopmentLibraryServices.Instruments
                             throw (new System.Exception("AAHS GSM/GPRS not initialized"));
                     }
                 }
-                // This is set only after every check passes. UMTSDisconnect tests this flag to
-                // decide whether to terminate.
+                // This is set only after every check passes. UMTSDisconnect tests this flag, and
+                // the instrument's initialization state, to decide whether to terminate.
                 DLSRef.m_PlatformConnectedFlag = true;
             }
             catch (System.Exception e)
@@ -600,9 +600,10 @@ namespace DevelopmentLibraryServices.Instruments
         {
             if ((object)m_AAObj != null) 
             {
-                // Nothing is terminated unless the platform has been marked as connected. On the
-                // first Connect the flag is still false, so this step is skipped.
-                if (DLSRef.m_PlatformConnectedFlag)
+                // Nothing is terminated unless the platform has been marked as connected or the
+                // instrument is still initialized (left so by an earlier session or a failed
+                // Connect), which SetUMTSTechnologyMode would otherwise wait on for ever.
+                if (DLSRef.m_PlatformConnectedFlag || m_AAObj.GetInitializationState() == AAHS_INITIALIZATION_STATE_ENUM.AAHSINITIALIZATIONSTATE_ENUM_INITIALIZED)
                 {
                     AAHS_RAN_STATES_ENUM state = AAHS_RAN_STATES_ENUM.AAHSTERMINALENUM_STATE_ENABLED;
                     DLSMain.InstrumentAPITrace("AAHS.GetRadioAccessNetworkStates");
