@@ -29,5 +29,29 @@ namespace DevelopmentLibrary.Tests
             }
             finally { Environment.SetEnvironmentVariable("PATH", path); }
         }
+
+        [Fact]
+        public void ExecuteADBCommand_TheTraceShowsTheShellsLinesWithoutThePassword()
+        {
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", AppDomain.CurrentDomain.BaseDirectory + Path.PathSeparator + path);
+            var trace = new StringWriter();
+            var listener = new System.Diagnostics.TextWriterTraceListener(trace);
+            System.Diagnostics.Trace.Listeners.Add(listener);
+            try
+            {
+                var utils = new DLSMain().UEUtils;
+                utils.CustomizeADBInterface.Commit("127.0.0.1", "labuser", "secret");
+                utils.ExecuteADBCommand.ADBCommand = "reboot";
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, utils.ExecuteADBCommand.Invoke());
+            }
+            finally
+            {
+                System.Diagnostics.Trace.Listeners.Remove(listener);
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Contains("-u:labuser -p:****", trace.ToString());
+            Assert.DoesNotContain("secret", trace.ToString());
+        }
     }
 }

@@ -249,18 +249,19 @@ namespace DevelopmentLibraryServices.Instruments {
 
         /// <summary>
         /// Output and error lines are appended to m_log without separators, so consecutive lines
-        /// run together.
+        /// run together. The shell echoes each typed line, the winrs line with its password too,
+        /// so the trace shows the password masked.
         /// </summary>
         public void ProcessOutputDataHandler(object sendingProcess, DataReceivedEventArgs outLine)
         {
             m_log = m_log + outLine.Data;
-            DLSMain.InstrumentAPITrace("[ADB] " + outLine.Data);
+            DLSMain.InstrumentAPITrace("[ADB] " + (outLine.Data == null || String.IsNullOrEmpty(m_Password) ? outLine.Data : outLine.Data.Replace(m_Password, "****")));
         }
 
         public void ProcessErrorDataHandler(object sendingProcess, DataReceivedEventArgs outLine)
         {
             m_log = m_log + outLine.Data;
-            DLSMain.InstrumentAPITrace("[ADB] " + outLine.Data);
+            DLSMain.InstrumentAPITrace("[ADB] " + (outLine.Data == null || String.IsNullOrEmpty(m_Password) ? outLine.Data : outLine.Data.Replace(m_Password, "****")));
         }
 
         /// <summary>
