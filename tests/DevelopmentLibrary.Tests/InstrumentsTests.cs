@@ -91,6 +91,19 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void SR3452_ARecoveryThatFailedIsRetriedByTheNextEnsureIdle()
+        {
+            var c2k = new CAirAccessC2K(new DLSMain()) { TechnologyMode = CAirAccessC2K.TechnologyModeEnum.TECHNOLOGY_CDMA_1X };
+            var aa = (AirAccessAPI)c2k.InstrumentInstance;
+            Assert.Throws<DLSException>(() => c2k.StartCallProcessing());
+            c2k.InstrumentInstance = null;
+            Assert.ThrowsAny<System.Exception>(() => c2k.EnsureIdle());
+            c2k.InstrumentInstance = aa;
+            c2k.EnsureIdle();
+            Assert.True(aa.Initialized);
+        }
+
+        [Fact]
         public void SR3452_RefusesOutOfRangeValuesAndUnknownBTS()
         {
             var c2k = new CAirAccessC2K(new DLSMain());

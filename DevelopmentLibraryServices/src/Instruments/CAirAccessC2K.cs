@@ -132,15 +132,15 @@ namespace DevelopmentLibraryServices.Instruments
 
         public override void EnsureIdle()
         {
-            // The flag is cleared before recovery. If CDMATechnologySwitch throws, the next
-            // EnsureIdle will not retry the recovery.
+            // The flag is cleared only after recovery. If CDMATechnologySwitch throws, the next
+            // EnsureIdle retries the recovery.
             if (DLSRef.m_bReset3452 == true)
             {
-                DLSRef.m_bReset3452 = false;
                 DLSMain.InstrumentAPITrace("Ensure Idle : Attempting to recover the 3452 ... ");
                 // Recovery closes and re-initializes the emulator with the current technology mode
                 // and IO config.
                 CDMATechnologySwitch();
+                DLSRef.m_bReset3452 = false;
             }
         }
 
