@@ -206,10 +206,6 @@ namespace DevelopmentLibraryServices.SS.C2K
 
                 if (m_CfgVSNCPResponse_IsDirty)
                 {
-                    // The flag is cleared before any instrument call. If a call below throws, a
-                    // repeated Commit sends nothing until a property is set again.
-                    m_CfgVSNCPResponse_IsDirty = false;
-
                     // B-series platforms talk to the E2010 emulator through its wrapper. All other
                     // platforms use the SR3452 handle obtained above.
                     if (DLSRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)
@@ -243,6 +239,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                     // Reached only when both instrument calls returned without throwing, on either
                     // platform branch.
                     RetVal = DLSResultEnum.DLS_SUCCESS;
+                    m_CfgVSNCPResponse_IsDirty = false;
                 }
             }
             catch (Exception excep)

@@ -68,9 +68,6 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 // an error, unlike the sibling steps.
                 if (m_EnabledCDMA1xRTTNoPreRegistration_IsDirty)
                 {
-                    // The flag is cleared before the instrument call, so a failure does not leave
-                    // the value pending for a retry.
-                    m_EnabledCDMA1xRTTNoPreRegistration_IsDirty = false;
                     DLSMain.InstrumentAPITrace("Enbale TFT controlling =" + m_EnabledCDMA1xRTTNoPreRegistration.ToString());
                     if(coreNetworkRef.DLSRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)
                     {
@@ -87,7 +84,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         ret = DLSResultEnum.DLS_ERROR;
 
                     }
-                    
+                    m_EnabledCDMA1xRTTNoPreRegistration_IsDirty = false;
                 }                
             }
             catch (Exception e)

@@ -90,11 +90,8 @@ namespace DevelopmentLibraryServices.SS.Network
                 {
                     DLSMain.InstrumentAPITrace("eAA.LTE.EnableSIPMessageTransportExcludeChecking", m_EnableSIPMessageCheckExculding);
 
-                    // Cleared before the call, so if the instrument call throws, the value is not
-                    // sent again on the next Commit.
-                    m_EnableSIPMessageCheckExculding_IsDirty = false;
-
                     aaObj.LTE.EnableSIPMessageTransportExcludeChecking(m_EnableSIPMessageCheckExculding);
+                    m_EnableSIPMessageCheckExculding_IsDirty = false;
                 }
                 result = DLSResultEnum.DLS_SUCCESS;
             }

@@ -121,9 +121,6 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
             {
                 if (m_MaxRFPower_IsDirty)
                 {
-                    // The flag is cleared before the instrument call, so if that call throws, the
-                    // next Commit will not try again unless a value is changed.
-                    m_MaxRFPower_IsDirty = false;
                     // The 8100 B-series platform uses the eAirAccess path, and every other
                     // platform uses the AirAccess path.
                     if (objDLSRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)
@@ -134,6 +131,7 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC
                     {
                         AA_ConfigRFPower();
                     }
+                    m_MaxRFPower_IsDirty = false;
                 }
                 Result = DLSResultEnum.DLS_SUCCESS;
             }

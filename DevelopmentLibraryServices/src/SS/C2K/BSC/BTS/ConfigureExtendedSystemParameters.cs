@@ -155,7 +155,6 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC.BTS
             {
                 if (m_ExtSystemParameters_IsDirty)
                 {
-                    m_ExtSystemParameters_IsDirty = false;
                     // The instrument BSC and BTS collections count from one, while the stored
                     // indexes count from zero.
                     int iBSCIndex = BTSRef.BSCRef.BSCIndex + 1;
@@ -183,6 +182,7 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC.BTS
                         msg.SetField(this.m_QPCH_SUPPORTED, "QPCH_SUPPORTED", 1, 1, 1, 1);
                         eAAObj.CDMA.BSC[BTSRef.BSCRef.BSCIndex + 1].BTS[BTSRef.BTSIndex + 1].SetOverheadMessage(AAOverheadMsgEnum.eAAOverheadMsg_ExtendedSystemParameters, msg);
                     }
+                    m_ExtSystemParameters_IsDirty = false;
                 }
                 Result = DLSResultEnum.DLS_SUCCESS;
             }

@@ -275,9 +275,6 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC.BTS
                 // If any settings were performed for BTS System Parameters, apply the settings.
                 if (m_SystemParameters_IsDirty == true)
                 {
-                    // Since the Settings are applied, 
-                    // reset the Dirty bits to false.
-                    m_SystemParameters_IsDirty = false;
                     // The instrument collections are 1-based, so zero-based indices get 1 added,
                     // e.g. BSCIndex 0 becomes BSC[1].
                     int BSCNdx = BTSRef.BSCRef.BSCIndex + 1;
@@ -286,8 +283,6 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC.BTS
                     // the AirAccessLib30 COM object returned for the SR3452 emulator.
                     if (DLSRef.m_PlatformType == DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES)
                     {
-                        // The dirty flag is already cleared, so if this call throws, a later
-                        // Commit skips the write unless a property is set again.
                         SetSystemParametersViaEairAccessWrapper(BSCNdx, BTSNdx);
                     }
                     else
@@ -314,6 +309,9 @@ namespace DevelopmentLibraryServices.SS.C2K.BSC.BTS
                         ((Miroria.AirAccessLib30.IAABTS)((Miroria.AirAccessLib30.IAABTSCollection)((Miroria.AirAccessLib30.IAABSC)((Miroria.AirAccessLib30.IAABSCCollection)
                         ((Miroria.AirAccessLib30.IAirAccessAPI)Instrument).BSC)[BTSRef.BSCRef.BSCIndex + 1]).BTS)[BTSRef.BTSIndex + 1]).SetOverheadMessage(Miroria.AirAccessLib30.AAOverheadMsgEnum.eSystemParameters, SetCDMAOverHeadMessageObj);
                     }
+                    // Since the Settings are applied, 
+                    // reset the Dirty bits to false.
+                    m_SystemParameters_IsDirty = false;
                 } //End of if(m_SystemParameters_IsDirty == true)
 
                 // The System Parameters configuration is success.
