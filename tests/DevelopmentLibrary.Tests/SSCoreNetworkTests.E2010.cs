@@ -481,5 +481,23 @@ namespace DevelopmentLibrary.Tests
             Assert.Contains("EnableSIPMessageTransportExcludeChecking(True)", eAA.LTE.Calls);
             Assert.True(eAA.CoreNetwork.MME[0].CDMA1xRTTNoPreRegistration);
         }
+
+        [Fact]
+        public void CDMA1xRTTNoPreRegistration_TheSettingOfASerializedStepReachesTheMME()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            var step = dls.SS.CoreNetwork.ConfigureCDMA1xRTTNoPreRegistrationEnable;
+            step.EnabledCDMA1xRTTNoPreRegistration = true;
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            var stream = new MemoryStream();
+            formatter.Serialize(stream, step);
+            stream.Position = 0;
+            var copy = (ConfigureCDMA1xRTTNoPreRegistrationEnabled)formatter.Deserialize(stream);
+            copy.coreNetworkRef = dls.SS.CoreNetwork;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, copy.Commit());
+            Assert.True(eAA.CoreNetwork.MME[0].CDMA1xRTTNoPreRegistration);
+        }
     }
 }

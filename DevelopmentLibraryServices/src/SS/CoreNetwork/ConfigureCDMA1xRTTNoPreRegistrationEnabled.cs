@@ -18,12 +18,9 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
     public class ConfigureCDMA1xRTTNoPreRegistrationEnabled : BaseConfigurationStep
     {
         #region variable declarations
-        /// <summary>
-        /// Only the value is marked NonSerialized; the dirty flag still serializes.
-        /// </summary>
-        [NonSerialized()]
         private bool m_EnabledCDMA1xRTTNoPreRegistration;
         private bool m_EnabledCDMA1xRTTNoPreRegistration_IsDirty;
+        [NonSerialized()]
         internal CoreNetwork coreNetworkRef;
         #endregion
 
