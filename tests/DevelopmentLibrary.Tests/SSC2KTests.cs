@@ -187,6 +187,21 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void StateQueries_AnHRPDRegistrationFoundEndsTheQuery()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_MOIPRegistration, "2026-12-14 10:00:01", "", true);
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_MOIPRegistration, "2026-12-14 10:00:02", "", false);
+            var registration = dls.SS.C2K.IsCDMARegistrationCompleted;
+            registration.CDMAType = C2K.CDMATypeEnum.HRPD;
+            registration.TimeOut = 3;
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, registration.Query());
+            Assert.True(watch.Elapsed.TotalSeconds < 3);
+        }
+
+        [Fact]
         public void Rules_AMissingEmulatorFailsTheStep()
         {
             var dls = new DLSMain();

@@ -246,10 +246,10 @@ namespace DevelopmentLibraryServices.SS.C2K
                       m_QueryResultType = CeAirAccess.eAAResultEnum.eAAResult_VSNCPNegotiation;
 
                   // Each pass waits one second and rescans the queue from position 0, so a result
-                  // that arrives late is still found. The loop ends only when the timeout runs out
-                  // or the eHRPD APN check fails. For example, TimeOut 60 gives up to about 60
-                  // passes.
-                  while (((System.DateTime.Now - starttime).TotalSeconds) < m_StepTimeOut)
+                  // that arrives late is still found. The scan and the loop end on the first result
+                  // that passes, else when the timeout runs out. For example, TimeOut 60 gives up
+                  // to about 60 passes.
+                  while (!Synced && ((System.DateTime.Now - starttime).TotalSeconds) < m_StepTimeOut)
                   {
                       // DoEvents keeps the Windows Forms host responsive while this loop blocks
                       // the calling thread.
@@ -262,7 +262,7 @@ namespace DevelopmentLibraryServices.SS.C2K
                       // while waiting are included in the APN match.
                       m_PDNNum = eAA.CoreNetwork.PGW[0].PDN.Count;
 
-                      while (PTInstance.FindNextResultFromQ(m_QueryResultType) == true)
+                      while (!Synced && PTInstance.FindNextResultFromQ(m_QueryResultType) == true)
                       {
                           DLSMain.InstrumentAPITrace("LTE Result " + m_CDMAType.ToString() + m_QueryResultType.ToString() + " Found");
                           PTInstance.GetTestResultFromQ(m_QueryResultType, out query_value, out query_value2, out Synced);
@@ -364,14 +364,14 @@ namespace DevelopmentLibraryServices.SS.C2K
                   }
                   // This is the same timed one-second rescan as the eAA branch, but it goes
                   // through the subscriber-specific event queue.
-                  while (((System.DateTime.Now - starttime).TotalSeconds) < m_StepTimeOut)
+                  while (!Synced && ((System.DateTime.Now - starttime).TotalSeconds) < m_StepTimeOut)
                   {
                       Application.DoEvents();
                       System.Threading.Thread.Sleep(1000);
                       queue.SetCurrentPositionInResultQ(m_ResQSubscriber,0);
                       m_PDNNum = eAA.CoreNetwork.PGW[0].PDN.Count;
 
-                      while (queue.FindNextResultFromQ(m_ResQSubscriber,m_DLSQ_QueryResultType) == true)
+                      while (!Synced && queue.FindNextResultFromQ(m_ResQSubscriber,m_DLSQ_QueryResultType) == true)
                       {
                           DLSMain.InstrumentAPITrace("LTE Result " + m_CDMAType.ToString() + m_DLSQ_QueryResultType.ToString() + " Found");
                           queue.GetTestResult(m_ResQSubscriber,m_DLSQ_QueryResultType, out query_value, out query_value2, out Synced);
