@@ -175,6 +175,17 @@ namespace DevelopmentLibrary.Tests
             Assert.Single(e2010.LTE.eNodeB[0].Calls, c => c.StartsWith("SetDRXTimers("));
         }
 
+        [Fact]
+        public void ConnectedModeDRX_TimersWhoseSendFailedAreSentByTheNextCommit()
+        {
+            DLSMain dls;
+            eAirAccessAPI e2010 = SSCoreNetworkTests.E2010(out dls);
+            var drx = dls.SS.LTE.eNodeB[0].MAC.ConfigureConnectedModeDRXParameters;
+            drx.DRXEnable = true;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, drx.Commit));
+            Assert.Single(e2010.LTE.eNodeB[0].Calls, c => c.StartsWith("SetDRXTimers("));
+        }
+
         // Back to default call processing on the SR3452 reports success.
         [Fact]
         public void C2KCallProcessing_BackToDefaultReportsSuccess()

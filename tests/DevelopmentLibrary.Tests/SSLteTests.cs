@@ -31,6 +31,17 @@ namespace DevelopmentLibrary.Tests
             return e2010.m_eAAObj;
         }
 
+        /// <summary>Commits while the E2010 has no API object yet, which throws, then again once it has it back.</summary>
+        internal static DLSResultEnum CommitAfterAFailedOne(DLSMain dls, System.Func<DLSResultEnum> commit)
+        {
+            var e2010 = (CeAirAccess)dls.SelectedPlatform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
+            eAirAccessAPI api = e2010.m_eAAObj;
+            e2010.m_eAAObj = null;
+            Assert.ThrowsAny<System.Exception>(() => commit());
+            e2010.m_eAAObj = api;
+            return commit();
+        }
+
         // 1. eNodeB RF and power
         [Fact]
         public void TDDFDDMode_CommitsTheDuplexModeToTheENodeB()
@@ -87,6 +98,17 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(ConfigureUECategory.UECategoryForIMCSEnum.Category3, eaa.LTE.eNodeB[0].UECategoryForIMCS);
         }
 
+        [Fact]
+        public void UECategory_ACategoryWhoseSendFailedIsSentByTheNextCommit()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].MAC.ConfigureUECategory;
+            step.UECategoryForIMCS = ConfigureUECategory.UECategoryForIMCSEnum.Category3;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, CommitAfterAFailedOne(dls, step.Commit));
+            Assert.Equal(ConfigureUECategory.UECategoryForIMCSEnum.Category3, eaa.LTE.eNodeB[0].UECategoryForIMCS);
+        }
+
         // 5. eNodeB RRC
         [Fact]
         public void DLNASGenericTransport_SendsTheMessageOnTheGivenFrame()
@@ -106,6 +128,36 @@ namespace DevelopmentLibrary.Tests
             eAirAccessAPI eaa = E2010(out dls);
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.LTE.NAS.ConfigurePaging.Commit(4, 2));
             Assert.Contains("ConfigurePaging(4,2)", eaa.CoreNetwork.MME[0].Calls);
+        }
+
+        [Fact]
+        public void NASPaging_PagingWhoseSendFailedIsSentByTheNextCommit()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            dls.SS.LTE.NAS.ConfigurePaging.NumberOfPages = 4;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, CommitAfterAFailedOne(dls, dls.SS.LTE.NAS.ConfigurePaging.Commit));
+            Assert.Contains("ConfigurePaging(4,6)", eaa.CoreNetwork.MME[0].Calls);
+        }
+
+        [Fact]
+        public void EPSMMTimers_ATimerWhoseSendFailedIsSentByTheNextCommit()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            dls.SS.LTE.ConfigureEPSMMTimers.T3402TimerValue = 5;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, CommitAfterAFailedOne(dls, dls.SS.LTE.ConfigureEPSMMTimers.Commit));
+            Assert.Contains(eaa.CoreNetwork.MME[0].Calls, c => c.StartsWith("ConfigureT3402Timer(") && c.EndsWith(",5)"));
+        }
+
+        [Fact]
+        public void SecurityMode_AnInversionWhoseSendFailedIsSentByTheNextCommit()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            dls.SS.LTE.NAS.ConfigureSecurityModeCommand.InversionEnabled = true;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, CommitAfterAFailedOne(dls, dls.SS.LTE.NAS.ConfigureSecurityModeCommand.Commit));
+            Assert.True(eaa.CoreNetwork.MME[0].UESecurityCapabilityInversionEnabled);
         }
 
         // 7. LTE procedures

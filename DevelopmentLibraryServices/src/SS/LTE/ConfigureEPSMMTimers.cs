@@ -306,34 +306,33 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                 if (m_T3402_IsDirty)
                 {
-                    // The flag is cleared before the call, so a timer whose call throws is not
-                    // resent by a later Commit unless one of its properties is set again or
-                    // SetDirtyBits(true) is called.
-                    m_T3402_IsDirty = false;
                     // The values are logged before the call, so a trace entry does not prove the
                     // emulator accepted them.
                     DLSLogging.Trace("eAAObject.CoreNetwork.ConfigureEPSMMTimers, m_T3402_Enabled , m_T3402_Unit, m_T3402_Timer to ", m_T3402_Enabled, m_T3402_Unit, m_T3402_Timer);
                     // Only the first MME is configured. Enabled, unit and value always go
                     // together, so changing any one of them resends all three.
                     eAAObject.CoreNetwork.MME[0].ConfigureT3402Timer(m_T3402_Enabled, m_T3402_Unit, m_T3402_Timer);
+                    // Cleared only after the call, so a timer whose call throws is resent by the
+                    // next Commit.
+                    m_T3402_IsDirty = false;
                 }
 
                 // Each timer is sent on its own. If a later call throws, the earlier timers have
                 // already been applied and their flags are already cleared.
                 if (m_T3442_IsDirty)
                 {
-                    m_T3442_IsDirty = false;
                     DLSLogging.Trace("eAAObject.CoreNetwork.ConfigureEPSMMTimers, m_T3442_Unit, m_T3442_Timer to ", m_T3442_Unit, m_T3442_Timer);
                     // T3442 has no enabled flag, so only its unit and value are sent.
                     eAAObject.CoreNetwork.MME[0].ConfigureT3442Timer(m_T3442_Unit, m_T3442_Timer);
+                    m_T3442_IsDirty = false;
                 }
 
                 if (m_T3412_IsDirty)
                 {
-                    m_T3412_IsDirty = false;
                     DLSLogging.Trace("eAAObject.CoreNetwork.ConfigureEPSMMTimers, m_T3412_Enabled,m_T3412_Unit, m_T3412_Timer to ", m_T3412_Enabled, m_T3412_Unit, m_T3412_Timer);
                     // T3412 is sent through the TAU timer call, not a call named after the timer.
                     eAAObject.CoreNetwork.MME[0].ConfigureTAUTimer(m_T3412_Enabled, m_T3412_Unit, m_T3412_Timer);
+                    m_T3412_IsDirty = false;
                 }
 
                 // Every failure leaves through the DLSException below, so this line is reached

@@ -100,11 +100,11 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
                 // returned.
                 if (m_ConfigurePaging_IsDirty)
                 {
-                    m_ConfigurePaging_IsDirty = false;
                     // Traced as "Get" although this call sets paging.
                     DLSMain.InstrumentAPITrace("Get::eAA.CoreNetwork.MME[" + index.ToString() + "].ConfigurePaging",
                         m_NumofPaging, m_PagingInterval);
                     eAirObject.CoreNetwork.MME[index].ConfigurePaging(m_NumofPaging, m_PagingInterval);
+                    m_ConfigurePaging_IsDirty = false;
                     result = DLSResultEnum.DLS_SUCCESS;
                 }
 

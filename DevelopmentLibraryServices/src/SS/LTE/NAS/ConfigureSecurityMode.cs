@@ -83,12 +83,13 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
 
                 if (m_UESecCapInversionEnabled_IsDirty)
                 {
-                    // Clear the dirty bit
-                    m_UESecCapInversionEnabled_IsDirty = false;
                     DLSMain.InstrumentAPITrace("Set::eAAObj.CoreNetwork.MME[0].UESecurityCapabilityInversionEnabled", m_UESecCapInversionEnabled);
 
                     // Call API command
                     eAA.CoreNetwork.MME[0].UESecurityCapabilityInversionEnabled = m_UESecCapInversionEnabled;
+
+                    // Clear the dirty bit
+                    m_UESecCapInversionEnabled_IsDirty = false;
                 }
                                 
                 dlsResult = DLSResultEnum.DLS_SUCCESS;

@@ -415,9 +415,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                             this.m_bShortDRXCycle_IsDirty == true ||
                             this.m_iShortDRXCycleTimer_IsDirty == true)
                         {
-                            // Flags are cleared before the send, so if SetDRXTimers throws, the
-                            // values stay marked clean and the next Commit does not retry them.
-                            this.setDirtyBit(false);
                             // Casts work by numeric value; for example ShortDRXCycleEnum.sf10 (3)
                             // becomes eAA value 3.
                             eAAShortDRXCycleEnum eShortDRXCycle = (eAAShortDRXCycleEnum)this.m_eShortDRXCycle;
@@ -433,15 +430,18 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                                                            eLongDRXCycleEnum, this.m_iLongDRXCycleOffset,
                                                            this.ShortDRXEnable, eShortDRXCycle,
                                                            this.ShortCycleTimer);
+                            // Flags are cleared after the send, so if SetDRXTimers throws, the
+                            // next Commit retries the values.
+                            this.setDirtyBit(false);
                         }
 
                     }
                     // Checked even when DRX is off, so disabling DRX still reaches the emulator.
                     if (this.m_bDRXEnable_IsDirty)
                     {
-                        this.m_bDRXEnable_IsDirty = false;
                         DLSMain.InstrumentAPITrace("eAA.DRXEnabled", this.m_bDRXEnable);
                         obj_eAA.LTE.eNodeB[this.m_eNodeBIndex].DRXEnabled = this.m_bDRXEnable;
+                        this.m_bDRXEnable_IsDirty = false;
                     }
                     // Whatever was sent, timers or DRXEnabled alone, or nothing, reports success.
                     result = DLSResultEnum.DLS_SUCCESS;
@@ -466,8 +466,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                             this.m_bShortDRXCycle_IsDirty == true ||
                             this.m_iShortDRXCycleTimer_IsDirty == true)
                         {
-                            this.setDirtyBit(false);
-
                             string strDRXEnable = this.m_bDRXEnable ? "1" : "0";
                             string strShortDRXEnable = this.m_bShortDRXEnable ? "1" : "0";
                             // Cells are numbered from 1 in the command, so eNodeB index 0 becomes
@@ -499,6 +497,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                             {
                                 throw new System.Exception("SetDRX Set Failed Command HL API's return value:" + resVal + ",Descrpition:" + resDescription);
                             }
+                            this.setDirtyBit(false);
                         }
                     }
                     // With DRX off this path sends nothing and still reports success.

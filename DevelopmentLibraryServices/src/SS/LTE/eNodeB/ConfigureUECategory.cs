@@ -80,13 +80,12 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
                 if (m_UECategoryForIMCS_IsDirty)
                 {
-                    // The flag is cleared before the instrument call, so a failed assignment is
-                    // not retried by the next Commit.
-                    m_UECategoryForIMCS_IsDirty = false;
-
                     DLSMain.InstrumentAPITrace("Set::eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString() + "].UECategoryForIMCS" + m_UECategoryForIMCS);
 
                     e2010handle.LTE.eNodeB[eNodeBRef.eNodeBIndex].UECategoryForIMCS = m_UECategoryForIMCS;
+                    // Cleared only after the assignment, so a failed one is retried by the next
+                    // Commit.
+                    m_UECategoryForIMCS_IsDirty = false;
 
                     retVal = DLSResultEnum.DLS_SUCCESS;
                 }
