@@ -131,6 +131,15 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void NASPaging_ACommitWithNothingChangedSucceeds()
+        {
+            DLSMain dls;
+            E2010(out dls);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.LTE.NAS.ConfigurePaging.Commit(4, 2));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, dls.SS.LTE.NAS.ConfigurePaging.Commit());
+        }
+
+        [Fact]
         public void NASPaging_PagingWhoseSendFailedIsSentByTheNextCommit()
         {
             DLSMain dls;

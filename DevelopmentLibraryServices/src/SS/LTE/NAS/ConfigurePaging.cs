@@ -96,7 +96,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
 
                 int index = 0;
 
-                // When nothing changed since the last Commit, nothing is sent and DLS_ERROR is
+                // When nothing changed since the last Commit, nothing is sent and DLS_SUCCESS is
                 // returned.
                 if (m_ConfigurePaging_IsDirty)
                 {
@@ -105,8 +105,8 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
                         m_NumofPaging, m_PagingInterval);
                     eAirObject.CoreNetwork.MME[index].ConfigurePaging(m_NumofPaging, m_PagingInterval);
                     m_ConfigurePaging_IsDirty = false;
-                    result = DLSResultEnum.DLS_SUCCESS;
                 }
+                result = DLSResultEnum.DLS_SUCCESS;
 
             
 
