@@ -179,6 +179,14 @@ namespace DevelopmentLibrary.Tests
             Assert.Contains("InitiatePaging()", eaa.CoreNetwork.MME[0].Calls);
         }
 
+        [Fact]
+        public void UEContextModificationWithCSFB_TimeStampBeforeAnyResultIsMinValue()
+        {
+            DLSMain dls;
+            E2010(out dls);
+            Assert.Equal(System.DateTime.MinValue, dls.SS.LTE.IsUEContextModificationWithCSFBCompleted.TimeStamp);
+        }
+
         // 8. Decoding and logging
         [Fact]
         public void MACThroughput_StartsTheLogAndReportsTheMeasuredThroughputInMbps()

@@ -97,9 +97,12 @@ namespace DevelopmentLibraryServices.SS.LTE
         {
             get 
             {
-                // Throws when no result has set the timestamp, because DateTime.Parse rejects
-                // null.
-                return DateTime.Parse(m_TimeStamp);
+                // Before any query, or after a query that returned no timestamp, this gives
+                // DateTime.MinValue instead of throwing.
+                if (m_TimeStamp == null)
+                    return DateTime.MinValue;
+                else
+                    return DateTime.Parse(m_TimeStamp);
             }
         }
 
