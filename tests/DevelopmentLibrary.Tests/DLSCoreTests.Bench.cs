@@ -107,6 +107,17 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void Bandwidth_TheUplinkValueLeavesTheDownlinkBandwidthSent()
+        {
+            DLSMain dls;
+            var eAA = SSCoreNetworkTests.E2010(out dls);
+            var bandwidth = dls.SS.LTE.eNodeB[0].PHY.Bandwidth;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, bandwidth.Commit(DevelopmentLibraryServices.SS.LTE.eNodeB.Bandwidth.BandwidthEnum.Bandwidth_20_MHZ,
+                DevelopmentLibraryServices.SS.LTE.eNodeB.Bandwidth.BandwidthEnum.Bandwidth_10_MHZ));
+            Assert.Equal("20", eAA.LTE.eNodeB[0].GetSIBFieldAsString(eAirAccessInterfaces.eAAMIBFieldEnum.eAA_MIBBandWidth, (short)0));
+        }
+
+        [Fact]
         public void AWGN_SwitchedOnOnAnE2010Channel_GetsTheBandwidthOfTheLTEDownlink()
         {
             var dls = Select("8100-B Series", BSeriesFileWith("<E2010S_x0020_CE_x0020_Enabled>False", "<E2010S_x0020_CE_x0020_Enabled>True"));

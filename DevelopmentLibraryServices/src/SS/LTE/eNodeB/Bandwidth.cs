@@ -69,6 +69,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
 
         private BandwidthEnum m_DLBandWidth;
         private bool m_DLBandWidth_IsDirty;
+        private BandwidthEnum? m_ULBandWidth;
 
         #endregion Step Attribute Variables
 
@@ -131,12 +132,12 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         [LTEDefinition.AccessibleProperty(LTEDefinition.APALClassNameEnum.ssLTEeNodeBConfigureBandwidth_UplinkBandWidth)]
         public BandwidthEnum UplinkBandWidth
         {
-            // Reads and writes the same field as DownlinkBandWidth, so whichever of the two is set
-            // last is what Commit sends. Setting this one does not change the PRS bandwidth.
-            get { return m_DLBandWidth; }
+            // Follows DownlinkBandWidth until it is set. Commit sends only the downlink value, and
+            // setting this one does not change the PRS bandwidth.
+            get { return m_ULBandWidth ?? m_DLBandWidth; }
             set
             {
-                m_DLBandWidth = value;
+                m_ULBandWidth = value;
                 m_DLBandWidth_IsDirty = true;
             }
         }
@@ -154,6 +155,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         {
             // Matches the "10" string default in Commit and the default in GetBandwidthFromeAA.
             m_DLBandWidth = BandwidthEnum.Bandwidth_10_MHZ;
+            m_ULBandWidth = null;
             SetDirtyBits(true);
         }
 
@@ -319,8 +321,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         public DLSResultEnum Commit(BandwidthEnum DownlinkBandWidth, BandwidthEnum UplinkBandWidth)
         {
             this.DownlinkBandWidth = DownlinkBandWidth;
-            // Set after the downlink value and stored in the same field, so this value is the one
-            // Commit sends. The PRS bandwidth keeps the downlink value.
+            // Kept apart from the downlink value, which is the one Commit sends and the PRS
+            // bandwidth follows.
             this.UplinkBandWidth = UplinkBandWidth;
             return Commit();
         }
