@@ -186,6 +186,14 @@ namespace DevelopmentLibrary.Tests
             Assert.Single(e2010.LTE.eNodeB[0].Calls, c => c.StartsWith("SetDRXTimers("));
         }
 
+        [Fact]
+        public void ConnectedModeDRX_ALongCycleOffsetPastNineIsRefused()
+        {
+            DLSMain dls;
+            SSCoreNetworkTests.E2010(out dls);
+            Assert.ThrowsAny<Exception>(() => dls.SS.LTE.eNodeB[0].MAC.ConfigureConnectedModeDRXParameters.LongCycleOffset = 20);
+        }
+
         // Back to default call processing on the SR3452 reports success.
         [Fact]
         public void C2KCallProcessing_BackToDefaultReportsSuccess()

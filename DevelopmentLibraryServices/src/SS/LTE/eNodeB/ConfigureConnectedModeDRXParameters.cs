@@ -238,9 +238,9 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
             set
             {
-                if (Convert.ToInt32(this.m_iLongDRXCycleOffset) > 9 || Convert.ToInt32(this.m_iLongDRXCycleOffset) < 0)
+                if (Convert.ToInt32(value) > 9 || Convert.ToInt32(value) < 0)
                 {
-                    throw new System.Exception("SetDRX Input m_iLongDRXCycleOffset Invaild, must beween 0~9:" + this.m_iLongDRXCycleOffset);
+                    throw new System.Exception("SetDRX Input m_iLongDRXCycleOffset Invaild, must beween 0~9:" + value);
                 }
                 this.m_iLongDRXCycleOffset = value;
                 this.m_iLongDRXCycleOffset_IsDirty = true;
