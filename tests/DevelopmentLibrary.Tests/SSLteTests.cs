@@ -285,6 +285,25 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void RRCStateQuery_AResultOfAnotherCellIsAnError()
+        {
+            DLSMain dls;
+            SSCoreNetworkTests.E2010(out dls);
+            dls.TestCaseFolder = System.IO.Path.GetTempPath();
+            CLTEEventResultQueue queue = dls.LTEEventResultQueue;
+            queue.StartLogging();
+            queue.Enable("steps");
+            queue.StartLogging("steps", new System.Collections.Generic.List<ResultEnum> { ResultEnum.Result_RRCStateUpdate });
+            dls.IsEventResultQueueUsed = true;
+            queue.InsertLTEResultQEvent(ResultEnum.Result_RRCStateUpdate, "<r><Passed>true</Passed><RRCState>RRCState_Connected</RRCState><PhysCellId>17</PhysCellId></r>");
+            var step = dls.SS.LTE.eNodeB[0].RRC.IsRRCStateUpdateCompleted;
+            step.ResQSubscriber = "steps";
+            Assert.Equal(DLSResultEnum.DLS_ERROR, step.Query());
+            Assert.True(step.Error);
+            queue.StopLogging();
+        }
+
+        [Fact]
         public void PHRQuery_WithoutTheResultQueueIsAnError()
         {
             DLSMain dls;

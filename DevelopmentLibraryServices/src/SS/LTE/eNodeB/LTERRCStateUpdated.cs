@@ -240,15 +240,15 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                                 return result;
                             }
                             // A result for another physical cell is discarded: the pass flag,
-                            // description and timestamp are cleared, yet this branch alone reports
-                            // success with the state left unchanged.
+                            // description and timestamp are cleared and the result is an error,
+                            // with the state left unchanged.
                             if (CellIndex != eNodeBRef.PHY.CellIdentity.PhyCellId)
                             {
                                 DLSLogging.Trace("Error, the result not belongs the eNodeB:" + eNodeBRef.eNodeBIndex);
                                 m_Passed = false;
                                 m_Description = "";
                                 m_TimeStamp = "";
-                                result = DLSResultEnum.DLS_SUCCESS;
+                                result = DLSResultEnum.DLS_ERROR;
                             }
 
                             if (m_Passed == true)
@@ -313,8 +313,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         {
                             return result;
                         }
-                        // Unlike the emulator queue path, a result for another cell here leaves
-                        // the result as an error.
+                        // As in the emulator queue path, a result for another cell leaves the
+                        // result as an error.
                         if (CellIndex != eNodeBRef.PHY.CellIdentity.PhyCellId)
                         {
                             DLSLogging.Trace("Error, the result not belongs the eNodeB:" + eNodeBRef.eNodeBIndex);
