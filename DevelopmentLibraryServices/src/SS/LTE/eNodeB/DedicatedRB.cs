@@ -157,7 +157,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
         #region RLC_Retransmission&Prohibit_timers
         /// <summary>
         /// Members carry their value in milliseconds as the underlying integer, so casting gives
-        /// the timer value directly, except Timer85, whose value is 88.
+        /// the timer value directly.
         /// </summary>
         public enum StatusProhibitTimerEnum
         {
@@ -178,7 +178,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             Timer70 = 70,
             Timer75 = 75,
             Timer80 = 80,
-            Timer85 = 88,
+            Timer85 = 85,
             Timer90 = 90,
             Timer95 = 95,
             Timer100 = 100
