@@ -51,6 +51,18 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void GNSS_DisablingAnEnabledFileTurnsItsAidingSlotOff()
+        {
+            var dls = new DLSMain();
+            var sim = WithSimGen(dls);
+            var gnss = dls.SS.Location.GNSS;
+
+            gnss.InitiateEnableGNSSFile.Invoke("route.umt", 1);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, gnss.InitiateDisableGNSSFile.Invoke("route.umt", 1));
+            Assert.False(sim.EnabledFiles["Aiding:route.umt"]);
+        }
+
+        [Fact]
         public void GSSRPS_LoadedFileIsPlayedAndStopped()
         {
             var dls = new DLSMain();

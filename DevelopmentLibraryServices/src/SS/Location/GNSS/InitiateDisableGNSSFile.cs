@@ -69,11 +69,11 @@ namespace DevelopmentLibraryServices.SS.Location.GNSS
                 {                    
                     // The trace is written before the instrument handle is fetched, so it appears
                     // even if fetching the handle fails.
-                    DLSMain.InstrumentAPITrace("GNSS.EnableFile", SIMGENDRVLib.Option.Disable, GNSSFile, SIMGENDRVLib.ObjectType.Scenario, AidingIndex);
+                    DLSMain.InstrumentAPITrace("GNSS.EnableFile", SIMGENDRVLib.Option.Disable, GNSSFile, SIMGENDRVLib.ObjectType.Aiding, AidingIndex);
                     GPSInstance = (GPSSimulator)DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_GNSS6700_SIMGEN);
-                    // The scenario file is turned off by EnableFile with the Disable option, using
+                    // The aiding file is turned off by EnableFile with the Disable option, using
                     // AidingIndex as given (0 by default).
-                    GPSInstance.EnableFile(SIMGENDRVLib.Option.Disable, GNSSFile, SIMGENDRVLib.ObjectType.Scenario, AidingIndex);                    
+                    GPSInstance.EnableFile(SIMGENDRVLib.Option.Disable, GNSSFile, SIMGENDRVLib.ObjectType.Aiding, AidingIndex);                    
                 }
                 else
                 {
