@@ -51,6 +51,19 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void WiFi_ParameterizedAccessPointCommitSendsItsPowerLevels()
+        {
+            var dls = new DLSMain();
+            var sim = WithWiFiSimulator(dls);
+            var wifi = new WiFiNode(dls);
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, wifi.AccessPoint[0].Commit("001122435263", "lab", AP.WIFIVersionTypeEnum.WIFI_802_11_G, 6, 10, 50, -60, AP.WIFISecurityTypeEnum.WIFI_SEC_WPA2, true));
+            Assert.Equal(10u, sim.AccessPoints[1]["SetTransmitpower"]);
+            Assert.Equal(50f, sim.AccessPoints[1]["SetPathLoss"]);
+            Assert.Equal(-60f, sim.AccessPoints[1]["SetReceiverPower"]);
+        }
+
+        [Fact]
         public void WiFi_ReplayFileIsLoadedInReplayModeAndTheSimulatorStartsAndStops()
         {
             var dls = new DLSMain();

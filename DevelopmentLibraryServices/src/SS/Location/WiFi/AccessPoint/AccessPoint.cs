@@ -408,6 +408,10 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint
                 this.m_APEnable_IsDirty = true;
                 this.m_Enable = enable;
 
+                this.m_PowerLevel.TxPower = txp;
+                this.m_PowerLevel.PathLoss = pathloss;
+                this.m_PowerLevel.RxPower = rxp;
+
                 // Errors from Commit arrive already wrapped, so the message gains a second prefix.
                 result = this.Commit();
             }
