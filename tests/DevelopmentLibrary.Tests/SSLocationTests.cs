@@ -64,6 +64,21 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void WiFi_AccessPointSettingRefusedWithoutASimulatorIsSentWhenOneIsFitted()
+        {
+            var dls = new DLSMain();
+            var bench = new Bench(dls);
+            var wifi = new WiFiNode(dls);
+            wifi.AccessPoint[0].SSID = "lab";
+            Assert.Throws<DLSException>(() => wifi.Commit());
+
+            var sim = new WiFiSimAPI();
+            bench.Add(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR, new WiFiInstument(dls) { InstrumentInstance = sim });
+            wifi.Commit();
+            Assert.Equal("lab", sim.AccessPoints[1]["SetSSID"]);
+        }
+
+        [Fact]
         public void WiFi_ReplayFileIsLoadedInReplayModeAndTheSimulatorStartsAndStops()
         {
             var dls = new DLSMain();

@@ -282,16 +282,15 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint
                 {
                     // Get the Handle from the Platform's instrument collection
                     this.WifiSimObj = (WiFiSimAPI)this.WIFIRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    // The flag is cleared before the simulator call, so if the call throws, this
-                    // setting is not resent on the next Commit unless the property is assigned
-                    // again.
-                    this.m_APMacAdd_IsDirty = false;
 
                     // Tell the DLS Instance about it
                     DLSMain.InstrumentAPITrace("WIFI.SetMACAdd", this.m_APNdx + 1, this.m_MacAddress);
                     // The simulator receives the zero-based AP index plus one, so AP index 0 is
                     // addressed as access point 1. The same offset applies to every command below.
                     this.WifiSimObj.SetMACAdd(this.m_APNdx + 1, m_MacAddress);
+                    // The flag is cleared after the simulator call, so if the call throws, this
+                    // setting is resent on the next Commit; the same holds for the blocks below.
+                    this.m_APMacAdd_IsDirty = false;
                 }
 
                 // Set the SSID of the WIFI AP instance
@@ -299,11 +298,11 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint
                 {
                     // Get the Handle from the Platform's instrument collection
                     this.WifiSimObj = (WiFiSimAPI)this.WIFIRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    this.m_APSSID_IsDirty = false;
 
                     // Tell the DLS Instance about it
                     DLSMain.InstrumentAPITrace("WIFI.SetSSID", this.m_APNdx + 1, this.m_SSID);
                     this.WifiSimObj.SetSSID(this.m_APNdx + 1, m_SSID);
+                    this.m_APSSID_IsDirty = false;
                 }
 
                 // Set the Standard of WIFI AP
@@ -311,11 +310,11 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint
                 {
                     // Get the Handle from the Platform's instrument collection
                     this.WifiSimObj = (WiFiSimAPI)this.WIFIRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    this.m_APStandard_IsDirty = false;
 
                     // Tell the DLS Instance about it
                     DLSMain.InstrumentAPITrace("WIFI.SetWifiStandard", this.m_APNdx + 1, this.m_Standard);
                     this.WifiSimObj.SetWiFiStandard(this.m_APNdx + 1, m_Standard);
+                    this.m_APStandard_IsDirty = false;
                 }
 
                 // Set the Channel Id of WIFI AP
@@ -323,11 +322,11 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint
                 {
                     // Get the Handle from the Platform's instrument collection
                     this.WifiSimObj = (WiFiSimAPI)this.WIFIRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    this.m_APChID_IsDirty = false;
 
                     // Tell the DLS Instance about it
                     DLSMain.InstrumentAPITrace("WIFI.SetChannelId", this.m_APNdx + 1, this.m_ChannelID);
                     this.WifiSimObj.SetChannelId(this.m_APNdx + 1, m_ChannelID);
+                    this.m_APChID_IsDirty = false;
                 }
 
                 // Set the Security of WIFI AP
@@ -335,11 +334,11 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint
                 {
                     // Get the Handle from the Platform's instrument collection
                     this.WifiSimObj = (WiFiSimAPI)this.WIFIRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    this.m_APSecurity_IsDirty = false;
 
                     // Tell the DLS Instance about it
                     DLSMain.InstrumentAPITrace("WIFI.SetSecurity", this.m_APNdx + 1, this.m_Security);
                     this.WifiSimObj.SetSecurity(this.m_APNdx + 1, m_Security);
+                    this.m_APSecurity_IsDirty = false;
                 }
 
                 // Enable or disable the WIFI AP
@@ -347,7 +346,6 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint
                 {
                     // Get the Handle from the Platform's instrument collection
                     this.WifiSimObj = (WiFiSimAPI)this.WIFIRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    this.m_APEnable_IsDirty = false;
 
                     // Enable maps to two separate simulator commands rather than one call with a
                     // flag.
@@ -363,6 +361,7 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint
                         DLSMain.InstrumentAPITrace("WIFI.SetDisableAccessPoint", this.m_APNdx + 1);
                         this.WifiSimObj.SetDisableAccessPoint(this.m_APNdx + 1);
                     }
+                    this.m_APEnable_IsDirty = false;
                 }
 
                 // Commit all the Power level configurations for the AP object

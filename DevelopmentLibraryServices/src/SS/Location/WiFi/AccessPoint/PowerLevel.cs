@@ -134,27 +134,26 @@ namespace DevelopmentLibraryServices.SS.Location.WiFi.AccessPoint
                 if (m_APTxPower_IsDirty == true)
                 {
                     WifiSimObj = (WiFiSimulatorLib.WiFiSimAPI)WIFIRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    // The flag is cleared before the simulator call, so if the call throws, this
-                    // value is not resent on the next Commit; the same holds for the two blocks
-                    // below.
-                    m_APTxPower_IsDirty = false;
                     DLSMain.InstrumentAPITrace("WIFI.SetTransmitpower", new object[] { m_ApNdx + 1, m_TxPower });
                     WifiSimObj.SetTransmitpower(m_ApNdx + 1, m_TxPower);
+                    // The flag is cleared after the simulator call, so if the call throws, this
+                    // value is resent on the next Commit; the same holds for the two blocks below.
+                    m_APTxPower_IsDirty = false;
                 }
 
                 if (m_APPathLoss_IsDirty == true)
                 {
                     WifiSimObj = (WiFiSimulatorLib.WiFiSimAPI)WIFIRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    m_APPathLoss_IsDirty = false;
                     DLSMain.InstrumentAPITrace("WIFI.SetPathLoss", new object[] { m_ApNdx + 1, m_PathLoss });
                     WifiSimObj.SetPathLoss(m_ApNdx + 1, m_PathLoss);
+                    m_APPathLoss_IsDirty = false;
                 }
                 if (m_APRxPower_IsDirty == true)
                 {
                     WifiSimObj = (WiFiSimulatorLib.WiFiSimAPI)WIFIRef.DLSRef.GetInstrumentHandleFromPlatform(DLSMain.SupportedInstruments.INSTRUMENT_WIFI_SIMULATOR);
-                    m_APRxPower_IsDirty = false;
                     DLSMain.InstrumentAPITrace("WIFI.SetReceiverPower", new object[] { m_ApNdx + 1, m_RxPower });
                     WifiSimObj.SetReceiverPower(m_ApNdx + 1, m_RxPower);
+                    m_APRxPower_IsDirty = false;
                 }
                 result = DLSResultEnum.DLS_SUCCESS;
             }
