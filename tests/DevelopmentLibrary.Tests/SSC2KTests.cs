@@ -168,19 +168,15 @@ namespace DevelopmentLibrary.Tests
         {
             DLSMain dls;
             eAirAccessAPI eAA = E2010(out dls);
-            var e2010 = (CeAirAccess)dls.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = null;
             var extended = dls.SS.C2K.BSC[0].BTS[0].LAYER3.ConfigureExtendedSystemParameters;
             var rf = dls.SS.C2K.BSC[0].PHY.ConfigureBaseStationParameters;
             var vsncp = dls.SS.C2K.ConfigureVSNCPResponseWithRepetition;
-            Assert.ThrowsAny<Exception>(() => extended.Commit("310", "01", false));
-            Assert.ThrowsAny<Exception>(() => rf.Commit(-60, 384, C2K.CDMABandClassEnum.AABandClass1_USPCS));
-            Assert.ThrowsAny<Exception>(() => vsncp.Commit());
-
-            e2010.m_eAAObj = eAA;
-            extended.Commit();
-            rf.Commit();
-            Assert.Equal(DLSResultEnum.DLS_SUCCESS, vsncp.Commit());
+            extended.MCC = "310";
+            rf.MaxRFPower = -60;
+            rf.CDMAChannel = 384;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, extended.Commit));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, rf.Commit));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, vsncp.Commit));
             Assert.Equal(209, eAA.CDMA.BSC[1].BTS[1].GetOverheadMessage(AAOverheadMsgEnum.eAAOverheadMsg_ExtendedSystemParameters).Fields["MCC[1,1,1,1]"]);
             Assert.Equal(384, eAA.CDMA.BSC[1].CDMAChannel);
             Assert.Single(eAA.CoreNetwork.HSGW.Calls);

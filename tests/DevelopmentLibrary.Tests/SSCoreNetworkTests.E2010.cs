@@ -466,18 +466,12 @@ namespace DevelopmentLibrary.Tests
         {
             DLSMain dls;
             eAirAccessAPI eAA = E2010(out dls);
-            var e2010 = (CeAirAccess)dls.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR];
-            e2010.m_eAAObj = null;
             var sip = dls.SS.Network.IMS[0].ConfigureSIPTransportCheckExcluding;
             var noPreRegistration = dls.SS.CoreNetwork.ConfigureCDMA1xRTTNoPreRegistrationEnable;
             sip.EnableSIPMessageCheckExcluding = true;
             noPreRegistration.EnabledCDMA1xRTTNoPreRegistration = true;
-            Assert.ThrowsAny<Exception>(() => sip.Commit());
-            Assert.ThrowsAny<Exception>(() => noPreRegistration.Commit());
-
-            e2010.m_eAAObj = eAA;
-            Assert.Equal(DLSResultEnum.DLS_SUCCESS, sip.Commit());
-            Assert.Equal(DLSResultEnum.DLS_SUCCESS, noPreRegistration.Commit());
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, sip.Commit));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, noPreRegistration.Commit));
             Assert.Contains("EnableSIPMessageTransportExcludeChecking(True)", eAA.LTE.Calls);
             Assert.True(eAA.CoreNetwork.MME[0].CDMA1xRTTNoPreRegistration);
         }
