@@ -130,6 +130,32 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "StartForwardTraffic(127.0.0.1,5060,UDP,127.0.0.2,5062)" }, eAA.Network.IMSService[0].Calls.ToArray());
         }
 
+        [Fact]
+        public void Rules_AForwardingStartOrAppendThatFailedIsSentByTheNextInvoke()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            IMS ims = dls.SS.Network.IMS[0];
+            InitiateForwardTrafficImpairmentStart start = ims.InitiateForwardTrafficImpairStart;
+            start.TargetAddress = "127.0.0.1";
+            start.TargetPort = "5060";
+            start.Protocol = "UDP";
+            start.ForwardIPAddress = "127.0.0.2";
+            start.ForwardPort = "5062";
+            InitiateForwardTrafficAppending append = ims.InitiateForwardTrafficAppending;
+            append.TargetAddress = "127.0.0.1";
+            append.TargetPort = "8080";
+            append.Protocol = "TCP";
+            append.ForwardIPAddress = "127.0.0.3";
+            append.ForwardPort = "8082";
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, start.Invoke));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, append.Invoke));
+            Assert.Equal(2, eAA.Network.IMSService[0].Calls.Count);
+            Assert.StartsWith("StartForwardTraffic(127.0.0.1,5060,UDP,127.0.0.2,5062,", eAA.Network.IMSService[0].Calls[0]);
+            Assert.StartsWith("AddForwardServer(127.0.0.1,8080,TCP,127.0.0.3,8082,", eAA.Network.IMSService[0].Calls[1]);
+        }
+
         static void SIPArrives(eAirAccessAPI eAA, string time, int direction, string message)
         {
             eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_SIPMessageAvailable, time, "", true,

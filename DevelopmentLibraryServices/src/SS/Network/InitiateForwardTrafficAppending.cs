@@ -292,17 +292,16 @@ namespace DevelopmentLibraryServices.SS.Network
                 // changed since the last call, Invoke only returns success.
                 if ((m_TrafficForwardCfg_IsDirty == true) || (m_ImpairConfig_IsDirty == true))
                 {
-                    // The flags are cleared before the call, so if AddForwardServer throws, a
-                    // retry without changing a property sends nothing.
-                    m_TrafficForwardCfg_IsDirty = false;
-	                m_ImpairConfig_IsDirty = false;
-
                     // The impairment object is always built and sent, even when every impairment
                     // is disabled.
                     CImpairConfig imp = this.ImpariConfigConvertion(this);
                     // Always the first IMS service, whatever IMS object owns this step.
                     eAA.Network.IMSService[0].AddForwardServer(m_TargetAddress, m_TargetPort, 
                         m_Protocol, m_ForwardIPAddress, m_ForwardPort, imp);
+                    // The flags are cleared only after the call, so if AddForwardServer throws, a
+                    // retry without changing a property sends the server again.
+                    m_TrafficForwardCfg_IsDirty = false;
+	                m_ImpairConfig_IsDirty = false;
                 }
 
                 result = DLSResultEnum.DLS_SUCCESS;

@@ -356,16 +356,16 @@ namespace DevelopmentLibraryServices.SS.Network
                 // starts forwarding only once.
                 if (this.m_ImpairConfig_IsDirty || this.m_TrafficForwardCfg_IsDirty)
                 {
-                    // Flags are cleared before the call, so if StartForwardTraffic throws, the
-                    // next Invoke with unchanged settings will not retry.
-                    this.m_ImpairConfig_IsDirty = false;
-                    this.m_TrafficForwardCfg_IsDirty = false;
                     // The impairment is built in full every time, whichever group of settings
                     // changed; enable flags decide which values the emulator applies.
                     eAirAccessInterfaces.CImpairConfig impair = this.ImpariConfigConvertion(this);
                     // Target and forward ports go out as the raw strings set by the caller, with
                     // no parsing or range check here.
                     eAA.Network.IMSService[0].StartForwardTraffic(this.m_TargetAddress, this.m_TargetPort, this.m_Protocol, this.m_ForwardIPAddress, this.m_ForwardPort, impair);
+                    // Flags are cleared only after the call, so if StartForwardTraffic throws, the
+                    // next Invoke with unchanged settings retries it.
+                    this.m_ImpairConfig_IsDirty = false;
+                    this.m_TrafficForwardCfg_IsDirty = false;
                 }
 
                 dlsResult = DLSResultEnum.DLS_SUCCESS;
