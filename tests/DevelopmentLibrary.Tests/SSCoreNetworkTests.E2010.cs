@@ -6,6 +6,7 @@ using DevelopmentLibraryServices.SS.Network;
 using eAirAccess.API;
 using Xunit;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -370,6 +371,35 @@ namespace DevelopmentLibrary.Tests
             Assert.False(info.Error);
             Assert.Equal(3, info.EventIndex);
             Assert.Equal("42", info.ValueList[0]);
+        }
+
+        [Fact]
+        public void IMSUserEvents_FindNextOnTheLTECommonQueueGoesOnToTheNextEvent()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            CLTEEventResultQueue queue = dls.LTEEventResultQueue;
+            queue.Enable("steps");
+            queue.StartLogging("steps", new List<ResultEnum> { ResultEnum.Result_EPSAttach, ResultEnum.Result_IMSMsgFlowUserEvent });
+            dls.IsEventResultQueueUsed = true;
+            // each result reaches the E2010's queue and the LTE common queue
+            eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_EPSAttach, "2026-12-14 10:00:01", "", true);
+            queue.InsertLTEResultQEvent(ResultEnum.Result_EPSAttach, "<r><Passed>true</Passed></r>");
+            foreach (int index in new[] { 3, 4 })
+            {
+                eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_IMSMsgFlowUserEvent, "2026-12-14 10:00:0" + index, "", true,
+                    index, 1, new[] { "callId" }, new[] { "4" + index }, 0, 1);
+                queue.InsertLTEResultQEvent(ResultEnum.Result_IMSMsgFlowUserEvent, "<r><Passed>true</Passed><EventIndex>" + index +
+                    "</EventIndex><NameNum>1</NameNum><Name>callId</Name><Value>4" + index + "</Value><InstanceID>0</InstanceID><ServerNum>1</ServerNum></r>");
+            }
+            GetUserEventInfoFromIMSMsgFlow info = new GetUserEventInfoFromIMSMsgFlow(dls.SS.Network) { ResQSubscriber = "steps" };
+
+            info.Query();
+            Assert.Equal(3, info.EventIndex);
+            info.Query();
+            Assert.False(info.Error);
+            Assert.Equal(4, info.EventIndex);
+            Assert.Equal("44", info.ValueList[0]);
         }
 
         [Fact]

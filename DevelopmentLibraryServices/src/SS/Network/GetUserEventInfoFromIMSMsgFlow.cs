@@ -357,9 +357,9 @@ namespace DevelopmentLibraryServices.SS.Network
                             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow->ServerNum  :", m_ServerNum);
                             //------- Action was OK-----------
                             Synced = true;
-                            // The position is read from the emulator object, not from the LTE
-                            // event queue that was searched.
-                            eAADLSObject.GetCurrentPositionInResultQ(out m_ResultQPosition);
+                            // The position is read from the LTE event queue that was searched, so a
+                            // following FindNext starts after this event.
+                            queueResult.GetCurrentPositionInResultQ(this.m_resQSubscriber, out m_ResultQPosition);
 
                             DLSLogging.Trace("GetUserEventInfoFromIMSMsgFlow API found and passed the target message, get result position is  :", m_ResultQPosition);
 
