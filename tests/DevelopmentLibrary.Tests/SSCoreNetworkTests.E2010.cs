@@ -3,14 +3,20 @@ using DevelopmentLibraryServices.Instruments;
 using DevelopmentLibraryServices.Platforms;
 using DevelopmentLibraryServices.SS.CoreNetwork;
 using DevelopmentLibraryServices.SS.Network;
+using DevelopmentLibraryServices.SS.Network.RTPUtil;
 using eAirAccess.API;
 using Xunit;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Threading;
 using PacketDotNet;
+using SharpPcap;
+using SharpPcap.LibPcap;
 using SIP = DevelopmentLibraryServices.SS.Network.SIPMessageDefinition;
 
 namespace DevelopmentLibrary.Tests
@@ -317,6 +323,41 @@ namespace DevelopmentLibrary.Tests
             finally
             {
                 File.Delete(traffic.FilePath);
+            }
+        }
+
+        [Fact]
+        public void PacketCapture_AStartAfterOneThatFailedWritesEachPacketOnce()
+        {
+            LibPcapLiveDevice loopback = PcapService.Service.GetInterfaceDevices().OfType<LibPcapLiveDevice>()
+                .First(d => d.Addresses.Any(a => a.Addr != null && IPAddress.Loopback.Equals(a.Addr.ipAddress)));
+            string path = Path.Combine(Path.GetTempPath(), "sscore-" + Guid.NewGuid().ToString("N") + ".pcap");
+            int arrived = 0;
+            PacketArrivalEventHandler count = (o, e) => Interlocked.Increment(ref arrived);
+            loopback.OnPacketArrival += count;
+            try
+            {
+                // a filter mistyped, then put right
+                Assert.ThrowsAny<Exception>(() => PcapService.Service.StartCaptureToFile(loopback, path, -1, DeviceModes.None, "udp port", 100));
+                PcapService.Service.StartCaptureToFile(loopback, path, -1, DeviceModes.None, "udp port 9997", 100);
+                using (UdpClient udp = new UdpClient())
+                    udp.Send(new byte[] { 1, 2, 3, 4 }, 4, "127.0.0.1", 9997);
+                for (int i = 0; i < 100 && arrived == 0; i++)
+                    Thread.Sleep(20);
+                PcapService.Service.StopCaptureToFile(loopback);
+
+                ICaptureDevice file = PcapService.Service.StartToReadCaptureFile(path);
+                int packets = 0;
+                while (file.GetNextPacket() != null)
+                    packets++;
+                PcapService.Service.StopReadingCaptureFile(file);
+                Assert.Equal(1, packets);
+            }
+            finally
+            {
+                PcapService.Service.StopCaptureToFile(loopback);
+                loopback.OnPacketArrival -= count;
+                File.Delete(path);
             }
         }
 

@@ -96,7 +96,9 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
             }
 
             // The handler is attached before Open and StartCapture so no packet arriving after
-            // capture begins is missed.
+            // capture begins is missed. Close drops it, but a start that threw (a bad filter or
+            // file) left it attached, so it is removed first to write each packet once.
+            device.OnPacketArrival -= new PacketArrivalEventHandler(device_OnPacketArrival);
             device.OnPacketArrival += new PacketArrivalEventHandler(device_OnPacketArrival);
 
             // NoCaptureLocal and NoCaptureRemote are WinPcap/Npcap open flags that libpcap does
