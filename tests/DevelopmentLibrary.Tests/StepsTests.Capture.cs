@@ -47,6 +47,15 @@ namespace DevelopmentLibrary.Tests
             Assert.True(Posted(message));
         }
 
+        // With no spacing asked for, one ping is enough.
+        [Fact]
+        public void SipPacketPing_OnePingPassesWithNoInterval()
+        {
+            Capture(20, Gtp(Udp(Ue, Peer, 5060, 5060, new byte[] { 13, 10, 13, 10 })));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, Query("QuerySIPPacketPing", "<ReferenceIP>10.0.0.1</ReferenceIP>"));
+            Assert.True(Posted("Uplink SIP ping packets found (expected)"));
+        }
+
         // 1. Capture queries: the IP and port checks on the packet inside the GTP tunnel.
         [Theory]
         [InlineData(Peer, true)]

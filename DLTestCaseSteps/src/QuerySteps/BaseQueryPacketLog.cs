@@ -696,8 +696,7 @@ namespace DLTestCaseSteps.QuerySteps
                         TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                             "No matching " + direction + " SIP ping packets found (not expected)");
                         return false;
-                    // A single packet always fails under Exists, even when no interval is
-                    // required, despite the "expected" message.
+                    // A single packet fails under Exists only when an interval is required.
                     case 1:
                         if (Interval > 0)
                             TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
@@ -705,7 +704,7 @@ namespace DLTestCaseSteps.QuerySteps
                         else
                             TCRef.PostMessage(BaseTestCase.eEvents.RESULT,
                                 direction + " SIP ping packets found (expected)");
-                        return false;
+                        return Interval <= 0;
                     default:
                         // Check interval if interval is specified
                         if (Interval > 0)
