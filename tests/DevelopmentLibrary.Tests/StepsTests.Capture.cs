@@ -113,6 +113,16 @@ namespace DevelopmentLibrary.Tests
             Assert.True(File.Exists(Path.Combine(folder, "RTCPLog", "RTCPPacket0.rtcp")));
         }
 
+        // With no capture in the result folder the query fails, and its Error says so.
+        [Fact]
+        public void RtcpPacketInfo_WithNoCaptureReportsAnError()
+        {
+            DLTestCase.BaseDLTestCase tc = ctx.Load(folder, TestCaseTests.Par(Step("Query", "QuerySteps.", "QueryRTCPPacketInfo", "")), null);
+            Assert.Equal(DLSResultEnum.dlsFAILED, tc.Engine.Execute());
+            Assert.True(Posted("Ethernet Packet Log does not Exist, Verification Failed"));
+            Assert.True(((IQueryStep)((DLTestCase.CCompositeStep)tc.Steps[1]).Steps[0]).Error);
+        }
+
         // 1. Capture queries: the RTCP-XR reports come every Interval milliseconds; plain RTCP
         // reports are no XR reports.
         [Theory]

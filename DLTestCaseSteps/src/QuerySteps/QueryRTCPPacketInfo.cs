@@ -184,6 +184,7 @@ namespace DLTestCaseSteps.QuerySteps
                 capFile = VoLTEUtility.Service.FindLatestEthernetPacketLog(resultFolder, resultFileName);
                 if (capFile.Equals(""))
                 {
+                    error = true;
                     TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Ethernet Packet Log does not Exist, Verification Failed");
                     return DLSResultEnum.DLS_ERROR;
                 }
