@@ -113,11 +113,21 @@ namespace DevelopmentLibrary.Tests
             Assert.True(File.Exists(Path.Combine(folder, "RTCPLog", "RTCPPacket0.rtcp")));
         }
 
-        // With no capture in the result folder the query fails, and its Error says so.
-        [Fact]
-        public void RtcpPacketInfo_WithNoCaptureReportsAnError()
+        // With no capture in the result folder each capture query fails, and its Error says so.
+        [Theory]
+        [InlineData("QueryRTCPPacketInfo")]
+        [InlineData("QueryRTCPXRPacketInfo")]
+        [InlineData("QuerySIPPacketPing")]
+        [InlineData("QueryPDNBearerRTPRelationship")]
+        [InlineData("QueryRTPPacketInfo")]
+        [InlineData("QueryRTPTextPacketInfo")]
+        [InlineData("QueryRTPTransferInterval")]
+        [InlineData("QueryTMMBRAndTMMBNBitRate")]
+        [InlineData("QueryVOIPTrafficExistence")]
+        [InlineData("QueryVoiceCodecInfo")]
+        public void CaptureQueries_WithNoCaptureReportAnError(string cls)
         {
-            DLTestCase.BaseDLTestCase tc = ctx.Load(folder, TestCaseTests.Par(Step("Query", "QuerySteps.", "QueryRTCPPacketInfo", "")), null);
+            DLTestCase.BaseDLTestCase tc = ctx.Load(folder, TestCaseTests.Par(Step("Query", "QuerySteps.", cls, "")), null);
             Assert.Equal(DLSResultEnum.dlsFAILED, tc.Engine.Execute());
             Assert.True(Posted("Ethernet Packet Log does not Exist, Verification Failed"));
             Assert.True(((IQueryStep)((DLTestCase.CCompositeStep)tc.Steps[1]).Steps[0]).Error);

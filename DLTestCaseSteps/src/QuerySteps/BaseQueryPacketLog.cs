@@ -184,6 +184,7 @@ namespace DLTestCaseSteps.QuerySteps
             string filename = VoLTEUtility.Service.FindLatestEthernetPacketLog(resultDir, this.resultFileName);
             if (string.IsNullOrEmpty(filename))
             {
+                error = true;
                 TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Fail;
             }

@@ -166,6 +166,7 @@ namespace DLTestCaseSteps.QuerySteps
         	// here with nothing saved.
         	if( latestPacketLogFullPath.Equals("") )
         	{
+        		error = true;
         		TCRef.PostMessage( BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed" );
         		return DLSResultEnum.Error;
         	}

@@ -338,6 +338,7 @@ namespace DLTestCaseSteps.QuerySteps
 
             if (!ret)
             {
+                error = true;
                 TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Fail;
             }

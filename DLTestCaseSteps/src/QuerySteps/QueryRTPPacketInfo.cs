@@ -236,10 +236,10 @@ namespace DLTestCaseSteps.QuerySteps
                 string resultEthernetPacketLogDirectory = TCRef.ResultFolder + "\\" + resultDirectoryName;
                 resultEthernetPacketLogFile = VoLTEUtility.Service.FindLatestEthernetPacketLog(resultEthernetPacketLogDirectory, resultFileName);
 
-                // When no capture is found, the step returns UserError without setting the error
-                // flag.
+                // When no capture is found, the step sets the error flag and returns UserError.
                 if (String.IsNullOrEmpty(resultEthernetPacketLogFile))
                 {
+                    error = true;
                     TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                     return DLSResultEnum.UserError;
                 }

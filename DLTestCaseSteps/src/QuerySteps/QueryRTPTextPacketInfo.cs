@@ -196,8 +196,8 @@ namespace DLTestCaseSteps.QuerySteps
                 // folder, and only the newest matching capture is analysed.
                 string ethernetPacketLogFile = VoLTEUtility.Service.FindLatestEthernetPacketLog(resultFolder, resultFileName);
 
-                // An empty path means no capture was found. In that branch error stays false even
-                // though Error is returned.
+                // An empty path means no capture was found. That branch sets error and returns
+                // Error.
                 if (false == ethernetPacketLogFile.Equals(""))
                 {
                     // A fresh log is created on every run, so packets from an earlier Query call
@@ -229,6 +229,7 @@ namespace DLTestCaseSteps.QuerySteps
                 }
                 else
                 {
+                    error = true;
                     TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                     return DLSResultEnum.Error;
                 }

@@ -181,6 +181,7 @@ namespace DLTestCaseSteps.QuerySteps
             // If EthernetPacketLog did not Exist, Test Failed
             if (fileFullPath.Equals(""))
             {
+                error = true;
                 TCRef.PostMessage(DLTestCase.BaseTestCase.eEvents.ERROR, String.Format("Ethernet Packet Log does not Exist, Verification Failed"));
                 return DLSResultEnum.Failed;
             }

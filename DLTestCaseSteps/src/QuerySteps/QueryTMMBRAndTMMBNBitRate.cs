@@ -186,6 +186,7 @@ namespace DLTestCaseSteps.QuerySteps
                 ethernetPacketLogFilePath = VoLTEUtility.Service.FindLatestEthernetPacketLog(packetLogFolderPath, resultFileName);
                 if (ethernetPacketLogFilePath.Equals(""))
                 {
+                    error = true;
                     TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Ethernet Packet Log does not Exist, Verification Failed");
                     return DLSResultEnum.Fail;
                 }

@@ -115,8 +115,8 @@ namespace DLTestCaseSteps.QuerySteps
         [XmlIgnore, Browsable(false)]
         public override bool Error
         {
-            // True after a bad setting or a failed verification; reset to false only when
-            // verification passes.
+            // True after a bad setting, a missing capture or a failed verification; reset to
+            // false only when verification passes.
             get { return error; }
         }
 
@@ -158,6 +158,7 @@ namespace DLTestCaseSteps.QuerySteps
             string logFile = VoLTEUtility.Service.FindLatestEthernetPacketLog(logDirectory, resultFileName);
             if (logFile.Equals(String.Empty))
             {
+                error = true;
                 ((BaseTestCase)TCRef).PostMessage(BaseTestCase.eEvents.ERROR, 
                     "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Fail;

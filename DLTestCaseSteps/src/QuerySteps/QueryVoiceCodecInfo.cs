@@ -266,6 +266,7 @@ namespace DLTestCaseSteps.QuerySteps
             }
             else
             {
+                error = true;
                 TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, "Ethernet Packet Log does not Exist, Verification Failed");
                 return DLSResultEnum.Failed;
             }
