@@ -39,6 +39,19 @@ namespace DevelopmentLibrary.Tests
             return dls;
         }
 
+        /// <summary>
+        /// Commits once with the emulator gone, so the commit throws, then again with it back: the
+        /// retry a test case makes after a transient instrument error.
+        /// </summary>
+        static DLSResultEnum CommitAfterAFailedOne(DLSMain dls, Func<DLSResultEnum> commit)
+        {
+            var wrapper = dls.m_AAHSWrapper;
+            dls.m_AAHSWrapper = null;
+            Assert.ThrowsAny<Exception>(() => commit());
+            dls.m_AAHSWrapper = wrapper;
+            return commit();
+        }
+
         static IAirAccessHSNodeBAPI NodeB(IAirAccessHSAPI sr3420, eAirAccessAPI e2010, int index)
         {
             return (sr3420 != null ? sr3420.CN.RNC[1] : e2010.UTRAN.RNC[1]).NodeB[index];
@@ -154,6 +167,20 @@ namespace DevelopmentLibrary.Tests
             // the barred-cell bitmap (GSM cells from bit 16) is the SR3420's own setting
             if (!bSeries)
                 Assert.Equal(new[] { "SetInterferenceCellsStates(65536)" }, sr3420.UMTSCalls);
+        }
+
+        [Fact]
+        public void GSMBarring_ARetriedCommitBarsOnlyItsOwnCell()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var barred = dls.SS.UMTS.GSM.Cell[0].ConfigureBarredState;
+            barred.CellBarredState = true;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, CommitAfterAFailedOne(dls, barred.Commit));
+
+            // bit 16 alone: GSM cell 0, not cell 1 (bit 17)
+            Assert.Equal(new[] { "SetInterferenceCellsStates(65536)" }, sr3420.UMTSCalls);
         }
 
         [Theory]

@@ -83,16 +83,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
                     if (m_cellBarred)
                     {
                         // The cell's bit sits at BTSIndex + 16, so BTSIndex 0 gives 1 << 16 =
-                        // 65536. Adding instead of OR-ing assumes the bit is clear; committing
-                        // true twice without a change in between cannot happen, because the dirty
-                        // flag blocks it.
-                        BTSRef.GSMRef.UMTSRef.BarredCellManager.BarredCellList = (UMTS.UMTS_CELL_ID_BITMAP_ENUM)((int)BTSRef.GSMRef.UMTSRef.BarredCellManager.BarredCellList + (1 << (BTSRef.BTSIndex + 16))); // Barre whole cell list
+                        // 65536. OR-ing sets only this bit, so a resend or a retry after a failed
+                        // Commit leaves the other cells' bits as they are.
+                        BTSRef.GSMRef.UMTSRef.BarredCellManager.BarredCellList |= (UMTS.UMTS_CELL_ID_BITMAP_ENUM)(1 << (BTSRef.BTSIndex + 16)); // Barre whole cell list
                     }
                     else
                     {
-                        // Subtracting assumes the bit is set. This holds only when barring and
-                        // unbarring alternate through this object.
-                        BTSRef.GSMRef.UMTSRef.BarredCellManager.BarredCellList -= (UMTS.UMTS_CELL_ID_BITMAP_ENUM)(1 << (BTSRef.BTSIndex + 16)); // Restore whole cell list      
+                        // Only this cell's bit is cleared, whether or not it was set.
+                        BTSRef.GSMRef.UMTSRef.BarredCellManager.BarredCellList &= ~(UMTS.UMTS_CELL_ID_BITMAP_ENUM)(1 << (BTSRef.BTSIndex + 16)); // Restore whole cell list      
                     }
                     // The bitmap is committed before the system information messages, so the UMTS
                     // side sees the barred set before the GSM broadcast changes.
