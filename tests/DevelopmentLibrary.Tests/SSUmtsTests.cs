@@ -215,6 +215,19 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void GSMAudio_AVoiceRateWhoseCommitFailedIsSentByTheNextCommit()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var audio = dls.SS.UMTS.GSM.Cell[0].ConfigureGSMAudioParameters;
+            audio.VoiceRate = DevelopmentLibraryServices.SS.UMTS.GSM.Cell.ConfigureGSMAudioParameters.GERANCSCallTypeEnum.GERAN_CS_CALL_EFR;
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, CommitAfterAFailedOne(dls, audio.Commit));
+
+            Assert.Equal(new[] { "SetCSCallType(1)" }, sr3420.GERANNE.Calls);
+        }
+
+        [Fact]
         public void GSMActiveSet_ReadsTheCampedCellOnlyWhenTheGERANRuns()
         {
             IAirAccessHSAPI sr3420; eAirAccessAPI e2010;

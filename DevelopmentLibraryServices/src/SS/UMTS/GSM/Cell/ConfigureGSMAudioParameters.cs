@@ -206,11 +206,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.GSM.Cell
             {
                 if (m_global_isDirty)
                 {
-                    // The global flag is cleared before Processors runs. If Processors throws, the
-                    // flag stays cleared and the next Commit sends nothing until a property is set
-                    // again.
-                    m_global_isDirty = false;
+                    // The global flag is cleared only after Processors runs. If Processors throws,
+                    // the flag stays set and the next Commit sends the fields still pending.
                     Processors();
+                    m_global_isDirty = false;
                     
                 }
                 retValue = DLSResultEnum.DLS_SUCCESS;
