@@ -571,6 +571,22 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void MAChs_ARefusedCustomCQITableKeepsTheStoredOne()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var cqi = Build<WCell.ConfigureCQItoTFRCMapping>(dls.SS.UMTS.WCDMA.Cell[0], "");
+            var stored = cqi.UECat1to6_CustomCQI;
+            var badRow = cqi.UECat1to6_CustomCQI;
+            badRow[0, 3] = 1; // power offsets run from 0 down to -15
+
+            Assert.Throws<DLSError>(() => cqi.UECat1to6_CustomCQI = new int[29, 4]);
+            Assert.Throws<DLSError>(() => cqi.UECat1to6_CustomCQI = badRow);
+
+            Assert.Equal(stored, cqi.UECat1to6_CustomCQI);
+        }
+
+        [Fact]
         public void DTXDRX_UEDRXCycleFromTheTestCaseReachesTheNodeB()
         {
             IAirAccessHSAPI sr3420; eAirAccessAPI e2010;

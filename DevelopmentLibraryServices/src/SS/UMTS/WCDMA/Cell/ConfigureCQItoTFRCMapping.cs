@@ -178,18 +178,14 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             }
             // The input must be exactly 30x4, or a DLSError is thrown. Each row is checked with
             // IsCQIEntryValid for category group 0. The table is stored and flagged for Commit
-            // only when every row passes. If any row fails, no exception is thrown and nothing is
-            // flagged.
+            // only when every row passes. If any row fails, IsCQIEntryValid throws, nothing is
+            // flagged and the stored table is kept.
             set
             {
                 DLSLogging.InstrumentTrace("AAHS.CN.RNC[1].NodeB.SetCQItoTFRCMapping.Inside set 1to 6");
 
                 Int32 ValidEntriesCount = 0;
                 Int32 CatGroup = 0;
-
-                // The field is replaced with a new, empty array before the size check and the row
-                // validation run.
-                m_customCQI_UECat1to6 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
 
                 if( value.GetLength(0) != NUM_MACHS_DB_CQI_VALS || value.GetLength(1) != 4 )
                     throw new DLSError(" The size of the UECat1to6_CustomCQI table should be "+NUM_MACHS_DB_CQI_VALS+" and 4 in the 1st and 2nd dimensions "
@@ -212,6 +208,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 // Commit.
                 if (ValidEntriesCount == NUM_MACHS_DB_CQI_VALS)
                 {                    
+                    m_customCQI_UECat1to6 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
                     for (int i = 0; i < NUM_MACHS_DB_CQI_VALS; i++)
                     {
                         m_customCQI_UECat1to6[i] = new CQItoTFRCMappingTable();
@@ -251,8 +248,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 Int32 ValidEntriesCount = 0;
                 Int32 CatGroup = 1;
 
-                m_customCQI_UECat7and8 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
-
                 if (value.GetLength(0) != NUM_MACHS_DB_CQI_VALS || value.GetLength(1) != 4)
                     throw new DLSError(" The size of the UECat7and8_CustomCQI table should be " + NUM_MACHS_DB_CQI_VALS + " and 4 in the 1st and 2nd dimensions "
                         + "respectively. The current values are : " + value.GetLength(0) + "," + value.GetLength(1));
@@ -270,6 +265,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
                 if (ValidEntriesCount == NUM_MACHS_DB_CQI_VALS)
                 {
+                    m_customCQI_UECat7and8 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
                     for (int i = 0; i < NUM_MACHS_DB_CQI_VALS; i++)
                     {
                         m_customCQI_UECat7and8[i] = new CQItoTFRCMappingTable();
@@ -306,8 +302,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 Int32 ValidEntriesCount = 0;
                 Int32 CatGroup = 2;
 
-                m_customCQI_UECat9 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
-
                 if( value.GetLength(0) != NUM_MACHS_DB_CQI_VALS || value.GetLength(1) != 4 )
                     throw new DLSError(" The size of the UECat9_CustomCQI table should be "+NUM_MACHS_DB_CQI_VALS+" and 4 in the 1st and 2nd dimensions "
                         +"respectively. The current values are : " + value.GetLength(0) +","+ value.GetLength(1));
@@ -325,6 +319,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
                 if (ValidEntriesCount == NUM_MACHS_DB_CQI_VALS)
                 {                    
+                    m_customCQI_UECat9 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
                     for (int i = 0; i < NUM_MACHS_DB_CQI_VALS; i++)
                     {
                         m_customCQI_UECat9[i] = new CQItoTFRCMappingTable();
@@ -361,8 +356,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 Int32 ValidEntriesCount = 0;
                 Int32 CatGroup = 3;
 
-                m_customCQI_UECat10 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
-
                 if( value.GetLength(0) != NUM_MACHS_DB_CQI_VALS || value.GetLength(1) != 4 )
                     throw new DLSError(" The size of the UECat10_CustomCQI table should be "+NUM_MACHS_DB_CQI_VALS+" and 4 in the 1st and 2nd dimensions "
                         +"respectively. The current values are : " + value.GetLength(0) +","+ value.GetLength(1));
@@ -380,6 +373,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
                 if (ValidEntriesCount == NUM_MACHS_DB_CQI_VALS)
                 {                    
+                    m_customCQI_UECat10 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
                     for (int i = 0; i < NUM_MACHS_DB_CQI_VALS; i++)
                     {
                         m_customCQI_UECat10[i] = new CQItoTFRCMappingTable();
@@ -416,8 +410,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 Int32 ValidEntriesCount = 0;
                 Int32 CatGroup = 4;
 
-                m_customCQI_UECat11and12 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
-
                 if( value.GetLength(0) != NUM_MACHS_DB_CQI_VALS || value.GetLength(1) != 4 )
                     throw new DLSError(" The size of the UECat11and12_CustomCQI table should be "+NUM_MACHS_DB_CQI_VALS+" and 4 in the 1st and 2nd dimensions "
                         +"respectively. The current values are : " + value.GetLength(0) +","+ value.GetLength(1));
@@ -435,6 +427,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
                 if (ValidEntriesCount == NUM_MACHS_DB_CQI_VALS)
                 {                    
+                    m_customCQI_UECat11and12 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
                     for (int i = 0; i < NUM_MACHS_DB_CQI_VALS; i++)
                     {
                         m_customCQI_UECat11and12[i] = new CQItoTFRCMappingTable();
@@ -471,8 +464,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 Int32 ValidEntriesCount = 0;
                 Int32 CatGroup = 5;
 
-                m_customCQI_UECat13 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
-
                 if( value.GetLength(0) != NUM_MACHS_DB_CQI_VALS || value.GetLength(1) != 4 )
                     throw new DLSError(" The size of the UECat13_CustomCQI table should be "+NUM_MACHS_DB_CQI_VALS+" and 4 in the 1st and 2nd dimensions "
                         +"respectively. The current values are : " + value.GetLength(0) +","+ value.GetLength(1));
@@ -490,6 +481,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
                 if (ValidEntriesCount == NUM_MACHS_DB_CQI_VALS)
                 {                    
+                    m_customCQI_UECat13 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
                     for (int i = 0; i < NUM_MACHS_DB_CQI_VALS; i++)
                     {
                         m_customCQI_UECat13[i] = new CQItoTFRCMappingTable();
@@ -526,8 +518,6 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 Int32 ValidEntriesCount = 0;
                 Int32 CatGroup = 6;
 
-                m_customCQI_UECat14 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
-
                 if( value.GetLength(0) != NUM_MACHS_DB_CQI_VALS || value.GetLength(1) != 4 )
                     throw new DLSError(" The size of the UECat14_CustomCQI table should be "+NUM_MACHS_DB_CQI_VALS+" and 4 in the 1st and 2nd dimensions "
                         +"respectively. The current values are : " + value.GetLength(0) +","+ value.GetLength(1));
@@ -545,6 +535,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
 
                 if (ValidEntriesCount == NUM_MACHS_DB_CQI_VALS)
                 {                    
+                    m_customCQI_UECat14 = new CQItoTFRCMappingTable[NUM_MACHS_DB_CQI_VALS];
                     for (int i = 0; i < NUM_MACHS_DB_CQI_VALS; i++)
                     {
                         m_customCQI_UECat14[i] = new CQItoTFRCMappingTable();
