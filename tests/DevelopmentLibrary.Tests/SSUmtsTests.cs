@@ -638,6 +638,21 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void TestModeFRC_ACommitRefusedBeforeFRCModeIsSentOnceFRCModeIsSet()
+        {
+            IAirAccessHSAPI sr3420; eAirAccessAPI e2010;
+            var dls = Connect(false, out sr3420, out e2010);
+            var rnc = (AirAccessHSRNCAPI)sr3420.CN.RNC[1];
+            var frc = Build<WCell.ConfigureTestModeFRCConfiguration>(dls.SS.UMTS.WCDMA.Cell[0], "");
+
+            Assert.Throws<DLSError>(() => frc.Commit());
+            dls.SS.UMTS.WCDMA.RadioBearerTestMode.Commit(DevelopmentLibraryServices.SS.UMTS.WCDMA.RadioBearerTestMode.RBModeEnum.TEST_MODE_FRC);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, frc.Commit());
+
+            Assert.Equal(new[] { "SetRABEntryParams(AAHS_RAB_ENTRY_1,AAHS_RAB_TYPE_MULTIPLE,AAHS_TRAFFIC_CLASS_BACKGROUND,AAHS_SSD_LOOPED_BACK,34,21)" }, rnc.Calls);
+        }
+
+        [Fact]
         public void Commit_SendsOnlyWhatChangedSinceTheLastCommit()
         {
             IAirAccessHSAPI sr3420; eAirAccessAPI e2010;

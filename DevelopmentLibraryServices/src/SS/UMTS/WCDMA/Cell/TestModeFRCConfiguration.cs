@@ -67,8 +67,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
             m_DLDataRate = DL_DATA_RATE_ENUM.DL_DATA_RATE_HSDPA;
         }
         /// <summary>
-        /// Commit sends only when this flag is set, and it is cleared before sending so that a
-        /// failed send is not retried on the next Commit.
+        /// Commit sends only when this flag is set, and it is cleared only after the send, so a
+        /// failed send is retried on the next Commit.
         /// </summary>
         internal void SetDirtyBits(bool DirtyBitState)
         {
@@ -99,9 +99,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                 AirAccessHSRNCAPI AAHSRNC = (AirAccessHSRNCAPI)wrap.RNC;
                 if (m_TestModeFRCConfiguration_IsDirty)
                 {
-                    // Cleared before the mode check and the send, so if either fails, the next
-                    // Commit does nothing until a setter marks the step dirty again.
-                    m_TestModeFRCConfiguration_IsDirty = false;
+                    // Cleared only after the send, so if the mode check or the send fails, the
+                    // next Commit tries again.
                     if (CellRef.WCDMARef.RadioBearerTestMode.RBMode == RadioBearerTestMode.RBModeEnum.TEST_MODE_FRC)
                     {
                         DLSMain.InstrumentAPITrace("AAHS.CN.RNC[1].SetRABEntryParams", AAHS_RAB_TYPE_ENUM.AAHS_RAB_TYPE_MULTIPLE, AAHS_TRAFFIC_CLASS_ENUM.AAHS_TRAFFIC_CLASS_BACKGROUND, AAHS_SSD_TYPE_ENUM.AAHS_SSD_LOOPED_BACK,
@@ -110,6 +109,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA.Cell
                         // class and looped-back SSD.
                         AAHSRNC.SetRABEntryParams(AAHS_RAB_ENTRY_ENUM.AAHS_RAB_ENTRY_1, AAHS_RAB_TYPE_ENUM.AAHS_RAB_TYPE_MULTIPLE, AAHS_TRAFFIC_CLASS_ENUM.AAHS_TRAFFIC_CLASS_BACKGROUND,
                            AAHS_SSD_TYPE_ENUM.AAHS_SSD_LOOPED_BACK, m_ULDataRate, m_DLDataRate);
+                        m_TestModeFRCConfiguration_IsDirty = false;
                     }
                     else
                     {
