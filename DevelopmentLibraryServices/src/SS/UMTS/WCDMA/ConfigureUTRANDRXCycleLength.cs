@@ -64,8 +64,8 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
         //Overriden Base Abstract Function
         public override DLSResultEnum Commit()
         {
-            // The try block never assigns retVal, so a Commit that finishes normally returns
-            // DLS_ERROR even when the RNC call succeeded.
+            // The end of the try block sets retVal to DLS_SUCCESS; every failure leaves through
+            // the DLSException below.
             DLSResultEnum retVal = DLSResultEnum.DLS_ERROR;
             try
             {
