@@ -285,7 +285,12 @@ namespace DLTestCase
                         }
                         else
                         {
-                            string xpath1 = "m_" + o.GetType().Name;
+                            string xpath1 = (string)m_Variables[xpath] ?? (string)m_Singletons[xpath] ?? "m_" + o.GetType().Name;
+                            // A path keeps the name it was first given. An object at a new path
+                            // whose name another path holds (same type, or a type of the same
+                            // name) gets it numbered, so no local variable is declared twice.
+                            if (!m_Variables.Contains(xpath) && !m_Singletons.Contains(xpath) && (m_Variables.ContainsValue(xpath1) || m_Singletons.ContainsValue(xpath1)))
+                                xpath1 += "_" + (m_Variables.Count + m_Singletons.Count);
                             // A singleton is declared only once per path. If the path was seen
                             // before, m_CodeContent keeps its earlier text and is not reset, so
                             // the new code is appended to it.

@@ -65,5 +65,32 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.dlsSUCCESS, tc.Engine.Execute());
             Assert.Equal(4321, eAA.LTE.eNodeB[0].C_RNTI);
         }
+
+        // Steps saved one after another while code is generated (as interactive steps are, into
+        // one method): steps of one type at two paths, and of two types of one name, each get
+        // their own local variable.
+        [Fact]
+        public void EditorTree_CodeOfStepsOfOneTypeNameDeclaresEachVariableOnce()
+        {
+            BaseDLTestCase editor = new BaseDLTestCase(new DLSMain(), "");
+            editor.StepType = StepType.Configuration;
+            string code = "";
+            using (Form form = new Form())
+            {
+                form.Controls.Add(editor);
+                form.Show();
+                foreach (TreeNode node in TreeNodes(editor.treeView1.Nodes[0]).Where(n => n.Tag is DLSCoreTests.CellStep || (n.Tag != null && n.Tag.GetType().Name == "ConfigInterface")))
+                {
+                    editor.treeView1.SelectedNode = node;
+                    editor.m_CodeContent = "";
+                    editor.Save();
+                    code += editor.m_CodeContent;
+                }
+            }
+            var declared = System.Text.RegularExpressions.Regex.Matches(code, @"^[\w.+]+ (\w+) = new ", System.Text.RegularExpressions.RegexOptions.Multiline)
+                .Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(4, declared.Count);
+            Assert.Equal(declared.Count, declared.Distinct().Count());
+        }
     }
 }
