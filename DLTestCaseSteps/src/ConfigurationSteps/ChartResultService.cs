@@ -25,15 +25,19 @@ namespace DLTestCaseSteps.ConfigurationSteps
             // Only valid inside a WCF call on a duplex channel.
             IChartResultCallbackContract callback = OperationContext.Current.GetCallbackChannel<IChartResultCallbackContract>();
 
-            if (!ChartService.Service.Callbacks.ContainsKey(clientName))
+            // Callbacks is locked as CallBackToClients locks it while it walks the table.
+            lock (ChartService.Service.Callbacks)
             {
-                ChartService.Service.Callbacks.Add(clientName, callback);
-                return true;
-            }
-            else
-            {
-                ChartService.Service.Callbacks[clientName] = callback;
-                return false;
+                if (!ChartService.Service.Callbacks.ContainsKey(clientName))
+                {
+                    ChartService.Service.Callbacks.Add(clientName, callback);
+                    return true;
+                }
+                else
+                {
+                    ChartService.Service.Callbacks[clientName] = callback;
+                    return false;
+                }
             }
         }
 
@@ -43,9 +47,12 @@ namespace DLTestCaseSteps.ConfigurationSteps
         public void UnRegister(string clientName)
         {
             IChartResultCallbackContract callback = OperationContext.Current.GetCallbackChannel<IChartResultCallbackContract>();
-            if (ChartService.Service.Callbacks.ContainsKey(clientName))
+            lock (ChartService.Service.Callbacks)
             {
-                ChartService.Service.Callbacks.Remove(clientName);
+                if (ChartService.Service.Callbacks.ContainsKey(clientName))
+                {
+                    ChartService.Service.Callbacks.Remove(clientName);
+                }
             }
         }
         #endregion

@@ -168,22 +168,27 @@ namespace DLTestCaseSteps.ConfigurationSteps
             {
 
             }
-            foreach (IChartResultCallbackContract callback in Callbacks.Values)
+            // Clients register on WCF threads while a step pushes an update, so the table is
+            // locked while it is walked, as ChartResultService locks it while it changes it.
+            lock (Callbacks)
             {
-                if (callback != null)
+                foreach (IChartResultCallbackContract callback in Callbacks.Values)
                 {
-                    // Callbacks are WCF channel proxies. Closed or faulted ones are skipped and
-                    // traced but stay in Callbacks.
-                    CommunicationState state = ((IChannel)callback).State;
-                    if (state != CommunicationState.Closed && state != CommunicationState.Faulted)
+                    if (callback != null)
                     {
-                        // An exception thrown here reaches the caller and stops the remaining
-                        // callbacks for this update.
-                        callback.ChartResultCallback(ChartResult);
-                    }
-                    else
-                    {
-                        Trace.WriteLine("Communication State is: " + state);
+                        // Callbacks are WCF channel proxies. Closed or faulted ones are skipped and
+                        // traced but stay in Callbacks.
+                        CommunicationState state = ((IChannel)callback).State;
+                        if (state != CommunicationState.Closed && state != CommunicationState.Faulted)
+                        {
+                            // An exception thrown here reaches the caller and stops the remaining
+                            // callbacks for this update.
+                            callback.ChartResultCallback(ChartResult);
+                        }
+                        else
+                        {
+                            Trace.WriteLine("Communication State is: " + state);
+                        }
                     }
                 }
             }
