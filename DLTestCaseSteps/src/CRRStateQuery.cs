@@ -154,8 +154,8 @@ namespace DLTestCaseSteps
 			}
 			else
 			{
-				// Failure is posted as a Pass event, so the outcome shows only in the text and in
-				// Error.
+				// Failure is posted as a RESULT event too, as a pass is; the outcome shows in the
+				// text and in Error.
 				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "LTE RRC State Query: Fail (RRC State = "+rrcstate+")");
 			}
 			m_IsDone = true;
