@@ -320,6 +320,7 @@ namespace VR5Controller
             catch (Exception e)
             {
                 Debug.WriteException(e, "TelnetClient - BeginSend(" + data + ")");
+                throw;
             }
         }
 
@@ -334,6 +335,7 @@ namespace VR5Controller
             catch (Exception e)
             {
                 Debug.WriteException(e, "TelnetClient - BeginSend()");
+                throw;
             }
 
         }

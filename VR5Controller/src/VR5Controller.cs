@@ -124,9 +124,10 @@ namespace VR5Controller
       }
       catch (Exception ex)
       {
-        // Exceptions stop here and are only logged. A failed exchange therefore never reaches the
-        // catch blocks of the public methods, which still return true.
+        // The exception is logged and rethrown, so a failed exchange reaches the catch block of
+        // the public method that sent it.
         Debug.WriteException(ex, "VR5Controller - Send()");
+        throw;
       }
     }
 

@@ -280,5 +280,29 @@ namespace DevelopmentLibrary.Tests
             }
             finally { emu.Stop(); }
         }
+
+        [Fact]
+        public void SetPlayState_FailsWhenTheEmulatorHasClosedTheConnection()
+        {
+            // an emulator that sends its banner and then drops the connection
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+                var drop = System.Threading.Tasks.Task.Run(() =>
+                {
+                    using (var client = listener.AcceptTcpClient())
+                        client.GetStream().Write(System.Text.Encoding.ASCII.GetBytes("VR5\r\n"), 0, 5);
+                });
+                var vr5 = new VR5Control("127.0.0.1", port);
+                Assert.True(drop.Wait(5000));
+                System.Threading.Thread.Sleep(500);
+                var play = System.Threading.Tasks.Task.Run(() => vr5.SetPlayState(EmulPlayState.PLAYING));
+                Assert.True(((IAsyncResult)play).AsyncWaitHandle.WaitOne(5000));
+                Assert.True(play.IsFaulted);
+            }
+            finally { listener.Stop(); }
+        }
     }
 }
