@@ -244,6 +244,7 @@ namespace VR5Controller
             catch (Exception e)
             {
                 Debug.WriteException(e, "TelnetClient - Connect()");
+                throw;
             }
         }
 

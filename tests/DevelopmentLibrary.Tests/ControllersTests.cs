@@ -304,5 +304,15 @@ namespace DevelopmentLibrary.Tests
             }
             finally { listener.Stop(); }
         }
+
+        [Fact]
+        public void EmulationControl_FailsWhenTheEmulatorIsNotListening()
+        {
+            var emu = StartVR5();
+            emu.Stop();
+            var run = System.Threading.Tasks.Task.Run(() => ((IActionStep)new EmulationControl { PlayState = EmulPlayState.PLAYING }).Invoke());
+            Assert.True(((IAsyncResult)run).AsyncWaitHandle.WaitOne(5000));
+            Assert.True(run.IsFaulted);
+        }
     }
 }
