@@ -52,6 +52,11 @@ namespace Miroria.WirelessChEmulator
         /// </summary>
         public DriverFunction.DEECompileProgressEventArgs CurrentCompileStatus = new DriverFunction.DEECompileProgressEventArgs();
 
+        /// <summary>
+        /// The progress StartCompile reports: a finished compile unless a test sets another.
+        /// </summary>
+        public DriverFunction.DEECompileProgressEventArgs CompileProgress = new DriverFunction.DEECompileProgressEventArgs { PercentComplete = 100 };
+
         public DriverDEE()
         {
             OnDEECompileProgressChange += delegate(object sender, DriverFunction.DEECompileProgressEventArgs e) { CurrentCompileStatus = e; };

@@ -125,7 +125,7 @@ namespace Miroria.WirelessChEmulator
         public bool NeedsCompilation { get; set; }
         public string SSXFile { get; set; }
         public event DEECompileProgressChangeHandler OnDEECompileProgressChange;
-        public void StartCompile(bool wait) { NeedsCompilation = false; if (OnDEECompileProgressChange != null) OnDEECompileProgressChange(this, new DriverFunction.DEECompileProgressEventArgs { PercentComplete = 100 }); }
+        public void StartCompile(bool wait) { NeedsCompilation = false; if (OnDEECompileProgressChange != null) OnDEECompileProgressChange(this, CompileProgress); }
     }
 
     public partial class ChannelConfigurationAndRoutingStruct

@@ -122,6 +122,29 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void ChannelEmulation_ADEECompileThatFailsEndsThePlaybackInAnError()
+        {
+            var dls = new DLSMain();
+            var platform = new C8100_BSeries(dls);
+            dls.SelectedPlatform = platform;
+            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.SR5500_1] = true;
+            var sr5500 = (SR5500ChannelEmulator)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR];
+            sr5500.Connect();
+            var suite = (SR5500Suite)sr5500.GetSuiteObject();
+            suite.get_Unit(0).DEE.CompileProgress = new DriverFunction.DEECompileProgressEventArgs { PercentComplete = 40, CompileStatus = DEECompileStatusType.Failed };
+            var channel = dls.SS.ChannelEmulator.Channel[2];
+            channel.SetInstrumentRFMapping = DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel.InstrumentRFEnum.SR3420_UNIT1_RF1;
+            channel.ConfigureDEESettings.DEEFilePath = "fading.ssx";
+            var play = (PlayState)new DLSUtilities(dls).GetSys_ChannelEmulator_API_Object(DLSUtilities.ChannelEmulatorAPIObjectEnum.ENABLE_PLAY_STATE);
+
+            var invoke = System.Threading.Tasks.Task.Run(() => Record.Exception(() => play.Invoke(PlayState.PlayStateEnum.PLAYING)));
+            Assert.True(invoke.Wait(5000));
+            Assert.Contains("DEE file compile failed", invoke.Result.Message);
+            Assert.NotEqual(SuiteEmulationStateType.Playing, suite.SuiteEmulation.SuiteEmulationState);
+        }
+
+        [Fact]
         public void UEUtilities_ATCommandsReachTheUEThroughTheATInterfaceSetUp()
         {
             var ue = new ATSerialService.ATSerialService(0);

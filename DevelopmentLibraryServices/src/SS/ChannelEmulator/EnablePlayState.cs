@@ -438,8 +438,10 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator
                     // Units compile one after another; each loop waits until its unit reports 100
                     // percent.
                     deeDriver[i].StartCompile(true);
-                    // There is no timeout: if a unit never reaches 100, this loop spins forever.
+                    // The wait ends on a failed compile too, and fails the load when the unit is not
+                    // done within 180 × 500 ms, about 90 s, as ConfigureDEESettings waits.
                     // DoEvents keeps the UI message pump running while it waits.
+                    int count = 0;
                     while (deeDriver[i].CurrentCompileStatus.PercentComplete <= 100)
                     {
 
@@ -448,7 +450,11 @@ namespace DevelopmentLibraryServices.SS.ChannelEmulator
                         Application.DoEvents();
                         Thread.Sleep(500);
 
-                        if (deeDriver[i].CurrentCompileStatus.PercentComplete == 100)
+                        if (++count == 180)
+                        {
+                            compileFailure = true;
+                        }
+                        if (deeDriver[i].CurrentCompileStatus.PercentComplete == 100 || compileFailure)
                         {
                             break;
                         }
