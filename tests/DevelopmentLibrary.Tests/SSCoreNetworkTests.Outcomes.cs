@@ -43,6 +43,19 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(0, eAA.CoreNetwork.PGW[0].ConfigureStaticSessionBinding);
         }
 
+        // A Commit with nothing changed sends nothing and succeeds, as the sibling steps do.
+        [Fact]
+        public void CDMA1xRTTNoPreRegistration_ACommitWithNothingChangedSucceeds()
+        {
+            DLSMain dls;
+            eAirAccessAPI eAA = E2010(out dls);
+            var step = dls.SS.CoreNetwork.ConfigureCDMA1xRTTNoPreRegistrationEnable;
+            step.EnabledCDMA1xRTTNoPreRegistration = true;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit());
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit());
+            Assert.True(eAA.CoreNetwork.MME[0].CDMA1xRTTNoPreRegistration);
+        }
+
         // Nothing of the list in the queue is an error.
         [Fact]
         public void SIPMessageList_AMessageOfTheListIsFoundAndNoneIsAnError()

@@ -58,11 +58,11 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
         public override DLSResultEnum Commit()
         {
-            DLSResultEnum ret = DLSResultEnum.DLS_ERROR;
+            DLSResultEnum ret = DLSResultEnum.DLS_SUCCESS;
             try
             {
-                // When nothing is dirty, ret stays DLS_ERROR, so an unchanged setting commits as
-                // an error, unlike the sibling steps.
+                // When nothing is dirty, nothing is sent and ret stays DLS_SUCCESS, as in the
+                // sibling steps.
                 if (m_EnabledCDMA1xRTTNoPreRegistration_IsDirty)
                 {
                     DLSMain.InstrumentAPITrace("Enbale TFT controlling =" + m_EnabledCDMA1xRTTNoPreRegistration.ToString());
