@@ -73,15 +73,15 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             {
                 if (m_AddrMode_IsDirty)
                 {
-                    // Cleared before the write. If the write throws, a second Commit sends nothing
-                    // unless the option is set again.
-                    m_AddrMode_IsDirty = false;
                     // Per PGW maps to true and per PDN to false.
                     myConfigureLTEAuthenticationType = m_AddrMode ==
                     PCSCFAddressingOptionsEnum.ENABLE_PCSCF_ADDRESSES_PER_PGW;
                     DLSLogging.Trace("eAAObject.CoreNetwork.PGW[0].PGWBasedPCSPCFAddressEnabled", myConfigureLTEAuthenticationType);
                     // Only the first PGW is configured.
                     eAAObject.CoreNetwork.PGW[0].PGWBasedPCSPCFAddressEnabled = myConfigureLTEAuthenticationType;
+                    // Cleared only after the write, so if the write throws, the next Commit sends
+                    // the option again.
+                    m_AddrMode_IsDirty = false;
                 }
 
                 Result = DLSResultEnum.DLS_SUCCESS;
