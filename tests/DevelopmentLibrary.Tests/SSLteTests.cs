@@ -285,6 +285,21 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void MeasurementReportQuery_AQueueWithoutAReportIsAnError_ThenReadsTheReport()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var step = dls.SS.LTE.GetMeasurementReportDetails;
+            eaa.ResultsQ.Add(eAAResultEnum.eAAResult_EPSAttach, "12:00:00", "attach", true);
+            Assert.Equal(DLSResultEnum.DLS_ERROR, step.Query());
+
+            eaa.ResultsQ.Add(eAAResultEnum.eAAResult_MeasurementReport, "12:00:01", "report", true,
+                eAARadioTechnologyEnum.eAARadioTechnology_eutra, 3, eAATriggerTypeEnum.eAATriggerTypeEUTRA_EventA3, -90, -10, 1, new[] { 17 });
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Query());
+            Assert.Equal(3, step.MeasurementId);
+        }
+
+        [Fact]
         public void RRCStateQuery_AResultOfAnotherCellIsAnError()
         {
             DLSMain dls;

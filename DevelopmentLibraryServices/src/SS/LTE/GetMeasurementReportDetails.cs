@@ -707,9 +707,8 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                 
                 DLSMain.InstrumentAPITrace("get::eAA.ResultsQ.NumEntries");
-                // Success here depends only on the queue holding entries. If FindFirst finds no
-                // MeasurementReport, the method still returns DLS_SUCCESS with the preset or
-                // earlier details.
+                // Success here needs a MeasurementReport that FindFirst finds; a queue without one
+                // leaves DLS_ERROR.
                 if (m_eAAObj.ResultsQ.NumEntries > 0)
                 {
                     DLSMain.InstrumentAPITrace("get::eAA.ResultsQ.FindFirst",
@@ -739,8 +738,8 @@ namespace DevelopmentLibraryServices.SS.LTE
                         // which assumes both enums share numeric values.
                         m_MeasReportEventData.RadioTechnology = (DevelopmentLibraryServices.Instruments.CeAirAccess.RadioTechnologyEnum)lEAARadioTech; 
                         m_MeasReportEventData.TriggerType = (DevelopmentLibraryServices.Instruments.CeAirAccess.TriggerTypeEnum)lEAATriggered; 
+                        dlsResult = DLSResultEnum.DLS_SUCCESS;
                     }
-                    dlsResult = DLSResultEnum.DLS_SUCCESS;
                 }
                 return dlsResult; 
                 }
