@@ -100,16 +100,24 @@ namespace DevelopmentLibrary.Tests
             Assert.True(sim.AdvanceAcquisitionAssistance);
         }
 
-        [Fact]
-        public void ChannelEmulation_TheTestManagerStopsTheSR5500ThePlatformMappedToChannels2And3()
+        /// <summary>A B-series platform with its SR5500 fitted and connected.</summary>
+        static SR5500ChannelEmulator ConnectedSR5500(DLSMain dls, out C8100_BSeries platform)
         {
-            var dls = new DLSMain();
-            var platform = new C8100_BSeries(dls);
+            platform = new C8100_BSeries(dls);
             dls.SelectedPlatform = platform;
             dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
             platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.SR5500_1] = true;
             var sr5500 = (SR5500ChannelEmulator)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR];
             sr5500.Connect();
+            return sr5500;
+        }
+
+        [Fact]
+        public void ChannelEmulation_TheTestManagerStopsTheSR5500ThePlatformMappedToChannels2And3()
+        {
+            var dls = new DLSMain();
+            C8100_BSeries platform;
+            var sr5500 = ConnectedSR5500(dls, out platform);
             ((CDataClient)dls.GetInstrumentHandle[DLSMain.SupportedInstruments.INSTRUMENT_DATA_CLIENT]).Connect(); // as the platform's Connect does
             var suite = (SR5500Suite)sr5500.GetSuiteObject();
             suite.SuiteEmulation.SuitePlay();
@@ -125,12 +133,8 @@ namespace DevelopmentLibrary.Tests
         public void ChannelEmulation_ADEECompileThatFailsEndsThePlaybackInAnError()
         {
             var dls = new DLSMain();
-            var platform = new C8100_BSeries(dls);
-            dls.SelectedPlatform = platform;
-            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsInstrumentPresent[BasePlatform.AvailableInstrumentEnum.SR5500_1] = true;
-            var sr5500 = (SR5500ChannelEmulator)platform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_SR5500_CHANNEL_EMULATOR];
-            sr5500.Connect();
+            C8100_BSeries platform;
+            var sr5500 = ConnectedSR5500(dls, out platform);
             var suite = (SR5500Suite)sr5500.GetSuiteObject();
             suite.get_Unit(0).DEE.CompileProgress = new DriverFunction.DEECompileProgressEventArgs { PercentComplete = 40, CompileStatus = DEECompileStatusType.Failed };
             var channel = dls.SS.ChannelEmulator.Channel[2];
