@@ -567,10 +567,14 @@ namespace DevelopmentLibrary.Tests
             var noPreRegistration = dls.SS.CoreNetwork.ConfigureCDMA1xRTTNoPreRegistrationEnable;
             sip.EnableSIPMessageCheckExcluding = true;
             noPreRegistration.EnabledCDMA1xRTTNoPreRegistration = true;
+            var imsAddress = dls.SS.CoreNetwork.ConfigurePGWIMSAddressEnable;
+            imsAddress.PCSCFAddressingOption = ConfigurePGWIMSAddressEnable.PCSCFAddressingOptionsEnum.ENABLE_PCSCF_ADDRESSES_PER_PGW;
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, sip.Commit));
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, noPreRegistration.Commit));
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, imsAddress.Commit));
             Assert.Contains("EnableSIPMessageTransportExcludeChecking(True)", eAA.LTE.Calls);
             Assert.True(eAA.CoreNetwork.MME[0].CDMA1xRTTNoPreRegistration);
+            Assert.True(eAA.CoreNetwork.PGW[0].PGWBasedPCSPCFAddressEnabled);
         }
 
         [Fact]

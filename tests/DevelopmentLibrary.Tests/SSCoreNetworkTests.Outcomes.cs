@@ -56,18 +56,6 @@ namespace DevelopmentLibrary.Tests
             Assert.True(eAA.CoreNetwork.MME[0].CDMA1xRTTNoPreRegistration);
         }
 
-        // An addressing option whose write threw is sent by the next Commit.
-        [Fact]
-        public void PGWIMSAddressEnable_AnOptionWhoseWriteFailedIsSentByTheNextCommit()
-        {
-            DLSMain dls;
-            eAirAccessAPI eAA = E2010(out dls);
-            var step = dls.SS.CoreNetwork.ConfigurePGWIMSAddressEnable;
-            step.PCSCFAddressingOption = DevelopmentLibraryServices.SS.CoreNetwork.ConfigurePGWIMSAddressEnable.PCSCFAddressingOptionsEnum.ENABLE_PCSCF_ADDRESSES_PER_PGW;
-            Assert.Equal(DLSResultEnum.DLS_SUCCESS, SSLteTests.CommitAfterAFailedOne(dls, step.Commit));
-            Assert.True(eAA.CoreNetwork.PGW[0].PGWBasedPCSPCFAddressEnabled);
-        }
-
         // Nothing of the list in the queue is an error.
         [Fact]
         public void SIPMessageList_AMessageOfTheListIsFoundAndNoneIsAnError()
