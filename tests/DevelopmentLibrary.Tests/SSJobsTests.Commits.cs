@@ -187,11 +187,14 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
-        public void ConnectedModeDRX_ALongCycleOffsetPastNineIsRefused()
+        public void ConnectedModeDRX_ALongCycleOffsetPastNineOrAShortCycleTimerPastSixteenIsRefused()
         {
             DLSMain dls;
             SSCoreNetworkTests.E2010(out dls);
-            Assert.ThrowsAny<Exception>(() => dls.SS.LTE.eNodeB[0].MAC.ConfigureConnectedModeDRXParameters.LongCycleOffset = 20);
+            var drx = dls.SS.LTE.eNodeB[0].MAC.ConfigureConnectedModeDRXParameters;
+            Assert.ThrowsAny<Exception>(() => drx.LongCycleOffset = 20);
+            Assert.ThrowsAny<Exception>(() => drx.ShortCycleTimer = 17);
+            Assert.Equal(1, drx.ShortCycleTimer);
         }
 
         // Back to default call processing on the SR3452 reports success.

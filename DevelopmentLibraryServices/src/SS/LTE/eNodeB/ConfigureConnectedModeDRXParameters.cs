@@ -271,9 +271,9 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             }
             set
             {
-                if (Convert.ToInt32(this.m_iShortDRXCycleTimer) > 16 || Convert.ToInt32(this.m_iShortDRXCycleTimer) < 1)
+                if (Convert.ToInt32(value) > 16 || Convert.ToInt32(value) < 1)
                 {
-                    throw new System.Exception("SetDRX Input m_iShortDRXCycleTimer Invaild must beween 1~16:" + this.m_iShortDRXCycleTimer);
+                    throw new System.Exception("SetDRX Input m_iShortDRXCycleTimer Invaild must beween 1~16:" + value);
                 }
                 this.m_iShortDRXCycleTimer = value;
                 this.m_iShortDRXCycleTimer_IsDirty = true;
