@@ -452,8 +452,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                 {
                     #region HL_API support
                     // Protocol tester path: DRX enable and the timers travel together in one
-                    // SetDRX command.
-                    if (this.m_bDRXEnable)
+                    // SetDRX command; a switch to off is sent as that command with the enable at 0.
+                    if (this.m_bDRXEnable || this.m_bDRXEnable_IsDirty)
                     {
                         // Here DRXEnable's flag is included because the enable state is part of
                         // the same command.
@@ -500,7 +500,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                             this.setDirtyBit(false);
                         }
                     }
-                    // With DRX off this path sends nothing and still reports success.
+                    // setDirtyBit leaves DRXEnable's flag set, so on this path each Commit sends the
+                    // enable state, on or off, with the timers again.
                     result = DLSResultEnum.DLS_SUCCESS;
                     return result;
                     #endregion
