@@ -111,6 +111,18 @@ namespace DevelopmentLibrary.Tests
 
         // 5. eNodeB RRC
         [Fact]
+        public void RachConfigDedicatedInHandover_ACommitWithNothingChangedSucceeds()
+        {
+            DLSMain dls;
+            eAirAccessAPI eaa = E2010(out dls);
+            var step = dls.SS.LTE.eNodeB[0].RRC.ConfigureRachConfigDedicatedInHandover;
+            step.RachDedicatedIncluded = true;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit());
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit());
+            Assert.Single(eaa.LTE.eNodeB[0].Calls, c => c.StartsWith("ConfigureRachDedicated("));
+        }
+
+        [Fact]
         public void DLNASGenericTransport_SendsTheMessageOnTheGivenFrame()
         {
             DLSMain dls;

@@ -69,12 +69,12 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     // Both the included flag and the full dedicated config are written, so the
                     // instrument always gets a consistent pair.
                     m_eAAObj.LTE.eNodeB[this.m_eNodeBIndex].ConfigureRachDedicated(this.RachDedicatedIncluded, this.RaPreambleIndex, this.RaPrachMaskIndex);
-                    // Returns DLS_ERROR when nothing needed to be sent, not success.
-                    result = DLSResultEnum.DLS_SUCCESS;
                     // Dirty bits are cleared only after both writes succeed, so a failed Commit is
                     // retried in full next time.
                     this.setDirtyBit(false);
                 }
+                // Also reached when nothing needed to be sent, so an empty Commit reports success.
+                result = DLSResultEnum.DLS_SUCCESS;
                 return result;
             }
             catch (Exception exception)
