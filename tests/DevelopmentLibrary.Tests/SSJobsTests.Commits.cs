@@ -242,6 +242,17 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(1, drx.ShortCycleTimer);
         }
 
+        // On a bench with the protocol tester, the refused RACH preamble report reaches the caller as a DLSException.
+        [Fact]
+        public void RachPreambleReport_OnTheProtocolTesterIsRefusedWithADLSException()
+        {
+            DLSMain dls;
+            SSCoreNetworkTests.E2010(out dls);
+            ((C8100_BSeries)dls.SelectedPlatform).IsProtocolTesterAvailable = true;
+            var step = dls.SS.LTE.eNodeB[0].RRC.ConfigureRachPreambleReport;
+            Assert.Throws<DLSException>(() => step.Commit(false));
+        }
+
         // Back to default call processing on the SR3452 reports success.
         [Fact]
         public void C2KCallProcessing_BackToDefaultReportsSuccess()

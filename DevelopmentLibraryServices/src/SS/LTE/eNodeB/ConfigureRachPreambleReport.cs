@@ -88,7 +88,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             try
             {
                 // Both casts assume an E2010 emulator on a C8100_BSeries platform; a mismatch
-                // throws and is rethrown below as a plain Exception with only the message.
+                // throws and is rethrown below as a DLSException that holds it.
                 eAirAccess.API.eAirAccessAPI eAAObj = ((DevelopmentLibraryServices.Instruments.CeAirAccess)eNodeBRef.LTERef.DLSRef.SelectedPlaform.Instruments[DLSMain.SupportedInstruments.INSTRUMENT_E2010_NETWORK_EMULATOR]).m_eAAObj;
                 DevelopmentLibraryServices.Platforms.C8100_BSeries tasPlaform =(DevelopmentLibraryServices.Platforms.C8100_BSeries) eNodeBRef.LTERef.DLSRef.SelectedPlaform;
                
@@ -109,8 +109,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                     }
                     else
                     {
-                        // Caught by the handler below and rethrown as a plain Exception, so
-                        // callers see Exception, not DLSException.
+                        // Caught by the handler below and rethrown as a DLSException that holds it.
                         throw new DLSException("PT Branch does NOT support this API so far.");
                     }
 
@@ -121,8 +120,8 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
             catch (Exception ex)
             {
                 DLSMain.InstrumentAPITrace("Exception in LTE.eNodeB.RRC.ConfigureRachPreambleReport.Commit, " + ex.Message);
-                // Only the message is kept; the inner exception and its type are lost.
-                throw new Exception(ex.Message);
+                // The original exception is kept as the inner exception.
+                throw new DLSException(ex);
             }
             return result;
 
