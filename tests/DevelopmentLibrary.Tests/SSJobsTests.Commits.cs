@@ -242,7 +242,8 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(1, drx.ShortCycleTimer);
         }
 
-        // On a bench with the protocol tester, the refused RACH preamble report reaches the caller as a DLSException.
+        // On a bench with the protocol tester, the refused RACH preamble report reaches the caller as a DLSException,
+        // and the next Commit refuses it again instead of reporting it sent.
         [Fact]
         public void RachPreambleReport_OnTheProtocolTesterIsRefusedWithADLSException()
         {
@@ -251,6 +252,7 @@ namespace DevelopmentLibrary.Tests
             ((C8100_BSeries)dls.SelectedPlatform).IsProtocolTesterAvailable = true;
             var step = dls.SS.LTE.eNodeB[0].RRC.ConfigureRachPreambleReport;
             Assert.Throws<DLSException>(() => step.Commit(false));
+            Assert.Throws<DLSException>(() => step.Commit());
         }
 
         // Back to default call processing on the SR3452 reports success.

@@ -94,10 +94,6 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                
                 if (m_RachPreambleReport_IsDirty)
                 {
-                    // Cleared before the platform check, so a value rejected on a protocol-tester
-                    // platform is dropped and will not be resent by a later Commit.
-                    m_RachPreambleReport_IsDirty = false;
-
                     if (!tasPlaform.IsProtocolTesterAvailable)
                     {
                         DLSMain.InstrumentAPITrace("eAA.LTE.eNodeB[" + eNodeBRef.eNodeBIndex.ToString()
@@ -106,6 +102,9 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         // This switch is on the LTE object, not on a single eNodeB, so the index
                         // only appears in the trace text.
                         eAAObj.LTE.EnableRachPreambleReport = m_RachPreambleReport;
+                        // Cleared only after the write, so a value rejected on a protocol-tester
+                        // platform, or whose write threw, is not reported as sent by a later Commit.
+                        m_RachPreambleReport_IsDirty = false;
                     }
                     else
                     {
