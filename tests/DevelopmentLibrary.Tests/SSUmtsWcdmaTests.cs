@@ -161,6 +161,20 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, query.Query());
             Assert.False(query.Error);
             Assert.Equal("t2", query.TimeStampAsString);
+
+            // the IE is found whatever the event's own pass flag, on the E2010 queue and on the LTE common queue
+            e2010.ResultsQ.Clear();
+            e2010.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_AAHSTestEvent, "t3", "IMS APN (Signal Indication = 1)", false);
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, query.Query());
+            Assert.False(query.Error);
+
+            dls.LTEEventResultQueue.Enable(query.ResQSubscriber);
+            dls.LTEEventResultQueue.StartLogging(query.ResQSubscriber, new System.Collections.Generic.List<ResultEnum> { ResultEnum.Result_AAHSTestEvent });
+            dls.IsEventResultQueueUsed = true;
+            dls.LTEEventResultQueue.InsertLTEResultQEvent(ResultEnum.Result_AAHSTestEvent, "<r><Passed>false</Passed><Timestamp>t4</Timestamp><Description>IMS APN (Signal Indication = 1)</Description></r>");
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, query.Query());
+            Assert.False(query.Error);
+            Assert.Equal("t4", query.TimeStampAsString);
         }
 
         [Fact]

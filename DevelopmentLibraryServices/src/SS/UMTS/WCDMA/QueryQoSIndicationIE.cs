@@ -167,6 +167,7 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
 
                                 if (m_Description.Contains("IMS APN (Signal Indication = 1)"))
                                 {
+                                    m_Passed = true;
                                     result = DLSResultEnum.DLS_SUCCESS;
                                     return result;
                                 }
@@ -210,14 +211,15 @@ namespace DevelopmentLibraryServices.SS.UMTS.WCDMA
                             if (bresult)
                             {
 
-                                // Reads the event at the current position. m_Passed comes from the
-                                // queue here and is not set by the description test.
+                                // Reads the event at the current position. A match sets m_Passed,
+                                // whatever the queue's own pass flag says.
                                 eAADLSObject.GetTestResultFromQ(eResultType, out m_TimeStamp, out m_Description, out m_Passed);
 
                                 DLSLogging.Trace("#### Description is :" + m_Description);
 
                                 if (m_Description.Contains("IMS APN (Signal Indication = 1)"))
                                 {
+                                    m_Passed = true;
                                     result = DLSResultEnum.DLS_SUCCESS;
                                     return result;
                                 }
