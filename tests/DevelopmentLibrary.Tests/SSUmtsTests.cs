@@ -584,6 +584,14 @@ namespace DevelopmentLibrary.Tests
             Assert.Throws<DLSError>(() => cqi.UECat1to6_CustomCQI = badRow);
 
             Assert.Equal(stored, cqi.UECat1to6_CustomCQI);
+
+            // the category 7-8 and 9 tables are kept in the same way
+            var stored7and8 = cqi.UECat7and8_CustomCQI;
+            var stored9 = cqi.UECat9_CustomCQI;
+            Assert.Throws<DLSError>(() => cqi.UECat7and8_CustomCQI = new int[29, 4]);
+            Assert.Throws<DLSError>(() => cqi.UECat9_CustomCQI = new int[29, 4]);
+            Assert.Equal(stored7and8, cqi.UECat7and8_CustomCQI);
+            Assert.Equal(stored9, cqi.UECat9_CustomCQI);
         }
 
         [Fact]
