@@ -362,6 +362,43 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void PacketCapture_ATimedCaptureStoppedByHandLeavesTheNextCaptureRunning()
+        {
+            LibPcapLiveDevice loopback = PcapService.Service.GetInterfaceDevices().OfType<LibPcapLiveDevice>()
+                .First(d => d.Addresses.Any(a => a.Addr != null && IPAddress.Loopback.Equals(a.Addr.ipAddress)));
+            string path = Path.Combine(Path.GetTempPath(), "sscore-" + Guid.NewGuid().ToString("N") + ".pcap");
+            int arrived = 0;
+            PacketArrivalEventHandler count = (o, e) => Interlocked.Increment(ref arrived);
+            loopback.OnPacketArrival += count;
+            try
+            {
+                // a one-second capture stopped early, then a capture with no time limit
+                PcapService.Service.StartCaptureToFile(loopback, "", 1, DeviceModes.None, "udp port 9996", 100);
+                PcapService.Service.StopCaptureToFile(loopback);
+                PcapService.Service.StartCaptureToFile(loopback, path, -1, DeviceModes.None, "udp port 9996", 100);
+                Thread.Sleep(1500);
+                using (UdpClient udp = new UdpClient())
+                    udp.Send(new byte[] { 1, 2, 3, 4 }, 4, "127.0.0.1", 9996);
+                for (int i = 0; i < 50 && arrived == 0; i++)
+                    Thread.Sleep(20);
+                PcapService.Service.StopCaptureToFile(loopback);
+
+                ICaptureDevice file = PcapService.Service.StartToReadCaptureFile(path);
+                int packets = 0;
+                while (file.GetNextPacket() != null)
+                    packets++;
+                PcapService.Service.StopReadingCaptureFile(file);
+                Assert.Equal(1, packets);
+            }
+            finally
+            {
+                PcapService.Service.StopCaptureToFile(loopback);
+                loopback.OnPacketArrival -= count;
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void CoreNetwork_PCSCFWaitsOutValidationModeAndThePDNCountStaysInRange()
         {
             DLSMain dls;

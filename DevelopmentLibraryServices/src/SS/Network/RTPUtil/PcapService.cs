@@ -54,6 +54,11 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
             }
         }
 
+        /// <summary>
+        /// Counts the captures started, so a timed stop knows whether its capture is still current.
+        /// </summary>
+        private int captureNumber = 0;
+
         private LibPcapLiveDevice currentDevice = null;
         internal LibPcapLiveDevice CurrentDevice
         {
@@ -129,6 +134,7 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
             // Open or StartCapture leaves the previous state untouched.
             CurrentDevice = device;
             IsLoggingStopped = false;
+            captureNumber++;
 
             // Zero or a negative duration means capture runs until StopCaptureToFile is called.
             if (durationInSeconds > 0)
@@ -137,18 +143,22 @@ namespace DevelopmentLibraryServices.SS.Network.RTPUtil
                 // A foreground thread is used, so the process stays alive until the timed stop
                 // runs.
                 Thread waitThread = new Thread(threadStar);
-                waitThread.Start(durationInSeconds);
+                waitThread.Start(new int[] { durationInSeconds, captureNumber });
             }
         }
 
-        private void WaitForTimeout(object durationInSeconds)
+        private void WaitForTimeout(object durationAndCapture)
         {
+            int[] timer = (int[])durationAndCapture;
             // The product of seconds and 1000 overflows int above about 2147483 seconds, roughly
             // 24.8 days.
-            Thread.Sleep((int)durationInSeconds * 1000);
-            // Stops whatever device is current when the timer fires, which may be a different
-            // capture than the one that started the timer.
-            StopCaptureToFile(CurrentDevice);
+            Thread.Sleep(timer[0] * 1000);
+            // Stops the capture only while it is still the one that started the timer; one
+            // stopped by hand and followed by a new capture leaves the new one running.
+            if (timer[1] == captureNumber)
+            {
+                StopCaptureToFile(CurrentDevice);
+            }
         }
 
         private void device_OnPacketArrival(object sender, PacketCapture e)
