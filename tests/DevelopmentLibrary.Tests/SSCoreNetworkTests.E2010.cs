@@ -449,6 +449,7 @@ namespace DevelopmentLibrary.Tests
             Assert.False(info.Error);
             Assert.Equal(3, info.EventIndex);
             Assert.Equal("42", info.ValueList[0]);
+            Assert.Equal(new DateTime(2026, 12, 14, 10, 0, 5), info.TimeStamp);
         }
 
         [Fact]
@@ -467,7 +468,7 @@ namespace DevelopmentLibrary.Tests
             {
                 eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_IMSMsgFlowUserEvent, "2026-12-14 10:00:0" + index, "", true,
                     index, 1, new[] { "callId" }, new[] { "4" + index }, 0, 1);
-                queue.InsertLTEResultQEvent(ResultEnum.Result_IMSMsgFlowUserEvent, "<r><Passed>true</Passed><EventIndex>" + index +
+                queue.InsertLTEResultQEvent(ResultEnum.Result_IMSMsgFlowUserEvent, "<r><Timestamp>2026-12-14 10:00:0" + index + "</Timestamp><Passed>true</Passed><EventIndex>" + index +
                     "</EventIndex><NameNum>1</NameNum><Name>callId</Name><Value>4" + index + "</Value><InstanceID>0</InstanceID><ServerNum>1</ServerNum></r>");
             }
             GetUserEventInfoFromIMSMsgFlow info = new GetUserEventInfoFromIMSMsgFlow(dls.SS.Network) { ResQSubscriber = "steps" };
@@ -478,6 +479,7 @@ namespace DevelopmentLibrary.Tests
             Assert.False(info.Error);
             Assert.Equal(4, info.EventIndex);
             Assert.Equal("44", info.ValueList[0]);
+            Assert.Equal(new DateTime(2026, 12, 14, 10, 0, 4), info.TimeStamp);
         }
 
         [Fact]

@@ -107,8 +107,8 @@ namespace DevelopmentLibraryServices.SS.Network
         [System.ComponentModel.Browsable(true)]
 		public override DateTime TimeStamp
 		{
-			// Throws if no timestamp has been read, because m_TimeStamp starts as null and only
-			// the protocol tester path fills it.
+			// Throws if no timestamp has been read, because m_TimeStamp starts as null until a
+			// query finds a user event.
 			get	{ return DateTime.Parse(m_TimeStamp); }
 		}
 		[System.ComponentModel.Category("Common")]
@@ -290,6 +290,8 @@ namespace DevelopmentLibraryServices.SS.Network
                             // Fills NameList and ValueList by reference; only the first NumName
                             // entries belong to this event.
                             eAAObj.ResultsQ.GetIMSMsgFlowUserEventDetails(ref m_EventIndex, ref m_NumName, ref m_NameList, ref m_ValueList, ref m_InstanceID, ref m_ServerNum);
+                            // The found event's time and description, read at the position the search left.
+                            eAADLSObject.GetTestResultFromQ(eAAResultQueryObject, out m_TimeStamp, out m_Description, out Synced);
                             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow->EventIndex :", m_EventIndex);
                             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow->NumName    :", m_NumName);
                             for (i = 0; i < m_NumName; i++)
@@ -345,6 +347,7 @@ namespace DevelopmentLibraryServices.SS.Network
                             // The remaining fields are out parameters and are overwritten; the two
                             // lists are passed by reference and may be refilled in place.
                             queueResult.GetIMSMsgFlowUserEventDetailsFromQ(this.m_resQSubscriber, out m_EventIndex, out m_NumName, ref m_NameList, ref m_ValueList, out m_InstanceID, out m_ServerNum);
+                            queueResult.GetTestResult(this.m_resQSubscriber, Instruments.ResultEnum.Result_IMSMsgFlowUserEvent, out m_TimeStamp, out m_Description, out Synced);
                             int i;
                             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow->EventIndex :", m_EventIndex);
                             DLSMain.InstrumentAPITrace("GetUserEventInfoFromIMSMsgFlow->NumName    :", m_NumName);
