@@ -197,6 +197,34 @@ namespace DevelopmentLibrary.Tests
             finally { utilities.Disconnect(); }
         }
 
+        // With a protocol tester the IMS SMS and its answer come from the tester's result queue.
+        [Fact]
+        public void IMSSMS_WithAProtocolTesterFindsTheMessageTheUESentAndItsAnswer()
+        {
+            var dls = new DLSMain { TestCaseFolder = Path.GetTempPath() };
+            var platform = new C8100_BSeries(dls);
+            dls.SelectedPlatform = platform;
+            dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+            platform.IsProtocolTesterAvailable = true;
+            platform.PTObject = new CProtocolTester(CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
+            GC.SuppressFinalize(platform.PTObject);
+            CLTEEventResultQueue queue = platform.PTObject.LTEResultQ;
+            queue.StartLogging();
+            try
+            {
+                queue.Enable(LTEDefinition.ResQSubscriber);
+                queue.StartLogging(LTEDefinition.ResQSubscriber, new List<ResultEnum> { ResultEnum.Result_SIPMessageAvailable });
+                SIPArrives(queue, "2026-12-14 10:00:01", 0, "MESSAGE sip:+15551234@ims.example SIP/2.0\r\nCSeq: 7 MESSAGE\r\n\r\nhello");
+                SIPArrives(queue, "2026-12-14 10:00:02", 1, "SIP/2.0 200 OK\r\nCSeq: 7 MESSAGE\r\n\r\n");
+
+                var sms = dls.SS.CoreNetwork.GetIMSSMSMessages;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, sms.Query(IMSSMS.IMSSMSTypeEnum.eMobileOriginated));
+                Assert.StartsWith("MESSAGE sip:+15551234", sms.SMSMessage);
+                Assert.StartsWith("SIP/2.0 200 OK", sms.SMS200OKMessage);
+            }
+            finally { queue.StopLogging(); }
+        }
+
         // ProLab's SIP and XCAP results go into the event result queue.
         [Fact]
         public void ProlabResults_QueueTheSIPAndXCAPMessagesProLabReports()
@@ -230,6 +258,13 @@ namespace DevelopmentLibrary.Tests
                 ims.LogProlabResults.StopLogging();
                 utilities.Disconnect();
             }
+        }
+
+        static void SIPArrives(CLTEEventResultQueue queue, string time, int direction, string message)
+        {
+            queue.InsertLTEResultQEvent(ResultEnum.Result_SIPMessageAvailable, "<r><Timestamp>" + time + "</Timestamp><Passed>true</Passed><Direction>" +
+                direction + "</Direction><Length>" + message.Length + "</Length><MsgContent>" +
+                BitConverter.ToString(System.Text.Encoding.ASCII.GetBytes(message)).Replace("-", "") + "</MsgContent></r>");
         }
 
         static void SIPArrives(eAirAccessAPI eAA, string time, int direction, string message)

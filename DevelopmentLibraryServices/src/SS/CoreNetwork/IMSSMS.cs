@@ -566,8 +566,9 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 else
                 {
                     #region PT Support SIP
-                    // Protocol-tester path. It reads only the first SIP result and logs its
-                    // contents; it does no MESSAGE or reply matching.
+                    // Protocol-tester path. It reads the SIP results through this step's subscriber
+                    // on the tester's queue and matches the MESSAGE and its reply as the common
+                    // queue does.
                     CLTEEventResultQueue resultQ = objPlatFormE2010LTE.PTObject.LTEResultQ;
                     //Get test Result
                     CProtocolTester PTObject = objPlatFormE2010LTE.PTObject;
@@ -609,7 +610,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                         this.Synced = true;
 						
 						//Get Mobile Orginated/Terminated and m_SignalMessage by search of SIP at begin of m_SignalMessage
-						resultQ.GetSIPMessageDetails(ref bufferSize, ref this.m_direction, ref buffer);
+						resultQ.GetSIPMessageDetailsFromQ(this.m_resQSubscriber, out this.m_direction, out bufferSize, out buffer);
                                 DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, " Enter eAAResult_SIPMessageAvailable, bufferSize=" + bufferSize);
                                 DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, " Enter eAAResult_SIPMessageAvailable, m_direction=" + m_direction);
                                 // Each character is traced twice at the DLS_ALL filter level.
@@ -618,6 +619,78 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                                     DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, "SIPMessageDetails->buffer[" + i + "] : " + buffer[i]);
                                     DLSLogging.Trace(DLSLogging.DLSFilter.DLS_ALL, "SIPMessageDetails->buffer[" + i + "]: " + buffer[i]);
                                 }						
+
+                        // As on the common queue: walk on from the result found to a MESSAGE in the
+                        // requested direction, then find its 200 OK or 202 Accepted.
+                        bool bResult = false;
+                        while (!bResult)
+                        {
+                            string msgContent = new string(buffer);
+                            if ((String.Compare(msgContent.Substring(0, 7), this.m_SIPSMS) == 0)
+                                && ((m_direction == 0 && !bMobileTerminated) || (m_direction != 0 && bMobileTerminated)))
+                            {
+                                bResult = true;
+                                this.m_SMSMessage = msgContent;
+                            }
+                            else
+                            {
+                                if (!resultQ.FindNextResultFromQ(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable))
+                                {
+                                    break;
+                                }
+                                resultQ.GetTestResult(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable,
+                                    out m_TimeStamp, out m_Description, out this.Synced);
+                                resultQ.GetSIPMessageDetailsFromQ(this.m_resQSubscriber, out this.m_direction, out bufferSize, out buffer);
+                            }
+                        }
+
+                        if (bResult)
+                        {
+                            bool eunResultCode = false;
+                            string timestamp = "";
+                            string description_temp = "";
+                            bResult = false;
+                            bResultAvailable = resultQ.GetResultFromQ(this.m_resQSubscriber,
+                                ResultEnum.Result_SIPMessageAvailable, 0, out timestamp, out description_temp, out eunResultCode,
+                                (SearchOrderEnum)this.m_SearchOrder);
+
+                            if (eunResultCode == true && bResultAvailable)
+                            {
+                                while (!bResult)
+                                {
+                                    // The reply is stamped no earlier than the MESSAGE and travels the
+                                    // other way.
+                                    if (DateTime.Parse(timestamp) >= DateTime.Parse(m_TimeStamp))
+                                    {
+                                        resultQ.GetSIPMessageDetailsFromQ(this.m_resQSubscriber, out this.m_direction, out bufferSize, out buffer);
+                                        string msgContent = new string(buffer);
+                                        if ((msgContent.Contains(m_SIP200OK) || msgContent.Contains(m_SIP202Accepted))
+                                            && VerifySipCSeqMethod(msgContent, m_SIPSMS)
+                                            && ((m_direction != 0 && !bMobileTerminated) || (m_direction == 0 && bMobileTerminated)))
+                                        {
+                                            bResult = true;
+                                            this.m_200OKMessage = msgContent;
+                                        }
+                                    }
+
+                                    if (!bResult)
+                                    {
+                                        if (!resultQ.FindNextResultFromQ(this.m_resQSubscriber,
+                                            ResultEnum.Result_SIPMessageAvailable))
+                                        {
+                                            break;
+                                        }
+                                        resultQ.GetTestResult(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable,
+                                            out timestamp, out description_temp, out eunResultCode);
+                                    }
+                                }
+                            }
+
+                            if (bResult)
+                            {
+                                ReturnCode = DLSResultEnum.DLS_SUCCESS;
+                            }
+                        }
                     }
                     else
                     {
@@ -633,8 +706,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
                 // kept.
                 throw new Exception(msg);
             }
-            // On the protocol-tester path ReturnCode is never set to success, so this path always
-            // returns DLS_ERROR; callers check Error or the message properties instead.
+            // DLS_SUCCESS only when both the MESSAGE and its reply were found.
             return ReturnCode;
             // DevStudio - DLS Coding Rule End
         }
