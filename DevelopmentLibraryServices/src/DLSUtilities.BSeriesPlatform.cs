@@ -281,8 +281,7 @@ namespace DevelopmentLibraryServices {
             useLastWord = "Network_Configuration:"+strNetworkConfiguration;
             // The network configuration must match one of these display strings exactly, including
             // spaces and commas. Any other value, or an empty one, throws NotImplementedException
-            // and aborts the rest of the configuration. "1 - eNodeB, 2 - BSCs, 1 - GERAN" maps to
-            // the OneBSC_OneGERAN member.
+            // and aborts the rest of the configuration.
             switch (strNetworkConfiguration)
             {
                 case "0 - None":
@@ -304,7 +303,7 @@ namespace DevelopmentLibraryServices {
                     BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_2BSC_1UTRAN_1GERAN;
                     break;
                 case "1 - eNodeB, 2 - BSCs, 1 - GERAN":
-                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1GERAN;
+                    BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_2BSC_1GERAN;
                     break;
                 case "1 - eNodeB, 1 - BSC, 1 - eAN, 1 - UTRAN":
                     BSeriesObject.NetworkConfiguration = Platforms.BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_1BSC_1eAN_1UTRAN;

@@ -56,6 +56,20 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void PlatformFile_TwoBSCsAndOneGERAN_SelectsThatNetworkLayout()
+        {
+            // The B-series table lists no instruments for this layout, so it is taken as in
+            // validation mode, where the user picks the layout for the instruments at hand.
+            string file = BSeriesFileWith("<Network_x0020_Configuration>1 - eNodeB<", "<Network_x0020_Configuration>1 - eNodeB, 2 - BSCs, 1 - GERAN<");
+            var dls = new DLSUtilities();
+            dls.DLSMain.ControlMode = DLSMain.DLSControlModeEnum.VALIDATION_MODE;
+            dls["Platform"] = "8100-B Series";
+            dls["PlatformFile"] = file;
+            var platform = (C8100_BSeries)dls.getSelectedPlatform();
+            Assert.Equal(BasePlatform.NetworkConfigurationEnum.NetworkConfig_1eNB_2BSC_1GERAN, platform.NetworkConfiguration);
+        }
+
+        [Fact]
         public void Connect_ConnectsTheInstrumentsOfTheBench_AndDisconnectReleasesThem()
         {
             var dls = BSeries(ShippedPlatformFile("8100-B Series"));
