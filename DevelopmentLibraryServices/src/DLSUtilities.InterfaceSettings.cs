@@ -238,8 +238,8 @@ namespace DevelopmentLibraryServices
                                 DLSLogging.Trace("Found: AntennaMappingData:" + strValue);
                                 // The stored text holds the markup as entity text. It is turned
                                 // back into angle brackets before it is kept.
-                                strValue = strValue.Replace("&gt", ">");
-                                strValue = strValue.Replace("&lt", "<");
+                                strValue = strValue.Replace("&gt;", ">");
+                                strValue = strValue.Replace("&lt;", "<");
                                 m_AntennaMappingData = strValue;
                             }
                         }

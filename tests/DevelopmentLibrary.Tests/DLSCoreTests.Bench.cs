@@ -48,6 +48,22 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void AntennaMapping_EntityTextInTheUEFile_IsKeptAsTheMarkupItStandsFor()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "dls" + Guid.NewGuid().ToString("N"));
+            string sections = Path.Combine(dir, "Session Context", "UE Parameter Sections");
+            Directory.CreateDirectory(sections);
+            File.WriteAllText(Path.Combine(sections, "UE AntennaMapping.xml"),
+                "<UE><Antenna_x0020_Mapping><EnableAntennaMapping>True</EnableAntennaMapping>" +
+                "<AntennaMappingData>&amp;lt;Map&amp;gt;&amp;lt;Port&amp;gt;1&amp;lt;/Port&amp;gt;&amp;lt;/Map&amp;gt;</AntennaMappingData></Antenna_x0020_Mapping></UE>");
+            var dls = new DLSUtilities();
+            dls["ResultFolder"] = dir;
+            typeof(DLSUtilities).GetMethod("ConfigureAntennaMappingWizardInterface", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dls, null);
+            Assert.Equal("<Map><Port>1</Port></Map>", typeof(DLSUtilities).GetField("m_AntennaMappingData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dls));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void Peripherals_ConnectWithTheBench_AndAUEUtilsStepReachesTheDataClientThroughDLSMain()
         {
             var dls = Select("8100-B Series");
