@@ -64,6 +64,29 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void QSeries_ACalibrationFileNamedByThePlatformFile_IsLoadedWhenTheBenchWithItsTCUConnects()
+        {
+            // calibration step 41 (the combined-mode TCU path) at 700 MHz reads -30 dBm
+            string cal = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.WriteAllText(cal, "<Calibration><CalibrationStep><ID>41</ID>" +
+                "<DataPoint><Frequency>700</Frequency><ActualPow>-30</ActualPow><PathLoss>-20.0</PathLoss></DataPoint></CalibrationStep></Calibration>");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            File.WriteAllText(file, File.ReadAllText(ShippedPlatformFile("8100-Q Series"))
+                .Replace("<QSeries_x0020_SR8078_x0020_Enabled>False", "<QSeries_x0020_SR8078_x0020_Enabled>True")
+                .Replace("<QSeries_x0020_SR3420_x0020_Enabled>True", "<QSeries_x0020_SR3420_x0020_Enabled>False")
+                .Replace(">1 - UTRAN<", ">0 - None<")
+                .Replace("Q-Series Platform Files/QSeries-Calibration.xml", cal));
+            var dls = Select("8100-Q Series", file);
+            var q = (C8100_QSeries)dls.getSelectedPlatform();
+            dls.Connect();
+            var store = (CCalibration)typeof(C8100_QSeries).GetField("m_CalStore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(q);
+            Assert.Equal(-30.0, store.GetActualPowerFromTable(41, 700, false), 3);
+            dls.Disconnect();
+            File.Delete(file);
+            File.Delete(cal);
+        }
+
+        [Fact]
         public void Peripherals_ConnectWithTheBench_AndAUEUtilsStepReachesTheDataClientThroughDLSMain()
         {
             var dls = Select("8100-B Series");

@@ -127,8 +127,7 @@ namespace DevelopmentLibraryServices.Platforms
             get { return m_WTSCalibrationFilePath; }
             set {
                 m_WTSCalibrationFilePath = value;
-                // The flag makes Connect reload this path when it reaches a TCU entry that has no
-                // object yet.
+                // The flag makes Connect reload this path when it reaches the TCU entry.
                 m_CalibrationFilePath_IsDirty = true;
                 DLSMain.InstrumentAPITrace("Setting Calibration File Path", value);
                 Trace.WriteLine("calibration file path in debug logs  " + m_WTSCalibrationFilePath);
@@ -711,7 +710,7 @@ namespace DevelopmentLibraryServices.Platforms
                 {
                     T = (IInstrument)m_Instruments[key];
                     DLSLogging.WriteLine(DLSLogging.DLSFilter.DLS_DBG, "Connecting to instruments - Instrument Type:" + key + "Instrument:" + T);
-                    if (T == null)
+                    if (T == null || key == DLSMain.SupportedInstruments.INSTRUMENT_SR8078_TCU)
                     {
                         Trace.WriteLine("the value of the key in connect method is " + key);
                         switch (key)
@@ -725,9 +724,9 @@ namespace DevelopmentLibraryServices.Platforms
                             case DLSMain.SupportedInstruments.INSTRUMENT_SR8078_TCU: 
                                 {
                                     Trace.WriteLine("entering into connect method");
-                                    // When the TCU entry has no object yet, a calibration path set
-                                    // after construction is loaded at this point, exactly once,
-                                    // because the dirty flag is cleared afterwards.
+                                    // When the TCU entry is reached, a calibration path set after
+                                    // construction is loaded at this point, exactly once, because
+                                    // the dirty flag is cleared afterwards.
                                     if (m_CalibrationFilePath_IsDirty == true)
                                     {
                                         m_CalStore.LoadCalibrationFile(m_WTSCalibrationFilePath);
