@@ -150,5 +150,54 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal("APPL_APPLICATION_INFORMATION", counter.Message);
             Assert.Equal(3, counter.InstancesMax);
         }
+
+        // 6. Editors: a sub-query edited from the layer-3 query's editor, by its button or by a
+        // double-click on the row, and then cancelled leaves the row's sub-query as it was.
+        [Fact]
+        public void QueryEditorForm_ACancelledSubQueryLeavesTheRowAsItWas()
+        {
+            QueryConfiguration query = new QueryConfiguration();
+            query.MessagePatternRowList.Add(new MessagePatternRow { ID = 1, TimingEnabled = true, SubQueryConfig = new QueryConfiguration() });
+            query.MessagePatternRowList[0].SubQueryConfig.CounterList.Add(new CounterRow { ID = 1, TechType = DLTestCaseSteps.QuerySteps.TechType.GSM, Message = "NAS_GMM_ATTACH_REQ" });
+            query.MessagePatternRowList.Add(new MessagePatternRow { ID = 2 });
+            DLTestCaseSteps.QuerySteps.QueryLayer3MessageLogging step = new DLTestCaseSteps.QuerySteps.QueryLayer3MessageLogging();
+            step.StepContent = DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(query);
+            Edit<DLTestCaseSteps.QuerySteps.QueryEditorForm>(step, step.QueryEditor, f =>
+            {
+                var grid = (System.Windows.Forms.DataGridView)f.Controls.Find("dataGridViewMsgSeq", true)[0];
+                foreach (int row in new[] { 0, 1 })
+                {
+                    grid.CurrentCell = grid.Rows[row].Cells[0];
+                    System.Windows.Forms.Timer cancel = new System.Windows.Forms.Timer { Interval = 50 };
+                    cancel.Tick += (o, e) =>
+                    {
+                        foreach (System.Windows.Forms.Form sub in System.Windows.Forms.Application.OpenForms)
+                            if (sub != f && sub is DLTestCaseSteps.QuerySteps.QueryEditorForm)
+                            {
+                                cancel.Stop();
+                                ((System.Windows.Forms.ComboBox)sub.Controls.Find("cbCounterTech", true)[0]).Text = "GSM";
+                                ((System.Windows.Forms.ComboBox)sub.Controls.Find("cbCounterMessage", true)[0]).Text = "APPL_APPLICATION_INFORMATION";
+                                System.Windows.Forms.Control add = sub.Controls.Find("btCounterAdd", true)[0], page = add;
+                                while (!(page is System.Windows.Forms.TabPage))
+                                    page = page.Parent;
+                                ((System.Windows.Forms.TabControl)page.Parent).SelectedTab = (System.Windows.Forms.TabPage)page;
+                                ((System.Windows.Forms.Button)add).PerformClick();
+                                ((System.Windows.Forms.Button)sub.Controls.Find("btCancel", true)[0]).PerformClick();
+                                return;
+                            }
+                    };
+                    cancel.Start();
+                    if (row == 0)
+                        ((System.Windows.Forms.Button)f.Controls.Find("btEditSubQuery", true)[0]).PerformClick();
+                    else
+                        typeof(DLTestCaseSteps.QuerySteps.QueryEditorForm).GetMethod("dataGridViewMsgSeq_CellMouseDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                            .Invoke(f, new object[] { grid, null });
+                }
+                ((System.Windows.Forms.Button)f.Controls.Find("btOK", true)[0]).PerformClick();
+            });
+            QueryConfiguration edited = DLTestCaseSteps.Util.XmlSerializerService.Service.Deserialize<QueryConfiguration>(step.StepContent);
+            Assert.Equal("NAS_GMM_ATTACH_REQ", edited.MessagePatternRowList[0].SubQueryConfig.CounterList.Single().Message);
+            Assert.Null(edited.MessagePatternRowList[1].SubQueryConfig);
+        }
     }
 }

@@ -313,6 +313,7 @@ namespace DLTestCaseSteps.QuerySteps
             // The whole configuration, including nested sub-queries, is saved as XML in Content
             // for the caller. Cancel leaves Content as it was.
             Content = DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(QueryConfiguration);
+            DialogResult = DialogResult.OK;
             Close();
         }
 
@@ -550,16 +551,14 @@ namespace DLTestCaseSteps.QuerySteps
                     subQErrorForm.StartPosition = FormStartPosition.WindowsDefaultLocation;
                     if (row.SubQueryConfig != null)
                     {
-                        subQErrorForm.QueryConfiguration = row.SubQueryConfig;
+                        subQErrorForm.QueryConfiguration = DLTestCaseSteps.Util.XmlSerializerService.Service.Deserialize<DLTestCaseSteps.DTO.QueryConfiguration>(DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(row.SubQueryConfig));
                     }
 
-                    // The sub-editor works on the same QueryConfiguration object as
-                    // row.SubQueryConfig when one exists, so its edits change the row in place
-                    // even if the dialog is cancelled. Only a brand-new configuration is attached,
-                    // and only when it ends up with at least one counter or message row.
-                    subQErrorForm.ShowDialog();
+                    // The sub-editor works on a copy of row.SubQueryConfig, so a cancelled dialog
+                    // leaves the row as it was. On OK the copy replaces an existing configuration;
+                    // a brand-new one is attached only when it has at least one counter or message row.
                     //如果SUBQUERY  来自来的子SUB messaGE list 有数据的话
-                    if (subQErrorForm.QueryConfiguration.CounterList.Count > 0 || subQErrorForm.QueryConfiguration.MessagePatternRowList.Count > 0)
+                    if (subQErrorForm.ShowDialog() == DialogResult.OK && (row.SubQueryConfig != null || subQErrorForm.QueryConfiguration.CounterList.Count > 0 || subQErrorForm.QueryConfiguration.MessagePatternRowList.Count > 0))
                     {
                         row.SubQueryConfig = subQErrorForm.QueryConfiguration;
                     }
@@ -746,11 +745,10 @@ namespace DLTestCaseSteps.QuerySteps
                 subQErrorForm.StartPosition = FormStartPosition.WindowsDefaultLocation;
                 if (row.SubQueryConfig != null)
                 {
-                    subQErrorForm.QueryConfiguration = row.SubQueryConfig;
+                    subQErrorForm.QueryConfiguration = DLTestCaseSteps.Util.XmlSerializerService.Service.Deserialize<DLTestCaseSteps.DTO.QueryConfiguration>(DLTestCaseSteps.Util.XmlSerializerService.Service.Serialize(row.SubQueryConfig));
                 }
 
-                subQErrorForm.ShowDialog();
-                if (subQErrorForm.QueryConfiguration.CounterList.Count > 0 || subQErrorForm.QueryConfiguration.MessagePatternRowList.Count > 0)
+                if (subQErrorForm.ShowDialog() == DialogResult.OK && (row.SubQueryConfig != null || subQErrorForm.QueryConfiguration.CounterList.Count > 0 || subQErrorForm.QueryConfiguration.MessagePatternRowList.Count > 0))
                 {
                     row.SubQueryConfig = subQErrorForm.QueryConfiguration;
                 }
