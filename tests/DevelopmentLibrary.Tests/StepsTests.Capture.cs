@@ -149,17 +149,20 @@ namespace DevelopmentLibrary.Tests
         }
 
         // The statistics summary block (RFC 3611 4.6; L, D, J set, ToH IPv4) beside a VoIP
-        // metrics block: its counts are reported.
-        [Fact]
-        public void RtcpXrPacketInfo_ReportsTheStatisticsSummary()
+        // metrics block: its counts are reported. With ToH 0 its TTL/HL word, still in the
+        // block, is passed over and the VoIP metrics block after it is read.
+        [Theory]
+        [InlineData(0xE8, "min_ttl_or_hl=60, max_ttl_or_hl=64")]
+        [InlineData(0xE0, "min_ttl_or_hl=0, max_ttl_or_hl=0")]
+        public void RtcpXrPacketInfo_ReportsTheStatisticsSummary(int flags, string ttl)
         {
-            byte[] summary = new byte[] { 6, 0xE8, 0, 9, 0, 0, 0x56, 0x78, 0, 1, 0, 50, 0, 0, 0, 3, 0, 0, 0, 1,
+            byte[] summary = new byte[] { 6, (byte)flags, 0, 9, 0, 0, 0x56, 0x78, 0, 1, 0, 50, 0, 0, 0, 3, 0, 0, 0, 1,
                 0, 0, 0, 2, 0, 0, 0, 9, 0, 0, 0, 5, 0, 0, 0, 1, 60, 64, 62, 1 };
             byte[] report = new byte[] { 0x80, 207, 0, 20, 0, 0, 0x12, 0x34 }.Concat(summary).Concat(ExtendedReport.Skip(8)).ToArray();
             Capture(100, Gtp(Udp(Ue, Peer, 7001, 7001, report)), Gtp(Udp(Ue, Peer, 7001, 7001, report)));
             Assert.Equal(DLSResultEnum.dlsSUCCESS, Query("QueryRTCPXRPacketInfo",
                 "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7001</ReferencePort><Interval>100</Interval><IntervalTolerance>10</IntervalTolerance>"));
-            Assert.Contains(ctx.Messages, m => m.Contains("lost_packets=3, dup_packets=1, min_jitter=2, max_jitter=9, mean_jitter=5, min_ttl_or_hl=60, max_ttl_or_hl=64"));
+            Assert.Contains(ctx.Messages, m => m.Contains("lost_packets=3, dup_packets=1, min_jitter=2, max_jitter=9, mean_jitter=5, " + ttl));
         }
 
         // 1. Capture queries: the UE sends voice to the peer but receives none.

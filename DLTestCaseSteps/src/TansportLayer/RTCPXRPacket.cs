@@ -256,8 +256,8 @@ namespace DLTestCaseSteps.TansportLayer
                     if(rtcpxr.blocktype ==7) rtcpxr.voipmetricblock = true; // BT=7 VoIP metric block specific to VSLI.
                     if(rtcpxr.blocktype ==6) 
                     {
-                        // A summary block needs 35 bytes after its type byte. The optional TTL/HL
-                        // tail is checked separately.
+                        // A summary block needs 35 bytes after its type byte. The TTL/HL tail is
+                        // checked separately.
                         if(!HasBytes(rawData, index, 35)) return null;
                         rtcpxr.summarrystatblock = true;
                         donotreadnext = true;
@@ -312,7 +312,8 @@ namespace DLTestCaseSteps.TansportLayer
                         }
                         index = index+4;
 
-                        // A selector of 0 means the four TTL/HL bytes are not read.
+                        // The four TTL/HL bytes are always in the block; a selector of 0 means
+                        // they are skipped, not read.
                         if(0 != rtcpxr.thflag)
                         {
                             if(!HasBytes(rawData, index, 4)) return null;
@@ -324,6 +325,10 @@ namespace DLTestCaseSteps.TansportLayer
                             index++;
                             rtcpxr.devttlorhl = BigEndianBitsConverter.BigEndianBitsToUInt8(rawData,index);
                             index++;
+                        }
+                        else
+                        {
+                            index = index + 4;
                         }
                     }
                     // Generic skip for non-summary blocks: step past the reserved byte, read the
