@@ -99,6 +99,20 @@ namespace DevelopmentLibrary.Tests
             Assert.True(Posted("Successfully Verified, Marker Bit and Payload Type[Uplink] Expected"));
         }
 
+        // The packet that would carry the third copy of "a" is missing (sequence 12): "a" is
+        // seen only twice, so the redundancy check fails.
+        [Fact]
+        public void RtpTextPacketInfo_AMissingPacketFailsTheRedundancy()
+        {
+            Capture(300,
+                Gtp(Udp(Ue, Peer, 7000, 7000, Text(10, true, 111, "", "", "a"))),
+                Gtp(Udp(Ue, Peer, 7000, 7000, Text(11, false, 111, "", "a", ""))),
+                Gtp(Udp(Ue, Peer, 7000, 7000, Text(13, false, 111, "", "", "b"))));
+            Assert.Equal(DLSResultEnum.dlsFAILED, Query("QueryRTPTextPacketInfo",
+                "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7000</ReferencePort><VerifyType>VerifyBothHeaderAndData</VerifyType>"));
+            Assert.True(Posted(" doesnt meet 200% redundancy"));
+        }
+
         // 1. Capture queries: the RTCP reports from the UE to the peer come every Interval
         // milliseconds, within the tolerance.
         [Theory]

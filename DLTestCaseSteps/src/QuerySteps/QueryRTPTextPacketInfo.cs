@@ -634,13 +634,13 @@ namespace DLTestCaseSteps.QuerySteps
                         }
                         else
                         {
-                            // On a sequence gap the expected number jumps straight to the received
-                            // one. As a result the loop below starts with the two values equal and
-                            // never runs.
+                            // On a sequence gap the loop below steps the expected number up to the
+                            // received one. Each missing packet would have carried the third copy
+                            // of the block two before it, so that block fails unless it was already
+                            // seen three times.
                             if (curBlockNumber != packetInfo.SequenceNo)
                             {
                                 TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, direction.ToString() + "RTP Text Pack Missing for Sequence No : " + curBlockNumber);
-                                curBlockNumber = packetInfo.SequenceNo;
 
                                 while (curBlockNumber != packetInfo.SequenceNo)
                                 {
