@@ -113,6 +113,21 @@ namespace DevelopmentLibrary.Tests
             Assert.True(Posted(" doesnt meet 200% redundancy"));
         }
 
+        // Text whose sequence numbers wrap from 65535 to 0, each block sent three times: no
+        // packet is missing, and the redundancy check passes.
+        [Fact]
+        public void RtpTextPacketInfo_TheSequenceWrapPasses()
+        {
+            Capture(300,
+                Gtp(Udp(Ue, Peer, 7000, 7000, Text(65534, true, 111, "", "", "a"))),
+                Gtp(Udp(Ue, Peer, 7000, 7000, Text(65535, false, 111, "", "a", "b"))),
+                Gtp(Udp(Ue, Peer, 7000, 7000, Text(0, false, 111, "a", "b", "c"))),
+                Gtp(Udp(Ue, Peer, 7000, 7000, Text(1, false, 111, "b", "c", "d"))));
+            Assert.Equal(DLSResultEnum.dlsSUCCESS, Query("QueryRTPTextPacketInfo",
+                "<ReferenceIP>" + Peer + "</ReferenceIP><ReferencePort>7000</ReferencePort><VerifyType>VerifyBothHeaderAndData</VerifyType>"));
+            Assert.True(Posted("RTP Text Packet received with 200% redundancy"));
+        }
+
         // 1. Capture queries: the RTCP reports from the UE to the peer come every Interval
         // milliseconds, within the tolerance.
         [Theory]

@@ -637,12 +637,13 @@ namespace DLTestCaseSteps.QuerySteps
                             // On a sequence gap the loop below steps the expected number up to the
                             // received one. Each missing packet would have carried the third copy
                             // of the block two before it, so that block fails unless it was already
-                            // seen three times.
-                            if (curBlockNumber != packetInfo.SequenceNo)
+                            // seen three times. The expected number keeps counting past 65535, so
+                            // it is compared by its low 16 bits, as the sequence number wraps to 0.
+                            if ((curBlockNumber & 0xFFFF) != packetInfo.SequenceNo)
                             {
-                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, direction.ToString() + "RTP Text Pack Missing for Sequence No : " + curBlockNumber);
+                                TCRef.PostMessage(BaseTestCase.eEvents.INFORMATION, direction.ToString() + "RTP Text Pack Missing for Sequence No : " + (curBlockNumber & 0xFFFF));
 
-                                while (curBlockNumber != packetInfo.SequenceNo)
+                                while ((curBlockNumber & 0xFFFF) != packetInfo.SequenceNo)
                                 {
                                     // For example, with curBlockNumber 7 this gives |7 - 2| % 3 =
                                     // 2.
