@@ -429,12 +429,9 @@ namespace DLTestCaseSteps
                 {
                     if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Invalid Power Level: " + power);
                 }
-                else
-                {
-                    m_LastError = e;
-                    m_IsDone = true;
-                    return;
-                }
+                m_LastError = e;
+                m_IsDone = true;
+                return;
             }
 
             for (int i = 0; i < p.Total_Steps; i++)
@@ -471,12 +468,9 @@ namespace DLTestCaseSteps
                     {
                         if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.ERROR, "Invalid Power Level: " + power);
                     }
-                    else
-                    {
-                        m_LastError = e;
-                        m_IsDone = true;
-                        return;
-                    }
+                    m_LastError = e;
+                    m_IsDone = true;
+                    return;
                 }
                 //if done, force exit
                 if (powerRampInfo.Tag != null && (string)powerRampInfo.Tag == "Abort") break;

@@ -234,5 +234,18 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(-64, e2010.UTRAN.RNC[1].NodeB[2].Cell[1].PowerLevel);
             Assert.True(Posted("Complete Power Ramp of UMTS Cell 3 from -60.00 to -64.00 dBm"));
         }
+
+        // Under Fail handling, a cell power write that fails (the UTRAN-only platform has no LTE
+        // cell) ends the ramp at that write and fails the step.
+        [Fact]
+        public void PowerRamp_AFailedWriteEndsTheRampAndFailsTheStep()
+        {
+            eAirAccessAPI e2010;
+            DLSMain main = Utran(out e2010);
+            Assert.Equal(DLSResultEnum.dlsFAILED, Run(Step("Action", "", "CPowerRampAction",
+                "<Starting_Power>-60</Starting_Power><Step_Size>-2</Step_Size><Step_Delay>0.01</Step_Delay><Total_Steps>2</Total_Steps><RAN_Name>eCell 1</RAN_Name>"), main));
+            Assert.True(Posted("Invalid Power Level: -60"));
+            Assert.False(Posted("Set LTE Cell 1 Power to -62.00 dBm"));
+        }
     }
 }
