@@ -174,8 +174,8 @@ namespace DLTestCaseSteps
 				}
 			}
 
-			// Both branches post a Pass event, so the outcome is visible only in the message text
-			// and the annotation colour.
+			// Both branches post a RESULT event; the outcome shows in the text, the annotation
+			// colour and in Error.
 			if (finishedQuery)
 			{
 				if (TCRef != null) TCRef.PostMessage(BaseTestCase.eEvents.RESULT, "Transfer Active Query: Pass");
