@@ -110,6 +110,15 @@ namespace AccessPointController {
             mConnectionDone.Set();
         }
 
+        /// <summary>
+        /// A connection the controller has closed releases the exchange that waits for a prompt,
+        /// so Send fails instead of waiting for a reply that never comes.
+        /// </summary>
+        private void _client_Disconnected(object sender) {
+            mConnected = false;
+            mCmdExchangDone.Set();
+        }
+
         private void _client_DataReceived(object sender, string Data) {
             try {
                 Debug.WriteTrace("APController - _client_DataReceived(" + Data + ")");
@@ -1013,6 +1022,7 @@ namespace AccessPointController {
 			    mClient = new TelnetClient(mAddress, mPort);
                 mClient.DataReceived += new TelnetClient.DataReceivedHandler(_client_DataReceived);
                 mClient.Connected += new TelnetClient.ConnectedHandler(_client_Connected);
+                mClient.Disconnected += new TelnetClient.DisconnectedHandler(_client_Disconnected);
 
                 mClient.Connect();               
 
@@ -1043,7 +1053,7 @@ namespace AccessPointController {
 
         /// <summary>
         /// Every command is synchronous. It blocks with no timeout until _client_DataReceived sees
-        /// a prompt. Callers read mCmdExchange.Response right after this returns, and that reply
+        /// a prompt, or fails once the connection has closed. Callers read mCmdExchange.Response right after this returns, and that reply
         /// belongs to this command only because the exchange object is replaced here before
         /// sending.
         /// </summary>
@@ -1069,7 +1079,9 @@ namespace AccessPointController {
 
 				mClient.BeginSend(Command);
 
-                mCmdExchangDone.WaitOne();
+                // A connection closed before or during the wait ends the exchange with an error.
+                if (mConnected) { mCmdExchangDone.WaitOne(); }
+                if (!mConnected) { throw new Exception("Connection to " + mAddress + " closed"); }
             } catch (Exception ex) {
                 Debug.WriteException(ex, "APController - Send");
                 throw;

@@ -279,5 +279,45 @@ namespace DevelopmentLibrary.Tests
                 Assert.Equal("3900 rpm", info.FanStatus);
             }
         }
+
+        [Fact]
+        public void APController_FailsWhenTheControllerClosesTheConnection()
+        {
+            // a controller that logs in, then drops the connection on the first command
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+                var drop = System.Threading.Tasks.Task.Run(() =>
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    {
+                        var stream = client.GetStream();
+                        foreach (string prompt in new[] { "User:", "Password:", "\r\n(Cisco Controller) >" })
+                        {
+                            stream.Write(System.Text.Encoding.ASCII.GetBytes(prompt), 0, prompt.Length);
+                            for (int b = 0; b >= 0 && b != '\n'; b = stream.ReadByte()) { }
+                        }
+                    }
+                });
+                Exception during = null, after = null;
+                var run = System.Threading.Tasks.Task.Run(() =>
+                {
+                    using (var ctl = new APController("admin", "cisco123", "127.0.0.1", port))
+                    {
+                        during = Record.Exception(() => ctl.GetSysinfo());
+                        // the next command goes out on the closed connection
+                        after = Record.Exception(() => ctl.GetSysinfo());
+                    }
+                });
+                Assert.True(((IAsyncResult)run).AsyncWaitHandle.WaitOne(5000));
+                Assert.Null(run.Exception);
+                Assert.True(((IAsyncResult)drop).AsyncWaitHandle.WaitOne(5000));
+                Assert.NotNull(during);
+                Assert.NotNull(after);
+            }
+            finally { listener.Stop(); }
+        }
     }
 }
