@@ -1009,7 +1009,8 @@ namespace AccessPointController {
 
 		/// <summary>
 		/// The handlers are attached before Connect so the Connected callback cannot be missed.
-		/// WaitOne has no timeout, so if Connected is never raised the constructor never returns.
+		/// A connection that cannot be made throws from Connect, so the constructor fails instead
+		/// of waiting for a Connected callback that never comes.
 		/// </summary>
 		private void Initizliaze() {
             Debug.Open();

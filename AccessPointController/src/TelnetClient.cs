@@ -300,6 +300,7 @@ namespace AccessPointController
             catch (Exception ex)
             {
                 Debug.WriteException(ex, "TelnetClient - Connect()");
+                throw;
             }
 		}
 

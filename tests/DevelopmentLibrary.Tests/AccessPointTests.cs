@@ -281,7 +281,7 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
-        public void APController_FailsWhenTheControllerClosesTheConnection()
+        public void APController_FailsWhenTheControllerClosesOrRefusesTheConnection()
         {
             // a controller that logs in, then drops the connection on the first command
             var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -316,6 +316,12 @@ namespace DevelopmentLibrary.Tests
                 Assert.True(((IAsyncResult)drop).AsyncWaitHandle.WaitOne(5000));
                 Assert.NotNull(during);
                 Assert.NotNull(after);
+
+                // a controller that is not listening
+                listener.Stop();
+                var refused = System.Threading.Tasks.Task.Run(() => new APController("admin", "cisco123", "127.0.0.1", port));
+                Assert.True(((IAsyncResult)refused).AsyncWaitHandle.WaitOne(5000));
+                Assert.True(refused.IsFaulted);
             }
             finally { listener.Stop(); }
         }
