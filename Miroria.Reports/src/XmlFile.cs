@@ -724,11 +724,17 @@ namespace Miroria.Reports
 			}
 			else
 			{
-				// Fix up ICU strWithSpaces names
+				// Fix up ICU strWithSpaces names. Only the name in each step is escaped; an axis,
+				// a predicate, "@attr", ".", "..", "*" and node tests such as "text()" stay XPath.
+				Regex regex = new Regex(@"^(?:[\w\-]+::)?(?!\.\.?$)([^\[@\*][^\[]*?)(?<!\(\))(?:\[.*\])?$");
 				string[] nodes = path.Split('/');
 				for (int i = 0; i < nodes.Length; i++)
 				{
-					nodes[i] = EscapeSpecialChars(nodes[i]);
+					Match match = regex.Match(nodes[i]);
+					if (match.Success)
+					{
+						nodes[i] = PrefixName(nodes[i], match.Groups[1].Value, match.Groups[1].Index, false);
+					}
 				}
 
 				path = string.Join("/", nodes);
@@ -774,9 +780,11 @@ namespace Miroria.Reports
 			for (int i = 0; i < name.Length; i++)
 			{
 				// Letters, digits, '_' and '/' are kept, so a whole path such as "a b/c" keeps its
-				// separators. Every other character becomes _xHHHH_, for example a space becomes
+				// separators, and so are '.' and '-' after the first character, where a name may
+				// hold them. Every other character becomes _xHHHH_, for example a space becomes
 				// "_x0020_" and '&' becomes "_x0026_".
-				if (!char.IsLetterOrDigit(name[i]) && name[i] != '_' && name[i] != '/' /*ICU*/)
+				if (!char.IsLetterOrDigit(name[i]) && name[i] != '_' && name[i] != '/' /*ICU*/ &&
+					!(i > 0 && (name[i] == '.' || name[i] == '-')))
 				{
 					string value = string.Format("_x{0:X4}_", char.ConvertToUtf32(name, i));
 					// Replace rewrites every copy of the character at once, and the loop then

@@ -334,5 +334,23 @@ namespace DevelopmentLibrary.Tests
             file.Add("Report/options", "x");
             Assert.Equal("<Results><Report><options>x</options></Report></Results>", file.Root.OuterXml);
         }
+
+        [Fact]
+        public void XmlFile_SelectsByXPathInADocumentWithoutNamespace()
+        {
+            var file = new XmlFile();
+            file.LoadXml("<Results><Report id='1'><title>a</title></Report><Report id='2'><title>b</title><Band-Edge.Low>5</Band-Edge.Low></Report></Results>");
+            Assert.Equal("b", file.GetValue("/Results/Report[@id='2']/title"));
+            Assert.Equal("2", file.GetValue("Report[title='b']/@id"));
+            Assert.Equal("5", file.GetValue("/Results/Report/Band-Edge.Low"));
+            Assert.Equal(2, file.SelectNodes("/Results/*").Count);
+            Assert.Equal("b", file.GetValue("../Report[2]/title"));
+
+            // a name that Add escapes is found by the name it was added with
+            file.Add("Test Name", "x");
+            file.Add("Band-Edge.High", "y");
+            Assert.Equal("x", file.GetValue("/Results/Report[@id='1']/Test Name"));
+            Assert.Equal("y", file.GetValue("./Band-Edge.High"));
+        }
     }
 }
