@@ -411,7 +411,7 @@ namespace VR5Controller
         Send("PORT:" + CurrPort.A2.Name + ":ICBL " + CurrPort.A2.CableLoss.ToString());
         Send("PORT:" + CurrPort.A2.Name + ":CFAC " + CurrPort.A2.CrestFactor.ToString());
         Send("PORT:" + CurrPort.A2.Name + ":INP " + CurrPort.A2.ExpectedPower.ToString());
-        if (CurrPort.A1.MeasType == InputMeasType.Triggered)
+        if (CurrPort.A2.MeasType == InputMeasType.Triggered)
         {
           Send("PORT:" + CurrPort.A2.Name + ":MEAS:ITYPE TRIG");
         }

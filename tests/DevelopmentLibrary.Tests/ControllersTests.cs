@@ -263,6 +263,23 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void ConfigureInputPort_SendsEachPortsOwnMeasurementType()
+        {
+            var emu = StartVR5();
+            try
+            {
+                var ports = new InputPort();
+                ports.A1.MeasType = InputMeasType.Triggered;
+                ports.A2.MeasType = InputMeasType.Continuous;
+                using (var vr5 = new VR5Control(VR5Settings.IP, VR5Settings.Port))
+                    Assert.True(vr5.ConfigureInputPort(ports));
+                Assert.Equal("TRIG", Setting(emu, "PORT:A1:MEAS:ITYPE"));
+                Assert.Equal("CONT", Setting(emu, "PORT:A2:MEAS:ITYPE"));
+            }
+            finally { emu.Stop(); }
+        }
+
+        [Fact]
         public void MeasInputPower_ReadsTheMiddleLineAndKeepsTheLastValueOtherwise()
         {
             var emu = StartVR5();
