@@ -1533,9 +1533,9 @@ namespace Miroria.Reports
 		{
 			// Change namespace name for parameter tree compatibility
 			XmlAttribute nsAttr;
-			// Attributes is null for nodes that are not elements. The null check does not cover
-			// that case, but Count is only read when it is non-null.
-			if (node != null && node.Attributes.Count > 0)
+			// Attributes is null for nodes that are not elements, such as a selected attribute or
+			// text node, which carry no xsi:type.
+			if (node != null && node.Attributes != null && node.Attributes.Count > 0)
 			{
 				// Check for namespace
 				nsAttr = node.Attributes["xsi:type"];

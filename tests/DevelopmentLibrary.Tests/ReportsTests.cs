@@ -351,6 +351,11 @@ namespace DevelopmentLibrary.Tests
             file.Add("Band-Edge.High", "y");
             Assert.Equal("x", file.GetValue("/Results/Report[@id='1']/Test Name"));
             Assert.Equal("y", file.GetValue("./Band-Edge.High"));
+
+            File.WriteAllText(Path.Combine(m_folder, "Range.par"), "<Parameters><Band unit='MHz'>5</Band></Parameters>");
+            var parameters = new ParameterFile(Path.Combine(m_folder, "Range.par"));
+            Assert.True(parameters.Select("Band/@unit"));
+            Assert.Equal("MHz", parameters.Value);
         }
     }
 }
