@@ -441,6 +441,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal(new[] { "SendUserEventPasteBufAsciiToNetworkHost(29,2,0|2,a|c,1)" }, eAA.Network.IMSService[0].Calls.ToArray());
 
             GetUserEventInfoFromIMSMsgFlow info = ims.GetUserEventInfoFromIMSMsgFlow;
+            Assert.Equal(DateTime.MinValue, info.TimeStamp);
             info.Query();
             Assert.True(info.Error);
             eAA.ResultsQ.Add(eAirAccessInterfaces.eAAResultEnum.eAAResult_IMSMsgFlowUserEvent, "2026-12-14 10:00:05", "", true,

@@ -107,9 +107,9 @@ namespace DevelopmentLibraryServices.SS.Network
         [System.ComponentModel.Browsable(true)]
 		public override DateTime TimeStamp
 		{
-			// Throws if no timestamp has been read, because m_TimeStamp starts as null until a
-			// query finds a user event.
-			get	{ return DateTime.Parse(m_TimeStamp); }
+			// DateTime.MinValue while no timestamp has been read, as m_TimeStamp starts as null
+			// until a query finds a user event.
+			get	{ return string.IsNullOrEmpty(m_TimeStamp) ? DateTime.MinValue : DateTime.Parse(m_TimeStamp); }
 		}
 		[System.ComponentModel.Category("Common")]
         [System.ComponentModel.Browsable(true)]
