@@ -464,100 +464,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
                         if (this.Synced == true && bResultAvailable)
                         {
-                            //Get Mobile Orginated/Terminated message by m_direction field									
-                            bool bResult = false;
-                            while (!bResult)
-                            {
-                                resultQ.GetSIPMessageDetailsFromQ(this.m_resQSubscriber, out this.m_direction,out bufferSize, out buffer);
-
-                                string msgContent = new string(buffer);
-                                DLSLogging.Trace("dbg m_SIPSMS = " + m_SIPSMS);
-                                DLSLogging.Trace("dbg msgContent = " + msgContent);
-                                // This trace throws if msgContent were shorter than 7 chars. The
-                                // 65536-char buffer prevents that here.
-                                DLSLogging.Trace("dbg msgContent.Substring(0, 7) = " + msgContent.Substring(0, 7));
-                                DLSLogging.Trace("dbg m_direction = " + m_direction);
-                                DLSLogging.Trace("dbg bMobileTerminated = " + bMobileTerminated);
-
-                                if ((String.Compare(msgContent.Substring(0, 7), this.m_SIPSMS) == 0)
-                                    && ((m_direction == 0 && !bMobileTerminated) || (m_direction != 0 && bMobileTerminated)))
-                                {
-                                    DLSLogging.Trace("Find SMS");
-                                    bResult = true;
-                                    this.m_SMSMessage = msgContent;
-                                    break;
-                                }
-                                else
-                                {
-                                    if (!resultQ.FindNextResultFromQ(this.m_resQSubscriber,
-                                        ResultEnum.Result_SIPMessageAvailable))
-                                    {
-                                        break;
-                                    }
-                                    resultQ.GetTestResult(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable,
-                                        out m_TimeStamp, out m_Description, out this.Synced);
-                                }
-                            }
-
-                            // Find SIP 200 in respond to MESSAGE
-                            if (bResult)
-                            {
-                                bool eunResultCode = false;
-                                string timestamp = "";
-                                string description_temp = "";
-                            //First, find the 200 OK and 202 Accepted
-                            bResult = false;
-                                // The reply search reuses the same search order as the MESSAGE
-                                // search; FindNext, for example, moves forward from the matched
-                                // MESSAGE.
-                                int iSearchType = 0;
-                                bResultAvailable = resultQ.GetResultFromQ(this.m_resQSubscriber,
-									ResultEnum.Result_SIPMessageAvailable, iSearchType, out timestamp, out description_temp, out eunResultCode,
-									(Instruments.SearchOrderEnum)this.m_SearchOrder);
-
-                                // Needs both a reported result and a true result code before
-                                // replies are examined.
-                                if (eunResultCode == true && bResultAvailable)
-                                {									
-                                while (!bResult)
-                                {
-										// Firstly, the timestamp of 200 OK should be later that SIP MESSAGE' 
-                                    if (DateTime.Parse(timestamp) >= DateTime.Parse(m_TimeStamp))
-                                    	{
-										// Find 200 OK in respond to MESSAGE
-                                            resultQ.GetSIPMessageDetailsFromQ(this.m_resQSubscriber, out this.m_direction, out bufferSize, out buffer);
-                                            string msgContent = new string(buffer);
-										// In case E2010 reply 202 Accepted to MESSAGE
-                                             if ((msgContent.Contains(m_SIP200OK) || msgContent.Contains(m_SIP202Accepted))
-                                                 && VerifySipCSeqMethod(msgContent, m_SIPSMS))
-										{											
-												if((m_direction != 0 && !bMobileTerminated) || (m_direction == 0 && bMobileTerminated))
-											{
-                                                DLSLogging.Trace("Find SIP200OK");
-													bResult = true;							
-												this.m_200OKMessage = msgContent;
-											}
-										}
-								}
-
-                                        if (!bResult)
-                                        {
-                                            if (!resultQ.FindNextResultFromQ(this.m_resQSubscriber,
-                                                ResultEnum.Result_SIPMessageAvailable))
-							{
-											break;
-							}
-                                            resultQ.GetTestResult(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable,
-								out timestamp, out description_temp, out eunResultCode);
-                                        }
-									}
-								}
-
-                                if (bResult)
-                                {
-                                    ReturnCode = DLSResultEnum.DLS_SUCCESS;
-                                }
-                            }
+                            ReturnCode = FindSMSAndReplyFromQ(resultQ, bMobileTerminated);
                         }
                     }
                     #endregion
@@ -622,75 +529,7 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 
                         // As on the common queue: walk on from the result found to a MESSAGE in the
                         // requested direction, then find its 200 OK or 202 Accepted.
-                        bool bResult = false;
-                        while (!bResult)
-                        {
-                            string msgContent = new string(buffer);
-                            if ((String.Compare(msgContent.Substring(0, 7), this.m_SIPSMS) == 0)
-                                && ((m_direction == 0 && !bMobileTerminated) || (m_direction != 0 && bMobileTerminated)))
-                            {
-                                bResult = true;
-                                this.m_SMSMessage = msgContent;
-                            }
-                            else
-                            {
-                                if (!resultQ.FindNextResultFromQ(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable))
-                                {
-                                    break;
-                                }
-                                resultQ.GetTestResult(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable,
-                                    out m_TimeStamp, out m_Description, out this.Synced);
-                                resultQ.GetSIPMessageDetailsFromQ(this.m_resQSubscriber, out this.m_direction, out bufferSize, out buffer);
-                            }
-                        }
-
-                        if (bResult)
-                        {
-                            bool eunResultCode = false;
-                            string timestamp = "";
-                            string description_temp = "";
-                            bResult = false;
-                            bResultAvailable = resultQ.GetResultFromQ(this.m_resQSubscriber,
-                                ResultEnum.Result_SIPMessageAvailable, 0, out timestamp, out description_temp, out eunResultCode,
-                                (SearchOrderEnum)this.m_SearchOrder);
-
-                            if (eunResultCode == true && bResultAvailable)
-                            {
-                                while (!bResult)
-                                {
-                                    // The reply is stamped no earlier than the MESSAGE and travels the
-                                    // other way.
-                                    if (DateTime.Parse(timestamp) >= DateTime.Parse(m_TimeStamp))
-                                    {
-                                        resultQ.GetSIPMessageDetailsFromQ(this.m_resQSubscriber, out this.m_direction, out bufferSize, out buffer);
-                                        string msgContent = new string(buffer);
-                                        if ((msgContent.Contains(m_SIP200OK) || msgContent.Contains(m_SIP202Accepted))
-                                            && VerifySipCSeqMethod(msgContent, m_SIPSMS)
-                                            && ((m_direction != 0 && !bMobileTerminated) || (m_direction == 0 && bMobileTerminated)))
-                                        {
-                                            bResult = true;
-                                            this.m_200OKMessage = msgContent;
-                                        }
-                                    }
-
-                                    if (!bResult)
-                                    {
-                                        if (!resultQ.FindNextResultFromQ(this.m_resQSubscriber,
-                                            ResultEnum.Result_SIPMessageAvailable))
-                                        {
-                                            break;
-                                        }
-                                        resultQ.GetTestResult(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable,
-                                            out timestamp, out description_temp, out eunResultCode);
-                                    }
-                                }
-                            }
-
-                            if (bResult)
-                            {
-                                ReturnCode = DLSResultEnum.DLS_SUCCESS;
-                            }
-                        }
+                        ReturnCode = FindSMSAndReplyFromQ(resultQ, bMobileTerminated);
                     }
                     else
                     {
@@ -709,6 +548,114 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             // DLS_SUCCESS only when both the MESSAGE and its reply were found.
             return ReturnCode;
             // DevStudio - DLS Coding Rule End
+        }
+
+        /// <summary>
+        /// Walks on from the current SIP result of this step's subscriber on the queue to a MESSAGE in
+        /// the requested direction, then finds its 200 OK or 202 Accepted. Used by the common-queue
+        /// and the protocol-tester paths of Query.
+        /// </summary>
+        /// <returns>DLS_SUCCESS only when both the MESSAGE and its reply were found.</returns>
+        private DLSResultEnum FindSMSAndReplyFromQ(CLTEEventResultQueue resultQ, bool bMobileTerminated)
+        {
+            DLSResultEnum ReturnCode = DLSResultEnum.DLS_ERROR;
+            char[] buffer;
+            int bufferSize;
+            bool bResultAvailable;
+            //Get Mobile Orginated/Terminated message by m_direction field
+            bool bResult = false;
+            while (!bResult)
+            {
+                resultQ.GetSIPMessageDetailsFromQ(this.m_resQSubscriber, out this.m_direction,out bufferSize, out buffer);
+
+                string msgContent = new string(buffer);
+                DLSLogging.Trace("dbg m_SIPSMS = " + m_SIPSMS);
+                DLSLogging.Trace("dbg msgContent = " + msgContent);
+                // This trace throws if msgContent is shorter than 7 chars.
+                DLSLogging.Trace("dbg msgContent.Substring(0, 7) = " + msgContent.Substring(0, 7));
+                DLSLogging.Trace("dbg m_direction = " + m_direction);
+                DLSLogging.Trace("dbg bMobileTerminated = " + bMobileTerminated);
+
+                if ((String.Compare(msgContent.Substring(0, 7), this.m_SIPSMS) == 0)
+                    && ((m_direction == 0 && !bMobileTerminated) || (m_direction != 0 && bMobileTerminated)))
+                {
+                    DLSLogging.Trace("Find SMS");
+                    bResult = true;
+                    this.m_SMSMessage = msgContent;
+                    break;
+                }
+                else
+                {
+                    if (!resultQ.FindNextResultFromQ(this.m_resQSubscriber,
+                        ResultEnum.Result_SIPMessageAvailable))
+                    {
+                        break;
+                    }
+                    resultQ.GetTestResult(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable,
+                        out m_TimeStamp, out m_Description, out this.Synced);
+                }
+            }
+
+            // Find SIP 200 in respond to MESSAGE
+            if (bResult)
+            {
+                bool eunResultCode = false;
+                string timestamp = "";
+                string description_temp = "";
+            //First, find the 200 OK and 202 Accepted
+            bResult = false;
+                // The reply search reuses the same search order as the MESSAGE
+                // search; FindNext, for example, moves forward from the matched
+                // MESSAGE.
+                int iSearchType = 0;
+                bResultAvailable = resultQ.GetResultFromQ(this.m_resQSubscriber,
+                    ResultEnum.Result_SIPMessageAvailable, iSearchType, out timestamp, out description_temp, out eunResultCode,
+                    (Instruments.SearchOrderEnum)this.m_SearchOrder);
+
+                // Needs both a reported result and a true result code before
+                // replies are examined.
+                if (eunResultCode == true && bResultAvailable)
+                {
+                while (!bResult)
+                {
+                        // Firstly, the timestamp of 200 OK should be later that SIP MESSAGE'
+                    if (DateTime.Parse(timestamp) >= DateTime.Parse(m_TimeStamp))
+                        {
+                        // Find 200 OK in respond to MESSAGE
+                            resultQ.GetSIPMessageDetailsFromQ(this.m_resQSubscriber, out this.m_direction, out bufferSize, out buffer);
+                            string msgContent = new string(buffer);
+                        // In case E2010 reply 202 Accepted to MESSAGE
+                             if ((msgContent.Contains(m_SIP200OK) || msgContent.Contains(m_SIP202Accepted))
+                                 && VerifySipCSeqMethod(msgContent, m_SIPSMS))
+                        {
+                                if((m_direction != 0 && !bMobileTerminated) || (m_direction == 0 && bMobileTerminated))
+                            {
+                                DLSLogging.Trace("Find SIP200OK");
+                                    bResult = true;
+                                this.m_200OKMessage = msgContent;
+                            }
+                        }
+                }
+
+                        if (!bResult)
+                        {
+                            if (!resultQ.FindNextResultFromQ(this.m_resQSubscriber,
+                                ResultEnum.Result_SIPMessageAvailable))
+            {
+                            break;
+            }
+                            resultQ.GetTestResult(this.m_resQSubscriber, ResultEnum.Result_SIPMessageAvailable,
+                out timestamp, out description_temp, out eunResultCode);
+                        }
+                    }
+                }
+
+                if (bResult)
+                {
+                    ReturnCode = DLSResultEnum.DLS_SUCCESS;
+                }
+            }
+            return ReturnCode;
         }
 
         /// <summary>
