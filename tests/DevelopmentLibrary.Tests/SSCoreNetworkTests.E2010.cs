@@ -329,40 +329,30 @@ namespace DevelopmentLibrary.Tests
         [Fact]
         public void PacketCapture_AStartAfterOneThatFailedWritesEachPacketOnce()
         {
-            LibPcapLiveDevice loopback = PcapService.Service.GetInterfaceDevices().OfType<LibPcapLiveDevice>()
-                .First(d => d.Addresses.Any(a => a.Addr != null && IPAddress.Loopback.Equals(a.Addr.ipAddress)));
-            string path = Path.Combine(Path.GetTempPath(), "sscore-" + Guid.NewGuid().ToString("N") + ".pcap");
-            int arrived = 0;
-            PacketArrivalEventHandler count = (o, e) => Interlocked.Increment(ref arrived);
-            loopback.OnPacketArrival += count;
-            try
+            Assert.Equal(1, PacketsCaptured(9997, (loopback, path) =>
             {
                 // a filter mistyped, then put right
                 Assert.ThrowsAny<Exception>(() => PcapService.Service.StartCaptureToFile(loopback, path, -1, DeviceModes.None, "udp port", 100));
                 PcapService.Service.StartCaptureToFile(loopback, path, -1, DeviceModes.None, "udp port 9997", 100);
-                using (UdpClient udp = new UdpClient())
-                    udp.Send(new byte[] { 1, 2, 3, 4 }, 4, "127.0.0.1", 9997);
-                for (int i = 0; i < 100 && arrived == 0; i++)
-                    Thread.Sleep(20);
-                PcapService.Service.StopCaptureToFile(loopback);
-
-                ICaptureDevice file = PcapService.Service.StartToReadCaptureFile(path);
-                int packets = 0;
-                while (file.GetNextPacket() != null)
-                    packets++;
-                PcapService.Service.StopReadingCaptureFile(file);
-                Assert.Equal(1, packets);
-            }
-            finally
-            {
-                PcapService.Service.StopCaptureToFile(loopback);
-                loopback.OnPacketArrival -= count;
-                File.Delete(path);
-            }
+            }));
         }
 
         [Fact]
         public void PacketCapture_ATimedCaptureStoppedByHandLeavesTheNextCaptureRunning()
+        {
+            Assert.Equal(1, PacketsCaptured(9996, (loopback, path) =>
+            {
+                // a one-second capture stopped early, then a capture with no time limit
+                PcapService.Service.StartCaptureToFile(loopback, "", 1, DeviceModes.None, "udp port 9996", 100);
+                PcapService.Service.StopCaptureToFile(loopback);
+                PcapService.Service.StartCaptureToFile(loopback, path, -1, DeviceModes.None, "udp port 9996", 100);
+                Thread.Sleep(1500);
+            }));
+        }
+
+        // start begins a capture into the file at path on the loopback device; then one UDP packet
+        // goes to port, the capture is stopped, and the packets in the file are counted.
+        static int PacketsCaptured(int port, Action<LibPcapLiveDevice, string> start)
         {
             LibPcapLiveDevice loopback = PcapService.Service.GetInterfaceDevices().OfType<LibPcapLiveDevice>()
                 .First(d => d.Addresses.Any(a => a.Addr != null && IPAddress.Loopback.Equals(a.Addr.ipAddress)));
@@ -372,14 +362,10 @@ namespace DevelopmentLibrary.Tests
             loopback.OnPacketArrival += count;
             try
             {
-                // a one-second capture stopped early, then a capture with no time limit
-                PcapService.Service.StartCaptureToFile(loopback, "", 1, DeviceModes.None, "udp port 9996", 100);
-                PcapService.Service.StopCaptureToFile(loopback);
-                PcapService.Service.StartCaptureToFile(loopback, path, -1, DeviceModes.None, "udp port 9996", 100);
-                Thread.Sleep(1500);
+                start(loopback, path);
                 using (UdpClient udp = new UdpClient())
-                    udp.Send(new byte[] { 1, 2, 3, 4 }, 4, "127.0.0.1", 9996);
-                for (int i = 0; i < 50 && arrived == 0; i++)
+                    udp.Send(new byte[] { 1, 2, 3, 4 }, 4, "127.0.0.1", port);
+                for (int i = 0; i < 100 && arrived == 0; i++)
                     Thread.Sleep(20);
                 PcapService.Service.StopCaptureToFile(loopback);
 
@@ -388,7 +374,7 @@ namespace DevelopmentLibrary.Tests
                 while (file.GetNextPacket() != null)
                     packets++;
                 PcapService.Service.StopReadingCaptureFile(file);
-                Assert.Equal(1, packets);
+                return packets;
             }
             finally
             {

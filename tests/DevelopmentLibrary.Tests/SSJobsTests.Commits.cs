@@ -190,45 +190,18 @@ namespace DevelopmentLibrary.Tests
         [Fact]
         public void ConnectedModeDRX_SwitchingDRXOffReachesTheProtocolTester()
         {
-            using (var tester = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)))
+            SSJobsTestsLteCore.ProtocolTester(cmd => "0,OK", received =>
             {
-                var received = new System.Collections.Generic.List<string>();
-                var replies = new System.Threading.Thread(() =>
-                {
-                    try
-                    {
-                        while (true)
-                        {
-                            var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
-                            string cmd = Encoding.ASCII.GetString(tester.Receive(ref from));
-                            lock (received) received.Add(cmd);
-                            byte[] b = Encoding.ASCII.GetBytes("0,OK");
-                            tester.Send(b, b.Length, from);
-                        }
-                    }
-                    catch (System.Net.Sockets.SocketException) { }
-                    catch (ObjectDisposedException) { }
-                }) { IsBackground = true };
-                replies.Start();
-                int defaultPort = AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort;
-                AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = ((System.Net.IPEndPoint)tester.Client.LocalEndPoint).Port;
-                try
-                {
-                    DLSMain dls;
-                    SSCoreNetworkTests.E2010(out dls);
-                    var platform = (C8100_BSeries)dls.SelectedPlatform;
-                    platform.IsProtocolTesterAvailable = true;
-                    platform.PTObject = new CProtocolTester(CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
-                    GC.SuppressFinalize(platform.PTObject);
-                    var drx = dls.SS.LTE.eNodeB[0].MAC.ConfigureConnectedModeDRXParameters;
-                    drx.DRXEnable = true;
-                    Assert.Equal(DLSResultEnum.DLS_SUCCESS, drx.Commit());
-                    drx.DRXEnable = false;
-                    Assert.Equal(DLSResultEnum.DLS_SUCCESS, drx.Commit());
-                    Assert.StartsWith("cell1:SetDRX:LongCycleDRXEnable 0;", received[received.Count - 1]);
-                }
-                finally { AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = defaultPort; }
-            }
+                DLSMain dls;
+                SSCoreNetworkTests.E2010(out dls);
+                SSJobsTestsLteCore.AddProtocolTester(dls);
+                var drx = dls.SS.LTE.eNodeB[0].MAC.ConfigureConnectedModeDRXParameters;
+                drx.DRXEnable = true;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, drx.Commit());
+                drx.DRXEnable = false;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, drx.Commit());
+                Assert.StartsWith("cell1:SetDRX:LongCycleDRXEnable 0;", received[received.Count - 1]);
+            });
         }
 
         [Fact]

@@ -114,6 +114,28 @@ namespace DevelopmentLibrary.Tests
         [Fact]
         public void TTIBundling_GoesToTheProtocolTesterWhenTheBenchHasOne()
         {
+            ProtocolTester(cmd => cmd.EndsWith("Enable1") ? "0,OK" : "5,\"cell busy\"", received =>
+            {
+                var dls = new DLSMain();
+                var platform = new C8100_BSeries(dls);
+                dls.SelectedPlatform = platform;
+                dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
+                AddProtocolTester(dls);
+                var step = dls.SS.LTE.eNodeB[1].MAC.ConfigureTTIBundling;
+
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit(true));
+                Assert.Equal(new[] { "cell2:SetTTIBundling:Enable1" }, received.ToArray());
+
+                // the tester refuses: the step reports its answer
+                var refused = Assert.Throws<DLSException>(() => { step.Commit(false); });
+                Assert.Contains("cell busy", refused.Message);
+            });
+        }
+
+        // A protocol tester on this machine while run runs: the bench's protocol tester sends its
+        // commands here; each is kept in the list run is given and answered with answer(command).
+        internal static void ProtocolTester(Func<string, string> answer, Action<List<string>> run)
+        {
             using (var tester = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 0)))
             {
                 var received = new List<string>();
@@ -126,7 +148,7 @@ namespace DevelopmentLibrary.Tests
                             var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
                             string cmd = System.Text.Encoding.ASCII.GetString(tester.Receive(ref from));
                             lock (received) received.Add(cmd);
-                            byte[] b = System.Text.Encoding.ASCII.GetBytes(cmd.EndsWith("Enable1") ? "0,OK" : "5,\"cell busy\"");
+                            byte[] b = System.Text.Encoding.ASCII.GetBytes(answer(cmd));
                             tester.Send(b, b.Length, from);
                         }
                     }
@@ -136,26 +158,19 @@ namespace DevelopmentLibrary.Tests
                 replies.Start();
                 int defaultPort = AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort;
                 AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = ((System.Net.IPEndPoint)tester.Client.LocalEndPoint).Port;
-                try
-                {
-                    var dls = new DLSMain();
-                    var platform = new C8100_BSeries(dls);
-                    dls.SelectedPlatform = platform;
-                    dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-                    platform.IsProtocolTesterAvailable = true;
-                    platform.PTObject = new CProtocolTester(CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
-                    GC.SuppressFinalize(platform.PTObject);
-                    var step = dls.SS.LTE.eNodeB[1].MAC.ConfigureTTIBundling;
-
-                    Assert.Equal(DLSResultEnum.DLS_SUCCESS, step.Commit(true));
-                    Assert.Equal(new[] { "cell2:SetTTIBundling:Enable1" }, received.ToArray());
-
-                    // the tester refuses: the step reports its answer
-                    var refused = Assert.Throws<DLSException>(() => { step.Commit(false); });
-                    Assert.Contains("cell busy", refused.Message);
-                }
+                try { run(received); }
                 finally { AT4wireless.E2010Driver.SocketUtilPTBridge.DefaultPort = defaultPort; }
             }
+        }
+
+        // Gives the bench's B-series platform an LTE protocol tester.
+        internal static CProtocolTester AddProtocolTester(DLSMain dls)
+        {
+            var platform = (C8100_BSeries)dls.SelectedPlatform;
+            platform.IsProtocolTesterAvailable = true;
+            platform.PTObject = new CProtocolTester(CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
+            GC.SuppressFinalize(platform.PTObject);
+            return platform.PTObject;
         }
 
         // The MME answers the next attach request with the reject the test case asks for.
@@ -205,10 +220,7 @@ namespace DevelopmentLibrary.Tests
             var platform = new C8100_BSeries(dls);
             dls.SelectedPlatform = platform;
             dls.m_PlatformType = DLSMain.SupportedPlatforms.PLATFORM_8100_BSERIES;
-            platform.IsProtocolTesterAvailable = true;
-            platform.PTObject = new CProtocolTester(CProtocolTester.TechnologyModeEnum.TECHNOLOGY_LTE, dls);
-            GC.SuppressFinalize(platform.PTObject);
-            CLTEEventResultQueue queue = platform.PTObject.LTEResultQ;
+            CLTEEventResultQueue queue = AddProtocolTester(dls).LTEResultQ;
             queue.StartLogging();
             try
             {
