@@ -186,7 +186,7 @@ namespace DevelopmentLibrary.Tests
             Assert.Single(e2010.LTE.eNodeB[0].Calls, c => c.StartsWith("SetDRXTimers("));
         }
 
-        // On a bench with the protocol tester, switching DRX off reaches the tester.
+        // On a bench with the protocol tester, switching DRX off, or Short DRX on alone, reaches the tester.
         [Fact]
         public void ConnectedModeDRX_SwitchingDRXOffReachesTheProtocolTester()
         {
@@ -201,6 +201,17 @@ namespace DevelopmentLibrary.Tests
                 drx.DRXEnable = false;
                 Assert.Equal(DLSResultEnum.DLS_SUCCESS, drx.Commit());
                 Assert.StartsWith("cell1:SetDRX:LongCycleDRXEnable 0;", received[received.Count - 1]);
+
+                // DRX switched on through the E2010, then the tester back: Short DRX switched on
+                // alone reaches the tester
+                var platform = (C8100_BSeries)dls.SelectedPlatform;
+                platform.IsProtocolTesterAvailable = false;
+                drx.DRXEnable = true;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, drx.Commit());
+                platform.IsProtocolTesterAvailable = true;
+                drx.ShortDRXEnable = true;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, drx.Commit());
+                Assert.Contains(";ShortCycleDRXEnable 1;", received[received.Count - 1]);
             });
         }
 

@@ -459,6 +459,7 @@ namespace DevelopmentLibraryServices.SS.LTE.eNodeB
                         // the same command.
                         if (this.m_iLongDRXCycleOffset_IsDirty == true ||
                             this.m_bDRXEnable_IsDirty == true ||
+                            this.m_bShortDRXEnable_IsDirty == true ||
                             this.m_bLongDRXCycle_IsDirty == true ||
                             this.m_eInactivityDRXTimer_IsDirty == true ||
                             this.m_eDurationDRXTimer_IsDirty == true ||
