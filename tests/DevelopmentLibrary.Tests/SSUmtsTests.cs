@@ -592,6 +592,13 @@ namespace DevelopmentLibrary.Tests
             Assert.Throws<DLSError>(() => cqi.UECat9_CustomCQI = new int[29, 4]);
             Assert.Equal(stored7and8, cqi.UECat7and8_CustomCQI);
             Assert.Equal(stored9, cqi.UECat9_CustomCQI);
+
+            // and so are the category 10, 11-12, 13 and 14 tables
+            Action<Func<int[,]>, Action<int[,]>> keeps = (get, set) => { var kept = get(); Assert.Throws<DLSError>(() => set(new int[29, 4])); Assert.Equal(kept, get()); };
+            keeps(() => cqi.UECat10_CustomCQI, t => cqi.UECat10_CustomCQI = t);
+            keeps(() => cqi.UECat11and12_CustomCQI, t => cqi.UECat11and12_CustomCQI = t);
+            keeps(() => cqi.UECat13_CustomCQI, t => cqi.UECat13_CustomCQI = t);
+            keeps(() => cqi.UECat14_CustomCQI, t => cqi.UECat14_CustomCQI = t);
         }
 
         [Fact]
