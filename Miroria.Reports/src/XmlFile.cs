@@ -328,9 +328,9 @@ namespace Miroria.Reports
 			m_errors = string.Empty;
 
 			XmlReader reader = null;
-			// The text is encoded as ASCII, so any character above 0x7F is replaced by '?' before
-			// parsing.
-			MemoryStream stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(xml));
+			// The text is encoded as UTF-8, which the reader takes when the text names no other
+			// encoding, so characters above 0x7F are kept.
+			MemoryStream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(xml));
 			try
 			{
 				// Load schemas automatically

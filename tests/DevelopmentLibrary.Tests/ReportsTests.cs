@@ -356,6 +356,9 @@ namespace DevelopmentLibrary.Tests
             var parameters = new ParameterFile(Path.Combine(m_folder, "Range.par"));
             Assert.True(parameters.Select("Band/@unit"));
             Assert.Equal("MHz", parameters.Value);
+
+            file.LoadXml("<Results><title>Größe µs</title></Results>", false);
+            Assert.Equal("Größe µs", file.GetValue("title"));
         }
     }
 }
