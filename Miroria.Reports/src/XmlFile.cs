@@ -305,7 +305,10 @@ namespace Miroria.Reports
 		{
 			m_doc.XmlResolver = null;
 			m_doc.LoadXml(xml);
-			m_current = m_root = m_doc.DocumentElement;
+			Node = m_root = m_doc.DocumentElement;
+			// A prefix from a document loaded before is not kept.
+			m_nsMgr = null;
+			m_nsName = null;
 
 			// Tell the DOM parser about our namespaces
 			if (m_root.NamespaceURI != string.Empty)
@@ -326,6 +329,12 @@ namespace Miroria.Reports
 		{
 			m_doc = new XmlDocument();
 			m_errors = string.Empty;
+			// Nothing of a document loaded before is kept, so a failed load leaves no root and a
+			// document without namespace gets no prefix.
+			m_root = null;
+			Node = null;
+			m_nsMgr = null;
+			m_nsName = null;
 
 			XmlReader reader = null;
 			// The text is encoded as UTF-8, which the reader takes when the text names no other
@@ -431,6 +440,12 @@ namespace Miroria.Reports
 			m_filename = filename;
 			m_errors = string.Empty;
 			m_doc = new XmlDocument();
+			// Nothing of a document loaded before is kept, so a failed load leaves no root and a
+			// document without namespace gets no prefix.
+			m_root = null;
+			Node = null;
+			m_nsMgr = null;
+			m_nsName = null;
 
 			// Verify the file exists
 			if (File.Exists(filename))

@@ -359,6 +359,29 @@ namespace DevelopmentLibrary.Tests
 
             file.LoadXml("<Results><title>Größe µs</title></Results>", false);
             Assert.Equal("Größe µs", file.GetValue("title"));
+            file.LoadXml("<Results>", false);
+            Assert.NotEmpty(file.Errors);
+            Assert.Null(file.Root);
+            file.LoadXml("<Results xmlns='urn:test:results'/>");
+            file.LoadXml("<Results><title>c</title></Results>");
+            Assert.Equal("c", file.GetValue("title"));
+        }
+
+        [Fact]
+        public void XmlFile_SelectsAndAddsByXPathInADocumentWithNamespace()
+        {
+            File.WriteAllText(Path.Combine(m_folder, "Range.xml"),
+                "<Results xmlns='urn:test:results'><Report id='1'><title>a</title></Report><Report id='2'><title>b</title></Report></Results>");
+            var file = new XmlFile(Path.Combine(m_folder, "Range.xml"), "r");
+            Assert.Equal("a", file.GetValue("/Results/Report[title='a']/title"));
+
+            // nothing of the file loaded before is kept
+            File.WriteAllText(Path.Combine(m_folder, "Other.xml"), "<Results><title>c</title></Results>");
+            file.Load(Path.Combine(m_folder, "Other.xml"));
+            Assert.Equal("c", file.GetValue("title"));
+            file.Load(Path.Combine(m_folder, "Missing.xml"));
+            Assert.NotEmpty(file.Errors);
+            Assert.Null(file.Root);
         }
     }
 }
