@@ -880,10 +880,10 @@ namespace Miroria.Reports
 			if (!string.IsNullOrEmpty(xpath) && m_current != null)
 			{
 				// Fetch the document location node reference
-				XmlNode xmlNode = m_current.SelectSingleNode(xpath, m_nsMgr);
+				XmlNode xmlNode = m_current.SelectSingleNode(nsXpath(xpath), m_nsMgr);
 				// A missing parent path is created by calling Add recursively, one level for each
-				// missing step. The path is evaluated without nsXpath, so in a namespaced document
-				// prefixed steps are expected here.
+				// missing step. The path goes through nsXpath, as in the selections, so an
+				// existing parent is found by its name without prefix.
 				if (xmlNode == null) { xmlNode = Add(xpath); }
 				if (xmlNode != null) { xmlNode.AppendChild(xmlElement); }
 			}
@@ -953,7 +953,7 @@ namespace Miroria.Reports
 			if (!string.IsNullOrEmpty(xpath) && m_current != null)
 			{
 				// Fetch the document location node reference
-				XmlNode xmlNode = m_current.SelectSingleNode(xpath, m_nsMgr);
+				XmlNode xmlNode = m_current.SelectSingleNode(nsXpath(xpath), m_nsMgr);
 				if (xmlNode == null) { xmlNode = Add(xpath, (XmlElement)null); }
 				if (xmlNode != null) { xmlNode.AppendChild(elem); }
 			}
@@ -1051,7 +1051,7 @@ namespace Miroria.Reports
 			// Fetch the reference node
 			XmlNode xmlNode = m_current.SelectSingleNode(nsXpath(xpath), m_nsMgr);
 			// When the node is missing it is created, so the node always exists after Clear. The
-			// path goes unprefixed into Add, while nsXpath is used for the lookup above.
+			// path goes unprefixed into Add, which runs nsXpath on the parent path itself.
 			if (xmlNode == null) { xmlNode = Add(xpath); }
 			else if (xmlNode.HasChildNodes) { xmlNode.RemoveAll(); }
 			// The cleared node becomes the current node, so the next Add calls fill it.

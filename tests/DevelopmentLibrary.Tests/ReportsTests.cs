@@ -375,6 +375,13 @@ namespace DevelopmentLibrary.Tests
             var file = new XmlFile(Path.Combine(m_folder, "Range.xml"), "r");
             Assert.Equal("a", file.GetValue("/Results/Report[title='a']/title"));
 
+            // a parent that exists is found by its name without prefix, and not added again
+            file.Add("Summary/Status", "Pass");
+            file.Add("Summary/Count", 2);
+            file.Clear("Summary/Notes");
+            Assert.Equal(1, file.SelectNodes("/Results/Summary").Count);
+            Assert.Equal("Pass", file.GetValue("/Results/Summary/Status"));
+
             // nothing of the file loaded before is kept
             File.WriteAllText(Path.Combine(m_folder, "Other.xml"), "<Results><title>c</title></Results>");
             file.Load(Path.Combine(m_folder, "Other.xml"));
