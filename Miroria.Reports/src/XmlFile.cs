@@ -703,9 +703,11 @@ namespace Miroria.Reports
 			{
 				// Each XPath step is matched on its own: an optional axis ("child::"), an optional
 				// prefix (group 1), the name (group 2), and an optional first predicate whose
-				// leading name is group 4 with its prefix in group 3. Steps that do not match,
-				// such as "..", "*", "@attr" or "text()", pass through unchanged.
-				Regex regex = new Regex(@"^(?:\w+::)?(\w+:)?(\w[\w\.\-\ ]*)(?:\[(\w+:)?(\w[\w\.\-\ ]*).*?\])?$");
+				// leading name, if it starts with one, is group 4 with its prefix in group 3. A
+				// number, a function such as "last()" or an "@attr" in the predicate is not a name
+				// and gets no prefix. Steps that do not match, such as "..", "*", "@attr" or
+				// "text()", pass through unchanged.
+				Regex regex = new Regex(@"^(?:\w+::)?(\w+:)?(\w[\w\.\-\ ]*)(?:\[(?:(\w+:)?([^\W\d][\w\.\-\ ]*)(?![\w\.\-\ ]*\())?.*?\])?$");
 				string[] nodes = path.Split('/');
 
 				Match match;

@@ -374,6 +374,9 @@ namespace DevelopmentLibrary.Tests
                 "<Results xmlns='urn:test:results'><Report id='1'><title>a</title></Report><Report id='2'><title>b</title></Report></Results>");
             var file = new XmlFile(Path.Combine(m_folder, "Range.xml"), "r");
             Assert.Equal("a", file.GetValue("/Results/Report[title='a']/title"));
+            Assert.Equal("b", file.GetValue("/Results/Report[2]/title"));
+            Assert.Equal("b", file.GetValue("/Results/Report[last()]/title"));
+            Assert.Equal("a", file.GetValue("/Results/Report[@id='1']/title"));
 
             // a parent that exists is found by its name without prefix, and not added again
             file.Add("Summary/Status", "Pass");
