@@ -956,7 +956,7 @@ namespace Miroria.Reports
 			{
 				// Fetch the document location node reference
 				XmlNode xmlNode = m_current.SelectSingleNode(nsXpath(xpath), m_nsMgr);
-				if (xmlNode == null) { xmlNode = Add(xpath, (XmlElement)null); }
+				if (xmlNode == null) { xmlNode = Add(xpath); }
 				if (xmlNode != null) { xmlNode.AppendChild(elem); }
 			}
 			else if (m_current != null)

@@ -333,6 +333,10 @@ namespace DevelopmentLibrary.Tests
             file.Add("Results");
             file.Add("Report/options", "x");
             Assert.Equal("<Results><Report><options>x</options></Report></Results>", file.Root.OuterXml);
+            var high = new XmlFile();
+            high.Add("High", "9");
+            file.Add("Limits/High", high.Root);
+            Assert.Equal("<Results><Report><options>x</options></Report><Limits><High>9</High></Limits></Results>", file.Root.OuterXml);
         }
 
         [Fact]
