@@ -1037,7 +1037,7 @@ namespace Miroria.Reports
 			}
 
 			// Return the added node
-			return m_current;
+			return node;
 		}
 
 		/// <summary>

@@ -336,7 +336,10 @@ namespace DevelopmentLibrary.Tests
             var high = new XmlFile();
             high.Add("High", "9");
             file.Add("Limits/High", high.Root);
-            Assert.Equal("<Results><Report><options>x</options></Report><Limits><High>9</High></Limits></Results>", file.Root.OuterXml);
+            var low = new XmlFile();
+            low.Add("Low", "1");
+            Assert.Equal("<Low>1</Low>", file.Add(low.Root).OuterXml);
+            Assert.Equal("<Results><Report><options>x</options></Report><Limits><High>9</High></Limits><Low>1</Low></Results>", file.Root.OuterXml);
         }
 
         [Fact]
