@@ -12,6 +12,7 @@ using CallProcessing = DevelopmentLibraryServices.SS.C2K.BSC.ConfigureCallProces
 using DOCallProcessing = DevelopmentLibraryServices.SS.C2K.eAN.CustomizeCallProcessing;
 using IRATHandover = DevelopmentLibraryServices.SS.UMTS.WCDMA.Initiate3Gto2GInterRATHandover;
 using PlayState = DevelopmentLibraryServices.SS.ChannelEmulator.EnablePlayState;
+using CEChannel = DevelopmentLibraryServices.SS.ChannelEmulator.Channel.Channel;
 
 namespace DevelopmentLibrary.Tests
 {
@@ -146,6 +147,33 @@ namespace DevelopmentLibrary.Tests
             Assert.True(invoke.Wait(5000));
             Assert.Contains("DEE file compile failed", invoke.Result.Message);
             Assert.NotEqual(SuiteEmulationStateType.Playing, suite.SuiteEmulation.SuiteEmulationState);
+        }
+
+        // A custom profile of three paths sets those paths on the SR5500 channel and turns the rest off.
+        [Fact]
+        public void ChannelEmulation_ACustomFadingProfileOfThreePathsTurnsTheSR5500ChannelsOtherPathsOff()
+        {
+            var dls = new DLSMain();
+            C8100_BSeries platform;
+            var sr5500 = ConnectedSR5500(dls, out platform);
+            ChannelObj fader = ((SR5500Suite)sr5500.GetSuiteObject()).get_Unit(0).get_Channel(0);
+            fader.get_Path(5).IsEnabled = true;
+            var channel = dls.SS.ChannelEmulator.Channel[2];
+            channel.FadingProfile = CEChannel.FadingProfileEnum.CUSTOM;
+            channel.FadingPaths = new[]
+            {
+                new CEChannel.FadingPath { Enabled = true, ModulationType = CEChannel.FadingModulationEnum.RAYLEIGH, Delay = 0, Loss = 0 },
+                new CEChannel.FadingPath { Enabled = true, ModulationType = CEChannel.FadingModulationEnum.RAYLEIGH, Delay = 1, Loss = 3 },
+                new CEChannel.FadingPath { Enabled = true, ModulationType = CEChannel.FadingModulationEnum.RICIAN, RicianK = 6, Delay = 2.5, Loss = 6 },
+            };
+
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, channel.Commit());
+
+            Assert.True(fader.get_Path(2).IsEnabled);
+            Assert.Equal(ModulationType.Rician, fader.get_Path(2).ModType);
+            Assert.Equal(2.5e-6, fader.get_Path(2).Delay, 12);
+            Assert.Equal(6, fader.get_Path(2).RelPathLoss);
+            Assert.False(fader.get_Path(5).IsEnabled);
         }
 
         [Fact]

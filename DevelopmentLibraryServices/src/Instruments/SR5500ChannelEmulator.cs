@@ -3654,13 +3654,13 @@ namespace DevelopmentLibraryServices.Instruments
                                                       double[] Losses)
             {
                 
-                // Initial PathCounter should be set to the static DLS value of 12
-                int PathCounter = PATH_COUNT;
+                // Initial PathCounter is 0, so that it takes the number of paths the caller gives
+                int PathCounter = 0;
 
-                // if a caller tries to configure a fading model with more than 12 paths,
-                // then we need to change PathCounter here to reference the actual number of paths.
+                // PathCounter is changed here to reference the actual number of paths,
+                // fewer or more than the static DLS value of 12.
                 if (PathCounter < ModulationTypes.Length) PathCounter = ModulationTypes.Length;
-                // PathCounter starts at PATH_COUNT (12) and grows to the longest of these arrays.
+                // PathCounter starts at 0 and grows to the longest of these arrays.
                 // Every array, including Enableds, is indexed up to PathCounter. An array shorter
                 // than that count throws IndexOutOfRangeException. For example, 12-element arrays
                 // with one 14-element Delays array need every array to have 14 entries.
