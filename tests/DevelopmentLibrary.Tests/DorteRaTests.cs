@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using DorteRa.Athena.Classes;
 using DorteRa.XmlUtilities;
@@ -23,8 +24,18 @@ namespace DevelopmentLibrary.Tests
                 Assert.Equal("T-7", back.ID);
                 Assert.Equal(512, back.Uplink.PacketSize);
                 Assert.Equal(BurstEnum._500ms, back.Uplink.BurstDuration);
+
+                // a type the serializer refuses: its own error reaches the caller and the file is released
+                Assert.Throws<InvalidOperationException>(() => XmlFileHandler.SaveToFile(file, new NotSerializable(1)));
+                File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
             }
             finally { File.Delete(file); }
+        }
+
+        public class NotSerializable
+        {
+            public NotSerializable(int value) { Value = value; }
+            public int Value;
         }
     }
 }

@@ -34,9 +34,10 @@ namespace DorteRa.XmlUtilities
             {
                 if(textWriter!= null)
                 {
-                    // This runs even after a failed serialize, so any open elements are closed
-                    // before the file is released.
-                    textWriter.WriteEndDocument();
+                    // The document is ended only after a good serialize. After a failed one, Close
+                    // still releases the file, and the serializer's own error reaches the caller.
+                    if(result)
+                        textWriter.WriteEndDocument();
                     textWriter.Close();
                 }
 			}
