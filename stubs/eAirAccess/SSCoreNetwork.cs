@@ -147,7 +147,9 @@ namespace eAirAccess.API
     public class GGSNNode
     {
         public Dictionary<AirAccessHSLib.AAHS_IP_ADDRESS_ENUM, string> IPParams = new Dictionary<AirAccessHSLib.AAHS_IP_ADDRESS_ENUM, string>();
-        public void SetIPParam(AirAccessHSLib.AAHS_IP_ADDRESS_ENUM param, string value) { IPParams[param] = value; }
+        /// <summary>An older instrument library, without SetIPParam; a test sets it.</summary>
+        public bool NoSetIPParam;
+        public void SetIPParam(AirAccessHSLib.AAHS_IP_ADDRESS_ENUM param, string value) { if (NoSetIPParam) throw new MissingMethodException("GGSNNode", "SetIPParam"); IPParams[param] = value; }
     }
 
     public partial class GERANNode

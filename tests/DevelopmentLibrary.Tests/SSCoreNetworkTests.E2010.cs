@@ -407,6 +407,17 @@ namespace DevelopmentLibrary.Tests
             Assert.Equal("FD00::5", pgw.PCSCFIPv6Address_1);
             Assert.Equal(eAirAccessInterfaces.eAAPCSCFAddressTypeEnum.eAAPCSCFAddressType_IPv6, pgw.PCSCFAddressType);
 
+            // an instrument library without GGSN.SetIPParam fails the commit, and the PDNs go with the next one
+            cn.WCDMA_PrimaryIPv6Address = "FD00::53";
+            cn.PDN[1].APNNetworkIdentifier = "ims";
+            eAA.CoreNetwork.GGSN.NoSetIPParam = true;
+            Assert.Equal(DLSResultEnum.DLS_ERROR, cn.Commit());
+            Assert.Equal("", pgw.PDN[1].APNNetworkIdentifier);
+            eAA.CoreNetwork.GGSN.NoSetIPParam = false;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, cn.Commit());
+            Assert.Equal("ims", pgw.PDN[1].APNNetworkIdentifier);
+            Assert.Equal("FD00::53", eAA.CoreNetwork.GGSN.IPParams[AirAccessHSLib.AAHS_IP_ADDRESS_ENUM.AAHS_IP_GGSN_PRIMARY_DNS_IPV6_ADDR]);
+
             // an IPv4 P-CSCF takes no IPv6 address
             cn.PCSCFAddressType = CoreNetwork.PCSCFAddressTypeEnum.IPv4;
             Assert.Throws<DLSException>(() => cn.PCSCF_1_IPv6Addr = "FD00::6");

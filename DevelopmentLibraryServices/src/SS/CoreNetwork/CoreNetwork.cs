@@ -853,16 +853,17 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
 		    catch(Exception exp)
             {
                 // A missing field, member or method means the installed instrument library lacks
-                // this call. It is logged and reported as success so older installations still
-                // commit the rest.
+                // this call. It is logged and reported as DLS_ERROR, since the settings, PDNs and
+                // helper steps after the call were not sent; they keep their dirty bits for the
+                // next Commit.
                 if (exp is MissingFieldException || exp is MissingMemberException || exp is MissingMethodException)
                 {
                     DLSLogging.Trace("API not supported in this CS8IT version, ignoring exception");
-                    return DLSResultEnum.DLS_SUCCESS;
+                    return DLSResultEnum.DLS_ERROR;
                 }
 
 			    // Every other failure, including a DLSException from AddOrDeletePDNs, is wrapped
-			    // and rethrown, so status stays DLS_ERROR only in the unreachable fall-through.
+			    // and rethrown.
 			    throw new DLSException(exp);
             }
 		
