@@ -691,8 +691,9 @@ namespace DevelopmentLibraryServices.SS.CoreNetwork
             }
             catch(MissingMethodException)
             {
+                // The settings after the missing call and the PDN's own steps were not sent.
                 DLSLogging.Trace("Method not found, ignoring ...");
-                return DLSResultEnum.DLS_SUCCESS;
+                return DLSResultEnum.DLS_ERROR;
 
             }
             catch(Exception Ex)
