@@ -232,6 +232,9 @@ namespace DevelopmentLibrary.Tests
             queue.Subscriber = "steps";
             Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.Query());
             Assert.Equal(LogRRCSignalingQueue.eNodeBIDEnum.eNodeB_1, queue.eNodeBID);
+            // asked for eNodeB 1, it is found whatever the physical cell id of that eNodeB
+            dls.SS.LTE.eNodeB[0].PHY.CellIdentity.PhyCellId = 5;
+            Assert.Equal(DLSResultEnum.DLS_SUCCESS, queue.Query());
             queue.StopLogging("steps");
         }
 

@@ -1180,9 +1180,11 @@ namespace DevelopmentLibraryServices.SS.LTE
                             // expected to carry a payload array.
                             DLSLogging.Trace("data.messageData.Length =" + data.messageData.Length);
 
+                            // An entry holds the station number, which starts at 1, and eNodeBID
+                            // is the eNodeB's index, which starts at 0.
                             if ((data.messageType == messageType || messageFilter) &&
                                 (data.logicalChannel == logicalChannel || logchannelFilter) &&
-                                (!(!eNodeBFilter && data.eNodeBId != m_DLSRef.SS.LTE.m_eNodeB[eNodeBID].PHY.CellIdentity.PhyCellId)))
+                                (!(!eNodeBFilter && data.eNodeBId != eNodeBID + 1)))
                             {
                                 DLSLogging.Trace("Extracting MessageType: " + data.messageType);
                                 messageTimeHour         = data.messageTimeHour;
@@ -1240,7 +1242,7 @@ namespace DevelopmentLibraryServices.SS.LTE
 
                             if ((data.messageType == messageType || messageFilter) &&
                                 (data.logicalChannel == logicalChannel || logchannelFilter) &&
-                                (!(!eNodeBFilter && data.eNodeBId != m_DLSRef.SS.LTE.m_eNodeB[eNodeBID].PHY.CellIdentity.PhyCellId)))
+                                (!(!eNodeBFilter && data.eNodeBId != eNodeBID + 1)))
                             {
                                 messageTimeHour         = data.messageTimeHour;
                                 messageTimeMinute       = data.messageTimeMinute;
