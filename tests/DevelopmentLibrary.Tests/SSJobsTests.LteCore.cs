@@ -106,6 +106,12 @@ namespace DevelopmentLibrary.Tests
                 Assert.Equal(DLSResultEnum.DLS_SUCCESS, decode.Query());
                 Assert.False(decode.Error);
                 Assert.Equal("2", decode.DecodedIE);
+
+                // asked for eNodeB 1, the queue finds its attach whatever the physical cell id of that eNodeB
+                dls.SS.LTE.eNodeB[0].PHY.CellIdentity.PhyCellId = 5;
+                log.eNodeBID = DevelopmentLibraryServices.SS.LTE.NAS.LogNASSignalingQueue.eNodeBIDEnum.eNodeB_1;
+                Assert.Equal(DLSResultEnum.DLS_SUCCESS, log.Query());
+                Assert.False(log.Error);
             }
             finally { log.StopLogging("LTENASSubscriber"); }
         }

@@ -1086,12 +1086,11 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
 							+ " , eNodeBId = "+data.eNodeBId
 							+ ", time = "+data.messageTimeHour.ToString()+":"+data.messageTimeMinute.ToString()+":"+data.messageTimeSecond.ToString()+":"+data.messageTimeMillisecond.ToString());
 
-						// A specific eNodeBID is used as an index into m_eNodeB, and the stored
-						// eNodeBId is compared with that station's physical cell id, not with the
-						// index itself.
+						// The stored eNodeBId is the one-based station number, and a specific
+						// eNodeBID is the zero-based index of that station.
 						if ( ((data.messageType == messageType) || findAnyMessageType)
 								&& ((data.logicalChannel == logicalChannel) || findAnyLogicalChannel)
-								&& ((data.eNodeBId == m_DLSRef.SS.LTE.m_eNodeB[eNodeBID].PHY.CellIdentity.PhyCellId) || findAnyeNodeBId))
+								&& ((data.eNodeBId == eNodeBID + 1) || findAnyeNodeBId))
 						{
 							messageTimeHour				= data.messageTimeHour;
 							messageTimeMinute			= data.messageTimeMinute;
@@ -1198,12 +1197,9 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
 								+ ", time = " + data.messageTimeHour.ToString() + ":" + data.messageTimeMinute.ToString() + ":" + data.messageTimeSecond.ToString() + ":" + data.messageTimeMillisecond.ToString());
 							DLSLogging.Trace("data.messageData.Length =" + data.messageData.Length);
 
-							// findAnyeNodeBId is tested first so the m_eNodeB lookup is skipped
-							// when any base station is accepted; the other FindMessage overload
-							// has the order reversed and indexes m_eNodeB before checking.
 							if( ((data.messageType == messageType) || findAnyMessageType)
 								&& ((data.logicalChannel == logicalChannel) || findAnyLogicalChannel) 
-								&& (findAnyeNodeBId || (data.eNodeBId == m_DLSRef.SS.LTE.m_eNodeB[eNodeBID].PHY.CellIdentity.PhyCellId))) 
+								&& (findAnyeNodeBId || (data.eNodeBId == eNodeBID + 1))) 
 							{
 								DLSLogging.Trace("Extracting MessageType: "+ data.messageType);
 								messageTimeHour				= data.messageTimeHour;
@@ -1240,7 +1236,7 @@ namespace DevelopmentLibraryServices.SS.LTE.NAS
 
 							if ( ((data.messageType == messageType) || findAnyMessageType)
 								&& ((data.logicalChannel == logicalChannel) || findAnyLogicalChannel)
-								&& (findAnyeNodeBId || (data.eNodeBId == m_DLSRef.SS.LTE.m_eNodeB[eNodeBID].PHY.CellIdentity.PhyCellId)))
+								&& (findAnyeNodeBId || (data.eNodeBId == eNodeBID + 1)))
 							{
 								DLSLogging.Trace("Extracting MessageType: " + data.messageType);
 								messageTimeHour = data.messageTimeHour;
