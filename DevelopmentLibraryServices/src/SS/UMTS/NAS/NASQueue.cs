@@ -1214,9 +1214,10 @@ namespace DevelopmentLibraryServices.SS.UMTS.NAS
                 System.Text.StringBuilder stringvalue = new System.Text.StringBuilder(WCDMANE_INST_NAS_PROTOCOL_INFO);
                 System.Text.StringBuilder stringvalueHEX = new System.Text.StringBuilder(WCDMANE_INST_NAS_PROTOCOL_INFO);
 
-                // Both GetIEByPath forms always use the search entry point with Occurrence;
-                // UseAbsolutePath is never read, and a return of 0 means success.
-                if (DevelopmentLibraryServices.SS.UMTS.NAS.NASQueue.OTA_GetInformationElementviaSearch(OTAdatabase.lastMessage, path, Occurrence, stringvalue, stringvalueHEX) == 0)    // No error
+                // UseAbsolutePath takes the absolute-path entry point, which has no Occurrence;
+                // otherwise the search entry point is used. A return of 0 means success.
+                if ((UseAbsolutePath ? DevelopmentLibraryServices.SS.UMTS.NAS.NASQueue.OTA_GetInformationElement(OTAdatabase.lastMessage, path, stringvalue, stringvalueHEX)
+                                     : DevelopmentLibraryServices.SS.UMTS.NAS.NASQueue.OTA_GetInformationElementviaSearch(OTAdatabase.lastMessage, path, Occurrence, stringvalue, stringvalueHEX)) == 0)    // No error
                 {
                     Trace.WriteLine("Miroria.LTE.OTA.MessageListener: value = " + stringvalue.ToString());
                     Trace.WriteLine("Miroria.LTE.OTA.MessageListener: value (HEX) = " + stringvalueHEX.ToString());
