@@ -114,8 +114,8 @@ namespace VR5Controller
         _cmdExchange.Command = Command;
        
         _client.BeginSend(Command);
-        // Blocks with no timeout until a received chunk contains the prompt. If no prompt ever
-        // arrives, the calling thread stays here.
+        // Blocks with no timeout until the reply received so far contains the prompt. If no
+        // prompt ever arrives, the calling thread stays here.
         _cmdExchangDone.WaitOne();
 
         // Adds 400 ms after every reply, so time grows with the command count. ConfigureOutputPort
@@ -201,10 +201,10 @@ namespace VR5Controller
         string myData = _cmdExchange.sb.ToString();
 
         // The prompt marks the end of the response
-        if (Data.Contains(CMD_PROMPT))
+        if (myData.Contains(CMD_PROMPT))
         {
-          // Completion is tested on the latest chunk, not on the accumulated buffer, so the whole
-          // prompt must arrive in one chunk. The split keeps any '\r' and the prompt line itself:
+          // Completion is tested on the accumulated buffer, so a prompt split across two chunks
+          // is still found. The split keeps any '\r' and the prompt line itself:
           // "OK\r\nVR5>" gives ["OK\r", "VR5>"], and the Extract methods receive that list.
           string[] sResponse = myData.Split('\n');
           _cmdExchange.Response = sResponse.ToList();

@@ -323,6 +323,38 @@ namespace DevelopmentLibrary.Tests
         }
 
         [Fact]
+        public void SetPlayState_TakesAPromptSplitAcrossTwoReads()
+        {
+            // an emulator that sends the prompt after its reply in two writes
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+                var reply = System.Threading.Tasks.Task.Run(() =>
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    {
+                        var stream = client.GetStream();
+                        stream.Write(System.Text.Encoding.ASCII.GetBytes("VR5\r\n"), 0, 5);
+                        for (int b = 0; b >= 0 && b != '\n'; b = stream.ReadByte()) { }
+                        stream.Write(System.Text.Encoding.ASCII.GetBytes("OK\r\nVR"), 0, 6);
+                        stream.Flush();
+                        System.Threading.Thread.Sleep(200);
+                        stream.Write(System.Text.Encoding.ASCII.GetBytes("5>"), 0, 2);
+                        // held open until the controller disconnects
+                        stream.ReadByte();
+                    }
+                });
+                var play = System.Threading.Tasks.Task.Run(() => { using (var vr5 = new VR5Control("127.0.0.1", port)) return vr5.SetPlayState(EmulPlayState.PLAYING); });
+                Assert.True(((IAsyncResult)play).AsyncWaitHandle.WaitOne(5000));
+                Assert.True(play.Result);
+                Assert.True(reply.Wait(5000));
+            }
+            finally { listener.Stop(); }
+        }
+
+        [Fact]
         public void EmulationControl_FailsWhenTheEmulatorIsNotListening()
         {
             var emu = StartVR5();
