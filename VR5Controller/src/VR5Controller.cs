@@ -115,8 +115,16 @@ namespace VR5Controller
        
         _client.BeginSend(Command);
         // Blocks with no timeout until the reply received so far contains the prompt. If no
-        // prompt ever arrives, the calling thread stays here.
-        _cmdExchangDone.WaitOne();
+        // prompt ever arrives, the calling thread stays here, unless the connection closes before
+        // or during the wait, which ends the exchange with an error.
+        if (_connected)
+        {
+          _cmdExchangDone.WaitOne();
+        }
+        if (!_connected)
+        {
+          throw new Exception("Connection to " + _address + " closed");
+        }
 
         // Adds 400 ms after every reply, so time grows with the command count. ConfigureOutputPort
         // with all four ports sends 28 commands and takes at least 11.2 s.
@@ -136,8 +144,8 @@ namespace VR5Controller
       try
       {
         Debug.WriteTrace("VR5Controller - DisconnectClient()");
-        // Only this path clears _connected; Disconnect above leaves it set. The flag is static, so
-        // it reflects the last connection made by any instance.
+        // _connected is also cleared when the connection closes. The flag is static, so it
+        // reflects the last connection made or closed by any instance.
         if (_connected)
         {
           _client.Disconnect();
@@ -186,9 +194,15 @@ namespace VR5Controller
       _connectionDone.Set();
     }
 
+    /// <summary>
+    /// A connection that has closed releases the exchange that waits for a prompt, so Send fails
+    /// instead of waiting for a reply that never comes.
+    /// </summary>
     private void _client_Disconnected(object sender)
     {
       Debug.WriteTrace("_client_Disconnected()");
+      _connected = false;
+      _cmdExchangDone.Set();
     }
 
     private void _client_DataReceived(object sender, string Data)

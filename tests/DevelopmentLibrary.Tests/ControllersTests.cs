@@ -318,6 +318,21 @@ namespace DevelopmentLibrary.Tests
                 var play = System.Threading.Tasks.Task.Run(() => vr5.SetPlayState(EmulPlayState.PLAYING));
                 Assert.True(((IAsyncResult)play).AsyncWaitHandle.WaitOne(5000));
                 Assert.True(play.IsFaulted);
+
+                // an emulator that takes the command and then drops the connection without a reply
+                var dropDuring = System.Threading.Tasks.Task.Run(() =>
+                {
+                    using (var client = listener.AcceptTcpClient())
+                    {
+                        var stream = client.GetStream();
+                        stream.Write(System.Text.Encoding.ASCII.GetBytes("VR5\r\n"), 0, 5);
+                        for (int b = 0; b >= 0 && b != '\n'; b = stream.ReadByte()) { }
+                    }
+                });
+                var during = System.Threading.Tasks.Task.Run(() => new VR5Control("127.0.0.1", port).SetPlayState(EmulPlayState.PLAYING));
+                Assert.True(((IAsyncResult)during).AsyncWaitHandle.WaitOne(5000));
+                Assert.True(during.IsFaulted);
+                Assert.True(dropDuring.Wait(5000));
             }
             finally { listener.Stop(); }
         }
