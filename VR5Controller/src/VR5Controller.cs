@@ -69,8 +69,9 @@ namespace VR5Controller
 
         //Connect to the sever
         _client.Connect();
-        // Waits with no timeout for the Connected callback. Exceptions are only logged, so the
-        // constructor can return with a client that never connected.
+        // Waits with no timeout for the Connected callback. A connection that cannot be made
+        // throws from Connect, and the exception is logged and rethrown, so the constructor fails
+        // instead of returning a client that never connected.
         _connectionDone.WaitOne();
 
         
@@ -78,6 +79,7 @@ namespace VR5Controller
       catch (Exception ex)
       {
         Debug.WriteTrace("VR5Controller - Initialize - Error: " + ex.Message); 
+        throw;
       }
     }
 

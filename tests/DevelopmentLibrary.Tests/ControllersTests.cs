@@ -377,6 +377,7 @@ namespace DevelopmentLibrary.Tests
             var run = System.Threading.Tasks.Task.Run(() => ((IActionStep)new EmulationControl { PlayState = EmulPlayState.PLAYING }).Invoke());
             Assert.True(((IAsyncResult)run).AsyncWaitHandle.WaitOne(5000));
             Assert.True(run.IsFaulted);
+            Assert.Contains("Unable to connect", run.Exception.InnerException.Message);
         }
     }
 }
