@@ -78,6 +78,21 @@ namespace DevelopmentLibrary.Tests
             return emu;
         }
 
+        /// <summary>A fake emulator on the listener: it sends its banner, reads one command line, then answers as the test says.</summary>
+        static System.Threading.Tasks.Task ServeOneCommand(System.Net.Sockets.TcpListener listener, Action<System.Net.Sockets.NetworkStream> answer)
+        {
+            return System.Threading.Tasks.Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    stream.Write(System.Text.Encoding.ASCII.GetBytes("VR5\r\n"), 0, 5);
+                    for (int b = 0; b >= 0 && b != '\n'; b = stream.ReadByte()) { }
+                    answer(stream);
+                }
+            });
+        }
+
         static string Setting(VR5Emulator.VR5Emulator emu, string header)
         {
             string value;
@@ -320,15 +335,7 @@ namespace DevelopmentLibrary.Tests
                 Assert.True(play.IsFaulted);
 
                 // an emulator that takes the command and then drops the connection without a reply
-                var dropDuring = System.Threading.Tasks.Task.Run(() =>
-                {
-                    using (var client = listener.AcceptTcpClient())
-                    {
-                        var stream = client.GetStream();
-                        stream.Write(System.Text.Encoding.ASCII.GetBytes("VR5\r\n"), 0, 5);
-                        for (int b = 0; b >= 0 && b != '\n'; b = stream.ReadByte()) { }
-                    }
-                });
+                var dropDuring = ServeOneCommand(listener, stream => { });
                 var during = System.Threading.Tasks.Task.Run(() => new VR5Control("127.0.0.1", port).SetPlayState(EmulPlayState.PLAYING));
                 Assert.True(((IAsyncResult)during).AsyncWaitHandle.WaitOne(5000));
                 Assert.True(during.IsFaulted);
@@ -346,20 +353,14 @@ namespace DevelopmentLibrary.Tests
             try
             {
                 int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-                var reply = System.Threading.Tasks.Task.Run(() =>
+                var reply = ServeOneCommand(listener, stream =>
                 {
-                    using (var client = listener.AcceptTcpClient())
-                    {
-                        var stream = client.GetStream();
-                        stream.Write(System.Text.Encoding.ASCII.GetBytes("VR5\r\n"), 0, 5);
-                        for (int b = 0; b >= 0 && b != '\n'; b = stream.ReadByte()) { }
-                        stream.Write(System.Text.Encoding.ASCII.GetBytes("OK\r\nVR"), 0, 6);
-                        stream.Flush();
-                        System.Threading.Thread.Sleep(200);
-                        stream.Write(System.Text.Encoding.ASCII.GetBytes("5>"), 0, 2);
-                        // held open until the controller disconnects
-                        stream.ReadByte();
-                    }
+                    stream.Write(System.Text.Encoding.ASCII.GetBytes("OK\r\nVR"), 0, 6);
+                    stream.Flush();
+                    System.Threading.Thread.Sleep(200);
+                    stream.Write(System.Text.Encoding.ASCII.GetBytes("5>"), 0, 2);
+                    // held open until the controller disconnects
+                    stream.ReadByte();
                 });
                 var play = System.Threading.Tasks.Task.Run(() => { using (var vr5 = new VR5Control("127.0.0.1", port)) return vr5.SetPlayState(EmulPlayState.PLAYING); });
                 Assert.True(((IAsyncResult)play).AsyncWaitHandle.WaitOne(5000));
